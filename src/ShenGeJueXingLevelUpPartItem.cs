@@ -1,0 +1,31 @@
+using UnityEngine;
+using DebugExpend;
+using ICSharpCode.SharpZipLib.Zip;
+using LITJson;
+using PandoraLogger;
+using System;
+using System.Security.Cryptography;
+using TMProtoMsg;
+using Vector3 = UnityEngine.Vector3;
+using Random = UnityEngine.Random;
+
+
+/// <summary>
+/// Holds the widgets of one attribute row showing the current and next value; the fields are filled
+/// by name from the n_ constants.
+/// </summary>
+public class ShenGeJueXingLevelUpPartItem
+{
+
+    public const string n_CurShuXingName = "CurShuXingName";
+    public const string n_CurShuXingValue = "CurShuXingValue";
+    public const string n_NextShuXingValue = "NextShuXingValue";
+    public const string n_jianTouSprite = "jianTouSprite";
+    public const string n_bg = "bg";
+
+    public UILabel m_CurShuXingName;
+    public UILabel m_CurShuXingValue;
+    public UILabel m_NextShuXingValue;
+    public GameObject m_jianTouSprite;
+    public GameObject m_bg;
+}

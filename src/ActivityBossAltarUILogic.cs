@@ -16,6 +16,7 @@ using Mellalia.Xml;
 using Server.Tools;
 using System;
 using System.Collections.Generic;
+using AldaRix.GameFramework.Logic;
 
 /// <summary>
 /// Boss altar entry screen: shows the countdown to the next boss refresh, the VIP and level rules,

@@ -8,6 +8,7 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Logic.UI;
 using AldaRix.GameEngine.Network;
+using AldaRix.GameFramework.Logic;
 
 /// <summary>
 /// Weekly arena screen. It shows level and time info and either a countdown, on open weekdays, or
@@ -171,7 +172,7 @@ public class ActivityChiSeYaoSaiUILogic : ActivityShowUIBaseLogic
                     }
                     else
                     {
-                        openDate = ConvertExt.String2IntArray(strDate, ',');
+                        openDate = AldaRix.GameEngine.Common.ConvertExt.String2IntArray(strDate, ',');
 
                         // Non-Chinese builds join the day names with "|" after the "each" prefix.
                         // Chinese uses "、", and both end with the "open" suffix. Values outside

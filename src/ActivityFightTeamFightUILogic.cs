@@ -8,7 +8,6 @@ using AldaRix.GameFramework.Logic;
 using System.Collections.Generic;
 using System.Text;
 
-using UILabel = AldaRix.GameFramework.Logic.TMLabel;
 using UnityEngine;
 
 

@@ -1,3 +1,4 @@
+using AldaRix.Common;
 using System.Collections.Generic;
 using System;
 using UnityEngine;

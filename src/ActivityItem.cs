@@ -1,4 +1,5 @@
 using System;
+using AldaRix.UIEngine;
 using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
 using Server.Data;

@@ -1,4 +1,5 @@
 using Server.Data;
+using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>

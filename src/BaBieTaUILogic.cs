@@ -111,7 +111,7 @@ public class BaBieTaUILogic : ClimbingTowerBaseLogic
 
     public override string[] GetClimbingTowerFuBenID(int groupIndex)
     {
-        string fuBenIDs_str = ProtoTable.ConfigSystemParam.GetSystemParamByName("BaBieTaFenZu");
+        string fuBenIDs_str = ConfigSystemParam.GetSystemParamByName("BaBieTaFenZu");
         // BaBieTaFenZu holds '|'-separated groups, each a ','-separated list. InitAllData reads
         // element 0 as a 1-based group number and elements 1 and 2 as the min and max dungeon IDs.
         string[] fuBenIDGroup_ary = fuBenIDs_str.Split(new[] { '|' });

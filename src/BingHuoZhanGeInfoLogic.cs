@@ -1,4 +1,5 @@
 using System;
+using AldaRix.UIEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Server.Data;

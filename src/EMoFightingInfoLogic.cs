@@ -1,3 +1,4 @@
+using AldaRix.Common;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

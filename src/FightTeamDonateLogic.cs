@@ -443,7 +443,7 @@ public class FightTeamDonateLogic : TMUIBase
     void ShowAward(int idx)
     {
         // The box ID matches both the ZhanMengZiJinVO ID and the GiftZiJinXmlData key.
-        var vo = Server.Utils.ConfigVO<ZhanMengZiJinVO>.Instance.GetData(idx);
+        var vo = ConfigVO<ZhanMengZiJinVO>.Instance.GetData(idx);
 
         if (vo == null)
         {
@@ -616,7 +616,7 @@ public class FightTeamDonateLogic : TMUIBase
 
         int total = CurrentZiJinCount + XmlDataDic[id].ZiJin;
 
-        var vo = Server.Utils.ConfigVO<ZhanMengJiBieVO>.Instance.GetData(curJuanXianData.BangHuiLvl);
+        var vo = ConfigVO<ZhanMengJiBieVO>.Instance.GetData(curJuanXianData.BangHuiLvl);
 
         // Only the level cap decides the result here. total is computed but not used.
         if (curJuanXianData.BangHuiTotalMoney >= vo.JiJinShangXian)
@@ -917,7 +917,7 @@ public class FightTeamDonateLogic : TMUIBase
 
         // Payload is "roleId:donationId", where donationId 1..3 matches the button and the table
         // row ID.
-        string command = Utils.TMTools.GetStringWithSplitStr(":", GameUIFrameLogic.GetInstance().Net.GetCurrentSession().RoleID.ToString(), id);
+        string command = TMTools.GetStringWithSplitStr(":", GameUIFrameLogic.GetInstance().Net.GetCurrentSession().RoleID.ToString(), id);
 
         GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SPR_BANGHUI_JUAN_XIAN_REQUEST, command);
     }
@@ -939,7 +939,7 @@ public class FightTeamDonateLogic : TMUIBase
         }
 
         // Payload is "roleId:awardId", where awardId 1..3 matches the box.
-        string command = Utils.TMTools.GetStringWithSplitStr(":", GameUIFrameLogic.GetInstance().Net.GetCurrentSession().RoleID.ToString(), awardId);
+        string command = TMTools.GetStringWithSplitStr(":", GameUIFrameLogic.GetInstance().Net.GetCurrentSession().RoleID.ToString(), awardId);
 
         GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SPR_BANGHUI_GET_JUAN_XIAN_AWARD, command);
     }

@@ -1,3 +1,4 @@
+using AldaRix.Common;
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine;
@@ -285,7 +286,7 @@ public class FuLiPartLevelLogic : TMUIBase
 			}
 			label.text = upLevelGifts.level.ToString();
 			label.transform.localPosition = new Vector3(-350f, 37f, 0f);
-			if (TMLocalization.CurLanguage != "zh" && Context.IsDNY)
+			if (TMLocalization.CurLanguage != "zh" && AldaRix.GameEngine.Logic.Context.IsDNY)
 			{
 				label.transform.localPosition = new Vector3(-375f, 20f, 0f);
 			}
@@ -344,7 +345,7 @@ public class FuLiPartLevelLogic : TMUIBase
 				}
 			}
 			label.transform.localPosition = new Vector3(-350f, 30f, 0f);
-			if (TMLocalization.CurLanguage != "zh" && Context.IsDNY)
+			if (TMLocalization.CurLanguage != "zh" && AldaRix.GameEngine.Logic.Context.IsDNY)
 			{
 				label.transform.localPosition = new Vector3(-375f, 20f, 0f);
 				label2.transform.localPosition = new Vector3(-375f, 9f, 0f);

@@ -10,7 +10,7 @@ using Server.Data;
 using System;
 using UnityEngine;
 
-public class GEquipTips : MonoBehaviour
+public partial class GEquipTips : MonoBehaviour
 {
     /// <summary>
     /// Rebuilds the tooltip's action buttons for one item from its owner type, config category and

@@ -9,7 +9,7 @@ using Server.Data;
 using ProtoBuf;
 using System.IO;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network.GameInstance;
+using static AldaRix.GameEngine.Network.GameInstance;
 using DataCenter;
 using ClientDataModule;
 using AldaRix.GameFramework.Logic;

@@ -8,7 +8,7 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.NetWork;
 using AldaRix.GameFramework.Logic;
-using TMTools = AldaRix.GameEngine.TMTools;
+using TMTools = global::TMTools;
 
 /**
  * 文件名：LiXianShouYiUILogic.cs

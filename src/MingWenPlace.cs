@@ -10,7 +10,7 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.NetWork;
-using TMTools = AldaRix.GameEngine.TMTools;
+using TMTools = global::TMTools;
 
 /// <summary>
 /// Marks an inscription slot by PlaceID and holds the goods currently in it.

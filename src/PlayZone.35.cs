@@ -51,7 +51,6 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// This is static, so the award popup delay is shared by every PlayZone instance.
     /// </summary>
     public static bool dealy = false;
-    public ListView<Server.Data.NotifyMsgWithGoodsData> AwardTipsDatas = new ListView<Server.Data.NotifyMsgWithGoodsData>();
 
     #endregion // Member_Property
 

@@ -64,7 +64,7 @@ public partial class PlayZone
 		mNetCommandCallbacks.Add(140, this.COMPTASKRespond);
 		mNetCommandCallbacks.Add(1601, this.GETDAILYTASKREWARDRespond);
 		mNetCommandCallbacks.Add(1602, this.PROCESSAREAEVENTRespond);
-		mNetCommandCallbacks.Add(14006, this.PLAY_BOSS_ANIMATIONResponse);
+		mNetCommandCallbacks.Add(14006, this.PLAYBOSSANIMATIONRespond);
 		mNetCommandCallbacks.Add(1600, this.UPDATEMERLINBOOKRespond);
 		mNetCommandCallbacks.Add(730, this.HOLD_QINGGONGYANRespond);
 		mNetCommandCallbacks.Add(731, this.GET_QINGGONGYANRespond);

@@ -27,15 +27,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// </summary>
     public AskRoleSelect RoleSelectDataEnum;
 
-    public MsgBoxUILogic jiaoyiMsg;
-
     protected bool FirstGetHuoDongData = true;
 
     private FuBenTongGuanData fuBenTongGuanData;
 
     private bool uiVisible = true;
-
-    private MsgBoxUILogic tanHeUI;
 
     private MsgBoxUILogic mAddictionMsgBoxLogic;
 
@@ -242,8 +238,6 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     protected GChildWindow m_ChatBoxWuPinWindow;
 
-    protected GChildWindow m_HuoDongWindow;
-
     protected GChildWindow m_OpenServerActiveWindow;
 
     protected GChildWindow m_JiaoYiSuoWindow;
@@ -264,10 +258,6 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     protected GChildWindow m_ShareWindow;
 
-    protected GChildWindow m_BossTipsWindow;
-
-    protected GBossTips m_BossTipsPart;
-
     protected GChildWindow m_LuolanchengzhanResultWindow;
 
     public GChildWindow adendaWindow;
@@ -275,8 +265,6 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     protected GChildWindow SetSecondPasswordWindow;
 
     protected GChildWindow BuffListWindow;
-
-    private static bool bRefushRoleFace;
 
     public NPCDialogUILogic NpcDialogPart;
 
@@ -348,8 +336,6 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         TMLocalization.Get("STR_CHAKANTANWEI3056"),
         TMLocalization.Get("STR_FASONGYOUJIAN3084")
     };
-
-    public static bool dealy = false;
 
     /// <summary>
     /// This array is parallel to FormatedRoleMenuItemNames and has the same ten IDs as the
@@ -434,8 +420,6 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private long LastShowTouBaoWizardTick = 200L;
 
-    public List<long> ShowTouBaoWizardList = new List<long>();
-
     public List<GoodsData> ShowHeChengWizardList = new List<GoodsData>();
 
     public List<GoodsData> ShowHeChengWizardList2 = new List<GoodsData>();
@@ -448,11 +432,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private long LastUpdateFaceUITicks;
 
-    public ListView<NotifyMsgWithGoodsData> AwardTipsDatas = new ListView<NotifyMsgWithGoodsData>();
-
     private float lastBuyTime;
-
-    protected DispatcherTimer UITimer;
 
     private bool FirstSendPushMessageID = true;
 

@@ -7,6 +7,7 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
 using UIEngine;
+using AldaRix.GameFramework.Logic;
 
 public class ReconnectionUI : TMUIBase
 {

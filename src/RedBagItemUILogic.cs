@@ -16,6 +16,7 @@ using Telnefen.Plugin.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
 using UnityEngine;
+using AldaRix.GameFramework.Logic;
 
 #endregion
 

@@ -1,4 +1,5 @@
 using Server.Data;
+using AldaRix.UIEngine;
 using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;

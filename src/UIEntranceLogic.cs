@@ -6,7 +6,7 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using TMProtocol.TMPackets;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.Network.GameInstance;
+using static AldaRix.GameEngine.Network.GameInstance;
 
 public class UIEntranceLogic : TMUIBase
 {

@@ -10,6 +10,7 @@ using AldaRix.GameEngine;
 using Server.ComponentData;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
+using AldaRix.GameFramework.Logic;
 
 /// <summary>
 /// 王者峡谷逻辑管理器

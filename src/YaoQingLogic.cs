@@ -1,7 +1,7 @@
 using System;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network.GameInstance;
+using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;

@@ -5,7 +5,7 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.NetWork;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using TMTools = AldaRix.GameEngine.TMTools;
+using TMTools = global::TMTools;
 using Server.Data;
 
 namespace AldaRix.GameEngine

@@ -505,7 +505,7 @@ namespace AldaRix.GameEngine
             var forgeLvList = EveryPosForgeLv(true, isOther);
             for (int i = 1; i <= MaxCountCondition; ++i)
             {
-                var obj = GameActivity.ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(i);
+                var obj = ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(i);
                 if (null != obj)
                 {
                     int count = 0;
@@ -544,7 +544,7 @@ namespace AldaRix.GameEngine
         private void setZhuiJiaExtraTips(int level, int count1, int count2)
         {
             var lastBonus = string.Empty;
-            var tmpObj = GameActivity.ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(level);
+            var tmpObj = ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(level);
             if (level == 0)
             {
                 CurrentEffectContent = Global.GetColorStringForNGUIText("ffffff", TMLocalization.Get("STR_Common_None"));//无
@@ -571,7 +571,7 @@ namespace AldaRix.GameEngine
 
             var nextBonus = string.Empty;
             level += 1;
-            tmpObj = GameActivity.ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(level);
+            tmpObj = ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(level);
             if (null != tmpObj)
             {
                 nextBonus = tmpObj.Show_Value;

@@ -10,7 +10,7 @@ using AldaRix.Network;
 using Server.Data;
 using System;
 using System.Collections.Generic;
-using AldaRix.GameEngine.Network.GameInstance;
+using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.NetworkPacket.GameInstance;
 using AldaRix.UIEngine;
 using TMAudio;

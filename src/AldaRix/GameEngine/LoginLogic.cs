@@ -3,7 +3,7 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.GameInstance;
+using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameEngine.Network.Protocol;
 using AldaRix.GameEngine.Network.Tools;
 using AldaRix.GameEngine.Scene;

@@ -34,8 +34,6 @@ using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-namespace AldaRix.GameEngine
-{
     public partial class PlayZone : BasePlayZone , ISystemHelpPart
     {
         public void InitHintQueueIcon()
@@ -204,4 +202,3 @@ namespace AldaRix.GameEngine
             SystemHelpPart.ShowHintTextNoTarget(true, _activityVo.StartTips, _activityVo.TipsLastTime);
         }
     }
-}

@@ -50,14 +50,12 @@ using Envision.Manager;
 using Framework4Mellalia;
 using Server;
 
-namespace AldaRix.GameEngine.Logic
-{
     public partial class PlayZone : BasePlayZone ,ISystemHelpPart
     {
         /// <summary>
         /// 需要查看头保详情的装备的DBID列表
         /// </summary>
-        public List<long> ShowTouBaoWizardList;
+        public List<long> ShowTouBaoWizardList = new List<long>();
 
         /// <summary>
         /// Routes a kill-target update to the panel for the current scene kind. Fields are task ID,
@@ -708,4 +706,3 @@ namespace AldaRix.GameEngine.Logic
         {
         }
     }
-}

@@ -49,7 +49,7 @@ namespace AldaRix.GameEngine.Network
 					                      {
 						RemoteEndPoint = client.GetRemoteEndPoint(),
 						Error = "Success",
-						NetSocketType = (EnumSocketType)EnumSocketType.Tcp,
+						NetSocketType = (int)EnumSocketType.Tcp,
 						CmdID = nID,
 						objectData = unmarshalFun(data , 0 ,count)
 						//接收方解析后调用回调函数抛出去
@@ -64,7 +64,7 @@ namespace AldaRix.GameEngine.Network
 					                      {
 						RemoteEndPoint = client.GetRemoteEndPoint(),
 						Error = "Success",
-						NetSocketType = (EnumSocketType)EnumSocketType.Tcp,
+						NetSocketType = (int)EnumSocketType.Tcp,
 						CmdID = nID,
 						fields = strParams,
 						bytesData = src,
@@ -81,7 +81,7 @@ namespace AldaRix.GameEngine.Network
 				                      {
 					RemoteEndPoint = client.GetRemoteEndPoint(),
 					Error = "Success",
-					NetSocketType = (EnumSocketType)EnumSocketType.Tcp,
+					NetSocketType = (int)EnumSocketType.Tcp,
 					CmdID = nID,
 					fields = strParams,
 					bytesData = src,

@@ -18,8 +18,7 @@ using NetCodec;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 
-namespace AldaRix.GameFramework.Logic
-{
+using AldaRix.GameFramework.Logic;
     public partial class PlayZone : BasePlayZone, ISystemHelpPart 
     {
        private void CMD_SPR_MingWenQiangHua_Reapond(MUSocketConnectEventArgs e)
@@ -667,4 +666,3 @@ namespace AldaRix.GameFramework.Logic
             }
         }
     }
-}

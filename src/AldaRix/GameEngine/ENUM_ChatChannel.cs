@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace AldaRix.GameEngine
+{
+    public enum ENUM_ChatChannel
+    {
+    }
+}

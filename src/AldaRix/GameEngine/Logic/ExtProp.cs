@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace AldaRix.GameEngine.Logic
+{
+    public enum ExtProp
+    {
+    }
+}

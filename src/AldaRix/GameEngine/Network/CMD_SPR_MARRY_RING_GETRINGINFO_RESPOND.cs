@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace AldaRix.GameEngine.Network
+{
+    [ProtoContract]
+    public class CMD_SPR_MARRY_RING_GETRINGINFO_RESPOND
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using AldaRix.Common;
+using Mellalia.Xml;
+
+public class AngelTempleVO : TableVO
+{
+    public int BossID;
+
+    public override void CopyFrom(XElement xml)
+    {
+        base.CopyFrom(xml);
+        xml.ParseInt("BossID", ref BossID);
+    }
+}

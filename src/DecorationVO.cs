@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using AldaRix.Common;
+using Mellalia.Xml;
+
+public class DecorationVO : TableVO
+{
+    public int HangPos;
+    public bool Limit;
+    public string ResName;
+    public string Sound;
+    public int StartTime;
+
+    public override void CopyFrom(XElement xml)
+    {
+        base.CopyFrom(xml);
+        xml.ParseStr("Sound", ref Sound);
+        Limit = xml.GetAttributeInt("Limit", 0) != 0;
+        xml.ParseInt("HangPos", ref HangPos);
+        xml.ParseStr("ResName", ref ResName);
+        xml.ParseInt("StartTime", ref StartTime);
+    }
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using AldaRix.Common;
+using Mellalia.Xml;
+
+public class DivinityVO : TableVO
+{
+    public string Icon;
+    public string Name;
+    public string RoleProperty;
+
+    public override void CopyFrom(XElement xml)
+    {
+        base.CopyFrom(xml);
+        xml.ParseStr("Icon", ref Icon);
+        xml.ParseStr("Name", ref Name);
+        xml.ParseStr("RoleProperty", ref RoleProperty);
+
+        Name = TMLocalization.Get(Name);
+    }
+}

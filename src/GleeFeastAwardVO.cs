@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using AldaRix.Common;
+using Mellalia.Xml;
+
+public class GleeFeastAwardVO : TableVO
+{
+    public string BeginTime;
+    public int ConductBindJinBi;
+    public int MapCode;
+    public int NPCID;
+    public string OverTime;
+    public int Picture;
+    public int SumNum;
+    public int X;
+    public int Y;
+    public int ZhanGongAward;
+
+    public override void CopyFrom(XElement xml)
+    {
+        base.CopyFrom(xml);
+        xml.ParseStr("BeginTime", ref BeginTime);
+        xml.ParseInt("ConductBindJinBi", ref ConductBindJinBi);
+        xml.ParseInt("MapCode", ref MapCode);
+        xml.ParseInt("NPCID", ref NPCID);
+        xml.ParseStr("OverTime", ref OverTime);
+        xml.ParseInt("Picture", ref Picture);
+        xml.ParseInt("SumNum", ref SumNum);
+        xml.ParseInt("X", ref X);
+        xml.ParseInt("Y", ref Y);
+        xml.ParseInt("ZhanGongAward", ref ZhanGongAward);
+    }
+}

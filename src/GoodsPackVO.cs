@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using AldaRix.Common;
+using Mellalia.Xml;
+
+public class GoodsPackVO : TableVO
+{
+    public string Item;
+
+    public override void CopyFrom(XElement xml)
+    {
+        base.CopyFrom(xml);
+        xml.ParseStr("Item", ref Item);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace Mellalia.Contract.Data
+{
+    public static class ErrCode_TTOO
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using AldaRix.Common;
+using Mellalia.Xml;
+
+public class MuVipVO : TableVO
+{
+    public int NeedExp;
+
+    public override void CopyFrom(XElement xml)
+    {
+        base.CopyFrom(xml);
+        xml.ParseInt("NeedExp", ref NeedExp);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace Server.Tools
+{
+    public static class DataHelper
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace Share.Protocol
+{
+    public enum AddFriendResult
+    {
+    }
+}

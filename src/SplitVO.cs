@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using AldaRix.Common;
+using Mellalia.Xml;
+
+public class SplitVO : TableVO
+{
+    public string PieceNum;
+
+    public override void CopyFrom(XElement xml)
+    {
+        base.CopyFrom(xml);
+        xml.ParseStr("PieceNum", ref PieceNum);
+    }
+}

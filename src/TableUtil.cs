@@ -1,0 +1,6 @@
+using AldaRix.Common;
+using Mellalia.Xml;
+
+public static class TableUtil
+{
+}

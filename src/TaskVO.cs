@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using AldaRix.Common;
+using Mellalia.Xml;
+
+public class TaskVO : TableVO
+{
+    public int DestNPC;
+    public int FinishCG;
+    public int LimitLevel;
+    public int NextTask;
+    public string PropsName1;
+    public string PubEndTime;
+    public string PubStartTime;
+    public int SourceNPC;
+    public int StartCG;
+    public int Taketime;
+    public int TargetMapCode1;
+    public int TargetNPC1;
+    public string TargetPos1;
+    public int TargetType1;
+    public int TaskClass;
+    public int Teleports;
+    public string Title;
+
+    public override void CopyFrom(XElement xml)
+    {
+        base.CopyFrom(xml);
+        xml.ParseInt("LimitLevel", ref LimitLevel);
+        xml.ParseInt("DestNPC", ref DestNPC);
+        xml.ParseInt("FinishCG", ref FinishCG);
+        xml.ParseInt("NextTask", ref NextTask);
+        xml.ParseStr("PropsName1", ref PropsName1);
+        xml.ParseStr("PubEndTime", ref PubEndTime);
+        xml.ParseStr("PubStartTime", ref PubStartTime);
+        xml.ParseInt("SourceNPC", ref SourceNPC);
+        xml.ParseInt("StartCG", ref StartCG);
+        xml.ParseInt("Taketime", ref Taketime);
+        xml.ParseInt("TargetMapCode1", ref TargetMapCode1);
+        xml.ParseInt("TargetNPC1", ref TargetNPC1);
+        xml.ParseStr("TargetPos1", ref TargetPos1);
+        xml.ParseInt("TargetType1", ref TargetType1);
+        xml.ParseInt("TaskClass", ref TaskClass);
+        xml.ParseInt("Teleports", ref Teleports);
+        xml.ParseStr("Title", ref Title);
+
+        PropsName1 = TMLocalization.Get(PropsName1);
+        Title = TMLocalization.Get(Title);
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+using System.Collections.Generic;
+using ProtoBuf;
+
+[ProtoContract]
+public class WarBroadcastData
+{
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using AldaRix.Common;
+using Mellalia.Xml;
+
+public class WeddingReceptionVO : TableVO
+{
+    public int ActivityID;
+    public int CostNum;
+    public int CostType;
+    public int MapID;
+    public int NPCID;
+    public string OtherEndTime;
+    public string OtherStartTime;
+    public string RegistrationEndTime;
+    public string RegistrationStartTime;
+    public int TotalParticipation;
+    public int XCoordinate;
+    public int YCoordinate;
+
+    public override void CopyFrom(XElement xml)
+    {
+        base.CopyFrom(xml);
+        xml.ParseInt("ActivityID", ref ActivityID);
+        xml.ParseInt("CostNum", ref CostNum);
+        xml.ParseInt("CostType", ref CostType);
+        xml.ParseInt("MapID", ref MapID);
+        xml.ParseInt("NPCID", ref NPCID);
+        xml.ParseStr("OtherEndTime", ref OtherEndTime);
+        xml.ParseStr("OtherStartTime", ref OtherStartTime);
+        xml.ParseStr("RegistrationEndTime", ref RegistrationEndTime);
+        xml.ParseStr("RegistrationStartTime", ref RegistrationStartTime);
+        xml.ParseInt("TotalParticipation", ref TotalParticipation);
+        xml.ParseInt("XCoordinate", ref XCoordinate);
+        xml.ParseInt("YCoordinate", ref YCoordinate);
+    }
+
+    public static DictionaryView<int, WeddingReceptionVO>.Enumerator GetEnumrator()
+    {
+        return ConfigVO<WeddingReceptionVO>.Instance.GetData().GetEnumerator();
+    }
+}

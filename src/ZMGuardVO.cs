@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using AldaRix.Common;
+using Mellalia.Xml;
+
+public class ZMGuardVO : TableVO
+{
+    public string Name;
+
+    public override void CopyFrom(XElement xml)
+    {
+        base.CopyFrom(xml);
+        xml.ParseStr("Name", ref Name);
+
+        Name = TMLocalization.Get(Name);
+    }
+}

@@ -1,0 +1,356 @@
+// Stand-in for the engine (UnityEngine): WWW and WWWForm. Requests are real: http(s) through
+// System.Net.Http, file:// (or a plain path) read from disk. A coroutine yielding a WWW waits until it is done.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    /// <summary>The shared transfer behind WWW and UnityWebRequest.</summary>
+    internal sealed class WebTransfer
+    {
+        private static readonly HttpClient s_Client = CreateClient();
+
+        internal byte[] Data = new byte[0];
+        internal long ResponseCode;
+        internal string Error;
+        internal bool NetworkError;
+        internal Dictionary<string, string> ResponseHeaders = new Dictionary<string, string>();
+        internal Task Task;
+
+        private static HttpClient CreateClient()
+        {
+            HttpClient client = new HttpClient();
+            client.Timeout = Timeout.InfiniteTimeSpan;
+            return client;
+        }
+
+        internal bool IsDone
+        {
+            get { return Task != null && Task.IsCompleted; }
+        }
+
+        internal static WebTransfer Start(string url, string method, byte[] body, Dictionary<string, string> headers, int timeoutSeconds)
+        {
+            WebTransfer t = new WebTransfer();
+            t.Task = Task.Run(() => t.Run(url, method, body, headers, timeoutSeconds));
+            return t;
+        }
+
+        private async Task Run(string url, string method, byte[] body, Dictionary<string, string> headers, int timeoutSeconds)
+        {
+            try
+            {
+                Uri uri;
+                if (url == null)
+                {
+                    throw new ArgumentException("URL is null");
+                }
+                if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || uri.IsFile)
+                {
+                    string path = uri != null && uri.IsFile ? uri.LocalPath : url;
+                    if (!File.Exists(path))
+                    {
+                        NetworkError = true;
+                        Error = "Couldn't open file " + path;
+                        return;
+                    }
+                    Data = File.ReadAllBytes(path);
+                    ResponseCode = 200;
+                    return;
+                }
+                using (HttpRequestMessage request = new HttpRequestMessage(new HttpMethod(method), uri))
+                {
+                    if (body != null)
+                    {
+                        request.Content = new ByteArrayContent(body);
+                    }
+                    if (headers != null)
+                    {
+                        foreach (KeyValuePair<string, string> kv in headers)
+                        {
+                            if (string.Equals(kv.Key, "Content-Length", StringComparison.OrdinalIgnoreCase))
+                            {
+                                continue;
+                            }
+                            if (!request.Headers.TryAddWithoutValidation(kv.Key, kv.Value) && request.Content != null)
+                            {
+                                request.Content.Headers.Remove(kv.Key);
+                                request.Content.Headers.TryAddWithoutValidation(kv.Key, kv.Value);
+                            }
+                        }
+                    }
+                    using (CancellationTokenSource cts = new CancellationTokenSource())
+                    {
+                        if (timeoutSeconds > 0)
+                        {
+                            cts.CancelAfter(TimeSpan.FromSeconds(timeoutSeconds));
+                        }
+                        using (HttpResponseMessage response = await s_Client.SendAsync(request, cts.Token).ConfigureAwait(false))
+                        {
+                            ResponseCode = (long)response.StatusCode;
+                            foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers)
+                            {
+                                ResponseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+                            }
+                            foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers)
+                            {
+                                ResponseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+                            }
+                            Data = await response.Content.ReadAsByteArrayAsync(cts.Token).ConfigureAwait(false);
+                            if (!response.IsSuccessStatusCode)
+                            {
+                                Error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                            }
+                        }
+                    }
+                }
+            }
+            catch (OperationCanceledException)
+            {
+                NetworkError = true;
+                Error = "Request timeout";
+            }
+            catch (Exception e)
+            {
+                NetworkError = true;
+                Error = e.InnerException != null ? e.InnerException.Message : e.Message;
+            }
+        }
+
+        internal static string DecodeText(byte[] data)
+        {
+            if (data == null)
+            {
+                return "";
+            }
+            int start = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
+            return Encoding.UTF8.GetString(data, start, data.Length - start);
+        }
+    }
+
+    public sealed class WWW : CustomYieldInstruction, IDisposable
+    {
+        private readonly string m_Url;
+        private readonly WebTransfer m_Transfer;
+        private AssetBundle m_AssetBundle;
+
+        public WWW(string url)
+        {
+            m_Url = url;
+            m_Transfer = WebTransfer.Start(url, "GET", null, null, 0);
+        }
+
+        public WWW(string url, WWWForm form)
+        {
+            m_Url = url;
+            m_Transfer = WebTransfer.Start(url, "POST", form.data, form.headers, 0);
+        }
+
+        public WWW(string url, byte[] postData)
+        {
+            m_Url = url;
+            Dictionary<string, string> headers = new Dictionary<string, string>();
+            headers["Content-Type"] = "application/x-www-form-urlencoded";
+            m_Transfer = WebTransfer.Start(url, postData == null ? "GET" : "POST", postData, headers, 0);
+        }
+
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            m_Url = url;
+            m_Transfer = WebTransfer.Start(url, postData == null ? "GET" : "POST", postData, headers, 0);
+        }
+
+        /// <summary>Downloads the bundle (no cache here: every call downloads).</summary>
+        public static WWW LoadFromCacheOrDownload(string url, int version)
+        {
+            return new WWW(url);
+        }
+
+        public string url
+        {
+            get { return m_Url; }
+        }
+
+        public bool isDone
+        {
+            get { return m_Transfer.IsDone; }
+        }
+
+        public override bool keepWaiting
+        {
+            get { return !m_Transfer.IsDone; }
+        }
+
+        public float progress
+        {
+            get { return m_Transfer.IsDone ? 1f : 0f; }
+        }
+
+        /// <summary>Null while running or on success; the failure text otherwise.</summary>
+        public string error
+        {
+            get { return m_Transfer.IsDone ? m_Transfer.Error : null; }
+        }
+
+        public byte[] bytes
+        {
+            get { return m_Transfer.IsDone ? m_Transfer.Data : new byte[0]; }
+        }
+
+        public int bytesDownloaded
+        {
+            get { return bytes.Length; }
+        }
+
+        public string text
+        {
+            get { return m_Transfer.IsDone ? WebTransfer.DecodeText(m_Transfer.Data) : ""; }
+        }
+
+        public Dictionary<string, string> responseHeaders
+        {
+            get { return m_Transfer.IsDone ? m_Transfer.ResponseHeaders : new Dictionary<string, string>(); }
+        }
+
+        /// <summary>A new texture holding the downloaded image (its size read from the image header).</summary>
+        public Texture2D texture
+        {
+            get
+            {
+                Texture2D tex = new Texture2D(2, 2);
+                if (m_Transfer.IsDone && m_Transfer.Data.Length > 0)
+                {
+                    tex.LoadImage(m_Transfer.Data);
+                }
+                return tex;
+            }
+        }
+
+        public Texture2D textureNonReadable
+        {
+            get { return texture; }
+        }
+
+        /// <summary>A bundle standing for the download (null while running or when it failed).</summary>
+        public AssetBundle assetBundle
+        {
+            get
+            {
+                if (!m_Transfer.IsDone || m_Transfer.Error != null)
+                {
+                    return null;
+                }
+                if (m_AssetBundle == null)
+                {
+                    m_AssetBundle = AssetBundle.ForDownload(m_Url);
+                }
+                return m_AssetBundle;
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+
+        public static string EscapeURL(string s)
+        {
+            return Uri.EscapeDataString(s);
+        }
+
+        public static string UnEscapeURL(string s)
+        {
+            return Uri.UnescapeDataString(s.Replace('+', ' '));
+        }
+    }
+
+    /// <summary>Form fields sent url-encoded (multipart when binary data is added).</summary>
+    public sealed class WWWForm
+    {
+        private readonly List<string> m_Names = new List<string>();
+        private readonly List<byte[]> m_Values = new List<byte[]>();
+        private readonly List<string> m_FileNames = new List<string>();
+        private readonly List<string> m_Types = new List<string>();
+        private readonly string m_Boundary = "----UnityBoundary" + Guid.NewGuid().ToString("N");
+        private bool m_Multipart;
+
+        public void AddField(string fieldName, string value)
+        {
+            AddEntry(fieldName, Encoding.UTF8.GetBytes(value ?? ""), null, "text/plain; charset=utf-8");
+        }
+
+        public void AddField(string fieldName, int i)
+        {
+            AddField(fieldName, i.ToString());
+        }
+
+        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
+        {
+            m_Multipart = true;
+            AddEntry(fieldName, contents, fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream");
+        }
+
+        public void AddBinaryData(string fieldName, byte[] contents)
+        {
+            AddBinaryData(fieldName, contents, null, null);
+        }
+
+        private void AddEntry(string name, byte[] value, string fileName, string type)
+        {
+            m_Names.Add(name);
+            m_Values.Add(value);
+            m_FileNames.Add(fileName);
+            m_Types.Add(type);
+        }
+
+        public Dictionary<string, string> headers
+        {
+            get
+            {
+                Dictionary<string, string> h = new Dictionary<string, string>();
+                h["Content-Type"] = m_Multipart ? "multipart/form-data; boundary=\"" + m_Boundary + "\"" : "application/x-www-form-urlencoded";
+                return h;
+            }
+        }
+
+        public byte[] data
+        {
+            get
+            {
+                MemoryStream ms = new MemoryStream();
+                if (!m_Multipart)
+                {
+                    for (int i = 0; i < m_Names.Count; i++)
+                    {
+                        string part = (i > 0 ? "&" : "") + Uri.EscapeDataString(m_Names[i]) + "=" + Uri.EscapeDataString(Encoding.UTF8.GetString(m_Values[i]));
+                        byte[] b = Encoding.ASCII.GetBytes(part);
+                        ms.Write(b, 0, b.Length);
+                    }
+                    return ms.ToArray();
+                }
+                for (int i = 0; i < m_Names.Count; i++)
+                {
+                    StringBuilder sb = new StringBuilder();
+                    sb.Append("--").Append(m_Boundary).Append("\r\n");
+                    sb.Append("Content-Disposition: form-data; name=\"").Append(m_Names[i]).Append('"');
+                    if (m_FileNames[i] != null)
+                    {
+                        sb.Append("; filename=\"").Append(m_FileNames[i]).Append('"');
+                    }
+                    sb.Append("\r\nContent-Type: ").Append(m_Types[i]).Append("\r\n\r\n");
+                    byte[] head = Encoding.UTF8.GetBytes(sb.ToString());
+                    ms.Write(head, 0, head.Length);
+                    ms.Write(m_Values[i], 0, m_Values[i].Length);
+                    ms.Write(new byte[] { 13, 10 }, 0, 2);
+                }
+                byte[] end = Encoding.ASCII.GetBytes("--" + m_Boundary + "--\r\n");
+                ms.Write(end, 0, end.Length);
+                return ms.ToArray();
+            }
+        }
+    }
+}

@@ -7,9 +7,7 @@ public class BaoZangDuiHuanVO : TableVO
     public int BaoZangType;
     public string DuiHuanItem;
     public string TypeTitle;
-
     public int[] NeedJiFen = new int[0];
-
     public int[] LimitTime = new int[0];
 
     public override void CopyFrom(XElement xml)

@@ -8,9 +8,7 @@ public class DuiHuanMountsVO : TableVO
     public string OnHorseIdleUnder;
     public string OnHorseIdleUper;
     public string ProPerty;
-
     public int Level;
-
     public int IsSkin;
 
     public override void CopyFrom(XElement xml)

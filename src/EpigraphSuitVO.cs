@@ -5,7 +5,6 @@ using Mellalia.Xml;
 public class EpigraphSuitVO : TableVO
 {
     public string SuitName;
-
     public int SuitId;
 
     public override void CopyFrom(XElement xml)

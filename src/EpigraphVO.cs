@@ -5,9 +5,7 @@ using Mellalia.Xml;
 public class EpigraphVO : TableVO
 {
     public int MWType;
-
     public int GoodsID;
-
     public int JinJieID;
 
     public override void CopyFrom(XElement xml)

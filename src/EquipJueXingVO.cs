@@ -5,7 +5,6 @@ using Mellalia.Xml;
 public class EquipJueXingVO : TableVO
 {
     public int ShenGeLimit;
-
     public double Rate;
 
     public override void CopyFrom(XElement xml)

@@ -8,7 +8,6 @@ public class EquipSuitVO : TableVO
     public string Name;
     public string Property;
     public int SuitNameType;
-
     public int SuitGroup;
 
     public override void CopyFrom(XElement xml)

@@ -8,7 +8,6 @@ public class FuLiLevelVO : TableVO
     public int level;
     public int occupation;
     public int shenge;
-
     public string AwardGoods;
 
     public override void CopyFrom(XElement xml)

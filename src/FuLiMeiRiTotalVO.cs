@@ -6,7 +6,6 @@ using Mellalia.Xml;
 public class FuLiMeiRiTotalVO : TableVO
 {
     public int totalSignInCount;
-
     public string AwardGoods;
 
     public override void CopyFrom(XElement xml)

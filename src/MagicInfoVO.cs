@@ -26,9 +26,7 @@ public class MagicInfoVO : TableVO
     public int SkillType;
     public string TargetDecoration;
     public int Uifx;
-
     public int ToOccupation;
-
     public int ManuLearn;
 
     public override void CopyFrom(XElement xml)

@@ -16,9 +16,7 @@ public class MonsterVO : TableVO
     public string SName;
     public string SkillIDs;
     public int[] XueTiaoType;
-
     public int CanAttack;
-
     public int CanSelect;
 
     public override void CopyFrom(XElement xml)

@@ -12,7 +12,6 @@ public class NPCInfoVO : TableVO
     public int ObstacleY;
     public string ResName;
     public string SName;
-
     public float Scale;
 
     public override void CopyFrom(XElement xml)

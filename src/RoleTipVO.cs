@@ -10,7 +10,6 @@ public class RoleTipVO : TableVO
     public int Show;
     public int Type;
     public string ZiDuan;
-
     public int ParentID;
 
     public override void CopyFrom(XElement xml)

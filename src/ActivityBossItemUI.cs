@@ -1,5 +1,6 @@
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Tool;
 using AldaRix.GameEngine;
 using Well.AssetBundles;

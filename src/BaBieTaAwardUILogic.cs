@@ -232,8 +232,8 @@ public class BaBieTaAwardUILogic : TMUIBase
     }
 
     /// <summary>
-    /// Items are pooled: an inactive item is reused before a new child of the template is made, so
-    /// the list only grows.
+    /// Items are pooled: an inactive item is reused before a new copy of the template is made under
+    /// the grid, so the list only grows.
     /// </summary>
     private GameObject GetItem()
     {
@@ -246,7 +246,7 @@ public class BaBieTaAwardUILogic : TMUIBase
                 return m_ItemList[i];
             }
         }
-        go = NGUITools.AddChild(m_Item, m_Grid);
+        go = NGUITools.AddChild(m_Grid.gameObject, m_Item);
         m_ItemList.Add(go);
         return go;
     }

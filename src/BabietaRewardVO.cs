@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 

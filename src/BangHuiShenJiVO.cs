@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 
@@ -13,7 +12,6 @@ public class BangHuiShenJiVO : TableVO
         xml.ParseStr("FlagName", ref FlagName);
         xml.ParseStr("ShengJiZiJin", ref ShengJiZiJin);
 
-        FlagName = TMLocalization.Get(FlagName);
     }
 
     public static ListView<BangHuiShenJiVO> GetAllData()

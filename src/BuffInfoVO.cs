@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using AldaRix.Common;
-using AldaRix.Common.ExternalAssets;
 using AldaRix.GameEngine.Logic;
-using AldaRix.Util;
 using Server.Tools;
 using AldaRix.GameEngine.Network;
 
-using AldaRix.Tools.AI;
 using Server;
-using Server.Tools.SDK.Http;
 using Server.Protocol;
 using Server.Data;
 

@@ -14,6 +14,7 @@ using AldaRix.GameFramework.Text;
 using AldaRix.UIEngine;
 using Server;
 using Server.Common;
+using Server.Data;
 using UnityEngine;
 
 /// <summary>

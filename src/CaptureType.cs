@@ -3,4 +3,5 @@ using System.Collections.Generic;
 
 public enum CaptureType
 {
+    LiveAndPhoto
 }

@@ -82,7 +82,7 @@ public partial class ChatUILogic : TMUIBase
         this.m_TextList.enabled = false;
         this.m_TextList.transform.localPosition = new Vector3(-250f, 225f, 0f);
         this.m_Panel.ResetPosition();
-        base.StartRolling();
+        StartRolling();
     }
 
     private void UnLockUpdateChatContext(List<ChatMsg> msgList = null)

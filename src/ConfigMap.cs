@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
 using Mellalia.Xml;

@@ -20,6 +20,11 @@ public class ConfigVO<T> where T : TableVO, new()
 
     private string m_TableName;
 
+    /// <summary>
+    /// 读表时的资源目录；目录换了就重新读
+    /// </summary>
+    private string m_ResRoot;
+
     private DictionaryView<int, T> m_Datas = new DictionaryView<int, T>();
 
     /// <summary>
@@ -31,7 +36,7 @@ public class ConfigVO<T> where T : TableVO, new()
     {
         get
         {
-            if (m_Instance == null)
+            if (m_Instance == null || m_Instance.m_ResRoot != XmlManager.GameResRoot)
             {
                 m_Instance = new ConfigVO<T>(GetDefaultTableName());
             }
@@ -46,7 +51,7 @@ public class ConfigVO<T> where T : TableVO, new()
     public static ConfigVO<T> GetInstance(string tableName)
     {
         ConfigVO<T> config = null;
-        if (!m_NamedInstances.TryGetValue(tableName, out config))
+        if (!m_NamedInstances.TryGetValue(tableName, out config) || config.m_ResRoot != XmlManager.GameResRoot)
         {
             config = new ConfigVO<T>(tableName);
             m_NamedInstances[tableName] = config;
@@ -83,6 +88,7 @@ public class ConfigVO<T> where T : TableVO, new()
 
     private void Load()
     {
+        m_ResRoot = XmlManager.GameResRoot;
         XElement xml = XmlManager.GetGameResXml(string.Format("Config/{0}.xml", m_TableName));
         if (xml == null)
         {

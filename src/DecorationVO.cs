@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class DecorationVO : TableVO
@@ -9,10 +7,12 @@ public class DecorationVO : TableVO
     public string ResName;
     public string Sound;
     public int StartTime;
+    public float Duration;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseFloat("Duration", ref Duration);
         xml.ParseStr("Sound", ref Sound);
         Limit = xml.GetAttributeInt("Limit", 0) != 0;
         xml.ParseInt("HangPos", ref HangPos);

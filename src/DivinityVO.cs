@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class DivinityVO : TableVO
@@ -7,10 +5,13 @@ public class DivinityVO : TableVO
     public string Icon;
     public string Name;
     public string RoleProperty;
+    public string Description;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseStr("Description", ref Description);
+        Description = TMLocalization.Get(Description);
         xml.ParseStr("Icon", ref Icon);
         xml.ParseStr("Name", ref Name);
         xml.ParseStr("RoleProperty", ref RoleProperty);

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class EquipJueXingVO : TableVO

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 
@@ -22,10 +21,12 @@ public class FuBenVO : TableVO
     public int TimesID;
     public int UpCopyID;
     public int ZhanLi;
+    public int FinishCG;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseInt("FinishCG", ref FinishCG);
         xml.ParseInt("ZhanLi", ref ZhanLi);
         xml.ParseInt("FuBenLevel", ref FuBenLevel);
         xml.ParseStr("CopyName", ref CopyName);

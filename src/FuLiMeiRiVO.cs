@@ -1,6 +1,4 @@
 using Server.Data;
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class FuLiMeiRiVO : TableVO

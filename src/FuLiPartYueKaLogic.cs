@@ -343,7 +343,7 @@ public class FuLiPartYueKaLogic : TMUIBase
             UIEventListener.Get(itemList[index].gameObject).onClick = (s) => {
                 // Clicks are ignored while the panel is still moving, so taps during a drag do not
                 // start a second move.
-                if (dragPanel != null  && (dragPanel.panelState != UIDragScrollView.PanelState.Normal))
+                if (dragPanel != null  && (dragPanel.panelState != VerticleDragPanel.PanelState.None))
                     return;
                 if(dragPanel!=null && posAngel.ContainsKey(index))
                 dragPanel.MoveToTarget(new Vector3(0, 0, posAngel[index]), 0.2f);

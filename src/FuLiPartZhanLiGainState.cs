@@ -3,4 +3,6 @@ using System.Collections.Generic;
 
 public enum FuLiPartZhanLiGainState
 {
+    CanNotGain,
+    Gained
 }

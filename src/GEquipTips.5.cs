@@ -234,7 +234,7 @@ public partial class GEquipTips : MonoBehaviour
         // EquipLucky must split into exactly three comma-separated parts. The first is a RoleTipVO
         // ID and the second the displayed value; the third is not read here. int.Parse and
         // float.Parse throw on non-numeric parts.
-        string paramValue = GCGame.Table.ConfigSystemParam.GetSystemParamByName("EquipLucky",true);
+        string paramValue = ConfigSystemParam.GetSystemParamByName("EquipLucky",true);
 
         if (string.IsNullOrEmpty(paramValue))
             return result;
@@ -510,7 +510,7 @@ public partial class GEquipTips : MonoBehaviour
                     color = suitCount < voCount ? "8e8e8f" : "cea76b";
                     numcolor = suitCount < voCount ? "8e8e8f" : "cea76b";
                     // The tier heading is added for every property entry, not once per tier.
-                    result += Global.GetColorStringForNGUIText(color, Global.GetLang(string.Format(GCGame.TMLocalization.Get("STR_JIAN103"), voCount)));
+                    result += Global.GetColorStringForNGUIText(color, Global.GetLang(string.Format(TMLocalization.Get("STR_JIAN103"), voCount)));
                     RoleTipVO rvo = RoleTipVO.GetVoByZiDuan(kv[0]);
                     if (rvo != null)
                     {

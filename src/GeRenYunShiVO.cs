@@ -1,17 +1,15 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class GeRenYunShiVO : TableVO
 {
     public string Name;
-    public string PinZhi;
+    public int PinZhi;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseInt("PinZhi", ref PinZhi);
         xml.ParseStr("Name", ref Name);
-        xml.ParseStr("PinZhi", ref PinZhi);
 
         Name = TMLocalization.Get(Name);
     }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class GleeFeastAwardVO : TableVO
@@ -9,7 +7,7 @@ public class GleeFeastAwardVO : TableVO
     public int MapCode;
     public int NPCID;
     public string OverTime;
-    public int Picture;
+    public string Picture;
     public int SumNum;
     public int X;
     public int Y;
@@ -18,12 +16,12 @@ public class GleeFeastAwardVO : TableVO
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseStr("Picture", ref Picture);
         xml.ParseStr("BeginTime", ref BeginTime);
         xml.ParseInt("ConductBindJinBi", ref ConductBindJinBi);
         xml.ParseInt("MapCode", ref MapCode);
         xml.ParseInt("NPCID", ref NPCID);
         xml.ParseStr("OverTime", ref OverTime);
-        xml.ParseInt("Picture", ref Picture);
         xml.ParseInt("SumNum", ref SumNum);
         xml.ParseInt("X", ref X);
         xml.ParseInt("Y", ref Y);

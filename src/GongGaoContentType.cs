@@ -3,4 +3,7 @@ using System.Collections.Generic;
 
 public enum GongGaoContentType
 {
+    Character,
+    Picture,
+    None
 }

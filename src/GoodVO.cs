@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 /// <summary>
@@ -124,6 +122,7 @@ public class GoodVO : TableVO
 
         Description = TMLocalization.Get(Description);
         SuitName = TMLocalization.Get(SuitName);
+        SuitStory = TMLocalization.Get(SuitStory);
         TitleZh = Title;
         Title = TMLocalization.Get(Title);
     }

@@ -1,4 +1,3 @@
-using AldaRix.Common;
 using Mellalia.Xml;
 
 /// <summary>

@@ -3,4 +3,12 @@ using System.Collections.Generic;
 
 public enum GoodsQuality
 {
+    Green,
+    Blue,
+    Purple,
+    Orange,
+    Red,
+    White,
+    CheMin,
+    LiangBai
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class GoodsSpiritVO : TableVO
@@ -9,5 +7,13 @@ public class GoodsSpiritVO : TableVO
     {
         base.CopyFrom(xml);
 
+    }
+
+    /// <summary>
+    /// 这个物品在器灵表里（按物品 ID）
+    /// </summary>
+    public static bool IsSpirtGoods(int goodsID)
+    {
+        return ConfigVO<GoodsSpiritVO>.Instance.GetData(goodsID) != null;
     }
 }

@@ -1,10 +1,12 @@
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class HolyShieldVO : TableVO
 {
+    public long ShieldHP;
+
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        ShieldHP = xml.GetAttributeLong("ShieldHP", ShieldHP);
     }
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class JingLianShuXingVO : TableVO
@@ -18,5 +16,10 @@ public class JingLianShuXingVO : TableVO
         xml.ParseInt("NeedJinBi", ref NeedJinBi);
         xml.ParseInt("NeedZuanShi", ref NeedZuanShi);
         xml.ParseStr("ZuanShiShuXing", ref ZuanShiShuXing);
+    }
+
+    public static JingLianShuXingVO GetJingLianShuXingVO(int id)
+    {
+        return ConfigVO<JingLianShuXingVO>.Instance.GetData(id);
     }
 }

@@ -1,15 +1,14 @@
-using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 
 public class KuaFuZhanDuanWeiVO : TableVO
 {
-    public int Icon;
+    public string Icon;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
-        xml.ParseInt("Icon", ref Icon);
+        xml.ParseStr("Icon", ref Icon);
     }
 
     public static ListView<KuaFuZhanDuanWeiVO> GetAllData()

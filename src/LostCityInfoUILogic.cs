@@ -147,17 +147,17 @@ public class LostCityInfoUILogic : TMUIBase
     /// </summary>
     private void OnBtn_LeaveClick(GameObject go)
     {
-        GameFramework.Logic.SceneUIClasses sceneClass = GameEngine.Logic.Global.GetMapSceneUIClass();
+        AldaRix.GameFramework.Logic.SceneUIClasses sceneClass = AldaRix.GameEngine.Logic.Global.GetMapSceneUIClass();
 
         if (mLostCityGameState != null
-            && GameFramework.Logic.SceneUIClasses.LostCity1 == sceneClass
+            && AldaRix.GameFramework.Logic.SceneUIClasses.LostCity1 == sceneClass
             && LostCityMapCopyCfgID.Second == mLostCityGameState.MapCopyFloorNum
             && LostCityActivityState.FightEnter >= mLostCityGameState.ActivityCurState
             )
         {
-            SendMessage(TCPGameServerCmds.CMD_SPR_LOSTCITY_ENTER, GameEngine.Logic.Global.Data.roleData.RoleID.ToString());
+            SendMessage(TCPGameServerCmds.CMD_SPR_LOSTCITY_ENTER, AldaRix.GameEngine.Logic.Global.Data.roleData.RoleID.ToString());
         }
-        else if (sceneClass == GameFramework.Logic.SceneUIClasses.LostCity)
+        else if (sceneClass == AldaRix.GameFramework.Logic.SceneUIClasses.LostCity)
         {
             leaveFuben();
         }
@@ -294,9 +294,9 @@ public class LostCityInfoUILogic : TMUIBase
                 bShowEnterWarning = true;
 
 
-                GameFramework.Logic.SceneUIClasses sceneClass = GameEngine.Logic.Global.GetMapSceneUIClass();
+                AldaRix.GameFramework.Logic.SceneUIClasses sceneClass = AldaRix.GameEngine.Logic.Global.GetMapSceneUIClass();
 
-                if (sceneClass == GameFramework.Logic.SceneUIClasses.LostCity)
+                if (sceneClass == AldaRix.GameFramework.Logic.SceneUIClasses.LostCity)
                 {
 
                     MsgBoxUILogic msgBox = DalbeNo.MessageBoxStyle1(
@@ -399,7 +399,7 @@ public class LostCityInfoUILogic : TMUIBase
     }
     public static bool InLostCity()
     {
-        GameFramework.Logic.SceneUIClasses sceneClass = GameEngine.Logic.Global.GetMapSceneUIClass();
+        AldaRix.GameFramework.Logic.SceneUIClasses sceneClass = AldaRix.GameEngine.Logic.Global.GetMapSceneUIClass();
         return InLostCity(sceneClass);
     }
 
@@ -407,10 +407,10 @@ public class LostCityInfoUILogic : TMUIBase
     /// Depends on LostCity1..LostCity5 being consecutive in the enum; the plain LostCity value is
     /// outside this range.
     /// </summary>
-    public static bool InLostCity(GameFramework.Logic.SceneUIClasses sceneClass)
+    public static bool InLostCity(AldaRix.GameFramework.Logic.SceneUIClasses sceneClass)
     {
-        if (sceneClass >= GameFramework.Logic.SceneUIClasses.LostCity1
-            && sceneClass <= GameFramework.Logic.SceneUIClasses.LostCity5
+        if (sceneClass >= AldaRix.GameFramework.Logic.SceneUIClasses.LostCity1
+            && sceneClass <= AldaRix.GameFramework.Logic.SceneUIClasses.LostCity5
             )
         {
             return true;

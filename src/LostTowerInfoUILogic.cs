@@ -358,8 +358,8 @@ public class LostTowerInfoUILogic : TMUIBase
     /// </summary>
     public static void CheckReconnectState()
     {
-        GameFramework.Logic.SceneUIClasses sceneClass = GameEngine.Logic.Global.GetMapSceneUIClass();
-        if (sceneClass == GameFramework.Logic.SceneUIClasses.LostTower)
+        AldaRix.GameFramework.Logic.SceneUIClasses sceneClass = AldaRix.GameEngine.Logic.Global.GetMapSceneUIClass();
+        if (sceneClass == AldaRix.GameFramework.Logic.SceneUIClasses.LostTower)
         {
             LostTowerInfoUILogic uiInfoLostTower = (GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LostTowerInfo) as LostTowerInfoUILogic);
             if (uiInfoLostTower != null && uiInfoLostTower.isOpen())

@@ -6,7 +6,7 @@ public class MagicInfoVO : TableVO
 {
     public int AutoStart;
     public int CDGroup;
-    public double CDTime;
+    public int CDTime;
     public int[] CheckStatusC;
     public string DelayDecoration;
     public string Description;
@@ -28,17 +28,19 @@ public class MagicInfoVO : TableVO
     public int Uifx;
     public int ToOccupation;
     public int ManuLearn;
+    public int DelayDecoToMap;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseInt("CDTime", ref CDTime);
+        xml.ParseInt("DelayDecoToMap", ref DelayDecoToMap);
         xml.ParseInt("ManuLearn", ref ManuLearn);
         xml.ParseInt("ToOccupation", ref ToOccupation);
         string checkStatusC = xml.GetAttributeStr("CheckStatusC");
         CheckStatusC = string.IsNullOrEmpty(checkStatusC) ? null : XElementExtend.SplitToInts(checkStatusC, ',');
         xml.ParseInt("AutoStart", ref AutoStart);
         xml.ParseInt("CDGroup", ref CDGroup);
-        CDTime = xml.GetAttributeDouble("CDTime", CDTime);
         xml.ParseStr("DelayDecoration", ref DelayDecoration);
         xml.ParseStr("Description", ref Description);
         xml.ParseStr("FanWeiDescription", ref FanWeiDescription);

@@ -3,4 +3,9 @@ using System.Collections.Generic;
 
 public enum MapTypes
 {
+    Normal,
+    DianJiangCopy,
+    NormalCopy,
+    CaiShenMiaoCopy,
+    TaskCopy
 }

@@ -1,10 +1,8 @@
-using AldaRix.Common;
 using Mellalia.Xml;
 
+/// <summary>
+/// 配置表的一行（按 ID 查）
+/// </summary>
 public class MergeAccumulatedChargeVO : TableVO
 {
-    public override void CopyFrom(XElement xml)
-    {
-        base.CopyFrom(xml);
-    }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
 
-[ProtoContract]
-public class MergeActivityErrorCode
+public enum MergeActivityErrorCode
 {
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class MonsterVO : TableVO
@@ -7,7 +5,7 @@ public class MonsterVO : TableVO
     public int DieAnimation;
     public int DieSlowAction;
     public string GatherCondition;
-    public int HitSound;
+    public string HitSound;
     public int MapCode;
     public int MonsterLevel;
     public int PicCode;
@@ -22,6 +20,7 @@ public class MonsterVO : TableVO
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseStr("HitSound", ref HitSound);
         CanSelect = xml.GetAttributeInt("CanSelect", 1);
         CanAttack = xml.GetAttributeInt("CanAttack", 1);
         xml.ParseInt("MonsterLevel", ref MonsterLevel);
@@ -29,7 +28,6 @@ public class MonsterVO : TableVO
         xml.ParseInt("DieAnimation", ref DieAnimation);
         xml.ParseInt("DieSlowAction", ref DieSlowAction);
         xml.ParseStr("GatherCondition", ref GatherCondition);
-        xml.ParseInt("HitSound", ref HitSound);
         xml.ParseInt("MapCode", ref MapCode);
         xml.ParseInt("PicCode", ref PicCode);
         xml.ParseStr("ResName", ref ResName);

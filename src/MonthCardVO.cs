@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using AldaRix.UIEngine;
 
 /// <summary>

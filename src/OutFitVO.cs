@@ -3,10 +3,7 @@ using Mellalia.Xml;
 using AldaRix.GameEngine.Logic;
 using System.Collections.Generic;
 using AldaRix.Common;
-using AldaRix.GameEngine.BaseLogicType;
-using AldaRix.GameEngine.Data;
 using UnityEngine;
-using Game.UI.UIPaintedSymbol;
 using Mellalia.Contract;
 
 

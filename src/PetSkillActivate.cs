@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
 
-[ProtoContract]
 public class PetSkillActivate
 {
+    public int skillId;
+
+    public int star;
 }

@@ -14,6 +14,7 @@ using Server.Protocol;
 using System.Collections.Generic;
 using AldaRix.GameFramework;
 using AldaRix.UIEngine;
+using AldaRix.GameFramework.Logic;
 
 
 public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPart

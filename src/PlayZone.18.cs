@@ -19,7 +19,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         // The waiting indicator is hidden before the field count is checked, so it also goes away
         // when the message is rejected.
         Super.HideNetWaiting();
-        if (!base.AssertNetworkException(e.fields.Length == 8, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 8, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -62,7 +62,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void SWEEP_WANMOTARespond(MUSocketConnectEventArgs e)
     {
-        if (!base.AssertNetworkException(e.fields.Length == 2, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 2, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -80,7 +80,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void GET_SWEEP_REWARDRespond(MUSocketConnectEventArgs e)
     {
-        if (!base.AssertNetworkException(e.fields.Length == 2, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 2, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -97,7 +97,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void GOLDCOPYSCENEPREPAREFIGHTRespond(MUSocketConnectEventArgs e)
     {
-        if (!base.AssertNetworkException(e.fields.Length == 1, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 1, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -106,7 +106,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void GOLDCOPYSCENEMONSTERWAVERespond(MUSocketConnectEventArgs e)
     {
-        if (!base.AssertNetworkException(e.fields.Length == 2, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 2, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -116,7 +116,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void STORYCOPYMAPINFORespond(MUSocketConnectEventArgs e)
     {
-        if (!base.AssertNetworkException(e.fields.Length == 1, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 1, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -132,7 +132,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void EMOLAIXIMONSTERINFORespond(MUSocketConnectEventArgs e)
     {
-        if (!base.AssertNetworkException(e.fields.Length == 4, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 4, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -148,7 +148,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// </summary>
     private void LUOLANCHENGZHANRespond(MUSocketConnectEventArgs e)
     {
-        if (!base.AssertNetworkException((e.fields.Length >= 1), e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException((e.fields.Length >= 1), e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -159,7 +159,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             // switched again.
             if (!this.uiVisible)
             {
-                base.SwitchMainUI(true);
+                this.SwitchMainUI(true);
             }
         }
         else if (num == -1000)
@@ -281,7 +281,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void FAZHEN_BOSSRespond(MUSocketConnectEventArgs e)
     {
-        if (!base.AssertNetworkException(e.fields.Length == 5, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 5, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -412,7 +412,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void DELDECORespond(MUSocketConnectEventArgs e)
     {
-        if (!base.AssertNetworkException(e.fields.Length == 1, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 1, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -468,7 +468,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     {
         // The message must have exactly three fields, and all three are passed in order to the
         // score handler.
-        if (!base.AssertNetworkException(e.fields.Length == 3, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 3, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -501,7 +501,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void ANGELTEMPLEFIGHTINFOSINGLERespond(MUSocketConnectEventArgs e)
     {
-        if (!base.AssertNetworkException(e.fields.Length == 3, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 3, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -516,7 +516,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void ANGELTEMPLESPARKRespond(MUSocketConnectEventArgs e)
     {
-        if (!base.AssertNetworkException(e.fields.Length == 1, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 1, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }
@@ -559,7 +559,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void QUERYADRATIONPKKINGINFORespond(MUSocketConnectEventArgs e)
     {
-        if (!base.AssertNetworkException(e.fields.Length == 2, e.fields.Length, (TCPGameServerCmds) e.CmdID))
+        if (!this.AssertNetworkException(e.fields.Length == 2, e.fields.Length, (TCPGameServerCmds) e.CmdID))
         {
             return;
         }

@@ -35,7 +35,7 @@ using Holoville.HOTween;
 using GameServer.Server.CmdExecutor;
 using ProtoBuf.Compiler;
 using Server;
-using AldaRix.GameEngine.Network.GameInstance;
+using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameFramework.BlockSystem;
 using AldaRix.Sphere.SceneObject;
 using AldaRix.ParticleEditor;
@@ -69,6 +69,7 @@ using GameServer.Core.GameEvent.EventOperation;
 
 using UIMainTask;
 using DG.Tweening;
+using UIWindows = AldaRix.UIEngine.E_UIWindows_Type;
 
 public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPart
 {

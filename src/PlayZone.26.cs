@@ -7,7 +7,7 @@ using GCFunc;
 using Server.Data;
 using Server.Tools;
 using AldaRix.GameEngine.Network.Protocol;
-using AldaRix.GameEngine.Network.GameInstance;
+using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameEngine.Logic;
 using PCProtocol;
 using AldaRix.GameEngine.MapSystem;

@@ -16,7 +16,7 @@ using AldaRix.GameFramework.AssetManagement;
 using GameCenter.GBusHandler;
 using Msdk;
 using UnityEngine.SceneManagement;
-using AldaRix.GameEngine.Logic.Global.Data;
+using static AldaRix.GameEngine.Network.GameInstance;
 using Autofoundation;
 using GCGame;
 

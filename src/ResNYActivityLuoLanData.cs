@@ -5,4 +5,12 @@ using ProtoBuf;
 [ProtoContract]
 public class ResNYActivityLuoLanData
 {
+    [ProtoMember(1)]
+    public int resCode;
+
+    [ProtoMember(2)]
+    public int nIdentityFlags;
+
+    [ProtoMember(3)]
+    public int nAwardTakeFlags;
 }

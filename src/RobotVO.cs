@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class RobotVO : TableVO
@@ -9,10 +8,12 @@ public class RobotVO : TableVO
     public int PetMode;
     public int Wing;
     public int ZuoQiMode;
+    public string Equip;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseStr("Equip", ref Equip);
         xml.ParseInt("Camp", ref Camp);
         xml.ParseInt("Occupation", ref Occupation);
         xml.ParseInt("PetMode", ref PetMode);
@@ -23,5 +24,29 @@ public class RobotVO : TableVO
     public static RobotVO GetDataByID(int id)
     {
         return ConfigVO<RobotVO>.Instance.GetData(id);
+    }
+
+    /// <summary>
+    /// 机器人穿的装备（Equip 列 "物品ID,强化等级|…"）：物品ID → 强化等级；没有时为 null
+    /// </summary>
+    public List<KeyValuePair<int, int>> GetEquipData()
+    {
+        if (string.IsNullOrEmpty(Equip))
+        {
+            return null;
+        }
+
+        List<KeyValuePair<int, int>> list = new List<KeyValuePair<int, int>>();
+        string[] items = Equip.Split('|');
+        for (int i = 0; i < items.Length; i++)
+        {
+            int[] values = XElementExtend.SplitToInts(items[i], ',');
+            if (values.Length >= 1)
+            {
+                list.Add(new KeyValuePair<int, int>(values[0], values.Length >= 2 ? values[1] : 0));
+            }
+        }
+
+        return list;
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 
@@ -73,7 +72,7 @@ public class RoleTipVO : TableVO
 
     /// <summary>
     /// 区间属性（如攻击）的子属性：first 为 true 时是第一个（下限），否则是第二个（上限）；
-    /// 没有子属性时为 parentID 自己
+    /// 没有子属性时为 -1
     /// </summary>
     public static int GetChildIdByParent(int parentID, bool first = true)
     {
@@ -94,6 +93,14 @@ public class RoleTipVO : TableVO
             found++;
         }
 
-        return parentID;
+        return -1;
+    }
+
+    /// <summary>
+    /// 数值型（Type 为 1）的属性
+    /// </summary>
+    public static bool IsInt(RoleTipVO vo)
+    {
+        return vo != null && vo.Type == 1;
     }
 }

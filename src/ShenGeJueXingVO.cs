@@ -1,17 +1,16 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class ShenGeJueXingVO : TableVO
 {
-    public string GoodIdStrs;
+    public string[] GoodIdStrs;
     public long JinBi;
     public long LingLi;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
-        xml.ParseStr("GoodIdStrs", ref GoodIdStrs);
+        string goodIdStrs = xml.GetAttributeStr("GoodIdStrs");
+        GoodIdStrs = string.IsNullOrEmpty(goodIdStrs) ? new string[0] : goodIdStrs.Split('|');
         JinBi = xml.GetAttributeLong("JinBi", JinBi);
         LingLi = xml.GetAttributeLong("LingLi", LingLi);
     }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 
@@ -34,5 +33,13 @@ public class ShenYuanZhengBaVO : TableVO
     public static DictionaryView<int, ShenYuanZhengBaVO>.Enumerator GetEnumrator()
     {
         return ConfigVO<ShenYuanZhengBaVO>.Instance.GetData().GetEnumerator();
+    }
+
+    /// <summary>
+    /// 领地 lingDiID 的争霸设置（ZhengBaInfoVO，按领地 ID），没有时为 null
+    /// </summary>
+    public static ZhengBaInfoVO GetZhengBaInfoVOByID(int lingDiID)
+    {
+        return ConfigVO<ZhengBaInfoVO>.Instance.GetData(lingDiID);
     }
 }

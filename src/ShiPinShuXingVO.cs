@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class ShiPinShuXingVO : TableVO
@@ -17,10 +15,14 @@ public class ShiPinShuXingVO : TableVO
     public int MinDefense;
     public int SpecialProperty;
     public int SpecialPropertyPercentUpParam;
+    public double ZhanLi;
+    public double ZhanLiParameter;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        ZhanLiParameter = xml.GetAttributeDouble("ZhanLiParameter", ZhanLiParameter);
+        ZhanLi = xml.GetAttributeDouble("ZhanLi", ZhanLi);
         xml.ParseInt("AttackParam", ref AttackParam);
         xml.ParseInt("AttackType", ref AttackType);
         xml.ParseInt("DefenseType", ref DefenseType);

@@ -34,6 +34,11 @@ public class TMButton : MonoBehaviour
 
     public ButtonUpEventHandler MouseLeftButtonUp;
 
+    /// <summary>
+    /// 按下/抬起 (true when pressed)
+    /// </summary>
+    public UIEventListener.BoolDelegate OnPress;
+
     private bool m_bIsEnabled = true;
     private bool m_bPressed = false;
     private bool m_bHover = false;
@@ -42,6 +47,10 @@ public class TMButton : MonoBehaviour
 
     void Awake()
     {
+        UIEventListener listener = UIEventListener.Get(gameObject);
+        listener.onClick += HandleClick;
+        listener.onPress += HandlePress;
+        listener.onHover += HandleHover;
         if (target == null)
         {
             target = GetComponentInChildren<UISprite>();
@@ -180,7 +189,7 @@ public class TMButton : MonoBehaviour
         }
     }
 
-    void OnHover(bool isOver)
+    private void HandleHover(GameObject go, bool isOver)
     {
         if (!isEnabled)
         {
@@ -190,7 +199,7 @@ public class TMButton : MonoBehaviour
         Refresh();
     }
 
-    void OnPress(bool pressed)
+    private void HandlePress(GameObject go, bool pressed)
     {
         if (!isEnabled)
         {
@@ -198,9 +207,13 @@ public class TMButton : MonoBehaviour
         }
         m_bPressed = pressed;
         Refresh();
+        if (OnPress != null)
+        {
+            OnPress(gameObject, pressed);
+        }
     }
 
-    void OnClick()
+    private void HandleClick(GameObject go)
     {
         if (!isEnabled)
         {

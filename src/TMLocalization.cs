@@ -33,6 +33,11 @@ public static class TMLocalization
     /// </summary>
     private static string m_LoadedLanguage;
 
+    /// <summary>
+    /// 载入时的资源目录，目录换了就重新载入
+    /// </summary>
+    private static string m_LoadedRoot;
+
     public static string Get(string key)
     {
         if (string.IsNullOrEmpty(key))
@@ -40,7 +45,7 @@ public static class TMLocalization
             return key;
         }
 
-        if (m_LoadedLanguage == null)
+        if (m_LoadedLanguage == null || m_LoadedRoot != XmlManager.GameResRoot)
         {
             LoadFromRes(CurLanguage);
         }
@@ -61,6 +66,8 @@ public static class TMLocalization
     {
         // 文件不存在时也记为已载入，不再反复去找
         m_LoadedLanguage = languageCode;
+        m_LoadedRoot = XmlManager.GameResRoot;
+        m_Strings.Clear();
 
         string path = XmlManager.GetFullPath(LANGUAGE_TXT_PATH + "/" + languageCode + "/Localization.txt");
         if (path != null)
@@ -96,6 +103,7 @@ public static class TMLocalization
 
         m_Strings.Clear();
         m_LoadedLanguage = languageCode;
+        m_LoadedRoot = XmlManager.GameResRoot;
 
         string text = Encoding.UTF8.GetString(bytes);
         if (text.Length > 0 && text[0] == '\uFEFF')

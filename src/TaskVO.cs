@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class TaskVO : TableVO
@@ -21,10 +19,12 @@ public class TaskVO : TableVO
     public int TaskClass;
     public int Teleports;
     public string Title;
+    public int CDTime;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseInt("CDTime", ref CDTime);
         xml.ParseInt("LimitLevel", ref LimitLevel);
         xml.ParseInt("DestNPC", ref DestNPC);
         xml.ParseInt("FinishCG", ref FinishCG);
@@ -43,7 +43,6 @@ public class TaskVO : TableVO
         xml.ParseInt("Teleports", ref Teleports);
         xml.ParseStr("Title", ref Title);
 
-        PropsName1 = TMLocalization.Get(PropsName1);
         Title = TMLocalization.Get(Title);
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 
@@ -16,10 +15,16 @@ public class TeShuTaskAwardVO : TableVO
     public int ZMGold3;
     public int ZMGold4;
     public int ZMGold5;
+    public int TaskID;
+    public int MinLevel;
+    public int MaxLevel;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseInt("MaxLevel", ref MaxLevel);
+        xml.ParseInt("MinLevel", ref MinLevel);
+        xml.ParseInt("TaskID", ref TaskID);
         xml.ParseStr("Des", ref Des);
         xml.ParseInt("ExpRank1", ref ExpRank1);
         xml.ParseInt("ExpRank2", ref ExpRank2);
@@ -34,5 +39,24 @@ public class TeShuTaskAwardVO : TableVO
         xml.ParseInt("ZMGold5", ref ZMGold5);
 
         Des = TMLocalization.Get(Des);
+        TaskRule = TMLocalization.Get(TaskRule);
+    }
+
+    /// <summary>
+    /// 任务 taskID 在等级 level（MinLevel 到 MaxLevel 之间）的奖励行，没有时为 null
+    /// </summary>
+    public static TeShuTaskAwardVO GetDataByLv(int level, int taskID)
+    {
+        ListView<TeShuTaskAwardVO> dataList = ConfigVO<TeShuTaskAwardVO>.Instance.GetDataList();
+        for (int i = 0; i < dataList.Count; i++)
+        {
+            TeShuTaskAwardVO vo = dataList[i];
+            if (vo.TaskID == taskID && level >= vo.MinLevel && level <= vo.MaxLevel)
+            {
+                return vo;
+            }
+        }
+
+        return null;
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 
@@ -26,5 +25,39 @@ public class TeamTargetListVO : TableVO
         Name = TMLocalization.Get(Name);
         NameStr = TMLocalization.Get(NameStr);
         NameWithoutParam = TMLocalization.Get(NameWithoutParam);
+    }
+
+    /// <summary>
+    /// 组队目标 type 的一行，没有时为 null
+    /// </summary>
+    public static TeamTargetListVO GetDataByType(int targetType)
+    {
+        ListView<TeamTargetListVO> dataList = ConfigVO<TeamTargetListVO>.Instance.GetDataList();
+        for (int i = 0; i < dataList.Count; i++)
+        {
+            if (dataList[i].type == targetType)
+            {
+                return dataList[i];
+            }
+        }
+
+        return null;
+    }
+
+    /// <summary>
+    /// 目标组 group 的第一行（组名所在的一行），没有时为 null
+    /// </summary>
+    public static TeamTargetListVO GetParentDataByGroupID(int group)
+    {
+        ListView<TeamTargetListVO> dataList = ConfigVO<TeamTargetListVO>.Instance.GetDataList();
+        for (int i = 0; i < dataList.Count; i++)
+        {
+            if (dataList[i].Group == group)
+            {
+                return dataList[i];
+            }
+        }
+
+        return null;
     }
 }

@@ -3,4 +3,8 @@ using System.Collections.Generic;
 
 public enum WeddingPartyType
 {
+    NORMAL,
+    RICH,
+    LUXURY,
+    None
 }

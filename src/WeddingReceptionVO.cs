@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 
@@ -16,10 +15,14 @@ public class WeddingReceptionVO : TableVO
     public int TotalParticipation;
     public int XCoordinate;
     public int YCoordinate;
+    public string WeddingPartyReward;
+    public string TakePartReward;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseStr("TakePartReward", ref TakePartReward);
+        xml.ParseStr("WeddingPartyReward", ref WeddingPartyReward);
         xml.ParseInt("ActivityID", ref ActivityID);
         xml.ParseInt("CostNum", ref CostNum);
         xml.ParseInt("CostType", ref CostType);
@@ -37,5 +40,21 @@ public class WeddingReceptionVO : TableVO
     public static DictionaryView<int, WeddingReceptionVO>.Enumerator GetEnumrator()
     {
         return ConfigVO<WeddingReceptionVO>.Instance.GetData().GetEnumerator();
+    }
+
+    /// <summary>
+    /// 举办婚宴的奖励（"物品ID,数量,…|…"）
+    /// </summary>
+    public string GetWeddingpartyRewardString()
+    {
+        return WeddingPartyReward ?? string.Empty;
+    }
+
+    /// <summary>
+    /// 参加婚宴的奖励（"物品ID,数量,…|…"）
+    /// </summary>
+    public string GetTakePartRewardString()
+    {
+        return TakePartReward ?? string.Empty;
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 
@@ -17,10 +16,12 @@ public class WeddingRingCultureVO : TableVO
     public int ZhanLi;
     public int ZuanShiCost;
     public float ZuanShiToExp;
+    public int Grade;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseInt("Grade", ref Grade);
         xml.ParseStr("Coordinate", ref Coordinate);
         xml.ParseInt("CostMoney", ref CostMoney);
         xml.ParseInt("Exp", ref Exp);
@@ -41,5 +42,22 @@ public class WeddingRingCultureVO : TableVO
     public static DictionaryView<int, WeddingRingCultureVO>.Enumerator GetEnumrator()
     {
         return ConfigVO<WeddingRingCultureVO>.Instance.GetData().GetEnumerator();
+    }
+
+    /// <summary>
+    /// 第 grade 阶第 heart 心的一行，没有时为 null
+    /// </summary>
+    public static WeddingRingCultureVO GetDataByHertAndGrade(int grade, int heart)
+    {
+        ListView<WeddingRingCultureVO> dataList = ConfigVO<WeddingRingCultureVO>.Instance.GetDataList();
+        for (int i = 0; i < dataList.Count; i++)
+        {
+            if (dataList[i].Grade == grade && dataList[i].Heart == heart)
+            {
+                return dataList[i];
+            }
+        }
+
+        return null;
     }
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class XuanShangTaskVO : TableVO
@@ -8,15 +6,22 @@ public class XuanShangTaskVO : TableVO
     public string SelfTarget;
     public string TaskDis;
     public int XuanShangType;
+    public int TaskQuality;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseInt("TaskQuality", ref TaskQuality);
+        xml.ParseStr("TaskDis", ref TaskDis);
+        TaskDis = TMLocalization.Get(TaskDis);
         xml.ParseStr("HelpTarget", ref HelpTarget);
         xml.ParseStr("SelfTarget", ref SelfTarget);
-        xml.ParseStr("TaskDis", ref TaskDis);
         xml.ParseInt("XuanShangType", ref XuanShangType);
 
-        HelpTarget = TMLocalization.Get(HelpTarget);
+    }
+
+    public static XuanShangTaskVO GetXSTaskVO(int taskID)
+    {
+        return ConfigVO<XuanShangTaskVO>.Instance.GetData(taskID);
     }
 }

@@ -3,4 +3,10 @@ using System.Collections.Generic;
 
 public enum YaoQingTipType
 {
+    XuanShangTask,
+    None,
+    TeamFubenEnter,
+    TeamFubenInvite,
+    TransTeamLeader,
+    QiyuTask
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 
@@ -18,5 +17,14 @@ public class ZhengBaInfoVO : TableVO
         xml.ParseInt("Target_time", ref Target_time);
         xml.ParseInt("TitleIdBaZhu", ref TitleIdBaZhu);
         xml.ParseInt("TitleIdGuiZu", ref TitleIdGuiZu);
+    }
+
+    /// <summary>
+    /// 表里的第一行，表为空时为 null
+    /// </summary>
+    public static ZhengBaInfoVO GetFirstVO()
+    {
+        ListView<ZhengBaInfoVO> dataList = ConfigVO<ZhengBaInfoVO>.Instance.GetDataList();
+        return dataList.Count > 0 ? dataList[0] : null;
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 
@@ -6,15 +5,23 @@ public class ZhiGouTabVO : TableVO
 {
     public string Name;
     public int Open;
-    public int Picture;
+    public string Picture;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
+        xml.ParseStr("Picture", ref Picture);
         xml.ParseStr("Name", ref Name);
         xml.ParseInt("Open", ref Open);
-        xml.ParseInt("Picture", ref Picture);
 
         Name = TMLocalization.Get(Name);
+    }
+
+    /// <summary>
+    /// 直购商城的全部页签，按表里的顺序
+    /// </summary>
+    public static ListView<ZhiGouTabVO> GetAllStoreData()
+    {
+        return ConfigVO<ZhiGouTabVO>.Instance.GetDataList();
     }
 }

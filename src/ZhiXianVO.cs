@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using AldaRix.Common;
 using Mellalia.Xml;
 
 public class ZhiXianVO : TableVO
@@ -29,5 +27,10 @@ public class ZhiXianVO : TableVO
 
         TasDes = TMLocalization.Get(TasDes);
         TaskName = TMLocalization.Get(TaskName);
+    }
+
+    public static ZhiXianVO GetData(int taskID)
+    {
+        return ConfigVO<ZhiXianVO>.Instance.GetData(taskID);
     }
 }

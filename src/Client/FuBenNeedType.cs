@@ -5,5 +5,7 @@ namespace Client
 {
     public enum FuBenNeedType
     {
+        JingBiFuBen,
+        JingYanFuBen
     }
 }

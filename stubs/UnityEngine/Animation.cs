@@ -26,20 +26,21 @@ namespace UnityEngine
 
     public sealed class AnimationState
     {
+        private float m_StartTime;
+        private float m_Time;
+        private bool m_Enabled;
+
         internal AnimationState(AnimationClip clip, string name)
         {
             this.clip = clip;
             this.name = name;
             speed = 1f;
-            weight = 1f;
+            wrapMode = clip != null ? clip.wrapMode : WrapMode.Default;
         }
 
         public AnimationClip clip { get; private set; }
         public string name { get; set; }
-        public float time { get; set; }
         public float speed { get; set; }
-        public float weight { get; set; }
-        public bool enabled { get; set; }
         public WrapMode wrapMode { get; set; }
 
         public float length
@@ -47,19 +48,60 @@ namespace UnityEngine
             get { return clip == null ? 0f : clip.length; }
         }
 
-        public float normalizedTime
+        /// <summary>Seconds played: runs with Time.time while the state is enabled.</summary>
+        public float time
         {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
+            get { return m_Enabled ? m_Time + (Time.time - m_StartTime) * speed : m_Time; }
+            set
+            {
+                m_Time = value;
+                m_StartTime = Time.time;
+            }
+        }
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled != value)
+                {
+                    m_Time = time;
+                    m_StartTime = Time.time;
+                    m_Enabled = value;
+                }
+            }
+        }
+
+        /// <summary>Enabled and, unless looping, not yet past the clip's end.</summary>
+        internal bool Playing
+        {
+            get { return m_Enabled && (wrapMode == WrapMode.Loop || time < length); }
         }
     }
 
+    /// <summary>
+    /// Legacy animation player. Clips hold no keys here; a state plays for its clip's length. On a placeholder
+    /// object a clip asked for by name that is not there is created blank (length 0).
+    /// </summary>
     public sealed class Animation : Behaviour, IEnumerable
     {
         private readonly List<AnimationState> m_States = new List<AnimationState>();
+        private AnimationClip m_Clip;
 
-        public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
+        public AnimationClip clip
+        {
+            get
+            {
+                if (m_Clip == null && IsPlaceholder)
+                {
+                    m_Clip = BlankState(gameObject.name).clip;
+                }
+                return m_Clip;
+            }
+            set { m_Clip = value; }
+        }
+
         public WrapMode wrapMode { get; set; }
 
         public AnimationState this[string name]
@@ -73,7 +115,7 @@ namespace UnityEngine
             {
                 for (int i = 0; i < m_States.Count; i++)
                 {
-                    if (m_States[i].enabled)
+                    if (m_States[i].Playing)
                     {
                         return true;
                     }
@@ -82,9 +124,9 @@ namespace UnityEngine
             }
         }
 
-        public int GetClipCount()
+        private bool IsPlaceholder
         {
-            return m_States.Count;
+            get { return (object)m_GameObject != null && m_GameObject.m_Placeholder; }
         }
 
         public AnimationClip GetClip(string name)
@@ -95,7 +137,7 @@ namespace UnityEngine
 
         public void AddClip(AnimationClip clip, string newName)
         {
-            AnimationState s = GetState(newName);
+            AnimationState s = FindState(newName);
             if (s != null)
             {
                 m_States.Remove(s);
@@ -103,32 +145,24 @@ namespace UnityEngine
             m_States.Add(new AnimationState(clip, newName));
         }
 
-        public void RemoveClip(string clipName)
-        {
-            AnimationState s = GetState(clipName);
-            if (s != null)
-            {
-                m_States.Remove(s);
-            }
-        }
-
         public bool IsPlaying(string name)
         {
-            AnimationState s = GetState(name);
-            return s != null && s.enabled;
+            AnimationState s = FindState(name);
+            return s != null && s.Playing;
         }
 
         public bool Play()
         {
-            if (clip == null)
+            AnimationClip c = clip;
+            if (c == null)
             {
                 return false;
             }
-            if (GetState(clip.name) == null)
+            if (FindState(c.name) == null)
             {
-                AddClip(clip, clip.name);
+                AddClip(c, c.name);
             }
-            return Play(clip.name, PlayMode.StopSameLayer);
+            return Play(c.name, PlayMode.StopSameLayer);
         }
 
         public bool Play(string animation)
@@ -153,16 +187,6 @@ namespace UnityEngine
             return true;
         }
 
-        public void CrossFade(string animation)
-        {
-            Play(animation);
-        }
-
-        public void CrossFade(string animation, float fadeLength)
-        {
-            Play(animation);
-        }
-
         public void Stop()
         {
             for (int i = 0; i < m_States.Count; i++)
@@ -174,7 +198,7 @@ namespace UnityEngine
 
         public void Stop(string name)
         {
-            AnimationState s = GetState(name);
+            AnimationState s = FindState(name);
             if (s != null)
             {
                 s.enabled = false;
@@ -182,16 +206,12 @@ namespace UnityEngine
             }
         }
 
-        public void Sample()
-        {
-        }
-
         public IEnumerator GetEnumerator()
         {
             return m_States.ToArray().GetEnumerator();
         }
 
-        private AnimationState GetState(string name)
+        private AnimationState FindState(string name)
         {
             for (int i = 0; i < m_States.Count; i++)
             {
@@ -202,26 +222,38 @@ namespace UnityEngine
             }
             return null;
         }
+
+        private AnimationState GetState(string name)
+        {
+            AnimationState s = FindState(name);
+            if (s == null && name != null && IsPlaceholder)
+            {
+                s = BlankState(name);
+            }
+            return s;
+        }
+
+        private AnimationState BlankState(string name)
+        {
+            AnimationState s = FindState(name);
+            if (s == null)
+            {
+                AnimationClip c = new AnimationClip();
+                c.name = name;
+                s = new AnimationState(c, name);
+                m_States.Add(s);
+            }
+            return s;
+        }
     }
 
     public struct AnimatorStateInfo
     {
         internal int m_Hash;
-        internal float m_NormalizedTime;
-
-        public float normalizedTime
-        {
-            get { return m_NormalizedTime; }
-        }
 
         public int fullPathHash
         {
             get { return m_Hash; }
-        }
-
-        public bool IsName(string name)
-        {
-            return m_Hash == Animator.StringToHash(name);
         }
     }
 
@@ -234,7 +266,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<int, object> m_Parameters = new Dictionary<int, object>();
         private int m_StateHash;
-        private float m_StateStart;
 
         public float speed { get; set; } = 1f;
 
@@ -278,7 +309,6 @@ namespace UnityEngine
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
             m_StateHash = stateNameHash;
-            m_StateStart = Time.time;
         }
 
         public void CrossFade(string stateName, float transitionDuration)
@@ -290,29 +320,12 @@ namespace UnityEngine
         {
             AnimatorStateInfo info;
             info.m_Hash = m_StateHash;
-            info.m_NormalizedTime = 0f;
             return info;
-        }
-
-        public void SetTrigger(string name)
-        {
-            m_Parameters[StringToHash(name)] = true;
-        }
-
-        public void ResetTrigger(string name)
-        {
-            m_Parameters.Remove(StringToHash(name));
         }
 
         public void SetBool(string name, bool value)
         {
             m_Parameters[StringToHash(name)] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            object v;
-            return m_Parameters.TryGetValue(StringToHash(name), out v) && v is bool && (bool)v;
         }
 
         public void SetInteger(string name, int value)

@@ -127,11 +127,6 @@ namespace UnityEngine
             return m_GameObject.GetComponentInParent(type);
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return m_GameObject.GetComponentsInParent<T>(includeInactive);
-        }
-
         public void SendMessage(string methodName)
         {
             m_GameObject.SendMessage(methodName);
@@ -171,11 +166,6 @@ namespace UnityEngine
         {
             m_GameObject.BroadcastMessage(methodName, options);
         }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_GameObject.SendMessageUpwards(methodName, value, options);
-        }
     }
 
     public class Behaviour : Component
@@ -205,8 +195,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
-
         // ---- coroutines ----
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -228,12 +216,6 @@ namespace UnityEngine
                 return null;
             }
             return EngineLoop.StartCoroutine(this, routine, methodName);
-        }
-
-        [Obsolete("StartCoroutine_Auto has been deprecated. Use StartCoroutine instead")]
-        public Coroutine StartCoroutine_Auto(IEnumerator routine)
-        {
-            return StartCoroutine(routine);
         }
 
         public void StopCoroutine(IEnumerator routine)

@@ -90,13 +90,6 @@ namespace UnityEngine
             }
         }
 
-        [Obsolete("GameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public string tag
         {
             get { return m_Tag; }
@@ -108,8 +101,6 @@ namespace UnityEngine
             get { return m_Layer; }
             set { m_Layer = value; }
         }
-
-        public bool isStatic { get; set; }
 
         public bool CompareTag(string tag)
         {
@@ -306,29 +297,6 @@ namespace UnityEngine
             return typed.ToArray();
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> result = new List<T>();
-            Transform t = m_Transform;
-            while ((object)t != null)
-            {
-                GameObject go = t.m_GameObject;
-                if (includeInactive || go.activeInHierarchy || go.m_IsAsset)
-                {
-                    for (int i = 0; i < go.m_Components.Count; i++)
-                    {
-                        Component c = go.m_Components[i];
-                        if (!c.m_Destroyed && c is T)
-                        {
-                            result.Add((T)(object)c);
-                        }
-                    }
-                }
-                t = t.m_Parent;
-            }
-            return result.ToArray();
-        }
-
         internal Component FindComponent(Type type)
         {
             for (int i = 0; i < m_Components.Count; i++)
@@ -432,16 +400,6 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, SendMessageOptions options)
         {
             Messenger.Broadcast(this, methodName, null, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            Messenger.Upwards(this, methodName, value, options);
-        }
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options)
-        {
-            Messenger.Upwards(this, methodName, null, options);
         }
 
         // ---- finding ----

@@ -27,22 +27,10 @@ namespace UnityEngine
         private Vector2 m_DeltaPosition;
         private TouchPhase m_Phase;
 
-        public int fingerId
-        {
-            get { return m_FingerId; }
-            set { m_FingerId = value; }
-        }
-
         public Vector2 position
         {
             get { return m_Position; }
             set { m_Position = value; }
-        }
-
-        public Vector2 deltaPosition
-        {
-            get { return m_DeltaPosition; }
-            set { m_DeltaPosition = value; }
         }
 
         public TouchPhase phase

@@ -57,11 +57,6 @@ namespace UnityEngine
             m_Name = value ?? "";
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceID;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";

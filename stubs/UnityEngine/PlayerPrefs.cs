@@ -110,12 +110,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         /// <summary>Writes all values to the file: one line per key, "type TAB key TAB value", escaped.</summary>
         public static void Save()
         {

@@ -234,11 +234,6 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
-        public bool HasProperty(string propertyName)
-        {
-            return m_Properties.ContainsKey(propertyName);
-        }
-
         public void SetTexture(string propertyName, Texture texture)
         {
             m_Properties[propertyName] = texture;
@@ -264,23 +259,6 @@ namespace UnityEngine
         public void SetFloat(string propertyName, float value)
         {
             m_Properties[propertyName] = value;
-        }
-
-        public float GetFloat(string propertyName)
-        {
-            object v;
-            return m_Properties.TryGetValue(propertyName, out v) && v is float ? (float)v : 0f;
-        }
-
-        public void SetVector(string propertyName, Vector4 vector)
-        {
-            m_Properties[propertyName] = vector;
-        }
-
-        public Vector4 GetVector(string propertyName)
-        {
-            object v;
-            return m_Properties.TryGetValue(propertyName, out v) && v is Vector4 ? (Vector4)v : Vector4.zero;
         }
     }
 
@@ -362,8 +340,6 @@ namespace UnityEngine
             m_OwnMaterials = true;
         }
 
-        public int sortingOrder { get; set; }
-
         public Bounds bounds
         {
             get { return new Bounds(transform.position, Vector3.zero); }
@@ -376,15 +352,10 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh { get; set; }
     }
 
     public sealed class Mesh : Object
     {
-        public Vector3[] vertices { get; set; }
-        public int[] triangles { get; set; }
-        public Vector2[] uv { get; set; }
-        public Color[] colors { get; set; }
     }
 
     public sealed class Camera : Behaviour
@@ -431,7 +402,6 @@ namespace UnityEngine
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; }
         public RenderTexture targetTexture { get; set; }
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
@@ -514,8 +484,6 @@ namespace UnityEngine
 
     public sealed class Light : Behaviour
     {
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
     }
 
     public sealed class ParticleSystem : Component
@@ -544,6 +512,5 @@ namespace UnityEngine
 
     public sealed class GUIStyle
     {
-        public int fontSize { get; set; }
     }
 }

@@ -139,10 +139,6 @@ namespace UnityEngine
         {
             get { return m_Time; }
         }
-
-        public void DestroyPing()
-        {
-        }
     }
 
     public static class RenderSettings
@@ -208,15 +204,6 @@ namespace UnityEngine
                 }
             }
             return -1;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= s_Names.Length)
-            {
-                return "";
-            }
-            return s_Names[layer] ?? "";
         }
 
         public static int GetMask(params string[] layerNames)

@@ -202,19 +202,9 @@ namespace UnityEngine
             get { return m_Transfer.IsDone ? m_Transfer.Data : new byte[0]; }
         }
 
-        public int bytesDownloaded
-        {
-            get { return bytes.Length; }
-        }
-
         public string text
         {
             get { return m_Transfer.IsDone ? WebTransfer.DecodeText(m_Transfer.Data) : ""; }
-        }
-
-        public Dictionary<string, string> responseHeaders
-        {
-            get { return m_Transfer.IsDone ? m_Transfer.ResponseHeaders : new Dictionary<string, string>(); }
         }
 
         /// <summary>A new texture holding the downloaded image (its size read from the image header).</summary>
@@ -256,31 +246,18 @@ namespace UnityEngine
         public void Dispose()
         {
         }
-
-        public static string EscapeURL(string s)
-        {
-            return Uri.EscapeDataString(s);
-        }
-
-        public static string UnEscapeURL(string s)
-        {
-            return Uri.UnescapeDataString(s.Replace('+', ' '));
-        }
     }
 
-    /// <summary>Form fields sent url-encoded (multipart when binary data is added).</summary>
+    /// <summary>Form fields, sent url-encoded.</summary>
     public sealed class WWWForm
     {
         private readonly List<string> m_Names = new List<string>();
-        private readonly List<byte[]> m_Values = new List<byte[]>();
-        private readonly List<string> m_FileNames = new List<string>();
-        private readonly List<string> m_Types = new List<string>();
-        private readonly string m_Boundary = "----UnityBoundary" + Guid.NewGuid().ToString("N");
-        private bool m_Multipart;
+        private readonly List<string> m_Values = new List<string>();
 
         public void AddField(string fieldName, string value)
         {
-            AddEntry(fieldName, Encoding.UTF8.GetBytes(value ?? ""), null, "text/plain; charset=utf-8");
+            m_Names.Add(fieldName);
+            m_Values.Add(value ?? "");
         }
 
         public void AddField(string fieldName, int i)
@@ -288,31 +265,12 @@ namespace UnityEngine
             AddField(fieldName, i.ToString());
         }
 
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
-        {
-            m_Multipart = true;
-            AddEntry(fieldName, contents, fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream");
-        }
-
-        public void AddBinaryData(string fieldName, byte[] contents)
-        {
-            AddBinaryData(fieldName, contents, null, null);
-        }
-
-        private void AddEntry(string name, byte[] value, string fileName, string type)
-        {
-            m_Names.Add(name);
-            m_Values.Add(value);
-            m_FileNames.Add(fileName);
-            m_Types.Add(type);
-        }
-
         public Dictionary<string, string> headers
         {
             get
             {
                 Dictionary<string, string> h = new Dictionary<string, string>();
-                h["Content-Type"] = m_Multipart ? "multipart/form-data; boundary=\"" + m_Boundary + "\"" : "application/x-www-form-urlencoded";
+                h["Content-Type"] = "application/x-www-form-urlencoded";
                 return h;
             }
         }
@@ -321,35 +279,16 @@ namespace UnityEngine
         {
             get
             {
-                MemoryStream ms = new MemoryStream();
-                if (!m_Multipart)
-                {
-                    for (int i = 0; i < m_Names.Count; i++)
-                    {
-                        string part = (i > 0 ? "&" : "") + Uri.EscapeDataString(m_Names[i]) + "=" + Uri.EscapeDataString(Encoding.UTF8.GetString(m_Values[i]));
-                        byte[] b = Encoding.ASCII.GetBytes(part);
-                        ms.Write(b, 0, b.Length);
-                    }
-                    return ms.ToArray();
-                }
+                StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < m_Names.Count; i++)
                 {
-                    StringBuilder sb = new StringBuilder();
-                    sb.Append("--").Append(m_Boundary).Append("\r\n");
-                    sb.Append("Content-Disposition: form-data; name=\"").Append(m_Names[i]).Append('"');
-                    if (m_FileNames[i] != null)
+                    if (i > 0)
                     {
-                        sb.Append("; filename=\"").Append(m_FileNames[i]).Append('"');
+                        sb.Append('&');
                     }
-                    sb.Append("\r\nContent-Type: ").Append(m_Types[i]).Append("\r\n\r\n");
-                    byte[] head = Encoding.UTF8.GetBytes(sb.ToString());
-                    ms.Write(head, 0, head.Length);
-                    ms.Write(m_Values[i], 0, m_Values[i].Length);
-                    ms.Write(new byte[] { 13, 10 }, 0, 2);
+                    sb.Append(Uri.EscapeDataString(m_Names[i])).Append('=').Append(Uri.EscapeDataString(m_Values[i]));
                 }
-                byte[] end = Encoding.ASCII.GetBytes("--" + m_Boundary + "--\r\n");
-                ms.Write(end, 0, end.Length);
-                return ms.ToArray();
+                return Encoding.ASCII.GetBytes(sb.ToString());
             }
         }
     }

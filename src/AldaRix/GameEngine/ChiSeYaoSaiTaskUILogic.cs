@@ -733,7 +733,7 @@ namespace AldaRix.GameEngine
             // The request carries only the role ID and is sent only while PlayGame is set.
             ScenePath = TMTools.GetStringWithSplitStr(":", Global.Data.RoleID);
 
-            GameInstance.Game.GameClient.SendData(TCPOutPacket.MakeTCPOutPacket(GameInstance.Game.GameClient.OutPacketPool, ScenePath, (int)TCPGameServerCmd.CMD_SPR_FUBEN_PATH));
+            GameInstance.Game.GameClient.SendData(TCPOutPacket.MakeTCPOutPacket(GameInstance.Game.GameClient.OutPacketPool, ScenePath, (int)TCPGameServerCmds.CMD_SPR_FUBEN_PATH));
         }
         public void JieSuanRightBtnCallBack(int o)
         {

@@ -5,5 +5,17 @@ namespace AldaRix.GameEngine
 {
     public enum ENUM_ChatChannel
     {
+        Max,
+        World,
+        Team,
+        System,
+        Private,
+        Map,
+        Faction,
+        Chat_comprehensive,
+        MaiWang,
+        QiangMai,
+        Normal,
+        Bulletin
     }
 }

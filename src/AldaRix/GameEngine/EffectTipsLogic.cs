@@ -5,6 +5,7 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine.GameActivity;
 using AldaRix.GameEngine.Asset;
 using AldaRix.GameEngine.Logic;
+using Server.Data;
 using AldaRix.Common;
 
 

@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
 
 namespace AldaRix.GameEngine
 {
-    [ProtoContract]
     public class GeRenBossData
     {
+        public GeRenBossVO data;
+
+        public bool isOpen;
+
+        public MonsterVO bossData;
     }
 }

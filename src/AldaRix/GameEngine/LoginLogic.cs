@@ -26,6 +26,7 @@ using Mellalia.Contract;
 using Mellalia.Xml;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Debug = UnityEngine.Debug;
 namespace AldaRix.GameEngine
 {
 	public class LoginLogic : TMUIBase

@@ -5,5 +5,15 @@ namespace AldaRix.GameEngine
 {
     public enum ShareType
     {
+        ShareType_BingHuoZhanGe,
+        ShareType_ChiSeYaoSai,
+        ShareType_JingJiChang,
+        ShareType_LevelRank,
+        ShareType_QinPengBang,
+        ShareType_TieXueLuJing,
+        ShareType_ZhanLiRank,
+        ShareType_LuoLanMengZhu,
+        ShareType_LuoLanChengYuan,
+        ShareType_MengZhan
     }
 }

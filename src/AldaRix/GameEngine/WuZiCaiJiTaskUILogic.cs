@@ -415,7 +415,7 @@ namespace AldaRix.GameEngine
         public void ShowWuZiCaiJiUI()
         {
             ActivityAllVO activityVO = null;
-            Common.DictionaryView<int, ActivityAllVO>.Enumerator enumerator = ActivityAllVO.GetEnumrator();
+            AldaRix.Common.DictionaryView<int, ActivityAllVO>.Enumerator enumerator = ActivityAllVO.GetEnumrator();
             while (enumerator.MoveNext())
             {
                 ActivityAllVO vo = enumerator.Current.Value;

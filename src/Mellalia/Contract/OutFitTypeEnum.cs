@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
 
 namespace Mellalia.Contract
 {
-    [ProtoContract]
-    public class OutFitTypeEnum
+    public enum OutFitTypeEnum
     {
     }
 }

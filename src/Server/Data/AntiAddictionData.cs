@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class AntiAddictionData
     {
+        [ProtoMember(1)]
+        public int report_type;
+
+        [ProtoMember(2)]
+        public string msg;
     }
 }

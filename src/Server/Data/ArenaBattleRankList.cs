@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class ArenaBattleRankList
     {
+        [ProtoMember(1)]
+        public List<ArenaBattleRankData> RankList;
+
+        [ProtoMember(2)]
+        public int MyScore;
     }
 }

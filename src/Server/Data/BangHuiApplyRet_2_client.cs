@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class BangHuiApplyRet_2_client
     {
+        [ProtoMember(1)]
+        public int RetCode;
+
+        [ProtoMember(2)]
+        public int AppliedBHList;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class BangHuiEnemyListData
     {
+        [ProtoMember(1)]
+        public List<BangHuiEnemyData> listBangHuiEnemyData;
     }
 }

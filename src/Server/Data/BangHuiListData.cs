@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class BangHuiListData
     {
+        [ProtoMember(1)]
+        public List<BangHuiItemData> BangHuiItemDataList;
+
+        [ProtoMember(2)]
+        public List<int> AppliedBHList;
     }
 }

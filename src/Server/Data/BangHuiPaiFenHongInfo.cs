@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class BangHuiPaiFenHongInfo
     {
+        [ProtoMember(1)]
+        public int fenHongMoney;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class BangHuiPlatformPacket
     {
+        [ProtoMember(1)]
+        public int BHid;
+
+        [ProtoMember(2)]
+        public string groupRet;
     }
 }

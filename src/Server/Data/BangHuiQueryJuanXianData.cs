@@ -7,5 +7,19 @@ namespace Server.Data
     [ProtoContract]
     public class BangHuiQueryJuanXianData
     {
+        [ProtoMember(1)]
+        public int BangHuiTodayTotalJuanXian;
+
+        [ProtoMember(2)]
+        public int BangHuiLvl;
+
+        [ProtoMember(3)]
+        public string BangHuiTotalMoney;
+
+        [ProtoMember(4)]
+        public List<int> GetJuanXianAwardList;
+
+        [ProtoMember(5)]
+        public Dictionary<int, int> JuanXianDict;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class BangHuiQueryRedPacketList
     {
+        [ProtoMember(1)]
+        public List<RedPacketData> RedPackets;
+
+        [ProtoMember(2)]
+        public Dictionary<long, int> HadPickedDict;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class BangHuiShiJianQueryList
     {
+        [ProtoMember(1)]
+        public List<BangHuiShiJianData> ShiJianList;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class BangHuiTaskHuZhuResultData
     {
+        [ProtoMember(1)]
+        public int Result;
     }
 }

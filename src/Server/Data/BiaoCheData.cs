@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class BiaoCheData
     {
+        [ProtoMember(1)]
+        public int CurrentLifeV;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class BinFenHuiKuiData
     {
+        [ProtoMember(1)]
+        public int Point;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class BossData
     {
+        [ProtoMember(1)]
+        public string NextTime;
+
+        [ProtoMember(2)]
+        public string KillMonsterName;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class BuffDataUpdate
     {
+        [ProtoMember(1)]
+        public BuffData BuffData;
+
+        [ProtoMember(2)]
+        public int RID;
     }
 }

@@ -7,5 +7,25 @@ namespace Server.Data
     [ProtoContract]
     public class BuffServerListData
     {
+        [ProtoMember(1)]
+        public int ListZhuanShuData;
+
+        [ProtoMember(2)]
+        public bool IsAllPause;
+
+        [ProtoMember(3)]
+        public List<BuffServerInfo> listServerData;
+
+        [ProtoMember(4)]
+        public int ServerCount;
+
+        [ProtoMember(5)]
+        public object strMaintainTxt;
+
+        [ProtoMember(6)]
+        public string strMaintainStarTime;
+
+        [ProtoMember(7)]
+        public string strMaintainTerminalTime;
     }
 }

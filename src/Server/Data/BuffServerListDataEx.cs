@@ -7,5 +7,13 @@ namespace Server.Data
     [ProtoContract]
     public class BuffServerListDataEx
     {
+        [ProtoMember(1)]
+        public List<BuffServerInfo> RecommendListServerData;
+
+        [ProtoMember(2)]
+        public List<BuffServerInfo> ListServerData;
+
+        [ProtoMember(3)]
+        public string ClientInfo;
     }
 }

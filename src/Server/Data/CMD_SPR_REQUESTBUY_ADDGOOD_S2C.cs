@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class CMD_SPR_REQUESTBUY_ADDGOOD_S2C
     {
+        [ProtoMember(1)]
+        public int nResult;
+
+        [ProtoMember(2)]
+        public int requestBuyGood;
     }
 }

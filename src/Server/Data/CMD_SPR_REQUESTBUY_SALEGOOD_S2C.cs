@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class CMD_SPR_REQUESTBUY_SALEGOOD_S2C
     {
+        [ProtoMember(1)]
+        public int nResult;
     }
 }

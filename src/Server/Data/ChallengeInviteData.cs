@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class ChallengeInviteData
     {
+        [ProtoMember(1)]
+        public int roleId;
     }
 }

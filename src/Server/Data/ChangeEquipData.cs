@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class ChangeEquipData
     {
+        [ProtoMember(1)]
+        public int RoleID;
+
+        [ProtoMember(2)]
+        public GoodsData EquipGoodsData;
     }
 }

@@ -3,7 +3,16 @@ using System.Collections.Generic;
 
 namespace Server.Data
 {
-    public static class ChatMsgState
+    public enum ChatMsgState
     {
+        OpenedHongBao,
+        Sending,
+        RedEnvelope,
+        Announce,
+        CHATMSGSTATE_FULL,
+        State_Normal,
+        ChatMsgStateNormal,
+        CMD_CHAT,
+        Normal
     }
 }

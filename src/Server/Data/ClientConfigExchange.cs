@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class ClientConfigExchange
     {
+        [ProtoMember(1)]
+        public int Time;
+
+        [ProtoMember(2)]
+        public string config;
     }
 }

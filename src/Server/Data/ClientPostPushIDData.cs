@@ -7,5 +7,13 @@ namespace Server.Data
     [ProtoContract]
     public class ClientPostPushIDData
     {
+        [ProtoMember(1)]
+        public string strPushID;
+
+        [ProtoMember(2)]
+        public int lTime;
+
+        [ProtoMember(3)]
+        public string strMD5;
     }
 }

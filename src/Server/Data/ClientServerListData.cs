@@ -7,5 +7,22 @@ namespace Server.Data
     [ProtoContract]
     public class ClientServerListData
     {
+        [ProtoMember(1)]
+        public long lTime;
+
+        [ProtoMember(2)]
+        public string strMD5;
+
+        [ProtoMember(3)]
+        public string ServerIds;
+
+        [ProtoMember(4)]
+        public int PtId;
+
+        [ProtoMember(5)]
+        public int AreaId;
+
+        [ProtoMember(6)]
+        public string strUID;
     }
 }

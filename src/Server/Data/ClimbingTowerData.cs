@@ -7,5 +7,13 @@ namespace Server.Data
     [ProtoContract]
     public class ClimbingTowerData
     {
+        [ProtoMember(1)]
+        public int passLayerCount;
+
+        [ProtoMember(2)]
+        public int sweepTimes;
+
+        [ProtoMember(3)]
+        public int type;
     }
 }

@@ -7,5 +7,25 @@ namespace Server.Data
     [ProtoContract]
     public class ColorfulActivityTable
     {
+        [ProtoMember(1)]
+        public int ButtonType;
+
+        [ProtoMember(2)]
+        public int StartTime;
+
+        [ProtoMember(3)]
+        public int EndTime;
+
+        [ProtoMember(4)]
+        public List<int> JiHuoIDs;
+
+        [ProtoMember(5)]
+        public int LimitType;
+
+        [ProtoMember(6)]
+        public List<string> HuoDongTuBiaos;
+
+        [ProtoMember(7)]
+        public List<string> HuoDongTips;
     }
 }

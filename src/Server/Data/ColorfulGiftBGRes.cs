@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class ColorfulGiftBGRes
     {
+        [ProtoMember(1)]
+        public int Res;
     }
 }

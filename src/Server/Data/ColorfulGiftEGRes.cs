@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class ColorfulGiftEGRes
     {
+        [ProtoMember(1)]
+        public int Res;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class DailyTaskData
     {
+        [ProtoMember(1)]
+        public int RecNum;
+
+        [ProtoMember(2)]
+        public int HuanID;
     }
 }

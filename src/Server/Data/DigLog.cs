@@ -7,5 +7,13 @@ namespace Server.Data
     [ProtoContract]
     public class DigLog
     {
+        [ProtoMember(1)]
+        public int goodsId;
+
+        [ProtoMember(2)]
+        public string roleName;
+
+        [ProtoMember(3)]
+        public int count;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class EpigraphLevelUpData
     {
+        [ProtoMember(1)]
+        public int result;
+
+        [ProtoMember(2)]
+        public GoodsData goodsData;
     }
 }

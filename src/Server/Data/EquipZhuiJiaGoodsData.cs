@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class EquipZhuiJiaGoodsData
     {
+        [ProtoMember(1)]
+        public int ResultType;
+
+        [ProtoMember(2)]
+        public GoodsData goodsData;
     }
 }

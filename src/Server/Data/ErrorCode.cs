@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
 
 namespace Server.Data
 {
-    [ProtoContract]
-    public class ErrorCode
+    public enum ErrorCode
     {
     }
 }

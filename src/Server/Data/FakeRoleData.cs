@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class FakeRoleData
     {
+        [ProtoMember(1)]
+        public RoleDataMini MyRoleDataMini;
+
+        [ProtoMember(2)]
+        public int FakeRoleID;
     }
 }

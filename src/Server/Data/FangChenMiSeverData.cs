@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class FangChenMiSeverData
     {
+        [ProtoMember(1)]
+        public bool IsBangDing;
+
+        [ProtoMember(2)]
+        public bool IsAdult;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class FightTeamAuctionRecordAllItemInforData
     {
+        [ProtoMember(1)]
+        public List<FightTeamAuctionRecordItemInforData> listItemUIInfo;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class FlowerRoleRsp
     {
+        [ProtoMember(1)]
+        public int resCode;
+
+        [ProtoMember(2)]
+        public FlowerRoleMinitInfo roleInfo;
     }
 }

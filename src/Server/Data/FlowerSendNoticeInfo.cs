@@ -7,5 +7,27 @@ namespace Server.Data
     [ProtoContract]
     public class FlowerSendNoticeInfo
     {
+        [ProtoMember(1)]
+        public int flowerId;
+
+        [ProtoMember(2)]
+        public int flowerNum;
+
+        [ProtoMember(3)]
+        public int roleId;
+
+        [ProtoMember(4)]
+        public string toRoleName;
+
+        [ProtoMember(5)]
+        public int toRoleId;
+
+        public string GetShowSendFlowerRolename()
+        {
+            return roleName;
+        }
+
+        [ProtoMember(6)]
+        public string roleName;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class ForbidFunInfoList
     {
+        [ProtoMember(1)]
+        public List<ForbidFunInfo> funList;
     }
 }

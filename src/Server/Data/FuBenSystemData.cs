@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class FuBenSystemData
     {
+        [ProtoMember(1)]
+        public List<FuBenData> FuBenDataList;
     }
 }

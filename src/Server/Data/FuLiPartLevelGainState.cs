@@ -5,5 +5,8 @@ namespace Server.Data
 {
     public enum FuLiPartLevelGainState
     {
+        CanNotGain,
+        Gained,
+        CanGain
     }
 }

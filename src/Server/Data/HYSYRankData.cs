@@ -7,5 +7,26 @@ namespace Server.Data
     [ProtoContract]
     public class HYSYRankData
     {
+        public int GetRank(int roleID)
+        {
+            if (null != RankItems)
+            {
+                for (int i = 0; i < RankItems.Count; i++)
+                {
+                    if (null != RankItems[i] && RankItems[i].RoleID == roleID)
+                    {
+                        return i + 1;
+                    }
+                }
+            }
+            
+            return 0;
+        }
+
+        [ProtoMember(1)]
+        public int MyMaxMultiKill;
+
+        [ProtoMember(2)]
+        public List<HYSYRankItemData> RankItems;
     }
 }

@@ -7,5 +7,16 @@ namespace Server.Data
     [ProtoContract]
     public class HYSYResultData
     {
+        [ProtoMember(1)]
+        public List<HYSYResultInfo> nBlueResultList;
+
+        [ProtoMember(2)]
+        public List<HYSYResultInfo> nRedResultList;
+
+        [ProtoMember(3)]
+        public string nRedTotalScore;
+
+        [ProtoMember(4)]
+        public string nBlueTotalScore;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class HuntingRarityMonsterActivityInfoRet
     {
+        [ProtoMember(1)]
+        public List<RarityMonsterInfo> rarityMonsterInfoList;
     }
 }

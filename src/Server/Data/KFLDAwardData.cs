@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class KFLDAwardData
     {
+        [ProtoMember(1)]
+        public int resultCode;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class KFLDFightInfoRes
     {
+        [ProtoMember(1)]
+        public int Res;
+
+        [ProtoMember(2)]
+        public KFLDFightInfo FightInfo;
     }
 }

@@ -7,5 +7,13 @@ namespace Server.Data
     [ProtoContract]
     public class KFLDMapSimpleData
     {
+        [ProtoMember(1)]
+        public int MapItemInfos;
+
+        [ProtoMember(2)]
+        public KFLDKingInfo KingInfo;
+
+        [ProtoMember(3)]
+        public int HistoryLDType;
     }
 }

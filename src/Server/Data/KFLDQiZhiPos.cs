@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class KFLDQiZhiPos
     {
+        [ProtoMember(1)]
+        public int Id;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class KF_Info
     {
+        [ProtoMember(1)]
+        public int ErrorCode;
     }
 }

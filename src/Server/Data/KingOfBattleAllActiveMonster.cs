@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class KingOfBattleAllActiveMonster
     {
+        [ProtoMember(1)]
+        public List<KingOfBattleActiveMonster> listMonster;
     }
 }

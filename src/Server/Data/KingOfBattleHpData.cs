@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class KingOfBattleHpData
     {
+        [ProtoMember(1)]
+        public int HpBlue;
+
+        [ProtoMember(2)]
+        public int HpRed;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class KingOfBattleNameData
     {
+        [ProtoMember(1)]
+        public int MaxHpBlue;
+
+        [ProtoMember(2)]
+        public int MaxHpRed;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class KingOfBattleScoreData
     {
+        [ProtoMember(1)]
+        public int ScoreBlue;
+
+        [ProtoMember(2)]
+        public int ScoreRed;
     }
 }

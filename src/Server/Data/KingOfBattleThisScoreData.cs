@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class KingOfBattleThisScoreData
     {
+        [ProtoMember(1)]
+        public int PlayerHp;
+
+        [ProtoMember(2)]
+        public int isShowPiaoZi;
     }
 }

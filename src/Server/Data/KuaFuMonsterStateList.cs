@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class KuaFuMonsterStateList
     {
+        [ProtoMember(1)]
+        public List<KuaFuMonsterState> data;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class KuaFuZhanPaiHangBangData
     {
+        [ProtoMember(1)]
+        public Dictionary<int, PlayDatas> AllData = new Dictionary<int, PlayDatas>();
     }
 }

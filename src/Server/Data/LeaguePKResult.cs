@@ -7,5 +7,19 @@ namespace Server.Data
     [ProtoContract]
     public class LeaguePKResult
     {
+        [ProtoMember(1)]
+        public List<LeaguePKResultInfo> rankList;
+
+        [ProtoMember(2)]
+        public int AddJinBi;
+
+        [ProtoMember(3)]
+        public int AddExp;
+
+        [ProtoMember(4)]
+        public int AddZhanGong;
+
+        [ProtoMember(5)]
+        public int Result;
     }
 }

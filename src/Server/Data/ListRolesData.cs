@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class ListRolesData
     {
+        [ProtoMember(1)]
+        public List<SearchRoleData> SearchRoleDataList;
     }
 }

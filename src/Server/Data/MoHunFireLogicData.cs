@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class MoHunFireLogicData
     {
+        [ProtoMember(1)]
+        public int ErrorCode;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class MsgDrawGoodsList
     {
+        [ProtoMember(1)]
+        public int m_retCode;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class MsgGodTreasureBuyGiftReq
     {
+        [ProtoMember(1)]
+        public int m_count;
     }
 }

@@ -7,5 +7,13 @@ namespace Server.Data
     [ProtoContract]
     public class MsgMActivityDateRsp
     {
+        [ProtoMember(1)]
+        public int m_id;
+
+        [ProtoMember(2)]
+        public string m_beginDate;
+
+        [ProtoMember(3)]
+        public string m_endDate;
     }
 }

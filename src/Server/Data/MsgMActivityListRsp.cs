@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class MsgMActivityListRsp
     {
+        [ProtoMember(1)]
+        public List<MActivityTabItem> m_list;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class MsgMActivityRedPointRsp
     {
+        [ProtoMember(1)]
+        public Dictionary<int, int> m_redpoint;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class MsgSensitiveBindPhoneNumInfo
     {
+        [ProtoMember(1)]
+        public string mobile_phone_number_;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class MsgSensitiveBindPhoneNumResult
     {
+        [ProtoMember(1)]
+        public int bind_result_;
     }
 }

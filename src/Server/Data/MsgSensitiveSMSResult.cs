@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class MsgSensitiveSMSResult
     {
+        [ProtoMember(1)]
+        public int sms_result_;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class MsgSensitiveSMSVerifyInfo
     {
+        [ProtoMember(1)]
+        public string sms_serial_;
     }
 }

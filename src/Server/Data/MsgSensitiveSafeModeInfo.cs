@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class MsgSensitiveSafeModeInfo
     {
+        [ProtoMember(1)]
+        public int security_result_;
+
+        [ProtoMember(2)]
+        public int bind_phone_num_flag_;
     }
 }

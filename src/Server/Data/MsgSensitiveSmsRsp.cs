@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class MsgSensitiveSmsRsp
     {
+        [ProtoMember(1)]
+        public int result;
     }
 }

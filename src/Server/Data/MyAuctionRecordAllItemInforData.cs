@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class MyAuctionRecordAllItemInforData
     {
+        [ProtoMember(1)]
+        public List<MyAuctionRecordItemInforData> listItemUIInfo;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class MyBabelTowerData
     {
+        [ProtoMember(1)]
+        public int PassLayer;
     }
 }

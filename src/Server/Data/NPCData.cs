@@ -7,5 +7,13 @@ namespace Server.Data
     [ProtoContract]
     public class NPCData
     {
+        [ProtoMember(1)]
+        public int NPCID;
+
+        [ProtoMember(2)]
+        public int ExtensionID;
+
+        [ProtoMember(3)]
+        public int MapCode;
     }
 }

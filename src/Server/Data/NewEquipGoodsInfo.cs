@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class NewEquipGoodsInfo
     {
+        [ProtoMember(1)]
+        public int goodsDbID;
     }
 }

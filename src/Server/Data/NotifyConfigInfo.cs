@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class NotifyConfigInfo
     {
+        [ProtoMember(1)]
+        public int ConfigType;
+
+        [ProtoMember(2)]
+        public byte[] Data;
     }
 }

@@ -5,5 +5,9 @@ namespace Server.Data
 {
     public enum OSType
     {
+        IOS,
+        Android,
+        OSTYPE_UNKOWN,
+        All
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class OpenMoHeResult
     {
+        [ProtoMember(1)]
+        public int ret;
+
+        [ProtoMember(2)]
+        public int num;
     }
 }

@@ -7,5 +7,13 @@ namespace Server.Data
     [ProtoContract]
     public class OramentRetGoods
     {
+        [ProtoMember(1)]
+        public int GoodsID;
+
+        [ProtoMember(2)]
+        public int GoodsNum;
+
+        [ProtoMember(3)]
+        public int Binging;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class PaiHangData
     {
+        [ProtoMember(1)]
+        public int PaiHangType;
+
+        [ProtoMember(2)]
+        public List<PaiHangItemData> PaiHangList;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class ParallelInfo
     {
+        [ProtoMember(1)]
+        public List<ParallelData> ParallelDatas;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class QWFriendData
     {
+        [ProtoMember(1)]
+        public List<QWUnit> friends;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class QiangMaiResultData
     {
+        [ProtoMember(1)]
+        public QiangMaiRoleData roleData;
+
+        [ProtoMember(2)]
+        public int result;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class QueryRedPacketList
     {
+        [ProtoMember(1)]
+        public List<long> HadPickedList;
+
+        [ProtoMember(2)]
+        public List<RedPacketData> RedPackets;
     }
 }

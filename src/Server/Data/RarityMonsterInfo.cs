@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class RarityMonsterInfo
     {
+        [ProtoMember(1)]
+        public int nTimeSpaceToResurgence;
+
+        [ProtoMember(2)]
+        public int nMapID;
     }
 }

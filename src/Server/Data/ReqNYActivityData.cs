@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class ReqNYActivityData
     {
+        [ProtoMember(1)]
+        public int type;
     }
 }

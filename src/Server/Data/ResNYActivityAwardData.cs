@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class ResNYActivityAwardData
     {
+        [ProtoMember(1)]
+        public int resCode;
+
+        [ProtoMember(2)]
+        public int value;
     }
 }

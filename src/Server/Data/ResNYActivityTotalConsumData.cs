@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class ResNYActivityTotalConsumData
     {
+        [ProtoMember(1)]
+        public int nTotalConsum;
+
+        [ProtoMember(2)]
+        public List<ResNYActivityTotalConsumInfo> consumList;
     }
 }

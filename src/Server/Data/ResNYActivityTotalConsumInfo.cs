@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class ResNYActivityTotalConsumInfo
     {
+        [ProtoMember(1)]
+        public int state;
+
+        [ProtoMember(2)]
+        public int id;
     }
 }

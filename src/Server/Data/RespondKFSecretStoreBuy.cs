@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class RespondKFSecretStoreBuy
     {
+        [ProtoMember(1)]
+        public int err;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class RespondKFSecretStoreData
     {
+        [ProtoMember(1)]
+        public List<KFSecretStoreData> commoditys;
     }
 }

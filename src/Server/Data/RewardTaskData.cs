@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class RewardTaskData
     {
+        [ProtoMember(1)]
+        public int AddTime;
+
+        [ProtoMember(2)]
+        public int RoleId;
     }
 }

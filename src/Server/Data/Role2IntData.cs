@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class Role2IntData
     {
+        [ProtoMember(1)]
+        public int RoleID;
+
+        [ProtoMember(2)]
+        public int IntData1;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class RoleIntData
     {
+        [ProtoMember(1)]
+        public int RoleID;
+
+        [ProtoMember(2)]
+        public int IntData;
     }
 }

@@ -7,5 +7,21 @@ namespace Server.Data
     [ProtoContract]
     public class SCClientHeart
     {
+        public void fromBytes(byte[] data, int offset, int count)
+        {
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
+            {
+                Serializer.Merge<SCClientHeart>(ms, this);
+            }
+        }
+
+        [ProtoMember(1)]
+        public int RoleID;
+
+        [ProtoMember(2)]
+        public long RandToken;
+
+        [ProtoMember(3)]
+        public int Ticks;
     }
 }

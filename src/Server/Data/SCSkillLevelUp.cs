@@ -7,5 +7,27 @@ namespace Server.Data
     [ProtoContract]
     public class SCSkillLevelUp
     {
+        public void fromBytes(byte[] data, int offset, int count)
+        {
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
+            {
+                Serializer.Merge<SCSkillLevelUp>(ms, this);
+            }
+        }
+
+        [ProtoMember(1)]
+        public int State;
+
+        [ProtoMember(2)]
+        public int RoleID;
+
+        [ProtoMember(3)]
+        public int SkillID;
+
+        [ProtoMember(4)]
+        public int SkillLevel;
+
+        [ProtoMember(5)]
+        public int SkillUsedNum;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class SOrnamentSys_GetOranmentInfoInPlayer
     {
+        [ProtoMember(1)]
+        public int nRoleID;
     }
 }

@@ -7,5 +7,13 @@ namespace Server.Data
     [ProtoContract]
     public class SOrnamentSys_Inlay
     {
+        [ProtoMember(1)]
+        public int nRoleID;
+
+        [ProtoMember(2)]
+        public int nHoleIndex;
+
+        [ProtoMember(3)]
+        public long nOrnmentDBID;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class SOrnamentSys_UnLockHole
     {
+        [ProtoMember(1)]
+        public int nRoleID;
+
+        [ProtoMember(2)]
+        public int nHoleIndex;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class SOrnamentSys_UpdateLingWenOfOranment
     {
+        [ProtoMember(1)]
+        public int nRoleID;
+
+        [ProtoMember(2)]
+        public long nLingWenMoneyValue;
     }
 }

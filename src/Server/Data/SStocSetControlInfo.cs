@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class SStocSetControlInfo
     {
+        [ProtoMember(1)]
+        public string bBuglyEnable;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class SStoc_CreateRolePreCheckRet
     {
+        [ProtoMember(1)]
+        public int nMsgRet;
+
+        [ProtoMember(2)]
+        public string strMsg;
     }
 }

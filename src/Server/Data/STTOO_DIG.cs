@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class STTOO_DIG
     {
+        [ProtoMember(1)]
+        public int nDigMoneyType;
+
+        [ProtoMember(2)]
+        public int nDigTimes;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class STTOO_GetInfo
     {
+        [ProtoMember(1)]
+        public int nRoleID;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class SUPDATE_ORNAMENT_SCORE
     {
+        [ProtoMember(1)]
+        public long nOrnamentScore;
     }
 }

@@ -5,5 +5,8 @@ namespace Server.Data
 {
     public static class SafeLogNetType
     {
+        public const int SecRoundEndFlow = 0;
+        public const int SecRoundEndCount = 1;
+        public const int AuctionEndFlow = 2;
     }
 }

@@ -7,5 +7,16 @@ namespace Server.Data
     [ProtoContract]
     public class SecreStoreInfo
     {
+        [ProtoMember(1)]
+        public int state;
+
+        [ProtoMember(2)]
+        public int errorCode;
+
+        [ProtoMember(3)]
+        public int currStage;
+
+        [ProtoMember(4)]
+        public int isOpen;
     }
 }

@@ -7,5 +7,13 @@ namespace Server.Data
     [ProtoContract]
     public class SendQQGroupPushResult
     {
+        [ProtoMember(1)]
+        public int resCode;
+
+        [ProtoMember(2)]
+        public int type;
+
+        [ProtoMember(3)]
+        public string PlatFormGroup;
     }
 }

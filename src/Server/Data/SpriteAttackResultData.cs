@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class SpriteAttackResultData
     {
+        [ProtoMember(1)]
+        public int TargetID;
     }
 }

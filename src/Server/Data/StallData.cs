@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class StallData
     {
+        [ProtoMember(1)]
+        public int RoleID;
     }
 }

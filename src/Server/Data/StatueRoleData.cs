@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class StatueRoleData
     {
+        [ProtoMember(1)]
+        public RoleDataMini MyRoleDataMini;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class SurfaceChestList
     {
+        [ProtoMember(1)]
+        public List<SurfaceData> list;
     }
 }

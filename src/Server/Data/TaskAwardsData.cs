@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class TaskAwardsData
     {
+        [ProtoMember(1)]
+        public long Experienceaward;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class WangChengMapInfoData
     {
+        [ProtoMember(1)]
+        public int FightingState;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class WarnInfo
     {
+        [ProtoMember(1)]
+        public int Operate;
     }
 }

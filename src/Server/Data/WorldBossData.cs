@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class WorldBossData
     {
+        [ProtoMember(1)]
+        public int KillNum;
     }
 }

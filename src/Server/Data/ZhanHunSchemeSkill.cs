@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class ZhanHunSchemeSkill
     {
+        [ProtoMember(1)]
+        public int SchemeID;
+
+        [ProtoMember(2)]
+        public int[] SkillIDs;
     }
 }

@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class ZhiGouHuoDongList
     {
+        [ProtoMember(1)]
+        public List<ZhiGouHuoDongData> zhiGouList;
     }
 }

@@ -7,5 +7,8 @@ namespace Server.Protocol
     [ProtoContract]
     public class RoleAttributes
     {
+        public static int Weight;
+
+        public static int bodyPack;
     }
 }

@@ -1,9 +1,16 @@
 using System;
 using System.Collections.Generic;
+using ProtoBuf;
 
 namespace Share.Protocol
 {
-    public enum AddFriendResult
+    [ProtoContract]
+    public class AddFriendResult
     {
+        [ProtoMember(1)]
+        public int nResult;
+
+        [ProtoMember(2)]
+        public string strTargetName;
     }
 }

@@ -70,21 +70,6 @@ namespace UnityEngine.Experimental.Networking
         public int timeout { get; set; }
         public DownloadHandler downloadHandler { get; set; }
 
-        public void SetRequestHeader(string name, string value)
-        {
-            m_Headers[name] = value;
-        }
-
-        public string GetResponseHeader(string name)
-        {
-            string v;
-            if (m_Transfer != null && m_Transfer.IsDone && m_Transfer.ResponseHeaders.TryGetValue(name.ToUpperInvariant(), out v))
-            {
-                return v;
-            }
-            return null;
-        }
-
         /// <summary>Starts the request; the returned operation is done (in a later frame) once the answer is in.</summary>
         public AsyncOperation Send()
         {
@@ -117,10 +102,6 @@ namespace UnityEngine.Experimental.Networking
         public long responseCode
         {
             get { return isDone ? m_Transfer.ResponseCode : -1; }
-        }
-
-        public void Abort()
-        {
         }
 
         public void Dispose()

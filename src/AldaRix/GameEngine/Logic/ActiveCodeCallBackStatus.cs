@@ -5,5 +5,11 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum ActiveCodeCallBackStatus
     {
+        LiBaoMaBuKeYong,
+        QiTaRenZhengZaiXiao,
+        FuWuQiCuoWu,
+        GongNengWeiKaiQi,
+        LingQuHuoDongLiWu,
+        BeiBaoKongJiaMan
     }
 }

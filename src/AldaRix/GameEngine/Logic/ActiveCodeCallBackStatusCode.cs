@@ -5,5 +5,18 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum ActiveCodeCallBackStatusCode
     {
+        CanShuCuoWu,
+        QingQiuChao,
+        YiJingShiYong,
+        ChouShu,
+        FuWuQiFenQu,
+        JiHuoMaChaoShi,
+        JiHuoMaBuDuimei,
+        FenLeiWei7,
+        YiJingShiYongGongGemail,
+        LiPinMaYongJinChao,
+        LiPinMaBuCunZai,
+        LiPinMaCuoWu,
+        Success
     }
 }

@@ -5,5 +5,6 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class ActivityTipIndex
     {
+        public const int DoDailyTask_BOSS = 0;
     }
 }

@@ -5,5 +5,10 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum Activity_Type
     {
+        Type_FirstCharacter,
+        Type_FirstFlower,
+        Type_FirstCharacterRank,
+        Type_AdvancedGift,
+        Type_DailyCharge
     }
 }

@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
 
 namespace AldaRix.GameEngine.Logic
 {
-    [ProtoContract]
     public class ArenaBattleRankData2
     {
+        public string RoleName;
+
+        public int Rank;
+
+        public int Damage;
+
+        public int Occupation;
     }
 }

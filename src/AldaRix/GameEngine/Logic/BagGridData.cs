@@ -7,5 +7,7 @@ namespace AldaRix.GameEngine.Logic
     [ProtoContract]
     public class BagGridData
     {
+        [ProtoMember(1)]
+        public int m_type;
     }
 }

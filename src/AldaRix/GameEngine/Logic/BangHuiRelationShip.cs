@@ -5,5 +5,13 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum BangHuiRelationShip
     {
+        NormalBangHui,
+        BangHuiHostile,
+        BangHui_Enemy,
+        BangHuiAllied,
+        BangHuiWarApply,
+        FightTeamLeague,
+        BangHui_Dissolve,
+        BangHui_Leagure
     }
 }

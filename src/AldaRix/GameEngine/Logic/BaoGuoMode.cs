@@ -5,5 +5,13 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum BaoGuoMode
     {
+        JingLingCangKu,
+        BackPack,
+        CangKu,
+        JiaoYi,
+        NpcGouMai,
+        JinDanCangKu,
+        ChuShou,
+        ZhongShenCangKu
     }
 }

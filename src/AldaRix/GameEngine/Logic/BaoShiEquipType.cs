@@ -5,5 +5,6 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class BaoShiEquipType
     {
+        public const int None = 0;
     }
 }

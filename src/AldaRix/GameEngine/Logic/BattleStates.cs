@@ -3,7 +3,11 @@ using System.Collections.Generic;
 
 namespace AldaRix.GameEngine.Logic
 {
-    public static class BattleStates
+    public enum BattleStates
     {
+        WaitingFight,
+        StartFight,
+        EndFight,
+        ClearBattle
     }
 }

@@ -5,5 +5,18 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum BuffStatus
     {
+        XuanYun,
+        DingShen,
+        JianSu,
+        FangZhu,
+        ChuanDao,
+        None,
+        JiaoXie,
+        JinYan,
+        MianShang,
+        YinShen,
+        HuiMing,
+        Fighting,
+        VIPTeQuanTry
     }
 }

@@ -5,5 +5,6 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class CGTriggleType
     {
+        public const int CancelAutoFightORFindRoad = 0;
     }
 }

@@ -5,5 +5,9 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum CaijiTypes
     {
+        ByTime,
+        None,
+        XunBao,
+        ByLife
     }
 }

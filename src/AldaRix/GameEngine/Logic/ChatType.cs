@@ -3,7 +3,10 @@ using System.Collections.Generic;
 
 namespace AldaRix.GameEngine.Logic
 {
-    public static class ChatType
+    public enum ChatType
     {
+        TextOrSymbol,
+        Voice,
+        Special
     }
 }

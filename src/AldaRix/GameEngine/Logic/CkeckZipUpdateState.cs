@@ -5,5 +5,13 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum CkeckZipUpdateState
     {
+        Nothing,
+        UpdatePause,
+        NotNeepUpdate,
+        NeepUpdate,
+        LoadNetZipIndexError,
+        Updating,
+        UpdateError,
+        UpdateFinish
     }
 }

@@ -5,5 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum CommonNotifyType
     {
+        RollSeekBaoCang,
+        UindLegendMounts,
+        UindLegendPet
     }
 }

@@ -5,5 +5,10 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum CommonUseParam
     {
+        JingMaiLv,
+        WushuLv,
+        ChengjiuLv,
+        ZhanHunLv,
+        GlobalGrade
     }
 }

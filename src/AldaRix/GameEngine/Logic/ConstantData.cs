@@ -5,5 +5,6 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class ConstantData
     {
+        public const int FUBEN_LEVEL = 0;
     }
 }

@@ -5,5 +5,6 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class Consts
     {
+        public const int HTTP_MD5_KEY = 0;
     }
 }

@@ -5,5 +5,17 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum DmgInfoType
     {
+        Normal,
+        XiShou,
+        HuiFu,
+        LeaderNormal,
+        HolyShield,
+        FanTan,
+        Miss,
+        ZhuoYueAttack,
+        JiFen,
+        Vertigo,
+        DingShen,
+        JianSu
     }
 }

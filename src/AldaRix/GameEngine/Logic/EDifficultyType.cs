@@ -5,5 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum EDifficultyType
     {
+        EDIFFICULTY_NORMAL,
+        EDIFFICULTY_TEAM
     }
 }

@@ -5,5 +5,9 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum EGodHeadUpgradeType
     {
+        None,
+        EMassDiamond,
+        EGold,
+        EDiamond
     }
 }

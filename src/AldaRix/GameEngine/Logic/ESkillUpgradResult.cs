@@ -5,5 +5,12 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum ESkillUpgradResult
     {
+        Success,
+        ErrorNoSkillData,
+        ErrorNoSkillInfo,
+        ErrorNoMainSkill,
+        ErrorMaxLevel,
+        ErrorNoMoney,
+        ErrorNoGoods
     }
 }

@@ -5,5 +5,9 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum EVIPType
     {
+        MONTH,
+        SEASON,
+        HALFYEAR,
+        MaxVipLeve
     }
 }

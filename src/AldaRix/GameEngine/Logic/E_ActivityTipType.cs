@@ -5,5 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum E_ActivityTipType
     {
+        E_Promote_Point,
+        E_RoleChangeEquipPage
     }
 }

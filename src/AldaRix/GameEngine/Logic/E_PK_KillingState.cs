@@ -5,5 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum E_PK_KillingState
     {
+        NoStart,
+        ReadyEnd
     }
 }

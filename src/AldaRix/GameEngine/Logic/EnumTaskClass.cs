@@ -5,5 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum EnumTaskClass
     {
+        TC_CAUTION_RANDOM,
+        TASK_JINGYING_FUBEN,
+        TASK_SHATTEMPLE
     }
 }

@@ -5,5 +5,9 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum Enum_Activity_Stage
     {
+        None,
+        Ready2Join,
+        Ready2Open,
+        Remind
     }
 }

@@ -5,5 +5,16 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum EquipGridIndex
     {
+        NotEquipGridIndex,
+        TouKui,
+        ShangYi,
+        HuShou,
+        HuTui,
+        XieZi,
+        XiangLian,
+        JieZhi_ZuoShou,
+        JieZhi_YouShou,
+        FuWuQi,
+        WuQi
     }
 }

@@ -3,7 +3,14 @@ using System.Collections.Generic;
 
 namespace AldaRix.GameEngine.Logic
 {
-    public static class EquipInsureErrorCode
+    public enum EquipInsureErrorCode
     {
+        Error,
+        Success,
+        ExceedMaxCount,
+        GoodsNone,
+        MaxCount,
+        NotInsure,
+        YuanBaoNotEnough
     }
 }

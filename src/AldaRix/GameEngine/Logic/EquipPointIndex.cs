@@ -5,5 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum EquipPointIndex
     {
+        Weapon,
+        EquipPointMax
     }
 }

@@ -5,5 +5,13 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum ExPropsIndex
     {
+        MaxWPa,
+        MaxMA,
+        MaxTA,
+        MaxWDef,
+        MaxMD,
+        Hit,
+        Avoid,
+        MaxLife
     }
 }

@@ -3,7 +3,13 @@ using System.Collections.Generic;
 
 namespace AldaRix.GameEngine.Logic
 {
-    public static class ExtActionTypes
+    public enum ExtActionTypes
     {
+        EXTACTION_NPCDLG,
+        EXTACTION_NONE,
+        EXTACTION_KILLMONSTER,
+        EXTACTION_XUNBAO,
+        EXTACTION_CAIJI,
+        EXTACTION_USEGOOD
     }
 }

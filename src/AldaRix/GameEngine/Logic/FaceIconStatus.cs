@@ -5,5 +5,13 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum FaceIconStatus
     {
+        TreasureIcon,
+        ArenaIcon,
+        EquipForgeIcon,
+        WarpIcon,
+        TreasureShopIcon,
+        AddShopIcon,
+        DarenAddShopIcon,
+        TableGameIcon
     }
 }

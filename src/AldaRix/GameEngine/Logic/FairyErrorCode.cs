@@ -5,5 +5,19 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum FairyErrorCode
     {
+        DataError,
+        LvError,
+        GoldNoEnough,
+        NoHaveFairy,
+        NoHaveItem,
+        LvMAX,
+        OperatorError,
+        FeingdOutError,
+        StatusError,
+        FeingdinCountError,
+        LingJingCountError,
+        KongXianBeiZhanyongError,
+        NoBaoKongJiangError,
+        NoOpen
     }
 }

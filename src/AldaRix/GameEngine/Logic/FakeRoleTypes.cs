@@ -5,5 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class FakeRoleTypes
     {
+        public const int None = 0;
+        public const int DiaoXiang2 = 1;
     }
 }

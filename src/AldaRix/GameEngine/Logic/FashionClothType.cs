@@ -5,5 +5,14 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum FashionClothType
     {
+        None,
+        YiFu,
+        ZhuShou,
+        FuShou,
+        LianTiFu,
+        ShuangShou,
+        MaoZi,
+        Wing,
+        HunQi
     }
 }

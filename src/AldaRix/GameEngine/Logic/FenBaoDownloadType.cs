@@ -5,5 +5,6 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum FenBaoDownloadType
     {
+        None
     }
 }

@@ -5,5 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class FightingStatus
     {
+        public const int TimingPreWaveStart = 0;
+        public const int Fighting = 1;
     }
 }

@@ -5,5 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum FlagsTypes
     {
+        TeamNone,
+        TeamLeader,
+        TeamMember
     }
 }

@@ -5,5 +5,10 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum ForbidFunEnum
     {
+        RiChangFuBen_Jingyan,
+        RiChangFuBen_Jueji,
+        Everyday_task,
+        BasePvP,
+        PrivateFubenCopy
     }
 }

@@ -5,5 +5,10 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum FunctionForbitSystemType
     {
+        AllTeamRank,
+        SYSD,
+        HunDunMoWang,
+        CityWarActivity,
+        WorldBoss
     }
 }

@@ -176,6 +176,21 @@ namespace AldaRix.GameEngine.Logic
         /// </summary>
         public bool IsChangingLine = false;
 
+        /// <summary>
+        /// 当前自动寻路的路线(跨地图时每张地图一段)
+        /// </summary>
+        public ListView<RoadItem> AutoRoadItemsList = null;
+
+        /// <summary>
+        /// 各地图的传送点(自动寻路跨地图用)
+        /// </summary>
+        public Dictionary<int, MapTeleports> MapTeleportsDict = null;
+
+        /// <summary>
+        /// 限时地图今天已停留的秒数
+        /// </summary>
+        public Dictionary<int, long> MapLimitUsedSecs = new Dictionary<int, long>();
+
         #endregion 场景
 
         #region 属性
@@ -196,9 +211,9 @@ namespace AldaRix.GameEngine.Logic
 
         #region 设置
 
-        public SystemSettingData SysSetting = null;
+        public SystemSettingData SysSetting = new SystemSettingData();
 
-        public LocalAutoFightData AutoFightData = null;
+        public LocalAutoFightData AutoFightData = new LocalAutoFightData();
 
         /// <summary>
         /// 主界面快捷键
@@ -243,6 +258,15 @@ namespace AldaRix.GameEngine.Logic
         public List<GoodsData> equipPet = null;
         public List<GoodsData> allPet = new List<GoodsData>();
         public List<PetData> PetsDataList = null;
+        public List<GoodsData> YuansuGoodsDataList = null;
+        public List<GoodsData> YuansuUsingGoodsDataList = null;
+        public List<GoodsData> XiuXingGoodsDataList = null;
+        public List<GoodsData> BaoShiGoodsDataList = null;
+
+        /// <summary>
+        /// 查看别人的包裹时的物品
+        /// </summary>
+        public List<GoodsData> ViewGoodsPackDataList = null;
 
         /// <summary>
         /// 身上穿戴的物品(按DbID)
@@ -304,6 +328,8 @@ namespace AldaRix.GameEngine.Logic
         #region 活动
 
         public HuodongData MyHuoDongData = null;
+        public MallSaleData MallData = null;
+        public ActivitiesData ActivitData = null;
         public string[] firstState = null;
         public string[] leijiState = null;
         public SecreStoreInfo secreStoreInfo = null;

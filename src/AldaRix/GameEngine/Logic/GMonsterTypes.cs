@@ -5,5 +5,11 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum GMonsterTypes
     {
+        CaiJi,
+        JuQing,
+        LongJuQing,
+        zhaomushibing,
+        BOss,
+        Card
     }
 }

@@ -5,5 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class GameInfoTypeIndexes
     {
+        public const int Error = 0;
+        public const int Hot = 1;
+        public const int Normal = 2;
     }
 }

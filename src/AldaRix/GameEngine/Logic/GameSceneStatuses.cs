@@ -5,5 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum GameSceneStatuses
     {
+        STATUS_PREPARE,
+        STATUS_BEGIN
     }
 }

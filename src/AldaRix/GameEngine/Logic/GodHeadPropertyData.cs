@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
 
 namespace AldaRix.GameEngine.Logic
 {
-    [ProtoContract]
     public class GodHeadPropertyData
     {
+        public int PropertyId;
+
+        public float PropertyValue;
     }
 }

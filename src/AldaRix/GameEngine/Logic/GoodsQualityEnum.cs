@@ -3,7 +3,13 @@ using System.Collections.Generic;
 
 namespace AldaRix.GameEngine.Logic
 {
-    public static class GoodsQualityEnum
+    public enum GoodsQualityEnum
     {
+        WHITE,
+        GREEN,
+        BLUE,
+        PURPLE,
+        GOLD,
+        ORANGE
     }
 }

@@ -5,5 +5,12 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum HandTypes
     {
+        None,
+        YouShou,
+        Hand_Left,
+        Hand_Right,
+        Both_Hand,
+        ZuoShou,
+        ShuangShou
     }
 }

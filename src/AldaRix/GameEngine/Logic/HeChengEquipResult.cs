@@ -5,5 +5,18 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum HeChengEquipResult
     {
+        AddWrongNum,
+        NotEquip,
+        NotFoundItem,
+        NotHaveEnoughItem,
+        QualityNotEqual,
+        LackCailiao,
+        LackZuanshi,
+        NotHaveGold,
+        LackConfig,
+        FuncNoOpen,
+        LackGoods,
+        EquipAwaken_UpgradeNofu,
+        LowZuanShi
     }
 }

@@ -7,5 +7,10 @@ namespace AldaRix.GameEngine.Logic
     [ProtoContract]
     public class JingJiDetailData
     {
+        [ProtoMember(1)]
+        public int AwardRank;
+
+        [ProtoMember(2)]
+        public int lastRewardTime;
     }
 }

@@ -5,5 +5,13 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum JoinItemType
     {
+        DuoRenFuBen,
+        None,
+        RewardTask,
+        BingHuo,
+        TieXueLuJing,
+        DragonBattle,
+        FightTeamArena,
+        HuanYingSiYuan
     }
 }

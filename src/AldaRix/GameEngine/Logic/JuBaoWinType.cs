@@ -5,5 +5,6 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class JuBaoWinType
     {
+        public const int scene = 0;
     }
 }

@@ -3,7 +3,11 @@ using System.Collections.Generic;
 
 namespace AldaRix.GameEngine.Logic
 {
-    public static class LingDiLevel
+    public enum LingDiLevel
     {
+        LEVEL_NULL,
+        LEVEL_C,
+        LEVEL_A,
+        LEVEL_B
     }
 }

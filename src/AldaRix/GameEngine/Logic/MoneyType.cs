@@ -5,5 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum MoneyType
     {
+        BindGold,
+        EMType_YUANBAO
     }
 }

@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
 
 namespace AldaRix.GameEngine.Logic
 {
-    [ProtoContract]
     public class MsgBagGoodsDestoryRsp
     {
+        public int m_type;
+
+        public int m_goodsDbId;
+
+        public int m_reason;
     }
 }

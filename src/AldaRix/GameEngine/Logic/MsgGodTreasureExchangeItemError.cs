@@ -3,7 +3,13 @@ using System.Collections.Generic;
 
 namespace AldaRix.GameEngine.Logic
 {
-    public static class MsgGodTreasureExchangeItemError
+    public enum MsgGodTreasureExchangeItemError
     {
+        MSGGODTREASUREEXCHANGEITEMERROR_SYSTEM,
+        MSGGODTREASUREEXCHANGEITEMERROR_MAXNUM,
+        MSGGODTREASUREEXCHANGEITEMERROR_SCORE,
+        MSGGODTREASUREEXCHANGEITEMERROR_BAG,
+        MSGGODTREASUREEXCHANGEITEMERROR_ENOUGH,
+        MSGGODTREASUREEXCHANGEITEMERROR_LACK
     }
 }

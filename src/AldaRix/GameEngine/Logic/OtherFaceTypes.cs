@@ -5,5 +5,9 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum OtherFaceTypes
     {
+        Other,
+        CAIJI,
+        Monster,
+        BOSS
     }
 }

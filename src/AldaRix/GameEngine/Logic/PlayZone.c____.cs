@@ -49,6 +49,7 @@ using Framework4Mellalia.Data;
 using Envision.Manager;
 using Framework4Mellalia;
 using Server;
+using AldaRix.UIEngine;
 
     public partial class PlayZone : BasePlayZone ,ISystemHelpPart
     {

@@ -5,5 +5,10 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum ProcessNotifyMsgTypes
     {
+        SHOW_NOTIFY_MSG,
+        AGREE_MSG,
+        REFUSE_MSG,
+        REFRESH,
+        TEAM_NOTIFY_MSG
     }
 }

@@ -5,5 +5,9 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum PropTypes
     {
+        Str,
+        Dex,
+        Int,
+        Con
     }
 }

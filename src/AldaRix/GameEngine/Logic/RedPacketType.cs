@@ -5,5 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum RedPacketType
     {
+        RP_Person,
+        RP_World,
+        RP_Faction
     }
 }

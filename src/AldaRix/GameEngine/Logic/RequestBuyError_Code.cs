@@ -5,5 +5,6 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class RequestBuyError_Code
     {
+        public const int error_str = 0;
     }
 }

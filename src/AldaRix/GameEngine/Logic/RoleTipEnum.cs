@@ -5,5 +5,6 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum RoleTipEnum
     {
+        ROLETIP_VALUE_TYPE_NUM
     }
 }

@@ -5,5 +5,6 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum SaleGoodsSiteTypes
     {
+        账号灵晶仓库
     }
 }

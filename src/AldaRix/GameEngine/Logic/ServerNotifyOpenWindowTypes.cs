@@ -3,7 +3,10 @@ using System.Collections.Generic;
 
 namespace AldaRix.GameEngine.Logic
 {
-    public static class ServerNotifyOpenWindowTypes
+    public enum ServerNotifyOpenWindowTypes
     {
+        NpcDummy,
+        MapPosRecord,
+        CountDownWindow
     }
 }

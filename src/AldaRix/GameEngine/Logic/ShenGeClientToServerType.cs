@@ -5,5 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class ShenGeClientToServerType
     {
+        public const int JueXing = 0;
+        public const int LevelUp = 1;
     }
 }

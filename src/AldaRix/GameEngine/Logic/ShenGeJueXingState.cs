@@ -5,5 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class ShenGeJueXingState
     {
+        public const int Cancel_JueXing = 0;
+        public const int Start_JueXing = 1;
     }
 }

@@ -5,5 +5,12 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum ShieldErrorType
     {
+        Succeed,
+        Created,
+        Upgrate,
+        ShengJie,
+        TitleNotExist,
+        TalentLessLv,
+        CoinNotEnough
     }
 }

@@ -3,7 +3,12 @@ using System.Collections.Generic;
 
 namespace AldaRix.GameEngine.Logic
 {
-    public static class SystemHelpModes
+    public enum SystemHelpModes
     {
+        LeaveMap,
+        ToMap,
+        NewTask,
+        TaskOk,
+        CompTask
     }
 }

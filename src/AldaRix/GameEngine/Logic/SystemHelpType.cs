@@ -5,5 +5,6 @@ namespace AldaRix.GameEngine.Logic
 {
     public static class SystemHelpType
     {
+        public const int ObtainGoods = 0;
     }
 }

@@ -5,5 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum SystemWizardTypes
     {
+        MainBackPack,
+        Charactor,
+        Skill
     }
 }

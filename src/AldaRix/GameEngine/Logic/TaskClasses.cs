@@ -5,5 +5,16 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum TaskClasses
     {
+        WuZiCaiJi,
+        ZhiXian,
+        Main,
+        MainTask,
+        DailyTask,
+        PanelComplete,
+        ActivityTask,
+        ShenYuanShangJin,
+        ZhanMengDaily,
+        RePeat,
+        Zhuanshen
     }
 }

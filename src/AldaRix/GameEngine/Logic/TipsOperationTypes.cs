@@ -5,5 +5,23 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum TipsOperationTypes
     {
+        Close,
+        Peidai,
+        Xiexia,
+        Jiagong,
+        Chushou,
+        Fangru,
+        Quhui,
+        TouBao,
+        CheckPet,
+        UsePet,
+        CuiHui,
+        JiaoYiShuoGouMai,
+        ShangJia,
+        Goumai,
+        HeCheng,
+        OtherStallGouMai,
+        Caifen,
+        CMax
     }
 }

@@ -5,5 +5,9 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum WeaponStates
     {
+        K,
+        D,
+        SD,
+        None
     }
 }

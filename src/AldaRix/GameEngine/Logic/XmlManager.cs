@@ -11,10 +11,24 @@ namespace AldaRix.GameEngine.Logic
     /// </summary>
     public static class XmlManager
     {
+        private static string m_GameResRoot = "Res";
+
         /// <summary>
-        /// 游戏资源根目录，Config/…、MapSettings/…、Language/… 都在它下面
+        /// 游戏资源根目录，Config/…、MapSettings/…、Language/… 都在它下面；换目录时丢掉已读的文件
         /// </summary>
-        public static string GameResRoot = "Res";
+        public static string GameResRoot
+        {
+            get { return m_GameResRoot; }
+            set
+            {
+                if (m_GameResRoot != value)
+                {
+                    m_GameResRoot = value;
+                    m_GameResXmls.Clear();
+                    m_PartXmls.Clear();
+                }
+            }
+        }
 
         /// <summary>
         /// 整个游戏过程中常驻的表

@@ -5,5 +5,9 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum eCharacterInfo
     {
+        ProductionMuscle,
+        ProductionMinJie,
+        ProductionShengMing,
+        ProductionZhiLi
     }
 }

@@ -5,5 +5,9 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum eMagicCellState
     {
+        UnlockGreen,
+        UnlockBrown,
+        UnlockSilvery,
+        UnlockGlod
     }
 }

@@ -5,5 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum e_BulletinMsgType
     {
+        BulletinMsgType_Normol,
+        BulletinMsgType_ChatBox,
+        BulletinMsgType_FangChenMi
     }
 }

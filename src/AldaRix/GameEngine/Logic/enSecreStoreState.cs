@@ -5,5 +5,9 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum enSecreStoreState
     {
+        Sell,
+        OutTime,
+        NotBegin,
+        Enough
     }
 }

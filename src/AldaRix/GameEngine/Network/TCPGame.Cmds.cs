@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
 using ProtoBuf;
 using Server.Data;

@@ -10,7 +10,7 @@ using Server.Data;
 using UnityEngine;
 using Point = AldaRix.Drawing.Point;
 using AldaRix.GameEngine.Data;
-using AldaRix.GameEngine.Network.GameInstance;
+using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Utilities;
 namespace AldaRix.GameEngine.Scene
@@ -31,7 +31,7 @@ namespace AldaRix.GameEngine.Scene
                 return -1;
             }
 
-            var magicData = AldaRix.GameEngine.Data.ConfigVO<MagicInfoVO>.Instance.GetData(magicCode);
+            var magicData = ConfigVO<MagicInfoVO>.Instance.GetData(magicCode);
             if (magicData == null)
             {
                 return -1;
@@ -66,7 +66,7 @@ namespace AldaRix.GameEngine.Scene
             if (delayDecoToMapCode < 0) { return -1; }
 
             //解析局部特效
-            AldaRix.GameEngine.Data.DecorationVO decoration = AldaRix.GameEngine.Data.ConfigVO<AldaRix.GameEngine.Data.DecorationVO>.Instance.GetData(delayDecoToMapCode);
+            DecorationVO decoration = ConfigVO<DecorationVO>.Instance.GetData(delayDecoToMapCode);
             if (decoration != null && !string.IsNullOrEmpty(decoration.ResName))
             {
                 FxResLoaderData fxResLoaderData = new FxResLoaderData();
@@ -118,7 +118,7 @@ namespace AldaRix.GameEngine.Scene
             // magicTime 0 and no target decoration.
             if (magicCode > 0)
             {
-                MagicInfoVO magicData = AldaRix.GameEngine.Data.ConfigVO<MagicInfoVO>.Instance.GetData(magicCode);
+                MagicInfoVO magicData = ConfigVO<MagicInfoVO>.Instance.GetData(magicCode);
                 //自己的 影响范围及影响光效 优先级最高。
                 ActionDecoration = Global.GetMagicCode(magicData.TargetDecoration, attackSprite);
                 magicTime = ConvertExt.SafeConvertToInt32(magicData.MagicTime);
@@ -128,7 +128,7 @@ namespace AldaRix.GameEngine.Scene
             // target effect is skipped so it is not shown twice.
             if (ActionDecoration >= 0 && DelayDeco != ActionDecoration)
             {
-                AldaRix.GameEngine.Data.DecorationVO decoration = AldaRix.GameEngine.Data.ConfigVO<AldaRix.GameEngine.Data.DecorationVO>.Instance.GetData(ActionDecoration);
+                DecorationVO decoration = ConfigVO<DecorationVO>.Instance.GetData(ActionDecoration);
                 if (decoration != null && !string.IsNullOrEmpty(decoration.ResName))
                 {
                     FxResLoaderData fxResLoaderData = new FxResLoaderData();
@@ -225,7 +225,7 @@ namespace AldaRix.GameEngine.Scene
         /// </summary>
         private void AddPoolingHitDecoration(int enemyX, int enemyY, int magicCode)
         {
-            MagicInfoVO magicData = AldaRix.GameEngine.Data.ConfigVO<MagicInfoVO>.Instance.GetData(magicCode);
+            MagicInfoVO magicData = ConfigVO<MagicInfoVO>.Instance.GetData(magicCode);
 
             // The target decoration is resolved without a sprite because this overload only has
             // map coordinates.
@@ -238,7 +238,7 @@ namespace AldaRix.GameEngine.Scene
             if (ActionWithMyWeaponCode >= 0 && DelayDecoToMapCode != ActionWithMyWeaponCode)
             {
                 //解析局部特效
-                AldaRix.GameEngine.Data.DecorationVO decoration = AldaRix.GameEngine.Data.ConfigVO<AldaRix.GameEngine.Data.DecorationVO>.Instance.GetData(ActionWithMyWeaponCode);
+                DecorationVO decoration = ConfigVO<DecorationVO>.Instance.GetData(ActionWithMyWeaponCode);
                 if (decoration != null && !string.IsNullOrEmpty(decoration.ResName))
                 {
                     FxResLoaderData fxResLoaderData = new FxResLoaderData();
@@ -766,7 +766,7 @@ namespace AldaRix.GameEngine.Scene
                     // cannot be attacked or that have a master (summons).
                     if (Global.Data.SystemMonsters.TryGetValue(sprite.RoleID, out monsterData))
                     {
-                        MonsterVO mData = AldaRix.GameEngine.Data.ConfigVO<MonsterVO>.Instance.GetData(sprite.ExtensionID);
+                        MonsterVO mData = ConfigVO<MonsterVO>.Instance.GetData(sprite.ExtensionID);
                         if (mData != null && !mData.CanBeAttack())
                         {
                             continue;
@@ -884,7 +884,7 @@ namespace AldaRix.GameEngine.Scene
                     Server.Data.MonsterData monsterData = null;
                     if (Global.Data.SystemMonsters.TryGetValue(sprite.RoleID, out monsterData))
                     {
-                        MonsterVO mData = AldaRix.GameEngine.Data.ConfigVO<MonsterVO>.Instance.GetData(sprite.ExtensionID);
+                        MonsterVO mData = ConfigVO<MonsterVO>.Instance.GetData(sprite.ExtensionID);
                         if (mData != null && !mData.CanBeAttack())
                         {
                             continue;
@@ -1071,7 +1071,7 @@ namespace AldaRix.GameEngine.Scene
             // stacks copies.
             sprite.RemoveChild(buffCode.ToString());
 
-            AldaRix.GameEngine.Data.DecorationVO decoration = AldaRix.GameEngine.Data.ConfigVO<AldaRix.GameEngine.Data.DecorationVO>.Instance.GetData(buffCode);
+            DecorationVO decoration = ConfigVO<DecorationVO>.Instance.GetData(buffCode);
             if (decoration != null && !string.IsNullOrEmpty(decoration.ResName))
             {
                 FxResLoaderData fxResLoaderData = new FxResLoaderData();

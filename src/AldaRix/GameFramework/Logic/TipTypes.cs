@@ -5,5 +5,9 @@ namespace AldaRix.GameFramework.Logic
 {
     public enum TipTypes
     {
+        OtherPlayerOrNpcInformationText,
+        GoodsText,
+        ZhuangBeiBagTip,
+        YuansuBagTip
     }
 }

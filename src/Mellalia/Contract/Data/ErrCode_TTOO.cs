@@ -3,7 +3,14 @@ using System.Collections.Generic;
 
 namespace Mellalia.Contract.Data
 {
-    public static class ErrCode_TTOO
+    public enum ErrCode_TTOO
     {
+        eErrCode_Success,
+        eErrCode_Opedeny,
+        eErrCode_Parameter,
+        eErrCode_Game,
+        eErrCode_Monry,
+        eErrCode_Data,
+        eErrCode_System
     }
 }

@@ -1,9 +1,0 @@
-using System;
-using System.Collections.Generic;
-
-namespace AldaRix.GameEngine.Logic
-{
-    public static class GuildProto
-    {
-    }
-}

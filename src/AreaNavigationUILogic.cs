@@ -1,0 +1,53 @@
+using AldaRix.UIEngine;
+using UnityEngine;
+
+/// <summary>
+/// 区域地图(小地图)
+/// </summary>
+public class AreaNavigationUILogic : TMUIBase
+{
+    private const string n_CloseBtn = "CloseBtn";
+
+    private TMButton m_CloseBtn;
+
+    public AreaNavigationUILogic()
+    {
+    }
+
+    public override E_UIWindows_Type UIWinowsType()
+    {
+        return E_UIWindows_Type.E_UIWindows_AreaNavigation;
+    }
+
+    public override E_UIWindow_Level UIWindowLevel()
+    {
+        return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
+    }
+
+    public override void Open()
+    {
+        m_bIsFullScreenUI = true;
+        if (isOpen())
+        {
+            Close();
+        }
+        base.Open();
+        LoadUIByPath(UIConst.UI_AREANAVIGATION_PATH);
+        OpenForm();
+    }
+
+    protected override void InitializeComponent(bool bSuccess)
+    {
+        base.InitializeComponent(bSuccess);
+        m_CloseBtn = GetTMButton(n_CloseBtn);
+        if (m_CloseBtn != null)
+        {
+            m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
+        }
+    }
+
+    private void OnCloseBtnClick(GameObject go)
+    {
+        CloseByPublicUI(null, false);
+    }
+}

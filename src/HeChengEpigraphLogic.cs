@@ -1,0 +1,53 @@
+using AldaRix.UIEngine;
+using UnityEngine;
+
+/// <summary>
+/// 铭文进阶
+/// </summary>
+public class HeChengEpigraphLogic : TMUIBase
+{
+    private const string n_CloseBtn = "CloseBtn";
+
+    private TMButton m_CloseBtn;
+
+    public HeChengEpigraphLogic()
+    {
+    }
+
+    public override E_UIWindows_Type UIWinowsType()
+    {
+        return E_UIWindows_Type.E_UIWindows_HeCheng_Epigraph;
+    }
+
+    public override E_UIWindow_Level UIWindowLevel()
+    {
+        return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
+    }
+
+    public override void Open()
+    {
+        m_bIsFullScreenUI = true;
+        if (isOpen())
+        {
+            Close();
+        }
+        base.Open();
+        LoadUIByPath(UIConst.UI_HECHENGEPIGRAPH_PATH);
+        OpenForm();
+    }
+
+    protected override void InitializeComponent(bool bSuccess)
+    {
+        base.InitializeComponent(bSuccess);
+        m_CloseBtn = GetTMButton(n_CloseBtn);
+        if (m_CloseBtn != null)
+        {
+            m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
+        }
+    }
+
+    private void OnCloseBtnClick(GameObject go)
+    {
+        CloseByPublicUI(null, false);
+    }
+}

@@ -1,0 +1,6 @@
+using AldaRix.UIEngine;
+using UnityEngine;
+
+public class HeFuHuoDongDengLuAndLuoLanBaseUILogic : TMUIBase
+{
+}

@@ -1,0 +1,53 @@
+using AldaRix.UIEngine;
+using UnityEngine;
+
+/// <summary>
+/// 竞技场战报
+/// </summary>
+public class JingJiChangReportLogic : TMUIBase
+{
+    private const string n_CloseBtn = "CloseBtn";
+
+    private TMButton m_CloseBtn;
+
+    public JingJiChangReportLogic()
+    {
+    }
+
+    public override E_UIWindows_Type UIWinowsType()
+    {
+        return E_UIWindows_Type.E_UIWindow_JingJiChangReport;
+    }
+
+    public override E_UIWindow_Level UIWindowLevel()
+    {
+        return E_UIWindow_Level.E_UIWindow_Level_NormalTop;
+    }
+
+    public override void Open()
+    {
+        m_bIsFullScreenUI = false;
+        if (isOpen())
+        {
+            Close();
+        }
+        base.Open();
+        LoadUIByPath(UIConst.UI_JINGJICHANGREPORT_PATH);
+        OpenForm();
+    }
+
+    protected override void InitializeComponent(bool bSuccess)
+    {
+        base.InitializeComponent(bSuccess);
+        m_CloseBtn = GetTMButton(n_CloseBtn);
+        if (m_CloseBtn != null)
+        {
+            m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
+        }
+    }
+
+    private void OnCloseBtnClick(GameObject go)
+    {
+        Close();
+    }
+}

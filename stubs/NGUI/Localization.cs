@@ -1,0 +1,23 @@
+// Stand-in for the NGUI Localization: the key → text dictionary is read from the "Localization" text
+// resource on first use; whether that gave any text is localizationHasBeenSet.
+using UnityEngine;
+
+public static class Localization
+{
+    private static bool s_Loaded;
+    private static bool s_HasBeenSet;
+
+    public static bool localizationHasBeenSet
+    {
+        get
+        {
+            if (!s_Loaded)
+            {
+                s_Loaded = true;
+                TextAsset asset = Resources.Load<TextAsset>("Localization");
+                s_HasBeenSet = asset != null && !string.IsNullOrEmpty(asset.text);
+            }
+            return s_HasBeenSet;
+        }
+    }
+}

@@ -1,0 +1,93 @@
+// Stand-in for the NGUI UIInput: an editable text field. The text is set by code or by the host's
+// typed commands; it is cut to characterLimit, checked by onValidateLineCount, shown on its label
+// (defaultText while empty) and reported through onChange; OnSubmit runs onSubmit.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+    public delegate bool OnValidateLineCount(string text);
+
+    public static UIInput current;
+
+    public UILabel label;
+    public int characterLimit;
+    public OnValidateLineCount onValidateLineCount;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    public List<EventDelegate> onSubmit = new List<EventDelegate>();
+
+    private string m_Value = "";
+    private string m_DefaultText = "";
+
+    public string value
+    {
+        get { return m_Value; }
+        set
+        {
+            string v = value == null ? "" : value;
+            if (characterLimit > 0 && v.Length > characterLimit)
+            {
+                v = v.Substring(0, characterLimit);
+            }
+            if (m_Value == v)
+            {
+                return;
+            }
+            if (onValidateLineCount != null && !onValidateLineCount(v))
+            {
+                return;
+            }
+            m_Value = v;
+            UpdateLabel();
+            ExecuteOnChange();
+        }
+    }
+
+    /// <summary>
+    /// Text shown while the field is empty.
+    /// </summary>
+    public string defaultText
+    {
+        get { return m_DefaultText; }
+        set
+        {
+            m_DefaultText = value == null ? "" : value;
+            UpdateLabel();
+        }
+    }
+
+    void Start()
+    {
+        UpdateLabel();
+    }
+
+    private void UpdateLabel()
+    {
+        if (label != null)
+        {
+            label.text = string.IsNullOrEmpty(m_Value) ? m_DefaultText : m_Value;
+        }
+    }
+
+    private void ExecuteOnChange()
+    {
+        if (current != null)
+        {
+            return;
+        }
+        current = this;
+        EventDelegate.Execute(onChange);
+        current = null;
+    }
+
+    void OnSubmit()
+    {
+        if (current != null)
+        {
+            return;
+        }
+        current = this;
+        EventDelegate.Execute(onSubmit);
+        current = null;
+    }
+}

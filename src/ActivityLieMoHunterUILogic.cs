@@ -1,5 +1,6 @@
 using AldaRix.Common;
 using AldaRix.Drawing;
+using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Logic.Add_NewWay;
 using AldaRix.GameEngine.Logic.Configuration;

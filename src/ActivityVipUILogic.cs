@@ -50,4 +50,27 @@ public class ActivityVipUILogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    private int m_CurrentID = 0;
+
+    /// <summary>
+    /// 当前选中的Boss (activity id)
+    /// </summary>
+    public int CurrentID
+    {
+        get { return m_CurrentID; }
+        set { m_CurrentID = value; }
+    }
+
+    /// <summary>
+    /// Boss数量: the altar at index on mapCode.
+    /// </summary>
+    public void SetBossNumber(int index, int mapCode)
+    {
+        UILabel label = GetLabel("BossNumLabel");
+        if (label != null)
+        {
+            label.text = index.ToString();
+        }
+    }
 }

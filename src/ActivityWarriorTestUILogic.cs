@@ -50,4 +50,24 @@ public class ActivityWarriorTestUILogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 重置勇者试炼
+    /// </summary>
+    public static void OnBtnResetClick(GameObject go)
+    {
+        YongZheShiLianManager.RequestReset();
+    }
+
+    /// <summary>
+    /// 刷新 (after the server's round data)
+    /// </summary>
+    public void RefreshUI()
+    {
+        UILabel label = GetLabel("InfoLabel");
+        if (label != null)
+        {
+            label.text = TMLocalization.Get("STR_HUODONG21");
+        }
+    }
 }

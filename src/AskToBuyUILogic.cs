@@ -1,3 +1,5 @@
+using Server.Data;
+using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,32 @@ public class AskToBuyUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    private CMD_SPR_REQUESTBUY_GOODLIST_S2C m_AskGoodList;
+
+    /// <summary>
+    /// 打开的求购界面
+    /// </summary>
+    public static AskToBuyUILogic Instance
+    {
+        get { return GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_Trade_AskToBuy) as AskToBuyUILogic; }
+    }
+
+    /// <summary>
+    /// 求购列表 (the server's list of asked-for goods)
+    /// </summary>
+    public void InitAskItemList(CMD_SPR_REQUESTBUY_GOODLIST_S2C resp)
+    {
+        m_AskGoodList = resp;
+    }
+
+    /// <summary>
+    /// 出售给求购者成功: the sold entry leaves the list, so the window closes.
+    /// </summary>
+    public void ProccessSellCallBack()
+    {
+        m_AskGoodList = null;
+        Close();
     }
 }

@@ -1,3 +1,5 @@
+using AldaRix.GameFramework.Logic;
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,53 @@ public class AwardGoodsTipsUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    private const string n_TextLabel = "TextLabel";
+    private const string n_OkBtn = "OkBtn";
+
+    /// <summary>
+    /// 确定后的回调 (the next award tip is shown from it)
+    /// </summary>
+    public DPSelectedItemEventHandler DPSelectedItem;
+
+    private NotifyMsgWithGoodsData m_Data;
+
+    /// <summary>
+    /// 获得物品提示的内容
+    /// </summary>
+    public void InitData(NotifyMsgWithGoodsData data)
+    {
+        m_Data = data;
+        if (!isOpen())
+        {
+            Open();
+        }
+        TMButton okBtn = GetTMButton(n_OkBtn);
+        if (okBtn != null)
+        {
+            okBtn.MouseLeftButtonUp = OnOkBtnClick;
+        }
+    }
+
+    private void OnOkBtnClick(GameObject go)
+    {
+        Close();
+        if (DPSelectedItem != null)
+        {
+            DPSelectedItem(this, new DPSelectedItemEventArgs());
+        }
+    }
+
+    /// <summary>
+    /// 隐藏提示文字 (another window covers the tip)
+    /// </summary>
+    public void HideText()
+    {
+        UILabel label = GetLabel(n_TextLabel);
+        if (label != null)
+        {
+            label.gameObject.SetActive(false);
+        }
     }
 }

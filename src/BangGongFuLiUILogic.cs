@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,13 @@ public class BangGongFuLiUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 帮贡翻翻翻开放: the role is in a guild and the feature is switched on.
+    /// </summary>
+    public static bool IsBangGongFuLiOpen()
+    {
+        return Global.Data.roleData.Faction > 0 && ConfigSystemParam.GetSystemParamIntNumByName("BangGongFuLiSwitch") > 0;
     }
 }

@@ -1,3 +1,5 @@
+using Server.Data;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,40 @@ public class BinFenActiveAwardLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 兑换配置 (id -> row), sent by the server
+    /// </summary>
+    public static Dictionary<int, ColorfulDuiHuanTable> colorfulDuiHuanTable = null;
+
+    private ColorfulGiftEGRes m_GiftData;
+    private ColorfulGiftShopLimitResData m_DuiHuanData;
+
+    /// <summary>
+    /// 激活奖励数据
+    /// </summary>
+    public void SetDataInfo(ColorfulGiftEGRes data)
+    {
+        m_GiftData = data;
+        RefreshCount();
+    }
+
+    /// <summary>
+    /// 个人兑换记录
+    /// </summary>
+    public void DuiHuanDataBackInfo(ColorfulGiftShopLimitResData data)
+    {
+        m_DuiHuanData = data;
+        RefreshCount();
+    }
+
+    private void RefreshCount()
+    {
+        UILabel label = GetLabel("DuiHuanCountLabel");
+        if (label != null)
+        {
+            label.text = colorfulDuiHuanTable != null ? colorfulDuiHuanTable.Count.ToString() : "0";
+        }
     }
 }

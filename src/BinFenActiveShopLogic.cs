@@ -1,3 +1,6 @@
+using Server.Data;
+using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +52,32 @@ public class BinFenActiveShopLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    private ColorfulGiftShopLimitRes m_LimitData;
+
+    /// <summary>
+    /// 商店静态内容 (after the shop table arrived): the personal buy limits are asked for.
+    /// </summary>
+    public void InitStatic()
+    {
+        GameInstance.Game.GetDuiHuanDataInfo();
+    }
+
+    /// <summary>
+    /// 个人购买次数
+    /// </summary>
+    public void RecInfoData(ColorfulGiftShopLimitRes data)
+    {
+        m_LimitData = data;
+    }
+
+    /// <summary>
+    /// 购买成功
+    /// </summary>
+    public void BuySuccess(ColorfulGiftBGRes data)
+    {
+        Super.HintMainText(TMLocalization.Get("STR_LINGQUCHENGGONG3138"), 0, MainHintLogic.HintIconType.Goods);
+        InitStatic();
     }
 }

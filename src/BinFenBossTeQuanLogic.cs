@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,22 @@ public class BinFenBossTeQuanLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 特权Boss配置 (sent by the server)
+    /// </summary>
+    public static ColorfulBossTable bossData = null;
+
+    /// <summary>
+    /// 特权Boss的静态内容
+    /// </summary>
+    public void InitStatic()
+    {
+        UILabel label = GetLabel("BossLabel");
+        if (label != null)
+        {
+            label.gameObject.SetActive(bossData != null);
+        }
     }
 }

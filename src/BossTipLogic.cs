@@ -50,4 +50,40 @@ public class BossTipLogic : TMUIBase
     {
         Close();
     }
+
+    private const string n_TipLabel = "TipLabel";
+
+    private string m_Text = string.Empty;
+    private float m_LeftSecs = 0f;
+
+    /// <summary>
+    /// Boss警告: the text stays for seconds, then the window closes.
+    /// </summary>
+    public void RefreshUI(string text, float seconds)
+    {
+        m_Text = text;
+        m_LeftSecs = seconds;
+        UILabel label = GetLabel(n_TipLabel);
+        if (label != null)
+        {
+            label.text = m_Text;
+        }
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        RefreshUI(m_Text, m_LeftSecs);
+    }
+
+    public override void Update(float deltaTime)
+    {
+        if (m_LeftSecs > 0)
+        {
+            m_LeftSecs -= deltaTime;
+            if (m_LeftSecs <= 0)
+            {
+                Close();
+            }
+        }
+    }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Engine;
 using AldaRix.Common;
+using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;

@@ -8,11 +8,11 @@ public class FuLiPartEveryDayItemData
     [ProtoMember(1)]
     public int ID;
 
+    [ProtoMember(2)]
+    public int MyState;
+
     public FuLiMeiRiVO GetStaticData()
     {
         return ConfigVO<FuLiMeiRiVO>.Instance.GetData(ID);
     }
-
-    [ProtoMember(2)]
-    public int MyState;
 }

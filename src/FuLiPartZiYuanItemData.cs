@@ -8,14 +8,18 @@ public class FuLiPartZiYuanItemData
 
     public int needCountDiamond;
 
+    public int leftCount;
+
+    public List<string> res;
+
+    public int ID;
+
+    public string resName;
+
     public string GetResName()
     {
         return resName;
     }
-
-    public int leftCount;
-
-    public List<string> res;
 
     public void InitData(ResourceGetInfo info, int resType)
     {
@@ -24,7 +28,7 @@ public class FuLiPartZiYuanItemData
         {
             return;
         }
-        
+
         ID = info.type;
         resName = info.resName;
         leftCount = info.leftCount;
@@ -36,8 +40,4 @@ public class FuLiPartZiYuanItemData
             res = new List<string>();
         }
     }
-
-    public int ID;
-
-    public string resName;
 }

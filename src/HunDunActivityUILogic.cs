@@ -7,6 +7,7 @@ using DataAccess.Data;
 using AldaRix.Common;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Data;
+using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Data.Datas;

@@ -140,6 +140,7 @@ public class MainGame : MonoBehaviour
     void Update()
     {
         RunQueuedActions();
+        DispatcherTimerDriver.ExecuteTimers();
     }
 
     /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
 using Server.Data;
 
-[ProtoContract]
 public class RedPacketInitList
 {
-    [ProtoMember(1)]
     public Dictionary<int, List<long>> RedPacketsList = new Dictionary<int, List<long>>();
+
+    public List<long> HadPickedList = new List<long>();
 
     public void RefreshList(QueryRedPacketList data, int roleID)
     {
@@ -18,12 +17,12 @@ public class RedPacketInitList
         {
             return;
         }
-        
+
         if (null != data.HadPickedList)
         {
             HadPickedList.AddRange(data.HadPickedList);
         }
-        
+
         for (int i = 0; i < data.RedPackets.Count; i++)
         {
             RedPacketData rpd = data.RedPackets[i];
@@ -31,18 +30,15 @@ public class RedPacketInitList
             {
                 continue;
             }
-        
+
             if (null != rpd.RoleData && rpd.RoleData.RoleId == roleID)
             {
                 continue;
             }
-        
+
             AddRedBagID(rpd.PacketId, rpd.RedPacket.RedPacketType);
         }
     }
-
-    [ProtoMember(2)]
-    public List<long> HadPickedList = new List<long>();
 
     public void AddRedBagID(long id, int redType)
     {
@@ -52,7 +48,7 @@ public class RedPacketInitList
             list = new List<long>();
             RedPacketsList[redType] = list;
         }
-        
+
         if (!list.Contains(id))
         {
             list.Add(id);
@@ -71,7 +67,7 @@ public class RedPacketInitList
         {
             list.Remove(id);
         }
-        
+
         if (!HadPickedList.Contains(id))
         {
             HadPickedList.Add(id);

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,13 @@ public class ShengDaoZhiGuangUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 圣道之光开放 (switched on by a system parameter)
+    /// </summary>
+    public static bool IsShengDaoZhiGuangOpen()
+    {
+        return ConfigSystemParam.GetSystemParamIntNumByName("ShengDaoZhiGuangSwitch") > 0;
     }
 }

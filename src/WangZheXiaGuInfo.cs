@@ -15,6 +15,7 @@ using AldaRix.Drawing;
 using Server.Tools.Pattern;
 using MuGame;
 using Mellalia.Xml;
+using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using HSGameFramework.Event;

@@ -23,6 +23,7 @@ public class HUDText : MonoBehaviour
     private const float RiseDistance = 40f;
     private const float FadeTime = 0.5f;
 
+    [System.NonSerialized]
     private List<Entry> m_List = new List<Entry>();
 
     /// <summary>

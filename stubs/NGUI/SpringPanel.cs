@@ -11,6 +11,7 @@ public class SpringPanel : MonoBehaviour
 
     private Vector3 m_Target = Vector3.zero;
     private bool m_HasTarget;
+    [System.NonSerialized]
     private UIScrollView m_ScrollView;
 
     public Vector3 target

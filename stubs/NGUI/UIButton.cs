@@ -8,6 +8,7 @@ public class UIButton : MonoBehaviour
     public static UIButton current;
 
     public GameObject tweenTarget;
+    [System.NonSerialized]
     public List<EventDelegate> onClick = new List<EventDelegate>();
     public string hoverSprite;
     public string pressedSprite;

@@ -10,6 +10,7 @@ public class UICenterOnChild : MonoBehaviour
     public SpringPanel.OnFinished onFinished;
     public OnCenterCallback onCenter;
 
+    [System.NonSerialized]
     private UIScrollView m_ScrollView;
 
     void Start()

@@ -8,6 +8,7 @@ public class UIEventListener : MonoBehaviour
     public delegate void BoolDelegate(GameObject go, bool state);
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
+    [System.NonSerialized]
     public object parameter;
 
     public VoidDelegate onClick;

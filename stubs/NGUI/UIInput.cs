@@ -13,7 +13,9 @@ public class UIInput : MonoBehaviour
     public UILabel label;
     public int characterLimit;
     public OnValidateLineCount onValidateLineCount;
+    [System.NonSerialized]
     public List<EventDelegate> onChange = new List<EventDelegate>();
+    [System.NonSerialized]
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
     private string m_Value = "";

@@ -38,6 +38,7 @@ public class UILabel : UIWidget
     private int m_SpacingY;
     private int m_MaxLineCount;
     private Vector2 m_PrintedSize = Vector2.zero;
+    [System.NonSerialized]
     private bool m_Resizing;
 
     public Effect effectStyle = Effect.None;

@@ -5,6 +5,7 @@ using UnityEngine;
 
 public class UIPanelContain : MonoBehaviour
 {
+    [System.NonSerialized]
     private List<UIPanel> m_Panels;
 
     private List<UIPanel> panels

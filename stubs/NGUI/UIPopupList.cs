@@ -7,6 +7,7 @@ public class UIPopupList : MonoBehaviour
 {
     public static UIPopupList current;
 
+    [System.NonSerialized]
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     private string m_Selected;

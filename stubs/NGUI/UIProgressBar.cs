@@ -8,6 +8,7 @@ public class UIProgressBar : MonoBehaviour
     public static UIProgressBar current;
 
     public UIWidget foregroundWidget;
+    [System.NonSerialized]
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     protected float m_Value = 1f;

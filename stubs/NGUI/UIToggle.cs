@@ -18,10 +18,13 @@ public class UIToggle : MonoBehaviour
     public UIWidget activeSprite;
     public bool startsActive;
     public bool optionCanBeNone;
+    [System.NonSerialized]
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public OnStateChange onStateChange;
 
+    [System.NonSerialized]
     private bool m_IsActive = true;
+    [System.NonSerialized]
     private bool m_Started;
 
     public bool value

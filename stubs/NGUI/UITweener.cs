@@ -29,13 +29,19 @@ public abstract class UITweener : MonoBehaviour
     public bool ignoreTimeScale = true;
     public float delay;
     public float duration = 1f;
+    [System.NonSerialized]
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     private bool m_Initialized;
+    [System.NonSerialized]
     private bool m_Started;
+    [System.NonSerialized]
     private float m_StartTime;
+    [System.NonSerialized]
     private float m_Duration;
+    [System.NonSerialized]
     private float m_AmountPerDelta = 1000f;
+    [System.NonSerialized]
     private float m_Factor;
 
     /// <summary>

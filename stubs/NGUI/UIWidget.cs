@@ -23,6 +23,7 @@ public class UIWidget : UIRect
     protected int m_Height = 100;
     protected int m_Depth;
 
+    [System.NonSerialized]
     private UIPanel m_Panel;
 
     public virtual Color color

@@ -16,6 +16,7 @@ public class XWrapContent : MonoBehaviour
 
     public RefreshData RefreshDataDel;
 
+    [System.NonSerialized]
     private List<object> m_Data = new List<object>();
 
     /// <summary>

@@ -13,6 +13,7 @@ public class UniGifTexture : MonoBehaviour
     private int m_Height;
     private List<float> m_Delays = new List<float>();
     private int m_Frame;
+    [System.NonSerialized]
     private bool m_Playing;
 
     /// <summary>

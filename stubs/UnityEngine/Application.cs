@@ -92,6 +92,12 @@ namespace UnityEngine
         /// <summary>True once Quit() was called; the host ends its frame loop then.</summary>
         public static bool quitRequested { get; private set; }
 
+        /// <summary>No browser here: the address is written to the console.</summary>
+        public static void OpenURL(string url)
+        {
+            Debug.Log("OpenURL: " + url);
+        }
+
         public static void Quit()
         {
             quitRequested = true;

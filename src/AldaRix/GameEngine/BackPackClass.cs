@@ -5,7 +5,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.NetWork;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using TMTools = global::TMTools;
 using Server.Data;
 
 namespace AldaRix.GameEngine

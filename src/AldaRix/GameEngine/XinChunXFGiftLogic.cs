@@ -456,7 +456,7 @@ namespace AldaRix.GameEngine
             m_bIsFullScreenUI = true;
             base.Open();
             m_nWindowAllColse = true;
-            LoadUIByPath(AldaRix.UIEngine.UIConst.UI_XinChunXiaoFei);
+            LoadUIByPath(UIConst.UI_XinChunXiaoFei);
             OpenForm();
         }
 

@@ -8,7 +8,7 @@ namespace Server.Data
     public class BangHuiDetailData
     {
         [ProtoMember(1)]
-        public int BHBulletin;
+        public string BHBulletin;
 
         [ProtoMember(2)]
         public string BHName;

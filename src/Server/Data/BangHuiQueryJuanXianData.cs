@@ -14,7 +14,7 @@ namespace Server.Data
         public int BangHuiLvl;
 
         [ProtoMember(3)]
-        public string BangHuiTotalMoney;
+        public int BangHuiTotalMoney;
 
         [ProtoMember(4)]
         public List<int> GetJuanXianAwardList;

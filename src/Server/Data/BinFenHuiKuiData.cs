@@ -8,6 +8,12 @@ namespace Server.Data
     public class BinFenHuiKuiData
     {
         [ProtoMember(1)]
+        public int RolePoint;
+
+        [ProtoMember(2)]
+        public int AwardTaked;
+
+        [ProtoMember(3)]
         public int Point;
     }
 }

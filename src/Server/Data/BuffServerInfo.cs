@@ -41,7 +41,7 @@ namespace Server.Data
         public string strMaintainTerminalTime;
 
         [ProtoMember(12)]
-        public object strMaintainTxt;
+        public string strMaintainTxt;
 
         [ProtoMember(13)]
         public int nOnlineNum;

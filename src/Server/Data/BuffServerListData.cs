@@ -20,7 +20,7 @@ namespace Server.Data
         public int ServerCount;
 
         [ProtoMember(5)]
-        public object strMaintainTxt;
+        public string strMaintainTxt;
 
         [ProtoMember(6)]
         public string strMaintainStarTime;

@@ -8,7 +8,7 @@ namespace Server.Data
     public class ClientConfigExchange
     {
         [ProtoMember(1)]
-        public int Time;
+        public string Time;
 
         [ProtoMember(2)]
         public string config;

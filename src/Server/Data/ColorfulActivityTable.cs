@@ -26,6 +26,9 @@ namespace Server.Data
         public List<string> HuoDongTuBiaos;
 
         [ProtoMember(7)]
+        public int UILink;
+
+        [ProtoMember(8)]
         public List<string> HuoDongTips;
     }
 }

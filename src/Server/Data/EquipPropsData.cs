@@ -22,17 +22,6 @@ namespace Server.Data
         [ProtoMember(5)]
         public double Constitution;
 
-        public double GetProperty(int id)
-        {
-            double value = 0;
-            if (null != DicProperty)
-            {
-                DicProperty.TryGetValue(id, out value);
-            }
-            
-            return value;
-        }
-
         [ProtoMember(6)]
         public double TEMPStrength;
 
@@ -62,5 +51,16 @@ namespace Server.Data
 
         [ProtoMember(15)]
         public Dictionary<int, double> DicProperty;
+
+        public double GetProperty(int id)
+        {
+            double value = 0;
+            if (null != DicProperty)
+            {
+                DicProperty.TryGetValue(id, out value);
+            }
+
+            return value;
+        }
     }
 }

@@ -22,12 +22,12 @@ namespace Server.Data
         [ProtoMember(5)]
         public int toRoleId;
 
+        [ProtoMember(6)]
+        public string roleName;
+
         public string GetShowSendFlowerRolename()
         {
             return roleName;
         }
-
-        [ProtoMember(6)]
-        public string roleName;
     }
 }

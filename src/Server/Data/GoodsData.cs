@@ -151,15 +151,15 @@ namespace Server.Data
         [ProtoMember(48)]
         public Dictionary<long, double> Refining_NoSave_Props;
 
-        public GoodsData Clone()
-        {
-            return (GoodsData)MemberwiseClone();
-        }
-
         [ProtoMember(49)]
         public int LuckyHit;
 
         [ProtoMember(50)]
         public int RongLianValue;
+
+        public GoodsData Clone()
+        {
+            return (GoodsData)MemberwiseClone();
+        }
     }
 }

@@ -7,6 +7,12 @@ namespace Server.Data
     [ProtoContract]
     public class HYSYRankData
     {
+        [ProtoMember(1)]
+        public int MyMaxMultiKill;
+
+        [ProtoMember(2)]
+        public List<HYSYRankItemData> RankItems;
+
         public int GetRank(int roleID)
         {
             if (null != RankItems)
@@ -19,14 +25,8 @@ namespace Server.Data
                     }
                 }
             }
-            
+
             return 0;
         }
-
-        [ProtoMember(1)]
-        public int MyMaxMultiKill;
-
-        [ProtoMember(2)]
-        public List<HYSYRankItemData> RankItems;
     }
 }

@@ -11,30 +11,33 @@ namespace Server.Data
         public int Win;
 
         [ProtoMember(2)]
-        public int ServerID;
+        public List<KFLDJieSuanRankItem> JieSuanRank;
 
         [ProtoMember(3)]
-        public string WinBangHuiName;
+        public int ServerID;
 
         [ProtoMember(4)]
-        public int Rank;
+        public string WinBangHuiName;
 
         [ProtoMember(5)]
-        public int KillNum;
+        public int Rank;
 
         [ProtoMember(6)]
-        public int KilledNum;
+        public int KillNum;
 
         [ProtoMember(7)]
-        public int AddBangGong;
+        public int KilledNum;
 
         [ProtoMember(8)]
-        public int AddBindZuan;
+        public int AddBangGong;
 
         [ProtoMember(9)]
-        public int AddGoods;
+        public int AddBindZuan;
 
         [ProtoMember(10)]
+        public int AddGoods;
+
+        [ProtoMember(11)]
         public int LingDiId;
     }
 }

@@ -26,7 +26,7 @@ namespace Server.Data
         public ShopGoodsInfo goodsInfo;
 
         [ProtoMember(7)]
-        public object NewMallID;
+        public int NewMallID;
 
         [ProtoMember(8)]
         public int SalesID;

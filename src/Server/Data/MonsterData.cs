@@ -76,20 +76,20 @@ namespace Server.Data
         [ProtoMember(23)]
         public int AiControlType;
 
+        [ProtoMember(24)]
+        public int Attacker_Occupation;
+
         public void CopyFrom(MonsterData other)
         {
             if (null == other)
             {
                 return;
             }
-            
+
             foreach (System.Reflection.FieldInfo fi in typeof(MonsterData).GetFields())
             {
                 fi.SetValue(this, fi.GetValue(other));
             }
         }
-
-        [ProtoMember(24)]
-        public int Attacker_Occupation;
     }
 }

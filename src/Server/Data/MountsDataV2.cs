@@ -7,11 +7,6 @@ namespace Server.Data
     [ProtoContract]
     public class MountsDataV2
     {
-        public MountsDataV2 Clone()
-        {
-            return (MountsDataV2)MemberwiseClone();
-        }
-
         [ProtoMember(1)]
         public int MountID;
 
@@ -44,5 +39,10 @@ namespace Server.Data
 
         [ProtoMember(11)]
         public int LevelExp;
+
+        public MountsDataV2 Clone()
+        {
+            return (MountsDataV2)MemberwiseClone();
+        }
     }
 }

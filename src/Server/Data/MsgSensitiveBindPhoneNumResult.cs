@@ -8,6 +8,6 @@ namespace Server.Data
     public class MsgSensitiveBindPhoneNumResult
     {
         [ProtoMember(1)]
-        public int bind_result_;
+        public TssSdkSensitiveBindPhoneResultType bind_result_;
     }
 }

@@ -8,6 +8,6 @@ namespace Server.Data
     public class MsgSensitiveSMSResult
     {
         [ProtoMember(1)]
-        public int sms_result_;
+        public TssSdkSensitiveSMSResultType sms_result_;
     }
 }

@@ -8,9 +8,9 @@ namespace Server.Data
     public class MsgSensitiveSafeModeInfo
     {
         [ProtoMember(1)]
-        public int security_result_;
+        public TssSdkSecurityResultType security_result_;
 
         [ProtoMember(2)]
-        public int bind_phone_num_flag_;
+        public TssSdkSensitiveBindPhoneType bind_phone_num_flag_;
     }
 }

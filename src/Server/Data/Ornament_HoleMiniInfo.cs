@@ -25,7 +25,7 @@ namespace Server.Data
             {
                 return;
             }
-            
+
             foreach (System.Reflection.FieldInfo fi in typeof(Ornament_HoleMiniInfo).GetFields())
             {
                 fi.SetValue(this, fi.GetValue(other));

@@ -1,19 +1,21 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
 
 namespace Server.Data
 {
-    [ProtoContract]
     public class PlatServerRoleData
     {
+        public Dictionary<string, QWUnit> Units = new Dictionary<string, QWUnit>();
+
+        public Dictionary<string, DateTime> Ticks = new Dictionary<string, DateTime>();
+
         public void SetData(QWUnit unit, DateTime tick)
         {
             if (null == unit)
             {
                 return;
             }
-            
+
             string key = unit.IosAndroid ?? "";
             Units[key] = unit;
             Ticks[key] = tick;
@@ -33,13 +35,9 @@ namespace Server.Data
             {
                 return tick;
             }
-            
+
             return DateTime.MinValue;
         }
-
-        public Dictionary<string, QWUnit> Units = new Dictionary<string, QWUnit>();
-
-        public Dictionary<string, DateTime> Ticks = new Dictionary<string, DateTime>();
 
         public static string OSKey(OSType os)
         {

@@ -7,6 +7,30 @@ namespace Server.Data
     [ProtoContract]
     public class QWSendList
     {
+        [ProtoMember(1)]
+        public int nRequestRoleID;
+
+        [ProtoMember(2)]
+        public string nRequestUserID;
+
+        [ProtoMember(3)]
+        public List<QWUnit> SendUnits;
+
+        [ProtoMember(4)]
+        public List<string> OnlineList;
+
+        [ProtoMember(5)]
+        public List<string> LunchFromCenterList;
+
+        [ProtoMember(6)]
+        public List<string> VIPList;
+
+        [ProtoMember(7)]
+        public List<string> SuperVIPList;
+
+        [ProtoMember(8)]
+        public List<string> TencentVedioVIPList;
+
         public QWUnit GetSendUnit(string openId)
         {
             if (null != SendUnits)
@@ -19,7 +43,7 @@ namespace Server.Data
                     }
                 }
             }
-            
+
             return null;
         }
 
@@ -47,29 +71,5 @@ namespace Server.Data
         {
             return null != TencentVedioVIPList && TencentVedioVIPList.Contains(openId);
         }
-
-        [ProtoMember(1)]
-        public int nRequestRoleID;
-
-        [ProtoMember(2)]
-        public string nRequestUserID;
-
-        [ProtoMember(3)]
-        public List<QWUnit> SendUnits;
-
-        [ProtoMember(4)]
-        public List<string> OnlineList;
-
-        [ProtoMember(5)]
-        public List<string> LunchFromCenterList;
-
-        [ProtoMember(6)]
-        public List<string> VIPList;
-
-        [ProtoMember(7)]
-        public List<string> SuperVIPList;
-
-        [ProtoMember(8)]
-        public List<string> TencentVedioVIPList;
     }
 }

@@ -40,7 +40,7 @@ namespace Server.Data
             {
                 return;
             }
-            
+
             uid = xml.GetAttributeStr("uid");
             rid = xml.GetAttributeInt("rid");
             roleName = xml.GetAttributeStr("roleName");

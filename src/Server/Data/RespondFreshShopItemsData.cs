@@ -13,6 +13,9 @@ namespace Server.Data
         [ProtoMember(2)]
         public List<ShopItemData> shopItemDatas;
 
+        [ProtoMember(3)]
+        public int nResult;
+
         public List<ShopItemData> GetFenYeItemDataList(int placesID)
         {
             List<ShopItemData> list = new List<ShopItemData>();
@@ -26,11 +29,8 @@ namespace Server.Data
                     }
                 }
             }
-            
+
             return list;
         }
-
-        [ProtoMember(3)]
-        public int nResult;
     }
 }

@@ -323,16 +323,6 @@ namespace Server.Data
         [ProtoMember(105)]
         public List<SkillData> SkillDataList;
 
-        public BagGridData GetCangKuByID(int index)
-        {
-            if (null == BagGridDataList || index < 0 || index >= BagGridDataList.Count)
-            {
-                return null;
-            }
-            
-            return BagGridDataList[index];
-        }
-
         [ProtoMember(106)]
         public int GMAuth;
 
@@ -435,49 +425,65 @@ namespace Server.Data
         [ProtoMember(139)]
         public int HolyShieldExp;
 
+        [ProtoMember(140)]
+        public long ElementPowderMoney;
+
+        [ProtoMember(141)]
+        public int ChongZhiJiFen;
+
+        [ProtoMember(142)]
+        public List<FinishChapterData> FinishChapterDatas;
+
+        [ProtoMember(143)]
+        public int OnceAwardFlag;
+
+        [ProtoMember(144)]
+        public int NewStep;
+
+        [ProtoMember(145)]
+        public long StepTime;
+
+        [ProtoMember(146)]
+        public int ReputationCrownLevel;
+
+        [ProtoMember(147)]
+        public List<GoodsData> OrnamentGoodsList;
+
+        [ProtoMember(148)]
+        public List<Ornament_HoleMiniInfo> OrnamentHoleInfoList;
+
+        [ProtoMember(149)]
+        public GuruTalentData guruTalentData;
+
+        [ProtoMember(150)]
+        public List<BagGridData> BagGridDataList;
+
+        public BagGridData GetCangKuByID(int index)
+        {
+            if (null == BagGridDataList || index < 0 || index >= BagGridDataList.Count)
+            {
+                return null;
+            }
+
+            return BagGridDataList[index];
+        }
+
         public void CopyFrom(RoleData other)
         {
             if (null == other)
             {
                 return;
             }
-            
+
             foreach (System.Reflection.FieldInfo fi in typeof(RoleData).GetFields())
             {
                 fi.SetValue(this, fi.GetValue(other));
             }
         }
 
-        [ProtoMember(140)]
-        public List<FinishChapterData> FinishChapterDatas;
-
-        [ProtoMember(141)]
-        public int OnceAwardFlag;
-
-        [ProtoMember(142)]
-        public int NewStep;
-
-        [ProtoMember(143)]
-        public long StepTime;
-
-        [ProtoMember(144)]
-        public int ReputationCrownLevel;
-
-        [ProtoMember(145)]
-        public List<GoodsData> OrnamentGoodsList;
-
-        [ProtoMember(146)]
-        public List<Ornament_HoleMiniInfo> OrnamentHoleInfoList;
-
-        [ProtoMember(147)]
-        public GuruTalentData guruTalentData;
-
         public object Clone()
         {
             return MemberwiseClone();
         }
-
-        [ProtoMember(148)]
-        public List<BagGridData> BagGridDataList;
     }
 }

@@ -7,14 +7,6 @@ namespace Server.Data
     [ProtoContract]
     public class SCAutoFight
     {
-        public void fromBytes(byte[] data, int offset, int count)
-        {
-            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
-            {
-                Serializer.Merge<SCAutoFight>(ms, this);
-            }
-        }
-
         [ProtoMember(1)]
         public int State;
 
@@ -26,5 +18,13 @@ namespace Server.Data
 
         [ProtoMember(4)]
         public int Tag;
+
+        public void fromBytes(byte[] data, int offset, int count)
+        {
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
+            {
+                Serializer.Merge<SCAutoFight>(ms, this);
+            }
+        }
     }
 }

@@ -7,14 +7,6 @@ namespace Server.Data
     [ProtoContract]
     public class SCClientHeart
     {
-        public void fromBytes(byte[] data, int offset, int count)
-        {
-            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
-            {
-                Serializer.Merge<SCClientHeart>(ms, this);
-            }
-        }
-
         [ProtoMember(1)]
         public int RoleID;
 
@@ -23,5 +15,13 @@ namespace Server.Data
 
         [ProtoMember(3)]
         public int Ticks;
+
+        public void fromBytes(byte[] data, int offset, int count)
+        {
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
+            {
+                Serializer.Merge<SCClientHeart>(ms, this);
+            }
+        }
     }
 }

@@ -7,14 +7,6 @@ namespace Server.Data
     [ProtoContract]
     public class SCCompTask
     {
-        public void fromBytes(byte[] data, int offset, int count)
-        {
-            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
-            {
-                Serializer.Merge<SCCompTask>(ms, this);
-            }
-        }
-
         [ProtoMember(1)]
         public int roleID;
 
@@ -26,5 +18,13 @@ namespace Server.Data
 
         [ProtoMember(4)]
         public int state;
+
+        public void fromBytes(byte[] data, int offset, int count)
+        {
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
+            {
+                Serializer.Merge<SCCompTask>(ms, this);
+            }
+        }
     }
 }

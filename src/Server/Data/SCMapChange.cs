@@ -7,14 +7,6 @@ namespace Server.Data
     [ProtoContract]
     public class SCMapChange
     {
-        public void fromBytes(byte[] data, int offset, int count)
-        {
-            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
-            {
-                Serializer.Merge<SCMapChange>(ms, this);
-            }
-        }
-
         [ProtoMember(1)]
         public int State;
 
@@ -38,5 +30,13 @@ namespace Server.Data
 
         [ProtoMember(8)]
         public int ToNewDiection;
+
+        public void fromBytes(byte[] data, int offset, int count)
+        {
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
+            {
+                Serializer.Merge<SCMapChange>(ms, this);
+            }
+        }
     }
 }

@@ -7,14 +7,6 @@ namespace Server.Data
     [ProtoContract]
     public class SCWingStarUp
     {
-        public void fromBytes(byte[] data, int offset, int count)
-        {
-            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
-            {
-                Serializer.Merge<SCWingStarUp>(ms, this);
-            }
-        }
-
         [ProtoMember(1)]
         public int State;
 
@@ -29,5 +21,13 @@ namespace Server.Data
 
         [ProtoMember(5)]
         public int IsBaoJi;
+
+        public void fromBytes(byte[] data, int offset, int count)
+        {
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
+            {
+                Serializer.Merge<SCWingStarUp>(ms, this);
+            }
+        }
     }
 }

@@ -7,14 +7,6 @@ namespace Server.Data
     [ProtoContract]
     public class SC_RemoveCreature
     {
-        public void fromBytes(byte[] data, int offset, int count)
-        {
-            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
-            {
-                Serializer.Merge<SC_RemoveCreature>(ms, this);
-            }
-        }
-
         [ProtoMember(1)]
         public List<int> otherIds;
 
@@ -23,5 +15,13 @@ namespace Server.Data
 
         [ProtoMember(3)]
         public List<int> decoIds;
+
+        public void fromBytes(byte[] data, int offset, int count)
+        {
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data, offset, count))
+            {
+                Serializer.Merge<SC_RemoveCreature>(ms, this);
+            }
+        }
     }
 }

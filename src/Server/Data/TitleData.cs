@@ -19,7 +19,7 @@ namespace Server.Data
             {
                 return;
             }
-            
+
             foreach (System.Reflection.FieldInfo fi in typeof(TitleData).GetFields())
             {
                 fi.SetValue(this, fi.GetValue(other));

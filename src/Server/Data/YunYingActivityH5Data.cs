@@ -17,7 +17,7 @@ namespace Server.Data
             {
                 return string.Empty;
             }
-            
+
             return listActivityH5Data[index].URL;
         }
 
@@ -34,7 +34,7 @@ namespace Server.Data
                     }
                 }
             }
-            
+
             return 0;
         }
     }

@@ -46,7 +46,7 @@ namespace Share.Protocol
                     }
                 }
             }
-            
+
             return null;
         }
     }

@@ -200,11 +200,13 @@ namespace AldaRix.GameEngine.Logic
                 return;
             }
 
+            // QWType为平台的编号("1", "2")
+            PlatformType platform = (PlatformType)Global.SafeConvertToInt32(unit.QWType);
             Dictionary<string, PlatServerRoleData> dict = null;
-            if (!PlatServerRoles.TryGetValue(unit.QWType, out dict))
+            if (!PlatServerRoles.TryGetValue(platform, out dict))
             {
                 dict = new Dictionary<string, PlatServerRoleData>();
-                PlatServerRoles[unit.QWType] = dict;
+                PlatServerRoles[platform] = dict;
             }
 
             PlatServerRoleData data = null;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using AldaRix.Common;
 using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine.Scene;
 using Server.Data;
 using UnityEngine;
 

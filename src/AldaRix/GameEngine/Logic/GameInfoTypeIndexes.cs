@@ -3,10 +3,10 @@ using System.Collections.Generic;
 
 namespace AldaRix.GameEngine.Logic
 {
-    public static class GameInfoTypeIndexes
+    public enum GameInfoTypeIndexes
     {
-        public const int Error = 0;
-        public const int Hot = 1;
-        public const int Normal = 2;
+        Error,
+        Hot,
+        Normal
     }
 }

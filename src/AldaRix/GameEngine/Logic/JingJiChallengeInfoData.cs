@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using ProtoBuf;
 
 namespace AldaRix.GameEngine.Logic
 {
+    [ProtoContract]
     public class JingJiChallengeInfoData
     {
     }

@@ -8,15 +8,15 @@ namespace AldaRix.GameEngine.Logic
     public class JingJiTimesData
     {
         [ProtoMember(1)]
-        public object useFreeChallengeNum;
+        public int useFreeChallengeNum;
 
         [ProtoMember(2)]
-        public object freeChallengeNum;
+        public int freeChallengeNum;
 
         [ProtoMember(3)]
-        public object useVipChallengeNum;
+        public int useVipChallengeNum;
 
         [ProtoMember(4)]
-        public object vipChallengeNum;
+        public int vipChallengeNum;
     }
 }

@@ -160,32 +160,29 @@ namespace AldaRix.GameFramework.Logic
         /// </summary>
         public static void ShowMessageBoxEx(string title, string text, DPSelectedItemEventHandler handler, string[] buttons)
         {
+            MessageBoxPart part = new MessageBoxPart();
+            part.Title = title;
+            part.Text = text;
+            part.Buttons = buttons;
+            part.Handler = handler;
+            m_MessageBoxPart = part;
+
             string okName = (null != buttons && buttons.Length > 0) ? buttons[0] : string.Empty;
             string noName = (null != buttons && buttons.Length > 1) ? buttons[1] : string.Empty;
             UIEventListener.VoidDelegate okdel = delegate (GameObject go)
             {
-                if (null != handler)
-                {
-                    DPSelectedItemEventArgs e = new DPSelectedItemEventArgs();
-                    e.ID = 0;
-                    handler(null, e);
-                }
+                part.SelectButton(0);
             };
             if (null == buttons || buttons.Length < 2)
             {
-                DalbeNo.MessageBoxStyle1(text, okdel, true);
+                part.MsgBox = DalbeNo.MessageBoxStyle1(text, okdel, true);
                 return;
             }
             UIEventListener.VoidDelegate canceldel = delegate (GameObject go)
             {
-                if (null != handler)
-                {
-                    DPSelectedItemEventArgs e = new DPSelectedItemEventArgs();
-                    e.ID = 1;
-                    handler(null, e);
-                }
+                part.SelectButton(1);
             };
-            DalbeNo.MessageBox(text, okdel, canceldel, okName, noName);
+            part.MsgBox = DalbeNo.MessageBox(text, okdel, canceldel, okName, noName);
         }
 
         /// <summary>

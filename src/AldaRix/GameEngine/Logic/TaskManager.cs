@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace AldaRix.GameEngine.Logic
+{
+    public class TaskManager
+    {
+    }
+}

@@ -1,7 +1,0 @@
-using System;
-using System.Collections.Generic;
-
-public enum CaptureType
-{
-    LiveAndPhoto
-}

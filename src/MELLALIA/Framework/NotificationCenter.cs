@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace MELLALIA.Framework
+{
+    public class NotificationCenter
+    {
+    }
+}

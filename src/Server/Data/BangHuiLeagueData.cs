@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class BangHuiLeagueData
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Server.Data
+{
+    public enum FenHong_Status
+    {
+        Normal,
+        Stop
+    }
+}

@@ -1,3 +1,7 @@
+using Server.Data;
+using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +53,50 @@ public class BuyUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 交易行物品列表 (the reply is MARKETGOODSLIST2, 659)
+    /// </summary>
+    private const int CMD_SPR_MARKETGOODSLIST2 = 659;
+
+    /// <summary>
+    /// 新交易行 (the new trade layouts)
+    /// </summary>
+    public static bool isNewJiaoYi = true;
+
+    /// <summary>
+    /// 打开时选中的分类和要搜索的物品名 (set by the guide before opening)
+    /// </summary>
+    public static int selectIndex = 0;
+    public static string selectGoodsName = string.Empty;
+
+    private SaleGoodsSearchResultData m_SearchResult;
+
+    public static BuyUILogic Instance
+    {
+        get { return GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_Trade_Buy) as BuyUILogic; }
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        SendGoodsListRequest();
+    }
+
+    /// <summary>
+    /// 请求物品列表 of the selected category (and name)
+    /// </summary>
+    public void SendGoodsListRequest()
+    {
+        GameInstance.Game.SendMessage((TCPGameServerCmds)CMD_SPR_MARKETGOODSLIST2, string.Format("{0}:{1}:{2}", Global.Data.roleData.RoleID, selectIndex, selectGoodsName));
+    }
+
+    /// <summary>
+    /// 物品列表
+    /// </summary>
+    public void InitGoodItemList(SaleGoodsSearchResultData data)
+    {
+        m_SearchResult = data;
+        selectGoodsName = string.Empty;
     }
 }

@@ -7,6 +7,7 @@ using AldaRix.UIEngine;
 using tulip;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using UnityEngine;
 
 public class CaiJiLogic : TMUIBase

@@ -1,3 +1,5 @@
+using Server.Data;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,52 @@ public class CastleWarInfoUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 信息面板 (hidden while the task panel is shown)
+    /// </summary>
+    public GameObject m_InfoPanel;
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        m_InfoPanel = GetGameObject("InfoPanel");
+    }
+
+    /// <summary>
+    /// 双方人数
+    /// </summary>
+    public void ShowLeftInfo(List<LuoLanChengZhanRoleCountData> list)
+    {
+        SetCountLabel("RoleCountLabel", list != null ? list.Count : 0);
+    }
+
+    /// <summary>
+    /// 旗帜Buff
+    /// </summary>
+    public void ShowLeftBuffInfo(List<LuoLanChengZhanQiZhiBuffOwnerData> list)
+    {
+        SetCountLabel("BuffCountLabel", list != null ? list.Count : 0);
+    }
+
+    /// <summary>
+    /// 龙塔占领
+    /// </summary>
+    public void ShowLongTaZhanLing(LuoLanChengZhanLongTaOwnerData data)
+    {
+        GameObject longTa = GetGameObject("LongTaObj");
+        if (longTa != null)
+        {
+            longTa.SetActive(data != null);
+        }
+    }
+
+    private void SetCountLabel(string name, int count)
+    {
+        UILabel label = GetLabel(name);
+        if (label != null)
+        {
+            label.text = count.ToString();
+        }
     }
 }

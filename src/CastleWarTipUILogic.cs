@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,22 @@ public class CastleWarTipUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 罗兰城战吃鸡提示: the colour side, the gold gained and the time.
+    /// </summary>
+    public void ShowCastleEatTipsUI(int color, int jinbi, long time)
+    {
+        UILabel label = GetLabel("TipLabel");
+        if (label != null)
+        {
+            label.text = jinbi.ToString();
+        }
+        UILabel timeLabel = GetLabel("TimeLabel");
+        if (timeLabel != null)
+        {
+            timeLabel.text = Global.GetTimeStrBySecEx(time);
+        }
     }
 }

@@ -1,3 +1,5 @@
+using Server.Data;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,92 @@ public class ChiBangUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 翅膀变化的类型 (SetChiBang)
+    /// </summary>
+    public enum ChangeType
+    {
+        ChiBang,
+        Star,
+    }
+
+    private const string n_LevelLabel = "LevelLabel";
+    private const string n_StarLabel = "StarLabel";
+    private const string n_PeiDaiBtn = "PeiDaiBtn";
+
+    private bool m_AutoJingJie = false;
+    private bool m_AutoTiSheng = false;
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        InitPartData();
+    }
+
+    /// <summary>
+    /// 刷新翅膀数据 (stage and star)
+    /// </summary>
+    public void InitPartData()
+    {
+        WingData wing = Global.Data.roleData.MyWingData;
+        UILabel level = GetLabel(n_LevelLabel);
+        if (level != null)
+        {
+            level.text = wing != null ? wing.WingID.ToString() : "0";
+        }
+        UILabel star = GetLabel(n_StarLabel);
+        if (star != null)
+        {
+            star.text = wing != null ? wing.ForgeLevel.ToString() : "0";
+        }
+        SetPeiDaiBtn(wing != null && wing.Using > 0);
+    }
+
+    /// <summary>
+    /// 进阶/升星结果: refresh, and keep the auto loop going on success.
+    /// </summary>
+    public void SetChiBang(bool refresh, bool success, int changeType, int failedOld, int ret)
+    {
+        if (refresh)
+        {
+            InitPartData();
+        }
+        if (!success || ret < 0)
+        {
+            StopAutoJingJie();
+            StopAutoTiSheng();
+        }
+    }
+
+    /// <summary>
+    /// 进阶成功
+    /// </summary>
+    public void JingJieChengGong()
+    {
+        StopAutoJingJie();
+        InitPartData();
+    }
+
+    /// <summary>
+    /// 佩戴按钮 (shown as worn)
+    /// </summary>
+    public void SetPeiDaiBtn(bool worn)
+    {
+        TMButton btn = GetTMButton(n_PeiDaiBtn);
+        if (btn != null)
+        {
+            btn.isEnabled = !worn;
+        }
+    }
+
+    public void StopAutoJingJie()
+    {
+        m_AutoJingJie = false;
+    }
+
+    public void StopAutoTiSheng()
+    {
+        m_AutoTiSheng = false;
     }
 }

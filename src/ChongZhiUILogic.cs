@@ -50,4 +50,55 @@ public class ChongZhiUILogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 打开的分页 (0 charge, 1 first charge)
+    /// </summary>
+    public static int curType = 0;
+
+    private bool m_FirstCharged = false;
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        OpenUI(curType);
+    }
+
+    /// <summary>
+    /// 切换分页
+    /// </summary>
+    public void OpenUI(int type)
+    {
+        curType = type;
+        GameObject chargePage = GetGameObject("ChargePage");
+        if (chargePage != null)
+        {
+            chargePage.SetActive(type == 0);
+        }
+        GameObject firstPage = GetGameObject("FirstChargePage");
+        if (firstPage != null)
+        {
+            firstPage.SetActive(type == 1);
+        }
+    }
+
+    /// <summary>
+    /// 首充信息
+    /// </summary>
+    public void NotifyFirstChargeInfo(bool charged, int state, string itemInfo)
+    {
+        m_FirstCharged = charged;
+        UILabel label = GetLabel("FirstChargeLabel");
+        if (label != null)
+        {
+            label.text = itemInfo;
+        }
+    }
+
+    /// <summary>
+    /// 购买成功 (the charge item level)
+    /// </summary>
+    public void HandleBought(int level)
+    {
+        OpenUI(curType);
+    }
 }

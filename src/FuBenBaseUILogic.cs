@@ -9,7 +9,6 @@ using AldaRix.GameEngine.GameUIComponents;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Logic.Global;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;

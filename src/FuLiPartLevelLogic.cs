@@ -2,6 +2,7 @@ using AldaRix.Common;
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;

@@ -3,8 +3,6 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.DataCommunication;
 using AldaRix.GameEngine.GameObj;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.Global;
-using AldaRix.GameEngine.Logic.Global.Utilits;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;

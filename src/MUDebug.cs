@@ -6,6 +6,11 @@ using System.Text;
 /// </summary>
 public static class MUDebug
 {
+    /// <summary>
+    /// 是否输出调试日志(启动参数debug为1时打开)
+    /// </summary>
+    public static bool IsOpenDebug = false;
+
     private static string Join<T>(T[] args)
     {
         if (null == args)

@@ -132,6 +132,7 @@ public class MainGame : MonoBehaviour
         {
             GameInstance.Game = new TCPGame();
         }
+        MUDebug.IsOpenDebug = Global.GetXapParamByName("debug", "0") == "1";
 
         GameUIFrameLogic.GetInstance().Init();
         GameUIFrameLogic.GetInstance().m_iUpdateUILogic.Open();

@@ -39,6 +39,74 @@ public class SpriteSL : MonoBehaviour
         child.transform.parent = transform;
     }
 
+    public void Add(GameObject child)
+    {
+        AddChild(child);
+    }
+
+    public void Add(Component child)
+    {
+        if (null != child)
+        {
+            AddChild(child.gameObject);
+        }
+    }
+
+    /// <summary>
+    /// 在子对象(包括子对象下面的)中按名字找
+    /// </summary>
+    public GameObject FindName(string name)
+    {
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            GameObject found = AldaRix.GameEngine.Logic.U3DUtils.FindGameObjectByName(transform.GetChild(i).gameObject, name);
+            if (null != found)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// 是否显示
+    /// </summary>
+    public bool Visibility
+    {
+        get { return gameObject.activeSelf; }
+        set { gameObject.SetActive(value); }
+    }
+
+    /// <summary>
+    /// 去掉子对象, destroy时同时销毁
+    /// </summary>
+    public void Remove(Component child, bool destroy)
+    {
+        if (null == child)
+        {
+            return;
+        }
+        GameObject go = child.gameObject;
+        Remove(go);
+        if (destroy)
+        {
+            Destroy(go);
+        }
+    }
+
+    /// <summary>
+    /// 去掉并销毁所有子对象
+    /// </summary>
+    public void Clear()
+    {
+        for (int i = transform.childCount - 1; i >= 0; i--)
+        {
+            GameObject child = transform.GetChild(i).gameObject;
+            child.transform.parent = null;
+            Destroy(child);
+        }
+    }
+
     public void Remove(GameObject child)
     {
         if (null == child || child.transform.parent != transform)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using AldaRix.GameEngine.Logic;
 
 /// <summary>
 /// 豪华婚礼专属item

@@ -11,7 +11,7 @@ using Server.Data;
 using System;
 using System.Collections.Generic;
 using static AldaRix.GameEngine.Network.GameInstance;
-using AldaRix.NetworkPacket.GameInstance;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using TMAudio;
 using UnityEngine;

@@ -8,18 +8,21 @@ namespace Server.Data
     public class JunQiData
     {
         [ProtoMember(1)]
-        public int CurrentLifeV;
+        public int BHID;
 
         [ProtoMember(2)]
-        public int JunQiLevel;
+        public int CurrentLifeV;
 
         [ProtoMember(3)]
-        public int JunQiID;
+        public int JunQiLevel;
 
         [ProtoMember(4)]
-        public string QiName;
+        public int JunQiID;
 
         [ProtoMember(5)]
+        public string QiName;
+
+        [ProtoMember(6)]
         public int LifeV;
     }
 }

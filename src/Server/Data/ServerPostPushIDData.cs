@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class ServerPostPushIDData
     {
+        [ProtoMember(1)]
+        public int iPushIDChatOrder;
     }
 }

@@ -148,6 +148,14 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 切换地图(MAPCHANGE): 传送点, 目标地图, 坐标和朝向; 服务器回MAPCHANGE(protobuf SCMapChange)
+        /// </summary>
+        public void SpriteMapConversion(int teleportID, int toMapCode, int toX, int toY, int toDirection)
+        {
+            SendData(string.Format("{0}:{1}:{2}:{3}:{4}:{5}", RoleID, teleportID, toMapCode, toX, toY, toDirection), 108);
+        }
+
+        /// <summary>
         /// 执行NPC脚本(EXCUTENPCLUAFUNCTION)
         /// </summary>
         public void SpriteRunNPCScript(int npcID, int scriptID)

@@ -107,6 +107,17 @@ namespace AldaRix.GameFramework.Logic
             }
         }
 
+        /// <summary>
+        /// 停止正在播放的剧情(跳过), 排队的接着播放
+        /// </summary>
+        public void StopCurrentCGEvent()
+        {
+            if (null != m_Playing)
+            {
+                StopPlaying();
+            }
+        }
+
         private void PlayNext()
         {
             if (m_CgItems.Count <= 0)

@@ -55,6 +55,7 @@ namespace AldaRix.GameFramework.Logic
         CangBaoTuCopy,
         Other,
         ZhanMengJingjiChang,
+        CityMain,
         TeamAltar,
         AllCity,
         Fighting,

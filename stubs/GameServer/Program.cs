@@ -1,0 +1,124 @@
+// 游戏服务器的替身(stand-in for the game's servers): 服务器列表网页服务, 登录服务器和游戏服务器,
+// 只在本机(127.0.0.1)上监听, 端口由启动参数给出. 不是游戏服务器的重建, 只回答客户端各个功能的请求.
+using System;
+using System.IO;
+using System.Net;
+using System.Threading;
+
+namespace GameServer
+{
+    public static class Program
+    {
+        private static void Usage()
+        {
+            Console.WriteLine("usage: GameServer --web PORT --login PORT [--game PORT] [--res DIR] [--zone ID] [--zonename NAME]");
+            Console.WriteLine("  --web       port of the server-list web service (client setting serverlisturl = 127.0.0.1:PORT/)");
+            Console.WriteLine("  --login     port of the login server; the zone list gives it to the client as the zone's port");
+            Console.WriteLine("  --game      port of the game server (default: the login port; both answer on one listener)");
+            Console.WriteLine("  --res       the client's resource folder with Config/*.xml and MapSettings/ (default: src/Res)");
+            Console.WriteLine("  --zone      id of the hosted zone (default 1); --zonename its name");
+        }
+
+        public static int Main(string[] args)
+        {
+            int webPort = 0;
+            int loginPort = 0;
+            int gamePort = 0;
+            int zoneID = 1;
+            string zoneName = null;
+            string resDir = null;
+            for (int i = 0; i < args.Length; i++)
+            {
+                string value = (i + 1 < args.Length) ? args[i + 1] : null;
+                switch (args[i])
+                {
+                    case "--web": webPort = ParsePort(value); i++; break;
+                    case "--login": loginPort = ParsePort(value); i++; break;
+                    case "--game": gamePort = ParsePort(value); i++; break;
+                    case "--res": resDir = value; i++; break;
+                    case "--zone": int.TryParse(value, out zoneID); i++; break;
+                    case "--zonename": zoneName = value; i++; break;
+                    default:
+                        Usage();
+                        return 2;
+                }
+            }
+            if (webPort <= 0 || loginPort <= 0)
+            {
+                Usage();
+                return 2;
+            }
+            if (gamePort <= 0)
+            {
+                gamePort = loginPort;
+            }
+            if (string.IsNullOrEmpty(resDir))
+            {
+                resDir = FindResDir();
+            }
+
+            Tables tables = new Tables();
+            tables.Load(resDir);
+            Console.WriteLine("GameServer: tables from {0}: {1} goods, {2} tasks, {3} maps, {4} skills", resDir, tables.Goods.Count, tables.Tasks.Count, tables.Maps.Count, tables.Magics.Count);
+
+            World world = new World(tables, zoneID, zoneName ?? ("Zone " + zoneID), IPAddress.Loopback.ToString(), loginPort);
+
+            ServerListService web = new ServerListService(world, webPort);
+            web.Start();
+
+            TcpService login = new TcpService(world, loginPort, "login");
+            login.Start();
+            if (gamePort != loginPort)
+            {
+                TcpService game = new TcpService(world, gamePort, "game");
+                game.Start();
+            }
+            Console.WriteLine("GameServer: server list http://{0}:{1}/  login {0}:{2}  game {0}:{3}", IPAddress.Loopback, webPort, loginPort, gamePort);
+
+            // 直到标准输入关闭或输入quit
+            string line;
+            while (null != (line = Console.ReadLine()))
+            {
+                if (line.Trim() == "quit")
+                {
+                    break;
+                }
+            }
+            if (null == line)
+            {
+                // 没有控制台输入(在后台运行)时一直运行
+                Thread.Sleep(Timeout.Infinite);
+            }
+            web.Stop();
+            return 0;
+        }
+
+        private static int ParsePort(string value)
+        {
+            int port;
+            if (int.TryParse(value, out port) && port > 0 && port < 65536)
+            {
+                return port;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// 从当前目录往上找src/Res
+        /// </summary>
+        private static string FindResDir()
+        {
+            string dir = Directory.GetCurrentDirectory();
+            while (!string.IsNullOrEmpty(dir))
+            {
+                string res = Path.Combine(dir, "src", "Res");
+                if (Directory.Exists(Path.Combine(res, "Config")))
+                {
+                    return res;
+                }
+                dir = Path.GetDirectoryName(dir);
+            }
+            return Path.Combine(AppContext.BaseDirectory, "Res");
+        }
+    }
+}

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using DataTable;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.UIEngine.ThreeD;
 using UnityEngine;
-using AldaRix.GameLogic.Unit;
 
 /// <summary>
 /// Activity hub window. It builds one card per activity team into three grids, keeps the countdowns

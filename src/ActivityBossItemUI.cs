@@ -1,9 +1,7 @@
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.Tool;
 using AldaRix.GameEngine;
-using Well.AssetBundles;
 
 
 /// <summary>

@@ -6,7 +6,6 @@ using AldaRix.Common;
 using AldaRix.GameFramework;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.UI;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 

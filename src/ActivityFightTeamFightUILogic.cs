@@ -2,7 +2,6 @@ using System;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
 using Server.Data;
-using Data;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using System.Collections.Generic;

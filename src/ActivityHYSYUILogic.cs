@@ -1,14 +1,9 @@
 using System.Collections.Generic;
-using ClientServerCommon;
 using AldaRix.GameEngine.Common;
-using AldaRix.GameEngine.Core;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.MapLogic;
-using AldaRix.GameEngine.Network.MessageSystem;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using Shared;
 using UnityEngine;
 
 /// <summary>

@@ -1,15 +1,10 @@
 using UnityEngine;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Utilities;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.Drawing;
-using Server.CoreLibrary.CommunicationProtocol.Entity;
 using Server.Data;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameFramework.Logic;
-using Server.Tools.Pandora;
-using Shared.Main.Logic;
 
 /// <summary>
 /// Row for a rewarded activity. It shows attempts as have/max, and joining is gated on the player

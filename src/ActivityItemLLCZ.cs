@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Utilities;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.Drawing;
-using Server.CoreLibrary.CommunicationProtocol.Entity;
 using Server.Data;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameFramework.Logic;
 
 /// <summary>

@@ -1,12 +1,9 @@
 using UnityEngine;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Utilities;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.Drawing;
-using Server.CoreLibrary.CommunicationProtocol.Entity;
 using Server.Data;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameFramework.Logic;
 
 

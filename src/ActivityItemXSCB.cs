@@ -5,7 +5,6 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Tool.StringTool;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.GameCore;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Server.Data;
-using AldaRix.GameFramework.Tool.StringTool;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Client.Data;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameFramework.Tool.StringTool;
-using AldaRix.UIEngine.Behaviour;
 using AldaRix.UIEngine;
 using Server.Data;
 using AldaRix.GameFramework;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameFramework.Tool.StringTool;
 using AldaRix.GameFramework;
 using AldaRix.UIEngine;
 using Server.Protocol;

@@ -1,15 +1,9 @@
 using AldaRix.Common;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.ResTool;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Scene;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Network;
-using AldaRix.GameFramework.ResTool;
-using AldaRix.GameFramework.Tool;
 using AldaRix.UIEngine;
-using AldaRix.UIEngine.UILogic;
 using Server.Data;
 using Server.Tools;
 using System;

@@ -4,24 +4,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Data;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
 
 using AldaRix.Common;
 
-using TableConfig;
-using MuGame;
-using Data.XmlData;
-using DataCenter;
 using System.Linq;
-using TableString;
 using System.Collections.Concurrent;
-using DebugFramework;
-using DebugFramework.Service;
-using DebugFramework.UI;
-using Data.PropertyData;
-using AppToolset;
 
 /// <summary>
 /// Daily entry for the level-matched dungeon: shows remaining attempts and a countdown to opening.

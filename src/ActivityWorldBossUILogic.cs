@@ -1,4 +1,3 @@
-using Server.ConfigHelper;
 using Server.Data;
 using Server.Tools;
 using System;

@@ -9,7 +9,6 @@ using AldaRix.UIEngine;
 using Server;
 using AldaRix.GameEngine.Network;
 using AldaRix.Common;
-using TQLib;
 
 /// <summary>
 /// 诸神圣炼
@@ -157,13 +156,13 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
     {
     }
     #endregion
-    public override UIEngine.E_UIWindows_Type UIWinowsType()
+    public override E_UIWindows_Type UIWinowsType()
     {
-        return UIEngine.E_UIWindows_Type.E_UIWindows_ZhuShenShengLianUI;
+        return E_UIWindows_Type.E_UIWindows_ZhuShenShengLianUI;
     }
-    public override UIEngine.E_UIWindow_Level UIWindowLevel()
+    public override E_UIWindow_Level UIWindowLevel()
     {
-        return UIEngine.E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
+        return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
     }
     public override void Open()
     {

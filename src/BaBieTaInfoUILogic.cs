@@ -1,7 +1,6 @@
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Tools.AssetLoader;
 using AldaRix.UIEngine;
 using Server.Data;
 using Server.Tools;

@@ -1,8 +1,6 @@
 using Mellalia.Contract;
 using Server.Tools;
-using AldaRix.GameEngine.Sprite;
 using System.Collections.Generic;
-using Mellalia.Contract.Const;
 using UnityEngine;
 using Mellalia.Contract.Data;
 using AldaRix.GameEngine.Logic;

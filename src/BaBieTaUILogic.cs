@@ -6,9 +6,7 @@ using AldaRix.UIEngine;
 using System;
 using System.Linq;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameFramework.Logic;
-using Mellalia.Contract.Const;
 
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using Client;
 using Server.Data;
-using Share.Data;
 using System;
-using UIWidgets;
 using UnityEngine;
 
 public partial class PlayZone : BasePlayZone

@@ -4,7 +4,6 @@ using Client;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
-using UIWidgets;
 using UnityEngine;
 
 public partial class PlayZone : BasePlayZone

@@ -14,6 +14,21 @@ public class BasePlayZone : MonoBehaviour
     /// </summary>
     public GScene scene;
 
+    /// <summary>
+    /// 服务器回复了检查(CHECK)后为true
+    /// </summary>
+    public static bool IsSpeedCheck = false;
+
+    /// <summary>
+    /// 还没有收到回复的检查次数, 收到CHECK回复时清零
+    /// </summary>
+    public static int InWaitPingCount = 0;
+
+    /// <summary>
+    /// 本次游戏已经请求过公告(进入游戏时只请求一次, 重新登录时清除)
+    /// </summary>
+    public static bool alreadyRequestedNotice = false;
+
     private SpriteSL m_Root;
 
     /// <summary>

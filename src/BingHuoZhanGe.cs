@@ -1,7 +1,6 @@
 using UnityEngine;
 using AldaRix.Common;
 using AldaRix.UIEngine;
-using ClientDataModel;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using Server.Data;

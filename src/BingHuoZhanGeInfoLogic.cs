@@ -10,12 +10,10 @@ using UnityEngine;
 
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
-using Server.Tools.Pool;
 
 using Cmd = Server.CodeGen.ProtoCommand.HegemonyDef;
 using Network = AldaRix.GameEngine.Network;
 
-using Server.CodeGen.ProtoCommand;
 
 /// <summary>
 /// In-battle panel: two team scores, the top three damage entries plus the player's own score, and

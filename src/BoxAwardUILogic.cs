@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
-using AldaRix.WWWService;
 using Server.Data;
 using UnityEngine;
 using AldaRix.GameEngine;

@@ -4,7 +4,6 @@ using System;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using tulip;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;

@@ -1,20 +1,12 @@
 using System.Collections.Generic;
-using Engine;
 using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.Data;
-using AldaRix.GameFramework.ECS;
-using AldaRix.GameFramework.Json;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Net;
-using AldaRix.GameFramework.Script;
-using AldaRix.GameFramework.Text;
 using AldaRix.UIEngine;
 using Server;
-using Server.Common;
 using Server.Data;
 using UnityEngine;
 

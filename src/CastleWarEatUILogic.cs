@@ -1,13 +1,11 @@
 using UnityEngine;
 using System;
-using AldaRix.GameEngine.Logic.BackPackSystem;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.Common;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Utilities;
 
 public class CastleWarEatUILogic : TMUIBase 
 {

@@ -5,8 +5,6 @@ using System.Text;
 using UnityEngine;
 using TMAudio;
 using Mellalia.Contract;
-using Mellalia.Contract.Crypt;
-using Mellalia.Contract.Const;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;

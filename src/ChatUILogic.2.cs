@@ -9,7 +9,6 @@ using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.RelyonEnv.InterSection;
 using Server.Data;
 using Server.Protocol;
 

@@ -7,16 +7,12 @@ using AldaRix.UIEngine;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Network.Tools;
 using Server.Data;
 using Server.Tools;
-using PandoraLogger;
 using Server.Protocol;
-using ClientTools;
 using AldaRix.GameEngine.Network;
-using HtmlString;
 using ProtoBuf;
 
 public partial class ChatUILogic : TMUIBase

@@ -7,24 +7,19 @@ using System.Collections.Generic;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.Sdk;
 using AldaRix.UIEngine;
-using Server.Attribute;
 using Server.Data;
 using Server.Tools;
 using UnityEngine;
 using LD = LocalDefine;
 using GUI = AldaRix.UIEngine.UIEngine;
 using GameUtils = AldaRix.GameEngine.Logic.UtilityTool;
-using AldaRix.GameEngine.Framework.SManager;
 using ConfigSys = AldaRix.GameEngine.Framework.SManager.ConfigSys;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Data;
 using ENUM_ChatChannel = AldaRix.GameEngine.ENUM_ChatChannel;
 using ChatCommon = AldaRix.GameEngine.Logic.ChatCommon;
 using Debug = UnityEngine.Debug;
-using AldaRix.UIEngine.UIComponent;
 using UIGlobal = AldaRix.GameEngine.UIGlobal;
 
 public partial class ChatUILogic : TMUIBase

@@ -2,15 +2,10 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using Server.Data;
-using Server.TreasureBowl;
-using ClientTools;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Logic;
-using RepetitionManager;
-using StartLevel;
 using HTMLEngine;
-using Server.Gongdou;
 
 public partial class ChatUILogic : TMUIBase
 {

@@ -1,10 +1,6 @@
 using Client;
-using ClientTools;
-using Engine;
-using Engine.Utility;
 using AldaRix;
 using AldaRix.Common;
-using AldaRix.Config;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;

@@ -1,12 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Server.Data;
-using AldaRix.GameEngine.Network.GameData;
-using AldaRix.GameEngine.Network.Connector;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Util;
-using AldaRix.GameEngine.Logic.Data.Skill;
 
 public class DeBuffUILogic : TMUIBase
 {

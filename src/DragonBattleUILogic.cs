@@ -6,10 +6,7 @@ using UnityEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
 using Share.Protocol;
-using Protocol;
-using GameUI;
 using AldaRix;
-using AldaRix.GameEngine.CSharpCoreHelper;
 using AldaRix.GameEngine.Common;
 using AldaRix.UIEngine;
 

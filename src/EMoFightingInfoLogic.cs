@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.UIEngine;
 using Server.Data;
-using AldaRix.GameEngine.Logic.UISystem;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;

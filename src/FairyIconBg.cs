@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.SDK.Manager;
 public class FairyIconBg : MonoBehaviour {
 
 	private const string Zhan_Name  = "JingLing_ChuZhan";

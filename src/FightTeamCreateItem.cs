@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Server.Data;
-using PCustom;
-using Res;
-using Res.Loaders;
 using UnityEngine.UI;
 using Server;
-using AldaRix.GameEngine.TM;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 /// <summary>

@@ -9,8 +9,6 @@ using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
-using Server.Config;
-using AldaRix.GameEngine.Client;
 using AldaRix.GameFramework.Logic;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Server.Data;

@@ -11,7 +11,6 @@ using AldaRix.GameFramework;
 using AldaRix.Common;
 using Msdk;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.Logic.Services;
 
 public class FightTeamHouseEventLogic : TMUIBase
 {		

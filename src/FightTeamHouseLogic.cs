@@ -1,10 +1,8 @@
-using Client_Config;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using HSHelper;
 using Server.Data;
 using System;
 using TMAudio;

@@ -1,4 +1,3 @@
-using Client_Config;
 using AldaRix.Common;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;

@@ -4,7 +4,6 @@ using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
-using Client_Config;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.GameCore;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 
 using AldaRix.GameEngine.Network;
-using AldaRix.GameFramework.ResourceManager;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;

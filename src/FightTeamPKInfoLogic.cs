@@ -1,5 +1,3 @@
-using ClientTools;
-using DebugExpend;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,7 +7,6 @@ using Server.Data;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using TMAudio;
-using Server.CommandSystem;
 using Server.Tools;
 
 /// <summary>

@@ -7,7 +7,6 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using AldaRix.JavaPlugins;
 
 public class FlowerUILogic : TMUIBase
 {

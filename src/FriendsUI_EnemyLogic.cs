@@ -3,15 +3,10 @@ using Server.Data;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Logic;
-using AldaRix.Utils;
 using UnityEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
-using JaldeLio;
-using JaldeLio.Table;
-using ClientServerCommon;
-using Module.Log;
 
 public class FriendsUI_EnemyLogic : TMUIBase
 {

@@ -2,14 +2,12 @@ using System;
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameFramework.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using Server.Tools;
 using Server.Data;
-using Server.Model;
 
 /// <summary>
 /// Pop-up offering one player as a friend. SetData writes to labels fetched in OnUILoadFinish, so

@@ -4,15 +4,12 @@ using System.Linq;
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameFramework.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameFramework;
-using AldaRix.GameEngine.Network.Share;
 using AldaRix.GameEngine.Logic;
 using Server.Protocol;
 using Server.Data;
 using Server.Tools;
-using Server.Model;
 using Share.Protocol;
 using AldaRix.GameEngine;
 

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameFramework.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine;

@@ -1,30 +1,14 @@
 using Server;
 using Server.Data;
-using GameClient;
 using ProtoBuf;
-using Belvilor.Fsm;
-using Belvilor.Fsm.Action;
-using Belvilor.Fsm.Condition;
-using Belvilor.Fsm.Event;
 using AldaRix.Common;
-using AldaRix.Config;
-using Server.Const;
 using AldaRix.GameEngine.Logic;
-using AldaRix.ResoucesManger;
-using AldaRix.Pandora;
-using AldaRix.NetEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Scene;
-using AldaRix.ScriptRuntime;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.ECS;
-using AldaRix.GameFramework.ECS.Logic;
-using AldaRix.GameFramework.ECS.Logic.AI;
-using AldaRix.GameFramework.Network;
-using AldaRix.GameFramework.SceneManage;
 using AldaRix.GameFramework.Logic;
 
 

@@ -1,11 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using MU.DataSecurity;
 using Server.Data;
 using System;
-using AldaRix.Tools;
-using AldaRix.GameEngine.GameUIComponents;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Network;

@@ -1,6 +1,5 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameFramework.Sound;
 using Server.Data;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Server.Tools;
 using UnityEngine;
-using MuGame;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;

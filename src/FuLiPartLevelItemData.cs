@@ -1,6 +1,3 @@
-using GameFramework.Data;
-using GameFramework.UI;
-using MuGame;
 using Server.Data;
 using System;
 using System.Collections.Generic;

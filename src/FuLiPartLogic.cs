@@ -6,7 +6,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using Multiplayer;
 using Server.Data;
 using TMAudio;
 using UnityEngine;

@@ -7,8 +7,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;
 using Server.Data;
 using AldaRix.GameEngine.Common;
-using AldaRix.GameEngine.Data;
-using CSProtocol;
 
 //装备Tips
 public partial class GEquipTips : MonoBehaviour

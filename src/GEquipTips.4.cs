@@ -1,14 +1,11 @@
 using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using PData;
 using Server;
 using Server.Data;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UtilityTool;
-using AldaRix.GameEngine.Logic.Item;
 
 public partial class GEquipTips : MonoBehaviour
 {

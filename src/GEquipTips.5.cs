@@ -3,14 +3,9 @@ using System.Collections.Generic;
 using System;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
-using GCGame;
 using Server.Tools;
-using PCustomDataType;
-using GCGame.Table;
 using AldaRix.Common;
-using AldaRix.GameEngine.Logic.ResIconTypes;
 using DG.Tweening;
-using SdkNew;
 
 public partial class GEquipTips : MonoBehaviour
 {

@@ -1,11 +1,6 @@
-using ClientTools;
-using DataForm;
-using HSDataForm;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network.VONetwork;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using NetWorkModule;
 using Server.Data;
 using System;
 using UnityEngine;

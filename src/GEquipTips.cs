@@ -1,21 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Module.DebugExpend;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
-using XNetwork;
-using ClientTools.PersonMind;
-using ClientTools;
-using GAME;
-using Module.Log;
-using ITEM;
-using Module;
-using Shop.Data;
-using Channel.Service.Model;
-using IGCore.Timer;
-using Server.ActionLibrary;
-using Shop;
 
 public partial class GEquipTips : MonoBehaviour
 {

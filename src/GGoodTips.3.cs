@@ -1,8 +1,5 @@
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
-using ClientTools;
-using DebugExpend;
-using AldaRix.Tools.AssetLoader;
 
 public partial class GGoodTips : MonoBehaviour
 {

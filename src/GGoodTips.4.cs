@@ -1,35 +1,9 @@
-using GCSDK;
 using Server.Data;
 using UnityEngine;
-using ClientTools;
-using DataType;
-using STCChatClient;
-using GIGLibrary;
-using GNetwork.Log;
-using Server.Constant.ServerDefine;
-using Zealot.Common;
-using Server.ServerIntCommon;
-using Server.ServerDefs;
-using Zealot.Common.Actions;
-using Zealot.Common.RuntimeValueId;
-using Server.CommonSerialize;
-using Server.Define;
-using Server.Protocol.Enums;
-using Module.Log;
-using Module.Event.UnityEventType;
-using Module.Pattern;
-using Module.EventManager;
-using Zealot.Common.RuntimeCheck;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.Sensors;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.Net;
-using AldaRix.SystemEvent;
-using AldaRix.GameEngine.Event;
-using AldaRix.Utils.String;
-using GNetwork;
 
 public partial class GGoodTips : MonoBehaviour
 {

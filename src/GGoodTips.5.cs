@@ -1,4 +1,3 @@
-using DPUIInJectSDK;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;

@@ -6,7 +6,6 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix;
 using Server.Data;
-using ClientTools;
 using System.Timers;
 /// <summary>
 /// 物品获得提示窗

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using ClientServerCommon;
-using AldaRix.GameEngine.duobao;
-using SolraViaAI;
-using SolraViaClient.GameApp.Xml;
-using SolraViaClient.Utils;
 
 /// <summary>
 /// 计算装备属性

@@ -3,18 +3,13 @@ using Server.Data;
 using Server;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.UI;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using System.Text;
-using AldaRix.GameEngine.Logic.TiHuan;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.TCP;
-using AldaRix.GameEngine.Network.TCP.ClientCmdHandles;
-using AldaRix.GameEngine.Logic.UI.ActivityCenter;
 
 
 /// <summary>

@@ -4,17 +4,11 @@ using Server.Data;
 using Server.Tools;
 using AldaRix.Common;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.AssetPipeline;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
-using ClientTools.Message;
 using Server.Protocol;
-using ClientTools.Data;
 using UnityEngine;
-using NetProtocol;
-using AldaRix.GameEngine.Logic.Personalize;
 using System.Linq;
-using DebugExpend;
 
 /// <summary>
 /// 物品数据管理类

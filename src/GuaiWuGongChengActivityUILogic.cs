@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using UnityEngine;
-using AldaRix.GameEngine.AssetManagement;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using Server.Data;

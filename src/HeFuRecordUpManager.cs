@@ -1,14 +1,10 @@
 using AldaRix.Common;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.DataCommunication;
-using AldaRix.GameEngine.GameObj;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.UIEngine.UILogic;
 using Server.Data;
-using ShareDefine;
 using System;
 /// <summary>
 /// Client-side handler for merged-server events. It sends progress, claim and open-time requests,

@@ -1,22 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Server.Data;
-using AldaRix.Tools.AssetLoader;
 using UnityEngine;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.UIEngine.Proxy;
-using AldaRix.GameFramework.ObjectPool;
-using ClientNetwork.LOGIN;
-using AldaRix.GameEngine.Object.RoleObject;
-using DataVO;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using TalveTro;
-using ClientBusinessLogic;
-using AldaRix.GameEngine.Network.Account;
-using Pandora;
 
 public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
 {

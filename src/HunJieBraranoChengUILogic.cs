@@ -10,11 +10,8 @@ using ProtoBuf;
 using System.IO;
 using AldaRix.GameEngine.Logic;
 using static AldaRix.GameEngine.Network.GameInstance;
-using DataCenter;
-using ClientDataModule;
 using AldaRix.GameFramework.Logic;
 using Client;
-using AldaRix.GameEngine.AssetManagement;
 using AldaRix.Common;
 
 public class HunJieBraranoChengUILogic : TMUIBase

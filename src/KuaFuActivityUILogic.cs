@@ -1,28 +1,16 @@
-using GameEngine;
 using AldaRix.Common;
 using AldaRix.Drawing;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameFramework.Data.Datas;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Model;
 using AldaRix.UIEngine;
-using MuGame;
-using Newnet;
-using Server.Command;
 using Server.Data;
-using Server.Tools.CoolDown;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TableDataBase;
-using TableDataBase.Tables;
-using ThreeKingdom;
 using UnityEngine;
 using TMAudio;
-using ClientTools;
 
 /// <summary>
 /// Full-screen list of cross-server activities: one card per activity team, counted down twice a

@@ -8,7 +8,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using TMUI;
 using UnityEngine;
 
 public class KuaFuMainUILogic : TMUIBase

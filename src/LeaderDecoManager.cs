@@ -1,6 +1,5 @@
 using UnityEngine;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.GameEngine.SceneEle;
 using AldaRix.GameEngine.Decoration;
 using AldaRix.GameEngine.Logic;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.NetWork;
 using AldaRix.GameFramework.Logic;
 using TMTools = global::TMTools;
 

@@ -6,11 +6,8 @@ using System.Security.Cryptography;
 using Mellalia.Contract;
 using UnityEngine;
 using Mellalia.Xml;
-using Phantom;
 using AldaRix;
-using AldaRix.Common.Res;
 using AldaRix.GameEngine.Logic;
-using ComGame;
 public class LogicResDownload
 {
     public static XElement VersionXml = null;//小包包本机版本表文件index

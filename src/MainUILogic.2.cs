@@ -2,28 +2,18 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.UIEngine;
-using AldaRix.UIEngine.Procedure;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
-using AldaRix.GameFramework.Device;
 using Mellalia.Contract;
-using Proto;
-using GCBusinessLogic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Teleport;
 using Server.Tools;
 using Server.Data;
-using Mellalia.Client.LogicTools;
 using AldaRix.GameEngine.GameCore;
-using ClientServer;
-using Mellalia.Client.OfflineData;
 using Mellalia.Xml;
-using TMUI;
 using TMAnim = TMWinPlugins.AnimationPart;
-using ClientServer.Manager;
 using System.Linq;
-using NetServiceManager;
 
 public partial class MainUILogic : TMUIBase
 {

@@ -9,7 +9,6 @@ using Server.Tools;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using TableTool;
 using UnityEngine;
 
 internal class MarrySystemUIManager

@@ -2,25 +2,18 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using ComponentModel;
 using Server;
 using Server.Data;
 using ProtoBuf;
-using GameFramework;
 using AldaRix.Common;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Global = AldaRix.GameEngine.Logic.Global;
 using UnityEngineInternal;
-using PureMVC.Interfaces;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
-using Zaldara.Client.Map;
-using AldaRix.Tools.AssetBundleTool;
 using AldaRix.GameFramework.Logic;
-using PaintingTexture;
-using SolraViaFramework.Client.Battle;
 
 /// <summary>
 /// Holds four model variants of the guarded monster and shows only the one at the current index.

@@ -1,15 +1,12 @@
 using UnityEngine;
-using QCCommon.MyTools;
 
 using Server.Data;
-using QCCommon;
 
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.NetWork;
 using TMTools = global::TMTools;
 
 /// <summary>

@@ -3,16 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.GameFramework.ModuleLogic.StateMachine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
-using ClientDataModule;
-using ProtobufNet;
 using Server.Data;
 using AldaRix.Common;
-using Engine.Events;
-using Engine;
 
 /// <summary>
 /// Window for the worship timer: a 600-second countdown shown as mm:ss with a progress bar, plus a

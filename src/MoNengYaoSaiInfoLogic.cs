@@ -5,10 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Data;
 using AldaRix.UIEngine;
-using ClientServerCommon;
-using Common.Base;
 
 /// <summary>
 /// Panel for the timed boss-damage event: phase label, phase countdown, the player's own remaining

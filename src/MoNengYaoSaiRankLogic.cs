@@ -1,7 +1,5 @@
 using UnityEngine;
-using AldaRix.GameEngine.Data;
 using AldaRix.UIEngine;
-using ClientServerCommon;
 using System.Collections.Generic;
 /// <summary>
 /// Damage ranking list that creates rows lazily as the scroll bar nears the bottom.

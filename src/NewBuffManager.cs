@@ -8,12 +8,7 @@ using AldaRix.GameFramework.Logic;
 using Server.Data;
 using UnityEngine;
 using AldaRix.Common;
-using Common.Data;
-using Common.Mail;
 using Vectrosity;
-using PtcG2C;
-using Cross;
-using PtcC2R;
 using Server.Tools.Pandora; using PL = PandoraLogger.PlayerLog; 
 using UIEngine = AldaRix.UIEngine;
 

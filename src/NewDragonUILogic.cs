@@ -9,13 +9,10 @@ using Mellalia.Contract;
 using Mellalia.Contract.Data;
 using Server.Data;
 using TMAudio;
-using Mellalia.Contract.Const;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
 using AldaRix.GameFramework.Logic;
-using DataMgr;
 using Server.Tools;
-using AldaRix.GameEngine.RPC;
 
 public class NewDragonUILogic : TMUIBase
 {

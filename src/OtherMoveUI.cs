@@ -2,7 +2,6 @@ using AldaRix.GameEngine.Logic;
 using UnityEngine;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.Drawing;
-using AldaRix.GameEngine.Pathfinding;
 public class OtherMoveUI : MonoBehaviour
 {
     /// <summary>

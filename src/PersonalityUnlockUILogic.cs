@@ -1,5 +1,4 @@
 using AldaRix.GameFramework;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
 
 using UnityEngine;

@@ -1,12 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DataTable;
-using DataCenter;
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameFramework.Logic;
 
 /// <summary>

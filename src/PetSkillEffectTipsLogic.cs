@@ -1,15 +1,7 @@
 using System;
-using Common.Pool;
-using Common.ResPath;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Server.Tools;
-using Server.Tools.Enums;
-using Server.Tools.Logger;
-using Server.Utils;
-using Common.Utils;
-using Common.Core;
-using Common.States;
 using UnityEngine;
 using Server.Data;
 using AldaRix.Common;

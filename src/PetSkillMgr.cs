@@ -3,7 +3,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
-using Server.Tools.Logger;
 
 /// <summary>
 /// Drives the HUD button for the equipped pet's special skill and its cooldown display.

@@ -2,11 +2,9 @@ using System.Collections;
 using System.Text;
 using UnityEngine;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.UI;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
-using AldaRix.JavaPlugins;
 
 public class PlatformAccountVerify
 {

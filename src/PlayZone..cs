@@ -1,6 +1,3 @@
-using Client.Data;
-using GIF;
-using PandoraLogger;
 using Server.Data;
 using System;
 using System.Collections.Generic;

@@ -2,28 +2,19 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Server.CmdPacket;
 using Server.Data;
 using Server.Protocol;
 using Server.Tools;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Sprite;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
-using AldaRix.Tools.AStarPathFinding;
-using AldaRix.Loader;
-using AldaRix.Network;
-using DataCenter.Data;
 using Server;
 using System.Net.Sockets;
-using GameClient.Tools;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 using System.Security.Cryptography;
-using TMSDK;
 using AldaRix.GameFramework.Logic;
-using TMSDK.GameFramework.Logic;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart
 {

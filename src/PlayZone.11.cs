@@ -1,19 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PNetwork;
 using AldaRix.Common;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.Global;
 using Server.Tools;
 using Server.Data;
 using UnityEngine;
 using Client;
-using TM;
-using HSGameFramework;
-using DebugExpend;
 using AldaRix.UIEngine;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart

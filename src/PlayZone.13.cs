@@ -6,17 +6,8 @@ using UnityEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.UIEngine;
-using AldaRix.GameFramework.ACTSystem;
-using ClientTools;
 using AldaRix.GameEngine.Logic;
-using AldaRix.NIO;
-using Skill.Data;
-using Alliance.Data;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Logic.ThreadPool;
-using 客户端消息.GRPC;
-using AldaRix.GameEngine.Logic.ObjectQueue;
-using PandoraLogger;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart
 { 

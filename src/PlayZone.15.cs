@@ -2,27 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using AldaRix.GameEngine.Common;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.GoodsPack;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameFramework.Attributes;
-using AldaRix.GameFramework.Data;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Logic.GameSheet;
 using Server.Data;
-using Server.Helper;
 using Server.Tools;
-using AldaRix.GameEngine.Event;
 
 using TMAudio;
 using Client;
-using AldaRix.GameFramework.ToolKit;
 using AldaRix.UIEngine;
 using GameScene = AldaRix.GameEngine.Logic.GameScene;
-using AldaRix.GameEngine.GFunction;
 using UnityEngine;
-using DebugExpend;
 using ICSharpCode.SharpZipLib.Zip;
 using Object = UnityEngine.Object;
 

@@ -4,22 +4,14 @@ using UnityEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Logic.DuiHuanMa;
-using ClientTools;
-using ClientTools.ProtocalTools;
 using Server.Data;
-using xys.UI;
 using TMAudio;
-using Server.CmdPacket;
-using Server.LifeSkillSystem;
 using Server.Tools;
-using Server.LogicTools;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Logic.Super;
-using AldaRix.GameEngine.Logic.Data;
 using AldaRix.GameEngine.GameCore;
 using System.Linq;
 using AldaRix.GameEngine.Scene;
+using AldaRix.GameEngine;
 
 /// <summary>
 /// 游戏网络消息响应类
@@ -132,7 +124,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         // window is open.
         if (Global.Data.roleData.RoleID == vv.RoleId)
         {
-            MainUILogic mainUILogic = GameFrameWork.GetInstance().m_MainUILogic;
+            MainUILogic mainUILogic = GameUIFrameLogic.GetInstance().m_MainUILogic;
             if (null != mainUILogic && mainUILogic.isOpen())
             {
                 mainUILogic.UpdateMainMountState();
@@ -188,11 +180,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         {
                             // -1 on forming a team means the player is already in one. Other
                             // negative codes are shown with the code substituted into the message.
-                            GameFrameWork.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_YIJINGZAIDUIWUZHONG4298")), 0, MainHintLogic.HintIconType.Goods);
+                            Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_YIJINGZAIDUIWUZHONG4298")), 0, MainHintLogic.HintIconType.Goods);
                         }
                         else
                         {
-                            GameFrameWork.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_QINGQIUZUDUISHIFA4299"), result), 0, MainHintLogic.HintIconType.Goods);
+                            Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_QINGQIUZUDUISHIFA4299"), result), 0, MainHintLogic.HintIconType.Goods);
                         }
                     }
                     else
@@ -200,9 +192,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         // Once the team is formed, all pending team prompts are cleared and the
                         // team chat button is updated.
                         UIGlobal.ClearAllTeamAsk(true);
-                        if (GameFrameWork.GetInstance().m_MainUILogic != null)
+                        if (GameUIFrameLogic.GetInstance().m_MainUILogic != null)
                         {
-                            GameFrameWork.GetInstance().m_MainUILogic.SetDuiWuChatBtn();
+                            GameUIFrameLogic.GetInstance().m_MainUILogic.SetDuiWuChatBtn();
                         }
                     }
                 }
@@ -215,11 +207,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         // treat -7 separately, each with its own hint text.
                         if (result == -7)
                         {
-                            GameFrameWork.HintMainText(TMLocalization.Get("STR_ZUDUIDUORENFUBEN4300"), 0, MainHintLogic.HintIconType.Goods);
+                            Super.HintMainText(TMLocalization.Get("STR_ZUDUIDUORENFUBEN4300"), 0, MainHintLogic.HintIconType.Goods);
                         }
                         else
                         {
-                            GameFrameWork.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_QINGQIUJIESANDUIWU4301"), result), 0, MainHintLogic.HintIconType.Goods);
+                            Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_QINGQIUJIESANDUIWU4301"), result), 0, MainHintLogic.HintIconType.Goods);
                         }
                     }
                     else
@@ -227,9 +219,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         // Disbanding clears pending team prompts and refreshes the team chat
                         // button, just as forming does.
                         UIGlobal.ClearAllTeamAsk(true);
-                        if (GameFrameWork.GetInstance().m_MainUILogic != null)
+                        if (GameUIFrameLogic.GetInstance().m_MainUILogic != null)
                         {
-                            GameFrameWork.GetInstance().m_MainUILogic.SetDuiWuChatBtn();
+                            GameUIFrameLogic.GetInstance().m_MainUILogic.SetDuiWuChatBtn();
                         }
                     }
                 }
@@ -244,29 +236,29 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             // -1 and -2 both show the same hint when an invite fails.
                             if (result == -1 || result == -2)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_XIANCHUANGJIANDUIWUHOU4302"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_XIANCHUANGJIANDUIWUHOU4302"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -3)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_BAOQIANZHIYOUDUICHANG4303"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_BAOQIANZHIYOUDUICHANG4303"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -4)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_BAOQIANDUIWUDEZUI4304"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_BAOQIANDUIWUDEZUI4304"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -5)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_BAOQIANJIAOSEYIJING211"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_BAOQIANJIAOSEYIJING211"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -6)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_BAOQIANDUIFANGYIYOU4306"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_BAOQIANDUIFANGYIYOU4306"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -100)
                             {
                                 // -100 has its own hint, separate from the general invite failure
                                 // message.
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_YIJINGYAOQINGLIAODUI212"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_YIJINGYAOQINGLIAODUI212"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -200)
                             {
@@ -292,7 +284,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             }
                             else
                             {
-                                GameFrameWork.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_YAOQINGZUDUISHIFA4309"), result), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_YAOQINGZUDUISHIFA4309"), result), 0, MainHintLogic.HintIconType.Goods);
                             }
                         }
                         else
@@ -360,7 +352,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                                             // cap above evicts first.
                                             Global.GData.TeamUIItemQueue.Add(inv);
                                         }
-                                        HintQueueUILogic hintQueueUILogic = GameFrameWork.GetInstance().m_HintQueueUILogic;
+                                        HintQueueUILogic hintQueueUILogic = GameUIFrameLogic.GetInstance().m_HintQueueUILogic;
                                         if (null != hintQueueUILogic)
                                         {
                                             // Incoming invites are shown in the hint queue as
@@ -382,23 +374,23 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         {
                             if (result == -1)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_QINGTUICHUDANGQIANDUI4310"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_QINGTUICHUDANGQIANDUI4310"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -2 || result == -6)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_JIAOSEYIJINGLIXIAN213"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_JIAOSEYIJINGLIXIAN213"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -3 || result == -4 || result == -7)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_BAOQIANCIDUIWUYI4312"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_BAOQIANCIDUIWUYI4312"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -5)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_DUIWUDEZUIDAREN4313"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_DUIWUDEZUIDAREN4313"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -100)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_YIJINGSHENQINGLIAOJIA214"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_YIJINGSHENQINGLIAOJIA214"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -200)
                             {
@@ -417,7 +409,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             }
                             else
                             {
-                                GameFrameWork.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_SHENQINGRUDUISHIFA4316"), result), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_SHENQINGRUDUISHIFA4316"), result), 0, MainHintLogic.HintIconType.Goods);
                             }
                         }
                         else
@@ -471,7 +463,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
                                         Global.GData.TeamUIItemQueue.Add(inv);
                                     }
-                                    HintQueueUILogic hintQueueUILogic = GameFrameWork.GetInstance().m_HintQueueUILogic;
+                                    HintQueueUILogic hintQueueUILogic = GameUIFrameLogic.GetInstance().m_HintQueueUILogic;
                                     if (null != hintQueueUILogic)
                                     {
                                         // Incoming applications are shown in the hint queue as
@@ -490,7 +482,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         // below.
                         if (result == 0)
                         {
-                            GameFrameWork.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_TONGYINIDEZUDUI4317"), otherRoleName), 0, MainHintLogic.HintIconType.Goods);
+                            Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_TONGYINIDEZUDUI4317"), otherRoleName), 0, MainHintLogic.HintIconType.Goods);
                         }
                         // 失败
                         else if (result < 0)
@@ -512,7 +504,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             }
                             else if (result == -3)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_DUIWUYIJINGJIESAN4318"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_DUIWUYIJINGJIESAN4318"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else
                             {
@@ -527,11 +519,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             // an application refused, while a member sees an invite refused.
                             if (Global.Data.CurrentCopyTeamData != null && Global.Data.CurrentCopyTeamData.LeaderRoleID == Global.Data.roleData.RoleID)
                             {
-                                GameFrameWork.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_JUJUELIAONIDEZU4319"), otherRoleName), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_JUJUELIAONIDEZU4319"), otherRoleName), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else
                             {
-                                GameFrameWork.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_JUJUELIAONIDEJIA4320"), otherRoleName), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_JUJUELIAONIDEJIA4320"), otherRoleName), 0, MainHintLogic.HintIconType.Goods);
                             }
                         }
                     }// 同意入队/行会
@@ -542,23 +534,23 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         {
                             if (result == -1)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_ZIJIYIJINGZAIDUI4321"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_ZIJIYIJINGZAIDUI4321"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -2)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_JIAOSEYIJINGLIXIAN215"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_JIAOSEYIJINGLIXIAN215"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -3 || result == -4)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_BAOQIANCIDUIWUYI4312"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_BAOQIANCIDUIWUYI4312"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -5)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_DUIWUDEDUICHANGYI216"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_DUIWUDEDUICHANGYI216"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -6)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_DUIWUDEZUIDAREN4324"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_DUIWUDEZUIDAREN4324"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -200)
                             {
@@ -577,7 +569,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             }
                             else
                             {
-                                GameFrameWork.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_TONGYIZUDUIYAOQING4325"), result), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_TONGYIZUDUIYAOQING4325"), result), 0, MainHintLogic.HintIconType.Goods);
                             }
                         }
                         else
@@ -585,9 +577,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             // Joining by accepting an invite clears every other pending prompt,
                             // which are no longer relevant.
                             UIGlobal.ClearAllTeamAsk(true);
-                            if (GameFrameWork.GetInstance().m_MainUILogic != null)
+                            if (GameUIFrameLogic.GetInstance().m_MainUILogic != null)
                             {
-                                GameFrameWork.GetInstance().m_MainUILogic.SetDuiWuChatBtn();
+                                GameUIFrameLogic.GetInstance().m_MainUILogic.SetDuiWuChatBtn();
                             }
                         }
                     }// 同意申请
@@ -597,23 +589,23 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         {
                             if (result == -1)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_ZIJIBUZAIDUIWU4326"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_ZIJIBUZAIDUIWU4326"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -2)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_JIAOSEYIJINGLIXIAN215"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_JIAOSEYIJINGLIXIAN215"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -3)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_DUIFANGYIJINGZAIDUI4327"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_DUIFANGYIJINGZAIDUI4327"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -4 || result == -5)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_DUIWUDEBUCUNZAI4328"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_DUIWUDEBUCUNZAI4328"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -6)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_DUIWUDEZUIDAREN4324"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_DUIWUDEZUIDAREN4324"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else if (result == -200)
                             {
@@ -632,7 +624,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             }
                             else
                             {
-                                GameFrameWork.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_TONGYIZUDUISHENQING4329"), result), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_TONGYIZUDUISHENQING4329"), result), 0, MainHintLogic.HintIconType.Goods);
                             }
                         }
                     }// 踢出组队/行会
@@ -642,11 +634,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         {
                             if (result == -7)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_ZUDUIDUORENFUBEN4330"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_ZUDUIDUORENFUBEN4330"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else
                             {
-                                GameFrameWork.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_TICHUDUIWUSHIFA4331"), result), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_TICHUDUIWUSHIFA4331"), result), 0, MainHintLogic.HintIconType.Goods);
                             }
                         }
                     }// 离开组队/行会
@@ -656,7 +648,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         {
                             if (result == -7)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_ZUDUIDUORENFUBEN4332"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_ZUDUIDUORENFUBEN4332"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else
                             {
@@ -669,9 +661,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             // Leaving drops the local team record at once, so team-dependent
                             // checks treat the player as having no team.
                             Global.Data.CurrentCopyTeamData = null;
-                            if (GameFrameWork.GetInstance().m_MainUILogic != null)
+                            if (GameUIFrameLogic.GetInstance().m_MainUILogic != null)
                             {
-                                GameFrameWork.GetInstance().m_MainUILogic.SetDuiWuChatBtn();
+                                GameUIFrameLogic.GetInstance().m_MainUILogic.SetDuiWuChatBtn();
                             }
                         }
                     }// 任命队长
@@ -681,11 +673,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         {
                             if (result == -7)
                             {
-                                GameFrameWork.HintMainText(TMLocalization.Get("STR_ZUDUIDUORENFUBEN4333"), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(TMLocalization.Get("STR_ZUDUIDUORENFUBEN4333"), 0, MainHintLogic.HintIconType.Goods);
                             }
                             else
                             {
-                                GameFrameWork.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_RENMINGDUICHANGSHIFA4334"), result), 0, MainHintLogic.HintIconType.Goods);
+                                Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_RENMINGDUICHANGSHIFA4334"), result), 0, MainHintLogic.HintIconType.Goods);
                             }
                         }
                         else
@@ -718,12 +710,12 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// </summary>
     private void RefreshCopyTeamUI()
     {
-        ActivityWolfSoulUILogic logic = GameFrameWork.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindwos_WolfSoulUILogic) as ActivityWolfSoulUILogic;
+        ActivityWolfSoulUILogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindwos_WolfSoulUILogic) as ActivityWolfSoulUILogic;
         if (null != logic && logic.isOpen())
         {
             logic.RefreshData();
         }
-        ActivityKaLiMaTempleUILogic kalimalogic = GameFrameWork.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_KaLiMaUILogic) as ActivityKaLiMaTempleUILogic;
+        ActivityKaLiMaTempleUILogic kalimalogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_KaLiMaUILogic) as ActivityKaLiMaTempleUILogic;
         if (null != kalimalogic && kalimalogic.isOpen())
         {
             kalimalogic.RefreshData();

@@ -1,20 +1,13 @@
 using System.Net.Sockets;
-using GCGame.Table;
 using UnityEngine;
 using System.Collections.Generic;
 using Server.Data;
-using Server.Command;
 using Server.Tools;
-using SPacket;
-using ClientTools;
-using Client.Tools;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using HSNetwork.Command;
-using SearchingBug;
 using Mellalia.Contract.Data;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart

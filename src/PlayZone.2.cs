@@ -2,74 +2,36 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using GameFramework;
 
-using GameLogic;
-using GameClient;
 
-using GameServer.Core.Executor;
-using GameServer.Core.GameEvent;
-using GameServer.Core.GameEvent.EventOperation;
 
-using Server.CmdExecutor;
 using Server.Data;
 using Server.Protocol;
 using Server.Tools;
-using Server.Tools.Pattern;
 
-using Client.Data;
 
-using GameStructDefine;
 
 using AldaRix;
-using GameServer.Data;
-using AldaRix.Tools.AStarLib;
-using Utils;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using Server.Data;
-using Adv;
-using AldaRix.GameEngine.Network.HTTP;
-using AldaRix.GameEngine.Network.NetWorkProto;
 using Holoville.HOTween;
-using GameServer.Server.CmdExecutor;
 using ProtoBuf.Compiler;
 using Server;
 using static AldaRix.GameEngine.Network.GameInstance;
-using AldaRix.GameFramework.BlockSystem;
-using AldaRix.Sphere.SceneObject;
-using AldaRix.ParticleEditor;
-using Evsaren.Assets.Scripts;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Resource;
-using AldaRix.Audio;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
-using AldaRix.Sphere.SceneObject;
-using AldaRix.ParticleEditor.ParticleData;
-using Utils;
-using Adv;
-using AldaRix.Sphere.Definition;
-using AldaRix.Sphere.EffectSystem;
-using AldaRix.GameFramework.VideoSystem;
-using StageSystem;
-using GameServer.Core.Executor;
-using GameServer.Core.GameEvent;
-using Client.Data;
 using Server.Protocol;
 using Server.Data;
-using Server.CmdExecutor;
 using Server.Tools;
-using GameServer.Data;
 using UnityEngine.SceneManagement;
-using Server.Tools.Pattern;
-using GameServer.Core.GameEvent.EventOperation;
 
-using UIMainTask;
 using DG.Tweening;
 using UIWindows = AldaRix.UIEngine.E_UIWindows_Type;
+using GameFramework = AldaRix.GameFramework;
 
 public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPart
 {

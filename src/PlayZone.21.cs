@@ -1,11 +1,7 @@
-using TMUI;
 using System;
 using UnityEngine;
 using Server.Data;
-using PDSDK.Data;
 using System.Collections.Generic;
-using AldaRix.Tools.AStarPathFinding;
-using AldaRix.ClientAStarPathFinding;
 using AldaRix.UIEngine;
 using AldaRix.Common;
 using AldaRix.GameEngine;
@@ -14,7 +10,6 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Network.Protocol;
-using DebugExpend;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart
 {

@@ -3,54 +3,22 @@ using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.MapObject;
 using Server.Data;
-using AldaRix.GameEngine.Network.GameNetworkData;
 
 using ProtoBuf;
 using Server.Protocol;
-using Server.CmdProtocol;
 using Server.Tools;
-using Server.Tools.Pathfinding;
 
-using Server.Config;
 using AldaRix.GameFramework;
 using AldaRix.UIEngine;
-using ZhanjiangProtoBuf;
 using UnityEngine.UI;
-using MuGame;
-using Apollo;
-using DynamicPackage;
-using AldaRix.Tools.AutoPatch;
-using UI;
 using System.Net.Sockets;
-using Assets.Scripts.IgnoreLogs;
-using AldaRix.GameFramework.Data;
-using GameLogTool;
-using DebugExpend.OutLog.Logit;
-using AldaRix.GameUI;
-using MiniJSON;
-using ZhanjiangProtoBuf.Data;
-using AldaRix.GameFramework.Sound;
-using AldaRix.UIEngine.Form;
-using AldaRix.GameFramework.IO;
-using AldaRix.GameFramework.ProcedureNew;
-using AldaRix.Net;
 using DG.Tweening;
-using GameMaster;
-using Pathfinding;
-using TalkingDataGA;
-using TMSDK;
-using Assets.Scripts.TMUI;
 using Msdk;
-using GameClient;
-using DebugExpend;
-using Systems_Game;
 using UnityEngine.EventSystems;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network.Protocol;
-using AldaRix.JavaPlugins;
 
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart

@@ -4,23 +4,13 @@ using System.Collections.Concurrent;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.Data;
 using AldaRix;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
-using AldaRix.GameFramework.MRKTouchInput;
-using CEGUI;
-using Network.Packets;
-using Globals;
-using XmlData;
-using ClientTools;
-using TimeTools.Profilers;
 using UnityEngine.UI;
-using AldaRix.GameFramework.AssetPipeline;
-using UDT;
 
 partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPart
 {

@@ -8,7 +8,6 @@ using AldaRix.GameEngine.Logic;
 using UnityEngine;
 using GameServer.Logic;
 using AldaRix.UIEngine;
-using GameServer.Core.Executor;
 using System.Runtime.CompilerServices;
 using System.Xml.Schema;
 using System.Linq;

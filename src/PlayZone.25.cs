@@ -1,14 +1,11 @@
 using UnityEngine;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using System;
-using AppDto;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Common;
 using System.Collections.Generic;
-using SE_GameFramework.Media;
 
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart

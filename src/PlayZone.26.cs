@@ -3,28 +3,16 @@ using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
-using GCFunc;
 using Server.Data;
 using Server.Tools;
 using AldaRix.GameEngine.Network.Protocol;
 using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameEngine.Logic;
-using PCProtocol;
-using AldaRix.GameEngine.MapSystem;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Common;
-using GameLoader.Utils;
-using AldaRix.GameEngine.Threading;
-using AldaRix.GameEngine.Instance;
-using HSPlatformSDKMono;
-using AldaRix.UIEngine.UNGUI;
-using AldaRix.GameEngine.SceneCode;
 using UnityEngine;
 using ProtoBuf;
-using AldaRix.GameEngine.EquipmentWuXing;
 using ProtoBuf.Meta;
-using AldaRix.GameEngine.StoryCode;
-using AldaRix.GameEngine.Sprite;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart
 {

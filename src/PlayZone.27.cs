@@ -1,19 +1,13 @@
 using System;
-using DebugExpend;
 using AldaRix.Common;
 using System.Text;
 using UnityEngine;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using System.Collections.Generic;
-using PandoraSDK;
-using Models;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
-using PandoraLogger;
-using TableTool;
 using AldaRix.GameFramework.Logic;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart

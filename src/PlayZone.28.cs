@@ -4,16 +4,8 @@ using System.Security.Cryptography;
 using Server.Data;
 using AldaRix.GameEngine;
 using UnityEngine;
-using AldaRix.GameFramework.Data;
-using AldaRix.Resource;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
-using DebugExpend;
-using Pandora;
-using LuaScriptEngine.LuaFramework.LuaCore;
-using ClientTools.GameEngineUtils;
-using AldaRix.GameData;
-using LuaScriptEngine.LuaFramework.Misc;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 

@@ -1,28 +1,19 @@
-using Pathfinding;
 using System;
 using System.Collections.Generic;
 using System.IO.Compression;
-using AldaRix.AssetPipeline;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngineCore.Network;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
-using PandoraLogReporting;
 using Server.Data;
 using UnityEngine;
 using UnityEngine.UI;
 using Server;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Bundle;
-using MiniJSON;
 using MyDebug = AldaRix.GameEngine.MyDebug;
-using AldaRix.UIEngine.Form;
 using AldaRix.GameEngine;
 using System.Net.Sockets;
-using AldaRix.GameEngineCore.Protocol;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart
 {

@@ -1,9 +1,6 @@
-using AldaRix.GameCore;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Utilities;
-using AldaRix.GameEngine.Tools;
 using AldaRix.GameEngine.Network;
 
 using AldaRix.GameFramework;
@@ -13,8 +10,6 @@ using UnityEngine;
 using System;
 using Server.Data;
 using Server.Tools;
-using Server.Configuration;
-using Server.Tools.PandoraMono;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart
 {

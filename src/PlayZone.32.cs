@@ -2,6 +2,7 @@ using System;
 using AldaRix;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
+using UIEngine = AldaRix.UIEngine;
 
 public partial class PlayZone: BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPart
 {

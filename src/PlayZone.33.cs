@@ -2,31 +2,18 @@ using System;
 using System.Collections.Generic;
 using AldaRix;
 using AldaRix.UIEngine;
-using AldaRix.ClientBridge;
-using AldaRix.GameFramework.Core;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Service;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.Graphics.Effects;
 using Server.Data;
 using Server.Tools;
-using Server.Action;
 using Server.Protocol;
-using Pandora;
-using Pandora.Lua;
-using Loader;
-using Loader.SystemResLoader.LuaGameLogicLoader;
 using UnityEngine;
 using Network = AldaRix.GameEngine.Network.GameInstance;
 using UDT = System.UInt32;
 using SDT = System.Int32;
-using Game;
-using AldaRix.GameEngine.CommTool;
 // 如果在unity中，必须加入该文件引用下面的头文件
-using AldaRix.UnityHeaderFileEx;
 public partial class PlayZone : BasePlayZone, ISystemHelpPart
 {  
     public void ShowFubenWindow(int showType=0, int showIndex=0)

@@ -1,28 +1,15 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Server.CmdPacket;
 using Server.Data;
 using Server.Protocol;
 using Server.Tools;
-using ClientFacade;
-using GameServerClient;
-using CoreManaged;
 using TMAudio;
-using DebugExpend;
-using UnityUITest;
 using AldaRix.Drawing;
-using AldaRix.Tools.AStarPathfinding;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.TaskSocket;
-using AldaRix.GameEngine.Network.TalkSocket;
-using AldaRix.GameEngine.Engine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.LocalSocket;
-using AldaRix.GameEngine.Data;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Tools;
 
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart

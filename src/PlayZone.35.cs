@@ -4,21 +4,15 @@ using System.Collections;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using Server.Protocol;
-using AldaRix.GameNetwork;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.AssetManagement;
 using AldaRix.Common;
 using UnityEngine.UI;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.AssetManagement;
-using GameCenter.GBusHandler;
 using Msdk;
 using UnityEngine.SceneManagement;
 using static AldaRix.GameEngine.Network.GameInstance;
-using Autofoundation;
-using GCGame;
 
 
 // PlayZone

@@ -1,18 +1,16 @@
 using Server.Data;
-using Server.Data.Shared;
-using AldaRix.JavaPlugins;
-using MapSceneUI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AldaRix.NetEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using Server.Tools;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
+using GameEngine = AldaRix.GameEngine;
+using UIEngine = AldaRix.UIEngine;
 
 
 /// <summary>

@@ -4,19 +4,11 @@ using System.Collections.Generic;
 using System.Text;
 
 using UnityEngine;
-using GameFramework;
-using DataCenter;
-using GCSUISystem;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Manager;
 using AldaRix.UIEngine;
-using GMI;
-using GQBase;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
-using ScrollSwitch;
-using SpriteDemo;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart
 {

@@ -4,27 +4,17 @@ using UnityEngine;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.UnityDamage;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using Server.Protocol;
 using ProtoBuf;
 using AldaRix;
-using GameUIDefine;
-using AldaRix.GameEngine.Data;
 using AldaRix.Common;
 using UnityEngine.UI;
-using HGameLogic;
-using PWTML;
 using Server.Data;
-using Google2u;
 using UnityEngine.Profiling;
 using TMAudio;
-using AldaRix.Tools.AccountTool;
-using AldaRix.Tools.FileTool;
-using AldaRix.Tools.CrossServerTool;
-using TrigerFramework;
 public partial class PlayZone : BasePlayZone , ISystemHelpPart
 {
     static UIEventListener.VoidDelegate emptyMessageBoxCallback;

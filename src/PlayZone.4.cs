@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Telnefen;
-using makecsharp;
-using CSReflectionProxyType;
 using ProtoBuf;
 using ProtoBuf.proto.client;
 using ICSharpCode.SharpZipLib.Zip;

@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
-using AldaRix.Network;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using H2CProtocol;
-using MelraTix2.Data;
-using Server.Command;
 using Server.Data;
 using UnityEngine;
-using Server.Command.HusongHuodong;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart
 {

@@ -4,16 +4,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using ClientTools;
 using Server.Data;
-using Server.Tools.Pandora;
-using DebugExpend;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.GameEngine.GameLogic;
 using AldaRix.GameEngine.Logic;
 
 /// <summary>

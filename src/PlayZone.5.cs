@@ -1,14 +1,10 @@
 using System;
-using DebugExpend;
 using UnityEngine;
 using UnityEngine.UI;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using AldaRix.GameFramework.Network;
 using ICSharpCode.SharpZipLib;
-using ClientTools;
-using PandoraLogger;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 

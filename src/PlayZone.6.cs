@@ -8,25 +8,11 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using Server.Tools;
 using AldaRix.Common;
-using AldaRix.Tools.AutoPath;
 
 using Server.Data;
-using Server.CmdPacket;
 using Server.Protocol;
-using Server.Tools.Pattern;
-using PandoraLogger;
-using AldaRix.GameEngine.UI;
-using AldaRix.Tools;
-using Server.Tools.Pair;
-using Server.Tools.Security;
-using Server.Data.Stall;
-using AldaRix.Tools.Encrypt;
-using AldaRix.GameEngine.Logic.ProtoHandler;
-using DebugExpend;
 using System.Diagnostics;
 
-using Server.Data.BaoShiTang;
-using AldaRix.GameEngine.Logic.ProtoHandler.BaoShiTang;
 public partial class PlayZone : BasePlayZone, ISystemHelpPart
 {
         /// <summary>

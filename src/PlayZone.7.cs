@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Server.CmdHelper;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Common;
@@ -9,16 +8,9 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.LuaEngine;
-using GameFramework;
-using GameFramework.FunctionSystem;
 using Server.Data;
 using Server.Tools;
-using GApp;
-using DataAccess;
 using Object = UnityEngine.Object;
-using AldaRix.GameEngine.Common.DataHelper;
-using AldaRix.GameEngine.GameAttribute;
 
 /// <summary>
 /// 游戏中玩家的类

@@ -1,16 +1,10 @@
-using DebugExpend;
-using GameEngine.Setting;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Logic.NetworkEngine;
-using AldaRix.GameFramework.Logic.World3D.WeatherSystem3D;
 using AldaRix.UIEngine;
 using Server.Data;
-using Server.Tools.Pandora;
-using ShaderPlayZone.RunTimeScripts;
 using System;
 using System.Collections.Generic;
 using System.Runtime;

@@ -7,7 +7,6 @@ using AldaRix.GameEngine;
 using Server.Data;
 
 using UnityEngine;
-using DataCore;
 using Server.Tools;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.UIEngine;

@@ -33,7 +33,10 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// <summary>
     /// 游戏引导界面
     /// </summary>
-    protected PlayGameGuideUILogic gameGuideLogic;
+    public PlayGameGuideUILogic gameGuideLogic
+    {
+        get { return GameUIFrameLogic.GetInstance().m_iPlayGameGuideLogic; }
+    }
 
     /// <summary>
     /// 主界面下方的菜单(背包等按钮所在)
@@ -695,6 +698,83 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     protected static void HintMainText(string text, int hintType, MainHintLogic.HintIconType iconType, int goodsID, int goodsCount)
     {
         Super.HintMainText(text, hintType, iconType, goodsID, goodsCount);
+    }
+
+    #endregion
+
+    #region 测试(GM)
+
+    /// <summary>
+    /// GM命令: 给自己一个物品
+    /// </summary>
+    public void GMGetGoodsByID(int goodsID, int count, int binding, int level, int appendLevel, int lucky, int excellence)
+    {
+        string cmd = string.Format("-addid {0} {1} {2} {3} {4} {5} {6} {7}", Global.FormatZoneRoleName(Global.Data.roleData), goodsID, count, binding, level, appendLevel, lucky, excellence);
+        GameInstance.Game.SpriteSendChat(0, string.Empty, string.Empty, cmd, ChatType.TextOrSymbol, ChatMsgState.Normal);
+    }
+
+    /// <summary>
+    /// GM命令: 给自己一件装备
+    /// </summary>
+    public void GMGetEquipByID(int goodsID, int level, int appendLevel, int lucky, int excellence, int binding)
+    {
+        GMGetGoodsByID(goodsID, 1, binding, level, appendLevel, lucky, excellence);
+    }
+
+    /// <summary>
+    /// 测试用: 完成身上的这个任务
+    /// </summary>
+    public void SetTaskToComplete(int taskID)
+    {
+        if (null == Global.Data.roleData.TaskDataList)
+        {
+            return;
+        }
+        for (int i = 0; i < Global.Data.roleData.TaskDataList.Count; i++)
+        {
+            TaskData taskData = Global.Data.roleData.TaskDataList[i];
+            if (null != taskData && taskData.DoingTaskID == taskID)
+            {
+                GameInstance.Game.SpriteCompleteTask(0, taskID, taskData.DbID);
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// 测试用: 身上有重复的任务时只留第一个
+    /// </summary>
+    public void ClearDupMainTask()
+    {
+        List<TaskData> taskList = Global.Data.roleData.TaskDataList;
+        if (null == taskList)
+        {
+            return;
+        }
+        List<int> taskIDs = new List<int>();
+        for (int i = 0; i < taskList.Count; )
+        {
+            if (null == taskList[i] || taskIDs.Contains(taskList[i].DoingTaskID))
+            {
+                taskList.RemoveAt(i);
+                continue;
+            }
+            taskIDs.Add(taskList[i].DoingTaskID);
+            i++;
+        }
+        if (null != GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic)
+        {
+            GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.RefreshTasks(-1, -1);
+        }
+    }
+
+    /// <summary>
+    /// 隐藏组队副本和战场的伤害(战绩)面板
+    /// </summary>
+    public void HideALLZuduiFubenDamageBox()
+    {
+        HideZuduiFubenDamageBox();
+        HideBattleScoreBox();
     }
 
     #endregion

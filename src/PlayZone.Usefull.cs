@@ -3,7 +3,6 @@ using Server.Tools;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.OgreSystem;
 using AldaRix.UIEngine;
 using System;
 using System.Collections.Generic;

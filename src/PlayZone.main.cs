@@ -4,21 +4,12 @@ using System.Net.Sockets;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
-using ClientTools;
 using AldaRix.GameEngine.Logic;
-using SharpLogger;
 using Server.Data;
 using Server.Tools;
-using Server.CmdPacket;
 using Server.Protocol;
-using DataHelper2;
-using DataHelper;
-using Phantoms.Engine.Common;
-using DebugExpend;
 using AldaRix.GameEngine;
-using AldaRix.ShareSDK;
 using AldaRix.UIEngine;
-using ServerControl;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart
 {

@@ -8,13 +8,9 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using PandoraLoggerPandoraLogger;
 using TMAudio;
 using Logger = PandoraLoggerPandoraLogger.Logger;
 using TMLocalizationInternal = TMLocalization;
-using Schedules;
-using DebugExpend;
-using TMUI;
 public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPart
 {
     /// <summary>

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using ClientTools;
-using ClientTools.Utils;
-using Foundation.PacketClass;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;

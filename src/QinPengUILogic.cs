@@ -5,7 +5,6 @@ using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using PrilelorModel;
 
 public class QinPengUILogic : TMUIBase 
 {

@@ -1,5 +1,4 @@
 	
-using PrilelorModel;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 

@@ -1,5 +1,4 @@
 	
-using PrilelorModel;
 using AldaRix.UIEngine;
 
 public class RankFlowerSSYJUILogic : RankUILogic

@@ -1,6 +1,5 @@
 using System;
 	
-using PrilelorModel;
 using AldaRix.UIEngine;
 
 public class RankHolyTowerUIlgic : RankUILogic

@@ -1,5 +1,4 @@
 using System;
-using PrilelorModel;
 using AldaRix.UIEngine;
 
 

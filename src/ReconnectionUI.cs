@@ -1,12 +1,10 @@
 using UnityEngine;
 using System;
-using Telnefen;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
-using UIEngine;
 using AldaRix.GameFramework.Logic;
 
 public class ReconnectionUI : TMUIBase

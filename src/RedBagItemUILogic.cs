@@ -2,17 +2,10 @@
 
 using System;
 using System.Collections.Generic;
-using Telnefen.Core.Base.DataModel;
-using Telnefen.Core.DataType;
-using Telnefen.Core.Logic;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Scene.Transport;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Skill;
-using UIEngine;
 using AldaRix.UIEngine;
-using Telnefen.Plugin.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
 using UnityEngine;

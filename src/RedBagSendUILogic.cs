@@ -1,12 +1,9 @@
-using AldaRix.Tool.UnityTool;
 using System;
 using UnityEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Sound;
-using AldaRix.GameEngine.SceneManage;
 using Server.Data;
 
 

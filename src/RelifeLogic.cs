@@ -5,28 +5,15 @@ using System.Collections.Generic;
 using Server.Data;
 using Server.Tools;
 using Server.Protocol;
-using ClientCommon;
-using AldaRix.Tools.AStarPathV3;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using Server.CommandSystem;
-using Server.Control;
-using Server.Logs;
-using Server.Timing;
 using UnityEngine;
 using TMAudio;
-using Server.Utils;
-using Server.Protocol.EditorClass;
-using Server.Data.ObjectPool;
-using Pandora;
-using Pandora.Log;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
-using Server.Protocol.Action;
-using Server.Protocol.Mail;
 
 public class RelifeLogic : AldaRix.UIEngine.TMUIBase
 {

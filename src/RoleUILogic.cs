@@ -1,11 +1,3 @@
-using Common.Base;
-using Common.ClientConfig;
-using Common.DupManager;
-using Common.Events;
-using Common.ServerConfig;
-using Common.Structs;
-using Common.Structs.ProtoBuf;
-using GameMain.Entities;
 using AldaRix;
 using AldaRix.Common;
 using AldaRix.GameEngine;
@@ -13,20 +5,14 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using Legend.Common.Map;
-using Lib.Encrypt;
 using Msdk;
-using NGUI.HotUpdate;
 using Server.Data;
 using Server.Tools;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using TM;
 using TMAudio;
-using TMClient;
-using TMScript;
 using UnityEngine;
 
 public class RoleUILogic : TMUIBase

@@ -7,8 +7,6 @@ using UnityEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Data;
-using AldaRix.Tools.StringUtil;
 using AldaRix.GameFramework.Logic;
 
 public class SearchSingleRoleListUILogic : TMUIBase

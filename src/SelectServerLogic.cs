@@ -1,3 +1,7 @@
+using Server.Data;
+using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine.Logic;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +53,109 @@ public class SelectServerLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    private const string n_ServerGrid = "ServerGrid";
+    private const string n_ServerItem = "ServerItem";
+    private const string n_ServerName = "ServerName";
+    private const string n_RefreshBtn = "RefreshBtn";
+    private const string n_MyFriendBtn = "MyFriendBtn";
+
+    /// <summary>
+    /// 选服回调 (LoginLogic): ID 1 refresh the list, ID 2 a server was chosen (Data the
+    /// BuffServerInfo), ID 3 the window was left.
+    /// </summary>
+    public static DPSelectedItemEventHandler DPSelectedItem = null;
+
+    private bool m_ShowMyFriend = false;
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        TMButton refresh = GetTMButton(n_RefreshBtn);
+        if (refresh != null)
+        {
+            refresh.MouseLeftButtonUp = (GameObject go) => { Raise(1, null); };
+        }
+        TMButton myFriend = GetTMButton(n_MyFriendBtn);
+        if (myFriend != null)
+        {
+            myFriend.MouseLeftButtonUp = (GameObject go) => { ChooseMyFriendState(); };
+        }
+        ShowServers();
+    }
+
+    private void ShowServers()
+    {
+        UIGrid grid = GetGrid(n_ServerGrid);
+        GameObject item = GetGameObject(n_ServerItem);
+        XuanFuServerData data = Global.Data != null ? Global.Data.ServerData : null;
+        if (grid == null || item == null || data == null)
+        {
+            return;
+        }
+        item.SetActive(false);
+        NGUITools.DestroyGridChild(grid);
+        List<BuffServerInfo> servers = m_ShowMyFriend ? data.RecordServerInfos : data.ServerInfos;
+        for (int i = 0; i < servers.Count; i++)
+        {
+            BuffServerInfo info = servers[i];
+            if (info == null)
+            {
+                continue;
+            }
+            GameObject row = NGUITools.AddChild(grid.gameObject, item);
+            row.name = n_ServerItem + info.nServerID;
+            row.SetActive(true);
+            UILabel name = GetLabel(n_ServerName, row);
+            if (name != null)
+            {
+                name.text = info.strServerName;
+            }
+            UIEventListener.Get(row).onClick = (GameObject go) =>
+            {
+                Raise(2, info);
+                Close();
+            };
+        }
+        grid.Reposition();
+    }
+
+    private void Raise(int id, object data)
+    {
+        if (DPSelectedItem != null)
+        {
+            DPSelectedItem(this, new DPSelectedItemEventArgs() { ID = id, Data = data });
+        }
+    }
+
+    /// <summary>
+    /// 只看有角色的服务器 (the "my friends / my roles" page)
+    /// </summary>
+    public void ChooseMyFriendState()
+    {
+        m_ShowMyFriend = true;
+        ShowServers();
+    }
+
+    /// <summary>
+    /// 好友所在服务器 (after the platform friends arrived)
+    /// </summary>
+    public void ShowMyFriend()
+    {
+        if (m_ShowMyFriend)
+        {
+            ShowServers();
+        }
+    }
+
+    public override void Close()
+    {
+        bool wasOpen = isOpen();
+        m_ShowMyFriend = false;
+        base.Close();
+        if (wasOpen)
+        {
+            Raise(3, null);
+        }
     }
 }

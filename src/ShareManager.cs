@@ -5,7 +5,6 @@ using System.IO;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.JavaPlugins;
 using AldaRix.UIEngine;
 using Server.Data;
 using Mellalia.Contract;

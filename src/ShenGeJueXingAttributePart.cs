@@ -1,9 +1,6 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using SolraViaFramework.Common;
-using MobileCombat;
-using MobClientCommon;
 using System;
 using UnityEngine;
 

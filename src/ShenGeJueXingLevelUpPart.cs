@@ -1,20 +1,14 @@
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.UI;
 using UnityEngine;
-using ClientTools;
-using DebugExpend;
 using AldaRix.GameEngine.Network;
 using ICSharpCode.SharpZipLib.Zip;
-using LITJson;
-using PandoraLogger;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using TMProtoMsg;
 using Vector3 = UnityEngine.Vector3;
 using Random = UnityEngine.Random;
 

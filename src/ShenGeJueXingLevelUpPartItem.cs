@@ -1,11 +1,7 @@
 using UnityEngine;
-using DebugExpend;
 using ICSharpCode.SharpZipLib.Zip;
-using LITJson;
-using PandoraLogger;
 using System;
 using System.Security.Cryptography;
-using TMProtoMsg;
 using Vector3 = UnityEngine.Vector3;
 using Random = UnityEngine.Random;
 

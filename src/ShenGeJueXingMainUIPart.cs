@@ -1,4 +1,3 @@
-using Engine.Utility;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using System;

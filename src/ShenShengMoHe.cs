@@ -3,16 +3,11 @@ using UnityEngine;
 using System.Text;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.GameFramework.ModuleLogic.StateMachine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
-using ClientDataModule;
-using ProtobufNet;
 using Server.Data;
 using AldaRix.Common;
-using Engine.Events;
-using Engine;
 
 /// <summary>
 /// Mystery-box window. Three tiers (config IDs 1 to 3) each carry an open type, cost and reward

@@ -1,7 +1,6 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
-using LanroRel;
 using Server.Data;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;

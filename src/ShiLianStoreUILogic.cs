@@ -4,15 +4,11 @@ using TMAudio;
 using System.Security.Cryptography;
 using UnityEngine;
 using System.Xml.Serialization;
-using ClientTools;
 using Server.Data;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
-using Client_Protobuf_Csharp;
-using AldaRix.GameEngine.Event.Internal;
 using AldaRix.Common;
-using ATNetworkTransportIOS;
 
 /// <summary>
 /// Exposes only a close callback and a parameterless constructor; nothing here invokes OnClosed.

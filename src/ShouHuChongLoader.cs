@@ -4,7 +4,6 @@ using UnityEngine;
 using AldaRix.GameEngine.Logic;
 
 using System;
-using AldaRix.GameEngine.AssetManagement;
 
 /// <summary>
 /// 守护宠loader

@@ -4,11 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using AldaRix.GameEngine;
-using GameFramework;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
-using HdoSdkLib;
-using Network;
 
 /// <summary>
 /// 技能当前状态

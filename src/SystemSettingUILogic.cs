@@ -1,28 +1,17 @@
 using System;
 using System.Collections.Generic;
-using GameFramework;
 using Server;
 using Server.Data;
 using Server.Tools;
 using UnityEngine;
-using GameFramework.Network;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Brushes;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Graphics;
-using AldaRix.Net;
-using AldaRix.Tools;
-using DebugExpend;
 using AldaRix.UIEngine;
-using AldaRix.UI;
 using Msdk;
 using System.Text;
-using AldaRix.JavaPlugins;
-using ProtobufMessageFormatter;
 using TMAudio;
 
 public class SystemSettingUILogic : TMUIBase
@@ -802,9 +791,9 @@ public class SystemSettingUILogic : TMUIBase
             GameUIFrameLogic.GetInstance().m_iGongNengYuGaoUILogic.Close();
         }
 
-        if (Logic.CgCtrl != null)
+        if (Super.CgCtrl != null)
         {
-            Logic.CgCtrl.ClearCgItems(true);
+            Super.CgCtrl.ClearCgItems(true);
         }
 
         if (GameUIFrameLogic.GetInstance().m_SystemErrorTextUILogic != null && GameUIFrameLogic.GetInstance().m_SystemErrorTextUILogic.isOpen() == true)

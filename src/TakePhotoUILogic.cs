@@ -1,8 +1,6 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameFramework.Data;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Network;
 using AldaRix.UIEngine;
 using Msdk;
 using System;

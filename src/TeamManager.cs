@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameFramework;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;

@@ -4,12 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Server.Data;
 using AldaRix.UIEngine;
-using DataMessageID;
-using ClientDataModel;
 using AldaRix.GameFramework.Logic;
-using AldaRix.NetEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.Config;
 
 /// <summary>
 /// Team edit screen: the leader picks a target dungeon or sub-dungeon and a level range on two

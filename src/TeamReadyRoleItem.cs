@@ -3,7 +3,6 @@ using Server.Data;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.Config;
 
 /// <summary>
 /// One member slot in the team ready view: shows the ready state, name, level, combat power and

@@ -2,10 +2,7 @@ using AldaRix.UIEngine;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
-using Cfg_Schema;
-using AldaRix.GameEngine.UINetwork;
 using com.tencent.pandora;
-using Cfg;
 
 public class TeamReadyUILogic : TMUIBase
 {

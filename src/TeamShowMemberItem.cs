@@ -5,10 +5,7 @@ using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
-using Cfg_Schema;
-using AldaRix.GameEngine.UINetwork;
 using com.tencent.pandora;
-using Cfg;
 
 public class TeamShowMemberItem : TMItemUIBase
 {

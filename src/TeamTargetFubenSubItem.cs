@@ -1,6 +1,5 @@
 using UnityEngine;
 using Server.Data;
-using AldaRix.Logic.SceneUI;
 
 /// <summary>
 /// One selectable target row inside a group's grid. fubenItem is the owning group, used to clear

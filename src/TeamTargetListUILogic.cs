@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using Engine;
 
-using Engine.Utility;
 
 
 using System.Collections.Generic;
@@ -11,14 +9,11 @@ using System;
 
 
 
-using Engine.Events;
 
 
-using AldaRix.Logic;
 
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Input;
 using AldaRix.UIEngine;
 
 using Server.Data;

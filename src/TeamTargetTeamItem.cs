@@ -1,5 +1,4 @@
 using UnityEngine;
-using Engine.Utility;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;

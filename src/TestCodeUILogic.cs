@@ -6,17 +6,12 @@ using System.Collections.Generic;
 using System;
 using System.Text;
 using Server.Data;
-using ClientTools;
 using System.Reflection;
-using Server.CmdPacket;
-using DebugExpend;
 using LitJson;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Sound;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameFramework.Logic;
-using PalmPandora;
 
 public class TestCodeUILogic : TMUIBase
 {

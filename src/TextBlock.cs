@@ -75,6 +75,22 @@ public class TextBlock : MonoBehaviour
         get { return Label != null ? Label.height : 0; }
     }
 
+    /// <summary>
+    /// 字间距 (x between letters, y between lines), on the label.
+    /// </summary>
+    public Vector2 _CharMargin
+    {
+        get { return Label != null ? new Vector2(Label.spacingX, Label.spacingY) : Vector2.zero; }
+        set
+        {
+            if (Label != null)
+            {
+                Label.spacingX = Mathf.RoundToInt(value.x);
+                Label.spacingY = Mathf.RoundToInt(value.y);
+            }
+        }
+    }
+
     public Transform Parent
     {
         get { return transform.parent; }

@@ -1,18 +1,12 @@
 using UnityEngine;
 using System;
 using AldaRix.UIEngine;
-using SGDefine;
-using Client.Data.BattleExpIncrease;
-using ClientData;
-using AppLog.Data;
-using AudioSystem;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
 using Share.Protocol;
 using System.Collections.Generic;
-using SPELL;
 using AldaRix.GameEngine.Logic;
 using Msdk;
 

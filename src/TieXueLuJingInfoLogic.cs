@@ -1,7 +1,6 @@
 using AldaRix.Drawing;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Utilities;
 using UnityEngine;
 /// <summary>
 /// Battle-screen overlay for this mode; it shows a one-time guide hint once the leader comes near

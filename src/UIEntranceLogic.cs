@@ -4,7 +4,6 @@ using TMAudio;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using TMProtocol.TMPackets;
 using AldaRix.GameFramework.Logic;
 using static AldaRix.GameEngine.Network.GameInstance;
 

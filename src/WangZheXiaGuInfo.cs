@@ -2,25 +2,17 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using AldaRix.Logic;
 using Mellalia.Contract;
 using AldaRix.Common;
-using Server.CmdProcesser;
 using Server.Protocol;
 using Server.Data;
 using Server.Tools;
 using AldaRix.UIEngine;
-using AldaRix.Net;
 using AldaRix.Drawing;
-using Server.Tools.Pattern;
-using MuGame;
 using Mellalia.Xml;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using HSGameFramework.Event;
-using AldaRix.Module;
-using AldaRix.GameFramework.Logic.Goal;
 using AldaRix.GameFramework.Logic;
 
 /// <summary>

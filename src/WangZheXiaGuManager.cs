@@ -7,7 +7,6 @@ using Constants = AldaRix.GameEngine.Logic.Constants;
 using Share.Protocol;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;
-using Server.ComponentData;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;

@@ -4,10 +4,8 @@ using System.Text;
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using Server.CmdPacket;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
-using AldaRix.MainGame.Input;
 
 /// <summary>
 /// Wedding banquet panel. It shows either three tier tabs or, when the player has joined a banquet,

@@ -1,7 +1,6 @@
 using System;
 
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Asset.UIX;
 
 using Server.Data;
 using UnityEngine;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine;
 using Server.Data;
 
 /// <summary>

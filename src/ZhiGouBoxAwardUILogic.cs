@@ -1,22 +1,13 @@
 using System;
 using System.Text;
-using Engine;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.ECS;
-using AldaRix.GameFramework.Json;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Net;
-using AldaRix.GameFramework.Script;
-using AldaRix.GameFramework.Storage;
-using AldaRix.GameFramework.Text;
 using AldaRix.UIEngine;
 using Server;
-using Server.Common;
 using Server.Data;
-using Shared;
 using UnityEngine;
 
 /// <summary>

@@ -3,11 +3,8 @@ using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
-using Module.Log;
-using Server.CommonType;
 using Server.Data;
 using AldaRix.GameEngine.Network;
-using DataElementsNames;
 
 /// <summary>
 /// Vault window: lists stored goods beside the shared player bag, which it opens on demand and

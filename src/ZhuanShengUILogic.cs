@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ClientTools;
 
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
@@ -8,7 +7,6 @@ using AldaRix.GameFramework;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.AssetManagement;
 
 /// <summary>
 /// 转生界面类

@@ -1,13 +1,11 @@
 using UnityEngine;
 using AldaRix.UIEngine;
-using log4net;
 using AldaRix.GameFramework;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using TMAudio;
 using Server.Data;
 using AldaRix.GameEngine;
-using Client_Protobuf_Csharp;
 
 /// <summary>
 /// Has only a parameterless constructor and no other members.

@@ -1,6 +1,16 @@
-// Stand-in for the engine (UnityEngine): Screen, the display size (kept as set; default 1280x720).
+// Stand-in for the engine (UnityEngine): Screen, the display size (kept as set; default 1280x720), and
+// ScreenOrientation.
 namespace UnityEngine
 {
+    public enum ScreenOrientation
+    {
+        Unknown = 0,
+        Portrait = 1,
+        PortraitUpsideDown = 2,
+        LandscapeLeft = 3,
+        LandscapeRight = 4,
+    }
+
     public static class Screen
     {
         private static int s_Width = 1280;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using GameFramework;
 using ProtoBuf;
 using Client;
 using Server;
@@ -10,11 +9,8 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
-using Zaldara.Client.Map;
 using AldaRix.GameFramework.Logic;
-using SolraViaFramework.Client.Battle;
 using AldaRix.GameEngine;
-using PlayZone;
 namespace AldaRix.GameEngine
 {
     /// <summary>

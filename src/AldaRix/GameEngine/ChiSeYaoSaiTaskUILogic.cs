@@ -2,17 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ClientTools;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Network.Protocol;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.UIEngine.UIWindow;
 using Server.Data;
-using S_ET;
-using Utility;
 
 
 namespace AldaRix.GameEngine

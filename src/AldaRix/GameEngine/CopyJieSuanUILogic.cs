@@ -1,16 +1,30 @@
+using System.Collections.Generic;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
+using Server.Data;
 using UnityEngine;
 
 namespace AldaRix.GameEngine
 {
     /// <summary>
-    /// 副本结算
+    /// 副本结算: the result of a dungeon (win or lose, time, rewards) with one centre button or a
+    /// left/right pair whose callbacks the caller gives in the JieSuanData.
     /// </summary>
     public class CopyJieSuanUILogic : TMUIBase
     {
-        private const string n_CloseBtn = "CloseBtn";
+        private const string n_WinObj = "WinObj";
+        private const string n_LoseObj = "LoseObj";
+        private const string n_TimeLabel = "TimeLabel";
+        private const string n_RewardGrid = "RewardGrid";
+        private const string n_CenterBtn = "CenterBtn";
+        private const string n_LeftBtn = "LeftBtn";
+        private const string n_RightBtn = "RightBtn";
 
-        private TMButton m_CloseBtn;
+        private JieSuanData m_Data;
+        private int m_PanelType = 0;
+        private int m_BtnState = 1;
 
         public CopyJieSuanUILogic()
         {
@@ -41,16 +55,203 @@ namespace AldaRix.GameEngine
         protected override void InitializeComponent(bool bSuccess)
         {
             base.InitializeComponent(bSuccess);
-            m_CloseBtn = GetTMButton(n_CloseBtn);
-            if (m_CloseBtn != null)
+            TMButton center = GetTMButton(n_CenterBtn);
+            if (center != null)
             {
-                m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
+                center.MouseLeftButtonUp = OnCenterBtnClick;
+            }
+            TMButton left = GetTMButton(n_LeftBtn);
+            if (left != null)
+            {
+                left.MouseLeftButtonUp = OnLeftBtnClick;
+            }
+            TMButton right = GetTMButton(n_RightBtn);
+            if (right != null)
+            {
+                right.MouseLeftButtonUp = OnRightBtnClick;
             }
         }
 
-        private void OnCloseBtnClick(GameObject go)
+        protected override void OnUILoadFinish(bool bSuccess)
         {
+            RefreshPanel();
+        }
+
+        /// <summary>
+        /// 按钮状态: 1 the centre button, 2 the left/right pair.
+        /// </summary>
+        public void SetBtnState(int state)
+        {
+            m_BtnState = state;
+            RefreshButtons();
+        }
+
+        public void ShowJieSuanPanelType2(JieSuanData data)
+        {
+            ShowJieSuan(data, 2);
+        }
+
+        public void ShowJieSuanPanelType3(JieSuanData data)
+        {
+            ShowJieSuan(data, 3);
+        }
+
+        public void ShowJieSuanPanelType4(JieSuanData data)
+        {
+            ShowJieSuan(data, 4);
+        }
+
+        public void ShowJieSuanPanelType9(JieSuanData data)
+        {
+            ShowJieSuan(data, 9);
+        }
+
+        /// <summary>
+        /// 狼魂要塞结算: shown as a plain result with a leave button.
+        /// </summary>
+        public void ShowJieSuanPanelType9(CopyWolfResultData data)
+        {
+            JieSuanData d = new JieSuanData();
+            d.IsWin = data != null;
+            d.CenterBtnName = TMLocalization.Get("STR_LIKAI86");
+            d.OneBtnCallBack = (s) =>
+            {
+                GameInstance.Game.SpriteRunNPCScript(1000000, 10);
+            };
+            ShowJieSuan(d, 9);
+        }
+
+        public void ShowJieSuanPanelType10(JieSuanData data)
+        {
+            ShowJieSuan(data, 10);
+        }
+
+        public void ShowChiSeYaoSai(JieSuanData data)
+        {
+            ShowJieSuan(data, 11);
+        }
+
+        public void ShowCastleWarJieSuan(JieSuanData data)
+        {
+            ShowJieSuan(data, 12);
+        }
+
+        private void ShowJieSuan(JieSuanData data, int panelType)
+        {
+            m_Data = data;
+            m_PanelType = panelType;
+            m_BtnState = (data != null && data.TwoRightBtnCallBack != null) ? 2 : 1;
+            if (!isOpen())
+            {
+                Open();
+            }
+            else
+            {
+                RefreshPanel();
+            }
+        }
+
+        private void RefreshPanel()
+        {
+            if (m_Data == null)
+            {
+                return;
+            }
+            GameObject win = GetGameObject(n_WinObj);
+            if (win != null)
+            {
+                win.SetActive(m_Data.IsWin);
+            }
+            GameObject lose = GetGameObject(n_LoseObj);
+            if (lose != null)
+            {
+                lose.SetActive(!m_Data.IsWin);
+            }
+            UILabel time = GetLabel(n_TimeLabel);
+            if (time != null)
+            {
+                time.text = m_Data.PassTime > 0 ? Global.GetTimeStrBySecEx(m_Data.PassTime) : string.Empty;
+            }
+            UIGrid grid = GetGrid(n_RewardGrid);
+            if (grid != null)
+            {
+                ReleaseGoodIcons();
+                List<GoodsData> rewards = m_Data.ItemRewardList;
+                if (rewards != null)
+                {
+                    for (int i = 0; i < rewards.Count; i++)
+                    {
+                        GoodsIcon icon = GetGoodsIcon(rewards[i]);
+                        if (icon != null)
+                        {
+                            icon.SetIconParent(grid.transform);
+                        }
+                    }
+                }
+                grid.Reposition();
+            }
+            RefreshButtons();
+        }
+
+        private void RefreshButtons()
+        {
+            TMButton center = GetTMButton(n_CenterBtn);
+            if (center != null)
+            {
+                center.gameObject.SetActive(m_BtnState == 1);
+                if (m_Data != null && !string.IsNullOrEmpty(m_Data.CenterBtnName))
+                {
+                    center.Text = m_Data.CenterBtnName;
+                }
+            }
+            TMButton left = GetTMButton(n_LeftBtn);
+            if (left != null)
+            {
+                left.gameObject.SetActive(m_BtnState == 2);
+                if (m_Data != null && !string.IsNullOrEmpty(m_Data.LeftBtnName))
+                {
+                    left.Text = m_Data.LeftBtnName;
+                }
+            }
+            TMButton right = GetTMButton(n_RightBtn);
+            if (right != null)
+            {
+                right.gameObject.SetActive(m_BtnState == 2);
+                if (m_Data != null && !string.IsNullOrEmpty(m_Data.RightBtnName))
+                {
+                    right.Text = m_Data.RightBtnName;
+                }
+            }
+        }
+
+        private void OnCenterBtnClick(GameObject go)
+        {
+            JieSuanCallBack cb = m_Data != null ? m_Data.OneBtnCallBack : null;
             Close();
+            if (cb != null)
+            {
+                cb(1);
+            }
+        }
+
+        private void OnLeftBtnClick(GameObject go)
+        {
+            JieSuanCallBack cb = m_Data != null ? m_Data.TwoLeftBtnCallBack : null;
+            Close();
+            if (cb != null)
+            {
+                cb(1);
+            }
+        }
+
+        private void OnRightBtnClick(GameObject go)
+        {
+            JieSuanCallBack cb = m_Data != null ? m_Data.TwoRightBtnCallBack : null;
+            Close();
+            if (cb != null)
+            {
+                cb(2);
+            }
         }
     }
 }

@@ -1,7 +1,5 @@
 using System;
 using AldaRix.UIEngine;
-using TMClient;
-using PlayZone;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.GameActivity;
-using AldaRix.GameEngine.Asset;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
 using AldaRix.Common;

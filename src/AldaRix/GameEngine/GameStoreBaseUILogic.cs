@@ -1,12 +1,7 @@
-using ClientTools;
 using AldaRix.Common;
 using AldaRix.Drawing;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.LogicFunction;
-using AldaRix.GameEngine.MessageHandling;
-using AldaRix.Network;
 using Server.Data;
 using System;
 using System.Collections.Generic;

@@ -91,6 +91,7 @@ namespace AldaRix.GameEngine
 
             m_MainUILogic = new MainUILogic();
             m_KeyBoardLogic = new NumberKeyBoardLogic();
+            mMsgBoxUILogic = new MsgBoxUILogic();
 
             m_iGongNengYuGaoUILogic = new GongNengYuGaoUILogic();
 

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.GameActivity;
-using AldaRix.GameEngine.Asset;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
 

@@ -1,9 +1,6 @@
-using AldaRix.GameCore.Data;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.GameEngine.GameData;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Sound;
 using AldaRix.UIEngine;
 using Server.Data;
 using System;

@@ -1,4 +1,3 @@
-using Excel2Json;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
@@ -8,7 +7,6 @@ using AldaRix.GameEngine.Network.Protocol;
 using AldaRix.GameEngine.Network.Tools;
 using AldaRix.GameEngine.Scene;
 using AldaRix.GameFramework.Logic;
-using AldaRix.JavaPlugins;
 using AldaRix.UIEngine;
 using Msdk;
 using Server;

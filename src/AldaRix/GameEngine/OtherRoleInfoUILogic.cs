@@ -5,7 +5,6 @@ namespace AldaRix.GameEngine
 	using AldaRix.GameFramework.Logic;
 	using AldaRix.GameEngine.Network;
 	using AldaRix.GameEngine.Network.Tools;
-	using AldaRix.JavaPlugins;
 	using AldaRix.UIEngine;
 	using UnityEngine;
 

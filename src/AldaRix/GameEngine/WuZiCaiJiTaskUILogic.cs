@@ -5,11 +5,9 @@ using Server.Data;
 using AldaRix.Common;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Asset.UIX;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.Utils;
 
 namespace AldaRix.GameEngine
 {

@@ -5,11 +5,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-using TMClient;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using ClientTools;
 
 
 namespace AldaRix.GameEngine

@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.UIEngine;
-using log4net;
 using AldaRix.GameFramework;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using TMAudio;
 using Server.Data;
 using AldaRix.GameEngine;
-using Client_Protobuf_Csharp;
-using Client_Protobuf_Csharp.Client_GS_Protocol_Packet;
 
 
 namespace AldaRix.GameEngine

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Server.Data;
-using Server.Tools.Pattials;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;

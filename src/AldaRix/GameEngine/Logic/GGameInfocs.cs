@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Server.Data;
 
 namespace AldaRix.GameEngine.Logic
 {
@@ -27,11 +28,12 @@ namespace AldaRix.GameEngine.Logic
         /// <param name="toX">显示的位置, -1为默认</param>
         /// <param name="toBuyGoodsID">引导购买的物品</param>
         /// <param name="showTicks">显示的毫秒数</param>
-        public static void AddGameInfoMessage(GameInfoTypeIndexes gameInfoTypeIndex, ShowGameInfoTypes showGameInfoType, string textMsg, int errCode = 0, int toX = -1, int toY = -1, int toBuyGoodsID = 0, int showTicks = 10000)
+        /// <returns>发给聊天的消息数据(没有文字时为null)</returns>
+        public static GMessageData AddGameInfoMessage(GameInfoTypeIndexes gameInfoTypeIndex, ShowGameInfoTypes showGameInfoType, string textMsg, int errCode = 0, int toX = -1, int toY = -1, int toBuyGoodsID = 0, int showTicks = 10000)
         {
             if (string.IsNullOrEmpty(textMsg))
             {
-                return;
+                return null;
             }
             GameInfoTextItem item = new GameInfoTextItem();
             item.Index = ++s_Index;
@@ -50,6 +52,7 @@ namespace AldaRix.GameEngine.Logic
             {
                 handler(null, EventArgs.Empty);
             }
+            return new GMessageData();
         }
 
         /// <summary>

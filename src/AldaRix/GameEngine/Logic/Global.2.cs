@@ -10,25 +10,18 @@ using System.Linq;
 
 using AldaRix.Common;
 using AldaRix.GameEngine.Common;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Decoration;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Interface;
 using AldaRix.Drawing;
 
 using Server.Data;
-using Server.CmdProcess;
-using Server.CmdProcess.MainCmds;
-using Server.CmdProcess.SubCmds;
-using Server.CmdProcess.SocketUtils;
 using AldaRix.GameEngine.Network;
 
 
 using AldaRix.GameEngine.Network.Tools;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using NorraBex.SecurityUtils.Security;
-using GameFramework;
 using AldaRix.GameFramework.Logic;
 using UnityEngine;
 using System.Runtime.CompilerServices;

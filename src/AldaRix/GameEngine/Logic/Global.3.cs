@@ -4,17 +4,9 @@ using System.Text;
 using UnityEngine;
 using Server.Protocol;
 using Server.Tools;
-using Server.CmdPacket;
 using Server.Data;
-using GameEngine.Input;
 using AldaRix.GameEngine.Common;
-using AldaRix.GameEngine.Loader;
-using AldaRix.GameEngine.Geometry;
-using AldaRix.GameEngine.Logic.UI;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Data;
-using GameEngine.Loader;
-using GameEngine.Core;
 using Mellalia.Contract;
 
 namespace AldaRix.GameEngine.Logic

@@ -1,12 +1,9 @@
 namespace AldaRix.GameEngine.Logic
 {
     using AldaRix.Common;
-    using AldaRix.GameEngine.Data;
     using AldaRix.GameEngine.Network;
     using AldaRix.GameFramework.Logic;
-    using AldaRix.JavaPlugins;
     using Msdk;
-    using PathologicalGames;
     using Server.Data;
     using System;
     using System.Collections.Generic;

@@ -252,6 +252,29 @@ namespace AldaRix.GameEngine.Logic
         }
 
         /// <summary>
+        /// 在线时间到了自动开背包格子: 开始计时后的在线秒数(GData.OnLineTimeBagGrid)达到开下一格的时间(RoleData.OpenGridTime)时
+        /// 向服务器请求免费扩展一格; 请求后等服务器回复(OpenGridTime清零)
+        /// </summary>
+        public static void AutoExpandBagGrid()
+        {
+            if (null == Data || null == Data.roleData)
+            {
+                return;
+            }
+            RoleData roleData = Data.roleData;
+            if (roleData.OpenGridTime <= 0 || roleData.BagNum >= MaxBagGridNum)
+            {
+                return;
+            }
+            if (Data.OnLineTimeBagGrid < roleData.OpenGridTime)
+            {
+                return;
+            }
+            roleData.OpenGridTime = 0;
+            GameInstance.Game.SpriteExtBagNum(1, 0);
+        }
+
+        /// <summary>
         /// 使用物品时附带的Buffer(ExecMagic中带BUFF的公式的第一个参数), 没有时为-1
         /// </summary>
         public static int GetGoodsBindBufferID(int goodsID)

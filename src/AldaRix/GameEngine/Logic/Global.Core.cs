@@ -33,6 +33,19 @@ namespace AldaRix.GameEngine.Logic
             Super.ShowGuideWindow(guideType, callback, customLinkIDs, customTitle);
         }
 
+        public static void ShowGuideWindow(BaodianUILogic.GuideType guideType, DPSelectedItemEventHandler callback = null, string customLinkIDs = "", string customTitle = "")
+        {
+            Super.ShowGuideWindow((int)guideType, callback, customLinkIDs, customTitle);
+        }
+
+        /// <summary>
+        /// 已是整数的值(表中的ID等)原样返回
+        /// </summary>
+        public static int SafeConvertToInt32(int value)
+        {
+            return value;
+        }
+
         /// <summary>
         /// 登录服务器端口(启动参数loginport)
         /// </summary>
@@ -226,6 +239,15 @@ namespace AldaRix.GameEngine.Logic
             return Math.Max(0, secs);
         }
 
+        /// <summary>
+        /// parent下名为name的对象上的T组件
+        /// </summary>
+        public static T GetComponent<T>(UnityEngine.GameObject parent, string name) where T : UnityEngine.Component
+        {
+            UnityEngine.GameObject go = U3DUtils.FindGameObjectByName(parent, name);
+            return (null != go) ? go.GetComponent<T>() : null;
+        }
+
         #endregion 文字
 
         #region 角色
@@ -339,15 +361,11 @@ namespace AldaRix.GameEngine.Logic
         }
 
         /// <summary>
-        /// 是否紫名(主动攻击他人后的一段时间, 服务器在时间到后清零)
+        /// 是否紫名: 主动攻击他人后服务器记下开始时刻(StartPurpleNameTicks), 时间到后清零
         /// </summary>
         public static bool IsPurpleName(RoleData roleData)
         {
-            if (null == roleData || roleData.StartPurpleNameTicks <= 0)
-            {
-                return false;
-            }
-            return GetNameColorIndexByPKPoints(roleData.PKPoint) < 2;
+            return null != roleData && roleData.StartPurpleNameTicks != 0;
         }
 
         /// <summary>

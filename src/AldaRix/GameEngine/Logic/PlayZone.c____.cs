@@ -2,27 +2,15 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using UnityEngine;
-using ClientTools;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.GameEngine.DrawScene;
 using Server.Data;
 using Server.Protocol;
-using Server.CmdRelease.JingJi;
-using Server.CmdRelease.TianTi;
 using Server.Tools;
-using Server.Tools.Pattern.Command;
 using System.Data;
-using Server.CmdRelease.ZhenQi;
-using Server.CmdRelease.ShiLian;
 using System.Net.Sockets;
 using AldaRix.GameFramework.Logic;
-using Server.Quests;
-using Server.CmdRelease.Award;
-using Server.CmdRelease.Activity;
-using AldaRix.GameEngine.Logic.ConstData;
-using Server.CmdRelease.Collection;
 using AldaRix.GameFramework;
 
 
@@ -31,25 +19,11 @@ using AldaRix.GameFramework;
 
 
 
-using AldaRix.GameEngine.Common.SystemConfigProps;
 using UnityEngine.UI;
-using ClientTools.Expend;
-using DebugExpend;
-using PlayerStpLogger;
-using PandoraLogging;
 
-using Kernel.Network;
-using Kernel.GameEngine.GameFramework;
-using Engine.GameFramework.Logic;
-using Envision;
-using Envision.NewFairyTower;
-using Envision.Network;
-using Pandora;
-using Framework4Mellalia.Data;
-using Envision.Manager;
-using Framework4Mellalia;
 using Server;
 using AldaRix.UIEngine;
+using AldaRix.GameEngine;
 
     public partial class PlayZone : BasePlayZone ,ISystemHelpPart
     {

@@ -576,6 +576,14 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 扩展背包(EXTBAGNUMBYYUANBAO): 格子数, 是否用钻石(0为在线时间到了免费开); 服务器回"角色ID:背包格子数:结果"
+        /// </summary>
+        public void SpriteExtBagNum(int gridNum, int useYuanBao)
+        {
+            SendData(string.Format("{0}:{1}:{2}", RoleID, gridNum, useYuanBao), 411);
+        }
+
+        /// <summary>
         /// 拆分物品(SPLIT_GOODS)
         /// </summary>
         public void SpriteSplitGoods(long dbID, int site, int goodsID, int count)
@@ -989,9 +997,9 @@ namespace AldaRix.GameEngine.Network
         /// <summary>
         /// 发送聊天(CHAT)
         /// </summary>
-        public void SpriteSendChat(int channel, string fromName, string toName, string text, int chatType = 0, int msgState = 0, string extraParams = "", int extraType = 0)
+        public void SpriteSendChat(int channel, string fromName, string toName, string text, ChatType chatType = ChatType.TextOrSymbol, ChatMsgState msgState = default(ChatMsgState), string extraParams = "", int extraType = 0)
         {
-            SendData(string.Format("{0}:{1}:{2}:{3}:{4}:{5}:{6}:{7}:{8}", RoleID, fromName, toName, channel, chatType, msgState, extraType, extraParams, text), 158);
+            SendData(string.Format("{0}:{1}:{2}:{3}:{4}:{5}:{6}:{7}:{8}", RoleID, fromName, toName, channel, (int)chatType, (int)msgState, extraType, extraParams, text), 158);
         }
 
         /// <summary>
@@ -1073,9 +1081,9 @@ namespace AldaRix.GameEngine.Network
         /// <summary>
         /// 副本组队(COPYTEAMDATA)
         /// </summary>
-        public void SpriteCopyTeam(int teamCmd, long extTag1, long extTag2 = 0, long extTag3 = 0, long extTag4 = 0)
+        public void SpriteCopyTeam(TeamCmds teamCmd, long extTag1, long extTag2 = 0, long extTag3 = 0, long extTag4 = 0)
         {
-            SendData(string.Format("{0}:{1}:{2}:{3}:{4}:{5}", RoleID, teamCmd, extTag1, extTag2, extTag3, extTag4), 623);
+            SendData(string.Format("{0}:{1}:{2}:{3}:{4}:{5}", RoleID, (int)teamCmd, extTag1, extTag2, extTag3, extTag4), 623);
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ using AldaRix.GameEngine.GameCore;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.GoodsPack;
 using AldaRix.GameEngine.Interface;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Common;
 
 namespace AldaRix.GameEngine.Scene

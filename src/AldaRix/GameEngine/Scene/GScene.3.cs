@@ -9,10 +9,8 @@ using AldaRix.GameFramework.Logic;
 using Server.Data;
 using UnityEngine;
 using Point = AldaRix.Drawing.Point;
-using AldaRix.GameEngine.Data;
 using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Utilities;
 namespace AldaRix.GameEngine.Scene
 {
     public partial class GScene

@@ -1,25 +1,18 @@
 using DG.Tweening;
 using AldaRix.Drawing;
-using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Decoration;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Tween;
 using ICSharpCode.SharpZipLib.Zip.Compression;
 using Server;
-using Server.Command;
 using Server.Data;
 using Server.Tools;
 using System;
 using System.Collections.Generic;
 using TMAudio;
-using TMLuaContent.Client;
 using UnityEngine;
-using AldaRix.GameEngine.RoleManage;
-using Server.CmdPacket;
-using ClientHotFix;
 
 namespace AldaRix.GameEngine.Scene
 {

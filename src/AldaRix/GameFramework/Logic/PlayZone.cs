@@ -4,17 +4,10 @@ using UnityEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Scenes.Loader;
-using AldaRix.GameEngine.Scenes;
-using AldaRix.GameEngine.GameEffect;
 using Server.Data;
 using System;
 using System.Collections.Generic;
 using AldaRix.Common;
-using AldaRix.ClientData;
-using DebugExpend;
-using SXML;
-using NetCodec;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 

@@ -259,17 +259,15 @@ namespace AldaRix.GameFramework.Logic
         }
 
         /// <summary>
-        /// 物品的品质(GoodsQuality): 表中的品质, 有卓越属性的装备至少为蓝色
+        /// 物品的品质(GoodsQuality): 表中的品质; goodsVO为null时按goodsID查表
         /// </summary>
-        public static int GetGoodsQuality(int goodsID, GoodsData goodsData)
+        public static int GetGoodsQuality(int goodsID, GoodVO goodsVO)
         {
-            GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(goodsID);
-            int quality = (null != vo) ? vo.GoodsQuality : (int)GoodsQuality.White;
-            if (null != goodsData && goodsData.ExcellenceInfo > 0 && quality < (int)GoodsQuality.Blue && quality != (int)GoodsQuality.White)
+            if (null == goodsVO)
             {
-                quality = (int)GoodsQuality.Blue;
+                goodsVO = ConfigVO<GoodVO>.Instance.GetData(goodsID);
             }
-            return quality;
+            return (null != goodsVO) ? goodsVO.GoodsQuality : (int)GoodsQuality.White;
         }
 
         public static string GetIconCode(GoodVO goodsVO)
@@ -372,7 +370,7 @@ namespace AldaRix.GameFramework.Logic
             {
                 return;
             }
-            int quality = Math.Max(0, Math.Min(4, GetGoodsQuality(goodsData.GoodsID, goodsData)));
+            int quality = Math.Max(0, Math.Min(4, GetGoodsQuality(goodsData.GoodsID, vo)));
             string[] colors = new string[] { "7ae47a", "4fa3f9", "c74ff9", "f9a34f", "f94f4f" };
             string name = Global.GetColorStringForNGUIText(colors[quality], vo.Title);
             string msg = StringUtil.substitute(Global.GetLang("获得{0} x{1}"), name, count);

@@ -482,6 +482,11 @@ namespace AldaRix.GameFramework.Logic
             return false;
         }
 
+        public static TaskVO FindNextTask(TaskClasses taskClass)
+        {
+            return FindNextTask((int)taskClass);
+        }
+
         /// <summary>
         /// 某类任务中下一个可接的任务: 最后完成的任务的NextTask, 没有做过时为该类的第一个任务
         /// </summary>

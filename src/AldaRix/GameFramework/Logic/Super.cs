@@ -83,6 +83,14 @@ namespace AldaRix.GameFramework.Logic
             }
         }
 
+        /// <summary>
+        /// 带图标的提示
+        /// </summary>
+        public static void HintMainText(string text, MainHintLogic.HintIconType hintType)
+        {
+            HintMainText(text, 0, hintType);
+        }
+
         private static int s_NetWaitingCount = 0;
         private static string s_NetWaitingText = null;
 

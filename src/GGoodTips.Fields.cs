@@ -1,0 +1,183 @@
+using System.Collections;
+using UnityEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
+using Server.Data;
+
+/// <summary>
+/// 物品提示: 界面上的控件和显示状态
+/// </summary>
+public partial class GGoodTips : MonoBehaviour
+{
+    #region 控件
+
+    public UISprite Bak;
+    public GameObject OnClickClose;
+    public UITexture mBak;
+    public ShowNetImage newBak;
+    public UISprite SprTitleBak;
+    public UISprite IconSprite;
+    public UISprite gIcon;
+    public GoodsIcon GIcon;
+    public ShowNetImage newGoodIcon;
+
+    public TextBlock txtTitle;
+    public TextBlock txtLevel;
+    public TextBlock txtOcc;
+    public TextBlock txtType;
+    public TextBlock txtInfo;
+    public TextBlock txtInfoFashion1;
+    public TextBlock txtInfoFashion2;
+    public TextBlock FootIntroTxtNum;
+    public UILabel txtNum_1;
+    public UISprite txtNum_Bak;
+    public UILabel txtSalePrice_1;
+    public UILabel BangDing;
+    public UILabel m_CannotSell;
+    public UILabel m_AwareLab;
+    public UILabel lableFulingProper;
+    public UILabel lableNoFuLingTitle;
+    public UILabel DaoJiShiLimitedTimeLabel;
+    public UILabel FootBuyNumber;
+    public UILabel JiaoYiNumber;
+    public UILabel m_shenGeJueXingItemCanResetNum;
+
+    public GameObject Menus;
+    public UITable MenusList;
+    public GameObject EmptyBtn;
+    public TMButton ShiyongIcon;
+    public TMButton ChushouIcon;
+    public TMButton FangruIcon;
+    public TMButton QuhuiIcon;
+    public TMButton BuyNumIcon;
+    public UIButton AddIcon;
+    public UIButton SubIcon;
+    public TMButton m_BtnMaxNum;
+    public TMButton m_BtnShangJia;
+    public TMButton m_BtnCuiHui;
+    public TMButton m_ShowBtn;
+    public TMButton btnXiaJia;
+    public TMButton btnXiangQian;
+    public TMButton btnHeCheng;
+    public TMButton m_ChaiFen;
+    public TMButton m_QiangHua;
+    public TMButton m_LianLing;
+    public TMButton m_HuiShou;
+    public TMButton m_FuLing;
+    public TMButton BtnFaHongBao;
+    public TMButton money1;
+    public TMButton money2;
+    public GameObject _MoneyType;
+    public UISprite _MoneyBak;
+
+    public Transform Body;
+    public Transform Foot;
+    public Transform BottomTrans;
+    public GameObject FootBuy;
+    public Transform GoodsProperty;
+    public Transform BaoShiPoint;
+    public Transform XiangQianXuQiu;
+    public GameObject fashionFuLingRoot;
+    public UISlider FashionSliderStar;
+    public UIGrid m_AwardGrid;
+    public UIPanel ScrollPanel;
+    public BoxCollider DragColider;
+    public GameObject DaoJiShi;
+    public TMUIModulePanel.UIPanelaItem[] m_allChildUIPanel;
+
+    #endregion
+
+    #region 回调
+
+    /// <summary>
+    /// 点了提示上的按钮(使用, 出售等)
+    /// </summary>
+    public DPSelectedItemEventHandler DPSelectedItem;
+
+    /// <summary>
+    /// 提示关闭
+    /// </summary>
+    public DPSelectedItemEventHandler DPCloseTipsPart;
+
+    #endregion
+
+    #region 状态
+
+    // 正在显示的物品和它的所有者
+    public GoodsData _goodsData;
+    private GoodsOwnerTypes _goodsOwner;
+    private int goodsID;
+    private int LastGoodsID = -1;
+    private int goodsNum;
+
+    // 拆分的数量
+    private int CaifenNum = 1;
+    private int MaxCaifenNum = 1;
+
+    // 倒计时(解封或到期)
+    private UILabel DaoJiShiLbl;
+    private UILabel DaoJishiValue;
+    private UILabel labelTimeKey;
+    private UILabel labelEndTime;
+    private bool openTimeLimit = false;
+    private bool isLimitedTimeGood = false;
+    private float secondStartTime = 0;
+    private double _canUseLastTime = 0.0;
+
+    // 延迟刷新的协程
+    private IEnumerator curIter;
+
+    // 合并成"最小-最大"显示的属性: 3/4, 5/6, 7/8, 9/10 这几对
+    private static readonly int[] keys = new int[] { 3, 4, 5, 6, 7, 8, 9, 10 };
+
+    private Transform onClickOldParent;
+
+    #endregion
+
+    #region 背景
+
+    /// <summary>
+    /// 释放模糊背景, uiback与AddBak时一致
+    /// </summary>
+    public void CloseBak(bool uiback = true)
+    {
+        if (mBak && mBak.mainTexture)
+        {
+            UIManage.GetInstance().ReleaseBlurSceneBackground(mBak.mainTexture as RenderTexture, uiback);
+            mBak.mainTexture = null;
+        }
+    }
+
+    /// <summary>
+    /// 没有背景时取一张模糊背景: uiback为true时取界面的, 否则取场景的
+    /// </summary>
+    public void AddBak(bool uiback = true)
+    {
+        if (mBak == null && null != OnClickClose)
+        {
+            mBak = OnClickClose.GetComponent<UITexture>();
+        }
+        if (null != mBak && mBak.mainTexture == null)
+        {
+            if (uiback)
+            {
+                mBak.mainTexture = UIManage.GetInstance().GetBlurUIBackground();
+            }
+            else
+            {
+                mBak.mainTexture = UIManage.GetInstance().GetBlurSceneBackground();
+            }
+        }
+    }
+
+    /// <summary>
+    /// 内容变了(如附灵后)重新取背景
+    /// </summary>
+    public void RefrushBak(bool uiback = true)
+    {
+        CloseBak(uiback);
+        AddBak(uiback);
+    }
+
+    #endregion
+}

@@ -1,0 +1,450 @@
+// 游戏服务器的替身(stand-in for the game's servers): 排行榜, 邮件式的奖励, 活动(签到, 累计登录, 等级礼包),
+// 副本进入, 设置, 以及上线/下线时的处理.
+// 排行(263): "RoleID:类型" -> PaiHangData(类型0等级, 1战力, 2金币; Val1为数值, 按它从大到小).
+// 邮件(364 列表 "RoleID" -> List<MailData>; 366 领取附件 "RoleID:MailID" -> "结果:MailID"; 673 一键领取
+// "RoleID" -> "结果:领取的封数"; 367 删除 "RoleID:MailID" -> "结果"); 新邮件时发370 "RoleID:MailID".
+// 活动(246 "RoleID" / 1020 "RoleID:Day" / 552 "RoleID" -> HuodongData; 1021 签到 "RoleID:ID" -> "结果:ID",
+// 每天一次, 奖励1000金币; 553 累计登录奖励 "RoleID:天数" / 634 等级礼包 "RoleID:等级" -> "结果:ID", 各领一次).
+// 副本(254): "RoleID:副本ID(地图号):是否组队" -> "结果:地图号", 成功时接着换地图(108 SCMapChange).
+// 设置: 自动喝药(229) "RoleID:生命:魔法" -> "生命:魔法"; 自动加点(561) "RoleID:开关" -> "0:开关";
+// PK模式(149) "RoleID:模式" -> 同地图的人 "RoleID:模式"; 拾取设置(293) 只保存.
+using System;
+using System.Collections.Generic;
+using Server.Data;
+
+namespace GameServer
+{
+    public partial class World
+    {
+        private void RegisterRanking()
+        {
+            On(263, PaiHang);
+        }
+
+        private void RegisterMail()
+        {
+            On(364, MailList);
+            On(366, FetchMail);
+            On(673, FetchAllMail);
+            On(367, DeleteMail);
+        }
+
+        private void RegisterActivity()
+        {
+            On(246, HuoDongData);
+            On(1020, HuoDongData);
+            On(552, HuoDongData);
+            On(1021, SignUp);
+            On(553, TotalLoginAward);
+            On(634, UpLevelGift);
+            On(254, EnterFuBen);
+        }
+
+        private void RegisterSettings()
+        {
+            On(229, AutoDrink);
+            On(561, AutoAssignPoint);
+            On(149, PKMode);
+            On(293, GetThingFlag);
+        }
+
+        #region 上线 下线
+
+        private void OnRoleOnline(RoleState role)
+        {
+            if (DateTime.Now.Date != role.LastLoginDay.Date)
+            {
+                if (role.LastLoginDay != DateTime.MinValue)
+                {
+                    role.LoginDays++;
+                }
+                role.LastLoginDay = DateTime.Now;
+            }
+            if (role.Mails.Count == 0 && !role.WelcomeMailSent)
+            {
+                role.WelcomeMailSent = true;
+                SendMail(role, "系统", "欢迎来到" + ZoneName, "送你一些药水和金币", 1001, 5, 1000);
+            }
+            NotifyFriendsOfState(role);
+            Team team = TeamOf(role);
+            if (null != team)
+            {
+                SendTeam(team);
+            }
+        }
+
+        private void OnRoleOffline(RoleState role)
+        {
+            NotifyFriendsOfState(role);
+            Team team = TeamOf(role);
+            if (null != team)
+            {
+                SendTeam(team);
+            }
+        }
+
+        #endregion 上线 下线
+
+        #region 排行
+
+        private void PaiHang(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int type = req.Int(1);
+            List<RoleState> roles = new List<RoleState>();
+            foreach (RoleState r in _Roles.Values)
+            {
+                if (!r.Deleted)
+                {
+                    roles.Add(r);
+                }
+            }
+            roles.Sort((a, b) => RankValue(b, type).CompareTo(RankValue(a, type)));
+            PaiHangData data = new PaiHangData();
+            data.PaiHangType = type;
+            data.PaiHangList = new List<PaiHangItemData>();
+            for (int i = 0; i < roles.Count && i < 100; i++)
+            {
+                RoleState r = roles[i];
+                PaiHangItemData item = new PaiHangItemData();
+                item.RoleID = r.RoleID;
+                item.RoleName = r.Data.RoleName;
+                item.Occupation = r.Data.Occupation;
+                item.Val1 = (int)Math.Min(int.MaxValue, RankValue(r, type));
+                item.Val2 = i + 1;
+                item.ServerID = ZoneID;
+                item.FactionName = r.Data.BHName ?? string.Empty;
+                data.PaiHangList.Add(item);
+            }
+            conn.SendProto(263, data);
+        }
+
+        private static long RankValue(RoleState r, int type)
+        {
+            switch (type)
+            {
+                case 1:
+                    return r.Data.CombatForce;
+                case 2:
+                    return r.Data.Money1;
+                default:
+                    return r.Data.Level;
+            }
+        }
+
+        #endregion 排行
+
+        #region 邮件
+
+        private void SendMail(RoleState role, string sender, string title, string content, int goodsID, int goodsCount, long money)
+        {
+            MailItem mail = new MailItem();
+            mail.MailID = _NextMailID++;
+            mail.Sender = sender;
+            mail.Title = title;
+            mail.Content = content;
+            mail.GoodsID = goodsID;
+            mail.GoodsCount = goodsCount;
+            mail.Money = money;
+            mail.SendTime = DateTime.Now;
+            role.Mails.Add(mail);
+            if (role.Online)
+            {
+                role.Conn.SendFields(370, role.RoleID, mail.MailID);
+            }
+        }
+
+        private MailItem FindMail(RoleState role, int mailID)
+        {
+            foreach (MailItem m in role.Mails)
+            {
+                if (m.MailID == mailID)
+                {
+                    return m;
+                }
+            }
+            return null;
+        }
+
+        private void MailList(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            // MailData的字段还没有(src/Server/Data/MailData.cs), 只能给出封数
+            List<MailData> list = new List<MailData>();
+            foreach (MailItem m in role.Mails)
+            {
+                list.Add(new MailData());
+            }
+            conn.SendProto(364, list);
+        }
+
+        /// <summary>
+        /// 领取附件: 0成功, -1没有这封信, -2已经领过, -3背包放不下
+        /// </summary>
+        private int TakeMailAttachment(RoleState role, MailItem mail)
+        {
+            if (null == mail)
+            {
+                return -1;
+            }
+            if (mail.Fetched)
+            {
+                return -2;
+            }
+            if (mail.GoodsID > 0 && !CanAddGoods(role, mail.GoodsID, mail.GoodsCount))
+            {
+                return -3;
+            }
+            mail.Fetched = true;
+            mail.Read = true;
+            if (mail.GoodsID > 0)
+            {
+                AddGoods(role, mail.GoodsID, mail.GoodsCount, false);
+            }
+            role.Data.Money1 += mail.Money;
+            return 0;
+        }
+
+        private void FetchMail(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int mailID = req.Int(1);
+            int result = TakeMailAttachment(role, FindMail(role, mailID));
+            conn.SendFields(366, result, mailID);
+            if (result == 0)
+            {
+                SendBag(role);
+                SendMoney(role);
+            }
+        }
+
+        private void FetchAllMail(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int count = 0;
+            int result = 0;
+            foreach (MailItem m in role.Mails)
+            {
+                if (!m.Fetched)
+                {
+                    int r = TakeMailAttachment(role, m);
+                    if (r == 0)
+                    {
+                        count++;
+                    }
+                    else
+                    {
+                        result = r;
+                    }
+                }
+            }
+            conn.SendFields(673, count > 0 ? 0 : (result < 0 ? result : -2), count);
+            if (count > 0)
+            {
+                SendBag(role);
+                SendMoney(role);
+            }
+        }
+
+        private void DeleteMail(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            MailItem mail = FindMail(role, req.Int(1));
+            if (null == mail || (!mail.Fetched && (mail.GoodsID > 0 || mail.Money > 0)))
+            {
+                // 没有这封信, 或附件还没领
+                conn.SendFields(367, null == mail ? -1 : -4);
+                return;
+            }
+            role.Mails.Remove(mail);
+            conn.SendFields(367, 0);
+        }
+
+        #endregion 邮件
+
+        #region 活动
+
+        private HuodongData MakeHuoDongData(RoleState role)
+        {
+            HuodongData data = new HuodongData();
+            data.LoginNum = role.LoginDays;
+            data.SeriesLoginGetAwardStep = role.SignDays;
+            data.LoginGiftState = role.LastSignDay.Date == DateTime.Now.Date ? 1 : 0;
+            data.EveryDayOnLineAwardStep = 0;
+            data.EveryDayOnLineAwardGoodsID = string.Empty;
+            data.OnlineGiftState = 0;
+            data.CurMTime = (int)(DateTime.Now - role.LastLoginDay).TotalMinutes;
+            return data;
+        }
+
+        private void HuoDongData(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role)
+            {
+                conn.SendProto(req.CmdID, MakeHuoDongData(role));
+            }
+        }
+
+        private void SignUp(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            if (role.LastSignDay.Date == DateTime.Now.Date)
+            {
+                conn.SendFields(1021, -1, req.Int(1));
+                return;
+            }
+            role.LastSignDay = DateTime.Now;
+            role.SignDays++;
+            role.Data.Money1 += 1000;
+            conn.SendFields(1021, 0, req.Int(1));
+            SendMoney(role);
+            conn.SendProto(1020, MakeHuoDongData(role));
+        }
+
+        /// <summary>
+        /// 一次性奖励(按键只领一次): key区分种类和ID
+        /// </summary>
+        private void OnceAward(ClientConnection conn, Request req, int key, bool allowed)
+        {
+            RoleState role = conn.Role;
+            int id = req.Int(1);
+            if (!allowed)
+            {
+                conn.SendFields(req.CmdID, -1, id);
+                return;
+            }
+            if (!role.FetchedAwards.Add(key))
+            {
+                conn.SendFields(req.CmdID, -2, id);
+                return;
+            }
+            role.Data.Money1 += 2000;
+            conn.SendFields(req.CmdID, 0, id);
+            SendMoney(role);
+        }
+
+        private void TotalLoginAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role)
+            {
+                int day = req.Int(1);
+                OnceAward(conn, req, 100000 + day, day > 0 && role.LoginDays >= day);
+            }
+        }
+
+        private void UpLevelGift(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role)
+            {
+                int level = req.Int(1);
+                OnceAward(conn, req, 200000 + level, level > 0 && role.Data.Level >= level);
+            }
+        }
+
+        private void EnterFuBen(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            MapInfo map;
+            if (!Tables.Maps.TryGetValue(req.Int(1), out map))
+            {
+                conn.SendFields(254, -1, 0);
+                return;
+            }
+            if (role.Data.Level < map.Level)
+            {
+                conn.SendFields(254, -5, map.ID);
+                return;
+            }
+            conn.SendFields(254, 0, map.ID);
+            MoveToMap(role, map, 0, 0, role.Data.RoleDirection);
+            SCMapChange mc = new SCMapChange();
+            mc.State = 0;
+            mc.RoleID = role.RoleID;
+            mc.NewMapCode = map.ID;
+            mc.NewMapInstID = map.ID;
+            mc.ToNewMapX = role.Data.PosX;
+            mc.ToNewMapY = role.Data.PosY;
+            mc.ToNewDiection = role.Data.RoleDirection;
+            conn.SendProto(108, mc);
+        }
+
+        #endregion 活动
+
+        #region 设置
+
+        private void AutoDrink(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role)
+            {
+                role.Settings[229] = Join(req.Int(1), req.Int(2));
+                conn.SendFields(229, req.Int(1), req.Int(2));
+            }
+        }
+
+        private void AutoAssignPoint(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role)
+            {
+                role.Data.AutoAssignPropertyPoint = req.Int(1);
+                conn.SendFields(561, 0, role.Data.AutoAssignPropertyPoint);
+            }
+        }
+
+        private void PKMode(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role)
+            {
+                role.Data.PKMode = req.Int(1);
+                foreach (RoleState r in RolesInMap(role.Data.MapCode, null))
+                {
+                    r.Conn.SendFields(149, role.RoleID, role.Data.PKMode);
+                }
+            }
+        }
+
+        private void GetThingFlag(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role)
+            {
+                role.Settings[293] = req.Str(1);
+            }
+        }
+
+        #endregion 设置
+    }
+}

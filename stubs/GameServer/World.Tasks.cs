@@ -1,0 +1,176 @@
+// 游戏服务器的替身(stand-in for the game's servers): 任务. 任务表(Task.xml)给出任务链(NextTask)和目标.
+// NEWTASK(110): "RoleID:NpcID:TaskID", 回复TaskData(DbID小于0为拒绝).
+// CLICKON(106): "RoleID:MapCode:NpcID:ExtensionID", 回复NPCData; 对话类任务(TargetType 4)的目标NPC
+//     被点到时任务完成一步, 发MODTASK(139) "1:TaskID:Val1:Val2:Focus:Quality".
+// COMPTASK(140): "RoleID:NpcID:TaskID:DbID", 回复SCCompTask(state小于0为失败), 奖励经验(141)和金币(138),
+//     有下一个任务时接着发NEWTASK(110).
+using System;
+using System.Collections.Generic;
+using Server.Data;
+
+namespace GameServer
+{
+    public partial class World
+    {
+        private int _NextTaskDbID = 1;
+
+        private void RegisterTasks()
+        {
+            On(110, NewTask);
+            On(106, ClickOnNpc);
+            On(140, CompleteTask);
+        }
+
+        private TaskData AddTask(RoleState role, int taskID)
+        {
+            TaskData t = new TaskData();
+            t.DbID = _NextTaskDbID++;
+            t.DoingTaskID = taskID;
+            t.AddDateTime = DateTime.Now.Ticks;
+            role.Data.TaskDataList.Add(t);
+            return t;
+        }
+
+        private TaskData FindTask(RoleState role, int taskID)
+        {
+            foreach (TaskData t in role.Data.TaskDataList)
+            {
+                if (t.DoingTaskID == taskID)
+                {
+                    return t;
+                }
+            }
+            return null;
+        }
+
+        private void NewTask(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int taskID = req.Int(2);
+            TaskInfo info = Tables.GetTask(taskID);
+            TaskData refused = new TaskData();
+            refused.DoingTaskID = taskID;
+            if (null == info)
+            {
+                refused.DbID = -1;
+                conn.SendProto(110, refused);
+                return;
+            }
+            if (role.Data.Level < info.LimitLevel)
+            {
+                refused.DbID = -1000;
+                conn.SendProto(110, refused);
+                return;
+            }
+            if (null != FindTask(role, taskID) || (info.TaskClass == 0 && taskID <= role.Data.CompletedMainTaskID))
+            {
+                refused.DbID = -2;
+                conn.SendProto(110, refused);
+                return;
+            }
+            conn.SendProto(110, AddTask(role, taskID));
+        }
+
+        private void ClickOnNpc(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int npcID = req.Int(2);
+            foreach (TaskData t in role.Data.TaskDataList)
+            {
+                TaskInfo info = Tables.GetTask(t.DoingTaskID);
+                if (null != info && info.TargetType == 4 && info.TargetNPC == npcID && t.DoingTaskVal1 < 1)
+                {
+                    t.DoingTaskVal1 = 1;
+                    conn.SendFields(139, 1, t.DoingTaskID, t.DoingTaskVal1, t.DoingTaskVal2, t.DoingTaskFocus, t.Quality);
+                }
+            }
+            NPCData data = new NPCData();
+            data.NPCID = npcID;
+            data.MapCode = req.Int(1);
+            data.ExtensionID = req.Int(3);
+            conn.SendProto(106, data);
+        }
+
+        private bool TaskDone(TaskData t, TaskInfo info, int npcID)
+        {
+            if (info.TargetType == 4)
+            {
+                // 对话任务: 点过目标NPC, 或者就在目标NPC处交
+                return t.DoingTaskVal1 >= 1 || info.TargetNPC == npcID;
+            }
+            return t.DoingTaskVal1 >= 1;
+        }
+
+        private void CompleteTask(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int npcID = req.Int(1);
+            int taskID = req.Int(2);
+            SCCompTask ret = new SCCompTask();
+            ret.roleID = role.RoleID;
+            ret.npcID = npcID;
+            ret.taskID = taskID;
+            TaskData t = FindTask(role, taskID);
+            TaskInfo info = Tables.GetTask(taskID);
+            if (null == t || null == info)
+            {
+                ret.state = -1;
+                conn.SendProto(140, ret);
+                return;
+            }
+            if (!TaskDone(t, info, npcID))
+            {
+                ret.state = -3;
+                conn.SendProto(140, ret);
+                return;
+            }
+            role.Data.TaskDataList.Remove(t);
+            if (info.TaskClass == 0)
+            {
+                role.Data.CompletedMainTaskID = Math.Max(role.Data.CompletedMainTaskID, taskID);
+                role.Data.MainTaskNum++;
+            }
+            ret.state = 0;
+            conn.SendProto(140, ret);
+
+            AddExperience(role, 200L * Math.Max(1, info.LimitLevel));
+            role.Data.Money1 += 500;
+            SendMoney(role);
+
+            if (info.NextTask > 0 && null != Tables.GetTask(info.NextTask) && null == FindTask(role, info.NextTask))
+            {
+                conn.SendProto(110, AddTask(role, info.NextTask));
+            }
+        }
+
+        /// <summary>
+        /// 升一级要 等级*100 经验
+        /// </summary>
+        private void AddExperience(RoleState role, long exp)
+        {
+            double total = role.Data.Experience + exp;
+            while (total >= role.Data.Level * 100.0)
+            {
+                total -= role.Data.Level * 100.0;
+                role.Data.Level++;
+            }
+            role.Data.Experience = total;
+            if (role.Online)
+            {
+                role.Conn.SendFields(141, role.RoleID, role.Data.Level, (long)role.Data.Experience);
+            }
+        }
+    }
+}

@@ -1,0 +1,304 @@
+// 游戏服务器的替身(stand-in for the game's servers): 队伍.
+// TEAM(179): "RoleID:TeamCmd:OtherRoleID:TeamID:Param", COPYTEAM(623): "RoleID:TeamCmd:Ext1:Ext2:Ext3:Ext4"
+// (Ext1为对方角色ID或队伍ID), TeamCmd见TeamCmds. 队伍变化后给每个队员发CopyTeamData(623, 不在队伍时
+// LeaderRoleID为-1), 并给同地图的人发TEAMID(179) "RoleID:TeamID:LeaderRoleID".
+// 邀请: 对方收到提示(195), 由对方AcceptInvite/RefuseInvite; 申请入队直接加入(队伍不满5人时).
+using System;
+using System.Collections.Generic;
+using AldaRix.GameEngine.Logic;
+using Server.Data;
+
+namespace GameServer
+{
+    public class Team
+    {
+        public long TeamID;
+        public int LeaderRoleID;
+        public List<int> Members = new List<int>();
+        public HashSet<int> Invited = new HashSet<int>();
+    }
+
+    public partial class World
+    {
+        public const int MaxTeamMembers = 5;
+        private Dictionary<long, Team> _Teams = new Dictionary<long, Team>();
+        private long _NextTeamID = 1;
+
+        private void RegisterTeam()
+        {
+            On(179, TeamCommand);
+            On(623, CopyTeamCommand);
+        }
+
+        private Team TeamOf(RoleState role)
+        {
+            Team team;
+            if (role.Data.TeamID > 0 && _Teams.TryGetValue(role.Data.TeamID, out team))
+            {
+                return team;
+            }
+            return null;
+        }
+
+        private List<RoleState> TeamMembersOnline(RoleState role)
+        {
+            List<RoleState> list = new List<RoleState>();
+            Team team = TeamOf(role);
+            if (null != team)
+            {
+                foreach (int id in team.Members)
+                {
+                    RoleState r = GetRole(id);
+                    if (null != r && r.Online)
+                    {
+                        list.Add(r);
+                    }
+                }
+            }
+            return list;
+        }
+
+        private void TeamCommand(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role)
+            {
+                DoTeamCommand(role, (TeamCmds)req.Int(1), req.Int(2), req.Long(3));
+            }
+        }
+
+        private void CopyTeamCommand(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role)
+            {
+                long ext = req.Long(2);
+                DoTeamCommand(role, (TeamCmds)req.Int(1), (int)ext, ext);
+            }
+        }
+
+        private void DoTeamCommand(RoleState role, TeamCmds cmd, int otherRoleID, long teamID)
+        {
+            Team team = TeamOf(role);
+            RoleState other = GetRole(otherRoleID);
+            switch (cmd)
+            {
+                case TeamCmds.Create:
+                    if (null == team)
+                    {
+                        team = new Team();
+                        team.TeamID = _NextTeamID++;
+                        team.LeaderRoleID = role.RoleID;
+                        _Teams[team.TeamID] = team;
+                        JoinTeam(team, role);
+                    }
+                    else
+                    {
+                        SendTeam(team);
+                    }
+                    break;
+                case TeamCmds.Invite:
+                case TeamCmds.FriendInvite:
+                    if (null == other || !other.Online || other == role)
+                    {
+                        SendHint(role, "对方不在线");
+                        break;
+                    }
+                    if (null != TeamOf(other))
+                    {
+                        SendHint(role, other.Data.RoleName + " 已在队伍中");
+                        break;
+                    }
+                    if (null == team)
+                    {
+                        DoTeamCommand(role, TeamCmds.Create, 0, 0);
+                        team = TeamOf(role);
+                    }
+                    team.Invited.Add(other.RoleID);
+                    SendHint(other, string.Format("{0} 邀请你加入队伍", role.Data.RoleName));
+                    break;
+                case TeamCmds.AcceptInvite:
+                    {
+                        Team invited;
+                        if (!_Teams.TryGetValue(teamID, out invited) && null != other)
+                        {
+                            invited = TeamOf(other);
+                        }
+                        if (null == invited || !invited.Invited.Contains(role.RoleID) || null != team)
+                        {
+                            SendHint(role, "邀请已失效");
+                            break;
+                        }
+                        invited.Invited.Remove(role.RoleID);
+                        if (invited.Members.Count >= MaxTeamMembers)
+                        {
+                            SendHint(role, "队伍已满");
+                            break;
+                        }
+                        JoinTeam(invited, role);
+                    }
+                    break;
+                case TeamCmds.RefuseInvite:
+                case TeamCmds.Refuse:
+                    {
+                        Team invited;
+                        if (!_Teams.TryGetValue(teamID, out invited) && null != other)
+                        {
+                            invited = TeamOf(other);
+                        }
+                        if (null != invited && invited.Invited.Remove(role.RoleID))
+                        {
+                            RoleState leader = GetRole(invited.LeaderRoleID);
+                            if (null != leader)
+                            {
+                                SendHint(leader, role.Data.RoleName + " 拒绝了邀请");
+                            }
+                        }
+                    }
+                    break;
+                case TeamCmds.Apply:
+                case TeamCmds.QuickJoinTeam:
+                    {
+                        Team target = null;
+                        if (teamID > 0)
+                        {
+                            _Teams.TryGetValue(teamID, out target);
+                        }
+                        if (null == target && null != other)
+                        {
+                            target = TeamOf(other);
+                        }
+                        if (null == target && cmd == TeamCmds.QuickJoinTeam)
+                        {
+                            foreach (Team t in _Teams.Values)
+                            {
+                                if (t.Members.Count < MaxTeamMembers)
+                                {
+                                    target = t;
+                                    break;
+                                }
+                            }
+                        }
+                        if (null != team || null == target || target.Members.Count >= MaxTeamMembers)
+                        {
+                            SendHint(role, "不能加入队伍");
+                            break;
+                        }
+                        JoinTeam(target, role);
+                    }
+                    break;
+                case TeamCmds.GetAway:
+                    if (null != team && team.LeaderRoleID == role.RoleID && null != other && team.Members.Contains(other.RoleID) && other != role)
+                    {
+                        LeaveTeam(other);
+                    }
+                    break;
+                case TeamCmds.LeaveTeam:
+                case TeamCmds.Quit:
+                    LeaveTeam(role);
+                    break;
+                case TeamCmds.AppointLeader:
+                    if (null != team && team.LeaderRoleID == role.RoleID && null != other && team.Members.Contains(other.RoleID))
+                    {
+                        team.LeaderRoleID = other.RoleID;
+                        SendTeam(team);
+                    }
+                    break;
+                default:
+                    if (null != team)
+                    {
+                        SendTeam(team);
+                    }
+                    break;
+            }
+        }
+
+        private void JoinTeam(Team team, RoleState role)
+        {
+            team.Members.Add(role.RoleID);
+            role.Data.TeamID = (int)team.TeamID;
+            role.Data.TeamLeaderRoleID = team.LeaderRoleID;
+            SendTeam(team);
+        }
+
+        private void LeaveTeam(RoleState role)
+        {
+            Team team = TeamOf(role);
+            role.Data.TeamID = 0;
+            role.Data.TeamLeaderRoleID = 0;
+            if (null == team)
+            {
+                return;
+            }
+            team.Members.Remove(role.RoleID);
+            if (role.Online)
+            {
+                CopyTeamData none = new CopyTeamData();
+                none.LeaderRoleID = -1;
+                role.Conn.SendProto(623, none);
+                SendTeamID(role);
+            }
+            if (team.Members.Count == 0)
+            {
+                _Teams.Remove(team.TeamID);
+                return;
+            }
+            if (team.LeaderRoleID == role.RoleID)
+            {
+                team.LeaderRoleID = team.Members[0];
+            }
+            SendTeam(team);
+        }
+
+        private void SendTeamID(RoleState role)
+        {
+            foreach (RoleState r in RolesInMap(role.Data.MapCode, null))
+            {
+                r.Conn.SendFields(179, role.RoleID, role.Data.TeamID, role.Data.TeamLeaderRoleID);
+            }
+        }
+
+        /// <summary>
+        /// 把队伍发给每个在线的队员
+        /// </summary>
+        private void SendTeam(Team team)
+        {
+            CopyTeamData data = new CopyTeamData();
+            data.TeamID = team.TeamID;
+            data.LeaderRoleID = team.LeaderRoleID;
+            data.TeamRoles = new List<CopyTeamMemberData>();
+            foreach (int id in team.Members)
+            {
+                RoleState r = GetRole(id);
+                if (null == r)
+                {
+                    continue;
+                }
+                r.Data.TeamLeaderRoleID = team.LeaderRoleID;
+                CopyTeamMemberData m = new CopyTeamMemberData();
+                m.RoleID = r.RoleID;
+                m.RoleName = r.Data.RoleName;
+                m.Level = r.Data.Level;
+                m.Occupation = r.Data.Occupation;
+                m.MapCode = r.Data.MapCode;
+                m.CurrentLifeV = r.Data.LifeV;
+                m.MaxLifeV = r.Data.MaxLifeV;
+                m.OnlineState = r.Online ? 1 : 0;
+                m.ChangeLifeLev = r.Data.ChangeLifeCount;
+                m.CombatForce = r.Data.CombatForce;
+                m.VipLv = r.Data.VIPLevel;
+                m.ServerId = ZoneID;
+                data.TeamRoles.Add(m);
+            }
+            foreach (int id in team.Members)
+            {
+                RoleState r = GetRole(id);
+                if (null != r && r.Online)
+                {
+                    r.Conn.SendProto(623, data);
+                    SendTeamID(r);
+                }
+            }
+        }
+    }
+}

@@ -264,7 +264,7 @@ public class ActivityLostTowerUILogic : ActivityShowUIBaseLogic
         }
         // Outside map UI class B, team entry is allowed only when the system parameter
         // "normalmapteamlimit" equals 1.
-        if (Global.GetMapSceneUIClass() != MapSceneUIClassTypes.MAP_SCENE_UI_B && ConfigSystemParam.GetSystemParamIntByName("normalmapteamlimit") != 1)
+        if (Global.GetMapSceneUIClass() != SceneUIClasses.Normal && ConfigSystemParam.GetSystemParamIntByName("normalmapteamlimit") != 1)
         {
             Super.HintMainText(TMLocalization.Get("STR_FEIYEWAIDITUBU280"));
             return;

@@ -176,7 +176,7 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
                 Super.HintMainText(TMLocalization.Get("STR_CHUYUSHENYUANSHIJIE2626"));
                 return;
             }
-            if (Global.GetMapSceneUIClass(-1) != MapSceneUIClass.town)
+            if (Global.GetMapSceneUIClass(-1) != SceneUIClasses.Normal)
             {
                 Super.HintMainText(TMLocalization.Get("STR_DANGQIANCHANGJINGBUNENG5276"));
                 return;

@@ -99,9 +99,9 @@ public class ActivityWolfSoulUILogic : ActivityKaLiMaTempleUILogic
     {
         // The match-button text follows the shared match state only while the current team target
         // is one of the six wolf-soul difficulties. Otherwise the button offers auto-match.
-        if (TeamUIManager.CurTeamTarget == TeamUIManager.TeamTargetType.WolfSoulEasy || TeamUIManager.CurTeamTarget == TeamUIManager.TeamTargetType.WolfSoulNormal
-            || TeamUIManager.CurTeamTarget == TeamUIManager.TeamTargetType.WolfSoulHard || TeamUIManager.CurTeamTarget == TeamUIManager.TeamTargetType.WolfSoulAbyss
-            || TeamUIManager.CurTeamTarget == TeamUIManager.TeamTargetType.WolfSoulHell || TeamUIManager.CurTeamTarget == TeamUIManager.TeamTargetType.WolfSoulEnd)
+        if (TeamUIManager.CurTeamTarget == (int)TeamUIManager.TeamTargetType.WolfSoulEasy || TeamUIManager.CurTeamTarget == (int)TeamUIManager.TeamTargetType.WolfSoulNormal
+            || TeamUIManager.CurTeamTarget == (int)TeamUIManager.TeamTargetType.WolfSoulHard || TeamUIManager.CurTeamTarget == (int)TeamUIManager.TeamTargetType.WolfSoulAbyss
+            || TeamUIManager.CurTeamTarget == (int)TeamUIManager.TeamTargetType.WolfSoulHell || TeamUIManager.CurTeamTarget == (int)TeamUIManager.TeamTargetType.WolfSoulEnd)
         {
             switch (TeamUIManager.MatchState)
             {

@@ -663,7 +663,7 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
             return;
         }
 
-        if (Global.GetMapSceneUIClass(-1) != MapSceneUIClass.NONE)
+        if (Global.GetMapSceneUIClass(-1) != SceneUIClasses.Normal)
         {
             Super.HintMainText(TMLocalization.Get("STR_DANGQIANCHANGJINGBUNENG5276"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
             return;

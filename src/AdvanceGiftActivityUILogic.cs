@@ -1,3 +1,5 @@
+using AldaRix.GameFramework.Logic;
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,30 @@ public class AdvanceGiftActivityUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 最近一次收到的进阶礼包活动数据
+    /// </summary>
+    public MsgMActivityRsp m_ActivityData;
+
+    /// <summary>
+    /// 活动次数已达上限 (服务器返回错误)
+    /// </summary>
+    public bool m_IsActivityLimit = false;
+
+    public void ReceiveData(MsgMActivityRsp data)
+    {
+        m_ActivityData = data;
+        m_IsActivityLimit = false;
+    }
+
+    public void SetActivityLimit(bool isLimit)
+    {
+        m_IsActivityLimit = isLimit;
+        if (isLimit)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_BENRICISHUYIYONG5221"));
+        }
     }
 }

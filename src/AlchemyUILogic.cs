@@ -1,3 +1,5 @@
+using AldaRix.GameFramework.Logic;
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,36 @@ public class AlchemyUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 今日已炼制次数
+    /// </summary>
+    public int m_HadDoCnt = 0;
+
+    /// <summary>
+    /// 查询炼制信息的回应
+    /// </summary>
+    public void NotifyLianzhiResult(QueryLianZhiData data)
+    {
+        if (data == null)
+        {
+            return;
+        }
+        m_HadDoCnt = data.HadDoCnt;
+    }
+
+    /// <summary>
+    /// 炼制的回应: 错误码为 0 时记下已炼制次数
+    /// </summary>
+    public void NotifyLianzhiCount(int errorCode, int hadDoCnt)
+    {
+        if (errorCode != 0)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_CAOZUOSHIBAI") + errorCode);
+            return;
+        }
+        m_HadDoCnt = hadDoCnt;
+        Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,25 @@ public class AreaNavigationUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 当前地图上的动态怪物数量 (地图, 数量)
+    /// </summary>
+    public Dictionary<int, int> m_DynamicMonsterCount = new Dictionary<int, int>();
+
+    /// <summary>
+    /// 深渊争霸地图上的旗帜位置
+    /// </summary>
+    public KFLDQiZhiPos m_QiZhiPos;
+
+    public void RefreshDynamicMonsterInfo(int monstersInMap, int mapCode)
+    {
+        m_DynamicMonsterCount[mapCode] = monstersInMap;
+    }
+
+    public void RefreshMonstersOnMapByShenYuanZhengBa(KFLDQiZhiPos data)
+    {
+        m_QiZhiPos = data;
     }
 }

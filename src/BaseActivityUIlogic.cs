@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,36 @@ public class BaseActivityUIlogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 打开时显示的活动页
+    /// </summary>
+    public ActivityPart_enum m_StartType;
+
+    /// <summary>
+    /// 指定打开的日常活动详情, 没有时为 null
+    /// </summary>
+    public RiChangPart_enum? m_ZhiDingPart = null;
+
+    /// <summary>
+    /// 战盟详细信息 (战盟活动页使用)
+    /// </summary>
+    public BangHuiDetailData m_BangHuiDetailData;
+
+    public void ShowUI(ActivityPart_enum startType)
+    {
+        m_StartType = startType;
+        m_ZhiDingPart = null;
+    }
+
+    public void OpenZHiDingPanel(RiChangPart_enum part)
+    {
+        m_ZhiDingPart = part;
+    }
+
+    public void NotifyBangHuiDetailData(BangHuiDetailData data)
+    {
+        m_BangHuiDetailData = data;
     }
 }

@@ -5,6 +5,7 @@ using Server.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using UnityEngine;
+using AldaRix.GameEngine;
 
 public partial class PlayZone : BasePlayZone
 {

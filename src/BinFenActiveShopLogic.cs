@@ -1,3 +1,4 @@
+using AldaRix.GameEngine;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;

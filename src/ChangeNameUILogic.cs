@@ -49,7 +49,7 @@ public class ChangeNameUILogic : TMUIBase
     private void OnSubmitBtnClick(GameObject go)
     {
         // Renaming is allowed only while in a city scene.
-        if (Global.GetMapSceneUIClass(-1) != MapSceneUIClass.EMapSceneUIClass_City)//不是安全区的情况下
+        if (Global.GetMapSceneUIClass(-1) != SceneUIClasses.Normal)//不是安全区的情况下
         {
             Super.HintMainText(TMLocalization.Get("STR_DANGQIANCHANGJINGBUZHI150"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
             return;

@@ -6,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class ChapterFinishUILogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static ChapterFinishUILogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +37,7 @@ public class ChapterFinishUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_CHAPTERFINISH_PATH);
         OpenForm();
     }
@@ -49,5 +55,21 @@ public class ChapterFinishUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 刚完成的章节
+    /// </summary>
+    public TaskZhangJieVO m_ZhangJieVO;
+
+    public void InitChapter(TaskZhangJieVO vo)
+    {
+        m_ZhangJieVO = vo;
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,63 @@ public class ChengHaoLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 拥有的称号
+    /// </summary>
+    public List<TitleData> m_TitleDatas = new List<TitleData>();
+
+    /// <summary>
+    /// 可穿戴的称号物品
+    /// </summary>
+    public List<GoodsData> m_DressList = new List<GoodsData>();
+
+    /// <summary>
+    /// 已穿戴的称号 (时装) ID
+    /// </summary>
+    public int m_EquipedFashion = 0;
+
+    /// <summary>
+    /// 更新称号: isMerge 时按 ID 合并进已有列表, 否则整体替换
+    /// </summary>
+    public void UpdateTitleData(List<TitleData> list, bool isMerge)
+    {
+        if (list == null)
+        {
+            return;
+        }
+        if (!isMerge)
+        {
+            m_TitleDatas = new List<TitleData>(list);
+            return;
+        }
+        for (int i = 0; i < list.Count; i++)
+        {
+            bool found = false;
+            for (int j = 0; j < m_TitleDatas.Count; j++)
+            {
+                if (m_TitleDatas[j].ID == list[i].ID)
+                {
+                    m_TitleDatas[j] = list[i];
+                    found = true;
+                    break;
+                }
+            }
+            if (!found)
+            {
+                m_TitleDatas.Add(list[i]);
+            }
+        }
+    }
+
+    public void SetDressList(List<GoodsData> dressList)
+    {
+        m_DressList = dressList ?? new List<GoodsData>();
+    }
+
+    public void SetEquipedFashion(int fashion)
+    {
+        m_EquipedFashion = fashion;
     }
 }

@@ -1,3 +1,7 @@
+using AldaRix.GameFramework.Logic;
+using Server.Data;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +53,36 @@ public class DaTianShiLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 要进阶的装备
+    /// </summary>
+    public GoodsData m_CurEquip;
+
+    /// <summary>
+    /// 打开大天使进阶界面, 放入装备 equip
+    /// </summary>
+    public static void OpenDatianShi(GoodsData equip)
+    {
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_DaTianShi, true, false, true, true);
+        DaTianShiLogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_DaTianShi) as DaTianShiLogic;
+        if (logic != null)
+        {
+            logic.m_CurEquip = equip;
+        }
+    }
+
+    /// <summary>
+    /// 进阶结果: 成功 (>= 0) 时放下装备等待下一件, 失败时提示错误码
+    /// </summary>
+    public void HandJinJie(int ret)
+    {
+        if (ret >= 0)
+        {
+            m_CurEquip = null;
+            return;
+        }
+        Super.HintMainText(TMLocalization.Get("STR_CAOZUOSHIBAI") + ret);
     }
 }

@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,15 @@ public class DailyChargeUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 最近一次收到的每日累计充值活动数据
+    /// </summary>
+    public MsgMActivityRsp m_ActivityData;
+
+    public void ResponseActivityData_DownMsg(MsgMActivityRsp data)
+    {
+        m_ActivityData = data;
     }
 }

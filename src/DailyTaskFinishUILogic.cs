@@ -1,3 +1,4 @@
+using System;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,21 @@ public class DailyTaskFinishUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 关闭时调用一次 (继续做下一个日常任务)
+    /// </summary>
+    public Action CloseBack;
+
+    public override void Close()
+    {
+        Action closeBack = CloseBack;
+        CloseBack = null;
+        base.Close();
+        if (closeBack != null)
+        {
+            closeBack();
+        }
     }
 }

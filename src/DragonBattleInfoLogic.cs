@@ -50,4 +50,80 @@ public class DragonBattleInfoLogic : TMUIBase
     {
         Close();
     }
+
+    /// <summary>
+    /// 自己所在的一方
+    /// </summary>
+    public BH_Battle_Side m_Side;
+
+    /// <summary>
+    /// 战场信息 (服务器字段 1 到 13 的顺序)
+    /// </summary>
+    public int m_Value1;
+    public int m_Value2;
+    public double m_Value3;
+    public double m_Value4;
+    public int m_Value5;
+    public int m_Value6;
+    public int m_Value7;
+    public int m_Value8;
+    public int m_Value9;
+
+    /// <summary>
+    /// 战斗人数和剩余怪物数
+    /// </summary>
+    public int m_FightNum;
+    public int m_MonsterNum;
+
+    /// <summary>
+    /// 场景阶段和参数
+    /// </summary>
+    public int m_SceneStage;
+    public int m_SceneParam;
+
+    /// <summary>
+    /// 开战倒计时结束的时间
+    /// </summary>
+    public long m_BeginTicks;
+
+    public void SetData(BH_Battle_Side side, int value1, int value2, double value3, double value4, int value5, int value6, int value7, int value8, int value9, int fightNum, int monsterNum)
+    {
+        m_Side = side;
+        m_Value1 = value1;
+        m_Value2 = value2;
+        m_Value3 = value3;
+        m_Value4 = value4;
+        m_Value5 = value5;
+        m_Value6 = value6;
+        m_Value7 = value7;
+        m_Value8 = value8;
+        m_Value9 = value9;
+        m_FightNum = fightNum;
+        m_MonsterNum = monsterNum;
+    }
+
+    public void SceneInit(int stage, int param)
+    {
+        m_SceneStage = stage;
+        m_SceneParam = param;
+    }
+
+    /// <summary>
+    /// 距开战 seconds 秒
+    /// </summary>
+    public void SetTimeToBegin(int seconds)
+    {
+        m_BeginTicks = AldaRix.GameEngine.Logic.Global.GetCorrectLocalTime() + seconds * 1000L;
+    }
+
+    /// <summary>
+    /// 战场信息面板 (点任务栏时收起)
+    /// </summary>
+    public void SetInfoPanelVisible(bool visible)
+    {
+        if (aTmUIPanel != null)
+        {
+            aTmUIPanel.gameObject.SetActive(visible);
+        }
+    }
 }

@@ -1,3 +1,5 @@
+using Server.Data;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,27 @@ public class DragonRightLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 最近一次祈福的结果
+    /// </summary>
+    public int m_BaoType;
+    public bool m_IsDouble;
+    public int m_CurIndex;
+    public int m_SpanType;
+    public QiFuOneTimeType m_ChouType;
+    public int m_DragRet;
+    public List<GoodsData> m_AwardDatas = new List<GoodsData>();
+
+    public void RefreshUI(int baoType, bool isDouble, int curIndex, int spanType, QiFuOneTimeType chouType, int dragRet, List<GoodsData> awardDatas)
+    {
+        m_BaoType = baoType;
+        m_IsDouble = isDouble;
+        m_CurIndex = curIndex;
+        m_SpanType = spanType;
+        m_ChouType = chouType;
+        m_DragRet = dragRet;
+        m_AwardDatas = awardDatas ?? new List<GoodsData>();
     }
 }

@@ -50,4 +50,35 @@ public class EMoGuangChangInfoLogic : TMUIBase
     {
         Close();
     }
+
+    /// <summary>
+    /// 信息面板 (点任务栏时收起)
+    /// </summary>
+    public GameObject m_InfoPanel
+    {
+        get
+        {
+            GameObject go = GetGameObject("InfoPanel");
+            if (go == null && aTmUIPanel != null)
+            {
+                go = aTmUIPanel.gameObject;
+            }
+            return go;
+        }
+    }
+
+    /// <summary>
+    /// 剩余的装备 (宝箱) 数量
+    /// </summary>
+    public int m_LastEquipCount;
+
+    public void RefreshLastEquipCount(int count)
+    {
+        m_LastEquipCount = count;
+        UILabel label = GetLabel("LastEquipCount");
+        if (label != null)
+        {
+            label.text = count.ToString();
+        }
+    }
 }

@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,15 @@ public class ElementHeartLvUpLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 要升级的元素之心
+    /// </summary>
+    public GoodsData m_CurGoods;
+
+    public void MainLogic(GoodsData goodsData)
+    {
+        m_CurGoods = goodsData;
     }
 }

@@ -1,3 +1,6 @@
+using Server.Data;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +52,30 @@ public class EquipFuMoLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 要附魔的装备
+    /// </summary>
+    public GoodsData m_CurEquip;
+
+    public void SetCurEquip(GoodsData equip)
+    {
+        m_CurEquip = equip;
+    }
+
+    /// <summary>
+    /// 附魔成功: 装备数据已由服务器更新, 按背包中的新数据刷新
+    /// </summary>
+    public void HandleFumo()
+    {
+        if (m_CurEquip != null)
+        {
+            GoodsData newData = GoodsManager.GetGoodsDataByDbID(m_CurEquip.Id);
+            if (newData != null)
+            {
+                m_CurEquip = newData;
+            }
+        }
     }
 }

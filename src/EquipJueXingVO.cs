@@ -4,12 +4,14 @@ public class EquipJueXingVO : TableVO
 {
     public int ShenGeLimit;
     public double Rate;
+    public string ChuanChengCost;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
         Rate = xml.GetAttributeDouble("Rate", 1);
         xml.ParseInt("ShenGeLimit", ref ShenGeLimit);
+        xml.ParseStr("ChuanChengCost", ref ChuanChengCost);
     }
 
     public static EquipJueXingVO GetDataByID(int id)

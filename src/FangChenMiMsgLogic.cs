@@ -50,4 +50,19 @@ public class FangChenMiMsgLogic : TMUIBase
     {
         Close();
     }
+
+    /// <summary>
+    /// 服务器的防沉迷公告
+    /// </summary>
+    public string m_Text = string.Empty;
+
+    public void ServerData(string text)
+    {
+        m_Text = text ?? string.Empty;
+        UILabel label = GetLabel("TextLabel");
+        if (label != null)
+        {
+            label.text = m_Text;
+        }
+    }
 }

@@ -250,4 +250,27 @@ public class FashionBaseUILogic : TMUIBase
         m_Icons.Clear();
         base.Close();
     }
+
+    /// <summary>
+    /// 外观显示设置的结果 (按物品 ID)
+    /// </summary>
+    public void SURFACE_SETTING_Respond(int roleID, long goodsID, ItemCategories itemCategories, bool state)
+    {
+        foreach (KeyValuePair<long, GoodsIcon> kv in m_Icons)
+        {
+            GoodsData gd = kv.Value.Tag as GoodsData;
+            if (gd != null && gd.GoodsID == goodsID)
+            {
+                kv.Value.SetSelectSprite(state, GoodsIcon.GoodsIconSelectType.DuiGou);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 衣橱里的外观过期
+    /// </summary>
+    public void ChestOverTimeResond(long goodsID)
+    {
+        RefreshFashionList();
+    }
 }

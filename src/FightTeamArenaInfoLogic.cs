@@ -50,4 +50,20 @@ public class FightTeamArenaInfoLogic : TMUIBase
     {
         Close();
     }
+
+    /// <summary>
+    /// 信息面板 (点任务栏时收起)
+    /// </summary>
+    public GameObject m_InfoPanel
+    {
+        get
+        {
+            GameObject go = GetGameObject("InfoPanel");
+            if (go == null && aTmUIPanel != null)
+            {
+                go = aTmUIPanel.gameObject;
+            }
+            return go;
+        }
+    }
 }

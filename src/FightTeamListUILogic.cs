@@ -1,3 +1,5 @@
+using Server.Data;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -32,6 +34,7 @@ public class FightTeamListUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_FIGHTTEAMLIST_PATH);
         OpenForm();
     }
@@ -49,5 +52,39 @@ public class FightTeamListUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 打开中的战盟列表
+    /// </summary>
+    public static FightTeamListUILogic Instance;
+
+    /// <summary>
+    /// 自己可以向别的战盟宣战 / 结盟 (战盟首领)
+    /// </summary>
+    public static bool CanDeclareWar
+    {
+        get { return Global.Data != null && Global.Data.roleData != null && Global.Data.roleData.Faction > 0 && Global.Data.roleData.BHZhiWu == 1; }
+    }
+
+    public static bool CanBeLeague
+    {
+        get { return CanDeclareWar; }
+    }
+
+    /// <summary>
+    /// 搜索到的战盟
+    /// </summary>
+    public BangHuiListData m_ListData;
+
+    public void DisplayZhanMengList(BangHuiListData data)
+    {
+        m_ListData = data;
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
     }
 }

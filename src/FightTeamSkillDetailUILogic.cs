@@ -1,3 +1,5 @@
+using AldaRix.GameFramework.Logic;
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,29 @@ public class FightTeamSkillDetailUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 升级的战盟技能和等级
+    /// </summary>
+    public int m_SkillID;
+    public int m_SkillLevel;
+
+    /// <summary>
+    /// 战盟技能升级结果: 成功时记下新等级, 失败时提示
+    /// </summary>
+    public void RefreshItem(BangHuiSkillUpgradeRes res)
+    {
+        if (res == null)
+        {
+            return;
+        }
+        if (res.Ret < 0)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_CAOZUOSHIBAI") + res.Ret);
+            return;
+        }
+        m_SkillID = res.SkillID;
+        m_SkillLevel = res.RetLev;
     }
 }

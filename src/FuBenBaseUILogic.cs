@@ -832,7 +832,7 @@ public class FuBenBaseUILogic : TMUIBase
             return;
         }
         // Team entry is limited to city maps unless system parameter "normalmapteamlimit" is 1.
-        if (Global.GetMapSceneUIClass(-1) != MapSceneUIClass.MapSceneUIClassCity && ConfigSystemParam.GetSystemParamIntByName("normalmapteamlimit") != 1)
+        if (Global.GetMapSceneUIClass(-1) != SceneUIClasses.Normal && ConfigSystemParam.GetSystemParamIntByName("normalmapteamlimit") != 1)
         {
             Super.HintMainText(TMLocalization.Get("STR_FEIYEWAIDITUBU280"), 0, MainHintLogic.HintIconType.Goods);
             return;

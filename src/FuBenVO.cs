@@ -22,11 +22,13 @@ public class FuBenVO : TableVO
     public int UpCopyID;
     public int ZhanLi;
     public int FinishCG;
+    public int MaxTime;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
         xml.ParseInt("FinishCG", ref FinishCG);
+        xml.ParseInt("MaxTime", ref MaxTime);
         xml.ParseInt("ZhanLi", ref ZhanLi);
         xml.ParseInt("FuBenLevel", ref FuBenLevel);
         xml.ParseStr("CopyName", ref CopyName);

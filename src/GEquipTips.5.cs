@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
 using Server.Tools;

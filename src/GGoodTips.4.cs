@@ -4,6 +4,7 @@ using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine.Logic;
 
 public partial class GGoodTips : MonoBehaviour
 {

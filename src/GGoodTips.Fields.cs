@@ -130,8 +130,6 @@ public partial class GGoodTips : MonoBehaviour
     // 合并成"最小-最大"显示的属性: 3/4, 5/6, 7/8, 9/10 这几对
     private static readonly int[] keys = new int[] { 3, 4, 5, 6, 7, 8, 9, 10 };
 
-    private Transform onClickOldParent;
-
     #endregion
 
     #region 背景

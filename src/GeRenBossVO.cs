@@ -7,6 +7,7 @@ public class GeRenBossVO : TableVO
     public int FuBenID;
     public int DifficultyType;
     public int BossID;
+    public string BossName;
 
     public override void CopyFrom(XElement xml)
     {
@@ -16,6 +17,8 @@ public class GeRenBossVO : TableVO
         xml.ParseStr("DifficultyTypeText", ref DifficultyTypeText);
         DifficultyTypeText = TMLocalization.Get(DifficultyTypeText);
         xml.ParseInt("FuBenID", ref FuBenID);
+        xml.ParseStr("BossName", ref BossName);
+        BossName = TMLocalization.Get(BossName);
     }
 
     /// <summary>

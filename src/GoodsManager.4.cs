@@ -409,7 +409,7 @@ public partial class GoodsManager
 		// have no zero-weight guard.
 		if (isMySelf)
 		{
-			if (Global.Data.roleData.Occupation == data.ToOccupation || data.ToOccupation >= 4)
+			if (Global.Data.roleData.Occupation == (int)data.ToOccupation || (int)data.ToOccupation >= 4)
 			{
 				if (Global.Data.roleData.RoleSex == data.ToSex || data.ToSex == -1)
 				{

@@ -1,3 +1,4 @@
+using AldaRix.GameFramework.Logic;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;

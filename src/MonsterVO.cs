@@ -16,11 +16,13 @@ public class MonsterVO : TableVO
     public int[] XueTiaoType;
     public int CanAttack;
     public int CanSelect;
+    public int Belong;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
         xml.ParseStr("HitSound", ref HitSound);
+        xml.ParseInt("Belong", ref Belong);
         CanSelect = xml.GetAttributeInt("CanSelect", 1);
         CanAttack = xml.GetAttributeInt("CanAttack", 1);
         xml.ParseInt("MonsterLevel", ref MonsterLevel);

@@ -10,6 +10,7 @@ using Server.Data;
 using UnityEngine;
 using Client;
 using AldaRix.UIEngine;
+using AldaRix.GameEngine;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart
 {

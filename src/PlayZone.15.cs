@@ -16,6 +16,7 @@ using GameScene = AldaRix.GameEngine.Logic.GameScene;
 using UnityEngine;
 using ICSharpCode.SharpZipLib.Zip;
 using Object = UnityEngine.Object;
+using AldaRix.GameEngine;
 
 
 /// <summary>

@@ -335,7 +335,7 @@ partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPa
                     GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.RefreshTasks(-1, -1);
                 }
                 ActivityTipManager.SetActivityTipItemActive(302, false);
-                RedPacketDic redPacketDic = RedBagUILogic.RedPacketDic;
+                RedPacketInitList redPacketDic = RedBagUILogic.RedPacketDic;
                 // The key is checked before indexing, so a missing list 2 is skipped without
                 // error.
                 if (redPacketDic != null && redPacketDic.RedPacketsList != null && redPacketDic.RedPacketsList.ContainsKey(2))
@@ -391,7 +391,7 @@ partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPa
                     GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.RefreshTasks(-1, -1);
                 }
                 ActivityTipManager.SetActivityTipItemActive(302, false);
-                RedPacketDic redPacketDic = RedBagUILogic.RedPacketDic;
+                RedPacketInitList redPacketDic = RedBagUILogic.RedPacketDic;
                 if (redPacketDic != null && redPacketDic.RedPacketsList != null && redPacketDic.RedPacketsList.ContainsKey(2))
                 {
                     redPacketDic.RedPacketsList[2].Clear();

@@ -6,6 +6,7 @@ using System;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Common;
 using System.Collections.Generic;
+using AldaRix.GameEngine;
 
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart

@@ -534,7 +534,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// <summary>
     /// 点击NPC(或雕像): 向服务器发点击, 服务器回复CLICKON后再打开对话
     /// </summary>
-    protected void ProcessNpcClickOnStart(SpriteNotifyEventArgs e)
+    public void ProcessNpcClickOnStart(SpriteNotifyEventArgs e)
     {
         if (null == e)
         {
@@ -546,7 +546,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// <summary>
     /// 服务器回复点击NPC: 打开这个NPC的对话窗口
     /// </summary>
-    protected void ProcessNpcClickOnResult(NPCData data)
+    public void ProcessNpcClickOnResult(NPCData data)
     {
         if (null == data)
         {

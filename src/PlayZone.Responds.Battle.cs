@@ -7,6 +7,7 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 using Server.Tools;
+using AldaRix.GameEngine.Common;
 
 /// <summary>
 /// 播放区域: 战场类活动(王者战场, 战盟竞技, 罗兰城战, 幻影寺院)的服务器指令

@@ -17,7 +17,7 @@ partial class PlayZone
     //征召任务
     private void NEWTASKRespond(MUSocketConnectEventArgs e)
     {
-        TaskData taskData = Server.Tools.DataHelperEx.BytesToObject<TaskData>(e.bytesData, 0, e.bytesData.Length);
+        TaskData taskData = DataHelperEx.BytesToObject<TaskData>(e.bytesData, 0, e.bytesData.Length);
         if (taskData != null)
         {
             TMAudioManager.Instance.PlaySound("HUD_Game_QuestAccept");
@@ -697,7 +697,7 @@ partial class PlayZone
     private void UPDATECHAPTERDATARespond(MUSocketConnectEventArgs e)
     {
         // Chapter data is appended without checking for duplicates.
-        FinishChapterData data = Server.Tools.DataHelperEx.BytesToObject<FinishChapterData>(e.bytesData, 0, e.bytesData.Length);
+        FinishChapterData data = DataHelperEx.BytesToObject<FinishChapterData>(e.bytesData, 0, e.bytesData.Length);
         if (data != null)
         {
             if (Global.Data.roleData.FinishChapterDatas == null)

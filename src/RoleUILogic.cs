@@ -458,7 +458,7 @@ public class RoleUILogic : TMUIBase
             {
                 // Renaming is allowed only in city scenes; anywhere else a hint is shown and
                 // nothing opens.
-                if (Global.GetMapSceneUIClass(-1) != SceneUIClass.CITY)
+                if (Global.GetMapSceneUIClass(-1) != SceneUIClasses.Normal)
                 {
                     Super.HintMainText(TMLocalization.Get("STR_GAICHANGJINGBUZHICHI437"));
                     return;

@@ -5,6 +5,7 @@ public class ShenGeJueXingVO : TableVO
     public string[] GoodIdStrs;
     public long JinBi;
     public long LingLi;
+    public string WeaponGoods;
 
     public override void CopyFrom(XElement xml)
     {
@@ -13,5 +14,6 @@ public class ShenGeJueXingVO : TableVO
         GoodIdStrs = string.IsNullOrEmpty(goodIdStrs) ? new string[0] : goodIdStrs.Split('|');
         JinBi = xml.GetAttributeLong("JinBi", JinBi);
         LingLi = xml.GetAttributeLong("LingLi", LingLi);
+        xml.ParseStr("WeaponGoods", ref WeaponGoods);
     }
 }

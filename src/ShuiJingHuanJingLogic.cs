@@ -1,3 +1,4 @@
+using AldaRix.GameEngine;
 using System.Collections.Generic;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;

@@ -16,6 +16,13 @@ public class TaskVO : TableVO
     public int TargetNPC1;
     public string TargetPos1;
     public int TargetType1;
+    public int TargetNum1;
+    public string PropsName2;
+    public int TargetMapCode2;
+    public int TargetNPC2;
+    public string TargetPos2;
+    public int TargetType2;
+    public int TargetNum2;
     public int TaskClass;
     public int Teleports;
     public string Title;
@@ -39,6 +46,13 @@ public class TaskVO : TableVO
         xml.ParseInt("TargetNPC1", ref TargetNPC1);
         xml.ParseStr("TargetPos1", ref TargetPos1);
         xml.ParseInt("TargetType1", ref TargetType1);
+        xml.ParseInt("TargetNum1", ref TargetNum1);
+        xml.ParseStr("PropsName2", ref PropsName2);
+        xml.ParseInt("TargetMapCode2", ref TargetMapCode2);
+        xml.ParseInt("TargetNPC2", ref TargetNPC2);
+        xml.ParseStr("TargetPos2", ref TargetPos2);
+        xml.ParseInt("TargetType2", ref TargetType2);
+        xml.ParseInt("TargetNum2", ref TargetNum2);
         xml.ParseInt("TaskClass", ref TaskClass);
         xml.ParseInt("Teleports", ref Teleports);
         xml.ParseStr("Title", ref Title);

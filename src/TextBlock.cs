@@ -75,6 +75,25 @@ public class TextBlock : MonoBehaviour
         get { return Label != null ? Label.height : 0; }
     }
 
+    private int m_nLineHeight = 0;
+
+    /// <summary>
+    /// 行高: above 0 the lines stand that far apart (the label's line spacing is set from it);
+    /// 0 keeps the label's own spacing.
+    /// </summary>
+    public int LineHeight
+    {
+        get { return m_nLineHeight; }
+        set
+        {
+            m_nLineHeight = value;
+            if (value > 0 && Label != null)
+            {
+                Label.spacingY = value - Label.fontSize;
+            }
+        }
+    }
+
     /// <summary>
     /// 字间距 (x between letters, y between lines), on the label.
     /// </summary>

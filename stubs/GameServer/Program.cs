@@ -64,14 +64,21 @@ namespace GameServer
             World world = new World(tables, zoneID, zoneName ?? ("Zone " + zoneID), IPAddress.Loopback.ToString(), loginPort);
 
             ServerListService web = new ServerListService(world, webPort);
-            web.Start();
-
-            TcpService login = new TcpService(world, loginPort, "login");
-            login.Start();
-            if (gamePort != loginPort)
+            try
             {
-                TcpService game = new TcpService(world, gamePort, "game");
-                game.Start();
+                web.Start();
+                TcpService login = new TcpService(world, loginPort, "login");
+                login.Start();
+                if (gamePort != loginPort)
+                {
+                    TcpService game = new TcpService(world, gamePort, "game");
+                    game.Start();
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("GameServer: cannot listen: " + ex.Message);
+                return 1;
             }
             Console.WriteLine("GameServer: server list http://{0}:{1}/  login {0}:{2}  game {0}:{3}", IPAddress.Loopback, webPort, loginPort, gamePort);
 

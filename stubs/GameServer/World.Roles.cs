@@ -377,6 +377,7 @@ namespace GameServer
             }
             conn.Role = role;
             role.Conn = conn;
+            role.JustEntered = true;
             role.Data.LoginNum++;
             Console.WriteLine("GameServer: role {0} {1} enters the game on map {2}", role.RoleID, role.Data.RoleName, role.Data.MapCode);
             conn.SendProto(86, role.Data);
@@ -396,7 +397,12 @@ namespace GameServer
             }
             conn.SendFields(96, role.RoleID);
             EnterMap(role);
-            OnRoleOnline(role);
+            if (role.JustEntered)
+            {
+                // 登录后第一次进地图(换地图后的PLAY_GAME不算)
+                role.JustEntered = false;
+                OnRoleOnline(role);
+            }
         }
 
         private void DeviceType(ClientConnection conn, Request req)

@@ -28,6 +28,34 @@ namespace GameServer
         {
             On(179, TeamCommand);
             On(623, CopyTeamCommand);
+            // LISTCOPYTEAMS: "RoleID:场景:是否登记", 回复CopySearchTeamData(自己的队伍和所有没满的队伍)
+            On(621, ListTeams);
+        }
+
+        private void ListTeams(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            CopySearchTeamData data = new CopySearchTeamData();
+            data.TargetType = req.Int(1);
+            data.TeamDataList = new List<CopyTeamData>();
+            Team mine = TeamOf(role);
+            foreach (Team t in _Teams.Values)
+            {
+                CopyTeamData d = TeamData(t);
+                if (t == mine)
+                {
+                    data.MyTeamData = d;
+                }
+                else if (t.Members.Count < MaxTeamMembers)
+                {
+                    data.TeamDataList.Add(d);
+                }
+            }
+            conn.SendProto(621, data);
         }
 
         private Team TeamOf(RoleState role)
@@ -263,6 +291,20 @@ namespace GameServer
         /// </summary>
         private void SendTeam(Team team)
         {
+            CopyTeamData data = TeamData(team);
+            foreach (int id in team.Members)
+            {
+                RoleState r = GetRole(id);
+                if (null != r && r.Online)
+                {
+                    r.Conn.SendProto(623, data);
+                    SendTeamID(r);
+                }
+            }
+        }
+
+        private CopyTeamData TeamData(Team team)
+        {
             CopyTeamData data = new CopyTeamData();
             data.TeamID = team.TeamID;
             data.LeaderRoleID = team.LeaderRoleID;
@@ -290,15 +332,7 @@ namespace GameServer
                 m.ServerId = ZoneID;
                 data.TeamRoles.Add(m);
             }
-            foreach (int id in team.Members)
-            {
-                RoleState r = GetRole(id);
-                if (null != r && r.Online)
-                {
-                    r.Conn.SendProto(623, data);
-                    SendTeamID(r);
-                }
-            }
+            return data;
         }
     }
 }

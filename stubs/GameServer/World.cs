@@ -35,6 +35,10 @@ namespace GameServer
         /// PLAY_GAME之后在地图上(换地图时离开, 加载完再进入)
         /// </summary>
         public bool InMap = false;
+        /// <summary>
+        /// INIT_GAME之后还没有PLAY_GAME
+        /// </summary>
+        public bool JustEntered = false;
         public ClientConnection Conn = null;
         /// <summary>
         /// 仓库中的物品(Site为-1000)

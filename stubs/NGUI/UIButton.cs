@@ -13,6 +13,10 @@ public class UIButton : MonoBehaviour
     public string hoverSprite;
     public string pressedSprite;
     public string disabledSprite;
+    public Color disabledColor = Color.grey;
+
+    private Color m_DefaultColor;
+    private bool m_DefaultColorSet;
 
     private string m_NormalSprite;
     private bool m_NormalSet;
@@ -78,7 +82,27 @@ public class UIButton : MonoBehaviour
                 enabled = value;
             }
             SetSprite(value ? normal : disabledSprite);
+            SetColor(value);
         }
+    }
+
+    /// <summary>
+    /// Tints the target widget with disabledColor while the button is disabled.
+    /// </summary>
+    private void SetColor(bool on)
+    {
+        GameObject go = tweenTarget != null ? tweenTarget : gameObject;
+        UIWidget[] widgets = go.GetComponents<UIWidget>();
+        if (widgets.Length == 0)
+        {
+            return;
+        }
+        if (!m_DefaultColorSet)
+        {
+            m_DefaultColor = widgets[0].color;
+            m_DefaultColorSet = true;
+        }
+        widgets[0].color = on ? m_DefaultColor : disabledColor;
     }
 
     private void SetSprite(string sp)

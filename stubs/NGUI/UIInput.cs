@@ -10,6 +10,8 @@ public class UIInput : MonoBehaviour
 
     public static UIInput current;
 
+    private static UIInput s_Selection;
+
     public UILabel label;
     public int characterLimit;
     public OnValidateLineCount onValidateLineCount;
@@ -42,6 +44,25 @@ public class UIInput : MonoBehaviour
             m_Value = v;
             UpdateLabel();
             ExecuteOnChange();
+        }
+    }
+
+    /// <summary>
+    /// Whether the field has the keyboard focus (typed text goes to the selected field).
+    /// </summary>
+    public bool isSelected
+    {
+        get { return s_Selection == this; }
+        set
+        {
+            if (value)
+            {
+                s_Selection = this;
+            }
+            else if (s_Selection == this)
+            {
+                s_Selection = null;
+            }
         }
     }
 

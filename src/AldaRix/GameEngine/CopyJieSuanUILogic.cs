@@ -253,5 +253,26 @@ namespace AldaRix.GameEngine
                 cb(2);
             }
         }
-    }
+    
+
+        /// <summary>
+        /// 个人首领 (组队祭坛) 通关结算: 胜利, 离开按钮回到原地图
+        /// </summary>
+        public void ShowJieSuanPanelType13(FuBenTongGuanDataForTeam data)
+        {
+            JieSuanData d = new JieSuanData();
+            d.IsWin = data != null;
+            d.CenterBtnName = TMLocalization.Get("STR_LIKAI86");
+            d.OneBtnCallBack = (s) =>
+            {
+                GameInstance.Game.SpriteRunNPCScript(1000000, 10);
+            };
+            ShowJieSuan(d, 13);
+        }
+
+        public void ShowJieSuanPanelType14(JieSuanData data)
+        {
+            ShowJieSuan(data, 14);
+        }
+}
 }

@@ -11,6 +11,6 @@ namespace Server.Data
         public int RetCode;
 
         [ProtoMember(2)]
-        public int AppliedBHList;
+        public List<int> AppliedBHList;
     }
 }

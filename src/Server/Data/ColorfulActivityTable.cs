@@ -11,13 +11,13 @@ namespace Server.Data
         public int ButtonType;
 
         [ProtoMember(2)]
-        public int StartTime;
+        public DateTime StartTime;
 
         [ProtoMember(3)]
-        public int EndTime;
+        public DateTime EndTime;
 
         [ProtoMember(4)]
-        public List<int> JiHuoIDs;
+        public Dictionary<int, int> JiHuoIDs;
 
         [ProtoMember(5)]
         public int LimitType;

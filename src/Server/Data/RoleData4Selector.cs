@@ -17,7 +17,7 @@ namespace Server.Data
         public int RoleSex;
 
         [ProtoMember(4)]
-        public int GoodsDataList;
+        public List<GoodsData> GoodsDataList;
 
         [ProtoMember(5)]
         public WingData MyWingData;
@@ -29,13 +29,13 @@ namespace Server.Data
         public ShieldData MyShieldData;
 
         [ProtoMember(8)]
-        public int RoleEquipDataDic;
+        public Dictionary<int, RoleEquipData> RoleEquipDataDic;
 
         [ProtoMember(9)]
         public int HunQiSuit;
 
         [ProtoMember(10)]
-        public int surfaceList;
+        public List<SurfaceData> surfaceList;
 
         [ProtoMember(11)]
         public int CombatForce;
@@ -44,7 +44,7 @@ namespace Server.Data
         public int ZoneID;
 
         [ProtoMember(13)]
-        public int mohunData;
+        public int? mohunData;
 
         [ProtoMember(14)]
         public int PKPoint;

@@ -47,7 +47,7 @@ namespace AldaRix.GameEngine.Scene
             string[] magicTimesArray;
             magicTimesArray = magicTime.Split(',');
             if (magicTimesArray.Length <= 0) { return -1; }
-            AldaRix.GameEngine.Server.Data.SkillData skillData = AldaRix.GameEngine.Server.Data.SkillManager.GetSkillDataByID(magicCode);
+            Server.Data.SkillData skillData = SkillManager.GetSkillDataByID(magicCode);
             // MagicTime holds one comma-separated duration per skill level. SkillLevel is 1-based,
             // so it is shifted to a 0-based index, and an unknown skill uses the first entry.
             int level = null != skillData ? skillData.SkillLevel - 1 : 0;

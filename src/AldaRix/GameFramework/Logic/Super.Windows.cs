@@ -271,10 +271,7 @@ namespace AldaRix.GameFramework.Logic
             {
                 return;
             }
-            if (null != ChatUILogic.Instance)
-            {
-                ChatUILogic.Instance.AddSystemChatMessage(item.TextMsg, ENUM_ChatChannel.System);
-            }
+            ChatUILogic.AddSystemChatMessage(item.TextMsg, ENUM_ChatChannel.System);
         }
 
         /// <summary>

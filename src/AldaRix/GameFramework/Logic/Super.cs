@@ -5,6 +5,7 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
+using Server.Data;
 using UnityEngine;
 
 namespace AldaRix.GameFramework.Logic
@@ -255,6 +256,10 @@ namespace AldaRix.GameFramework.Logic
         public static void OnGameServerLoginSuccess()
         {
             ConnectToGameServerFailed = false;
+            // 选中的区(LoginGame写入启动参数serverip, gameport)就是要连的游戏服务器
+            Global.CurrentListData = new LineData();
+            Global.CurrentListData.GameServerIP = GetXapParamByName("serverip", string.Empty);
+            Global.CurrentListData.GameServerPort = Global.SafeConvertToInt32(GetXapParamByName("gameport", "0"));
             ShowRoleManager(MainWindowRoot);
         }
 

@@ -1,0 +1,10 @@
+namespace AldaRix.GameEngine.Logic
+{
+    /// <summary>
+    /// 特殊地图
+    /// </summary>
+    public enum ESpecialMapID
+    {
+        DiYuZhongJie,
+    }
+}

@@ -1,0 +1,10 @@
+namespace AldaRix.GameEngine.Logic
+{
+    /// <summary>
+    /// 可被禁用的功能 (Global.IsForbidFun)
+    /// </summary>
+    public enum ForbidFunID
+    {
+        Fashion,
+    }
+}

@@ -5,4 +5,5 @@ public static class ActivityType
 {
     public const int Type_WaiGuanQiangHua = 0;
     public const int Type_WaiGuanUpTip = 1;
+    public const int ShengWang = 2;
 }

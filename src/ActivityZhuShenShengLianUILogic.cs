@@ -320,12 +320,12 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
     protected override void OnUILoadFinish(bool bSuccess)
     {
         // 爬塔数据
-        currentClimbingTowerData = Server.Data.ClimbingTowerDataManager.GetClimbingTowerDataByType((int)CurrentTowerType);
+        currentClimbingTowerData = ClimbingTowerDataManager.GetClimbingTowerDataByType((int)CurrentTowerType);
         // boss数据
         m_ActivityAllVo = GetVoData(CurrentActivityTeamType);
 
         // 爬塔配置数据
-        currentClimbingTowerVO = Server.Data.ClimbingTowerDataManager.GetClimbingTowerVOByType((int)CurrentTowerType);
+        currentClimbingTowerVO = ClimbingTowerDataManager.GetClimbingTowerVOByType((int)CurrentTowerType);
 
         List<object> listData = new List<object>(10);
         // 添加空白modal
@@ -450,7 +450,7 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
                 return;
             }
 
-            int goodCount = Server.Data.GoodsManager.GetTotalGoodsCountByID(listData[0].GoodsID);
+            int goodCount = GoodsManager.GetTotalGoodsCountByID(listData[0].GoodsID);
             string str = "[FFFFFF]";
             if (goodCount < listData[0].GCount)
                 str = "[F94F4F]";
@@ -703,7 +703,7 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
                 return;
             }
 
-            int goodCount = Server.Data.GoodsManager.GetTotalGoodsCountByID(listGoodData[0].GoodsID);
+            int goodCount = GoodsManager.GetTotalGoodsCountByID(listGoodData[0].GoodsID);
             if (goodCount < listGoodData[0].GCount) {
                 // The shortfall in items is priced at SweepCostFenZuan each. Example: needing 5
                 // while holding 2 at 20 each costs 60.

@@ -11,7 +11,6 @@ using UnityEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 
-using Cmd = Server.CodeGen.ProtoCommand.HegemonyDef;
 using Network = AldaRix.GameEngine.Network;
 
 

@@ -621,7 +621,7 @@ public partial class ChatUILogic : TMUIBase
     {
         if (state)
         {
-            this.SetMusicAndAudio();
+            SetMusicAndAudio();
             SetSpeakeringState(true);
             
             Speakeringtimer = MaxAudioLength;
@@ -654,7 +654,7 @@ public partial class ChatUILogic : TMUIBase
 
     void StopRecord(GameObject obj)
     {
-        this.ResetMusicAndAudio();
+        ResetMusicAndAudio();
         HideSpeakeringState();
         isStartTimer = false;
         if (isSend)

@@ -170,7 +170,7 @@ public partial class ChatUILogic : TMUIBase
                 GameInstance.Game.SpriteAddFriend(roleID, roleName, 0);
                 break;
             case 7:
-                GUIUtility.systemCopyBuffer = roleName;
+                QMQJJava.SetClipBoardData(roleName);
                 Super.HintMainText(TMLocalization.Get("STR_YICHENGGONGJIANGJIAOSE5948"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
                 break;
             case 8:

@@ -160,7 +160,7 @@ public class CreateRoleUILogic : TMUIBase
     private void OnRandomBtnClick(GameObject go)
     {
         Super.ShowNetWaiting(null, false);
-        GameInstance.Game.SendData(string.Format("{0}:{1}", Sex, (int)m_Occupation), CMD_RANDOM_NAME);
+        GameInstance.Game.SendData(string.Format("{0}:{1}", GameInstance.Game.CurrentSession.UserID, Sex), CMD_RANDOM_NAME);
     }
 
     public void SetRandomPreName(string name)
@@ -182,7 +182,7 @@ public class CreateRoleUILogic : TMUIBase
             return;
         }
         Super.ShowNetWaiting(null, false);
-        GameInstance.Game.SendData(GameInstance.Game.CurrentSession.UserID, CMD_CREATE_ROLE_PRECHECK);
+        GameInstance.Game.SendData(string.Format("{0}:{1}", GameInstance.Game.CurrentSession.UserID, InputName), CMD_CREATE_ROLE_PRECHECK);
     }
 
     /// <summary>
@@ -224,12 +224,15 @@ public class CreateRoleUILogic : TMUIBase
         SendCreateRole(fields[0].Trim(), fields[2]);
     }
 
+    /// <summary>
+    /// 创建角色 (84): "UserID:性别:职业:名字:区号"
+    /// </summary>
     private void SendCreateRole(string roleName, string crcName)
     {
         Session session = GameInstance.Game.CurrentSession;
         PlatSDKMgr._lastCreateRole = roleName;
         Super.ShowNetWaiting(null, false);
-        string cmd = TMTools.GetStringWithSplitStr(":", session.UserID, session.UserName, Sex, (int)m_Occupation, roleName, Global.Data.GameServerID, crcName);
+        string cmd = TMTools.GetStringWithSplitStr(":", session.UserID, Sex, (int)m_Occupation, roleName, LoginLogic.GetZoneID());
         GameInstance.Game.SendData(cmd, CMD_CREATE_ROLE);
     }
 

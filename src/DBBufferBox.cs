@@ -87,32 +87,94 @@ public class DBBufferBox : MonoBehaviour
         {
             return;
         }
-        GameObject parent = grid != null ? grid.gameObject : gameObject;
         List<BuffData> buffs = Global.Data.roleData.BuffDataList;
         for (int i = 0; i < buffs.Count; i++)
         {
-            BuffInfoVO buffInfo = BuffInfoVO.GetBuffInfoVO(buffs[i]);
-            if (buffInfo == null)
-            {
-                continue;
-            }
-            GStillIcon icon = U3DUtils.NEW<GStillIcon>("Buff/DBBufferBoxItem");
-            if (icon == null)
-            {
-                continue;
-            }
-            icon.ShowText = true;
-            icon.ShowCDMask = false;
-            icon.BodyURL = PathUtils.GetSkillBuffIconString(buffInfo.BuffIcon);
-            icon.IconType = GStillIcon.GSillIconType.Buff;
-            icon.Tag = buffs[i];
-            icon.TipType = 5;
-            U3DUtils.AddChild(parent, icon.gameObject, true, false);
-            m_Items.Add(icon);
+            CreateIcon(buffs[i]);
         }
         if (grid != null)
         {
             grid.repositionNow = true;
         }
+    }
+
+    /// <summary>
+    /// 新加了一个 Buff
+    /// </summary>
+    public void AddIcon(BuffData buff)
+    {
+        if (buff == null)
+        {
+            return;
+        }
+        RemoveBuff(buff.BuffID);
+        CreateIcon(buff);
+        if (grid != null)
+        {
+            grid.repositionNow = true;
+        }
+    }
+
+    /// <summary>
+    /// Buff 的数据变了 (时间延长等)
+    /// </summary>
+    public void RefreshData(BuffData buff)
+    {
+        if (buff == null)
+        {
+            return;
+        }
+        for (int i = 0; i < m_Items.Count; i++)
+        {
+            BuffData old = m_Items[i] != null ? m_Items[i].Tag as BuffData : null;
+            if (old != null && old.BuffID == buff.BuffID)
+            {
+                m_Items[i].Tag = buff;
+                return;
+            }
+        }
+        AddIcon(buff);
+    }
+
+    /// <summary>
+    /// Buff buffID 消失了
+    /// </summary>
+    public void RemoveBuff(int buffID)
+    {
+        for (int i = m_Items.Count - 1; i >= 0; i--)
+        {
+            BuffData old = m_Items[i] != null ? m_Items[i].Tag as BuffData : null;
+            if (old != null && old.BuffID == buffID)
+            {
+                Object.Destroy(m_Items[i].gameObject);
+                m_Items.RemoveAt(i);
+            }
+        }
+        if (grid != null)
+        {
+            grid.repositionNow = true;
+        }
+    }
+
+    private void CreateIcon(BuffData buff)
+    {
+        BuffInfoVO buffInfo = BuffInfoVO.GetBuffInfoVO(buff);
+        if (buffInfo == null || buffInfo.BuffIcon == -1)
+        {
+            return;
+        }
+        GStillIcon icon = U3DUtils.NEW<GStillIcon>("Buff/DBBufferBoxItem");
+        if (icon == null)
+        {
+            return;
+        }
+        icon.ShowText = true;
+        icon.ShowCDMask = false;
+        icon.BodyURL = PathUtils.GetSkillBuffIconString(buffInfo.BuffIcon);
+        icon.IconType = GStillIcon.GSillIconType.Buff;
+        icon.Tag = buff;
+        icon.TipType = 5;
+        U3DUtils.AddChild(grid != null ? grid.gameObject : gameObject, icon.gameObject, true, false);
+        m_Items.Add(icon);
     }
 }

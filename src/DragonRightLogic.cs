@@ -60,11 +60,11 @@ public class DragonRightLogic : TMUIBase
     public bool m_IsDouble;
     public int m_CurIndex;
     public int m_SpanType;
-    public QiFuOneTimeType m_ChouType;
+    public NewDragonUILogic.QiFuOneTimeType m_ChouType;
     public int m_DragRet;
     public List<GoodsData> m_AwardDatas = new List<GoodsData>();
 
-    public void RefreshUI(int baoType, bool isDouble, int curIndex, int spanType, QiFuOneTimeType chouType, int dragRet, List<GoodsData> awardDatas)
+    public void RefreshUI(int baoType, bool isDouble, int curIndex, int spanType, NewDragonUILogic.QiFuOneTimeType chouType, int dragRet, List<GoodsData> awardDatas)
     {
         m_BaoType = baoType;
         m_IsDouble = isDouble;

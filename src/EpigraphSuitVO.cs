@@ -5,12 +5,20 @@ public class EpigraphSuitVO : TableVO
 {
     public string SuitName;
     public int SuitId;
+    public int NeedNum;
+    public int PropType;
+    public int PropID;
+    public double PropValue;
 
     public override void CopyFrom(XElement xml)
     {
         base.CopyFrom(xml);
         xml.ParseInt("SuitId", ref SuitId);
         xml.ParseStr("SuitName", ref SuitName);
+        xml.ParseInt("NeedNum", ref NeedNum);
+        xml.ParseInt("PropType", ref PropType);
+        xml.ParseInt("PropID", ref PropID);
+        PropValue = xml.GetAttributeDouble("PropValue", PropValue);
 
         SuitName = TMLocalization.Get(SuitName);
     }

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;

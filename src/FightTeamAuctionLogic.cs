@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Network;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;

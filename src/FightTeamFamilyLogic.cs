@@ -573,7 +573,7 @@ public class FightTeamFamilyLogic : TMUIBase
 					num = 2;
 				}
 			}
-			component.SetHongBaoState(num, data.RedPackets[i].SendPacketTime);
+			component.SetHongBaoState(num, DateTime.Parse(data.RedPackets[i].SendPacketTime).Ticks / 10000L);
 			// The lambda captures this iteration's component, so each row's button reports its own
 			// packet id and not the last one in the loop.
 			component.Btn_Get.MouseLeftButtonUp = delegate

@@ -7,6 +7,7 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
+using AldaRix.JavaPlugins;
 
 public class FlowerUILogic : TMUIBase
 {

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,17 @@ public class FriendsUI_FriendsLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 好友申请按钮上的红点: 有待处理的申请时显示
+    /// </summary>
+    public void RefreshFriendRequestRedPoint()
+    {
+        GameObject redPoint = GetGameObject("RequestRedPoint");
+        if (redPoint != null)
+        {
+            redPoint.SetActive(Global.Data.FriendApplyList != null && Global.Data.FriendApplyList.Count > 0);
+        }
     }
 }

@@ -50,4 +50,14 @@ public class FuLiGiftChongZhiLogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 服务器的充值活动数据 (各字段原样)
+    /// </summary>
+    public string[] m_Fields;
+
+    public void ReSetUIByCommd(string[] fields, bool isInit)
+    {
+        m_Fields = fields;
+    }
 }

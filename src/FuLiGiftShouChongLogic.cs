@@ -50,4 +50,20 @@ public class FuLiGiftShouChongLogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 首充活动数据和首充奖励状态 (服务器字段原样)
+    /// </summary>
+    public string[] m_Fields;
+    public string[] m_FirstFields;
+
+    public void ReSetUIByCommd(string[] fields, bool isInit)
+    {
+        m_Fields = fields;
+    }
+
+    public void ReSetFistUIByCommd(string[] fields)
+    {
+        m_FirstFields = fields;
+    }
 }

@@ -50,4 +50,20 @@ public class FuLiGiftTeHuiLogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 领取请求已发出, 等待服务器回复时不能再点
+    /// </summary>
+    public bool isLock = false;
+
+    /// <summary>
+    /// 充值返利数据 (服务器字段原样)
+    /// </summary>
+    public string[] m_FanLiFields;
+
+    public void InitChongzhiFanliData(string[] fields)
+    {
+        m_FanLiFields = fields;
+        isLock = false;
+    }
 }

@@ -50,4 +50,16 @@ public class FuLiGiftTouZiLogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 投资总额和已领取奖励的位标记
+    /// </summary>
+    public int m_TotalInvestNum;
+    public int m_AwardBitMask;
+
+    public void OnGetAwardInfo(int totalInvestNum, int awardBitMask)
+    {
+        m_TotalInvestNum = totalInvestNum;
+        m_AwardBitMask = awardBitMask;
+    }
 }

@@ -1,3 +1,4 @@
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,23 @@ public class FuLiGiftXiaoFeiLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 消费活动数据 (服务器字段)
+    /// </summary>
+    public string m_Data = string.Empty;
+
+    public void RefreshData(string data)
+    {
+        m_Data = data ?? string.Empty;
+    }
+
+    /// <summary>
+    /// 领取成功
+    /// </summary>
+    public void LingQuChengGong()
+    {
+        Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
     }
 }

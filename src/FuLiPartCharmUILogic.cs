@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,12 @@ public class FuLiPartCharmUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    public MsgMActivityRsp m_ActivityData;
+
+    public void RefreshItem(MsgMActivityRsp data)
+    {
+        m_ActivityData = data;
     }
 }

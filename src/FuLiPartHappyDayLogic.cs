@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,15 @@ public class FuLiPartHappyDayLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 欢乐日兑换配置
+    /// </summary>
+    public ClientConfigExchange m_Config;
+
+    public void InitItemList(ClientConfigExchange config)
+    {
+        m_Config = config;
     }
 }

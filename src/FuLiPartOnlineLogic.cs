@@ -1,3 +1,5 @@
+using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,32 @@ public class FuLiPartOnlineLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 今日在线抽奖已抽到的步数
+    /// </summary>
+    public int m_ChouJiangStep;
+
+    /// <summary>
+    /// 最近一次抽到的结果 (服务器字段原样)
+    /// </summary>
+    public string[] m_LastResult;
+
+    /// <summary>
+    /// 按每日在线奖励的步数重算抽奖次数
+    /// </summary>
+    public void GetMeiRiZaiXianChouJiangNum()
+    {
+        m_ChouJiangStep = Global.Data.MyHuoDongData != null ? Global.Data.MyHuoDongData.EveryDayOnLineAwardStep : 0;
+    }
+
+    /// <summary>
+    /// 在线抽奖的结果
+    /// </summary>
+    public void MeiZiZaiXianChouJiangWuPin(MUSocketConnectEventArgs e)
+    {
+        m_LastResult = e.fields;
+        GetMeiRiZaiXianChouJiangNum();
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,30 @@ public class FuLiPartTravelLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 战力礼包各任务已领取的数量 (任务ID, 数量)
+    /// </summary>
+    public Dictionary<int, int> m_GainStates = new Dictionary<int, int>();
+
+    /// <summary>
+    /// 服务器上的物品兑换数据
+    /// </summary>
+    public int m_ServerGood;
+
+    public void UpdateZhanLiGiftGainStates(Dictionary<int, int> states)
+    {
+        m_GainStates = states ?? new Dictionary<int, int>();
+    }
+
+    public void UpdateZhanLiGiftGainState(int taskID, int num)
+    {
+        m_GainStates[taskID] = num;
+    }
+
+    public void RefreshServerGood(int? serverGood)
+    {
+        m_ServerGood = serverGood ?? 0;
     }
 }

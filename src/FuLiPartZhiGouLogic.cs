@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,31 @@ public class FuLiPartZhiGouLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 每日直购是否开放 (收到的礼包列表不为空)
+    /// </summary>
+    public static bool IsZhiGouOpen = true;
+
+    /// <summary>
+    /// 今日的直购礼包
+    /// </summary>
+    public DailyZhiGouGiftInfoList m_GiftList;
+
+    /// <summary>
+    /// 有免费礼包可领
+    /// </summary>
+    public bool m_IsGiftFree;
+
+    public void NotifyGiftList(DailyZhiGouGiftInfoList list)
+    {
+        m_GiftList = list;
+        IsZhiGouOpen = list != null;
+    }
+
+    public void NotifyGiftFree(bool isFree)
+    {
+        m_IsGiftFree = isFree;
     }
 }

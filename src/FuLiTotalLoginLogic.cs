@@ -50,4 +50,9 @@ public class FuLiTotalLoginLogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 累计登录活动已结束
+    /// </summary>
+    public static bool IsActivityEnd = false;
 }

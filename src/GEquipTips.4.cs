@@ -91,7 +91,7 @@ public partial class GEquipTips : MonoBehaviour
 				{
                     propValue += string.Format("{0}|{1}",
                         "[8DACC8]" + MingWenLogic.GetPropertyName(Convert.ToInt32(PropertyValue[i])) + "[-]",
-                        "[ffffff]" + "+" + this.SetMingWenPropTxt(Convert.ToInt32(PropertyValue[i]), double.Parse(ShuXingsValue[i])));
+                        "[ffffff]" + "+" + SetMingWenPropTxt(Convert.ToInt32(PropertyValue[i]), double.Parse(ShuXingsValue[i])));
                     
                     // A line break goes between entries but not after the last one. totalcount
                     // always equals i here.

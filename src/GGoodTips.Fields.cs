@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
@@ -29,6 +30,7 @@ public partial class GGoodTips : MonoBehaviour
     public TextBlock txtInfoFashion1;
     public TextBlock txtInfoFashion2;
     public TextBlock FootIntroTxtNum;
+    public TextBlock[] ConstTexts;
     public UILabel txtNum_1;
     public UISprite txtNum_Bak;
     public UILabel txtSalePrice_1;
@@ -85,6 +87,12 @@ public partial class GGoodTips : MonoBehaviour
     public GameObject DaoJiShi;
     public TMUIModulePanel.UIPanelaItem[] m_allChildUIPanel;
 
+    /// <summary>
+    /// 为true时 GetGoodsIcon 取到的图标记在 ManagerIcons 里
+    /// </summary>
+    public bool ManagerGoodsIcon = true;
+    public List<GoodsIcon> ManagerIcons = new List<GoodsIcon>();
+
     #endregion
 
     #region 回调
@@ -107,7 +115,7 @@ public partial class GGoodTips : MonoBehaviour
     public GoodsData _goodsData;
     private GoodsOwnerTypes _goodsOwner;
     private int goodsID;
-    private int LastGoodsID = -1;
+    private static int LastGoodsID = -1;
     private int goodsNum;
 
     // 拆分的数量

@@ -108,7 +108,7 @@ public partial class GGoodTips : MonoBehaviour {
     /// block below runs only while ShiyongIcon is still enabled. The text, menus and property panel
     /// are filled next, and one delayed refresh is started last.
     /// </summary>
-    public void RenderTips(GoodsOwnerTypes goodsOwner, Server.Data.GoodsData goodsData, bool selfBagOnly, string priceInfo = null, int maxBuyNum = 0, IGoodTipSender icon = null, bool IsBangDing = false)
+    public void RenderTips(GoodsOwnerTypes goodsOwner, Server.Data.GoodsData goodsData, bool selfBagOnly = true, string priceInfo = null, int maxBuyNum = 0, IGoodTipSender icon = null, bool IsBangDing = false)
     {
         _goodsOwner = goodsOwner;
         // Resets the limited-time state, because the same tip object is reused for each item it

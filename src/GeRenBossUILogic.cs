@@ -1,3 +1,4 @@
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,13 @@ public class GeRenBossUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 购买挑战次数成功
+    /// </summary>
+    public void BuyBack()
+    {
+        Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
     }
 }

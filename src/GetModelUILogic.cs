@@ -6,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class GetModelUILogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static GetModelUILogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +37,7 @@ public class GetModelUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_GETMODEL_PATH);
         OpenForm();
     }
@@ -49,5 +55,11 @@ public class GetModelUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
     }
 }

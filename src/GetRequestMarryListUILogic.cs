@@ -1,3 +1,5 @@
+using Server.Data;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,15 @@ public class GetRequestMarryListUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 向自己求婚的玩家
+    /// </summary>
+    public List<MarryApplyPlayerData> m_RequestDatas = new List<MarryApplyPlayerData>();
+
+    public void SetSearchRequestDatas(List<MarryApplyPlayerData> datas)
+    {
+        m_RequestDatas = datas ?? new List<MarryApplyPlayerData>();
     }
 }

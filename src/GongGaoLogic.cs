@@ -50,4 +50,9 @@ public class GongGaoLogic : TMUIBase
     {
         Close();
     }
+
+    /// <summary>
+    /// 公告的类型 (登录前 / 游戏中)
+    /// </summary>
+    public int type = 0;
 }

@@ -66,5 +66,7 @@ public enum GongNengIDs
     DayChange,
     FriendSystem,
     Team,
-    Ornament
+    Ornament,
+    ZhuanZhi,
+    DailyCharge
 }

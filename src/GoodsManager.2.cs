@@ -315,7 +315,7 @@ public partial class GoodsManager
     /// <param name="goodsID"></param>
     /// <param name="errHint"></param>
     /// <returns></returns>
-    public static bool CanUseGoodsAttr(int goodsID, bool errHint, GoodVO gVO = null)
+    public static bool CanUseGoodsAttr(int goodsID, bool errHint = false, GoodVO gVO = null)
     {
         GoodVO gvo = gVO;
         if (gvo == null)
@@ -784,7 +784,7 @@ public partial class GoodsManager
     /// <summary>
     /// 获取模拟穿戴的装备
     /// </summary>
-    public static GoodsData GetFakeEquipGoodsData(int goodsID, int forge_Level, int bagIndex = 0)
+    public static GoodsData GetFakeEquipGoodsData(int goodsID, int forge_Level = 0, int bagIndex = 0)
     {
         GoodsData goodsData = GetDummyGoodsData(goodsID);
         if (goodsData == null)

@@ -573,7 +573,7 @@ public partial class GoodsManager
     {
         if (outEffectEquip != null && outEffectEquip.Count > 0)
         {
-            Super.HintMainText(GarbeDex.Get("STR_SHUXINGDIANBUZUZHUANG2158"), 0, MainHintLogic.HintIconType.Goods);
+            Super.HintMainText(TMLocalization.Get("STR_SHUXINGDIANBUZUZHUANG2158"), 0, MainHintLogic.HintIconType.Goods);
         }
     }
 
@@ -711,7 +711,7 @@ public partial class GoodsManager
             }
             else
             {
-                Super.HintMainText(GarbeDex.Get("STR_DANGQIANBEIBAOYIMAN2159"), 0, MainHintLogic.HintIconType.Goods);
+                Super.HintMainText(TMLocalization.Get("STR_DANGQIANBEIBAOYIMAN2159"), 0, MainHintLogic.HintIconType.Goods);
             }
         }
         else

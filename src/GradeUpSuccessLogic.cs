@@ -1,3 +1,5 @@
+using AldaRix.GameEngine.Logic;
+using AldaRix.Common;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,35 @@ public class GradeUpSuccessLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 标题、各项提升 (序号, 数据) 和显示方式
+    /// </summary>
+    public string m_Title = string.Empty;
+    public DictionaryView<int, GradeUpData> m_Datas;
+    public int m_ShowType;
+    public string m_HintTxt = string.Empty;
+
+    public void ShowData(string title, DictionaryView<int, GradeUpData> datas, int showType = 0)
+    {
+        m_Title = title ?? string.Empty;
+        m_Datas = datas;
+        m_ShowType = showType;
+        UILabel titleLabel = GetLabel("TitleLabel");
+        if (titleLabel != null)
+        {
+            titleLabel.text = m_Title;
+        }
+    }
+
+    public void SetHintTxt(string text)
+    {
+        m_HintTxt = text ?? string.Empty;
+        UILabel hintLabel = GetLabel("HintLabel");
+        if (hintLabel != null)
+        {
+            hintLabel.text = m_HintTxt;
+        }
     }
 }

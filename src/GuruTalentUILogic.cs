@@ -50,4 +50,9 @@ public class GuruTalentUILogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 用钻石清除天赋点的确认已勾选 (本次登录内不再询问)
+    /// </summary>
+    public static bool IsZuanShiClear = false;
 }

@@ -1,3 +1,6 @@
+using Server.Data;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +52,43 @@ public class HeChengEpigraphLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 放入的铭文
+    /// </summary>
+    public GoodsData m_CurGoods;
+
+    /// <summary>
+    /// 打开铭文合成, 放入 goods
+    /// </summary>
+    public static void OpenHeChengEquip(GoodsData goods)
+    {
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_HeCheng_Epigraph, true, false, true, true);
+        HeChengEpigraphLogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_HeCheng_Epigraph) as HeChengEpigraphLogic;
+        if (logic != null)
+        {
+            logic.m_CurGoods = goods;
+        }
+    }
+
+    /// <summary>
+    /// 清空放入的铭文
+    /// </summary>
+    public void Reset()
+    {
+        m_CurGoods = null;
+    }
+
+    /// <summary>
+    /// 合成结果: 成功时放入新的铭文 newDbID
+    /// </summary>
+    public void HandJinJie(bool success, long newDbID)
+    {
+        if (!success)
+        {
+            return;
+        }
+        m_CurGoods = GoodsManager.GetGoodsDataByDbID(newDbID);
     }
 }

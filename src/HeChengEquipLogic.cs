@@ -1,3 +1,6 @@
+using Server.Data;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +52,40 @@ public class HeChengEquipLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 放入的装备
+    /// </summary>
+    public GoodsData m_CurGoods;
+
+    /// <summary>
+    /// 打开装备合成, 放入 goods
+    /// </summary>
+    public static void OpenHeChengEquip(GoodsData goods)
+    {
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_HeCheng_Equip, true, false, true, true);
+        HeChengEquipLogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_HeCheng_Equip) as HeChengEquipLogic;
+        if (logic != null)
+        {
+            logic.m_CurGoods = goods;
+        }
+    }
+
+    public void Reset()
+    {
+        m_CurGoods = null;
+    }
+
+    /// <summary>
+    /// 合成结果: 成功时放入新的装备 newDbID
+    /// </summary>
+    public void HandJinJie(bool success, long newDbID)
+    {
+        if (!success)
+        {
+            return;
+        }
+        m_CurGoods = GoodsManager.GetGoodsDataByDbID(newDbID);
     }
 }

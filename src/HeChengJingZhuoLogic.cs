@@ -1,3 +1,4 @@
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,17 @@ public class HeChengJingZhuoLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    public void RefreshData(int result)
+    {
+        if (result >= 0)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
+        }
+        else
+        {
+            Super.HintMainText(TMLocalization.Get("STR_CAOZUOSHIBAI") + result);
+        }
     }
 }

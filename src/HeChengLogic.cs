@@ -1,3 +1,5 @@
+using AldaRix.GameFramework.Logic;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,49 @@ public class HeChengLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 合成的种类 (元素饰品 / 装备 / 道具)
+    /// </summary>
+    public enum RongHeLogic
+    {
+        RongHe_YUANSU,
+        RongHe_ZHUANGBEI,
+        RongHe_DAOJU,
+    }
+
+    /// <summary>
+    /// 各种类当前是否有可合成的 (合成界面计算后记下, 入口红点读取)
+    /// </summary>
+    private static Dictionary<RongHeLogic, bool> m_CanHeCheng = new Dictionary<RongHeLogic, bool>();
+
+    public static bool CheckCanHeCheng(RongHeLogic type)
+    {
+        bool can;
+        return m_CanHeCheng.TryGetValue(type, out can) && can;
+    }
+
+    /// <summary>
+    /// 记下种类 type 是否有可合成的
+    /// </summary>
+    public static void SetCanHeCheng(RongHeLogic type, bool can)
+    {
+        m_CanHeCheng[type] = can;
+    }
+
+    /// <summary>
+    /// 合成结果: 成功 (>= 0) 提示成功, 否则提示失败
+    /// </summary>
+    public void RefreshData(int result)
+    {
+        if (result >= 0)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
+        }
+        else
+        {
+            Super.HintMainText(TMLocalization.Get("STR_CAOZUOSHIBAI") + result);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,21 @@ public class HeFuHuoDongStoreUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 合服商店的购买结果和限购信息
+    /// </summary>
+    public ColorfulGiftBGRes m_BuyResult;
+    public ColorfulGiftShopLimitRes m_LimitInfo;
+
+    public void BuySuccessRefresh(ColorfulGiftBGRes res)
+    {
+        m_BuyResult = res;
+    }
+
+    public void ReturnGetItemInfo(ColorfulGiftShopLimitRes res)
+    {
+        m_LimitInfo = res;
     }
 }

@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,18 @@ public class HeFuRecordUpChargeUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    public ResHFActivityData m_ActivityData;
+    public ResHFActivityAwardData m_AwardData;
+
+    public void RefreshActivityInfo(ResHFActivityData data)
+    {
+        m_ActivityData = data;
+    }
+
+    public void RefreshAwardResult(ResHFActivityAwardData data)
+    {
+        m_AwardData = data;
     }
 }

@@ -67,7 +67,7 @@ public class HeFuRecordUpManager : IDisposable
     {
         // Requests are sent only while Data.PlayGame is true. Otherwise the call is silently
         // dropped and no reply will arrive.
-        if (!Data.PlayGame)
+        if (!Global.Data.PlayGame)
         {
             return;
         }
@@ -150,7 +150,7 @@ public class HeFuRecordUpManager : IDisposable
     }
     public void CMD_SPR_MERGESERVER_AWARD_UpMsg(HeFuHuoDongType eActivityType, int nValue)
     {
-        if (!Data.PlayGame)
+        if (!Global.Data.PlayGame)
         {
             return;
         }
@@ -232,7 +232,7 @@ public class HeFuRecordUpManager : IDisposable
     /// </summary>
     public void CMD_SPR_MERGESERVER_OPENTIME_UpMsg(HeFuHuoDongType eActivityType)
     {
-        if (!Data.PlayGame)
+        if (!Global.Data.PlayGame)
         {
             return;
         }

@@ -50,4 +50,36 @@ public class HolyShieldUILogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 圣盾等级和经验
+    /// </summary>
+    public int m_Level;
+    public int m_Exp;
+
+    /// <summary>
+    /// 自动升级中
+    /// </summary>
+    public bool m_IsAuto;
+
+    /// <summary>
+    /// 等待服务器回复时锁住按钮
+    /// </summary>
+    public bool m_IsLock;
+
+    public void RefreshUI(int level, int exp)
+    {
+        m_Level = level;
+        m_Exp = exp;
+    }
+
+    public void SetIsAuto(bool isAuto)
+    {
+        m_IsAuto = isAuto;
+    }
+
+    public void SetLock(bool isLock)
+    {
+        m_IsLock = isLock;
+    }
 }

@@ -1,3 +1,5 @@
+using Server.Data;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,37 @@ public class HuanYingSiYuanInfoLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public BattleStates m_State;
+    public int m_StateParam;
+    public HYSYCopyBattleInfo m_BattleInfo;
+    public HYSYSelfBattleInfo m_SelfInfo;
+
+    public void SceneInit(BattleStates state, int param)
+    {
+        m_State = state;
+        m_StateParam = param;
+    }
+
+    public void SetData(HYSYCopyBattleInfo info)
+    {
+        m_BattleInfo = info;
+    }
+
+    public void SetSelfData(HYSYSelfBattleInfo info)
+    {
+        m_SelfInfo = info;
+    }
+
+    /// <summary>
+    /// 信息面板 (点任务栏时收起)
+    /// </summary>
+    public void SetInfoPanelVisible(bool visible)
+    {
+        if (aTmUIPanel != null)
+        {
+            aTmUIPanel.gameObject.SetActive(visible);
+        }
     }
 }

@@ -50,4 +50,28 @@ public class HunQiLogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 魂器的等级、星级、经验和阶
+    /// </summary>
+    public int m_Level;
+    public int m_Star;
+    public int m_Exp;
+    public int m_Stage;
+
+    public void RefreshRoleHunQi(int level, int star, int exp, int stage)
+    {
+        m_Level = level;
+        m_Star = star;
+        m_Exp = exp;
+        m_Stage = stage;
+    }
+
+    /// <summary>
+    /// 魂器升级的结果
+    /// </summary>
+    public void HunQiUpCallBack(int level, int star, int exp, int stage)
+    {
+        RefreshRoleHunQi(level, star, exp, stage);
+    }
 }

@@ -1,3 +1,6 @@
+using AldaRix.GameEngine.Logic;
+using Server.Data;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +52,52 @@ public class JingJiChangLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 上一场挑战后名次的变化, 以及是否提示名次上升
+    /// </summary>
+    public static int RankingChange = 0;
+    public static bool ChangeHint = false;
+
+    public JingJiDetailData m_DetailData;
+    public JingJiTimesData m_TimesData;
+    public List<JingJiChallengeInfoData> m_ChallengeList = new List<JingJiChallengeInfoData>();
+    public RoleData4Selector m_ShowRole;
+
+    public void ReceiveJingJiDetailData(JingJiDetailData data)
+    {
+        m_DetailData = data;
+    }
+
+    public void RefreshData(JingJiTimesData data)
+    {
+        m_TimesData = data;
+    }
+
+    /// <summary>
+    /// 挑战记录 (战报的新旧标记)
+    /// </summary>
+    public void refreshFlag(List<JingJiChallengeInfoData> list)
+    {
+        m_ChallengeList = list ?? new List<JingJiChallengeInfoData>();
+    }
+
+    public void ShowItemModels(RoleData4Selector data)
+    {
+        m_ShowRole = data;
+    }
+
+    /// <summary>
+    /// 挑战胜利的动效
+    /// </summary>
+    public void ShowWinEffect()
+    {
+        GameObject effect = GetGameObject("WinEffect");
+        if (effect != null)
+        {
+            effect.SetActive(false);
+            effect.SetActive(true);
+        }
     }
 }

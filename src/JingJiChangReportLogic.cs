@@ -1,3 +1,6 @@
+using AldaRix.GameEngine.Logic;
+using Server.Data;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +52,18 @@ public class JingJiChangReportLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public JingJiDetailData m_MyInfo;
+    public List<JingJiChallengeInfoData> m_Reports = new List<JingJiChallengeInfoData>();
+
+    public void DisplayMyInfo(JingJiDetailData data)
+    {
+        m_MyInfo = data;
+    }
+
+    public void DisplayMyReport(List<JingJiChallengeInfoData> list)
+    {
+        m_Reports = list ?? new List<JingJiChallengeInfoData>();
     }
 }

@@ -1,3 +1,5 @@
+using Server.Data;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -6,6 +8,11 @@ using UnityEngine;
 /// </summary>
 public class JingYingBossUILogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static JingYingBossUILogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +39,7 @@ public class JingYingBossUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_JINGYINGBOSS_PATH);
         OpenForm();
     }
@@ -49,5 +57,21 @@ public class JingYingBossUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 精英首领 (首领ID, 数据)
+    /// </summary>
+    public Dictionary<int, BossData> m_BossDict = new Dictionary<int, BossData>();
+
+    public void NotifyResult(Dictionary<int, BossData> bossDict, bool isWorldBoss)
+    {
+        m_BossDict = bossDict ?? new Dictionary<int, BossData>();
     }
 }

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,31 @@ public class JoystickLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 摇杆可用
+    /// </summary>
+    public static bool IsJoyStickEnabled = true;
+
+    /// <summary>
+    /// 打开或关闭摇杆
+    /// </summary>
+    public static void SetJoyStickState(bool enable)
+    {
+        IsJoyStickEnabled = enable;
+        JoystickLogic ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_Joystick) as JoystickLogic;
+        if (ui == null)
+        {
+            return;
+        }
+        if (enable && !ui.isOpen())
+        {
+            ui.Open();
+        }
+        if (ui.aTmUIPanel != null)
+        {
+            ui.aTmUIPanel.gameObject.SetActive(enable);
+        }
     }
 }

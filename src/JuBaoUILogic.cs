@@ -1,3 +1,4 @@
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,34 @@ public class JuBaoUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 举报的场合 (JuBaoWinType) 和被举报的角色
+    /// </summary>
+    public int m_WinType;
+    public int m_RoleID;
+
+    public void InitWinType(int winType, int roleID)
+    {
+        m_WinType = winType;
+        m_RoleID = roleID;
+    }
+
+    /// <summary>
+    /// 举报成功
+    /// </summary>
+    public void Success()
+    {
+        Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
+        Close();
+    }
+
+    /// <summary>
+    /// 举报冷却中, 还要 seconds 秒
+    /// </summary>
+    public void Cooling(int seconds)
+    {
+        Super.HintMainText(UIHelper.FormatSecs(seconds));
     }
 }

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,35 @@ public class LeadToScoreUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 引导去提升的原因
+    /// </summary>
+    public enum LeadToScoreType
+    {
+        ActiveMountSkin,
+        TouXianLV,
+    }
+
+    public LeadToScoreType m_Type;
+    public int m_Param;
+
+    /// <summary>
+    /// 显示提升引导 (激活坐骑皮肤 / 转职后去练级)
+    /// </summary>
+    public static void CheckAndShowLeadUI(LeadToScoreType type, int param = 0)
+    {
+        LeadToScoreUILogic ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LeadToScore) as LeadToScoreUILogic;
+        if (ui == null)
+        {
+            return;
+        }
+        ui.m_Type = type;
+        ui.m_Param = param;
+        if (!ui.isOpen())
+        {
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_LeadToScore, true, false, true, true);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -6,6 +7,11 @@ using UnityEngine;
 /// </summary>
 public class LevelPTLogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static LevelPTLogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +38,7 @@ public class LevelPTLogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_LEVELPT_PATH);
         OpenForm();
     }
@@ -49,5 +56,33 @@ public class LevelPTLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 本层还要杀的怪物 (怪物ID, 数量)
+    /// </summary>
+    public Dictionary<int, int> m_MonsterList = new Dictionary<int, int>();
+
+    public void SetMonsterList(Dictionary<int, int> monsters)
+    {
+        m_MonsterList = monsters ?? new Dictionary<int, int>();
+    }
+
+    /// <summary>
+    /// 怪物 monsterID 被杀: 要杀的数量减一
+    /// </summary>
+    public void OnMonsterDead(int monsterID)
+    {
+        int count;
+        if (m_MonsterList.TryGetValue(monsterID, out count) && count > 0)
+        {
+            m_MonsterList[monsterID] = count - 1;
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using AldaRix.Common;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,6 +15,11 @@ using Server.Data;
 /// </summary>
 public partial class MainUILogic : TMUIBase
 {
+    /// <summary>
+    /// 地图名提示显示的秒数
+    /// </summary>
+    private const float MapNameTipSecs = 3f;
+
     private const string MainUIPath = "UI/GUI_MainUI/GUI_MainUI";
 
     // 排行按钮背景的宽度
@@ -156,7 +162,7 @@ public partial class MainUILogic : TMUIBase
     private int ShenQiSkillID = -1;
 
     private List<int> schemeIds = new List<int>();
-    private string MuTiShiGoodsIDs = null;
+    private static string MuTiShiGoodsIDs = null;
     private float m_RankTimeDelta = 0;
     private float m_continueKillDetla = 0;
     private JoinItemType m_CurJoinType;
@@ -227,7 +233,7 @@ public partial class MainUILogic : TMUIBase
 
     public override E_UIWindow_Level UIWindowLevel()
     {
-        return E_UIWindow_Level.E_UIWindow_Level_Main;
+        return E_UIWindow_Level.E_UIWindow_Level_MainUI;
     }
 
     public override void Open()
@@ -444,25 +450,44 @@ public partial class MainUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 技能栏上某个技能的图标
+    /// 刷新技能栏: resetData 时按 SkillManager 的技能组重新放置(第i个技能组在第i个图标), 否则只刷新连击后的当前技能和冷却
     /// </summary>
-    public void RefreshSkillIcon(int skillID)
+    public void RefreshSkillIcon(bool resetData)
     {
         if (null == SkillIcons)
         {
             return;
         }
+        ListView<SkillIconData> datas = null;
+        SkillManager.SkillIconDatas.TryGetValue(Global.Data.RoleID, out datas);
         for (int i = 0; i < SkillIcons.Length; i++)
         {
-            if (null != SkillIcons[i] && null != SkillIcons[i].Data && SkillIcons[i].Data.FirstSkillID == skillID)
+            GSkillIcon icon = SkillIcons[i];
+            if (null == icon)
             {
-                SkillIcons[i].RefreshIcon();
+                continue;
+            }
+            if (resetData)
+            {
+                icon.Data = (null != datas && i < datas.Count) ? datas[i] : null;
+            }
+            int skillID = null != icon.Data ? icon.Data.CurSkillID : -1;
+            icon.TagCode = skillID;
+            icon.BodyURL = skillID > 0 ? PathUtils.GetSkillIconString(ConfigVO<MagicInfoVO>.Instance.GetData(skillID)) : string.Empty;
+            long coolDownTicks = skillID > 0 ? SkillManager.GetSkillCoolDownTicks(skillID) : 0;
+            if (coolDownTicks > 0)
+            {
+                icon.MyStart(coolDownTicks, false);
+            }
+            else
+            {
+                icon.StopCoolDown();
             }
         }
     }
 
     /// <summary>
-    /// 新学了技能: 放进技能栏
+    /// 新学了技能: 重建技能组并重新放置技能栏
     /// </summary>
     public void AddLearnedSkill(int skillID)
     {
@@ -470,26 +495,16 @@ public partial class MainUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 技能栏按快捷键重新放置
+    /// 技能栏按当前职业的技能重新放置
     /// </summary>
     public void ResetSkillBar()
     {
-        if (null == SkillIcons)
-        {
-            return;
-        }
-        QuickKeyItem[] keys = Super.GData.MainQuickKeyItems;
-        for (int i = 0; i < SkillIcons.Length && i < keys.Length; i++)
-        {
-            if (null != SkillIcons[i] && null != keys[i])
-            {
-                SkillIcons[i].SetSkill(keys[i].ID);
-            }
-        }
+        SkillManager.ResetSkillData();
+        RefreshSkillIcon(true);
     }
 
     /// <summary>
-    /// 技能进入冷却
+    /// 技能进入冷却(toDrawTicks 为0时结束冷却)
     /// </summary>
     public void SetSkillCoolDown(int skillID, long toDrawTicks)
     {
@@ -499,9 +514,18 @@ public partial class MainUILogic : TMUIBase
         }
         for (int i = 0; i < SkillIcons.Length; i++)
         {
-            if (null != SkillIcons[i] && null != SkillIcons[i].Data && SkillIcons[i].Data.FirstSkillID == skillID)
+            GSkillIcon icon = SkillIcons[i];
+            if (null == icon || null == icon.Data || (icon.Data.FirstSkillID != skillID && icon.TagCode != skillID))
             {
-                SkillIcons[i].SetCoolDown(toDrawTicks);
+                continue;
+            }
+            if (toDrawTicks > 0)
+            {
+                icon.MyStart(toDrawTicks, false);
+            }
+            else
+            {
+                icon.StopCoolDown();
             }
         }
     }
@@ -567,13 +591,13 @@ public partial class MainUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 从中心启动(游戏中心)的图标
+    /// 从游戏中心启动的特权图标: 服务器回复了腾讯特权(ShareManager.Tencent_Privilege)时显示
     /// </summary>
     public void UpdateLunchFromCenterState()
     {
         if (null != m_LunchFromCenterBtn)
         {
-            m_LunchFromCenterBtn.gameObject.SetActive(PlatSDKMgr.IsLaunchFromCenter());
+            m_LunchFromCenterBtn.gameObject.SetActive(ShareManager.Tencent_Privilege);
         }
     }
 
@@ -608,6 +632,27 @@ public partial class MainUILogic : TMUIBase
         m_AreaMapTipLb.text = text;
         m_AreaMapTipLb.gameObject.SetActive(true);
         aTmUIPanel.StartCoroutine(HideAreaMapTip(time));
+    }
+
+    /// <summary>
+    /// 进入地图时提示地图名: 小地图上的名字马上换, delay 秒后在区域提示里显示 MapNameTipSecs 秒;
+    /// 副本地图(isFuBenMap)只换小地图上的名字
+    /// </summary>
+    public void ShowMapTip(float delay, bool isFuBenMap, int mapCode)
+    {
+        string name = SettingMapVOLogic.GetMapNameByCodeEx(mapCode);
+        SetMiniMapName(name);
+        if (isFuBenMap || null == m_AreaMapTipLb)
+        {
+            return;
+        }
+        aTmUIPanel.StartCoroutine(ShowMapTipLater(name, delay));
+    }
+
+    private IEnumerator ShowMapTipLater(string name, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        ShowAreaMapTip(name, MapNameTipSecs);
     }
 
     private IEnumerator HideAreaMapTip(float time)
@@ -715,13 +760,13 @@ public partial class MainUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 收到红包: 显示红包图标
+    /// 收到红包(红包ID): 排队等着打开的红包里有就显示红包图标
     /// </summary>
-    public void RecieveRedBag(string openid)
+    public void RecieveRedBag(long redBagID)
     {
         if (null != m_RedBagBtn)
         {
-            m_RedBagBtn.gameObject.SetActive(!string.IsNullOrEmpty(openid));
+            m_RedBagBtn.gameObject.SetActive(redBagID > 0 || RedBagUILogic.QueueRedBag.Count > 0);
         }
     }
 
@@ -747,7 +792,7 @@ public partial class MainUILogic : TMUIBase
             return;
         }
         SkillIconPressed = icon;
-        PlayZone.GetInstance().scene.ExternalSkillAttack(icon.Data.FirstSkillID, false, false);
+        PlayZone.GetInstance().scene.ExternalSkillAttack(icon.Data.CurSkillID, false, false);
     }
 
     /// <summary>
@@ -811,13 +856,17 @@ public partial class MainUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 邀请提示的倒计时
+    /// 每秒检查活动预告: 过了截止时间或不在开放时段里就去掉
     /// </summary>
-    private void UpdateTime(YaoQingLogic yaoQing)
+    private void UpdateTime(PreActivity pa)
     {
-        if (null != yaoQing)
+        if (null == pa || !RefreshSpecialActivity(pa))
         {
-            yaoQing.RefreshUI();
+            return;
+        }
+        if (!pa.CanShow())
+        {
+            DestoryActivityTips(pa);
         }
     }
 

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -6,6 +7,11 @@ using UnityEngine;
 /// </summary>
 public class MeiLanBookUILogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static MeiLanBookUILogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +38,7 @@ public class MeiLanBookUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_MEILANBOOK_PATH);
         OpenForm();
     }
@@ -49,5 +56,34 @@ public class MeiLanBookUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 当前的符文和幸运值
+    /// </summary>
+    public int m_FuWenID;
+    public int m_LuckyValue;
+
+    /// <summary>
+    /// 换了一页符文: 重新读角色的符文和幸运值
+    /// </summary>
+    public void InitBook()
+    {
+        m_FuWenID = Global.Data.roleData.MeiLanFuWenId;
+        m_LuckyValue = Global.Data.roleData.MeiLanLuckyValue;
+    }
+
+    /// <summary>
+    /// 幸运值变化
+    /// </summary>
+    public void ProccessFuWenLuckyValue()
+    {
+        m_LuckyValue = Global.Data.roleData.MeiLanLuckyValue;
     }
 }

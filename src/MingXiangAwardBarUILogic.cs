@@ -6,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class MingXiangAwardBarUILogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static MingXiangAwardBarUILogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +37,7 @@ public class MingXiangAwardBarUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_MINGXIANGAWARDBAR_PATH);
         OpenForm();
     }
@@ -49,5 +55,22 @@ public class MingXiangAwardBarUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 离开场景时关闭冥想收益条
+    /// </summary>
+    public static void CloseMingXiang()
+    {
+        if (Instance != null && Instance.isOpen())
+        {
+            Instance.Close();
+        }
     }
 }

@@ -9,7 +9,6 @@ using Server.Data;
 using UnityEngine;
 using AldaRix.Common;
 using Vectrosity;
-using Server.Tools.Pandora; using PL = PandoraLogger.PlayerLog; 
 using UIEngine = AldaRix.UIEngine;
 
 public class NewBuffManager

@@ -5,6 +5,7 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
+using AldaRix.JavaPlugins;
 
 public class PlatformAccountVerify
 {

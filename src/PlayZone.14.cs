@@ -9,7 +9,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using GameMessage = Server.Tools.MessageBox.Message;
 using AldaRix.GameEngine;
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart

@@ -59,7 +59,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
         if (Global.Data.RoleID == vv.RoleId)
         {
-            role = this.GetInstance().scene.Leader;
+            role = GetInstance().scene.Leader;
 
             // The mount equipment window reloads its model only when the decoration id actually
             // changed, and only while that window is open.

@@ -496,7 +496,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             // rank the holy tower king
             RankHolyTowerUIlgic mRankHolyTowerUIlgic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_Rank_HolyTower) as RankHolyTowerUIlgic;
-            if (mRankHolyTowerUIlgic != null && mRankHolyTowerUIlgic.isOpen() && topRoleList != null && topRoleList.PaiHangType == (int)ModelManager.E_TopList_Menu.HolyTowerRank)
+            if (mRankHolyTowerUIlgic != null && mRankHolyTowerUIlgic.isOpen() && topRoleList != null && topRoleList.PaiHangType == (int)ITopListUI.RankType.ZhanShenTa)
             {
                 ITopListUI.instance.NotifyPaiHangData(topRoleList);
             }

@@ -58,7 +58,7 @@ public partial class PlayZone : BasePlayZone , ISystemHelpPart
         }
     }
 
-    public override void LoadScene(int mapCode, int leaderX, int leaderY, double direction, bool newLifeDeco) {
+    public override void LoadScene(int mapCode, int leaderX, int leaderY, double direction, bool newLifeDeco = false) {
         int dreamWorldStartTime = U3DUtils.GetTimer();
         base.LoadScene(mapCode, leaderX, leaderY, direction, newLifeDeco);
         // The radar map is loaded only after the base scene load for the new map.

@@ -310,7 +310,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         }
     }
     
-    public void ReLoadGame(int nType)
+    public void ReLoadGame(int nType = 0)
     {
         WGPlatformUnity.LaunchfromGamecenter = false;
 

@@ -45,7 +45,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     // chain at the end.
     if (state >= 0)
     {
-      Server.Data.GoodsData dataByDbId1 = AldaRix.GameEngine.Logic.GoodsManager.GetGoodsDataByDbID(objectData.ID);
+      Server.Data.GoodsData dataByDbId1 = GoodsManager.GetGoodsDataByDbID(objectData.ID);
       if (dataByDbId1 != null)
       {
         int newHint = objectData.NewHint;
@@ -72,7 +72,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             // itself, the instance just taken out of the bag.
             Server.Data.GoodsData goodsData1 = dataByDbId1.Clone();
             AldaRix.GameEngine.Logic.Global.AddPortableGoodsData(goodsData1);
-            AldaRix.GameEngine.Logic.GoodsManager.RemoveGoodsData(dataByDbId1);
+            GoodsManager.RemoveGoodsData(dataByDbId1);
             CangKuUILogic.AddGoods(dataByDbId1);
           }
           else if (dataByDbId1.Site == 8000)
@@ -103,7 +103,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             goodsData1.ChangeLifeLevForEquip = dataByDbId1.ChangeLifeLevForEquip;
             goodsData1.InsureCount = dataByDbId1.InsureCount;
             AldaRix.GameEngine.Logic.Global.AddBaoShiBaoGuoData(goodsData1);
-            AldaRix.GameEngine.Logic.GoodsManager.RemoveGoodsData(dataByDbId1);
+            GoodsManager.RemoveGoodsData(dataByDbId1);
           }
           else if (dataByDbId1.Site == 5000)
           {
@@ -138,7 +138,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             // GCount is zeroed on the bag instance before removal. The copy added above keeps the
             // count.
             dataByDbId1.GCount = 0;
-            AldaRix.GameEngine.Logic.GoodsManager.RemoveGoodsData(dataByDbId1);
+            GoodsManager.RemoveGoodsData(dataByDbId1);
           }
           else if (dataByDbId1.Site == 6000)
           {
@@ -236,7 +236,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
               AldaRix.GameEngine.Logic.Global.Data.JingLingGoodsDataList = new List<Server.Data.GoodsData>();
             if (AldaRix.GameEngine.Logic.Global.Data.JingLingGoodsDataList != null)
               AldaRix.GameEngine.Logic.Global.Data.JingLingGoodsDataList.Add(goodsData1);
-            AldaRix.GameEngine.Logic.GoodsManager.RemoveGoodsData(dataByDbId1);
+            GoodsManager.RemoveGoodsData(dataByDbId1);
             // AutoEquipPet receives the bag instance, not the copy kept in JingLingGoodsDataList.
             PetDataController.AutoEquipPet(dataByDbId1);
             ActivityTipManager.PetCaoWeiTip();
@@ -246,7 +246,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             // Site 10000 items leave the bag list and live only in the ornament bag list. The
             // not-in-bag branch below looks them up there by ID.
             ShiPinManager.AddToOrnamentBagList(dataByDbId1);
-            AldaRix.GameEngine.Logic.GoodsManager.RemoveGoodsData(dataByDbId1);
+            GoodsManager.RemoveGoodsData(dataByDbId1);
           }
           // The JingLing window is told to remove the item for every positive-count reply,
           // whatever the site.
@@ -263,7 +263,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
           // below for tips, the modType switch and the backpack window, with the Site and GoodsID
           // it had before.
           dataByDbId1.GCount = 0;
-          AldaRix.GameEngine.Logic.GoodsManager.RemoveGoodsData(dataByDbId1);
+          GoodsManager.RemoveGoodsData(dataByDbId1);
         }
         int modType = objectData.ModType;
         GoodVO goodVO1 = ConfigVO<GoodVO>.Instance.GetData(dataByDbId1.GoodsID);
@@ -320,8 +320,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
               if (flag1)
                 commonBackInstance1.RemoveBackpackGoods(dataByDbId1);
             }
-            AldaRix.GameEngine.Logic.GoodsManager.EquipIsOutEffect();
-            AldaRix.GameEngine.Logic.GoodsManager.EquipIsAwakenEffect();
+            GoodsManager.EquipIsOutEffect();
+            GoodsManager.EquipIsAwakenEffect();
             GoodVO goodVO2 = ConfigVO<GoodVO>.Instance.GetData(dataByDbId1.GoodsID);
             // For Using == 1 in categories 0–33 other than 7–10, the item is registered in
             // RoleUsingGoodsDataList. The indexer adds or overwrites by Id, so a repeated reply
@@ -342,13 +342,13 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 }
               }
             }
-            else if (modType == 4 && AldaRix.GameEngine.Logic.GoodsManager.IsFashion(goodVO2) && FashionBaseUILogic.FashionBaseInstance != null)
+            else if (modType == 4 && GoodsManager.IsFashion(goodVO2) && FashionBaseUILogic.FashionBaseInstance != null)
               FashionBaseUILogic.FashionBaseInstance.SURFACE_OVERTIME_Respond(dataByDbId1.Id, false);
             break;
           case 1:
             // ServerChangeCode is only called for goods that have a 3D resource name.
             if (!string.IsNullOrEmpty(GoodVOLogic.GetGoods3DResNameByID(dataByDbId1.GoodsID)))
-              this.scene.ServerChangeCode((Dictionary<string, ResStruct>) null);
+              this.scene.ServerChangeCode(null);
             // The indexer adds or overwrites by Id, so a repeat of this reply is harmless.
             AldaRix.GameFramework.Logic.Super.GData.RoleUsingGoodsDataList[dataByDbId1.Id] = dataByDbId1;
             NewBackpackUILogic instance2 = NewBackpackUILogic.Instance;
@@ -360,16 +360,16 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
               commonBackInstance3.RefreshGoodsUsing();
               commonBackInstance3.RemoveBackpackGoods(dataByDbId1);
             }
-            AldaRix.GameEngine.Logic.GoodsManager.EquipIsOutEffect();
-            AldaRix.GameEngine.Logic.GoodsManager.EquipIsAwakenEffect();
+            GoodsManager.EquipIsOutEffect();
+            GoodsManager.EquipIsAwakenEffect();
             this.PlaySoundForChuanXieGood(dataByDbId1);
             break;
           case 2:
             if (!string.IsNullOrEmpty(GoodVOLogic.GetGoods3DResNameByID(dataByDbId1.GoodsID)))
-              this.scene.ServerChangeCode((Dictionary<string, ResStruct>) null);
+              this.scene.ServerChangeCode(null);
             if (AldaRix.GameFramework.Logic.Super.GData.RoleUsingGoodsDataList.ContainsKey(dataByDbId1.Id))
               AldaRix.GameFramework.Logic.Super.GData.RoleUsingGoodsDataList.Remove(dataByDbId1.Id);
-            AldaRix.GameEngine.Logic.GoodsManager.AutoEat(dataByDbId1);
+            GoodsManager.AutoEat(dataByDbId1);
             NewBackpackUILogic instance3 = NewBackpackUILogic.Instance;
             if (instance3 != null && instance3.isOpen())
             {
@@ -377,11 +377,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
               instance3.LoadRoleEquip(true);
             }
             this.PlaySoundForChuanXieGood(dataByDbId1);
-            AldaRix.GameEngine.Logic.GoodsManager.EquipIsOutEffect();
-            AldaRix.GameEngine.Logic.GoodsManager.EquipIsAwakenEffect();
+            GoodsManager.EquipIsOutEffect();
+            GoodsManager.EquipIsAwakenEffect();
             // EquipIsAwakenEffect runs twice on this path. Only the second result sets
             // curShowAwakenEquipTime: 0 when it returns false, -1 when it returns true.
-            bool flag2 = AldaRix.GameEngine.Logic.GoodsManager.EquipIsAwakenEffect();
+            bool flag2 = GoodsManager.EquipIsAwakenEffect();
             if (!flag2)
               MainUILogic.curShowAwakenEquipTime = 0.0f;
             else
@@ -406,7 +406,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
           if (objectData.Site == 0)
           {
             AldaRix.GameEngine.Logic.ShiPinManager.RemoveFromOrnamentBagList(data1);
-            AldaRix.GameEngine.Logic.GoodsManager.AddGoodsData(data1);
+            GoodsManager.AddGoodsData(data1);
           }
           // Clearing data1 here sends control into the else chain below, so the same ID is still
           // looked up in the JinDan, JingLing, JingLing prepare, XiuXing, BaoShi, equipPet and
@@ -430,7 +430,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             if (data1.Site == 0)
             {
               flag1 = true;
-              AldaRix.GameEngine.Logic.GoodsManager.AddGoodsData(data1, binding);
+              GoodsManager.AddGoodsData(data1, binding);
               AldaRix.GameEngine.Logic.Global.RemovePortableGoodsData(data1);
               CangKuUILogic.RemoveGoods(data1);
             }
@@ -448,7 +448,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             if (modType == 3)
             {
               if (binding)
-                AldaRix.GameEngine.Logic.GoodsManager.AutoEat(data1);
+                GoodsManager.AutoEat(data1);
               CommonBackPackUILogic commonBackInstance = CommonBackPackUILogic.CommonBackInstance;
               if (commonBackInstance != null)
                 commonBackInstance.AddBackpackGoods(data1);
@@ -471,7 +471,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
               if (data1.Site == 0)
               {
                 flag1 = true;
-                AldaRix.GameEngine.Logic.GoodsManager.AddGoodsData(data1);
+                GoodsManager.AddGoodsData(data1);
                 AldaRix.GameEngine.Logic.Global.RemoveJinDanGoodsData(data1);
               }
             }
@@ -482,7 +482,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
               int modType = objectData.ModType;
               if (modType == 3)
               {
-                AldaRix.GameEngine.Logic.GoodsManager.AutoEat(data1);
+                GoodsManager.AutoEat(data1);
                 CommonBackPackUILogic commonBackInstance = CommonBackPackUILogic.CommonBackInstance;
                 if (commonBackInstance != null)
                   commonBackInstance.AddBackpackGoods(data1);
@@ -493,11 +493,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 int categoriyByGoodsId = GoodVOLogic.GetCategoriyByGoodsID(data1.GoodsID);
                 if (categoriyByGoodsId >= 0 && categoriyByGoodsId <= 33)
                 {
-                  int zhanLiStat = (int) AldaRix.GameEngine.Logic.GoodsManager.SetEquipGoodsZhanLiStat((Server.Data.GoodsData) null, data1, true);
+                  int zhanLiStat = (int) GoodsManager.SetEquipGoodsZhanLiStat((Server.Data.GoodsData) null, data1, true);
                   if (zhanLiStat > 0)
                   {
                     GoodsAchieveHintLogic instanceByType = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GoodsAchieveHint) as GoodsAchieveHintLogic;
-                    bool flag2 = AldaRix.GameEngine.Logic.GoodsManager.CanUseGoods(data1.GoodsID, false, true, true, (string) null);
+                    bool flag2 = GoodsManager.CanUseGoods(data1.GoodsID, false, true, true, (string) null);
                     if (instanceByType != null && flag2 && data1.nIdentified == 1)
                     {
                       if (!instanceByType.isOpen() && (AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic == null || !AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic.isOpen()))
@@ -531,7 +531,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 if (data1.Site == 0)
                 {
                   flag1 = true;
-                  AldaRix.GameEngine.Logic.GoodsManager.AddGoodsData(data1);
+                  GoodsManager.AddGoodsData(data1);
                   AldaRix.GameEngine.Logic.Global.RemoveJingLingGoodsData(data1);
                 }
               }
@@ -563,16 +563,16 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 switch (modType)
                 {
                   case 3:
-                    AldaRix.GameEngine.Logic.GoodsManager.AutoEat(data1);
+                    GoodsManager.AutoEat(data1);
                     CommonBackPackUILogic commonBackInstance1 = CommonBackPackUILogic.CommonBackInstance;
                     if (commonBackInstance1 != null)
                       commonBackInstance1.AddBackpackGoods(data1);
                     int categoriyByGoodsId = GoodVOLogic.GetCategoriyByGoodsID(data1.GoodsID);
                     // Unlike the JinDan and ZhongShen paths, CanUseGoods is checked here before
                     // SetEquipGoodsZhanLiStat is called.
-                    if (categoriyByGoodsId >= 0 && categoriyByGoodsId <= 33 && AldaRix.GameEngine.Logic.GoodsManager.CanUseGoods(data1.GoodsID, false, true, true, (string) null))
+                    if (categoriyByGoodsId >= 0 && categoriyByGoodsId <= 33 && GoodsManager.CanUseGoods(data1.GoodsID, false, true, true, (string) null))
                     {
-                      int zhanLiStat = (int) AldaRix.GameEngine.Logic.GoodsManager.SetEquipGoodsZhanLiStat((Server.Data.GoodsData) null, data1, true);
+                      int zhanLiStat = (int) GoodsManager.SetEquipGoodsZhanLiStat((Server.Data.GoodsData) null, data1, true);
                       if (zhanLiStat > 0)
                       {
                         GoodsAchieveHintLogic instanceByType = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GoodsAchieveHint) as GoodsAchieveHintLogic;
@@ -618,7 +618,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     // binding marks a reply that needs the modType switch below: Site 0, back in
                     // the bag, or Site 5000.
                     binding = true;
-                    AldaRix.GameEngine.Logic.GoodsManager.AddGoodsData(data1);
+                    GoodsManager.AddGoodsData(data1);
                     AldaRix.GameEngine.Logic.Global.RemoveJingLingPrepareGoodsData(data1);
                   }
                   else if (data1.Site == 5000)
@@ -661,7 +661,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                   {
                     case 1:
                       if (!string.IsNullOrEmpty(GoodVOLogic.GetGoods3DResNameByID(data1.GoodsID)))
-                        this.scene.ServerChangeCode((Dictionary<string, ResStruct>) null);
+                        this.scene.ServerChangeCode(null);
                       AldaRix.GameFramework.Logic.Super.GData.RoleUsingGoodsDataList[data1.Id] = data1;
                       CommonBackPackUILogic commonBackInstance2 = CommonBackPackUILogic.CommonBackInstance;
                       if (commonBackInstance2 != null)
@@ -673,7 +673,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                       break;
                     case 2:
                       if (!string.IsNullOrEmpty(GoodVOLogic.GetGoods3DResNameByID(data1.GoodsID)))
-                        this.scene.ServerChangeCode((Dictionary<string, ResStruct>) null);
+                        this.scene.ServerChangeCode(null);
                       if (AldaRix.GameFramework.Logic.Super.GData.RoleUsingGoodsDataList.ContainsKey(data1.Id))
                       {
                         AldaRix.GameFramework.Logic.Super.GData.RoleUsingGoodsDataList.Remove(data1.Id);
@@ -681,7 +681,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                       }
                       break;
                     case 3:
-                      AldaRix.GameEngine.Logic.GoodsManager.AutoEat(data1);
+                      GoodsManager.AutoEat(data1);
                       CommonBackPackUILogic commonBackInstance3 = CommonBackPackUILogic.CommonBackInstance;
                       if (commonBackInstance3 != null)
                         commonBackInstance3.AddBackpackGoods(data1);
@@ -716,7 +716,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     if (data1.Site == 0)
                     {
                       flag1 = true;
-                      AldaRix.GameEngine.Logic.GoodsManager.AddGoodsData(data1);
+                      GoodsManager.AddGoodsData(data1);
                       // RemoveXiuXingGoodsData returns oldGoodsType, which the open XiuXing window
                       // needs to clear its icon. The removal therefore has to happen before
                       // RemoveGoodIcon.
@@ -738,7 +738,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     int modType = objectData.ModType;
                     if (modType == 3)
                     {
-                      AldaRix.GameEngine.Logic.GoodsManager.AutoEat(data1);
+                      GoodsManager.AutoEat(data1);
                       // The hint reports the whole count, because this path keeps no earlier count
                       // to compare against.
                       if (data1.GCount > 0)
@@ -764,7 +764,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                       if (data1.Site == 0)
                       {
                         flag1 = true;
-                        AldaRix.GameEngine.Logic.GoodsManager.AddGoodsData(data1);
+                        GoodsManager.AddGoodsData(data1);
                         int num = AldaRix.GameEngine.Logic.Global.RemoveBaoShiGoodsData(data1);
                       }
                     }
@@ -777,7 +777,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                       int modType = objectData.ModType;
                       if (modType == 3)
                       {
-                        AldaRix.GameEngine.Logic.GoodsManager.AutoEat(data1);
+                        GoodsManager.AutoEat(data1);
                         if (data1.GCount > 0)
                           AldaRix.GameFramework.Logic.Super.HintNewGoodsText(data1, data1.GCount, 0);
                         CommonBackPackUILogic commonBackInstance = CommonBackPackUILogic.CommonBackInstance;
@@ -801,7 +801,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         if (data1.Site == 0)
                         {
                           flag1 = true;
-                          AldaRix.GameEngine.Logic.GoodsManager.AddGoodsData(data1);
+                          GoodsManager.AddGoodsData(data1);
                           PetDataController.RemoveEquipPet(data1);
                         }
                       }
@@ -852,7 +852,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                           if (data1.Site == 0)
                           {
                             binding = true;
-                            AldaRix.GameEngine.Logic.GoodsManager.AddGoodsData(data1);
+                            GoodsManager.AddGoodsData(data1);
                             AldaRix.GameEngine.Logic.Global.RemoveZhongShenGoodsData(data1);
                           }
                         }
@@ -863,18 +863,18 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                           int modType = objectData.ModType;
                           if (modType == 3)
                           {
-                            AldaRix.GameEngine.Logic.GoodsManager.AutoEat(data1);
+                            GoodsManager.AutoEat(data1);
                             CommonBackPackUILogic commonBackInstance = CommonBackPackUILogic.CommonBackInstance;
                             if (commonBackInstance != null)
                               commonBackInstance.AddBackpackGoods(data1);
                             int categoriyByGoodsId = GoodVOLogic.GetCategoriyByGoodsID(data1.GoodsID);
                             if (categoriyByGoodsId >= 0 && categoriyByGoodsId <= 33)
                             {
-                              int zhanLiStat = (int) AldaRix.GameEngine.Logic.GoodsManager.SetEquipGoodsZhanLiStat((Server.Data.GoodsData) null, data1, true);
+                              int zhanLiStat = (int) GoodsManager.SetEquipGoodsZhanLiStat((Server.Data.GoodsData) null, data1, true);
                               if (zhanLiStat > 0)
                               {
                                 GoodsAchieveHintLogic instanceByType = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GoodsAchieveHint) as GoodsAchieveHintLogic;
-                                bool flag2 = AldaRix.GameEngine.Logic.GoodsManager.CanUseGoods(data1.GoodsID, false, true, true, (string) null);
+                                bool flag2 = GoodsManager.CanUseGoods(data1.GoodsID, false, true, true, (string) null);
                                 if (instanceByType != null && flag2 && data1.nIdentified == 1)
                                 {
                                   if (!instanceByType.isOpen() && (AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic == null || !AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic.isOpen()))
@@ -906,8 +906,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         hintQueueUiLogic.CheckBagItemChange();
       // Tip item 1601 follows IsBagFull, 20016 follows haveFruit, and 20038 follows
       // CanEquipBaoShi.
-      ActivityTipManager.SetActivityTipItemActive(1601, AldaRix.GameEngine.Logic.GoodsManager.IsBagFull());
-      ActivityTipManager.SetActivityTipItemActive(20016, AldaRix.GameEngine.Logic.GoodsManager.haveFruit());
+      ActivityTipManager.SetActivityTipItemActive(1601, GoodsManager.IsBagFull());
+      ActivityTipManager.SetActivityTipItemActive(20016, GoodsManager.haveFruit());
       ActivityTipManager.ChiBangUpTip();
       LingYuManager.DetectionLingYuRedPoint();
       ZhuLingUILogic.SetAvtivityTips();
@@ -933,7 +933,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
       // State -1000 shows its hint even when the item is not found. A found bag item still takes
       // the reply's Using, Site, Count, BagIndex and nBinding.
       AldaRix.GameEngine.Logic.GGameInfocs.AddGameInfoMessage(AldaRix.GameEngine.Logic.GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, Server.Tools.StringUtil.substitute(TMLocalization.Get("STR_BEIBAOYIMANQINGXIAN78")), 1, -1, -1, 0, 10000);
-      Server.Data.GoodsData dataByDbId1 = AldaRix.GameEngine.Logic.GoodsManager.GetGoodsDataByDbID(objectData.ID);
+      Server.Data.GoodsData dataByDbId1 = GoodsManager.GetGoodsDataByDbID(objectData.ID);
       if (dataByDbId1 == null)
         return;
       dataByDbId1.Using = objectData.IsUsing;
@@ -951,7 +951,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
       if (state == -2001)
       {
         AldaRix.GameFramework.Logic.Super.HintMainText(TMLocalization.Get("STR_CANYUTIEXUELUJING4187"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
-        Server.Data.GoodsData dataByDbId1 = AldaRix.GameEngine.Logic.GoodsManager.GetGoodsDataByDbID(objectData.ID);
+        Server.Data.GoodsData dataByDbId1 = GoodsManager.GetGoodsDataByDbID(objectData.ID);
         if (dataByDbId1 == null)
           return;
         // Using is toggled: any nonzero value becomes 0, and 0 becomes 1. No other field changes.
@@ -968,7 +968,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
       if (state == -7000)
       {
         AldaRix.GameFramework.Logic.Super.HintMainText(TMLocalization.Get("STR_WEIJIANDING4188"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
-        Server.Data.GoodsData dataByDbId1 = AldaRix.GameEngine.Logic.GoodsManager.GetGoodsDataByDbID(objectData.ID);
+        Server.Data.GoodsData dataByDbId1 = GoodsManager.GetGoodsDataByDbID(objectData.ID);
         if (dataByDbId1 == null)
           return;
         // -7000 forces Using to 0 instead of taking IsUsing from the reply, then applies the other

@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime;
 using UnityEngine;
+using static AldaRix.GameEngine.Logic.ActivityTipManager;
 
 /// <summary>
 /// 玩法区，这里处理的协议都是与玩法相关的

@@ -118,6 +118,19 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     #endregion
 
+    #region 每帧
+
+    /// <summary>
+    /// 每帧: 场景(精灵的加载和移动, 自动寻路, 挂机)和界面(返回键, 主角头像)
+    /// </summary>
+    void Update()
+    {
+        SceneUpdate();
+        onUIRenderFrame();
+    }
+
+    #endregion
+
     #region 子窗口
 
     /// <summary>
@@ -369,10 +382,6 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             RoleInfoManager.Instance.UpdateRoleLife(scene.Leader, true);
         }
-        if (null != ObjectRoleFace)
-        {
-            ObjectRoleFace.RefreshRoleData(Global.Data.roleData);
-        }
     }
 
     /// <summary>
@@ -484,7 +493,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             return;
         }
-        LeaderExperience.SetExperience(Global.Data.roleData.Level, Global.Data.roleData.Experience);
+        LeaderExperience.RefreshTime();
     }
 
     /// <summary>

@@ -64,7 +64,7 @@ partial class PlayZone
                 if (curTaskCls == 11
                     && Global.IsAutoFighting() && taskData.DoingTaskID > 1000
                     && ChapterFinishUILogic.Instance == null
-                    && Global.GetMapSceneUIClass(-1) == MapSceneUIClass.Generic)
+                    && Global.GetMapSceneUIClass(-1) == SceneUIClasses.Normal)
                 {
                     Super.ProccessAutoTaskFindRoad(taskData.DoingTaskID);
                 }

@@ -12,6 +12,7 @@ using AldaRix.GameEngine.Scene;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network.Tools;
 using AldaRix.GameEngine.Network.Protocol;
+using AldaRix.JavaPlugins;
 using Server.Tools;
 using Server.Data;
 using Msdk;

@@ -6,6 +6,7 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
+using AldaRix.JavaPlugins;
 using Server.Data;
 using Mellalia.Contract;
 using Mellalia.Xml;

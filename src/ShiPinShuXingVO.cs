@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Mellalia.Xml;
 
 public class ShiPinShuXingVO : TableVO
@@ -13,8 +14,14 @@ public class ShiPinShuXingVO : TableVO
     public int MaxLifeParam;
     public int MinAttack;
     public int MinDefense;
-    public int SpecialProperty;
-    public int SpecialPropertyPercentUpParam;
+    /// <summary>
+    /// 特殊属性：属性名（ExtProp 的名字）→ 1 级的数值，列的格式 "属性名,数值|属性名,数值"
+    /// </summary>
+    public Dictionary<string, float> SpecialProperty;
+    /// <summary>
+    /// 特殊属性每升一级的增量，格式同 SpecialProperty
+    /// </summary>
+    public Dictionary<string, float> SpecialPropertyPercentUpParam;
     public double ZhanLi;
     public double ZhanLiParameter;
 
@@ -34,8 +41,30 @@ public class ShiPinShuXingVO : TableVO
         xml.ParseInt("MaxLifeParam", ref MaxLifeParam);
         xml.ParseInt("MinAttack", ref MinAttack);
         xml.ParseInt("MinDefense", ref MinDefense);
-        xml.ParseInt("SpecialProperty", ref SpecialProperty);
-        xml.ParseInt("SpecialPropertyPercentUpParam", ref SpecialPropertyPercentUpParam);
+        SpecialProperty = ParsePropertyDict(xml.GetAttributeStr("SpecialProperty"));
+        SpecialPropertyPercentUpParam = ParsePropertyDict(xml.GetAttributeStr("SpecialPropertyPercentUpParam"));
+    }
+
+    private static Dictionary<string, float> ParsePropertyDict(string str)
+    {
+        Dictionary<string, float> dict = new Dictionary<string, float>();
+        if (string.IsNullOrEmpty(str))
+        {
+            return dict;
+        }
+
+        string[] items = str.Split('|');
+        for (int i = 0; i < items.Length; i++)
+        {
+            string[] pair = items[i].Split(',');
+            float value;
+            if (pair.Length >= 2 && float.TryParse(pair[1], out value))
+            {
+                dict[pair[0]] = value;
+            }
+        }
+
+        return dict;
     }
 
     public static ShiPinShuXingVO GetDataByID(int id)

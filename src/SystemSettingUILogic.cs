@@ -10,6 +10,7 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
+using AldaRix.JavaPlugins;
 using Msdk;
 using System.Text;
 using TMAudio;

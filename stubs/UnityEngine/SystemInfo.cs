@@ -9,6 +9,30 @@ namespace UnityEngine
 {
     public static class SystemInfo
     {
+        /// <summary>The machine's model as its firmware names it ("PC" when it cannot be read).</summary>
+        public static string deviceModel
+        {
+            get
+            {
+                try
+                {
+                    string path = "/sys/devices/virtual/dmi/id/product_name";
+                    if (System.IO.File.Exists(path))
+                    {
+                        string model = System.IO.File.ReadAllText(path).Trim();
+                        if (model.Length > 0)
+                        {
+                            return model;
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                return "PC";
+            }
+        }
+
         public static bool graphicsMultiThreaded
         {
             get { return false; }

@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -52,5 +53,102 @@ namespace AldaRix.GameEngine
         {
             Close();
         }
-    }
+    
+
+        /// <summary>
+        /// 拾取倒计时结束时的回调
+        /// </summary>
+        public delegate void OnPickTimeOver(object data);
+
+        /// <summary>
+        /// 拾取时间 (秒)
+        /// </summary>
+        private const float PICK_TIME = 10f;
+
+        /// <summary>
+        /// 副本里剩余的怪物 (普通, 精英, 首领, 总数)
+        /// </summary>
+        public int m_MonsterNum;
+        public int m_EliteNum;
+        public int m_BossNum;
+        public int m_TotalNum;
+
+        /// <summary>
+        /// 副本目标
+        /// </summary>
+        public FuBenTargetData m_TargetData;
+        public int m_TargetState;
+
+        private FuBenTongGuanDataForTeam m_PickData;
+        private OnPickTimeOver m_OnPickTimeOver;
+        private float m_PickLeftTime = 0f;
+
+        /// <summary>
+        /// 信息面板 (点任务栏时收起)
+        /// </summary>
+        public GameObject m_InfoPanel
+        {
+            get
+            {
+                GameObject go = GetGameObject("InfoPanel");
+                if (go == null && aTmUIPanel != null)
+                {
+                    go = aTmUIPanel.gameObject;
+                }
+                return go;
+            }
+        }
+
+        public void RefreshFuBenMapMonsterNum(int monsterNum, int eliteNum, int bossNum, int totalNum)
+        {
+            m_MonsterNum = monsterNum;
+            m_EliteNum = eliteNum;
+            m_BossNum = bossNum;
+            m_TotalNum = totalNum;
+        }
+
+        /// <summary>
+        /// 任务栏展开时显示详情, 收起时只留标题
+        /// </summary>
+        public void RefreshVisibleByTaskBoxMiniUI(bool isOpenPanel)
+        {
+            GameObject detail = GetGameObject("DetailPanel");
+            if (detail != null)
+            {
+                detail.SetActive(isOpenPanel);
+            }
+        }
+
+        public void SetCopyTargetState(FuBenTargetData data, int state)
+        {
+            m_TargetData = data;
+            m_TargetState = state;
+        }
+
+        /// <summary>
+        /// 通关后的拾取时间: 到时调用 onTimeOver (带通关数据)
+        /// </summary>
+        public void ShowPickUpPanel(FuBenTongGuanDataForTeam data, OnPickTimeOver onTimeOver)
+        {
+            m_PickData = data;
+            m_OnPickTimeOver = onTimeOver;
+            m_PickLeftTime = PICK_TIME;
+        }
+
+        public override void Update(float deltaTime)
+        {
+            base.Update(deltaTime);
+            if (m_PickLeftTime <= 0f)
+            {
+                return;
+            }
+            m_PickLeftTime -= deltaTime;
+            if (m_PickLeftTime <= 0f && m_OnPickTimeOver != null)
+            {
+                OnPickTimeOver callback = m_OnPickTimeOver;
+                m_OnPickTimeOver = null;
+                callback(m_PickData);
+            }
+        }
+}
 }

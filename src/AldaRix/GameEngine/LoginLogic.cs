@@ -8,6 +8,7 @@ using AldaRix.GameEngine.Network.Tools;
 using AldaRix.GameEngine.Scene;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
+using AldaRix.JavaPlugins;
 using Msdk;
 using Server;
 using Server.Data;

@@ -6,6 +6,7 @@ namespace AldaRix.GameEngine
 	using AldaRix.GameEngine.Network;
 	using AldaRix.GameEngine.Network.Tools;
 	using AldaRix.UIEngine;
+	using AldaRix.JavaPlugins;
 	using UnityEngine;
 
 	public class OtherRoleInfoUILogic : TMUIBase

@@ -47,7 +47,7 @@ namespace Server.Data
         public string OtherRName;
 
         [ProtoMember(14)]
-        public int BuyTime;
+        public string BuyTime;
 
         [ProtoMember(15)]
         public int IsFetched;

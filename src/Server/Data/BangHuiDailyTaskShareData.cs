@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class BangHuiDailyTaskShareData
     {
+        [ProtoMember(1)]
+        public long ShareID;
+
+        [ProtoMember(2)]
+        public DateTime ShareTime;
     }
 }

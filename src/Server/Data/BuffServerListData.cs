@@ -8,7 +8,7 @@ namespace Server.Data
     public class BuffServerListData
     {
         [ProtoMember(1)]
-        public int ListZhuanShuData;
+        public List<BuffServerInfo> ListZhuanShuData;
 
         [ProtoMember(2)]
         public bool IsAllPause;

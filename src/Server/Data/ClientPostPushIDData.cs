@@ -11,7 +11,7 @@ namespace Server.Data
         public string strPushID;
 
         [ProtoMember(2)]
-        public int lTime;
+        public long lTime;
 
         [ProtoMember(3)]
         public string strMD5;

@@ -12,5 +12,8 @@ namespace Server.Data
 
         [ProtoMember(2)]
         public int HuanID;
+
+        [ProtoMember(3)]
+        public int TaskClass;
     }
 }

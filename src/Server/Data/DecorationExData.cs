@@ -4,8 +4,25 @@ using ProtoBuf;
 
 namespace Server.Data
 {
+    /// <summary>
+    /// 服务器放在地图上的装饰（扩展）
+    /// </summary>
     [ProtoContract]
     public class DecorationExData
     {
+        [ProtoMember(1)]
+        public int MapCode;
+
+        [ProtoMember(2)]
+        public int AutoID;
+
+        [ProtoMember(3)]
+        public int DecoID;
+
+        [ProtoMember(4)]
+        public int PosX;
+
+        [ProtoMember(5)]
+        public int PosY;
     }
 }

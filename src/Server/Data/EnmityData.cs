@@ -14,7 +14,7 @@ namespace Server.Data
         public bool ClearAll;
 
         [ProtoMember(3)]
-        public IEnumerable<int> AddIDs;
+        public List<int> AddIDs;
 
         [ProtoMember(4)]
         public List<int> RemoveIDs;

@@ -12,5 +12,8 @@ namespace Server.Data
 
         [ProtoMember(2)]
         public int FakeRoleID;
+
+        [ProtoMember(3)]
+        public int FakeRoleType;
     }
 }

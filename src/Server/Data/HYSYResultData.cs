@@ -14,9 +14,9 @@ namespace Server.Data
         public List<HYSYResultInfo> nRedResultList;
 
         [ProtoMember(3)]
-        public string nRedTotalScore;
+        public int nRedTotalScore;
 
         [ProtoMember(4)]
-        public string nBlueTotalScore;
+        public int nBlueTotalScore;
     }
 }

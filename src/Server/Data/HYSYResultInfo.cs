@@ -35,7 +35,7 @@ namespace Server.Data
         public int nDeadCount;
 
         [ProtoMember(10)]
-        public string nKillCount;
+        public int nKillCount;
 
         [ProtoMember(11)]
         public int nSelfPoint;

@@ -24,5 +24,17 @@ namespace Server.Data
 
         [ProtoMember(6)]
         public int LifeV;
+
+        [ProtoMember(7)]
+        public int MapCode;
+
+        [ProtoMember(8)]
+        public int PosX;
+
+        [ProtoMember(9)]
+        public int PosY;
+
+        [ProtoMember(10)]
+        public int Direction;
     }
 }

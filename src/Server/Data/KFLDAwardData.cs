@@ -9,5 +9,11 @@ namespace Server.Data
     {
         [ProtoMember(1)]
         public int resultCode;
+
+        /// <summary>
+        /// 领地ID → 该领地的专属奖励物品
+        /// </summary>
+        [ProtoMember(2)]
+        public Dictionary<int, List<GoodsData>> awardDict;
     }
 }

@@ -35,7 +35,7 @@ namespace Server.Data
         public int AddBindZuan;
 
         [ProtoMember(10)]
-        public int AddGoods;
+        public List<GoodsData> AddGoods;
 
         [ProtoMember(11)]
         public int LingDiId;

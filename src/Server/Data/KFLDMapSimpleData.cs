@@ -8,7 +8,7 @@ namespace Server.Data
     public class KFLDMapSimpleData
     {
         [ProtoMember(1)]
-        public int MapItemInfos;
+        public Dictionary<int, KFLDMapItem> MapItemInfos;
 
         [ProtoMember(2)]
         public KFLDKingInfo KingInfo;

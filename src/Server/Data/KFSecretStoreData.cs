@@ -32,7 +32,7 @@ namespace Server.Data
         public int SalesID;
 
         [ProtoMember(9)]
-        public string TotalBuyTimes;
+        public int TotalBuyTimes;
 
         [ProtoMember(10)]
         public int RoleBuyTimes;

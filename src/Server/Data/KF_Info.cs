@@ -9,5 +9,11 @@ namespace Server.Data
     {
         [ProtoMember(1)]
         public int ErrorCode;
+
+        /// <summary>
+        /// 今天已完成的深渊赏金任务次数
+        /// </summary>
+        [ProtoMember(2)]
+        public int FinishTimes;
     }
 }

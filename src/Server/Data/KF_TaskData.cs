@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class KF_TaskData
     {
+        [ProtoMember(1)]
+        public int TaskID;
     }
 }

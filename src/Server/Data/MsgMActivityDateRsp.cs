@@ -11,9 +11,9 @@ namespace Server.Data
         public int m_id;
 
         [ProtoMember(2)]
-        public string m_beginDate;
+        public DateTime m_beginDate;
 
         [ProtoMember(3)]
-        public string m_endDate;
+        public DateTime m_endDate;
     }
 }

@@ -8,6 +8,6 @@ namespace Server.Data
     public class MsgMActivityRedPointRsp
     {
         [ProtoMember(1)]
-        public Dictionary<int, int> m_redpoint;
+        public Dictionary<int, bool> m_redpoint;
     }
 }

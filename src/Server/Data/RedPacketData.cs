@@ -23,13 +23,13 @@ namespace Server.Data
         public RolePacketBaseData RoleData;
 
         [ProtoMember(6)]
-        public int SendPacketTime;
+        public string SendPacketTime;
 
         [ProtoMember(7)]
-        public int EndPacketTime;
+        public string EndPacketTime;
 
         [ProtoMember(8)]
-        public int EndRecordPacketTime;
+        public string EndRecordPacketTime;
 
         [ProtoMember(9)]
         public long PacketId;

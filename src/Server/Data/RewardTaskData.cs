@@ -12,5 +12,26 @@ namespace Server.Data
 
         [ProtoMember(2)]
         public int RoleId;
+
+        [ProtoMember(3)]
+        public int TaskId;
+
+        [ProtoMember(4)]
+        public int DoingTaskVal1;
+
+        [ProtoMember(5)]
+        public int DoingTaskVal2;
+
+        /// <summary>
+        /// 1 已接受
+        /// </summary>
+        [ProtoMember(6)]
+        public int IsAccess;
+
+        /// <summary>
+        /// 0 进行中
+        /// </summary>
+        [ProtoMember(7)]
+        public int TaskStatus;
     }
 }

@@ -18,5 +18,11 @@ namespace Server.Data
 
         [ProtoMember(4)]
         public int isOpen;
+
+        /// <summary>
+        /// 神秘商店还开着的毫秒数
+        /// </summary>
+        [ProtoMember(5)]
+        public long milTime;
     }
 }

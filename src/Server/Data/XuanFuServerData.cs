@@ -17,7 +17,7 @@ namespace Server.Data
 
         public List<BuffServerInfo> ServerInfos = new List<BuffServerInfo>();
 
-        public int zhuanShuInfo;
+        public List<BuffServerInfo> zhuanShuInfo;
 
         public BuffServerInfo GetServerInfo(int serverID)
         {

@@ -41,6 +41,6 @@ namespace Server.Data
         public int huobi;
 
         [ProtoMember(12)]
-        public int miaoshu;
+        public string miaoshu;
     }
 }

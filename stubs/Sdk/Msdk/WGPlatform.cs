@@ -35,6 +35,26 @@ namespace Msdk
             return false;
         }
 
+        /// <summary>
+        /// Asks for a login on the given platform. There is no QQ or WeChat client to sign in with, so the
+        /// login record stays as it is (not signed in unless a test set WGPlatformUnity.openId).
+        /// </summary>
+        public void WGLogin(ePlatform platform)
+        {
+            Keep("WGLogin", platform);
+        }
+
+        /// <summary>
+        /// Ends the login: the login record is emptied (not signed in).
+        /// </summary>
+        public bool WGLogout()
+        {
+            Keep("WGLogout");
+            WGPlatformUnity.openId = string.Empty;
+            WGPlatformUnity._acctoken = string.Empty;
+            return true;
+        }
+
         public LoginRet WGGetLoginRecord()
         {
             LoginRet ret = new LoginRet();

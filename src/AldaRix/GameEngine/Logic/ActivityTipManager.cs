@@ -52,6 +52,9 @@ namespace AldaRix.GameEngine.Logic
         public static class ActivityTipType
         {
             public const int ResourceGet = 24100;
+            public const int BagTip = 24101;
+            public const int BaoShiEquipTip = 24102;
+            public const int BaoGuoTip = 24103;
         }
 
         /// <summary>

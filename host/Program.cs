@@ -1,0 +1,230 @@
+// The host: does the engine's part for the game and no more. It sets the folders (the repo's shipped game
+// resources, a per-run folder for PlayerPrefs) and the platform, creates the object with the game's start
+// script (MainGame), runs frames at a steady rate, and reads typed commands, the stand-in for the touch
+// screen, from standard input and from a file given as an argument:
+//   show [PATH]        the tree of active objects (under PATH) with each label's text and each toggle's/input's value
+//   click PATH         raises the UI kit's click on the object at PATH (OnClick: UIEventListener, UIButton, TMButton …)
+//   type PATH TEXT     sets the input's value at PATH and submits it
+//   wait N             runs N frames
+//   quit               stops
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+    private static readonly Queue<string> s_Commands = new Queue<string>();
+    private static bool s_Quit;
+
+    public static int Main(string[] args)
+    {
+        string repo = FindRepoRoot();
+        string dataDir = Path.Combine(Path.GetTempPath(), "game-host-" + Environment.ProcessId);
+        Directory.CreateDirectory(dataDir);
+        string script = null;
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--data" && i + 1 < args.Length)
+            {
+                dataDir = args[++i];
+            }
+            else
+            {
+                script = args[i];
+            }
+        }
+
+        Application.persistentDataPath = dataDir;
+        Application.streamingAssetsPath = Path.Combine(repo, "src", "Res", "StreamingAssets");
+        Application.platform = RuntimePlatform.Android;
+        AldaRix.GameEngine.Logic.XmlManager.GameResRoot = Path.Combine(repo, "src", "Res");
+
+        if (null != script)
+        {
+            foreach (string line in File.ReadAllLines(script))
+            {
+                s_Commands.Enqueue(line);
+            }
+        }
+        Thread reader = new Thread(ReadConsole);
+        reader.IsBackground = true;
+        reader.Start();
+
+        GameObject root = new GameObject("MainGame");
+        root.AddComponent<MainGame>();
+
+        int waitFrames = 0;
+        while (!s_Quit)
+        {
+            long start = Environment.TickCount64;
+            EngineLoop.Tick();
+            if (waitFrames > 0)
+            {
+                waitFrames--;
+            }
+            else
+            {
+                string command = null;
+                lock (s_Commands)
+                {
+                    if (s_Commands.Count > 0)
+                    {
+                        command = s_Commands.Dequeue();
+                    }
+                }
+                if (null != command)
+                {
+                    waitFrames = Run(command.Trim());
+                }
+            }
+            int rest = (int)(EngineLoop.FrameTime * 1000) - (int)(Environment.TickCount64 - start);
+            if (rest > 0)
+            {
+                Thread.Sleep(rest);
+            }
+        }
+        EngineLoop.ApplicationQuit();
+        return 0;
+    }
+
+    private static void ReadConsole()
+    {
+        string line;
+        while (null != (line = Console.ReadLine()))
+        {
+            lock (s_Commands)
+            {
+                s_Commands.Enqueue(line);
+            }
+        }
+    }
+
+    /// <summary>Runs one command; returns the frames to run before the next one.</summary>
+    private static int Run(string command)
+    {
+        if (command.Length == 0 || command.StartsWith("#"))
+        {
+            return 0;
+        }
+        Console.WriteLine("> " + command);
+        string[] parts = command.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        switch (parts[0])
+        {
+            case "quit":
+                s_Quit = true;
+                return 0;
+            case "wait":
+                return parts.Length > 1 ? int.Parse(parts[1]) : 1;
+            case "show":
+                if (parts.Length > 1)
+                {
+                    GameObject go = Find(parts[1]);
+                    if (null != go)
+                    {
+                        Print(go.transform, 0, new StringBuilder());
+                    }
+                }
+                else
+                {
+                    foreach (Transform t in EngineLoop.GetRoots())
+                    {
+                        if (t.gameObject.activeSelf)
+                        {
+                            StringBuilder sb = new StringBuilder();
+                            Print(t, 0, sb);
+                            Console.Write(sb.ToString());
+                        }
+                    }
+                }
+                return 0;
+            case "click":
+                {
+                    GameObject go = parts.Length > 1 ? Find(parts[1]) : null;
+                    if (null != go)
+                    {
+                        UICamera.Notify(go, "OnClick", null);
+                    }
+                    return 1;
+                }
+            case "type":
+                {
+                    GameObject go = parts.Length > 1 ? Find(parts[1]) : null;
+                    UIInput input = null;
+                    if (null != go)
+                    {
+                        foreach (Component c in go.GetComponents<Component>())
+                        {
+                            input = input ?? c as UIInput;
+                        }
+                    }
+                    if (null == input)
+                    {
+                        Console.WriteLine("no input at " + (parts.Length > 1 ? parts[1] : string.Empty));
+                        return 0;
+                    }
+                    input.value = parts.Length > 2 ? parts[2] : string.Empty;
+                    UICamera.Notify(go, "OnSubmit", null);
+                    return 1;
+                }
+            default:
+                Console.WriteLine("commands: show [PATH] | click PATH | type PATH TEXT | wait N | quit");
+                return 0;
+        }
+    }
+
+    private static GameObject Find(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        if (null == go)
+        {
+            Console.WriteLine("not found: " + path);
+        }
+        return go;
+    }
+
+    private static void Print(Transform t, int depth, StringBuilder sb)
+    {
+        if (!t.gameObject.activeSelf)
+        {
+            return;
+        }
+        sb.Append(' ', depth * 2).Append(t.name);
+        // GetComponents, not GetComponent: a placeholder's GetComponent adds what it lacks
+        foreach (Component c in t.GetComponents<Component>())
+        {
+            UILabel label = c as UILabel;
+            UIToggle toggle = c as UIToggle;
+            UIInput input = c as UIInput;
+            if (null != label && !string.IsNullOrEmpty(label.text))
+            {
+                sb.Append("  \"").Append(label.text).Append('"');
+            }
+            else if (null != toggle)
+            {
+                sb.Append("  [").Append(toggle.value ? "x" : " ").Append(']');
+            }
+            else if (null != input)
+            {
+                sb.Append("  <").Append(input.value).Append('>');
+            }
+        }
+        sb.Append('\n');
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Print(t.GetChild(i), depth + 1, sb);
+        }
+    }
+
+    private static string FindRepoRoot()
+    {
+        string dir = AppContext.BaseDirectory;
+        while (null != dir && !File.Exists(Path.Combine(dir, "Game.slnx")))
+        {
+            dir = Path.GetDirectoryName(dir);
+        }
+        return dir ?? Directory.GetCurrentDirectory();
+    }
+}

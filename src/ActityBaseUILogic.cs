@@ -663,7 +663,7 @@ public class ActityBaseUILogic : TMUIBase
     /// Passes the string to that team's card and re-sorts the grids. It does nothing if the team
     /// isn't in the current view.
     /// </summary>
-    public void UpdateTheItem(ActivityTeamType groupType, string param)
+    public void UpdateTheItem(ActivityTeamType groupType, string param = "")
     {
         if (m_baseItems != null && m_baseItems.Count > 0)
         {

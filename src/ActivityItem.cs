@@ -2,6 +2,7 @@ using System;
 using AldaRix.UIEngine;
 using System.Collections.Generic;
 using AldaRix.GameEngine;
+using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using Server.Data;

@@ -64,7 +64,7 @@ public class BaBieTaInfoUILogic : ClimbingTowerInfoBaseLogic
 
     protected override void InitializeComponent(bool bSuccess)
     {
-        GameEngine.Network.GameInstance.Game.SpriteGetFuBenBeginInfo();
+        AldaRix.GameEngine.Network.GameInstance.Game.SpriteGetFuBenBeginInfo();
         base.InitializeComponent(bSuccess);
     }
 
@@ -147,7 +147,7 @@ public class BaBieTaInfoUILogic : ClimbingTowerInfoBaseLogic
             // leave script runs.
             if (string.IsNullOrEmpty(text))
             {
-                GameEngine.Network.GameInstance.Game.SpriteRunNPCScript(1000000, 10);
+                AldaRix.GameEngine.Network.GameInstance.Game.SpriteRunNPCScript(1000000, 10);
                 Close();
                 return;
             }
@@ -156,7 +156,7 @@ public class BaBieTaInfoUILogic : ClimbingTowerInfoBaseLogic
                 DalbeNo.MessageBox(
                 text, (sv) =>
                 {
-                    GameEngine.Network.GameInstance.Game.SpriteRunNPCScript(1000000, 10);
+                    AldaRix.GameEngine.Network.GameInstance.Game.SpriteRunNPCScript(1000000, 10);
                     Close();
                 }, null, string.Empty, string.Empty, true);
             }

@@ -5,6 +5,7 @@ using Mellalia.Contract.Data;
 using AldaRix.UIEngine;
 using System;
 using System.Linq;
+using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 

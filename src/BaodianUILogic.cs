@@ -526,7 +526,7 @@ public class BaodianUILogic : TMUIBase
 						{
 							gameStoreBaseUILogic.OnClose = null;
 						}
-						DalbeNo.UI((E_UIWindows_Type)data.Link, fullScreen: true, closeOther: false, dealPublic: true, psitive: true);
+						DalbeNo.UI((E_UIWindows_Type)data.Link, true, false, true, true);
 					}
 					TMUIBase tMUIBase2 = GameUIFrameLogic.GetInstance().GetUIInstanceByType((E_UIWindows_Type)data.Link);
 					if (tMUIBase2 != null && tMUIBase2.isOpen())
@@ -543,7 +543,7 @@ public class BaodianUILogic : TMUIBase
 						{
 							gameStoreBaseUILogic2.OnClose = null;
 						}
-						DalbeNo.UI((E_UIWindows_Type)data.Link, fullScreen: true, closeOther: true, dealPublic: true, psitive: true);
+						DalbeNo.UI((E_UIWindows_Type)data.Link, true, true, true, true);
 					}
 				}
 				else
@@ -567,7 +567,7 @@ public class BaodianUILogic : TMUIBase
 						{
 							gameStoreBaseUILogic3.OnClose = delegate
 							{
-								DalbeNo.UI(lastClosedWinType, fullScreen: true, closeOther: false, dealPublic: true, psitive: true);
+								DalbeNo.UI(lastClosedWinType, true, false, true, true);
 							};
 						}
 					}

@@ -434,8 +434,8 @@ public class BoxAwardUILogic: TMUIBase
                     // the BuyNum label text, which the +/−/Max/keypad controls set.
                     GameInstance.Game.BuyStoreGoods(itemData.ShopDataID, Context.IsTaiWan == false ? 1 : LibExt.SafeToInt32(BuyNum.text), itemData.SalesID, 0);
                     Close();
-                }, null, MsgBoxUILogic.MsgBoxBtnType.IsBuyGoodNum, moneyType: 40,
-                    yinLiang: Context.IsTaiWan == false ? shopGoodsInfo.Price : shopGoodsInfo.Price * LibExt.SafeToInt32(BuyNum.text));
+                }, null, MsgBoxUILogic.MsgBoxBtnType.IsBuyGoodNum, costType: 40,
+                    costNumber: Context.IsTaiWan == false ? shopGoodsInfo.Price : shopGoodsInfo.Price * LibExt.SafeToInt32(BuyNum.text));
             }
         }
         else if (type == (int)TYPE_BOXAWARD.BINFENSHOPBOX)//品阶商城-礼包
@@ -497,7 +497,7 @@ public class BoxAwardUILogic: TMUIBase
                     // always buy one unit.
                     GameInstance.Game.CMD_SPR_CG_BUY_GOODS(curID);
                     Close();
-                }, null, MsgBoxUILogic.MsgBoxBtnType.IsBuyGood, moneyType: 40, yinLiang: moneyNumber);
+                }, null, MsgBoxUILogic.MsgBoxBtnType.IsBuyGood, costType: 40, costNumber: moneyNumber);
             
         }
         else if (type == (int)TYPE_BOXAWARD.HEFUHUODONG_STORE)//合服庆典-商店
@@ -559,7 +559,7 @@ public class BoxAwardUILogic: TMUIBase
             {
                 GameInstance.Game.CMD_SPR_CG_HEFUSTORE_BUY_GOODS(curID);
                 Close();
-            }, null, MsgBoxUILogic.MsgBoxBtnType.IsBuyGood, moneyType: 40, yinLiang: moneyNumber);
+            }, null, MsgBoxUILogic.MsgBoxBtnType.IsBuyGood, costType: 40, costNumber: moneyNumber);
     }
 
     private void OnGoLeftBtnClick(GameObject go)
@@ -1030,8 +1030,7 @@ public class BoxAwardUILogic: TMUIBase
                 // shows its own item.
                 goodsIcon.OnMouseButtonUp = delegate(GameObject s)
                 {
-                    TMTools.ShowTip(goodsIcon, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, goodData,
-                        ShowGetWay: true);
+                    TMTools.ShowTip(goodsIcon, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, goodData);
                 };
 
                 index++;

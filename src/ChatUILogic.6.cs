@@ -11,14 +11,9 @@ using AldaRix.UIEngine;
 using Server.Data;
 using Server.Tools;
 using UnityEngine;
-using LD = LocalDefine;
-using GUI = AldaRix.UIEngine.UIEngine;
-using GameUtils = AldaRix.GameEngine.Logic.UtilityTool;
-using ConfigSys = AldaRix.GameEngine.Framework.SManager.ConfigSys;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 using ENUM_ChatChannel = AldaRix.GameEngine.ENUM_ChatChannel;
-using ChatCommon = AldaRix.GameEngine.Logic.ChatCommon;
 using Debug = UnityEngine.Debug;
 using UIGlobal = AldaRix.GameEngine.UIGlobal;
 

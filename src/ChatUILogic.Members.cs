@@ -7,6 +7,7 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
+using AldaRix.JavaPlugins;
 
 /// <summary>
 /// 聊天界面: 页签, 消息的加入, 角色菜单, 喇叭和抢麦
@@ -53,6 +54,13 @@ public partial class ChatUILogic : TMUIBase
     {
         None,
         BeiBao,
+    }
+
+    /// <summary>
+    /// 私聊面板的页签 (curPrivateChatTab); 没有哪一行用到它的成员
+    /// </summary>
+    public enum ENUM_PrivateChatTab
+    {
     }
 
     /// <summary>
@@ -303,6 +311,38 @@ public partial class ChatUILogic : TMUIBase
             m_QiangMaiObj.SetActive(CurChatUITab == ENUM_ChatUI.QiangMai);
         }
         UpdateQiangMaiUIInfo();
+    }
+
+    /// <summary>
+    /// 麦王频道的播放/停止按钮: 在麦王的实时语音房间里显示停止, 否则显示播放
+    /// </summary>
+    private void RefreshZhuBoPlayOrStop()
+    {
+        bool inRoom = MUVoice.IsInRoom && MUVoice.realTimeRoomType == RealTimeRoomType.MaiWang;
+        if (null != m_Play_Button)
+        {
+            m_Play_Button.gameObject.SetActive(!inRoom);
+        }
+        if (null != m_Stop_Button)
+        {
+            m_Stop_Button.gameObject.SetActive(inRoom);
+        }
+    }
+
+    /// <summary>
+    /// 抢麦频道的播放/停止按钮: 在抢麦的实时语音房间里显示停止, 否则显示播放
+    /// </summary>
+    private void RefreshQMPlayOrStopBtn()
+    {
+        bool inRoom = MUVoice.IsInRoom && MUVoice.realTimeRoomType == RealTimeRoomType.QiangMai;
+        if (null != m_QMPlay_Button)
+        {
+            m_QMPlay_Button.gameObject.SetActive(!inRoom);
+        }
+        if (null != m_QMStop_Button)
+        {
+            m_QMStop_Button.gameObject.SetActive(inRoom);
+        }
     }
 
     private void UpdateQiangMaiUIInfo()

@@ -784,7 +784,7 @@ public class DalbeNo
     /// the title frame. Sibling tabs of the same system are closed in both cases. The frame's
     /// OpenUI runs last.
     /// </summary>
-    public static void UI(E_UIWindows_Type winType, bool isOpen, bool isCloseOther, bool isUseTween = true, bool isStartShowTween = true, object param = null)
+    public static void UI(E_UIWindows_Type winType, bool isOpen = true, bool isCloseOther = false, bool isUseTween = true, bool isStartShowTween = true, object param = null)
     {
         E_System_Type systemType = E_System_Type.NONE;
         systemType = GetSystemByWindowType(winType);
@@ -1204,7 +1204,7 @@ public class DalbeNo
     /// <param name="OkName">确定按钮显示的文字</param>
     /// <param name="NoName">取消按钮显示的文字</param>
     /// <returns></returns>
-    public static MsgBoxUILogic MessageBox(string strText, UIEventListener.VoidDelegate okdel, UIEventListener.VoidDelegate canceldel, string OkName = "", string NoName = "", bool closeIsCancel = true, int backtime = -1, int[] param = null, GoodsData goodsData = null, bool clickOutSideToClose = true)
+    public static MsgBoxUILogic MessageBox(string strText, UIEventListener.VoidDelegate okdel = null, UIEventListener.VoidDelegate canceldel = null, string OkName = "", string NoName = "", bool closeIsCancel = true, int backtime = -1, int[] param = null, GoodsData goodsData = null, bool clickOutSideToClose = true)
     {
         return MessageBox(strText, okdel, canceldel, null, OkName, NoName, closeIsCancel, backtime, param, goodsData, clickOutSideToClose);
     }
@@ -1286,7 +1286,7 @@ public class DalbeNo
     // costNumber：右上角消耗数值，为-1表示不显示
     //return:
     //弹出的确认框，自动确认时为null
-    public static MsgBoxUILogic MessageBoxCanSelect(string strText, UIEventListener.VoidDelegate okdel, UIEventListener.VoidDelegate canceldel, MsgBoxUILogic.MsgBoxBtnType type, int costType = -1, int costNumber = -1, string OkName = "", string NoName = "", int costType1 = -1, int costNumber1 = -1, int activity = -1)
+    public static MsgBoxUILogic MessageBoxCanSelect(string strText, UIEventListener.VoidDelegate okdel, UIEventListener.VoidDelegate canceldel = null, MsgBoxUILogic.MsgBoxBtnType type = MsgBoxUILogic.MsgBoxBtnType.All, int costType = -1, int costNumber = -1, string OkName = "", string NoName = "", int costType1 = -1, int costNumber1 = -1, int activity = -1)
     {
         // Each button type maps to a player setting. When that setting says not to ask, or the
         // ActivityTip bit for this activity is set, or the per-role ElementsZJZH preference is 1,
@@ -1396,7 +1396,7 @@ public class DalbeNo
     /// A single-button box with no close button. isHandleOk decides whether closing counts as
     /// pressing OK.
     /// </summary>
-    public static MsgBoxUILogic MessageBoxStyle1(string strText, UIEventListener.VoidDelegate okdel, bool isHandleOk = false)
+    public static MsgBoxUILogic MessageBoxStyle1(string strText, UIEventListener.VoidDelegate okdel = null, bool isHandleOk = false)
     {
         MsgBoxUILogic.MsgBoxStyle msgBoxStyle = new MsgBoxUILogic.MsgBoxStyle();
         msgBoxStyle.ContentTxtAlign = NGUIText.Alignment.Center;
@@ -1408,7 +1408,7 @@ public class DalbeNo
     }
 
     //兑换码弹出框
-    public static MsgBoxUILogic MessageBoxStyle1Copy(string strText, UIEventListener.VoidDelegate okdel, bool isHandleOk = false)
+    public static MsgBoxUILogic MessageBoxStyle1Copy(string strText, UIEventListener.VoidDelegate okdel = null, bool isHandleOk = false)
     {
         // Like MessageBoxStyle1, but the Close button is turned back on after the box opens, and
         // fixed params are set. It dereferences the result without a null check.

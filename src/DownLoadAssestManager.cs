@@ -6,8 +6,6 @@ using UnityEngine;
 using Mellalia.Contract;
 using AldaRix.GameEngine;
 using Mellalia.Xml;
-using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using Server;
 using Server.Data;
 using UnityEngine.Experimental.Networking;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Server.Data;
-using UnityEngine.UI;
 using Server;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;

@@ -76,7 +76,7 @@ public class FuLiPartLevelLogic : TMUIBase
 	{
 		// This page only opens inside the welfare window. If that window is not open, it is opened
 		// with this page preselected, and this call returns without loading anything.
-		FuLiPartLogic fuLiPartLogic = GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_FuLiLogic) as FuLiPartLogic;
+		FuLiPartLogic fuLiPartLogic = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_FuLiLogic) as FuLiPartLogic;
 		if (fuLiPartLogic == null || !fuLiPartLogic.isOpen())
 		{
 			FuLiBaseLogic.DefaultEnum = (int)UIWinowsType();

@@ -178,7 +178,7 @@ public class FuLiPartLogic : FuLiBaseLogic
 						}
 					}
 				}
-				else if (value.group == 3 && GameEngine.XinChunActivityLogic.CanShowBtn(num))
+				else if (value.group == 3 && XinChunActivityLogic.CanShowBtn(num))
 				{
 					BtnType.Add(num);
 					if (value.recommand)

@@ -4,7 +4,6 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Common;
-using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Network;
@@ -408,7 +407,7 @@ public class FuLiPartYueKaLogic : TMUIBase
 
         // If the dungeon window is already open it jumps to the tab now; if not, the index is
         // stored for it to read when it opens.
-        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_RiChangFuBenUI, true, true,UIWinowsType(),itemInstanceMapID: 0);
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_RiChangFuBenUI, true, true,UIWinowsType(), 0);
         RiChangFuBenBaseUILogic mRiChangFuBenBaseUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_RiChangFuBenUI) as RiChangFuBenBaseUILogic;
         if (mRiChangFuBenBaseUILogic != null && mRiChangFuBenBaseUILogic.isOpen())
         {
@@ -430,7 +429,7 @@ public class FuLiPartYueKaLogic : TMUIBase
             return;
         }
 
-        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_RiChangFuBenUI, true, true, UIWinowsType(), itemInstanceMapID: 0);
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_RiChangFuBenUI, true, true, UIWinowsType(), 0);
         RiChangFuBenBaseUILogic mRiChangFuBenBaseUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_RiChangFuBenUI) as RiChangFuBenBaseUILogic;
         if (mRiChangFuBenBaseUILogic != null && mRiChangFuBenBaseUILogic.isOpen())
         {
@@ -453,7 +452,7 @@ public class FuLiPartYueKaLogic : TMUIBase
         // The task window opens only if a daily task has been accepted; if not, a hint is shown.
         if (TaskManager.FindPaoHuanTask(TaskManager.PaoHuanYongQuan.RiChangRenWu))
         {
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_TaskUI, true, true, UIWinowsType(), 0,muserID: "ZunGuiFuLi");
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_TaskUI, true, true, UIWinowsType(), 0, param: "ZunGuiFuLi");
         }
         else
         {
@@ -474,7 +473,7 @@ public class FuLiPartYueKaLogic : TMUIBase
             return;
         }
 
-        DalbeNo.UI(E_UIWindows_Type.E_UIWindow_JingJiChang, true, true, UIWinowsType(), itemInstanceMapID: 0);
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindow_JingJiChang, true, true, UIWinowsType(), 0);
     }
     private void GeRenFuBen(GameObject go)
     {
@@ -487,7 +486,7 @@ public class FuLiPartYueKaLogic : TMUIBase
         {
             return;
         }
-        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_BaseFuBenUIlogic, true, true, UIWinowsType(), itemInstanceMapID: 0);
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_BaseFuBenUIlogic, true, true, UIWinowsType(), 0);
     }
     #endregion
 

@@ -1,3 +1,4 @@
+using AldaRix.GameFramework.Logic;
 using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -76,5 +77,17 @@ public class FuLiPartZhiGouLogic : TMUIBase
     public void NotifyGiftFree(bool isFree)
     {
         m_IsGiftFree = isFree;
+    }
+
+    /// <summary>
+    /// 平台支付的结果: 成功时重新取礼包
+    /// </summary>
+    public void PaySuccessCallBack(bool success, int zhiGouID, string jsonMsg)
+    {
+        if (!success)
+        {
+            return;
+        }
+        Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
     }
 }

@@ -20,8 +20,8 @@ public class GChildWindow : MonoBehaviour
     /// </summary>
     public int DialogBoxReturn = 0;
     public object Tag;
-    public EventHandler ChildWindowClose;
-    public EventHandler ChildWindowModalBakClick;
+    public Func<object, EventArgs, bool> ChildWindowClose;
+    public Func<object, EventArgs, bool> ChildWindowModalBakClick;
 
     public double Left = 0;
     public double Top = 0;
@@ -172,6 +172,19 @@ public class GChildWindow : MonoBehaviour
         for (int i = 0; i < root.childCount; i++)
         {
             ResetLayer(root.GetChild(i), layerName);
+        }
+    }
+
+    /// <summary>
+    /// 通知关闭: hands the content's return value to the close callback (as DialogBoxReturn)
+    /// without hiding the window; the owner closes it afterwards.
+    /// </summary>
+    public void NotifyClose(int dialogBoxReturn)
+    {
+        DialogBoxReturn = dialogBoxReturn;
+        if (ChildWindowClose != null)
+        {
+            ChildWindowClose(this, EventArgs.Empty);
         }
     }
 

@@ -211,7 +211,7 @@ public partial class GEquipTips : MonoBehaviour
 
                     if (!Global.IsForbidFun(20001))
                     {
-                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_MingWenUI, isCharge: true, isExt: true, isMask: true);
+                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_MingWenUI, true, false);
                         MingWenLogic mingWenLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_MingWenUI) as MingWenLogic;
                         // The window is only driven when it really opened. If opening it failed,
                         // the strengthening tab is not clicked.
@@ -226,7 +226,7 @@ public partial class GEquipTips : MonoBehaviour
                     // The static curData has to be set before the window opens, because the window
                     // reads the item from there.
                     NewQiangHuaLogic.curData = ShowData;
-                    DalbeNo.UI(E_UIWindows_Type.E_UIWindows_LianLuQiangHua, isCharge: true, isExt: true, isMask: true);
+                    DalbeNo.UI(E_UIWindows_Type.E_UIWindows_LianLuQiangHua, true, false);
                 }
             };
         }
@@ -320,7 +320,7 @@ public partial class GEquipTips : MonoBehaviour
                 // The window is opened first and its list is then searched. A row matches when its
                 // first child is named after the item's database id. Mount items switch the window
                 // to its other tab first, so that the row can be found.
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_LianLuZhuiJia, isCharge: true, isExt: true, isMask: true);
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_LianLuZhuiJia, true, false);
                 LianLuZhuiJiaLogic AddAttributeLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LianLuZhuiJia) as LianLuZhuiJiaLogic;
                 if (AddAttributeLogic != null && AddAttributeLogic.isOpen())
                 {
@@ -376,7 +376,7 @@ public partial class GEquipTips : MonoBehaviour
 
                 DPSelectedItem(this, new DPSelectedItemEventArgs() { IDType = 0 });
 
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_JingLian, isCharge: true, isExt: true, isMask: true);
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_JingLian, true, false);
                 // Same flow as the add-attribute button above: open the window, switch tab for
                 // mount items, then select the row named after the item id. IsForbidFun(354) can
                 // block refining even after the feature is unlocked.
@@ -445,7 +445,7 @@ public partial class GEquipTips : MonoBehaviour
 
                 // The window argument is "bodyTag,pos", where bodyTag is 1 for mount equipment and
                 // 0 otherwise. Example: "1,3" is a mount item in slot 3.
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_EquipBaoShi, isCharge: true, isExt: true, isMask: true, obj: bodyTag + "," + pos);
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_EquipBaoShi, true, false, param: bodyTag + "," + pos);
             };
         }//宝石镶嵌
 
@@ -646,7 +646,7 @@ public partial class GEquipTips : MonoBehaviour
                         // The bag is closed and reopened so that it is shown again together with
                         // the synthesis screen.
                         bag.CloseByPublicUI();
-                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_BeiBao, isCharge: false, isExt: false, isMask: true);
+                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_BeiBao, true, false);
                     }
 
                     PlayZone.GetInstance().ShowUI(ChuanQiUI.HeChengZhuangBei, 0);
@@ -669,7 +669,7 @@ public partial class GEquipTips : MonoBehaviour
                     if (bag != null && bag.isOpen())
                     {
                         bag.CloseByPublicUI();
-                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_BeiBao, isCharge: false, isExt: false, isMask: true);
+                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_BeiBao, true, false);
                     }
 
                     PlayZone.GetInstance().ShowUI(ChuanQiUI.HeChengZhuangBei, 0);
@@ -679,7 +679,7 @@ public partial class GEquipTips : MonoBehaviour
         {
             huishouIcon.MouseLeftButtonUp = s =>
             {
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_PetRecover, isCharge: true, isExt: true, isMask: true);
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_PetRecover, true, false);
             };
         }
             BtnSell.MouseLeftButtonUp = (s) =>
@@ -825,7 +825,7 @@ public partial class GEquipTips : MonoBehaviour
                     }
                     else
                     {
-                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ChatUI, isCharge: true, isExt: true, isMask: true);
+                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ChatUI, true, false);
                         chatui.ProcessClickGoods(ShowData);
                     }
                 }
@@ -853,7 +853,7 @@ public partial class GEquipTips : MonoBehaviour
             if (sellLogic != null && !sellLogic.isOpen()) // 若上架窗口没有打开
             {
                 // 打开上架窗口
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_Trade_Sell, isCharge: true, isExt: true, isMask: true);
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_Trade_Sell, true, false);
             }
 
             TipsCallBack(TipsOperationTypes.ShangJia, 0, HandTypes.None);

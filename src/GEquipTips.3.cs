@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine;
-using UnityEngine.UI;
 using Server.Data;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;

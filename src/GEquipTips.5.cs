@@ -6,7 +6,6 @@ using AldaRix.GameEngine.Logic;
 using Server.Data;
 using Server.Tools;
 using AldaRix.Common;
-using DG.Tweening;
 
 public partial class GEquipTips : MonoBehaviour
 {
@@ -542,7 +541,7 @@ public partial class GEquipTips : MonoBehaviour
         }
         else if (goodsPriceUnit == (int)GoodsPriceType.zijin)
         {
-            own = Global.GetRoleOwnNumByMoneyType((int)GCGame.MdlStore.MONEY_TYPE.MT_HOLY);
+            own = Global.GetRoleOwnNumByMoneyType((int)MoneyTypes.TongQian);
         }
         else if (goodsPriceUnit == (int)GoodsPriceType.yuanbao)
         {

@@ -74,7 +74,7 @@ public partial class GEquipTips : MonoBehaviour
     public TextBlock txtZhuansheng;
     public TextBlock txtSuitID;
     public TextBlock txtTiaojian;
-    public GoodIcon goodIcon;
+    public GoodsIcon goodIcon;
     public ShowNetImage equipSprite;
     public UISprite ZhandouliCompareFlag;
     public TMButton SwitchHandIcon;

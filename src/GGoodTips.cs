@@ -147,7 +147,7 @@ public partial class GGoodTips : MonoBehaviour {
                 {
                     TimeSpan ts3 = triggerStarttime - Global.GetCorrectDateTime();
                     CanUseLastTime = ts3.TotalSeconds;
-                    Debug.LogError("endTIme:" + triggerStarttime.toString("yyyy-MM-dd HH:mm:ss") + " currentTime:" + Global.GetCorrectDateTime().toString("yyyy-MM-dd HH:mm:ss") + " CanUseLastTime:" + CanUseLastTime);
+                    Debug.LogError("endTIme:" + triggerStarttime.ToString("yyyy-MM-dd HH:mm:ss") + " currentTime:" + Global.GetCorrectDateTime().ToString("yyyy-MM-dd HH:mm:ss") + " CanUseLastTime:" + CanUseLastTime);
                     ShiyongIcon.isEnabled = false;
                     openTimeLimit = true;
                     // secondStartTime is reset so the countdown starts from the value just

@@ -8,6 +8,10 @@ public class GSkillIcon : MonoBehaviour
 {
     public GStillIcon StillIcon;
     public int TagCode = -1;
+    /// <summary>
+    /// 技能槽的数据 (state, first skill of the combo), set by the main window per slot.
+    /// </summary>
+    public SkillIconData Data;
     public bool IsCooldown = false;
 
     private float m_fCoolDownTotal = 0f;

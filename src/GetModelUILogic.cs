@@ -62,4 +62,21 @@ public class GetModelUILogic : TMUIBase
         Instance = null;
         base.Close();
     }
+
+    /// <summary>
+    /// 得到的坐骑
+    /// </summary>
+    public DuiHuanMountsVO curMountsVO;
+
+    /// <summary>
+    /// 显示得到的坐骑 (isMount 为坐骑, 否则为皮肤)
+    /// </summary>
+    public void RefreshStaticUI(bool isMount)
+    {
+        UILabel nameLabel = GetLabel("NameLabel");
+        if (nameLabel != null && curMountsVO != null)
+        {
+            nameLabel.text = curMountsVO.Name;
+        }
+    }
 }

@@ -196,15 +196,15 @@ public class GoodIconTip : TMUIBase
         if ((GoodsCategoriy >= 0 && GoodsCategoriy < 33 && GoodsCategoriy != 7) 
             || EquipManager.IsMountEquip(goodData))
         {
-            ShowEquipTipWindow(goodsOwner, goodData, null, isSelfData, RoleEquipPartData, sender: sender, SelfBagOnly: SelfBagOnly,uiBackground:uiBackground);
+            ShowEquipTipWindow(goodsOwner, goodData, null, isSelfData, RoleEquipPartData, icon: sender, SelfBagOnly: SelfBagOnly,uiBackground:uiBackground);
         }
         else if (GoodsCategoriy == 500 || (GoodsCategoriy >= 350 && GoodsCategoriy <= 369) || GoodsCategoriy == 720)
         {
-            ShowEquipTipWindow(goodsOwner, goodData, null, isSelfData, RoleEquipPartData, sender: sender, SelfBagOnly: SelfBagOnly, uiBackground: uiBackground);
+            ShowEquipTipWindow(goodsOwner, goodData, null, isSelfData, RoleEquipPartData, icon: sender, SelfBagOnly: SelfBagOnly, uiBackground: uiBackground);
         }
         else
         {
-            ShowGoodsTipWindow(goodsOwner, goodData, sender: sender, SelfBagOnly: SelfBagOnly, uiBackground: uiBackground, IsBangDing: IsBangDing);
+            ShowGoodsTipWindow(goodsOwner, goodData, icon: sender, SelfBagOnly: SelfBagOnly, uiBackground: uiBackground, IsBangDing: IsBangDing);
         }
 
     }
@@ -230,13 +230,13 @@ public class GoodIconTip : TMUIBase
                     if ((GoodsCategoriy >= 0 && GoodsCategoriy < 33)
                          || EquipManager.IsMountEquip(goodData))
                     {
-                        ShowRenWuEquipTipWindow(goodsOwner, goodData,parent, sender: sender, SelfBagOnly: SelfBagOnly);
+                        ShowRenWuEquipTipWindow(goodsOwner, goodData,parent, icon: sender, SelfBagOnly: SelfBagOnly);
                     }
                     else
                     {
                         // This reuses goodTipsPart without creating it, so a goods tip must have
                         // been opened before.
-                        ShowRenWuGoodsTipWindow(goodsOwner, goodData, parent, sender: sender, SelfBagOnly: SelfBagOnly);
+                        ShowRenWuGoodsTipWindow(goodsOwner, goodData, parent, icon: sender, SelfBagOnly: SelfBagOnly);
                     }
                 }
                 break;
@@ -248,11 +248,11 @@ public class GoodIconTip : TMUIBase
                     if ((GoodsCategoriy >= 0 && GoodsCategoriy < 33)
                          || EquipManager.IsMountEquip(goodData))
                     {
-                        ShowEquipTipWindow(goodsOwner, goodData, null,true, null, sender: sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
+                        ShowEquipTipWindow(goodsOwner, goodData, null,true, null, icon: sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
                     }
                     else
                     {
-                        ShowGoodsTipWindow(goodsOwner, goodData, sender: sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
+                        ShowGoodsTipWindow(goodsOwner, goodData, icon: sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
                     }
                 }
                 break;
@@ -332,15 +332,15 @@ public class GoodIconTip : TMUIBase
             if ((GoodsCategoriy >= 0 && GoodsCategoriy < 33)
                 || EquipManager.IsMountEquip(goodData))
             {
-                ShowEquipTipWindow(goodsOwner, goodData, goodsPriceStr, true, null,sender : sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
+                ShowEquipTipWindow(goodsOwner, goodData, goodsPriceStr, true, null,icon : sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
             }
             else if (GoodsCategoriy == 500 || GoodsCategoriy == 720)
             {
-                ShowEquipTipWindow(goodsOwner, goodData, goodsPriceStr, true, null, sender: sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
+                ShowEquipTipWindow(goodsOwner, goodData, goodsPriceStr, true, null, icon: sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
             }
             else
             {
-                ShowGoodsTipWindow(goodsOwner, goodData, goodsPriceStr, sender: sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
+                ShowGoodsTipWindow(goodsOwner, goodData, goodsPriceStr, icon: sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
             }
         }
     }
@@ -360,11 +360,11 @@ public class GoodIconTip : TMUIBase
         if ((GoodsCategoriy >= 0 && GoodsCategoriy < 33)
             || EquipManager.IsMountEquip(goodData))
         {
-            ShowEquipTipWindow(goodsOwner, goodData, null, true, sender: null, SelfBagOnly: SelfBagOnly, uiBackground: true);
+            ShowEquipTipWindow(goodsOwner, goodData, null, true, icon: null, SelfBagOnly: SelfBagOnly, uiBackground: true);
         }
         else
         {
-            ShowGoodsTipWindow(goodsOwner, goodData, sender: null, SelfBagOnly: SelfBagOnly, uiBackground: true);
+            ShowGoodsTipWindow(goodsOwner, goodData, icon: null, SelfBagOnly: SelfBagOnly, uiBackground: true);
         }
     }
 
@@ -389,11 +389,11 @@ public class GoodIconTip : TMUIBase
             if ((GoodsCategoriy >= 0 && GoodsCategoriy < 33)
                 || EquipManager.IsMountEquip(goodsData))
             {
-                ShowEquipTipWindow(goodsOwner, goodsData, goodsPriceStr, true, null, sender : sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
+                ShowEquipTipWindow(goodsOwner, goodsData, goodsPriceStr, true, null, icon : sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
             }
             else
             {
-                ShowGoodsTipWindow(goodsOwner, goodsData, goodsPriceStr, sender: sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
+                ShowGoodsTipWindow(goodsOwner, goodsData, goodsPriceStr, icon: sender, SelfBagOnly: SelfBagOnly, uiBackground: true);
             }
         }
     }

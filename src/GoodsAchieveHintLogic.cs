@@ -57,7 +57,7 @@ public class GoodsAchieveHintLogic : HideBaseLogic
     public override void Open()
     {
         // 金币副本和经验副本 屏蔽 获得物品
-        if (GameEngine.Logic.Global.GetMapSceneUIClass() == SceneUIClasses.JinBiFuBen || GameEngine.Logic.Global.GetMapSceneUIClass() == SceneUIClasses.JingYanFuBen)
+        if (AldaRix.GameEngine.Logic.Global.GetMapSceneUIClass() == SceneUIClasses.JinBiFuBen || AldaRix.GameEngine.Logic.Global.GetMapSceneUIClass() == SceneUIClasses.JingYanFuBen)
         {
             return;
         }
@@ -175,7 +175,7 @@ public class GoodsAchieveHintLogic : HideBaseLogic
             case HintType.EquipForUse:
                 // "XianShiTime" is read as "equipSeconds,useSeconds"; with fewer than two entries
                 // both types fall back to 5 seconds.
-                time = times.Length < 2 ? 5 : GameEngine.Logic.Global.SafeConvertToInt32(times[0]);
+                time = times.Length < 2 ? 5 : AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(times[0]);
                 m_Btn_Submit.gameObject.SetActive(true);
                 m_Btn_Submit.Label.text = TMLocalization.Get("STR_Tips_PeiDai") + "(" + time + "s)";
                 int pingfen = (int)GoodsManager.GetEquipZhanLi(goodsData);
@@ -187,7 +187,7 @@ public class GoodsAchieveHintLogic : HideBaseLogic
                 curType = HintType.EquipForUse;
                 break;
             case HintType.GoodForUse:
-                time = times.Length < 2 ? 5 : GameEngine.Logic.Global.SafeConvertToInt32(times[1]);
+                time = times.Length < 2 ? 5 : AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(times[1]);
                 m_Btn_Submit.gameObject.SetActive(true);
                 m_Btn_Submit.Label.text = TMLocalization.Get("STR_Tips_ShiYong") + "(" + time + "s)";
                 m_Lbl_GoodsInfo.text = "[fff1d4]" + TMLocalization.Get("STR_HUODEXINWUPIN3891") + "[-]";
@@ -280,7 +280,7 @@ public class GoodsAchieveHintLogic : HideBaseLogic
                         GoodsManager.ToUseGoodsDBId(icon.goodsData.Id, true);
                         break;
                     case HintType.GoodForUse:
-                        TMTools.ShowTip(icon, AldaRix.GameFramework.Logic.TipTypes.GoodsText, GoodsOwnerTypes.SelfBag, icon.goodsData, isUse:true);
+                        TMTools.ShowTip(icon, AldaRix.GameFramework.Logic.TipTypes.GoodsText, GoodsOwnerTypes.SelfBag, icon.goodsData);
                         break;
                 }
                 HideControl();
@@ -317,7 +317,7 @@ public class GoodsAchieveHintLogic : HideBaseLogic
             GoodsIcon icon = m_IconParent.GetComponentInChildren<GoodsIcon>();
             // Auto-equip applies only to roles at or below the "AutoEquipLevel" system parameter
             // and only once role data exists.
-            if (icon != null && GameEngine.Logic.Global.Data.roleData != null && GameEngine.Logic.Global.Data.roleData.Level <= ConfigSystemParam.GetSystemParamIntNumByName("AutoEquipLevel"))
+            if (icon != null && AldaRix.GameEngine.Logic.Global.Data.roleData != null && AldaRix.GameEngine.Logic.Global.Data.roleData.Level <= ConfigSystemParam.GetSystemParamIntNumByName("AutoEquipLevel"))
             {
                 // A later non-equip hint still auto-equips if the stored combat power gain is
                 // positive.

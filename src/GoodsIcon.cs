@@ -754,7 +754,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
     /// 设置物品的信息
     /// </summary>
     /// <param name="data"></param>
-    public void SetGoodsIcon(GoodsData data)
+    public void SetGoodsIcon(GoodsData data = null)
     {
         // The data is stored before any lookup, so that NeedGoodsCount and the helpers below
         // (ShowPet, UpdateFashionFuLingState) can read it through goodsData or mGoodsData.

@@ -351,7 +351,7 @@ public partial class GoodsManager
     /// <summary>
     /// 加一个物品到主角的物品里; notify时是新得到的物品, 刷新背包的提示
     /// </summary>
-    public static void AddGoodsData(GoodsData goodsData, bool notify)
+    public static void AddGoodsData(GoodsData goodsData, bool notify = true)
     {
         if (null == goodsData)
         {

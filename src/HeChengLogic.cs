@@ -54,13 +54,15 @@ public class HeChengLogic : TMUIBase
     }
 
     /// <summary>
-    /// 合成的种类 (元素饰品 / 装备 / 道具)
+    /// 合成的种类 (元素饰品 / 装备 / 道具 / 宝石)
     /// </summary>
     public enum RongHeLogic
     {
         RongHe_YUANSU,
         RongHe_ZHUANGBEI,
         RongHe_DAOJU,
+        RongHe_BAOSHIBAOSHI,
+        RongHe_BAOSHISIJI,
     }
 
     /// <summary>

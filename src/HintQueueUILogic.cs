@@ -958,7 +958,7 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
     #endregion
     #region 删除提示
     //删除对应类型的提示框
-    public void RemoveHint(HintTypes type, bool removeAll)
+    public void RemoveHint(HintTypes type, bool removeAll = false)
     {
         // Queued types are removed from all four lists. Without removeAll only the first match per
         // list goes, which matters for ChuanGong since it can have several entries in queue 2.

@@ -6,7 +6,6 @@ using Client;
 using Server;
 using Server.Data;
 using AldaRix.Common;
-using UnityEngine.UI;
 using LitJson;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;

@@ -98,7 +98,7 @@ public class LostCityInfoUILogic : TMUIBase
     /// </summary>
     protected override void OnUILoadFinish(bool bSuccess)
     {
-        TaskBoxMiniUILogic taskUI = (GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_TaskBox))
+        TaskBoxMiniUILogic taskUI = (AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_TaskBox))
             as TaskBoxMiniUILogic;
         if (taskUI != null && taskUI.isOpen())
         {

@@ -113,7 +113,7 @@ public class LostTowerInfoUILogic : TMUIBase
 
     protected override void OnUILoadFinish(bool bSuccess)
     {
-        TaskBoxMiniUILogic taskUI = (GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_TaskBox))
+        TaskBoxMiniUILogic taskUI = (AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_TaskBox))
             as TaskBoxMiniUILogic;
         if (taskUI != null && taskUI.isOpen())
         {
@@ -361,7 +361,7 @@ public class LostTowerInfoUILogic : TMUIBase
         AldaRix.GameFramework.Logic.SceneUIClasses sceneClass = AldaRix.GameEngine.Logic.Global.GetMapSceneUIClass();
         if (sceneClass == AldaRix.GameFramework.Logic.SceneUIClasses.LostTower)
         {
-            LostTowerInfoUILogic uiInfoLostTower = (GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LostTowerInfo) as LostTowerInfoUILogic);
+            LostTowerInfoUILogic uiInfoLostTower = (AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LostTowerInfo) as LostTowerInfoUILogic);
             if (uiInfoLostTower != null && uiInfoLostTower.isOpen())
             {
                 uiInfoLostTower.isReConnect = true;

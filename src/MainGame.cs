@@ -21,7 +21,7 @@ public enum ClientState
 /// <summary>
 /// 游戏主对象: 舞台, 主摄像机, 协程的宿主, 以及把其他线程的处理交给主线程(每帧执行队列)
 /// </summary>
-public class MainGame : MonoBehaviour
+public class MainGame : TTMonoBehaviour
 {
     public static MainGame _current = null;
 

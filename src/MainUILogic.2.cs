@@ -12,7 +12,6 @@ using Server.Tools;
 using Server.Data;
 using AldaRix.GameEngine.GameCore;
 using Mellalia.Xml;
-using TMAnim = TMWinPlugins.AnimationPart;
 using System.Linq;
 
 public partial class MainUILogic : TMUIBase

@@ -142,7 +142,7 @@ public partial class MainUILogic : TMUIBase
     private UITexture m_RolePhoto;
     private UILabel m_AreaMapTipLb;
     private DBBufferBox m_DaBufferBox;
-    private TMUIModulePanel mPreActivityTable;
+    private UITable mPreActivityTable;
 
     #endregion
 
@@ -330,7 +330,7 @@ public partial class MainUILogic : TMUIBase
         m_RolePhoto = GetUITexture("RolePhoto");
         m_AreaMapTipLb = GetLabel("AreaMapTipLb");
         m_DaBufferBox = GetGameObject("DaBufferBox").GetComponent<DBBufferBox>();
-        mPreActivityTable = GetGameObject("PreActivityTable").GetComponent<TMUIModulePanel>();
+        mPreActivityTable = GetGameObject("PreActivityTable").GetComponent<UITable>();
 
         GameObject skillRoot = GetGameObject("SkillIcons");
         SkillIcons = skillRoot.GetComponentsInChildren<GSkillIcon>(true);
@@ -749,6 +749,23 @@ public partial class MainUILogic : TMUIBase
     }
 
     /// <summary>
+    /// 别的角色的头像(队员等): sprite 上显示该职业的头像 (头像只按职业分, 性别不影响)
+    /// </summary>
+    public static void SetRolePhoto(UISprite sprite, int occupation, int sex)
+    {
+        if (null == sprite)
+        {
+            return;
+        }
+        ShowNetImage netImage = sprite.gameObject.GetComponent<ShowNetImage>();
+        if (null == netImage)
+        {
+            netImage = sprite.gameObject.AddComponent<ShowNetImage>();
+        }
+        netImage.ShowImage(PathUtils.GetOccupationHeadIcon((int)Global.CalcOriginalOccupationID(occupation)));
+    }
+
+    /// <summary>
     /// 每日充值的数据
     /// </summary>
     public void RefreshDailyChargeData()
@@ -809,19 +826,22 @@ public partial class MainUILogic : TMUIBase
     /// <summary>
     /// 心悦(超R)功能的红点: 每天第一次看过之前显示
     /// </summary>
-    private void SetXinYueRedPointShow(int tipType, bool show)
+    private void SetXinYueRedPointShow(ActivityTipTypes tipType, bool show)
     {
         ActivityTipManager.SetActivityTipItemActive(tipType, show);
     }
 
+    /// <summary>
+    /// 今天还没看过: 看过时以 key + 角色ID 记下当天的日期 (短日期格式)
+    /// </summary>
     private bool CheckXinYueRedPointShow(string key)
     {
-        string saveKey = Global.Data.RoleID + key;
-        return PlayerPrefs.GetString(saveKey, string.Empty) != Global.GetCorrectDateTime().ToString("yyyyMMdd");
+        string saveKey = key + Global.Data.RoleID;
+        return PlayerPrefs.GetString(saveKey, string.Empty) != Global.GetCorrectDateTime().ToString("d");
     }
 
     /// <summary>
-    /// 在活动提示表里加一个活动提示
+    /// 在活动提示表里加一个活动提示 (表里的一个子物体)
     /// </summary>
     private void ShowPreActivity(PreActivity pa)
     {
@@ -829,12 +849,18 @@ public partial class MainUILogic : TMUIBase
         {
             return;
         }
-        if (!mPreActivityDict.ContainsKey((int)pa.curTeamType))
+        int key = (int)pa.curTeamType;
+        if (!mPreActivityDict.ContainsKey(key))
         {
-            pa.activityTip = mPreActivityTable;
-            mPreActivityDict.Add((int)pa.curTeamType, pa);
+            GameObject tipObj = new GameObject("PreActivity" + key);
+            tipObj.layer = mPreActivityTable.gameObject.layer;
+            tipObj.transform.parent = mPreActivityTable.transform;
+            tipObj.transform.localPosition = Vector3.zero;
+            tipObj.transform.localScale = Vector3.one;
+            pa.activityTip = tipObj.AddComponent<TMUIModulePanel>();
+            mPreActivityDict.Add(key, pa);
+            mPreActivityTable.Reposition();
         }
-        mPreActivityTable.gameObject.SetActive(true);
     }
 
     /// <summary>
@@ -848,10 +874,14 @@ public partial class MainUILogic : TMUIBase
         }
         mPreActivityDict.Remove((int)pa.curTeamType);
         activityEndTime.Remove((int)pa.curTeamType);
-        pa.activityTip = null;
-        if (null != mPreActivityTable && mPreActivityDict.Count <= 0)
+        if (null != pa.activityTip)
         {
-            mPreActivityTable.gameObject.SetActive(false);
+            UnityEngine.Object.Destroy(pa.activityTip.gameObject);
+            pa.activityTip = null;
+        }
+        if (null != mPreActivityTable)
+        {
+            mPreActivityTable.Reposition();
         }
     }
 

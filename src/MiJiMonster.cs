@@ -10,7 +10,6 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Global = AldaRix.GameEngine.Logic.Global;
-using UnityEngineInternal;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;

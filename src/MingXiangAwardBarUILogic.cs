@@ -73,4 +73,21 @@ public class MingXiangAwardBarUILogic : TMUIBase
             Instance.Close();
         }
     }
+
+    /// <summary>
+    /// 冥想已得的经验和时间
+    /// </summary>
+    public int m_AwardExp;
+    public int m_AwardTime;
+
+    public void SetAwardInfo(int exp, int time)
+    {
+        m_AwardExp = exp;
+        m_AwardTime = time;
+        UILabel label = GetLabel("AwardLabel");
+        if (label != null)
+        {
+            label.text = exp.ToString();
+        }
+    }
 }

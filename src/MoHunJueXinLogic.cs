@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,12 @@ public class MoHunJueXinLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    public MoHunFireLogicData m_Data;
+
+    public void HandleMoHunData(MoHunFireLogicData data)
+    {
+        m_Data = data;
     }
 }

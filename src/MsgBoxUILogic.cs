@@ -280,6 +280,14 @@ public class MsgBoxUILogic : TMUIBase
     }
 
     /// <summary>
+    /// 额外参数 written out, as SetParam(-1, 0).
+    /// </summary>
+    public void SetParam(params int[] param)
+    {
+        SetParam((object)param);
+    }
+
+    /// <summary>
     /// 倒计时: the box closes itself after seconds (as the close button); -1 stops it.
     /// </summary>
     public void SetBackTime(int seconds)

@@ -1,3 +1,5 @@
+using Server.Data;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -6,6 +8,11 @@ using UnityEngine;
 /// </summary>
 public class MyAskToBuyUILogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static MyAskToBuyUILogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +39,7 @@ public class MyAskToBuyUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_MYASKTOBUY_PATH);
         OpenForm();
     }
@@ -49,5 +57,46 @@ public class MyAskToBuyUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 自己的求购
+    /// </summary>
+    public List<RequestBuyGood> m_AskGoodList = new List<RequestBuyGood>();
+
+    public void InitAskGoodList(List<RequestBuyGood> list)
+    {
+        m_AskGoodList = list ?? new List<RequestBuyGood>();
+    }
+
+    /// <summary>
+    /// 新加了一条求购
+    /// </summary>
+    public void AddAskGoodResponse(RequestBuyGood good)
+    {
+        if (good != null)
+        {
+            m_AskGoodList.Add(good);
+        }
+    }
+
+    /// <summary>
+    /// 撤掉了求购 dbID
+    /// </summary>
+    public void RemoveAskGoodResponse(long dbID)
+    {
+        for (int i = m_AskGoodList.Count - 1; i >= 0; i--)
+        {
+            if (m_AskGoodList[i].nDBID == dbID)
+            {
+                m_AskGoodList.RemoveAt(i);
+            }
+        }
     }
 }

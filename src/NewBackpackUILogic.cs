@@ -1,3 +1,6 @@
+using Server.Data;
+using AldaRix.GameEngine.Logic;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -6,6 +9,11 @@ using UnityEngine;
 /// </summary>
 public class NewBackpackUILogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static NewBackpackUILogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +40,7 @@ public class NewBackpackUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_NEWBACKPACK_PATH);
         OpenForm();
     }
@@ -49,5 +58,83 @@ public class NewBackpackUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 背包里显示的物品和身上的装备
+    /// </summary>
+    public List<GoodsData> m_BagGoods = new List<GoodsData>();
+    public List<GoodsData> m_RoleEquips = new List<GoodsData>();
+
+    /// <summary>
+    /// 物品进了背包
+    /// </summary>
+    public void AddBackpackGoods(GoodsData goods)
+    {
+        if (goods == null)
+        {
+            return;
+        }
+        for (int i = 0; i < m_BagGoods.Count; i++)
+        {
+            if (m_BagGoods[i].Id == goods.Id)
+            {
+                m_BagGoods[i] = goods;
+                return;
+            }
+        }
+        m_BagGoods.Add(goods);
+    }
+
+    /// <summary>
+    /// 物品离开了背包
+    /// </summary>
+    public void RemoveBackpackGoods(GoodsData goods)
+    {
+        if (goods == null)
+        {
+            return;
+        }
+        for (int i = m_BagGoods.Count - 1; i >= 0; i--)
+        {
+            if (m_BagGoods[i].Id == goods.Id)
+            {
+                m_BagGoods.RemoveAt(i);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 重新读身上的装备 (isRefresh 时也重读背包)
+    /// </summary>
+    public void LoadRoleEquip(bool isRefresh)
+    {
+        m_RoleEquips.Clear();
+        if (isRefresh)
+        {
+            m_BagGoods.Clear();
+        }
+        List<GoodsData> goodsList = Global.Data.roleData.GoodsDataList;
+        if (goodsList == null)
+        {
+            return;
+        }
+        for (int i = 0; i < goodsList.Count; i++)
+        {
+            if (goodsList[i].Using > 0)
+            {
+                m_RoleEquips.Add(goodsList[i]);
+            }
+            else if (isRefresh)
+            {
+                m_BagGoods.Add(goodsList[i]);
+            }
+        }
     }
 }

@@ -8,7 +8,6 @@ using AldaRix.GameFramework.Logic;
 using Server.Data;
 using UnityEngine;
 using AldaRix.Common;
-using Vectrosity;
 using UIEngine = AldaRix.UIEngine;
 
 public class NewBuffManager

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -6,6 +7,11 @@ using UnityEngine;
 /// </summary>
 public class NewMountEquipLogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static NewMountEquipLogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +38,7 @@ public class NewMountEquipLogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_NEWMOUNTEQUIP_PATH);
         OpenForm();
     }
@@ -49,5 +56,34 @@ public class NewMountEquipLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 坐骑模型
+    /// </summary>
+    public Modal3DShow m_MountModal;
+
+    /// <summary>
+    /// 坐骑的装饰变了: 重新加载模型
+    /// </summary>
+    public void ReLoadModel()
+    {
+        if (m_MountModal == null)
+        {
+            GameObject go = GetGameObject("MountModal");
+            m_MountModal = go != null ? go.GetComponent<Modal3DShow>() : null;
+        }
+        if (m_MountModal == null || Global.Data.roleData.mountsDataV2 == null)
+        {
+            return;
+        }
+        m_MountModal.Clear();
+        UIHelper.LoadModelResource(m_MountModal, "Mount/" + Global.Data.roleData.mountsDataV2.MountID, 1f);
     }
 }

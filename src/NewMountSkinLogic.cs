@@ -1,3 +1,7 @@
+using Server.Data;
+using AldaRix.GameEngine.Logic;
+using AldaRix.Common;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +53,49 @@ public class NewMountSkinLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 坐骑的数据 (皮肤)
+    /// </summary>
+    public MountsDataV2 m_MountData;
+
+    /// <summary>
+    /// 有还没拥有、坐骑等级已够兑换的坐骑皮肤
+    /// </summary>
+    public static bool CheckMountSkinHongDian()
+    {
+        MountsDataV2 mount = Global.Data.roleData != null ? Global.Data.roleData.mountsDataV2 : null;
+        if (mount == null)
+        {
+            return false;
+        }
+        ListView<DuiHuanMountsVO> list = ConfigVO<DuiHuanMountsVO>.Instance.GetDataList();
+        for (int i = 0; i < list.Count; i++)
+        {
+            DuiHuanMountsVO vo = list[i];
+            if (!vo.IsMountSkin() || (mount.SkinIDs != null && mount.SkinIDs.Contains(vo.ID)))
+            {
+                continue;
+            }
+            if (vo.Level <= mount.Level)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public void NotifeMountData(MountsDataV2 data)
+    {
+        m_MountData = data;
+    }
+
+    /// <summary>
+    /// 换了使用的皮肤
+    /// </summary>
+    public void UseMounts()
+    {
+        m_MountData = Global.Data.roleData.mountsDataV2;
     }
 }

@@ -1,3 +1,6 @@
+using AldaRix.GameFramework.Logic;
+using Server.Data;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +52,27 @@ public class NewQiangHuaLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 要强化的装备 (打开前设置)
+    /// </summary>
+    public static GoodsData curData;
+
+    /// <summary>
+    /// 强化的结果: 成功 (>= 0) 时换成新的装备数据
+    /// </summary>
+    public void NotifyForgetResult(int result, long goodsDbID, int forgeLevel, int materialCost, int binding)
+    {
+        if (result < 0)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_CAOZUOSHIBAI") + result);
+            return;
+        }
+        GoodsData goods = GoodsManager.GetGoodsDataByDbID(goodsDbID);
+        if (goods != null)
+        {
+            curData = goods;
+        }
     }
 }

@@ -1,3 +1,4 @@
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,26 @@ public class NewSecretStoreUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 商店的控件已就绪 (打开后服务器数据到达)
+    /// </summary>
+    public bool m_IsInited = false;
+
+    public void InitController()
+    {
+        m_IsInited = true;
+    }
+
+    /// <summary>
+    /// 平台支付的结果
+    /// </summary>
+    public void PaySuccessCallBack(bool success, int zhiGouID, string jsonMsg)
+    {
+        if (success)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
+        }
     }
 }

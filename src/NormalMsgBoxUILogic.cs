@@ -1,3 +1,5 @@
+using Server.Data;
+using AldaRix.Common;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -44,10 +46,68 @@ public class NormalMsgBoxUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        TMButton okBtn = GetTMButton("OkBtn");
+        if (okBtn != null)
+        {
+            okBtn.MouseLeftButtonUp = (go) =>
+            {
+                UIEventListener.VoidDelegate okDel = OkDel;
+                Close();
+                if (okDel != null)
+                {
+                    okDel(go);
+                }
+            };
+        }
+        TMButton cancelBtn = GetTMButton("CancelBtn");
+        if (cancelBtn != null)
+        {
+            cancelBtn.MouseLeftButtonUp = (go) =>
+            {
+                UIEventListener.VoidDelegate cancelDel = CancelDel;
+                Close();
+                if (cancelDel != null)
+                {
+                    cancelDel(go);
+                }
+            };
+        }
     }
 
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 内容和确定 / 取消的回调
+    /// </summary>
+    public string Message
+    {
+        get { return m_Message; }
+        set
+        {
+            m_Message = value ?? string.Empty;
+            UILabel label = GetLabel("MessageLabel");
+            if (label != null)
+            {
+                label.text = m_Message;
+            }
+        }
+    }
+
+    private string m_Message = string.Empty;
+
+    public UIEventListener.VoidDelegate OkDel;
+    public UIEventListener.VoidDelegate CancelDel;
+
+    /// <summary>
+    /// 显示的物品
+    /// </summary>
+    public ListView<GoodsData> m_GoodsList = new ListView<GoodsData>();
+
+    public void SetGoodsData(ListView<GoodsData> list)
+    {
+        m_GoodsList = list ?? new ListView<GoodsData>();
     }
 }

@@ -50,4 +50,32 @@ public class NvShenUILogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 女神祝福的刷新 (服务器字段原样)
+    /// </summary>
+    public string[] m_BlessFields;
+
+    /// <summary>
+    /// 赞美女神的结果
+    /// </summary>
+    public int m_PariseCount;
+    public int m_PariseTotal;
+    public int m_PariseResult;
+    public bool m_IsPariseFree;
+    public long m_PariseTicks;
+
+    public void HandleBlessFlush(string[] fields)
+    {
+        m_BlessFields = fields;
+    }
+
+    public void HandleGoddessParise(int result, int count, int total, bool isFree, long ticks)
+    {
+        m_PariseResult = result;
+        m_PariseCount = count;
+        m_PariseTotal = total;
+        m_IsPariseFree = isFree;
+        m_PariseTicks = ticks;
+    }
 }

@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,15 @@ public class OtherRoleUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 查看的角色的装备属性
+    /// </summary>
+    public EquipPropsData equipPropsData;
+
+    public void InitData(EquipPropsData data)
+    {
+        equipPropsData = data;
     }
 }

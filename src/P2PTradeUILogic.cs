@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -6,6 +7,11 @@ using UnityEngine;
 /// </summary>
 public class P2PTradeUILogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static P2PTradeUILogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +38,7 @@ public class P2PTradeUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_P2PTRADE_PATH);
         OpenForm();
     }
@@ -49,5 +56,44 @@ public class P2PTradeUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 交易的对方
+    /// </summary>
+    public int m_OtherRoleID;
+
+    public void InitOtherRoleInfo(int otherRoleID)
+    {
+        m_OtherRoleID = otherRoleID;
+    }
+
+    /// <summary>
+    /// 交易的物品变了 (Global.Data 里的交易数据)
+    /// </summary>
+    public void RefreshExchangeData()
+    {
+        UILabel label = GetLabel("OtherRoleLabel");
+        if (label != null)
+        {
+            label.text = m_OtherRoleID.ToString();
+        }
+    }
+
+    /// <summary>
+    /// 交易结束: 关闭
+    /// </summary>
+    public void CloseP2PTrade()
+    {
+        if (isOpen())
+        {
+            Close();
+        }
     }
 }

@@ -1,5 +1,54 @@
 using UnityEngine;
 
+/// <summary>
+/// 宠物(守护宠)模型的动作控制：待机，可播放一次某个动作后回到待机
+/// </summary>
 public class PetAnimController : MonoBehaviour
 {
+    public GameObject Model;
+
+    public Animator Anim;
+
+    public const string StandParam = "Stand";
+
+    /// <summary>
+    /// 接管 model 的动作；animator 为空时取 model 上的
+    /// </summary>
+    public void InitController(GameObject model, Animator animator)
+    {
+        Model = model;
+        Anim = animator;
+        if (Anim == null && model != null)
+        {
+            Anim = model.GetComponent<Animator>();
+            if (Anim == null)
+            {
+                Anim = model.GetComponentInChildren<Animator>();
+            }
+        }
+        PlayStand();
+    }
+
+    /// <summary>
+    /// 待机
+    /// </summary>
+    public void PlayStand()
+    {
+        if (Anim != null)
+        {
+            Anim.SetBool(StandParam, true);
+        }
+    }
+
+    /// <summary>
+    /// 播放一个动作(触发器)
+    /// </summary>
+    public void PlayAction(string trigger)
+    {
+        if (Anim != null && !string.IsNullOrEmpty(trigger))
+        {
+            Anim.SetBool(StandParam, false);
+            Anim.SetTrigger(trigger);
+        }
+    }
 }

@@ -50,4 +50,16 @@ public class PetBuZhenUI : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 上阵的精灵变了
+    /// </summary>
+    public void RefreshUI()
+    {
+        UILabel countLabel = GetLabel("EquipCountLabel");
+        if (countLabel != null)
+        {
+            countLabel.text = (AldaRix.GameEngine.Logic.Global.Data.equipPet != null ? AldaRix.GameEngine.Logic.Global.Data.equipPet.Count : 0).ToString();
+        }
+    }
 }

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -50,4 +51,21 @@ public class PetDetailUILogic : TMUIBase
     {
         Close();
     }
+
+    /// <summary>
+    /// 精灵变了: 打开中的精灵详情重新显示
+    /// </summary>
+    public static void RefreshUI()
+    {
+        PetDetailUILogic ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_PetDetail) as PetDetailUILogic;
+        if (ui != null && ui.isOpen())
+        {
+            ui.m_NeedRefresh = true;
+        }
+    }
+
+    /// <summary>
+    /// 下次更新时重新显示
+    /// </summary>
+    public bool m_NeedRefresh = false;
 }

@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,31 @@ public class PetFightUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 精灵给角色加的总属性
+    /// </summary>
+    public FairyTotalAddProps m_TotalAddProps;
+
+    public void RefreshRightAttbute(FairyTotalAddProps props)
+    {
+        m_TotalAddProps = props;
+    }
+
+    /// <summary>
+    /// 精灵变了 (isReset 时回到第一只)
+    /// </summary>
+    public void RefreshUI(bool isReset)
+    {
+        PetDataController.ActivatePetGroup();
+    }
+
+    /// <summary>
+    /// 精灵离开了背包
+    /// </summary>
+    public void RemoveBackpackGoods(GoodsData goods)
+    {
+        PetDataController.RemovePet(goods);
     }
 }

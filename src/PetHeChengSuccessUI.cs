@@ -503,7 +503,7 @@ public class PetHeChengSuccessUI : TMUIBase
                 Msdk.WGPlatformUnity.MsdkShareImage(dataText);
             }
         };
-        NetAtlasManagerEx.SetPng(m_titleSprite, "NetImages/GameRes/MU2ImagesFromAtlas/PetUI/JingLing_GetNewText.png", NetAtlasManagerEx.ImageFileType.PNG_IN_ONE);
+        NetAtlasManagerEx.SetPng(m_titleSprite, "NetImages/GameRes/MU2ImagesFromAtlas/PetUI/JingLing_GetNewText.png");
     }
 
     /// <summary>

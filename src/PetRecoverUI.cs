@@ -1,3 +1,4 @@
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,19 @@ public class PetRecoverUI : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 回收请求已发出
+    /// </summary>
+    public bool isRecoving = false;
+
+    /// <summary>
+    /// 回收成功: 得到的灵晶
+    /// </summary>
+    public void RecoverySuccess(int lingJing)
+    {
+        isRecoving = false;
+        Super.HintMainText(string.Format("+{0}", lingJing));
     }
 }

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,29 @@ public class PetTuJianUI : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 图鉴变了: 打开中的图鉴重新显示 (isReset 时回到第一页)
+    /// </summary>
+    public static void Refresh(bool isReset)
+    {
+        PetTuJianUI ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UiWindows_TuJianBody) as PetTuJianUI;
+        if (ui != null && ui.isOpen())
+        {
+            ui.SetRole3DModalIsVisible(true);
+        }
+    }
+
+    /// <summary>
+    /// 显示或隐藏精灵模型 (弹出提示时隐藏)
+    /// </summary>
+    public void SetRole3DModalIsVisible(bool visible)
+    {
+        GameObject modal = GetGameObject("Role3DModal");
+        if (modal != null)
+        {
+            modal.SetActive(visible);
+        }
     }
 }

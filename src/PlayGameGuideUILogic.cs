@@ -50,4 +50,12 @@ public class PlayGameGuideUILogic : TMUIBase
     {
         Close();
     }
+
+    /// <summary>
+    /// 隐藏游戏指引
+    /// </summary>
+    public void SetUnVisible()
+    {
+        bSetVisible = false;
+    }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using Server.Data;
 using Server.Protocol;
 using Server.Tools;
@@ -12,7 +11,6 @@ using AldaRix.UIEngine;
 using Server;
 using System.Net.Sockets;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 using System.Security.Cryptography;
 using AldaRix.GameFramework.Logic;
 

@@ -12,7 +12,6 @@ using Server.Tools;
 using TMAudio;
 using Client;
 using AldaRix.UIEngine;
-using GameScene = AldaRix.GameEngine.Logic.GameScene;
 using UnityEngine;
 using ICSharpCode.SharpZipLib.Zip;
 using Object = UnityEngine.Object;

@@ -15,7 +15,6 @@ using AldaRix;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using Server.Data;
-using Holoville.HOTween;
 using ProtoBuf.Compiler;
 using Server;
 using static AldaRix.GameEngine.Network.GameInstance;
@@ -29,7 +28,6 @@ using Server.Data;
 using Server.Tools;
 using UnityEngine.SceneManagement;
 
-using DG.Tweening;
 using UIWindows = AldaRix.UIEngine.E_UIWindows_Type;
 using GameFramework = AldaRix.GameFramework;
 

@@ -12,7 +12,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.GameCore;
 using GameServer.Logic;
-using Debug = GameServer.Core.Executor.Debug;
 using Server.Tools;
 using System.Diagnostics;
 using ProtoBuf.Meta;

@@ -11,14 +11,12 @@ using Server.Tools;
 
 using AldaRix.GameFramework;
 using AldaRix.UIEngine;
-using UnityEngine.UI;
 using System.Net.Sockets;
-using DG.Tweening;
 using Msdk;
-using UnityEngine.EventSystems;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network.Protocol;
+using AldaRix.JavaPlugins;
 
 
 public partial class PlayZone : BasePlayZone, ISystemHelpPart

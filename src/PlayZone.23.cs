@@ -10,7 +10,6 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
-using UnityEngine.UI;
 
 partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPart
 {
@@ -521,10 +520,10 @@ partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPa
                 // in that order.
                 ms_CLCallBack =go =>
                     {
-                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ActivityFire, is_open: false, ignoreVisible: false, is_useCached: true, notSet3D: true);
-                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ActivityAnswer,is_open: false, ignoreVisible: false, is_useCached: true, notSet3D: true);
+                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ActivityFire, false, false);
+                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ActivityAnswer, false, false);
 
-                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FightTeamCreate, is_open: true, ignoreVisible: true, is_useCached: true, notSet3D: true);
+                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FightTeamCreate, true, false);
                     };
             }
             DalbeNo.MessageBox(msg, ms_CLCallBack, null, TMLocalization.Get("STR_JIARU4563"), TMLocalization.Get("STR_Common_Cancel"));
@@ -600,7 +599,7 @@ partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPa
             // The window is opened before SetData so the data goes into an open window. If it is
             // already open, only the data is refreshed.
             if(!fireActivity.isOpen())
-                 DalbeNo.UI( E_UIWindows_Type.E_UIWindows_FireAndAnswer, is_open:true, ignoreVisible: false, is_useCached: true, notSet3D: true);
+                 DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FireAndAnswer, true, false);
             fireActivity.SetData(data);
         }
     }

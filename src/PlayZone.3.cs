@@ -8,10 +8,8 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
 using Server.Data;
 using UnityEngine;
-using UnityEngine.UI;
 using Server;
 using AldaRix.UIEngine;
-using MyDebug = AldaRix.GameEngine.MyDebug;
 using AldaRix.GameEngine;
 using System.Net.Sockets;
 

@@ -289,7 +289,7 @@ public partial class PlayZone : BasePlayZone , ISystemHelpPart
     /// 时机指导
     /// winType 窗口类型 ， callback 回调函数， customLinkIDs如果为""以DataTable中的，如果有值则以值为准
     /// </summary>
-    public GChildWindow ShowBaodianGuideWindow(BaodianUILogic.GuideType winType, DPSelectedItemEventHandler callback, string customLinkIDs = "", string customTitle = "") {
+    public GChildWindow ShowBaodianGuideWindow(BaodianUILogic.GuideType winType, DPSelectedItemEventHandler callback = null, string customLinkIDs = "", string customTitle = "") {
         //判断是否首充
         bool isFirst = UserHelpManager.Instance.OnFirstGoldNotEnough(winType);
         // When the first-top-up check handles the request, no guide window is opened. Both

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.Common;
-using UnityEngine.UI;
 using AldaRix.GameFramework.Logic;
 using Msdk;
 using UnityEngine.SceneManagement;

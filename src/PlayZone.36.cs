@@ -11,6 +11,7 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using GameEngine = AldaRix.GameEngine;
 using UIEngine = AldaRix.UIEngine;
+using AldaRix.JavaPlugins;
 
 
 /// <summary>

@@ -11,9 +11,7 @@ using Server.Protocol;
 using ProtoBuf;
 using AldaRix;
 using AldaRix.Common;
-using UnityEngine.UI;
 using Server.Data;
-using UnityEngine.Profiling;
 using TMAudio;
 public partial class PlayZone : BasePlayZone , ISystemHelpPart
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ProtoBuf;
-using ProtoBuf.proto.client;
 using ICSharpCode.SharpZipLib.Zip;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Common;

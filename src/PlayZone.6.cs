@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Networking.NetworkSystem;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;

@@ -393,7 +393,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
       {
         // The item is not in the bag, so the ID is searched store by store and the first hit is
         // handled. An ID found nowhere changes nothing but still runs the tip refresh at the end.
-        Server.Data.GoodsData data1 = AldaRix.GameEngine.Logic.ShiPinManager.GetOrnamentFromBagList(objectData.ID);
+        Server.Data.GoodsData data1 = ShiPinManager.GetOrnamentFromBagList(objectData.ID);
         if (data1 != null)
         {
           data1.Using = objectData.IsUsing;
@@ -405,7 +405,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
           // place.
           if (objectData.Site == 0)
           {
-            AldaRix.GameEngine.Logic.ShiPinManager.RemoveFromOrnamentBagList(data1);
+            ShiPinManager.RemoveFromOrnamentBagList(data1);
             GoodsManager.AddGoodsData(data1);
           }
           // Clearing data1 here sends control into the else chain below, so the same ID is still
@@ -493,11 +493,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 int categoriyByGoodsId = GoodVOLogic.GetCategoriyByGoodsID(data1.GoodsID);
                 if (categoriyByGoodsId >= 0 && categoriyByGoodsId <= 33)
                 {
-                  int zhanLiStat = (int) GoodsManager.SetEquipGoodsZhanLiStat((Server.Data.GoodsData) null, data1, true);
+                  int zhanLiStat = (int) GoodsManager.SetEquipGoodsZhanLiStat(null, data1, true);
                   if (zhanLiStat > 0)
                   {
                     GoodsAchieveHintLogic instanceByType = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GoodsAchieveHint) as GoodsAchieveHintLogic;
-                    bool flag2 = GoodsManager.CanUseGoods(data1.GoodsID, false, true, true, (string) null);
+                    bool flag2 = GoodsManager.CanUseGoods(data1.GoodsID, false, true, true, null);
                     if (instanceByType != null && flag2 && data1.nIdentified == 1)
                     {
                       if (!instanceByType.isOpen() && (AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic == null || !AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic.isOpen()))
@@ -570,9 +570,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     int categoriyByGoodsId = GoodVOLogic.GetCategoriyByGoodsID(data1.GoodsID);
                     // Unlike the JinDan and ZhongShen paths, CanUseGoods is checked here before
                     // SetEquipGoodsZhanLiStat is called.
-                    if (categoriyByGoodsId >= 0 && categoriyByGoodsId <= 33 && GoodsManager.CanUseGoods(data1.GoodsID, false, true, true, (string) null))
+                    if (categoriyByGoodsId >= 0 && categoriyByGoodsId <= 33 && GoodsManager.CanUseGoods(data1.GoodsID, false, true, true, null))
                     {
-                      int zhanLiStat = (int) GoodsManager.SetEquipGoodsZhanLiStat((Server.Data.GoodsData) null, data1, true);
+                      int zhanLiStat = (int) GoodsManager.SetEquipGoodsZhanLiStat(null, data1, true);
                       if (zhanLiStat > 0)
                       {
                         GoodsAchieveHintLogic instanceByType = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GoodsAchieveHint) as GoodsAchieveHintLogic;
@@ -870,11 +870,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             int categoriyByGoodsId = GoodVOLogic.GetCategoriyByGoodsID(data1.GoodsID);
                             if (categoriyByGoodsId >= 0 && categoriyByGoodsId <= 33)
                             {
-                              int zhanLiStat = (int) GoodsManager.SetEquipGoodsZhanLiStat((Server.Data.GoodsData) null, data1, true);
+                              int zhanLiStat = (int) GoodsManager.SetEquipGoodsZhanLiStat(null, data1, true);
                               if (zhanLiStat > 0)
                               {
                                 GoodsAchieveHintLogic instanceByType = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GoodsAchieveHint) as GoodsAchieveHintLogic;
-                                bool flag2 = GoodsManager.CanUseGoods(data1.GoodsID, false, true, true, (string) null);
+                                bool flag2 = GoodsManager.CanUseGoods(data1.GoodsID, false, true, true, null);
                                 if (instanceByType != null && flag2 && data1.nIdentified == 1)
                                 {
                                   if (!instanceByType.isOpen() && (AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic == null || !AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic.isOpen()))

@@ -28,6 +28,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     static AldaRix.GameEngine.JieSuanCallBack bgq;
     static Action bhh;
 
+    // 违规警告窗口的内容 (ShowWeiGuiJingGao 关闭时清掉)
+    protected ZhangHaoJingGao m_MessageBoxPart = null;
+
     #endregion
 
     /// <summary>
@@ -165,6 +168,14 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         }
         win.Visibility = false;
         Root.Remove(win, true);
+    }
+
+    /// <summary>
+    /// 关闭放在 root 上的子窗口
+    /// </summary>
+    public void CloseChildWindow(SpriteSL root, GChildWindow win)
+    {
+        Super.CloseChildWindow(root, win);
     }
 
     /// <summary>

@@ -9,7 +9,6 @@ using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using TMAudio;
-using Logger = PandoraLoggerPandoraLogger.Logger;
 using TMLocalizationInternal = TMLocalization;
 public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPart
 {

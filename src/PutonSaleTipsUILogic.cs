@@ -1,3 +1,5 @@
+using Server.Data;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -6,6 +8,11 @@ using UnityEngine;
 /// </summary>
 public class PutonSaleTipsUILogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static PutonSaleTipsUILogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +39,7 @@ public class PutonSaleTipsUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_PUTONSALETIPS_PATH);
         OpenForm();
     }
@@ -49,5 +57,27 @@ public class PutonSaleTipsUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 别人在卖的同类物品价格, 和要上架的物品
+    /// </summary>
+    public List<int> m_OtherSalePrices = new List<int>();
+    public GoodsData m_SaleGoods;
+
+    public void InitOtherSaleFormServer(List<int> prices)
+    {
+        m_OtherSalePrices = prices ?? new List<int>();
+    }
+
+    public void ShowSellDlg(GoodsData goods)
+    {
+        m_SaleGoods = goods;
     }
 }

@@ -164,7 +164,7 @@ public abstract class RankUILogic : TMUIBase, IRecoverable
         chiBangModalShow = m_ChiangBangModel.GetComponent<Modal3DShow>();
         shengHuiModalShow = m_ShengHuiModel.GetComponent<Modal3DShow>();
         RefreshChongBai();
-        m_chongbaiBtn.isEnabled = GameEngine.Logic.Global.Data.roleData.AdorationCount < RankUILogic.MAX_CHONGBAI;
+        m_chongbaiBtn.isEnabled = AldaRix.GameEngine.Logic.Global.Data.roleData.AdorationCount < RankUILogic.MAX_CHONGBAI;
         m_RefreshRule.text = GetRefreshRuleStr();
         InitUIEvent();
         RequestRankData();
@@ -201,12 +201,12 @@ public abstract class RankUILogic : TMUIBase, IRecoverable
     {
         // At or over the cap the counter is clamped to 10/10 in grey and every row's admire button
         // is hidden, even if the server count went above the cap.
-        if (GameEngine.Logic.Global.Data.roleData.AdorationCount >= MAX_CHONGBAI) {
+        if (AldaRix.GameEngine.Logic.Global.Data.roleData.AdorationCount >= MAX_CHONGBAI) {
             m_chongbaiMine.text = "[8e8e8f]" + MAX_CHONGBAI + "/" + MAX_CHONGBAI;
             SetAllChongBaiBtnActive(false);
         }
         else {
-            m_chongbaiMine.text = GameEngine.Logic.Global.Data.roleData.AdorationCount + "/" + MAX_CHONGBAI;
+            m_chongbaiMine.text = AldaRix.GameEngine.Logic.Global.Data.roleData.AdorationCount + "/" + MAX_CHONGBAI;
         }
     }
 	public override void Open()
@@ -239,7 +239,7 @@ public abstract class RankUILogic : TMUIBase, IRecoverable
     /// </summary>
     public void RefreshChongInfo(int _beiAdmireCount, int _myAdmireCount )
     {
-        GameEngine.Logic.Global.Data.roleData.AdorationCount = _myAdmireCount;
+        AldaRix.GameEngine.Logic.Global.Data.roleData.AdorationCount = _myAdmireCount;
         m_chongbaiTheirs.text = string.Format(TMLocalization.Get("STR_BEICHONGBAICISHU6620"), _beiAdmireCount.ToString());
         int leftCount = MAX_CHONGBAI - _myAdmireCount;//我还剩下多少次崇拜机会
         RefreshChongBai();
@@ -464,12 +464,12 @@ public abstract class RankUILogic : TMUIBase, IRecoverable
             ITopListUI.instance.ReqestChongBai(data.RoleID);
         };
         bool _hasChongbai = ITopListUI.instance.CheckIsHaveAdmired(data.RoleID);
-        bool _chongBaiMaxCount = (GameEngine.Logic.Global.Data.roleData.AdorationCount >= MAX_CHONGBAI);
+        bool _chongBaiMaxCount = (AldaRix.GameEngine.Logic.Global.Data.roleData.AdorationCount >= MAX_CHONGBAI);
 		// The button shows only when this role is not yet admired, the rank is within the top 10
 		// and the daily cap is not reached.
 		_Btn_Chongbai.gameObject.SetActive(!_hasChongbai && rank <= MAX_CHONGBAI && !_chongBaiMaxCount);
         _HasChongBai.SetActive(_hasChongbai);
-        _IsMe.SetActive(data.RoleID == GameEngine.Logic.Global.Data.RoleID);
+        _IsMe.SetActive(data.RoleID == AldaRix.GameEngine.Logic.Global.Data.RoleID);
 
         // Ranks 1 to 3 use the sprites PaiHang_MingCi_01 to 03 instead of a number.
         if (rank < 4) {
@@ -572,13 +572,13 @@ public abstract class RankUILogic : TMUIBase, IRecoverable
             // 跨服天梯 显示跨服的服名
             if (m_Data.PaiHangType == (int)ITopListUI.RankType.KuaFuTianTi)
             {
-                if (GameEngine.Logic.Global.Data.ServerData != null)
+                if (AldaRix.GameEngine.Logic.Global.Data.ServerData != null)
                 {
-                    GameEngine.Logic.Global.Data.ServerData.GetServerInfo(data.ServerID);
+                    AldaRix.GameEngine.Logic.Global.Data.ServerData.GetServerInfo(data.ServerID);
                 }
                 // Players from another zone get a platform letter and their server ID before the
                 // name, e.g. "[Q12] Name" on QQ.
-                if (data.ServerID != GameEngine.Logic.Global.Data.roleData.ZoneID)
+                if (data.ServerID != AldaRix.GameEngine.Logic.Global.Data.roleData.ZoneID)
                 {
                     if (PlatSDKMgr.MsdkPlatform == ePlatform.ePlatform_QQ)
                     {
@@ -611,7 +611,7 @@ public abstract class RankUILogic : TMUIBase, IRecoverable
         }
 
         if (_Icon != null) {
-            SetHeadIconTex(_Icon.gameObject, GameEngine.Logic.Global.CalcOriginalOccupationID(data.Occupation), data.openid, data.headIconURL);
+            SetHeadIconTex(_Icon.gameObject, AldaRix.GameEngine.Logic.Global.CalcOriginalOccupationID(data.Occupation), data.openid, data.headIconURL);
         }
         _WrapLabel.lb1.text = GetItemContentTitle(data);
         _WrapLabel.lb2.text = GetItemContent(data);
@@ -678,7 +678,7 @@ public abstract class RankUILogic : TMUIBase, IRecoverable
                 UnityEngine.Object.Destroy(renWuModalShow.transform.GetChild(i).gameObject);
             }
         }
-        int luolanFashionsWingsID = GameEngine.Logic.Global.GetLuolanFashionWingID(_data.FashionWingsID);
+        int luolanFashionsWingsID = AldaRix.GameEngine.Logic.Global.GetLuolanFashionWingID(_data.FashionWingsID);
 
         if (renWuModalShow != null)
         {

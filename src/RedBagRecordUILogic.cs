@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,12 @@ public class RedBagRecordUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public RedPacketMyRecordData m_Record;
+
+    public void RefreshUI(RedPacketMyRecordData record)
+    {
+        m_Record = record;
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,28 @@ public class ResultUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 结果 (胜负) 和关闭时的回调
+    /// </summary>
+    public bool m_IsSuccess;
+    private Action<object> m_OnClose;
+
+    public void ShowUI(bool isSuccess, Action<object> onClose)
+    {
+        m_IsSuccess = isSuccess;
+        m_OnClose = onClose;
+    }
+
+    public override void Close()
+    {
+        Action<object> onClose = m_OnClose;
+        m_OnClose = null;
+        base.Close();
+        if (onClose != null)
+        {
+            onClose(this);
+        }
     }
 }

@@ -50,4 +50,22 @@ public class RiChangFuBenBaseUILogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 选中的副本页
+    /// </summary>
+    public int m_Index;
+
+    /// <summary>
+    /// 跳到副本 fubenID 的那一页
+    /// </summary>
+    public void JumpTo(int fubenID)
+    {
+        m_Index = fubenID;
+    }
+
+    public void SetIndex(int index)
+    {
+        m_Index = index;
+    }
 }

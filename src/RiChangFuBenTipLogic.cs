@@ -131,7 +131,7 @@ public class RiChangFuBenTipLogic : TMUIBase
         if (goodsIds == null || goodsIds.Length <= 0) return;
         for (int i = 0; i < goodsIds.Length; i++)
         {
-            GoodIcon gicon = AddGoodsObj(int.Parse(goodsIds[i]));
+            GoodsIcon gicon = AddGoodsObj(int.Parse(goodsIds[i]));
             // With no lower-difficulty rewards, for example at the lowest difficulty, no icon gets
             // a marker.
             if (lastGoodsIds != null && lastGoodsIds.Count > 0)
@@ -159,9 +159,9 @@ public class RiChangFuBenTipLogic : TMUIBase
         m_AwardGrid.Reposition();
     }
 
-    private GoodIcon AddGoodsObj(int goodId)
+    private GoodsIcon AddGoodsObj(int goodId)
     {
-        GoodIcon gObj = U3DUtils.NEW<GoodIcon>(GoodIcon.Path);
+        GoodsIcon gObj = U3DUtils.NEW<GoodsIcon>("MU2Prefabs/UI/BackPack/GoodIcon");
         gObj.SetIconParent(m_AwardGrid.transform);
         GoodsData gd = new GoodsData();
         gd.GoodsID = goodId;

@@ -50,4 +50,14 @@ public class RiChangFuBenUIlogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 选中的日常副本种类
+    /// </summary>
+    public int m_ChooseType;
+
+    public void SetChooseType(int type)
+    {
+        m_ChooseType = type;
+    }
 }

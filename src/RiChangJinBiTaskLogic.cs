@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,20 @@ public class RiChangJinBiTaskLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public int m_Money;
+    public FuBenTargetData m_TargetData;
+    public int m_TargetState;
+
+    public void RefreshMoney(int money)
+    {
+        m_Money = money;
+    }
+
+    public void SetCopyTargetState(FuBenTargetData data, int state)
+    {
+        m_TargetData = data;
+        m_TargetState = state;
     }
 }

@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,30 @@ public class RiChangJingYanTaskLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public long m_Exp;
+    public int m_Score;
+    public int m_ScoreLevel;
+    public int m_ScoreParam;
+    public FuBenTargetData m_TargetData;
+    public int m_TargetState;
+
+    public void RefreshExp(long exp)
+    {
+        m_Exp = exp;
+    }
+
+    public void HandleScoreInfo(int score, int scoreLevel, int param)
+    {
+        m_Score = score;
+        m_ScoreLevel = scoreLevel;
+        m_ScoreParam = param;
+    }
+
+    public void SetCopyTargetState(FuBenTargetData data, int state)
+    {
+        m_TargetData = data;
+        m_TargetState = state;
     }
 }

@@ -1,3 +1,4 @@
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,23 @@ public class SecretStoreUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    public bool m_IsInited = false;
+
+    public void InitController()
+    {
+        m_IsInited = true;
+    }
+
+    /// <summary>
+    /// 平台支付的结果
+    /// </summary>
+    public void PaySuccessCallBack(bool success, int zhiGouID, string jsonMsg)
+    {
+        if (success)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -6,6 +7,11 @@ using UnityEngine;
 /// </summary>
 public class SellGoodTipsUILogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static SellGoodTipsUILogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +38,7 @@ public class SellGoodTipsUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_SELLGOODTIPS_PATH);
         OpenForm();
     }
@@ -49,5 +56,21 @@ public class SellGoodTipsUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 要卖的物品
+    /// </summary>
+    public GoodsData m_Goods;
+
+    public void InitSellDlg(GoodsData goods)
+    {
+        m_Goods = goods;
     }
 }

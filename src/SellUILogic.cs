@@ -6,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class SellUILogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static SellUILogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +37,7 @@ public class SellUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_SELL_PATH);
         OpenForm();
     }
@@ -49,5 +55,21 @@ public class SellUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 显示自己在卖的物品
+    /// </summary>
+    public bool m_IsShowSelling = false;
+
+    public void ShowSellingList()
+    {
+        m_IsShowSelling = true;
     }
 }

@@ -6,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class SpeakeringObjUILogic : TMUIBase
 {
+    /// <summary>
+    /// 打开中的界面, 关闭后为 null
+    /// </summary>
+    public static SpeakeringObjUILogic Instance;
+
     private const string n_CloseBtn = "CloseBtn";
 
     private TMButton m_CloseBtn;
@@ -32,6 +37,7 @@ public class SpeakeringObjUILogic : TMUIBase
             Close();
         }
         base.Open();
+        Instance = this;
         LoadUIByPath(UIConst.UI_SPEAKERINGOBJ_PATH);
         OpenForm();
     }
@@ -49,5 +55,22 @@ public class SpeakeringObjUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public override void Close()
+    {
+        Instance = null;
+        base.Close();
+    }
+
+    /// <summary>
+    /// 正在说话 (录音) 的提示
+    /// </summary>
+    public void SetSpeakeringObjState(bool speaking)
+    {
+        if (aTmUIPanel != null)
+        {
+            aTmUIPanel.gameObject.SetActive(speaking);
+        }
     }
 }

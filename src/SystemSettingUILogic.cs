@@ -314,11 +314,11 @@ public class SystemSettingUILogic : TMUIBase
         {
             if (checkNetResult)
             {
-                Logic.HintMainText(TMLocalization.Get("STR_JIANCEWANGLUOJIESHU6744"));
+                Super.HintMainText(TMLocalization.Get("STR_JIANCEWANGLUOJIESHU6744"));
             }
             else
             {
-                Logic.HintMainText(TMLocalization.Get("STR_JIANCEWANGLUOJIESHU6745"));
+                Super.HintMainText(TMLocalization.Get("STR_JIANCEWANGLUOJIESHU6745"));
             }
             // stringBuilder is not null here, because IcmpOverCallback creates it before setting
             // isCheckOver.
@@ -777,7 +777,7 @@ public class SystemSettingUILogic : TMUIBase
 
         GameUIFrameLogic.GetInstance().CloseNormalTop();// 隐藏导航按钮...
 
-        Logic.ClearHintDatas();
+        Super.ClearHintDatas();
 
         FlowerEffectUILogic.HideAllEffect();
 
@@ -814,7 +814,7 @@ public class SystemSettingUILogic : TMUIBase
 
         FightTeamManagerLogic.LastRecuritTime = 0;
 
-        Logic.GData.isShowDead = false;
+        Super.GData.isShowDead = false;
 
         MUVoiceManager.GetInstance().ExitRealTimeScene();
 
@@ -1350,7 +1350,7 @@ public class SystemSettingUILogic : TMUIBase
         {
             UIEventListener.Get(m_BtnInfo.gameObject).onClick = s =>
                 {
-                    Logic.HintMainText(TMLocalization.Get("STR_YICHENGGONGJIANGJIAOSE5948"));
+                    Super.HintMainText(TMLocalization.Get("STR_YICHENGGONGJIANGJIAOSE5948"));
                     QMQJJava.SetClipBoardData(Global.Data.roleData.RoleName);
                 };
         }
@@ -2129,7 +2129,7 @@ public class SystemSettingUILogic : TMUIBase
                 categorie = GoodVOLogic.GetCategoriyByGoodsID(gd.GoodsID);
 
                 // 只有时效、跨服、等级、超过回合数的物品会返回FALSE,其他情况返回TRUE
-                if (!Logic.CanSaleOutGoods(gd))
+                if (!Super.CanSaleOutGoods(gd))
                 {
                     continue;
                 }

@@ -121,9 +121,17 @@ public class TMButton : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// 按下状态; tab buttons set it to show the selected tab.
+    /// </summary>
     public bool Pressed
     {
         get { return m_bPressed; }
+        set
+        {
+            m_bPressed = value;
+            Refresh();
+        }
     }
 
     public string spriteName

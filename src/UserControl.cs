@@ -9,6 +9,18 @@ public class UserControl : MonoBehaviour
 {
     public Func<object, EventArgs, bool> ChildWindowClose;
 
+    protected virtual void Awake()
+    {
+        InitializeComponent();
+    }
+
+    /// <summary>
+    /// 初始化控件: the part sets up its controls (texts, look-ups) when it wakes.
+    /// </summary>
+    protected virtual void InitializeComponent()
+    {
+    }
+
     /// <summary>
     /// 所在窗口: the child window holding the part, else the object above it.
     /// </summary>

@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,26 @@ public class VIPFuBenTaskLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    public int m_MonsterNum;
+    public int m_EliteNum;
+    public int m_BossNum;
+    public int m_TotalNum;
+    public FuBenTargetData m_TargetData;
+    public int m_TargetState;
+
+    public void RefreshFuBenMapMonsterNum(int monsterNum, int eliteNum, int bossNum, int totalNum)
+    {
+        m_MonsterNum = monsterNum;
+        m_EliteNum = eliteNum;
+        m_BossNum = bossNum;
+        m_TotalNum = totalNum;
+    }
+
+    public void SetCopyTargetState(FuBenTargetData data, int state)
+    {
+        m_TargetData = data;
+        m_TargetState = state;
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AldaRix.Common;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
-using Constants = AldaRix.GameEngine.Logic.Constants;
 using Share.Protocol;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;

@@ -6,7 +6,6 @@ using AldaRix.GameEngine.Logic;
 using TMAudio;
 using Server.Data;
 using AldaRix.GameEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Has only a parameterless constructor and no members of its own.

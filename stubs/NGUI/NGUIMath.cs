@@ -45,15 +45,25 @@ public static class NGUIMath
     }
 
     /// <summary>
-    /// The box around every widget under content, in the space of relativeTo.
+    /// The box around every widget under content (only content's own widget when
+    /// considerChildren is false), in the space of relativeTo.
     /// </summary>
-    public static Bounds CalculateRelativeWidgetBounds(Transform relativeTo, Transform content, bool considerInactive)
+    public static Bounds CalculateRelativeWidgetBounds(Transform relativeTo, Transform content, bool considerInactive, bool considerChildren = true)
     {
         if (relativeTo == null || content == null)
         {
             return new Bounds(Vector3.zero, Vector3.zero);
         }
-        UIWidget[] widgets = content.GetComponentsInChildren<UIWidget>(considerInactive);
+        UIWidget[] widgets;
+        if (considerChildren)
+        {
+            widgets = content.GetComponentsInChildren<UIWidget>(considerInactive);
+        }
+        else
+        {
+            UIWidget own = content.GetComponent<UIWidget>();
+            widgets = own != null ? new UIWidget[] { own } : new UIWidget[0];
+        }
         bool found = false;
         Vector3 min = Vector3.zero;
         Vector3 max = Vector3.zero;

@@ -1,15 +1,27 @@
-// Stand-in for the NGUI TweenPosition: tweens the local position of its object.
+// Stand-in for the NGUI TweenPosition: tweens the position of its object (local, or world when
+// worldSpace is set).
 using UnityEngine;
 
 public class TweenPosition : UITweener
 {
     public Vector3 from;
     public Vector3 to;
+    public bool worldSpace = false;
 
     public Vector3 value
     {
-        get { return transform.localPosition; }
-        set { transform.localPosition = value; }
+        get { return worldSpace ? transform.position : transform.localPosition; }
+        set
+        {
+            if (worldSpace)
+            {
+                transform.position = value;
+            }
+            else
+            {
+                transform.localPosition = value;
+            }
+        }
     }
 
     protected override void OnUpdate(float factor, bool isFinished)
@@ -29,7 +41,13 @@ public class TweenPosition : UITweener
 
     public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
     {
+        return Begin(go, duration, pos, false);
+    }
+
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos, bool worldSpace)
+    {
         TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
+        comp.worldSpace = worldSpace;
         comp.from = comp.value;
         comp.to = pos;
         if (duration <= 0f)

@@ -4,7 +4,6 @@ using ProtoBuf;
 using Client;
 using Server;
 
-using UnityEngineInternal;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
@@ -123,7 +122,7 @@ namespace AldaRix.GameEngine
 
                 // The child panel is left open while the team damage box is the current window,
                 // because that box is shown over it during the co-op mode.
-                if (CurOpen != E_UIWindows_Type.NONE && GameUIFrameLogic.GetInstance().GetCurOpenWindowType() != E_UIWindows_Type.E_UIWindow_ZuDuiDamageBox)
+                if (CurOpen != E_UIWindows_Type.NONE && (E_UIWindows_Type)GameUIFrameLogic.GetInstance().GetCurOpenWindowType() != E_UIWindows_Type.E_UIWindow_ZuDuiDamageBox)
                 {
                     DalbeNo.UI(CurOpen, false);
                 }

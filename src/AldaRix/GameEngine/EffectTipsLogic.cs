@@ -457,7 +457,7 @@ namespace AldaRix.GameEngine
             {
                 if (isOther)
                 {
-                    tmpDictionary = AldaRix.GameEngine.Logic.GoodsManager.GetOtherEquipDataList();
+                    tmpDictionary = GoodsManager.GetOtherUsingGoodsDataList();
                 }
                 else
                 {

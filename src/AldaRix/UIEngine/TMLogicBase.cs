@@ -70,25 +70,27 @@ namespace AldaRix.UIEngine
         }
 
         /// <summary>
-        /// 发送消息: a text command, fields joined with ':' by the caller.
+        /// 发送消息: a text command, fields joined with ':' by the caller. False when it could not be sent.
         /// </summary>
-        public void SendMessage(TCPGameServerCmds cmd, string data)
+        public bool SendMessage(TCPGameServerCmds cmd, string data)
         {
             if (Net != null)
             {
-                Net.SendMessage(cmd, data);
+                return Net.SendMessage(cmd, data);
             }
+            return false;
         }
 
         /// <summary>
-        /// 发送消息: a serialized (protobuf) command.
+        /// 发送消息: a serialized (protobuf) command. False when it could not be sent.
         /// </summary>
-        public void SendMessage(TCPGameServerCmds cmd, byte[] data)
+        public bool SendMessage(TCPGameServerCmds cmd, byte[] data)
         {
             if (Net != null)
             {
-                Net.SendMessage(cmd, data);
+                return Net.SendMessage(cmd, data);
             }
+            return false;
         }
     }
 }

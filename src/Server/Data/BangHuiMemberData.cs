@@ -51,5 +51,8 @@ namespace Server.Data
 
         [ProtoMember(15)]
         public int BangGong;
+
+        [ProtoMember(16)]
+        public int Sex;
     }
 }

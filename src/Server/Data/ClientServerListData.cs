@@ -17,10 +17,10 @@ namespace Server.Data
         public string ServerIds;
 
         [ProtoMember(4)]
-        public int PtId;
+        public string PtId;
 
         [ProtoMember(5)]
-        public int AreaId;
+        public string AreaId;
 
         [ProtoMember(6)]
         public string strUID;

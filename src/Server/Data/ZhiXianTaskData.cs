@@ -18,5 +18,11 @@ namespace Server.Data
         /// </summary>
         [ProtoMember(2)]
         public int Status;
+
+        /// <summary>
+        /// 任务的进度（与 ZhiXianVO.NeedValue 比较）
+        /// </summary>
+        [ProtoMember(3)]
+        public int Value;
     }
 }

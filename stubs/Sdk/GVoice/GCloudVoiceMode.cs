@@ -3,6 +3,7 @@ namespace gcloud_voice
 {
     public enum GCloudVoiceMode
     {
-        RealTime
+        RealTime,
+        Messages
     }
 }

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 namespace AldaRix.GameEngine.Common
 {
     /// <summary>
-    /// 不抛异常的字符串转换
+    /// 不抛异常的字符串转换; also callable as string extensions (s.SafeConvertToInt32()).
     /// </summary>
     public static class ConvertExt
     {
-        public static int SafeConvertToInt32(string str)
+        public static int SafeConvertToInt32(this string str)
         {
             int ret = 0;
             if (!string.IsNullOrEmpty(str) && int.TryParse(str.Trim(), out ret))
@@ -23,10 +23,20 @@ namespace AldaRix.GameEngine.Common
             return 0;
         }
 
-        public static long SafeConvertToInt64(string str)
+        public static long SafeConvertToInt64(this string str)
         {
             long ret = 0;
             if (!string.IsNullOrEmpty(str) && long.TryParse(str.Trim(), out ret))
+            {
+                return ret;
+            }
+            return 0;
+        }
+
+        public static double SafeConvertToDouble(this string str)
+        {
+            double ret = 0;
+            if (!string.IsNullOrEmpty(str) && double.TryParse(str.Trim(), out ret))
             {
                 return ret;
             }
@@ -59,7 +69,7 @@ namespace AldaRix.GameEngine.Common
         /// <summary>
         /// "1,2,3" -> {1, 2, 3}; 空字符串得到空数组
         /// </summary>
-        public static int[] String2IntArray(string str, char separator)
+        public static int[] String2IntArray(this string str, char separator = ',')
         {
             if (string.IsNullOrEmpty(str))
             {

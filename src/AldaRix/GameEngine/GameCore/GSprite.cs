@@ -461,6 +461,14 @@ namespace AldaRix.GameEngine.GameCore
             }
         }
 
+        /// <summary>
+        /// 去掉以name命名的挂件 (as RemoveChild)
+        /// </summary>
+        public void Remove(string name)
+        {
+            RemoveChild(name);
+        }
+
         public GameObject FindChild(string name)
         {
             GameObject child;

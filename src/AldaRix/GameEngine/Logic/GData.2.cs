@@ -332,7 +332,7 @@ namespace AldaRix.GameEngine.Logic
         {
             for (int i = 0; i < Super.MessageBoxIsHint.Length; i++)
             {
-                Super.MessageBoxIsHint[i] = false;
+                Super.MessageBoxIsHint[i] = 0;
             }
         }
 

@@ -20,7 +20,6 @@ using AldaRix.GameEngine.Network;
 
 
 using AldaRix.GameEngine.Network.Tools;
-using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using AldaRix.GameFramework.Logic;
 using UnityEngine;

@@ -1,6 +1,7 @@
 namespace AldaRix.GameEngine.Logic
 {
     using AldaRix.Common;
+    using AldaRix.JavaPlugins;
     using AldaRix.GameEngine.Network;
     using AldaRix.GameFramework.Logic;
     using Msdk;

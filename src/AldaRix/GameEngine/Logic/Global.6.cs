@@ -287,7 +287,7 @@ namespace AldaRix.GameEngine.Logic
             public static void dispatchEvent(PlayGameContolEvent ent)
             {
                 PlayGameContolEventHandler handler = null;
-                eventDic.TryGetValue(ent.type, out handler);
+                if (ent.type != null) eventDic.TryGetValue(ent.type, out handler);
                 if (handler != null)
                 {
                     handler(ent);

@@ -16,9 +16,6 @@ using ProtoBuf;
 using Ionic.Zlib;
 using Mellalia.Xml;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using SkillUIData = AldaRix.GameEngine.UIData.SkillUIData;
 using System.Security.Cryptography;
 
 namespace AldaRix.GameEngine.Logic

@@ -8,5 +8,10 @@ namespace AldaRix.GameEngine.Logic
         public int PropertyId;
 
         public float PropertyValue;
+
+        /// <summary>
+        /// 这条属性的战力
+        /// </summary>
+        public float BattleForce;
     }
 }

@@ -48,7 +48,7 @@ namespace AldaRix.GameEngine.Logic
         /// <summary>
         /// 面向direction时, 以它为中线, 张角angleRange度的扇形的起止角度(可跨过0度: 起点大于终点)
         /// </summary>
-        public static void GetAngleRangeByDirection(int direction, int angleRange, out double angleMin, out double angleMax)
+        public static void GetAngleRangeByDirection(int direction, double angleRange, out double angleMin, out double angleMax)
         {
             if (angleRange >= 360)
             {

@@ -82,6 +82,11 @@ namespace AldaRix.GameEngine.Logic
             return GameResImagePath + uri.TrimStart('/');
         }
 
+        public static string GetOccupationHeadIcon(Occupation occupation)
+        {
+            return GetOccupationHeadIcon((int)occupation);
+        }
+
         /// <summary>
         /// 职业头像
         /// </summary>

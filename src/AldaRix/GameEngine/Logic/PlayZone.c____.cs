@@ -19,11 +19,11 @@ using AldaRix.GameFramework;
 
 
 
-using UnityEngine.UI;
 
 using Server;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
+using AldaRix.GameEngine.Common;
 
     public partial class PlayZone : BasePlayZone ,ISystemHelpPart
     {

@@ -24,7 +24,7 @@ namespace AldaRix.GameEngine.Logic
     public delegate void SpriteNotifyEventHandler(object sender, SpriteNotifyEventArgs e);
 
     /// <summary>
-    /// 状态变化(自动寻路, 挂机, 跟随开始或结束): state 1 开始, 0 结束
+    /// 状态变化(自动寻路, 挂机, 跟随开始或结束): state 0 开始, 1 结束
     /// </summary>
     public class StateNotifyEventArgs : EventArgs
     {

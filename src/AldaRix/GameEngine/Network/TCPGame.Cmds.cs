@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
+using AldaRix.JavaPlugins;
 using Msdk;
 using ProtoBuf;
 using Server.Data;

@@ -251,14 +251,14 @@ namespace AldaRix.GameEngine.Network
             return _GameClient.SendData(TCPOutPacket.MakeTCPOutPacket(_GameClient.OutPacketPool, bytesCmd, 0, bytesCmd.Length, cmdID));
         }
 
-        public void SendMessage(TCPGameServerCmds cmd, string strcmd)
+        public bool SendMessage(TCPGameServerCmds cmd, string strcmd)
         {
-            SendData(strcmd, (int)cmd);
+            return SendData(strcmd, (int)cmd);
         }
 
-        public void SendMessage(TCPGameServerCmds cmd, byte[] bytesCmd)
+        public bool SendMessage(TCPGameServerCmds cmd, byte[] bytesCmd)
         {
-            SendData(bytesCmd, (int)cmd);
+            return SendData(bytesCmd, (int)cmd);
         }
 
         /// <summary>

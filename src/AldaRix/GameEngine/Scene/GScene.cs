@@ -1,4 +1,3 @@
-using DG.Tweening;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Decoration;
 using AldaRix.GameEngine.GameCore;

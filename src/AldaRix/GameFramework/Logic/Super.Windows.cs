@@ -227,7 +227,7 @@ namespace AldaRix.GameFramework.Logic
             {
                 return true;
             }
-            return !MessageBoxIsHint[wizardIndex];
+            return MessageBoxIsHint[wizardIndex] == 0;
         }
 
         /// <summary>

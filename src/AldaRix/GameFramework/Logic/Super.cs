@@ -46,9 +46,9 @@ namespace AldaRix.GameFramework.Logic
         public static bool ConnectToGameServerFailed = false;
 
         /// <summary>
-        /// 各种消息框"不再提示"的选择
+        /// 各种消息框"不再提示"的选择: 0 仍提示, 1 不再提示
         /// </summary>
-        public static bool[] MessageBoxIsHint = new bool[32];
+        public static int[] MessageBoxIsHint = new int[32];
 
         /// <summary>
         /// 读取启动参数(服务器列表, 端口等), 没有时返回默认值

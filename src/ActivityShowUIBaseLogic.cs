@@ -63,6 +63,11 @@ public class ActivityShowUIBaseLogic : TMUIBase
     protected UILabel m_DescLb;
 
     /// <summary>
+    /// 活动的大图(有的活动在 InitializeComponent 里取)
+    /// </summary>
+    protected ShowNetImage m_NetPic;
+
+    /// <summary>
     /// 信息行: row index -> text
     /// </summary>
     protected Dictionary<int, string> m_InfoStrDic = new Dictionary<int, string>();
@@ -198,7 +203,7 @@ public class ActivityShowUIBaseLogic : TMUIBase
         Close();
     }
 
-    private void OnBtnHintClick(GameObject go)
+    protected virtual void OnBtnHintClick(GameObject go)
     {
         if (m_HelpPanel != null)
         {
@@ -260,6 +265,22 @@ public class ActivityShowUIBaseLogic : TMUIBase
                 {
                     m_InfoStrDic[kv.Key] = kv.Value;
                 }
+            }
+        }
+        RefreshInfoRows();
+    }
+
+    /// <summary>
+    /// 信息行: 按顺序, 第 i 行的键为 i
+    /// </summary>
+    protected void SetInfoData(List<string> infoData)
+    {
+        m_InfoStrDic.Clear();
+        if (infoData != null)
+        {
+            for (int i = 0; i < infoData.Count; i++)
+            {
+                m_InfoStrDic[i] = infoData[i];
             }
         }
         RefreshInfoRows();

@@ -90,6 +90,15 @@ public static class BuffManager
     }
 
     /// <summary>
+    /// 角色身上 bufferID 的 Buffer 是否不存在或已过期；bufferData 为找到的 Buffer(没有时为 null)
+    /// </summary>
+    public static bool IsBufferDataOver(int bufferID, out BufferData bufferData)
+    {
+        bufferData = GetBufferDataByID(bufferID);
+        return IsBufferDataOver(bufferData);
+    }
+
+    /// <summary>
     /// 是否有未过期的 Buffer
     /// </summary>
     public static bool IsBufferExist(int bufferID)

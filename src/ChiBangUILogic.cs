@@ -96,8 +96,23 @@ public class ChiBangUILogic : TMUIBase
     /// <summary>
     /// 进阶/升星结果: refresh, and keep the auto loop going on success.
     /// </summary>
-    public void SetChiBang(bool refresh, bool success, int changeType, int failedOld, int ret)
+    /// <summary>
+    /// 上一次升星是否暴击(服务器给的，界面显示)
+    /// </summary>
+    public int LastIsBaoJi;
+
+    public void SetChiBang(bool refresh, bool success, int changeType, int failedOld, int ret, int isBaoJi = 0)
     {
+        LastIsBaoJi = isBaoJi;
+        if (success && isBaoJi > 0)
+        {
+            GameObject baoJi = GetGameObject("BaoJiEffect");
+            if (baoJi != null)
+            {
+                baoJi.SetActive(false);
+                baoJi.SetActive(true);
+            }
+        }
         if (refresh)
         {
             InitPartData();

@@ -50,6 +50,7 @@ public class DBBufferBox : MonoBehaviour
     public bool Visibility
     {
         get { return gameObject.activeSelf; }
+        set { gameObject.SetActive(value); }
     }
 
     public void Show()

@@ -78,7 +78,7 @@ public class DalbeNo
     private readonly static Dictionary<int, CostType> _windowNeedHuoBiType;
 
     //IDIP 需要控制的窗口
-    private readonly static Dictionary<int, int> _IdipControl;
+    internal readonly static Dictionary<int, int> _IdipControl;
 
     static DalbeNo()
     {

@@ -71,6 +71,14 @@ public class EquipManager
     /// <summary>
     /// 卓越属性的条数
     /// </summary>
+    /// <summary>
+    /// 卓越属性表里的属性个数
+    /// </summary>
+    public static int GetZhuoyueAttributeCount(Dictionary<long, double> excellenceDic)
+    {
+        return excellenceDic != null ? excellenceDic.Count : 0;
+    }
+
     public static int GetZhuoyueAttributeCount(GoodsData goods)
     {
         if (goods == null)

@@ -431,7 +431,7 @@ public class GodHeadManager
         mgr.GodHeadData.MainPersonalityId = Global.SafeConvertToInt32(e.fields[0]);
         if (e.fields.Length > 1)
         {
-            mgr.GodHeadData.FightingForce = Global.SafeConvertToDouble(e.fields[1]);
+            mgr.GodHeadData.FightingForce = ToDouble(e.fields[1]);
         }
         ParseProps(e.fields.Length > 2 ? e.fields[2] : string.Empty, mgr.GodHeadData.RefiningProps);
         ParseProps(e.fields.Length > 3 ? e.fields[3] : string.Empty, mgr.GodHeadData.RefiningNoSaveProps);
@@ -473,7 +473,7 @@ public class GodHeadManager
 
         if (e.fields.Length > 2)
         {
-            mgr.GodHeadData.FightingForce = Global.SafeConvertToDouble(e.fields[2]);
+            mgr.GodHeadData.FightingForce = ToDouble(e.fields[2]);
         }
         if (e.fields.Length > 3)
         {
@@ -508,7 +508,7 @@ public class GodHeadManager
         GodHeadManager mgr = Instance;
         if (e.fields.Length > 1)
         {
-            mgr.GodHeadData.FightingForce = Global.SafeConvertToDouble(e.fields[1]);
+            mgr.GodHeadData.FightingForce = ToDouble(e.fields[1]);
         }
         if (e.fields.Length > 2)
         {
@@ -588,7 +588,7 @@ public class GodHeadManager
         }
         if (e.fields.Length > 2)
         {
-            mgr.GodHeadData.FightingForce = Global.SafeConvertToDouble(e.fields[2]);
+            mgr.GodHeadData.FightingForce = ToDouble(e.fields[2]);
         }
 
         mgr.RebuildLists();
@@ -652,6 +652,13 @@ public class GodHeadManager
     }
 
     #region 内部
+
+    private static double ToDouble(string text)
+    {
+        double value = 0;
+        double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
+        return value;
+    }
 
     private static GodHeadUILogic GetOpenUI()
     {

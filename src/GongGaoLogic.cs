@@ -54,5 +54,5 @@ public class GongGaoLogic : TMUIBase
     /// <summary>
     /// 公告的类型 (登录前 / 游戏中)
     /// </summary>
-    public int type = 0;
+    public static int type = 0;
 }

@@ -28,8 +28,9 @@ public class GongnengYugaoMgr
     /// <summary>
     /// 功能是否已开启; 未开启时 showHint 提示开启条件 (showMsgBox 时用对话框)。表中没有的功能总是开启
     /// </summary>
-    public static bool IsGongNengOpened(GongNengIDs id, bool showHint = true, bool showMsgBox = false)
+    public static bool IsGongNengOpened(GongNengIDs id, bool _isPlayCondNotEnoPrompt = true, bool showMsgBox = false)
     {
+        bool showHint = _isPlayCondNotEnoPrompt;
         int needLevel = 0;
         int needTaskID = 0;
         int roleLevel = 0;
@@ -42,6 +43,41 @@ public class GongnengYugaoMgr
             UIHelper.HintGongNengOpenCondition(id, needLevel, needTaskID, roleLevel, showMsgBox);
         }
         return false;
+    }
+
+    /// <summary>
+    /// 界面对应的功能；表里没有的界面不受功能开启限制
+    /// </summary>
+    public static Dictionary<E_UIWindows_Type, GongNengIDs> WindowGongNengs = new Dictionary<E_UIWindows_Type, GongNengIDs>()
+    {
+        { E_UIWindows_Type.E_UIWindows_GodHeadUI, GongNengIDs.GodHead },
+        { E_UIWindows_Type.E_UIWindows_MingWen, GongNengIDs.MingWen },
+        { E_UIWindows_Type.E_UIWindows_MingWenUI, GongNengIDs.MingWen },
+        { E_UIWindows_Type.E_UIWindows_NewMountEquip, GongNengIDs.MountEquip },
+        { E_UIWindows_Type.E_UIWindows_NewMountMain, GongNengIDs.ZuoQi },
+        { E_UIWindows_Type.E_UIWindows_EquipBaoShi, GongNengIDs.BaoShiEquip },
+        { E_UIWindows_Type.E_UIWindows_JingLian, GongNengIDs.JingLian },
+        { E_UIWindows_Type.E_UIWindows_JingJiChang, GongNengIDs.JingJiChang },
+        { E_UIWindows_Type.E_UIWindow_JingJiChang, GongNengIDs.JingJiChang },
+        { E_UIWindows_Type.E_UIWindow_ZhuLing, GongNengIDs.ZhuLing },
+        { E_UIWindows_Type.E_UIWindows_Fashion_Cloth, GongNengIDs.Fashion },
+        { E_UIWindows_Type.E_UIWindows_Fashion_QiangHua, GongNengIDs.WaiGuanQiangHuaSystem },
+        { E_UIWindows_Type.E_UIWindows_HeCheng_Equip, GongNengIDs.HeChengEquip },
+        { E_UIWindows_Type.E_UIWindows_ShiPin_List, GongNengIDs.Ornament },
+        { E_UIWindows_Type.E_UIWindows_FriendUIFriends, GongNengIDs.FriendSystem },
+    };
+
+    /// <summary>
+    /// 界面 windowType 的功能是否已开启；未开启时 showHint 提示开启条件
+    /// </summary>
+    public static bool IsGongNengOpened(E_UIWindows_Type windowType, bool showHint = false)
+    {
+        GongNengIDs id;
+        if (!WindowGongNengs.TryGetValue(windowType, out id))
+        {
+            return true;
+        }
+        return IsGongNengOpened(id, showHint, false);
     }
 
     /// <summary>

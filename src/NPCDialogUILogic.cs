@@ -124,11 +124,34 @@ public class NPCDialogUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 按 NpcID/NpcExtensionID 重新取名字、话和可选项，并刷新界面
+    /// 对话要显示的任务(任务对话时)，-1 为普通对话
     /// </summary>
-    public void GetNewData()
+    public int ShowTaskID = -1;
+
+    /// <summary>
+    /// ShowTaskID 是新给的任务(否则是要交的任务)
+    /// </summary>
+    public bool ShowNewTask = false;
+
+    /// <summary>
+    /// 按 NpcID/NpcExtensionID 重新取名字、话和可选项，并刷新界面。
+    /// taskID 大于 0 时只显示这个任务(newTask 为新给的任务)
+    /// </summary>
+    public void GetNewData(int taskID = -1, bool newTask = false)
     {
         Options.Clear();
+        ShowTaskID = taskID;
+        ShowNewTask = newTask;
+        if (taskID > 0)
+        {
+            TaskVO taskVO = ConfigVO<TaskVO>.Instance.GetData(taskID);
+            if (taskVO != null)
+            {
+                Options.Add(new DialogOption { ID = taskID, IDType = newTask ? 1 : 0, Title = taskVO.Title });
+            }
+            RefreshUI();
+            return;
+        }
 
         int npcID = NpcExtensionID;
         List<TaskData> doing = (Global.Data != null && Global.Data.roleData != null) ? Global.Data.roleData.TaskDataList : null;

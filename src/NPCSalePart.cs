@@ -55,4 +55,13 @@ public class NPCSalePart : MonoBehaviour
         e.IDType = SaleID;
         return DPSelectedItem(this, e);
     }
+
+    /// <summary>
+    /// 销毁商店内容(关窗口后)
+    /// </summary>
+    public void Destroy()
+    {
+        DPSelectedItem = null;
+        UnityEngine.Object.Destroy(gameObject);
+    }
 }

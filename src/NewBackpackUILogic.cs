@@ -137,4 +137,12 @@ public class NewBackpackUILogic : TMUIBase
             }
         }
     }
+
+    /// <summary>
+    /// 外观显示设置失败后: 按服务器的状态重读身上的装备(含时装)，撤销界面上已切换的开关
+    /// </summary>
+    public void ProcessFashionState()
+    {
+        LoadRoleEquip(false);
+    }
 }

@@ -1,3 +1,5 @@
+using Server.Data;
+using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -85,5 +87,62 @@ public class NewMountEquipLogic : TMUIBase
         }
         m_MountModal.Clear();
         UIHelper.LoadModelResource(m_MountModal, "Mount/" + Global.Data.roleData.mountsDataV2.MountID, 1f);
+    }
+
+    /// <summary>
+    /// 身上穿的坐骑装备(按物品 DbID)
+    /// </summary>
+    public Dictionary<long, GoodsData> m_MountEquips = new Dictionary<long, GoodsData>();
+
+    private UILabel m_ZhanLi_Lbl;
+
+    /// <summary>
+    /// 坐骑装备穿上或脱下了
+    /// </summary>
+    public void ProcessMountEquip(GoodsData goodsData)
+    {
+        if (goodsData == null || !EquipManager.IsMountEquip(goodsData))
+        {
+            return;
+        }
+        if (goodsData.Using > 0)
+        {
+            m_MountEquips[goodsData.Id] = goodsData;
+        }
+        else
+        {
+            m_MountEquips.Remove(goodsData.Id);
+        }
+    }
+
+    /// <summary>
+    /// 重新算身上坐骑装备的战力并显示
+    /// </summary>
+    public void RefreshZhanli()
+    {
+        if (m_MountEquips.Count == 0 && Global.Data.roleData.GoodsDataList != null)
+        {
+            List<GoodsData> list = Global.Data.roleData.GoodsDataList;
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (list[i].Using > 0 && EquipManager.IsMountEquip(list[i]))
+                {
+                    m_MountEquips[list[i].Id] = list[i];
+                }
+            }
+        }
+        double zhanLi = 0;
+        foreach (var kv in m_MountEquips)
+        {
+            zhanLi += GoodsManager.GetEquipZhanLi(kv.Value);
+        }
+        if (m_ZhanLi_Lbl == null)
+        {
+            m_ZhanLi_Lbl = GetLabel("ZhanLi_Lbl");
+        }
+        if (m_ZhanLi_Lbl != null)
+        {
+            m_ZhanLi_Lbl.text = ((long)zhanLi).ToString();
+        }
     }
 }

@@ -140,7 +140,7 @@ public class NewMountUILogic : TMUIBase
     /// <summary>
     /// 切换坐骑 / 皮肤的显示
     /// </summary>
-    public void SetSelectSkin(bool selectSkin, bool refresh)
+    public void SetSelectSkin(bool selectSkin, bool refresh = true)
     {
         m_IsSelectSkin = selectSkin;
         if (refresh)

@@ -55,7 +55,7 @@ public class OtherRoleUILogic : TMUIBase
     /// <summary>
     /// 查看的角色的装备属性
     /// </summary>
-    public EquipPropsData equipPropsData;
+    public static EquipPropsData equipPropsData;
 
     public void InitData(EquipPropsData data)
     {

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -89,11 +90,12 @@ public class P2PTradeUILogic : TMUIBase
     /// <summary>
     /// 交易结束: 关闭
     /// </summary>
-    public void CloseP2PTrade()
+    public static void CloseP2PTrade()
     {
-        if (isOpen())
+        P2PTradeUILogic ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_P2PTrade) as P2PTradeUILogic;
+        if (ui != null && ui.isOpen())
         {
-            Close();
+            ui.Close();
         }
     }
 }

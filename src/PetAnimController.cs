@@ -41,14 +41,14 @@ public class PetAnimController : MonoBehaviour
     }
 
     /// <summary>
-    /// 播放一个动作(触发器)
+    /// 播放一个动作(动画状态名)
     /// </summary>
-    public void PlayAction(string trigger)
+    public void PlayAction(string stateName)
     {
-        if (Anim != null && !string.IsNullOrEmpty(trigger))
+        if (Anim != null && !string.IsNullOrEmpty(stateName))
         {
             Anim.SetBool(StandParam, false);
-            Anim.SetTrigger(trigger);
+            Anim.Play(stateName);
         }
     }
 }

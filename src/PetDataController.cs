@@ -478,7 +478,7 @@ public class PetDataController
     /// 精灵的一项属性: 物品属性 propIndex 随等级和星级成长 (每级 1%, 每星 10%);
     /// percentIndex 为精灵基础属性 (PetVO.BasecProperty) 的下标, isMin 取最小 / 最大值中的一个
     /// </summary>
-    public static float CalcuateCurrentPropertyNew(GoodsData pet, PetStarVO starVO, PetVO petVO, PetTuPoVO tuPoVO, PetLevelUpVO levelVO, int propIndex, int percentIndex, bool isMin)
+    public static float CalcuateCurrentPropertyNew(GoodsData pet, PetStarVO starVO, PetVO petVO, PetTuPoVO tuPoVO, PetLevelUpVO levelVO, int propIndex, int percentIndex = -1, bool isMin = true)
     {
         if (pet == null)
         {

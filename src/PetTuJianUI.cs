@@ -60,16 +60,21 @@ public class PetTuJianUI : TMUIBase
         PetTuJianUI ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UiWindows_TuJianBody) as PetTuJianUI;
         if (ui != null && ui.isOpen())
         {
-            ui.SetRole3DModalIsVisible(true);
+            SetRole3DModalIsVisible(true);
         }
     }
 
     /// <summary>
     /// 显示或隐藏精灵模型 (弹出提示时隐藏)
     /// </summary>
-    public void SetRole3DModalIsVisible(bool visible)
+    public static void SetRole3DModalIsVisible(bool visible)
     {
-        GameObject modal = GetGameObject("Role3DModal");
+        PetTuJianUI ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UiWindows_TuJianBody) as PetTuJianUI;
+        if (ui == null || !ui.isOpen())
+        {
+            return;
+        }
+        GameObject modal = ui.GetGameObject("Role3DModal");
         if (modal != null)
         {
             modal.SetActive(visible);

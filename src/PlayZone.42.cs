@@ -556,7 +556,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// <param name="npcExtensionID">备用参数</param>
     /// <param name="mapCode">所在地图</param>
     /// <param name="newTask">用来标记接受的是不是新开放任务</param>
-    public void ShowRiChangTaskPart(int npcID, int taskID, int npcExtensionID, int mapCode, bool newTask)
+    public void ShowRiChangTaskPart(int npcID, int taskID, int npcExtensionID, int mapCode, bool newTask = false)
     {
         ShowTaskPart(npcID, taskID, npcExtensionID, mapCode, newTask, (int)TaskClasses.DailyTask);
     }

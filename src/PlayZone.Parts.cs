@@ -279,6 +279,14 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
+    /// NPC对话里的"出售": 打开背包, 在物品提示上把物品卖给NPC
+    /// </summary>
+    protected void StartSaleGoodsToNpc()
+    {
+        ShowUI(ChuanQiUI.BackPack, 0);
+    }
+
+    /// <summary>
     /// 按传奇界面编号打开界面; param 是界面的附加参数(页签等)
     /// </summary>
     public void ShowUI(ChuanQiUI ui, int param = 0)

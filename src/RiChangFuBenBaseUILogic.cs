@@ -1,3 +1,4 @@
+using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -64,8 +65,31 @@ public class RiChangFuBenBaseUILogic : TMUIBase
         m_Index = fubenID;
     }
 
-    public void SetIndex(int index)
+    /// <summary>
+    /// 界面还没打开时要跳到的页，打开后用掉
+    /// </summary>
+    public static int s_PendingIndex = -1;
+
+    /// <summary>
+    /// 界面打开后跳到第 index 页
+    /// </summary>
+    public static void SetIndex(int index)
     {
-        m_Index = index;
+        s_PendingIndex = index;
+        RiChangFuBenBaseUILogic ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_RiChangFuBenUI) as RiChangFuBenBaseUILogic;
+        if (ui != null && ui.isOpen())
+        {
+            ui.JumpTo(index);
+            s_PendingIndex = -1;
+        }
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        if (s_PendingIndex >= 0)
+        {
+            JumpTo(s_PendingIndex);
+            s_PendingIndex = -1;
+        }
     }
 }

@@ -46,7 +46,7 @@ public class RoleInfoManager
     /// <summary>
     /// 角色 sprite 的圣盾条
     /// </summary>
-    public void UpdateRoleHolyShield(GSprite sprite, bool hide)
+    public void UpdateRoleHolyShield(GSprite sprite, bool hide = false)
     {
         if (sprite == null || hide)
         {

@@ -69,8 +69,26 @@ public class SellGoodTipsUILogic : TMUIBase
     /// </summary>
     public GoodsData m_Goods;
 
-    public void InitSellDlg(GoodsData goods)
+    /// <summary>
+    /// 卖给的求购(为 null 时只按 m_Goods 显示)
+    /// </summary>
+    public RequestBuyGood m_RequestBuyGood;
+
+    /// <summary>
+    /// 把物品卖进求购 request；request 为 null 时清空
+    /// </summary>
+    public void InitSellDlg(RequestBuyGood request)
     {
-        m_Goods = goods;
+        m_RequestBuyGood = request;
+        if (request == null)
+        {
+            return;
+        }
+        m_Goods = GoodsManager.GetGoodsDataByDbID(request.nDBID);
+        UILabel num = GetLabel("Num_Lbl");
+        if (num != null)
+        {
+            num.text = string.Format("{0}/{1}", request.nCurNumBuy, request.nNumBuy);
+        }
     }
 }

@@ -1,3 +1,7 @@
+using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +53,28 @@ public class ShareBoxUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 14997 分享福袋到微信的结果 "结果"：成功时提示并关掉福袋界面
+    /// </summary>
+    public static void RespondShareWXBox(MUSocketConnectEventArgs e)
+    {
+        if (e.fields == null || e.fields.Length < 1)
+        {
+            return;
+        }
+        int result = Global.SafeConvertToInt32(e.fields[0]);
+        if (result < 0)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_CAOZUOSHIBAI") + result);
+            return;
+        }
+        Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
+        ShareBoxUILogic ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ShareBoxUI) as ShareBoxUILogic;
+        if (ui != null && ui.isOpen())
+        {
+            ui.Close();
+        }
     }
 }

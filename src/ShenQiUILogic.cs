@@ -1,3 +1,4 @@
+using TMAudio;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,28 @@ public class ShenQiUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 神器升级请求发出后、回复到达前为 true
+    /// </summary>
+    public bool IsWaitingUpdate = false;
+
+    /// <summary>
+    /// 神器升级的回复：upgraded 为 true 时升了一级(结果 0)，否则只是进度增加(结果 1)
+    /// </summary>
+    public void HandleShenQiUpdate(bool upgraded)
+    {
+        IsWaitingUpdate = false;
+        GameObject effect = GetGameObject(upgraded ? "UpSuccessEffect" : "UpEffect");
+        if (effect != null)
+        {
+            effect.SetActive(false);
+            effect.SetActive(true);
+        }
+        if (upgraded)
+        {
+            TMAudioManager.Instance.PlaySound("HUD_Player_BadgeUpgrade", 1);
+        }
     }
 }

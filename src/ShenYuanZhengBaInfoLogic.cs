@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,30 @@ public class ShenYuanZhengBaInfoLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 旗帜的位置(界面打开时由数据管理器更新)
+    /// </summary>
+    public static KFLDQiZhiPos qizhiPosData;
+
+    /// <summary>
+    /// 最近一次的场景信息
+    /// </summary>
+    public KFLDSceneSimpleInfo SceneInfo;
+
+    /// <summary>
+    /// 场景信息更新了
+    /// </summary>
+    public void SetSceneInfo(KFLDSceneSimpleInfo info)
+    {
+        SceneInfo = info;
+    }
+
+    public override void Close()
+    {
+        qizhiPosData = null;
+        SceneInfo = null;
+        base.Close();
     }
 }

@@ -94,4 +94,12 @@ public class ShiLianZhiDiLogic : ActivityShowUIBaseLogic
         GameInstance.Game.SpriteEnterFuBen(m_CurVO.HuoDongMap);
         Close();
     }
+
+    /// <summary>
+    /// 执行 NPC 脚本(进入试炼之地用 npcID -1、脚本 800)
+    /// </summary>
+    public static void SpriteRunNPCScript(int npcID, int scriptID)
+    {
+        GameInstance.Game.SpriteRunNPCScript(npcID, scriptID);
+    }
 }

@@ -1,3 +1,7 @@
+using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine;
+using System;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +53,52 @@ public class ShiLuoZhiTaInfoLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 副本(地图)ID 是第几层：按失落之塔的副本ID范围，第一层为 1
+    /// </summary>
+    public static int GetStepByID(int fuBenID)
+    {
+        int min = 0;
+        try
+        {
+            min = ConfigSystemParam.GetPataIndexRange()[0];
+        }
+        catch (Exception)
+        {
+            min = 0;
+        }
+        if (min <= 0 || fuBenID < min)
+        {
+            return 0;
+        }
+        return fuBenID - min + 1;
+    }
+
+    /// <summary>
+    /// 关卡评定的数值(击杀数减去用时等)
+    /// </summary>
+    public int InfoParam;
+
+    /// <summary>
+    /// 更新关卡评定的数值
+    /// </summary>
+    public void SetInfoParam(int value)
+    {
+        InfoParam = value;
+        UILabel lbl = GetLabel("InfoParam_Lbl");
+        if (lbl != null)
+        {
+            lbl.text = value.ToString();
+        }
+    }
+
+    /// <summary>
+    /// 结算界面的离开：离开副本
+    /// </summary>
+    public void OnLeaveClick(int btn)
+    {
+        GameInstance.Game.SpriteRunNPCScript(1000000, 10);
     }
 }

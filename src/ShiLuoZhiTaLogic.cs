@@ -1,3 +1,5 @@
+using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,19 @@ public class ShiLuoZhiTaLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 领取扫荡奖励后花掉的钻石
+    /// </summary>
+    public int LastLingquCost;
+
+    /// <summary>
+    /// 扫荡奖励领取成功
+    /// </summary>
+    public void NotifyLingquJiangli(int cost)
+    {
+        LastLingquCost = cost;
+        Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
     }
 }

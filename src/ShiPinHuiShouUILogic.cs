@@ -1,3 +1,4 @@
+using Mellalia.Contract.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,33 @@ public class ShiPinHuiShouUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 回收请求已发出、回复还没到
+    /// </summary>
+    public bool isRecoving = false;
+
+    /// <summary>
+    /// 最近一次回收的结果
+    /// </summary>
+    public ErrCode_OrnamentSys LastResult;
+
+    /// <summary>
+    /// 回收完成(结果码)：成功时清掉选中的饰品
+    /// </summary>
+    public void OnHuiShouOver(ErrCode_OrnamentSys result)
+    {
+        isRecoving = false;
+        LastResult = result;
+        if (result == ErrCode_OrnamentSys.eErrCode_Success)
+        {
+            GameObject effect = GetGameObject("HuiShouEffect");
+            if (effect != null)
+            {
+                effect.SetActive(false);
+                effect.SetActive(true);
+            }
+        }
     }
 }

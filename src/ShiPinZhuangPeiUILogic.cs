@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,57 @@ public class ShiPinZhuangPeiUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 各栏位的饰品(服务器最近一次给的)
+    /// </summary>
+    public SOrnamentSys_OranmentInfoPlayer EquipInfo;
+
+    /// <summary>
+    /// 自动升级进行中
+    /// </summary>
+    public bool IsAutoShengJi = false;
+
+    /// <summary>
+    /// 栏位里的饰品变了
+    /// </summary>
+    public void RefreshEquipShiPin(SOrnamentSys_OranmentInfoPlayer info)
+    {
+        EquipInfo = info;
+    }
+
+    /// <summary>
+    /// 升级成功的特效
+    /// </summary>
+    public void PlayLevelUpSucessEffect()
+    {
+        PlayEffect("LevelUpEffect");
+    }
+
+    /// <summary>
+    /// 升星成功的特效(hole 为升星的栏位，可为 null)
+    /// </summary>
+    public void OnGradeUpSucessEffect(SOrnamentSys_HoleInfo hole)
+    {
+        PlayEffect("GradeUpEffect");
+    }
+
+    /// <summary>
+    /// 停止自动升级(升级失败时)
+    /// </summary>
+    public void StopAutoShengJi()
+    {
+        IsAutoShengJi = false;
+    }
+
+    private void PlayEffect(string name)
+    {
+        GameObject effect = GetGameObject(name);
+        if (effect != null)
+        {
+            effect.SetActive(false);
+            effect.SetActive(true);
+        }
     }
 }

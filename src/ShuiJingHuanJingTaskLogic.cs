@@ -50,4 +50,18 @@ public class ShuiJingHuanJingTaskLogic : TMUIBase
     {
         Close();
     }
+
+    /// <summary>
+    /// 任务信息面板(任务框展开时藏起来)
+    /// </summary>
+    public GameObject m_InfoPanel;
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        m_InfoPanel = GetGameObject("InfoPanel");
+        if (m_InfoPanel == null && aTmUIPanel != null)
+        {
+            m_InfoPanel = aTmUIPanel.gameObject;
+        }
+    }
 }

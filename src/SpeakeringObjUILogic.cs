@@ -66,11 +66,15 @@ public class SpeakeringObjUILogic : TMUIBase
     /// <summary>
     /// 正在说话 (录音) 的提示
     /// </summary>
-    public void SetSpeakeringObjState(bool speaking)
+    public static void SetSpeakeringObjState(bool speaking)
     {
-        if (aTmUIPanel != null)
+        if (speaking && (Instance == null || !Instance.isOpen()))
         {
-            aTmUIPanel.gameObject.SetActive(speaking);
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_SpeakeringObj, true, false, true, true);
+        }
+        if (Instance != null && Instance.aTmUIPanel != null)
+        {
+            Instance.aTmUIPanel.gameObject.SetActive(speaking);
         }
     }
 }

@@ -29,9 +29,9 @@ public class SystemHelpMgr
     }
 
     /// <summary>
-    /// 事件 mode (值为 param) 发生: 显示对应的帮助
+    /// 事件 mode (值为 param) 发生: 显示对应的帮助; 显示了时返回 true
     /// </summary>
-    public static void ShowSystemHelp(SystemHelpModes mode, int param)
+    public static bool ShowSystemHelp(SystemHelpModes mode, int param)
     {
         ListView<NewerGuideVO> list = ConfigVO<NewerGuideVO>.Instance.GetDataList();
         for (int i = 0; i < list.Count; i++)
@@ -40,9 +40,10 @@ public class SystemHelpMgr
             if (vo.TriggerCondition == (int)mode && vo.PrevID <= 0 && Global.SafeConvertToInt32(vo.TimeParameters) == param)
             {
                 ShowHint(vo.ID, 0);
-                return;
+                return true;
             }
         }
+        return false;
     }
 
     /// <summary>

@@ -90,7 +90,7 @@ public class SystemHelpPart : MonoBehaviour
     /// <summary>
     /// 倒计时 seconds 秒, 结束时调用 onEnd; showMask 时挡住操作
     /// </summary>
-    public static void Countdown(int seconds, EventHandler onEnd, bool showMask)
+    public static void Countdown(int seconds, EventHandler onEnd, bool showMask = true)
     {
         SystemHelpPart part = GetOrCreate();
         if (part == null)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -50,4 +51,15 @@ public class TeamFuBenBaseUILogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 组队副本界面的页签 -> 该页的副本用途(FuBenVO.FuBenUse)。
+    /// 这几种用途的副本由组队副本界面处理(副本列表点了不在原地展开)。
+    /// 2 = 组队副本，15 = 奇遇副本。
+    /// </summary>
+    public static Dictionary<int, int> FUBEN_DATA_DIC = new Dictionary<int, int>()
+    {
+        { 0, 2 },
+        { 1, 15 },
+    };
 }

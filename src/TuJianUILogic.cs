@@ -1,3 +1,5 @@
+using AldaRix.GameFramework.Logic;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,35 @@ public class TuJianUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 最近一次提交后变化的图鉴(图鉴ID -> 新的提交数)
+    /// </summary>
+    public Dictionary<int, int> LastChanged = new Dictionary<int, int>();
+
+    /// <summary>
+    /// 提交图鉴的结果：changed 为数量变了的图鉴
+    /// </summary>
+    public void NotifySubmitResult(Dictionary<int, int> changed)
+    {
+        LastChanged.Clear();
+        if (changed != null)
+        {
+            foreach (var kv in changed)
+            {
+                LastChanged[kv.Key] = kv.Value;
+            }
+        }
+        if (LastChanged.Count > 0)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
+            GameObject effect = GetGameObject("SubmitEffect");
+            if (effect != null)
+            {
+                effect.SetActive(false);
+                effect.SetActive(true);
+            }
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,24 @@ public class WaiGuanHuiShouUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 回收成功后清空的选择(物品 DbID)
+    /// </summary>
+    public List<long> SelectedDbIDs = new List<long>();
+
+    /// <summary>
+    /// 外观回收成功：清掉选择，播特效
+    /// </summary>
+    public void WaiGuanHuiShouS2C()
+    {
+        SelectedDbIDs.Clear();
+        GameObject effect = GetGameObject("HuiShouEffect");
+        if (effect != null)
+        {
+            effect.SetActive(false);
+            effect.SetActive(true);
+        }
     }
 }

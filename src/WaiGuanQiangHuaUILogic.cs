@@ -1,3 +1,5 @@
+using AldaRix.GameEngine.Logic;
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,54 @@ public class WaiGuanQiangHuaUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 最近一次升级、升星的结果
+    /// </summary>
+    public SurfaceLevelUp LastLevelUp;
+    public SurfaceStarUp LastStarUp;
+
+    /// <summary>
+    /// 背包加了物品：进阶材料可能够了，刷新红点
+    /// </summary>
+    public void OnAddGoodsRefreshRedPoint()
+    {
+        GameObject red = GetGameObject("RedPoint");
+        if (red != null)
+        {
+            ActivityTipItem item = ActivityTipManager.GetActivityTipItem(ActivityTipManager.E_ActivityType_UIEntranceFashion);
+        red.SetActive(item != null && item.IsActive);
+        }
+    }
+
+    /// <summary>
+    /// 外观升级成功
+    /// </summary>
+    public void ReceiveLvUpData(SurfaceLevelUp data)
+    {
+        LastLevelUp = data;
+        PlayEffect("LevelUpEffect");
+        OnAddGoodsRefreshRedPoint();
+    }
+
+    /// <summary>
+    /// 外观升星成功
+    /// </summary>
+    public void UpStarS2CRespond(SurfaceStarUp data)
+    {
+        LastStarUp = data;
+        PlayEffect("StarUpEffect");
+        OnAddGoodsRefreshRedPoint();
+    }
+
+    private void PlayEffect(string name)
+    {
+        GameObject effect = GetGameObject(name);
+        if (effect != null)
+        {
+            effect.SetActive(false);
+            effect.SetActive(true);
+        }
     }
 }

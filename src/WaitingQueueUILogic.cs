@@ -1,3 +1,5 @@
+using Server.Data;
+using System;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,90 @@ public class WaitingQueueUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 排队说明(服务器繁忙或队列已满)
+    /// </summary>
+    public string TextFiled_1
+    {
+        get { return m_TextFiled_1; }
+        set
+        {
+            m_TextFiled_1 = value ?? string.Empty;
+            UILabel lbl = GetLabel("TextFiled_1");
+            if (lbl != null)
+            {
+                lbl.text = m_TextFiled_1;
+            }
+        }
+    }
+    private string m_TextFiled_1 = string.Empty;
+
+    /// <summary>
+    /// 换服按钮
+    /// </summary>
+    public EventHandler turnClick;
+
+    /// <summary>
+    /// 取消(返回登录)按钮
+    /// </summary>
+    public EventHandler buttonClick;
+
+    /// <summary>
+    /// 快速进入推荐的服务器(sender 为 BuffServerInfo)
+    /// </summary>
+    public EventHandler quickEnterCallBack;
+
+    /// <summary>
+    /// 快速进入时进的服务器；为 null 时不显示快速进入
+    /// </summary>
+    public BuffServerInfo QuickEnterServer;
+
+    /// <summary>
+    /// 排在第几位、服务器当前人数
+    /// </summary>
+    public int QueuePos;
+    public int ConnCount;
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        TMButton turn = GetTMButton("TurnBtn");
+        if (turn != null)
+        {
+            turn.MouseLeftButtonUp = (go) => { if (turnClick != null) turnClick(this, EventArgs.Empty); };
+        }
+        TMButton cancel = GetTMButton("CancelBtn");
+        if (cancel != null)
+        {
+            cancel.MouseLeftButtonUp = (go) => { if (buttonClick != null) buttonClick(this, EventArgs.Empty); };
+        }
+        TMButton quick = GetTMButton("QuickEnterBtn");
+        if (quick != null)
+        {
+            quick.gameObject.SetActive(QuickEnterServer != null);
+            quick.MouseLeftButtonUp = (go) => { if (quickEnterCallBack != null) quickEnterCallBack(QuickEnterServer, EventArgs.Empty); };
+        }
+        TextFiled_1 = m_TextFiled_1;
+        RefreshWaitingQueue(QueuePos, ConnCount);
+    }
+
+    /// <summary>
+    /// 排队位置和服务器人数
+    /// </summary>
+    public void RefreshWaitingQueue(int pos, int connCount)
+    {
+        QueuePos = pos;
+        ConnCount = connCount;
+        UILabel lbl = GetLabel("QueuePos_Lbl");
+        if (lbl != null)
+        {
+            lbl.text = pos.ToString();
+        }
+        UILabel count = GetLabel("ConnCount_Lbl");
+        if (count != null)
+        {
+            count.text = connCount.ToString();
+        }
     }
 }

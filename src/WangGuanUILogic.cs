@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,34 @@ public class WangGuanUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 王冠升级的结果码(服务器的第一个字段)
+    /// </summary>
+    public enum ReputationCrownResultCode
+    {
+        RCRC_SUCCESS = 0,
+        RCRC_LACK = 1,
+        RCRC_LEVEL_LIMIT_MAX = 2,
+        RCRC_DATA_INVALID = 3,
+    }
+
+    /// <summary>
+    /// 王冠升级成功(等级已加一)：刷新等级并播特效
+    /// </summary>
+    public void OnCrownUpgradeResponse()
+    {
+        UILabel lbl = GetLabel("CrownLevel_Lbl");
+        if (lbl != null)
+        {
+            lbl.text = Global.Data.roleData.ReputationCrownLevel.ToString();
+        }
+        GameObject effect = GetGameObject("UpgradeEffect");
+        if (effect != null)
+        {
+            effect.SetActive(false);
+            effect.SetActive(true);
+        }
     }
 }

@@ -50,4 +50,27 @@ public class WeddingPartyListUILogic : TMUIBase
     {
         Close();
     }
+
+    /// <summary>
+    /// 服务器给的婚宴列表和今天已参加的次数
+    /// </summary>
+    public MarryPartyDataToClient PartyData;
+
+    /// <summary>
+    /// 婚宴列表到了
+    /// </summary>
+    public void ReturnServerInfo(MarryPartyDataToClient data)
+    {
+        PartyData = data;
+        UILabel count = GetLabel("JoinCount_Lbl");
+        if (count != null && data != null)
+        {
+            count.text = string.Format("{0}/{1}", data.playerTodayJoinCount, WeddingPartyManager.GetEveryOneEveryDayCanJoinMaxNum);
+        }
+        UILabel empty = GetLabel("Empty_Lbl");
+        if (empty != null)
+        {
+            empty.gameObject.SetActive(data == null || data.partyDataList == null || data.partyDataList.Count == 0);
+        }
+    }
 }

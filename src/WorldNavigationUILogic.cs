@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,26 @@ public class WorldNavigationUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 小地图上显示的动态怪(角色ID)
+    /// </summary>
+    public static HashSet<int> DynamicMonsters = new HashSet<int>();
+
+    /// <summary>
+    /// 加一个动态怪到小地图
+    /// </summary>
+    public static void AddDynamicMonster(int roleID)
+    {
+        DynamicMonsters.Add(roleID);
+    }
+
+    /// <summary>
+    /// 动态怪离开(死亡或离开视野)：从小地图去掉
+    /// </summary>
+    public static void RemoveDynamicMonster(int roleID)
+    {
+        DynamicMonsters.Remove(roleID);
     }
 }

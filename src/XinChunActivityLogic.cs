@@ -1,3 +1,5 @@
+using AldaRix.GameEngine.Logic;
+using System;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,49 @@ public class XinChunActivityLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 福利里第 num 个新春活动页签是否显示：按系统参数 XinChunActivityTime_{num}(没有时用 XinChunActivityTime)，
+    /// "1,开服第几天,到第几天" 或 "2,开始时间,结束时间"，当前在时间内时显示
+    /// </summary>
+    public static bool CanShowBtn(short num)
+    {
+        string param = ConfigSystemParam.GetSystemParamByName("XinChunActivityTime_" + num, true);
+        if (string.IsNullOrEmpty(param))
+        {
+            param = ConfigSystemParam.GetSystemParamByName("XinChunActivityTime", true);
+        }
+        if (string.IsNullOrEmpty(param))
+        {
+            return false;
+        }
+        string[] parts = param.Split(',');
+        if (parts.Length != 3)
+        {
+            return false;
+        }
+        DateTime now = Global.GetCorrectDateTime();
+        DateTime start;
+        DateTime end;
+        int type = Global.SafeConvertToInt32(parts[0]);
+        if (type == 1)
+        {
+            DateTime open = Global.GetServerStartTime();
+            start = open.AddDays(Global.SafeConvertToInt32(parts[1]));
+            end = open.AddDays(Global.SafeConvertToInt32(parts[2]));
+        }
+        else if (type == 2)
+        {
+            if (!DateTime.TryParse(parts[1], out start) || !DateTime.TryParse(parts[2], out end))
+            {
+                return false;
+            }
+        }
+        else
+        {
+            return false;
+        }
+        return now >= start && now <= end;
     }
 }

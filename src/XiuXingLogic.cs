@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,39 @@ public class XiuXingLogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 修行奖励领完：修行时间清零后刷新领取按钮
+    /// </summary>
+    public void RefreshAwardState()
+    {
+        GameObject btn = GetGameObject("LingQuBtn");
+        if (btn != null)
+        {
+            btn.SetActive(Global.Data.XiuXingSecs > 0);
+        }
+        UILabel time = GetLabel("XiuXingTime_Lbl");
+        if (time != null)
+        {
+            time.text = Global.GetTimeStrBySecEx((int)Global.Data.XiuXingSecs);
+        }
+    }
+
+    /// <summary>
+    /// 修行位上 goodsType 种类的物品拿回了背包：去掉它的图标
+    /// </summary>
+    public void RemoveGoodIcon(int goodsType)
+    {
+        GameObject slot = GetGameObject("GoodSlot" + goodsType);
+        if (slot == null)
+        {
+            return;
+        }
+        GoodsIcon icon = slot.GetComponentInChildren<GoodsIcon>();
+        if (icon != null)
+        {
+            ReleaseGoodIcons(icon);
+        }
     }
 }

@@ -1,3 +1,5 @@
+using Server.Data;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,68 @@ public class YuanFenUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 配偶的角色数据(查看配偶时服务器给的)
+    /// </summary>
+    public RoleData SpouseRoleData;
+
+    /// <summary>
+    /// 已结婚
+    /// </summary>
+    public bool IsMarry()
+    {
+        MarriageData data = MarrySystemUIManager.mMarriageData;
+        return data != null && data.byMarrytype > 0;
+    }
+
+    /// <summary>
+    /// 按婚姻数据刷新界面
+    /// </summary>
+    public void InitUI()
+    {
+        bool marry = IsMarry();
+        GameObject single = GetGameObject("SingleObj");
+        if (single != null)
+        {
+            single.SetActive(!marry);
+        }
+        GameObject married = GetGameObject("MarryObj");
+        if (married != null)
+        {
+            married.SetActive(marry);
+        }
+        CheckIsDisplayJuBanWeddingPartyBtnState();
+    }
+
+    /// <summary>
+    /// 配偶的角色数据到了
+    /// </summary>
+    public void GetOtherRoleInfo(RoleData roleData)
+    {
+        SpouseRoleData = roleData;
+        UILabel name = GetLabel("SpouseName_Lbl");
+        if (name != null && roleData != null)
+        {
+            name.text = roleData.RoleName;
+        }
+    }
+
+    /// <summary>
+    /// 举办婚宴按钮：已婚且没有举办、预订婚宴时显示
+    /// </summary>
+    public void CheckIsDisplayJuBanWeddingPartyBtnState()
+    {
+        GameObject btn = GetGameObject("JuBanWeddingPartyBtn");
+        if (btn != null)
+        {
+            btn.SetActive(IsMarry() && !WeddingPartyManager.isJuBanWeddingParty() && !WeddingPartyManager.isYuDingWeddingParty());
+        }
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        InitUI();
     }
 }

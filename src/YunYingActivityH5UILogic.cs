@@ -1,3 +1,5 @@
+using Server.Data;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +51,62 @@ public class YunYingActivityH5UILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 道具城活动的ID(服务器要求直接打开它时走 H5 支付)
+    /// </summary>
+    public const long DAO_JU_CHENG_ID = 100;
+
+    /// <summary>
+    /// 运营的 H5 活动
+    /// </summary>
+    public List<ActivityH5Data> Activities = new List<ActivityH5Data>();
+
+    /// <summary>
+    /// 选中的活动序号
+    /// </summary>
+    public int SelectedIndex = -1;
+
+    /// <summary>
+    /// 全部活动
+    /// </summary>
+    public void SetAllData(List<ActivityH5Data> list)
+    {
+        Activities.Clear();
+        if (list != null)
+        {
+            Activities.AddRange(list);
+        }
+        SelectedIndex = -1;
+    }
+
+    /// <summary>
+    /// 选中第 index 个活动：显示它的地址，打开按钮用浏览器打开
+    /// </summary>
+    public void SelectActvityByIndex(int index)
+    {
+        if (index < 0 || index >= Activities.Count)
+        {
+            index = Activities.Count > 0 ? 0 : -1;
+        }
+        SelectedIndex = index;
+        ActivityH5Data data = index >= 0 ? Activities[index] : null;
+        UILabel url = GetLabel("Url_Lbl");
+        if (url != null)
+        {
+            url.text = data != null ? data.URL : string.Empty;
+        }
+        TMButton open = GetTMButton("OpenBtn");
+        if (open != null)
+        {
+            open.MouseLeftButtonUp = (go) =>
+            {
+                if (data != null && !string.IsNullOrEmpty(data.URL))
+                {
+                    Application.OpenURL(data.URL);
+                }
+            };
+        }
     }
 }

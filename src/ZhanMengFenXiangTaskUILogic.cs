@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,28 @@ public class ZhanMengFenXiangTaskUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 按战盟分享任务列表刷新
+    /// </summary>
+    public void InitPanelData()
+    {
+        int count = TaskManager.ZhanMengTaskList != null ? TaskManager.ZhanMengTaskList.Count : 0;
+        UILabel lbl = GetLabel("TaskCount_Lbl");
+        if (lbl != null)
+        {
+            lbl.text = count.ToString();
+        }
+        GameObject empty = GetGameObject("EmptyObj");
+        if (empty != null)
+        {
+            empty.SetActive(count == 0);
+        }
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        InitPanelData();
     }
 }

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -49,5 +50,28 @@ public class ZhiXianTaskUILogic : TMUIBase
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 按支线任务列表刷新(领奖后任务已从列表去掉)
+    /// </summary>
+    public void ShowZhiXianTaskUI()
+    {
+        int count = TaskManager.ZhiXianTaskDataList != null ? TaskManager.ZhiXianTaskDataList.Count : 0;
+        UILabel lbl = GetLabel("TaskCount_Lbl");
+        if (lbl != null)
+        {
+            lbl.text = count.ToString();
+        }
+        GameObject empty = GetGameObject("EmptyObj");
+        if (empty != null)
+        {
+            empty.SetActive(count == 0);
+        }
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        ShowZhiXianTaskUI();
     }
 }

@@ -191,6 +191,7 @@ namespace AldaRix.GameEngine
                 grid.Reposition();
             }
             RefreshButtons();
+            RefreshPlayers();
         }
 
         private void RefreshButtons()
@@ -273,6 +274,73 @@ namespace AldaRix.GameEngine
         public void ShowJieSuanPanelType14(JieSuanData data)
         {
             ShowJieSuan(data, 14);
+        }
+
+        /// <summary>
+        /// 竞技场结算的双方: 自己和对手
+        /// </summary>
+        public PlayerJingJiMiniData PlayerOne;
+        public PlayerJingJiMiniData PlayerTwo;
+
+        /// <summary>
+        /// 竞技场结算后的名次变化
+        /// </summary>
+        public int RankChangeNum;
+
+        /// <summary>
+        /// 竞技场(及勇者试炼)结算: 双方的名字、职业与名次，以及自己名次的变化
+        /// </summary>
+        public void ShowJieSuanPanelType5(JieSuanData data, PlayerJingJiMiniData playerOne, PlayerJingJiMiniData playerTwo, int changeNum)
+        {
+            PlayerOne = playerOne;
+            PlayerTwo = playerTwo;
+            RankChangeNum = changeNum;
+            ShowJieSuan(data, 5);
+            RefreshPlayers();
+        }
+
+        private void RefreshPlayers()
+        {
+            if (m_PanelType != 5)
+            {
+                return;
+            }
+            SetPlayerLabels("PlayerOne", PlayerOne);
+            SetPlayerLabels("PlayerTwo", PlayerTwo);
+            UILabel change = GetLabel("RankChange_Lbl");
+            if (change != null)
+            {
+                change.text = RankChangeNum > 0 ? "+" + RankChangeNum : RankChangeNum.ToString();
+            }
+        }
+
+        private void SetPlayerLabels(string root, PlayerJingJiMiniData player)
+        {
+            GameObject obj = GetGameObject(root);
+            if (obj == null)
+            {
+                return;
+            }
+            obj.SetActive(player != null);
+            if (player == null)
+            {
+                return;
+            }
+            UILabel name = GetLabel("Name_Lbl", obj);
+            if (name != null)
+            {
+                name.text = player.roleName;
+            }
+            UILabel rank = GetLabel("Rank_Lbl", obj);
+            if (rank != null)
+            {
+                rank.text = player.ranking.ToString();
+            }
+            UILabel occ = GetLabel("Occupation_Lbl", obj);
+            if (occ != null)
+            {
+                occ.text = Global.GetOccupationStr((Occupation)player.occupationId);
+            }
         }
 }
 }

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -52,5 +53,85 @@ namespace AldaRix.GameEngine
         {
             Close();
         }
-    }
+    
+
+        private TipsCallBack m_OkBack;
+        private TipsCallBack m_CancelBack;
+        private string m_TipsText = string.Empty;
+        private int m_CostNum;
+        private MoneyTypes m_CostType;
+        private bool m_Loaded = false;
+
+        /// <summary>
+        /// 提示文字、花费(数量和货币)以及确定/取消的回调
+        /// </summary>
+        public void InitTipsInfo(TipsCallBack okBack, TipsCallBack cancelBack, string text, int num, MoneyTypes type)
+        {
+            m_OkBack = okBack;
+            m_CancelBack = cancelBack;
+            m_TipsText = text ?? string.Empty;
+            m_CostNum = num;
+            m_CostType = type;
+            RefreshTips();
+        }
+
+        protected override void OnUILoadFinish(bool bSuccess)
+        {
+            m_Loaded = bSuccess;
+            TMButton ok = GetTMButton("OkBtn");
+            if (ok != null)
+            {
+                ok.MouseLeftButtonUp = OnOkBtnClick;
+            }
+            TMButton cancel = GetTMButton("CancelBtn");
+            if (cancel != null)
+            {
+                cancel.MouseLeftButtonUp = OnCancelBtnClick;
+            }
+            RefreshTips();
+        }
+
+        private void RefreshTips()
+        {
+            if (!m_Loaded)
+            {
+                return;
+            }
+            UILabel text = GetLabel("Tips_Lbl");
+            if (text != null)
+            {
+                text.text = m_TipsText;
+            }
+            UILabel num = GetLabel("Cost_Lbl");
+            if (num != null)
+            {
+                num.text = m_CostNum.ToString();
+            }
+            UISprite icon = GetSprite("CostIcon_Spr");
+            if (icon != null)
+            {
+                icon.spriteName = UIHelper.GetCurrencyAtlasSpriteName((int)m_CostType);
+            }
+        }
+
+        private void OnOkBtnClick(GameObject go)
+        {
+            TipsCallBack cb = m_OkBack;
+            Close();
+            if (cb != null)
+            {
+                cb();
+            }
+        }
+
+        private void OnCancelBtnClick(GameObject go)
+        {
+            TipsCallBack cb = m_CancelBack;
+            Close();
+            if (cb != null)
+            {
+                cb();
+            }
+        }
+}
 }

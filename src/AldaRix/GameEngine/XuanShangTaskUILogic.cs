@@ -1,3 +1,9 @@
+using Server.Data;
+using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine.Logic;
+using System.Text;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -52,5 +58,167 @@ namespace AldaRix.GameEngine
         {
             CloseByPublicUI(null, false);
         }
-    }
+    
+
+        /// <summary>
+        /// 悬赏任务列表(服务器最近一次给的)
+        /// </summary>
+        public List<RewardTaskData> TaskList = new List<RewardTaskData>();
+
+        /// <summary>
+        /// 邀请助战的候选人：角色ID -> 名字
+        /// </summary>
+        public Dictionary<int, string> InviteCandidates = new Dictionary<int, string>();
+
+        /// <summary>
+        /// 反找队伍时对方的信息
+        /// </summary>
+        public int ZhuZhanCategoryId;
+        public int ZhuZhanLevel;
+        public string ZhuZhanName = string.Empty;
+
+        /// <summary>
+        /// 去做悬赏任务 taskID(roleId 为任务的主人)：关掉悬赏界面，提示任务目标
+        /// </summary>
+        public static void DOTask(int taskID, int roleId)
+        {
+            XuanShangTaskVO vo = XuanShangTaskVO.GetXSTaskVO(taskID);
+            if (vo == null)
+            {
+                return;
+            }
+            XuanShangTaskUILogic ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_XuanShangTask) as XuanShangTaskUILogic;
+            if (ui != null && ui.isOpen())
+            {
+                ui.Close();
+            }
+            string target = roleId == Global.Data.roleData.RoleID ? vo.SelfTarget : vo.HelpTarget;
+            if (!string.IsNullOrEmpty(target))
+            {
+                Super.HintMainText(target);
+            }
+        }
+
+        /// <summary>
+        /// 接到了新的悬赏任务：重新要面板数据
+        /// </summary>
+        public void GetNewTaskItem(int taskID)
+        {
+            GameInstance.Game.XuanShangTaskPanelInfo();
+        }
+
+        /// <summary>
+        /// 悬赏任务列表
+        /// </summary>
+        public void InitUI(List<RewardTaskData> list)
+        {
+            TaskList.Clear();
+            if (list != null)
+            {
+                TaskList.AddRange(list);
+            }
+            RefreshTaskLabel();
+        }
+
+        /// <summary>
+        /// 任务 taskID 已接取
+        /// </summary>
+        public void RefreshTaskJieQuState(int taskID)
+        {
+            for (int i = 0; i < TaskList.Count; i++)
+            {
+                if (TaskList[i].TaskId == taskID)
+                {
+                    TaskList[i].IsAccess = 1;
+                }
+            }
+            RefreshTaskLabel();
+        }
+
+        /// <summary>
+        /// 别人中止了任务 taskID(point 为得到的点数，name 为对方)：重新要面板数据
+        /// </summary>
+        public void OtherPlayerRefresh(int taskID, int point, string name)
+        {
+            GameInstance.Game.XuanShangTaskPanelInfo();
+        }
+
+        /// <summary>
+        /// 反找队伍：对方同意助战
+        /// </summary>
+        public void SetZhuZhanInfo(int categoryId, int level, string name)
+        {
+            ZhuZhanCategoryId = categoryId;
+            ZhuZhanLevel = level;
+            ZhuZhanName = name ?? string.Empty;
+            UILabel lbl = GetLabel("ZhuZhan_Lbl");
+            if (lbl != null)
+            {
+                lbl.text = string.Format("{0} Lv{1}", ZhuZhanName, level);
+            }
+        }
+
+        /// <summary>
+        /// 邀请候选人换成在线的好友
+        /// </summary>
+        public void ShowhaoYouList()
+        {
+            InviteCandidates.Clear();
+            List<FriendData> friends = Global.Data.FriendDataList;
+            if (friends != null)
+            {
+                for (int i = 0; i < friends.Count; i++)
+                {
+                    if (friends[i].FriendType == 0 && friends[i].OnlineState > 0)
+                    {
+                        InviteCandidates[friends[i].OtherRoleID] = friends[i].OtherRoleName;
+                    }
+                }
+            }
+            RefreshInviteLabel();
+        }
+
+        /// <summary>
+        /// 邀请候选人换成在线的盟友(自己除外)
+        /// </summary>
+        public void ShowMengYouList(List<BangHuiMemberData> members)
+        {
+            InviteCandidates.Clear();
+            if (members != null)
+            {
+                for (int i = 0; i < members.Count; i++)
+                {
+                    if (members[i].OnlineState > 0 && members[i].RoleID != Global.Data.roleData.RoleID)
+                    {
+                        InviteCandidates[members[i].RoleID] = members[i].RoleName;
+                    }
+                }
+            }
+            RefreshInviteLabel();
+        }
+
+        private void RefreshTaskLabel()
+        {
+            UILabel lbl = GetLabel("TaskCount_Lbl");
+            if (lbl != null)
+            {
+                lbl.text = TaskList.Count.ToString();
+            }
+        }
+
+        private void RefreshInviteLabel()
+        {
+            UILabel lbl = GetLabel("InviteList_Lbl");
+            if (lbl == null)
+            {
+                return;
+            }
+            StringBuilder sb = new StringBuilder();
+            foreach (var kv in InviteCandidates)
+            {
+                sb.Append(kv.Value).Append('\n');
+            }
+            lbl.text = sb.ToString();
+        }
+}
 }

@@ -151,16 +151,17 @@ namespace AldaRix.GameEngine.Logic
         /// <summary>
         /// 点亮/熄灭提示
         /// </summary>
-        public static void SetActivityTipItemActive(int type, bool active)
+        public static ActivityTipItem SetActivityTipItemActive(int type, bool active)
         {
             ActivityTipItem item = GetOrCreate(type);
             item.IsActive = active;
             item.Notify();
+            return item;
         }
 
-        public static void SetActivityTipItemActive(ActivityTipTypes type, bool active)
+        public static ActivityTipItem SetActivityTipItemActive(ActivityTipTypes type, bool active)
         {
-            SetActivityTipItemActive((int)type, active);
+            return SetActivityTipItemActive((int)type, active);
         }
 
         public static bool IsActive(int type)
@@ -578,6 +579,17 @@ namespace AldaRix.GameEngine.Logic
                 return UIHelper.FormatSecs(end - now);
             }
             return UIHelper.FormatSecs(begin - now);
+        }
+
+        /// <summary>
+        /// 倒计时文字, 以及 timeToOpen: 活动阶段(GetActivityStage)给出的秒数(提醒阶段为剩余时间, 准备阶段为距开启)
+        /// </summary>
+        public static string GetActivityTimeStr(List<KeyValuePair<int, int>> timeList, int prepareTime, out bool isTimeToBegin, out int timeToOpen, out bool crossDay)
+        {
+            Enum_Activity_Stage stage;
+            bool stageTimeToBegin;
+            GetActivityStage(timeList, prepareTime, out stage, out timeToOpen, out stageTimeToBegin);
+            return GetActivityTimeStr(timeList, prepareTime, out isTimeToBegin, out crossDay);
         }
 
         /// <summary>

@@ -39,6 +39,20 @@ namespace AldaRix.GameEngine.Logic
         }
 
         /// <summary>
+        /// 窗口的功能是否被运营(IDIP)禁用: the window's IDIP config id comes from DalbeNo's window
+        /// table; a window without one is never forbidden.
+        /// </summary>
+        public static bool IsForbidFun(AldaRix.UIEngine.E_UIWindows_Type winType, bool isHint = true)
+        {
+            int configID;
+            if (null != DalbeNo._IdipControl && DalbeNo._IdipControl.TryGetValue((int)winType, out configID))
+            {
+                return IsForbidFun(configID, isHint);
+            }
+            return false;
+        }
+
+        /// <summary>
         /// 已是整数的值(表中的ID等)原样返回
         /// </summary>
         public static int SafeConvertToInt32(int value)

@@ -1,0 +1,31 @@
+using UnityEngine;
+using AldaRix.UIEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
+
+/// <summary>
+/// Row of the treasure map (藏宝图); entering needs a treasure map, which ActivityItemBase.OnItemClick checks. It has no count of its own: the button opens the activity's window.
+/// </summary>
+public class ActivityItemCBT : ActivityItemBase
+{
+    public ActivityItemCBT(GameObject go)
+        : base(go)
+    {
+        itemGo.itemBase = this;
+    }
+
+    public override void OnDataChanged()
+    {
+        base.OnDataChanged();
+        if (isOpen)
+        {
+            JoinBtn.Text = TMLocalization.Get("STR_QIANWANG78");
+        }
+    }
+
+    public override void OnJoinBtnClick()
+    {
+        base.OnJoinBtnClick();
+        OnItemClick();
+    }
+}

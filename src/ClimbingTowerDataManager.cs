@@ -35,20 +35,15 @@ public class ClimbingTowerDataManager
     /// </summary>
     public static ActivityTeamType GetActivityTeamTypeByType(int type)
     {
-        // 塔的类型: 60 圣天塔(ShengTianTaUILogic/ActivityItemSTT), 65 诸神圣炼
-        if (type == TOWER_TYPE_SHENGTIANTA)
+        switch ((TowerTypes)type)
         {
-            return ActivityTeamType.ShengTianTa;
-        }
-        if (type == TOWER_TYPE_ZHUSHENSHENGLIAN || type == (int)TowerTypes.ZhuShenShengLian)
-        {
-            return ActivityTeamType.ZhuShenShengLian;
+            case TowerTypes.ShengTianTa:
+                return ActivityTeamType.ShengTianTa;
+            case TowerTypes.ZhuShenShengLian:
+                return ActivityTeamType.ZhuShenShengLian;
         }
         return ActivityTeamType.None;
     }
-
-    public const int TOWER_TYPE_SHENGTIANTA = 60;
-    public const int TOWER_TYPE_ZHUSHENSHENGLIAN = 65;
 
     /// <summary>
     /// 副本 fubenID 是塔的第几层 (从 1 起), 不在任何塔里时为 0

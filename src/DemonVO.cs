@@ -11,6 +11,7 @@ public class DemonVO : TableVO
     public string MonsterID;
     public string PrepareTime;
     public string Text;
+    public string StartText;
     public int ZhanLi;
 
     public override void CopyFrom(XElement xml)
@@ -18,6 +19,8 @@ public class DemonVO : TableVO
         base.CopyFrom(xml);
         xml.ParseStr("Text", ref Text);
         Text = TMLocalization.Get(Text);
+        xml.ParseStr("StartText", ref StartText);
+        StartText = TMLocalization.Get(StartText);
         xml.ParseStr("Award", ref Award);
         xml.ParseStr("BeginTime", ref BeginTime);
         xml.ParseInt("MaxEnter", ref MaxEnter);

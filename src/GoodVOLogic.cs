@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using Mellalia.Xml;
 
 /// <summary>
@@ -65,12 +66,20 @@ public static class GoodVOLogic
     }
 
     /// <summary>
-    /// 当前语言的物品名，没有时为空串
+    /// 当前语言的物品名，没有时为空串；color 时按品质颜色包起来
     /// </summary>
-    public static string GetGoodsNameByID(int goodsID)
+    public static string GetGoodsNameByID(int goodsID, bool color = false)
     {
         GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(goodsID);
-        return vo != null && vo.Title != null ? vo.Title : string.Empty;
+        if (vo == null || vo.Title == null)
+        {
+            return string.Empty;
+        }
+        if (color)
+        {
+            return Global.GetColorStringForNGUIText(vo.GoodsColor, vo.Title);
+        }
+        return vo.Title;
     }
 
     /// <summary>

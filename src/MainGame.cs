@@ -102,6 +102,11 @@ public class MainGame : TTMonoBehaviour
     {
         _current = this;
         GameAppRoot.m_MainGame = this;
+        // 主对象和界面根节点在切换场景(登录场景等)时保留
+        DontDestroyOnLoad(gameObject);
+        GameObject uiRoot = new GameObject("UI Root");
+        uiRoot.AddComponent<UIRoot>();
+        DontDestroyOnLoad(uiRoot);
 
         Stage = CreateStage("Stage");
         NewStage = CreateStage("NewStage");

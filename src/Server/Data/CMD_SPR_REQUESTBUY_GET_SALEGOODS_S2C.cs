@@ -11,6 +11,6 @@ namespace Server.Data
         public int nResult;
 
         [ProtoMember(2)]
-        public int m_RequestBuyGoods;
+        public RequestBuyGood m_RequestBuyGoods;
     }
 }

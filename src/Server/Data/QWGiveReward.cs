@@ -17,6 +17,6 @@ namespace Server.Data
         public int nRecvRoleID;
 
         [ProtoMember(4)]
-        public int nRecvUserID;
+        public string nRecvUserID;
     }
 }

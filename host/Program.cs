@@ -21,7 +21,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        string repo = FindRepoRoot();
+        string repo = HostSettings.FindRepoRoot();
         string dataDir = Path.Combine(Path.GetTempPath(), "game-host-" + Environment.ProcessId);
         Directory.CreateDirectory(dataDir);
         string script = null;
@@ -37,10 +37,7 @@ public static class Program
             }
         }
 
-        Application.persistentDataPath = dataDir;
-        Application.streamingAssetsPath = Path.Combine(repo, "src", "Res", "StreamingAssets");
-        Application.platform = RuntimePlatform.Android;
-        AldaRix.GameEngine.Logic.XmlManager.GameResRoot = Path.Combine(repo, "src", "Res");
+        HostSettings.Apply(repo, dataDir);
 
         if (null != script)
         {
@@ -124,7 +121,9 @@ public static class Program
                     GameObject go = Find(parts[1]);
                     if (null != go)
                     {
-                        Print(go.transform, 0, new StringBuilder());
+                        StringBuilder sb = new StringBuilder();
+                        Print(go.transform, 0, sb);
+                        Console.Write(sb.ToString());
                     }
                 }
                 else
@@ -216,15 +215,5 @@ public static class Program
         {
             Print(t.GetChild(i), depth + 1, sb);
         }
-    }
-
-    private static string FindRepoRoot()
-    {
-        string dir = AppContext.BaseDirectory;
-        while (null != dir && !File.Exists(Path.Combine(dir, "Game.slnx")))
-        {
-            dir = Path.GetDirectoryName(dir);
-        }
-        return dir ?? Directory.GetCurrentDirectory();
     }
 }

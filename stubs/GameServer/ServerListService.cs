@@ -108,7 +108,7 @@ namespace GameServer
                 data.IsAllPause = false;
                 data.listServerData = _World.GetZoneInfos(null);
                 data.ServerCount = data.listServerData.Count;
-                data.ListZhuanShuData = 0;
+                data.ListZhuanShuData = new List<BuffServerInfo>();
                 answer = DataHelperEx.ObjectToBytes(data);
             }
             else if (page.StartsWith("getuserserverid"))

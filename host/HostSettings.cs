@@ -1,0 +1,51 @@
+// The engine's settings for the game, shared by the host and the tests that start the game: the folders
+// (the repo's shipped game resources src/Res, the launch settings in src/Res/StreamingAssets, a folder for
+// PlayerPrefs) and the platform the player runs as.
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public static class HostSettings
+{
+    /// <summary>
+    /// The repository root (the folder holding Game.slnx): above the program, above the working folder,
+    /// or above the folder this file was built from.
+    /// </summary>
+    public static string FindRepoRoot()
+    {
+        string[] starts = { AppContext.BaseDirectory, Directory.GetCurrentDirectory(), SourceFolder() };
+        for (int i = 0; i < starts.Length; i++)
+        {
+            string dir = starts[i];
+            while (!string.IsNullOrEmpty(dir) && !File.Exists(Path.Combine(dir, "Game.slnx")))
+            {
+                dir = Path.GetDirectoryName(dir);
+            }
+            if (!string.IsNullOrEmpty(dir))
+            {
+                return dir;
+            }
+        }
+        return Directory.GetCurrentDirectory();
+    }
+
+    /// <summary>
+    /// Sets the engine's folders and platform for a run of the game from the repository at repo, with
+    /// PlayerPrefs kept in dataDir.
+    /// </summary>
+    public static void Apply(string repo, string dataDir)
+    {
+        Application.persistentDataPath = dataDir;
+        Application.streamingAssetsPath = Path.Combine(repo, "src", "Res", "StreamingAssets");
+        // A phone player: UpdateUILogic.InitRootParams reads the launch settings (version.xml, all on
+        // 127.0.0.1) on every platform but the editor and the Windows player.
+        Application.platform = RuntimePlatform.Android;
+        AldaRix.GameEngine.Logic.XmlManager.GameResRoot = Path.Combine(repo, "src", "Res");
+    }
+
+    private static string SourceFolder([CallerFilePath] string sourceFile = "")
+    {
+        return Path.GetDirectoryName(sourceFile);
+    }
+}

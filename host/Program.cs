@@ -108,17 +108,22 @@ public static class Program
         }
         Console.WriteLine("> " + command);
         string[] parts = command.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        // show and click take the rest of the line as the path (names such as "UI Root" hold spaces)
+        string rest = command.Substring(parts[0].Length).Trim();
         switch (parts[0])
         {
             case "quit":
                 s_Quit = true;
                 return 0;
             case "wait":
-                return parts.Length > 1 ? int.Parse(parts[1]) : 1;
+                {
+                    int frames;
+                    return parts.Length > 1 && int.TryParse(parts[1], out frames) ? frames : 1;
+                }
             case "show":
                 if (parts.Length > 1)
                 {
-                    GameObject go = Find(parts[1]);
+                    GameObject go = Find(rest);
                     if (null != go)
                     {
                         StringBuilder sb = new StringBuilder();
@@ -141,7 +146,7 @@ public static class Program
                 return 0;
             case "click":
                 {
-                    GameObject go = parts.Length > 1 ? Find(parts[1]) : null;
+                    GameObject go = rest.Length > 0 ? Find(rest) : null;
                     if (null != go)
                     {
                         UICamera.Notify(go, "OnClick", null);

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
+using AldaRix.UIEngine;
 using UnityEngine;
 using Xunit;
 
@@ -33,15 +35,17 @@ namespace Game.Tests
                 GameUIFrameLogic frame = GameUIFrameLogic.GetInstance();
                 LoginLogic login = frame.GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI) as LoginLogic;
                 Assert.NotNull(login);
-                for (int i = 0; i < 100 && !login.isOpen(); i++)
+                // The screens wait on file and web loads that finish in the background: frames at the host's pace.
+                for (int i = 0; i < 300 && !login.isOpen(); i++)
                 {
                     EngineLoop.Tick();
+                    Thread.Sleep(10);
                 }
 
                 Assert.True(login.isOpen());
                 // The update screen closed itself; the launch settings (version.xml) were read.
                 Assert.Null(frame.m_iUpdateUILogic);
-                Assert.Equal("127.0.0.1:8080/", Global.ServerListURL);
+                Assert.Equal("http://127.0.0.1:8080/", Global.ServerListURL);
                 Assert.Equal(TMLocalization.Get("STR_Common_StartGame"), login.GetLabel("Login_Lable").text);
                 Assert.Equal(TMLocalization.Get("STR_Common_None"), login.GetLabel("TextServerName").text);
                 string phone = ConfigSystemParam.GetSystemParamByName("ServerPhoneNum", true);

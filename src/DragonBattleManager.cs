@@ -77,9 +77,7 @@ public class DragonBattleManager
                 break;
             case BingHuo_Error.Error_SingUp_UnSingUpSucceed:
                 IsSignUp = false;
-                // This looks up the TieXueLuJing window but casts it to DragonBattleUILogic; if
-                // that window is another type, the cast gives null and nothing is updated.
-                DragonBattleUILogic tieXueUI1 = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_TieXueLuJing) as DragonBattleUILogic;
+                DragonBattleUILogic tieXueUI1 = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_DragonBattle) as DragonBattleUILogic;
                 if (tieXueUI1 != null && tieXueUI1.isOpen())
                 {
                     tieXueUI1.SetUIJoinType(false);

@@ -35,9 +35,7 @@ public class ExceptionUtils
 		hashTable.Add(361011, TMLocalization.Get("STR_CHAXUNYONGHUJIAOSE7116"));
 		hashTable.Add(361012, TMLocalization.Get("STR_BUHEFA7117"));
 		hashTable.Add(361013, TMLocalization.Get("STR_PINGTAITONGSHIZAIXIAN7118"));
-		// This key is negative while its neighbours are positive, so a lookup must pass the code
-		// with the same sign.
-		hashTable.Add(-361014, TMLocalization.Get("STR_QINGQIUCHAOSHI7119"));
+		hashTable.Add(361014, TMLocalization.Get("STR_QINGQIUCHAOSHI7119"));
 		hashTable.Add(361015, TMLocalization.Get("STR_CANSHUWUXIAO7120"));
 		hashTable.Add(361016, TMLocalization.Get("STR_LAQUPEIZHISHIBAI7121"));
 		hashTable.Add(361017, TMLocalization.Get("STR_WUXIAODEDENGLUTAI7122"));

@@ -51,7 +51,6 @@ public class GongnengYugaoMgr
     public static Dictionary<E_UIWindows_Type, GongNengIDs> WindowGongNengs = new Dictionary<E_UIWindows_Type, GongNengIDs>()
     {
         { E_UIWindows_Type.E_UIWindows_GodHeadUI, GongNengIDs.GodHead },
-        { E_UIWindows_Type.E_UIWindows_MingWen, GongNengIDs.MingWen },
         { E_UIWindows_Type.E_UIWindows_MingWenUI, GongNengIDs.MingWen },
         { E_UIWindows_Type.E_UIWindows_NewMountEquip, GongNengIDs.MountEquip },
         { E_UIWindows_Type.E_UIWindows_NewMountMain, GongNengIDs.ZuoQi },

@@ -776,17 +776,14 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
                     hasPet.SetActive(false);
                 }
 
-                // NeedCount > 0 switches the label to "owned/needed". The two GoodsNum lines below
-                // then overwrite that text: with GCount <= 1 the label is emptied and hidden, and
-                // with GCount > 1 the count replaces it. The red or white colour and the ZheZhao
-                // state set by NeedGoodsCount still stay.
+                GoodsNum.text = data.GCount <= 1 ? string.Empty : data.GCount.ToString();
+                GoodsNum.gameObject.SetActive(data.GCount > 1);
+
+                // NeedCount > 0 switches the label to "owned/needed", after the plain count above.
                 if (data.NeedCount > 0)
                 {
                     NeedGoodsCount = data.NeedCount;
                 }
-
-                GoodsNum.text = data.GCount <= 1 ? string.Empty : data.GCount.ToString();
-                GoodsNum.gameObject.SetActive(data.GCount > 1);
 
                 AwakenLevel = data.EquipAwakeLevel;
 

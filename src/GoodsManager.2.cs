@@ -157,10 +157,8 @@ public partial class GoodsManager
                 GoodsData goods = Global.Data.roleData.GoodsDataList[i];
                 if (goods.Id == dbId)
                 {
-                    // Only the first item with this database ID is changed. Setting an awaken
-                    // level also clears its forge level.
+                    // Only the first item with this database ID is changed.
                     Global.Data.roleData.GoodsDataList[i].EquipAwakeLevel = awakenLevel;
-                    Global.Data.roleData.GoodsDataList[i].Forge_level = 0;
                     break;
                 }
             }

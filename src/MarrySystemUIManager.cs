@@ -369,7 +369,7 @@ internal class MarrySystemUIManager
         if (AssertNetworkException(e.fields.Length == 3, e.fields.Length, (TCPGameServerCmds)e.CmdID))
         {
             int result = Global.SafeConvertToInt32(e.fields[0]);
-            int preParameter = Global.SafeConvertToInt32(e.fields[0]);
+            int preParameter = Global.SafeConvertToInt32(e.fields[1]);
             // -7 is MarryResult.TargetOffline. It is checked before IsRequestOK so this
             // divorce-specific text replaces the generic offline hint.
             if (result == -7)

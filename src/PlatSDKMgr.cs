@@ -16,9 +16,10 @@ using UnityEngine;
 public static class PlatSDKMgr
 {
     /// <summary>
-    /// 平台名: 建角色和战盟名的后缀 "名字$平台名"; "TM" 是游戏自己的账号平台(登录方式 "0")
+    /// 平台名: 建角色和战盟名的后缀 "名字$平台名"; MSDK登录成功后为登录的平台("QQ", "WX", "Guest"),
+    /// 没有登录时为空. "TM" 是游戏自己的账号平台(登录方式 "0")
     /// </summary>
-    public static string PlatName = "TM";
+    public static string PlatName = string.Empty;
 
     /// <summary>
     /// 渠道SDK给的用户ID(账号验证通过后)
@@ -199,6 +200,7 @@ public static class PlatSDKMgr
         QMQJJava.CallActivity("LoginOut", reason ?? string.Empty);
         _uid = string.Empty;
         _game_account_no = string.Empty;
+        PlatName = string.Empty;
         Global.RootParams["uid"] = "-1";
     }
 

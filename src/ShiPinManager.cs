@@ -435,9 +435,9 @@ public class ShiPinManager
         {
             //tips 信息提示
             //灵纹增加后显示tips
-            if (Global.Data.roleData.FairyLingJingMoney < cmd.nLingWenMoneyValue)
+            if (Global.Data.roleData.LingWenOfOrnament < cmd.nLingWenMoneyValue)
             {
-                Super.HintMainText(TMLocalization.Get("STR_HUODELINGWEN499") + (cmd.nLingWenMoneyValue - Global.Data.roleData.FairyLingJingMoney));
+                Super.HintMainText(TMLocalization.Get("STR_HUODELINGWEN499") + (cmd.nLingWenMoneyValue - Global.Data.roleData.LingWenOfOrnament));
             }
             //赋值灵纹总和
             Global.Data.roleData.LingWenOfOrnament = cmd.nLingWenMoneyValue;

@@ -193,10 +193,9 @@ public class SkillManager
     public static Server.Data.ZhanHunSchemeData GetSkillSchemeData()
     {
         Server.Data.ZhanHunSchemeData schemeData = null;
-        // Always reads scheme 1, whichever scheme ZhanHunSchemeID selects.
         if (null != Global.Data.roleData.ZhanHunSchemes)
         {
-            schemeData = Global.Data.roleData.ZhanHunSchemes[1];
+            schemeData = Global.Data.roleData.ZhanHunSchemes[Global.Data.roleData.ZhanHunSchemeID];
         }
 
         return schemeData;

@@ -63,6 +63,7 @@ public static class TencentPluginMgr
         }
         MUDebug.Log("MSDK登录成功 openid=" + ret.open_id + " platform=" + PlatSDKMgr.MsdkPlatform);
         PlatSDKMgr._uid = ret.open_id;
+        PlatSDKMgr.PlatName = PlatSDKMgr._loginPlat;
         Global.RootParams["uid"] = ret.open_id;
         Global.RootParams["n"] = ret.open_id;
         Global.RootParams["t"] = Global.GetTimeStamp().ToString();

@@ -2,7 +2,6 @@
 // 只在本机(127.0.0.1)上监听, 端口由启动参数给出. 不是游戏服务器的重建, 只回答客户端各个功能的请求.
 using System;
 using System.IO;
-using System.Net;
 using System.Threading;
 
 namespace GameServer
@@ -57,30 +56,17 @@ namespace GameServer
                 resDir = FindResDir();
             }
 
-            Tables tables = new Tables();
-            tables.Load(resDir);
-            Console.WriteLine("GameServer: tables from {0}: {1} goods, {2} tasks, {3} maps, {4} skills", resDir, tables.Goods.Count, tables.Tasks.Count, tables.Maps.Count, tables.Magics.Count);
-
-            World world = new World(tables, zoneID, zoneName ?? ("Zone " + zoneID), IPAddress.Loopback.ToString(), loginPort);
-
-            ServerListService web = new ServerListService(world, webPort);
+            Servers servers = new Servers();
             try
             {
-                web.Start();
-                TcpService login = new TcpService(world, loginPort, "login");
-                login.Start();
-                if (gamePort != loginPort)
-                {
-                    TcpService game = new TcpService(world, gamePort, "game");
-                    game.Start();
-                }
+                servers.Start(resDir, webPort, loginPort, gamePort, zoneID, zoneName);
             }
             catch (Exception ex)
             {
                 Console.WriteLine("GameServer: cannot listen: " + ex.Message);
+                servers.Stop();
                 return 1;
             }
-            Console.WriteLine("GameServer: server list http://{0}:{1}/  login {0}:{2}  game {0}:{3}", IPAddress.Loopback, webPort, loginPort, gamePort);
 
             // 直到标准输入关闭或输入quit
             string line;
@@ -96,7 +82,7 @@ namespace GameServer
                 // 没有控制台输入(在后台运行)时一直运行
                 Thread.Sleep(Timeout.Infinite);
             }
-            web.Stop();
+            servers.Stop();
             return 0;
         }
 

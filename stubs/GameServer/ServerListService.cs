@@ -41,7 +41,7 @@ namespace GameServer
         {
             try
             {
-                _Listener.Stop();
+                _Listener.Close();
             }
             catch (Exception)
             {

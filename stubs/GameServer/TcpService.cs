@@ -18,6 +18,7 @@ namespace GameServer
         private int _Port;
         private string _Name;
         private TcpListener _Listener;
+        private List<ClientConnection> _Connections = new List<ClientConnection>();
 
         public TcpService(World world, int port, string name)
         {
@@ -36,6 +37,22 @@ namespace GameServer
             thread.Start();
         }
 
+        /// <summary>
+        /// 停止监听, 断开这个端口上的连接
+        /// </summary>
+        public void Stop()
+        {
+            _Listener.Stop();
+            lock (_Connections)
+            {
+                foreach (ClientConnection conn in _Connections)
+                {
+                    conn.Close();
+                }
+                _Connections.Clear();
+            }
+        }
+
         private void AcceptLoop()
         {
             while (true)
@@ -51,6 +68,11 @@ namespace GameServer
                 }
                 socket.NoDelay = true;
                 ClientConnection conn = new ClientConnection(_World, socket);
+                lock (_Connections)
+                {
+                    _Connections.RemoveAll(c => c.Closed);
+                    _Connections.Add(conn);
+                }
                 Thread thread = new Thread(conn.ReceiveLoop);
                 thread.IsBackground = true;
                 thread.Name = "Connection " + socket.RemoteEndPoint;

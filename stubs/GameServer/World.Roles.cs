@@ -1,9 +1,10 @@
 // 游戏服务器的替身(stand-in for the game's servers): 角色列表, 创建, 删除, 恢复, 进入游戏, 对时, 进入地图.
 //
 // 角色列表(81)的回复: "角色数:角色1|角色2|...", 每个角色为
-//     "RoleID$RoleSex$Occupation$RoleName$Level$ChangeLifeCount$MapCode$ZoneID$删除标志(0/1)"
-// 没有角色时为"0:". 创建(84)成功回复"1:角色"(同上格式), 失败"错误码:"(-2名字已被使用, -3名字不合法,
-// -4角色数已满). 删除(79)回复"RoleID", 恢复(87)回复98 "RoleID:RoleName"(-10/-20为不能恢复).
+//     "RoleID$RoleSex$Occupation$RoleName$Level$ChangeLifeCount$MapCode$ZoneID"
+// 没有角色时为"0:", 已删除的角色不在列表里. 创建(84)的名字为"名字$平台名", 成功回复"1:角色"(同上格式),
+// 失败"错误码:"(-2名字已被使用, -3名字不合法, -4角色数已满). 删除角色界面确认后发87, 回复98 "RoleID"
+// (-10战盟盟主不能删除); 79回复"RoleID".
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -24,7 +25,7 @@ namespace GameServer
             On(84, CreateRole);
             // REMOVE_ROLE: "UserID:RoleID"
             On(79, RemoveRole);
-            // UNREMOVE_ROLE: "UserID:RoleID"
+            // UNREMOVE_ROLE(删除角色界面确认): "UserID:RoleID"
             On(87, UnRemoveRole);
             // 随机名字: "UserID:RoleSex", 回复"RoleSex:名字"
             On(264, RandomName);
@@ -57,7 +58,7 @@ namespace GameServer
         private static string RoleEntry(RoleState role)
         {
             RoleData d = role.Data;
-            return string.Format("{0}${1}${2}${3}${4}${5}${6}${7}${8}", d.RoleID, d.RoleSex, d.Occupation, d.RoleName, d.Level, d.ChangeLifeCount, d.MapCode, d.ZoneID, role.Deleted ? 1 : 0);
+            return string.Format("{0}${1}${2}${3}${4}${5}${6}${7}", d.RoleID, d.RoleSex, d.Occupation, d.RoleName, d.Level, d.ChangeLifeCount, d.MapCode, d.ZoneID);
         }
 
         private void RoleList(ClientConnection conn, Request req)
@@ -72,7 +73,7 @@ namespace GameServer
             foreach (int roleID in account.RoleIDs)
             {
                 RoleState role = GetRole(roleID);
-                if (null != role)
+                if (null != role && !role.Deleted)
                 {
                     entries.Add(RoleEntry(role));
                 }
@@ -119,7 +120,13 @@ namespace GameServer
             }
             int sex = req.Int(1);
             int occupation = req.Int(2);
+            // "名字$平台名"
             string name = req.Str(3);
+            int platPos = name.IndexOf('$');
+            if (platPos >= 0)
+            {
+                name = name.Substring(0, platPos);
+            }
             int check = CheckNewRoleName(name);
             if (check < 0)
             {
@@ -289,23 +296,25 @@ namespace GameServer
             conn.SendFields(79, role.RoleID);
         }
 
+        /// <summary>
+        /// 删除角色界面确认的删除: 角色进回收站, 不再出现在列表里; 战盟盟主不能删除(-10)
+        /// </summary>
         private void UnRemoveRole(ClientConnection conn, Request req)
         {
-            Account account = AccountOf(conn, req);
-            RoleState role = OwnRole(account, req.Int(1));
-            if (null == role || !role.Deleted)
+            RoleState role = OwnRole(AccountOf(conn, req), req.Int(1));
+            if (null == role || role.Deleted || role.Online)
+            {
+                return;
+            }
+            if (role.Data.Faction > 0 && role.Data.BHZhiWu == 1)
             {
                 conn.SendFields(98, -10);
                 return;
             }
-            if (null != FindRoleByName(role.Data.RoleName))
-            {
-                // 名字已被别的角色用了
-                conn.SendFields(98, -20);
-                return;
-            }
-            role.Deleted = false;
-            conn.SendFields(98, role.RoleID, role.Data.RoleName);
+            role.Deleted = true;
+            LeaveTeam(role);
+            Console.WriteLine("GameServer: account {0} deleted role {1} {2}", role.UserID, role.RoleID, role.Data.RoleName);
+            conn.SendFields(98, role.RoleID);
         }
 
         private static readonly string[] NameHeads = new string[] { "风", "云", "雷", "雪", "星", "月", "炎", "影" };

@@ -107,9 +107,8 @@ namespace AldaRix.GameEngine.GameCore
 
         public static WeaponStates GetWeaponState(RoleData roleData)
         {
-            // The starting value is K. The equipped-goods and default-weapon passes below only run
-            // when states is None, so they are skipped unless a later pass sets None.
-            WeaponStates states = WeaponStates.K;
+            // No stance yet: the equipped-goods and default-weapon passes below run while states is None.
+            WeaponStates states = WeaponStates.None;
             List<GoodsData> curData = new List<GoodsData>();
             if (roleData.surfaceList != null && roleData.GoodsDataList != null)
             {

@@ -731,7 +731,9 @@ namespace AldaRix.GameEngine.Logic
             }
             if ((null == component) || (component.m_allUILabel == null))
             {
-                return null;
+                // A panel that lists no controls (added at run time, not loaded with its prefab): the named child.
+                Transform child = (null == component) ? null : eObj.transform.Find(LabName);
+                return (null == child) ? null : child.GetComponent<UILabel>();
             }
             // Returns the first registered label with the exact name, skipping destroyed entries.
             for (int i = 0; i < component.m_allUILabel.Length; i++)
@@ -806,7 +808,9 @@ namespace AldaRix.GameEngine.Logic
             TMUIModulePanel component = eObj.gameObject.GetComponent<TMUIModulePanel>();
             if ((null == component) || (component.m_allTMButton == null))
             {
-                return null;
+                // A panel that lists no controls (added at run time, not loaded with its prefab): the named child.
+                Transform child = (null == component) ? null : eObj.transform.Find(strBtnName);
+                return (null == child) ? null : child.GetComponent<TMButton>();
             }
             for (int i = 0; i < component.m_allTMButton.Length; i++)
             {
@@ -823,7 +827,9 @@ namespace AldaRix.GameEngine.Logic
             TMUIModulePanel component = eObj.gameObject.GetComponent<TMUIModulePanel>();
             if ((null == component) || (component.m_allUISprite == null))
             {
-                return null;
+                // A panel that lists no controls (added at run time, not loaded with its prefab): the named child.
+                Transform child = (null == component) ? null : eObj.transform.Find(strSpriteName);
+                return (null == child) ? null : child.GetComponent<UISprite>();
             }
             for (int i = 0; i < component.m_allUISprite.Length; i++)
             {
@@ -840,7 +846,9 @@ namespace AldaRix.GameEngine.Logic
             TMUIModulePanel component = eObj.gameObject.GetComponent<TMUIModulePanel>();
             if ((null == component) || (component.m_allGameObject == null))
             {
-                return null;
+                // A panel that lists no controls (added at run time, not loaded with its prefab): the named child.
+                Transform child = (null == component) ? null : eObj.transform.Find(strObjectName);
+                return (null == child) ? null : child.gameObject;
             }
             for (int i = 0; i < component.m_allGameObject.Length; i++)
             {

@@ -5,6 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum LevelTypes
     {
-        TianFuProp
+        // Global.GetCurrentRoleProp's level 1: the four attributes the level-up points go into
+        TianFuProp = 1
     }
 }

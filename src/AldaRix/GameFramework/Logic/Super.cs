@@ -260,6 +260,8 @@ namespace AldaRix.GameFramework.Logic
             Global.CurrentListData = new LineData();
             Global.CurrentListData.GameServerIP = GetXapParamByName("serverip", string.Empty);
             Global.CurrentListData.GameServerPort = Global.SafeConvertToInt32(GetXapParamByName("gameport", "0"));
+            // 区的线路: 只有这一条
+            Global.LineDataList = new List<LineData>() { Global.CurrentListData };
             ShowRoleManager(MainWindowRoot);
         }
 

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using Server.Data;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The state the rules tests set up and put back: a role logged in with a bag, config tables of
+    /// the test's own (written to a folder of their own, so the shipped ones stay as they are), and
+    /// the console, where Super.HintMainText writes every hint it shows.
+    /// </summary>
+    internal sealed class RulesWorld : IDisposable
+    {
+        private readonly string m_ResRoot = XmlManager.GameResRoot;
+        private readonly GData m_Data = Global.Data;
+        private readonly TCPGame m_Game = GameInstance.Game;
+        private readonly TextWriter m_Out = Console.Out;
+        private readonly StringWriter m_Log = new StringWriter();
+        private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "rules-test-" + Guid.NewGuid().ToString("N"));
+
+        public readonly RoleData Role;
+
+        /// <param name="tables">table name (Config/NAME.xml) and its rows</param>
+        public RulesWorld(IDictionary<string, string> tables = null)
+        {
+            Directory.CreateDirectory(Path.Combine(m_Dir, "Config"));
+            if (null != tables)
+            {
+                foreach (KeyValuePair<string, string> table in tables)
+                {
+                    File.WriteAllText(Path.Combine(m_Dir, "Config", table.Key + ".xml"),
+                        "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Rows>\n" + table.Value + "\n</Rows>\n");
+                }
+            }
+
+            XmlManager.GameResRoot = m_Dir;
+            ReloadSystemParams();
+
+            Global.Data = new GData();
+            GameInstance.Game = new TCPGame();
+            Role = new RoleData();
+            Role.RoleID = 4242;
+            Role.RoleName = "rules";
+            Role.Level = 30;
+            Role.GoodsDataList = new List<GoodsData>();
+            Role.RoleCommonUseIntPamams = new Dictionary<int, int>();
+            GameInstance.Game.CurrentSession.roleData = Role;
+
+            Console.SetOut(m_Log);
+        }
+
+        /// <summary>
+        /// The hints shown since the world was set up, in order.
+        /// </summary>
+        public List<string> Hints
+        {
+            get
+            {
+                List<string> hints = new List<string>();
+                foreach (string line in m_Log.ToString().Split('\n'))
+                {
+                    if (line.StartsWith("HintMainText: "))
+                    {
+                        hints.Add(line.Substring("HintMainText: ".Length).TrimEnd('\r'));
+                    }
+                }
+                return hints;
+            }
+        }
+
+        private static void ReloadSystemParams()
+        {
+            XmlDataManager.isDirty = true;
+            ConfigSystemParam.GetSystemParamByName(string.Empty, true);
+            XmlDataManager.isDirty = false;
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(m_Out);
+            Global.Data = m_Data;
+            GameInstance.Game = m_Game;
+            XmlManager.GameResRoot = m_ResRoot;
+            ReloadSystemParams();
+            Directory.Delete(m_Dir, true);
+        }
+    }
+}

@@ -26,8 +26,9 @@ public class GameStore
         Faction,
         HunJing,
         FuManyQuick,
-        TiyanPack,
-        Limit,
+        // 幸运商城：KuaFuStoreUILogic 的 1200 号分页同样要有 LuckyBuff 才能买，NewBuffManager 按 1200 认它
+        TiyanPack = 1200,
+        Limit = 8,
         ZuanShiStore,
     }
 

@@ -551,7 +551,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             return;
         }
-        int nextLevel = 1 + Global.GetRoleCommonUseParamsValue(9);
+        int nextLevel = 1 + Global.GetRoleCommonUseParamsValue(7);
         SystemHintWindow.AddRoleInfoHintText(uint.MaxValue, Global.GetJingMaiNameNew(nextLevel));
     }
 

@@ -487,13 +487,11 @@ public static class UIHelper
     {
         switch (moneyType)
         {
-            case MoneyTypes.JinBi: return 7001;
+            // JinBi、GlobCoin 与 TongQian 同为 1，JuLongYB 与 BindYuanBao 同为 50
             case MoneyTypes.TongQian: return 7002;
             case MoneyTypes.Exp: return 7003;
             case MoneyTypes.YuanBao: return 7004;
             case MoneyTypes.BindYuanBao: return 7005;
-            case MoneyTypes.JuLongYB: return 7006;
-            case MoneyTypes.GlobCoin: return 7007;
             case MoneyTypes.ChengJiu: return 7008;
             case MoneyTypes.ShengWang: return 7009;
             case MoneyTypes.ZhanHunMoney: return 7010;

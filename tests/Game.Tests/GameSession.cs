@@ -18,9 +18,10 @@ namespace Game.Tests
 {
     /// <summary>
     /// One run of the game against the servers' stand-in, both in this process: the stand-in on free ports,
-    /// the launch settings (version.xml) pointing at them, the start script run to the login screen. Frames
-    /// run at the host's pace; clicks and typing go through the same events as the host's commands.
-    /// Dispose puts the engine's shared state back.
+    /// the launch settings (the shipped version.xml with those ports), the start script run to the login
+    /// screen. Frames run at the host's pace; clicks and typing raise the same events as the host's
+    /// commands. The client can be quit and started again on the same servers. Dispose puts the engine's
+    /// shared state back.
     /// </summary>
     public sealed class GameSession : IDisposable
     {
@@ -34,6 +35,7 @@ namespace Game.Tests
         private readonly GData m_Data = Global.Data;
         private readonly TCPGame m_Game = GameInstance.Game;
         private readonly Dictionary<string, string> m_RootParams = Global.RootParams;
+        private readonly Mellalia.Xml.XElement m_NetVersionXML = LogicResDownload.NetVersionXML;
         private readonly List<Transform> m_RootsBefore = new List<Transform>(EngineLoop.GetRoots());
 
         public GameSession()
@@ -45,23 +47,18 @@ namespace Game.Tests
 
             Directory.CreateDirectory(m_DataDir);
             HostSettings.Apply(repo, m_DataDir);
-            // the shipped launch settings, with this run's ports
             XDocument settings = XDocument.Load(Path.Combine(Application.streamingAssetsPath, "version.xml"));
             XElement info = settings.Root.Element("Info");
-            string web = string.Format("127.0.0.1:{0}/", webPort);
             foreach (string name in new string[] { "serverlisturl", "serverlisturlsecond", "verifyaccountserverip", "payserverip" })
             {
-                info.SetAttributeValue(name, web);
+                info.SetAttributeValue(name, string.Format("127.0.0.1:{0}/", webPort));
             }
             info.SetAttributeValue("loginport", loginPort);
             info.SetAttributeValue("gameport", loginPort);
             Application.streamingAssetsPath = Path.Combine(m_DataDir, "StreamingAssets");
             Directory.CreateDirectory(Application.streamingAssetsPath);
             settings.Save(Path.Combine(Application.streamingAssetsPath, "version.xml"));
-
-            new GameObject("MainGame").AddComponent<MainGame>();
-            EngineLoop.Tick();
-            Assert.True(RunUntil(() => IsOpen(E_UIWindows_Type.E_UIWindows_LoginUI)), "login screen not open");
+            StartClient();
         }
 
         private static int FreePort()
@@ -73,7 +70,57 @@ namespace Game.Tests
             return port;
         }
 
-        /// <summary>Runs frames until the condition holds (true) or frames run out (false).</summary>
+        /// <summary>
+        /// Starts the client as a new start of the app (no game data, connection, timers, launch settings or
+        /// local friend list kept from before) and runs the start script to the open login screen.
+        /// </summary>
+        public void StartClient()
+        {
+            Global.Data = null;
+            GameInstance.Game = null;
+            DispatcherTimerDriver.ClearAll();
+            LogicResDownload.NetVersionXML = null;
+            ShareManager.ResetData();
+            new GameObject("MainGame").AddComponent<MainGame>();
+            EngineLoop.Tick();
+            Assert.True(RunUntil(() => IsOpen(E_UIWindows_Type.E_UIWindows_LoginUI)), "login screen not open");
+        }
+
+        /// <summary>
+        /// Quits the client as the player closing the app: its connection closes (what that queues runs out),
+        /// its timers, screens and objects go, the platform sign-in ends. The servers keep their state.
+        /// </summary>
+        public void StopClient()
+        {
+            if (null != GameInstance.Game)
+            {
+                GameInstance.Game.Disconnect();
+                RunUntil(() => false, 10);
+            }
+            DispatcherTimerDriver.ClearAll();
+            SignIn(string.Empty, string.Empty);
+            PlatSDKMgr._loginPlat = string.Empty;
+            PlatSDKMgr._uid = string.Empty;
+            PlatSDKMgr.PlatName = string.Empty;
+            try
+            {
+                GameUIFrameLogic.GetInstance().Release();
+            }
+            finally
+            {
+                foreach (Transform t in EngineLoop.GetRoots())
+                {
+                    if (!m_RootsBefore.Contains(t))
+                    {
+                        UnityEngine.Object.DestroyImmediate(t.gameObject);
+                    }
+                }
+                MainGame._current = null;
+                GameAppRoot.m_MainGame = null;
+            }
+        }
+
+        /// <summary>Runs frames until the condition holds (true) or the frames run out (false).</summary>
         public bool RunUntil(Func<bool> condition, int frames = 600)
         {
             for (int i = 0; i < frames; i++)
@@ -108,27 +155,22 @@ namespace Game.Tests
         }
 
         /// <summary>The host's "click": the UI kit's click on the object, then a frame.</summary>
-        public void Click(GameObject go)
+        public void Click(string path)
         {
-            UICamera.Notify(go, "OnClick", null);
+            UICamera.Notify(Find(path), "OnClick", null);
             EngineLoop.Tick();
         }
 
-        public void Click(string path)
-        {
-            Click(Find(path));
-        }
-
         /// <summary>The host's "type": sets the input's value and submits it, then a frame.</summary>
-        public void Type(GameObject go, string text)
+        public void Type(string path, string text)
         {
-            UIInput input = go.GetComponent<UIInput>();
-            input.value = text;
+            GameObject go = Find(path);
+            go.GetComponent<UIInput>().value = text;
             UICamera.Notify(go, "OnSubmit", null);
             EngineLoop.Tick();
         }
 
-        /// <summary>The test's own sign-in: the MSDK stand-in's login record (empty openId: not signed in).</summary>
+        /// <summary>The test's own sign-in: the MSDK stand-in's login record (an empty openId: not signed in).</summary>
         public void SignIn(string openId, string token)
         {
             WGPlatformUnity.openId = openId;
@@ -136,8 +178,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Signs in with QQ as openId, takes the zone the server list offers, agrees to the terms and clicks
-        /// "start game"; true once the role screens are open.
+        /// Signed in as openId, clicks QQ, takes the zone the server list offers, agrees to the terms and
+        /// clicks "start game"; true once the role screens are open.
         /// </summary>
         public bool Login(string openId)
         {
@@ -148,44 +190,47 @@ namespace Game.Tests
             {
                 return false;
             }
-            UIToggle agree = Find("UI Root/GUI_LOGIN/TongYi").GetComponent<UIToggle>();
-            if (!agree.value)
+            if (!Find("UI Root/GUI_LOGIN/TongYi").GetComponent<UIToggle>().value)
             {
-                Click(agree.gameObject);
+                Click("UI Root/GUI_LOGIN/TongYi");
             }
             Click("UI Root/GUI_LOGIN/Login_Button");
             return RunUntil(() => IsOpen(E_UIWindows_Type.E_UIWindows_SelectRoleUI) || IsOpen(E_UIWindows_Type.E_UIWindows_CreateRoleUI));
         }
 
+        /// <summary>
+        /// On the create role screen: types the name, picks the occupation's button (0 warrior, 1 magician,
+        /// 2 archer, 3 wizard) and creates; true once the new role is in the game with the main screen open.
+        /// </summary>
+        public bool CreateRole(string name, int occupationButton)
+        {
+            Type("UI Root/GUI_CREATEROLE/NameInput", name);
+            Click("UI Root/GUI_CREATEROLE/OccupationBtn" + occupationButton);
+            Click("UI Root/GUI_CREATEROLE/CreateBtn");
+            return RunUntil(() => null != PlayZone.GetInstance() && null != GameUIFrameLogic.GetInstance().m_MainUILogic
+                && GameUIFrameLogic.GetInstance().m_MainUILogic.isOpen() && Global.Data.PlayGame);
+        }
+
         public void Dispose()
         {
-            if (null != GameInstance.Game)
+            try
             {
-                GameInstance.Game.Disconnect();
+                StopClient();
             }
-            Servers.Stop();
-            GameUIFrameLogic.GetInstance().Release();
-            foreach (Transform t in EngineLoop.GetRoots())
+            finally
             {
-                if (!m_RootsBefore.Contains(t))
-                {
-                    UnityEngine.Object.DestroyImmediate(t.gameObject);
-                }
+                Servers.Stop();
+                Global.Data = m_Data;
+                GameInstance.Game = m_Game;
+                Global.RootParams = m_RootParams;
+                LogicResDownload.NetVersionXML = m_NetVersionXML;
+                ShareManager.ResetData();
+                Application.persistentDataPath = m_PersistentDataPath;
+                Application.streamingAssetsPath = m_StreamingAssetsPath;
+                Application.platform = m_Platform;
+                XmlManager.GameResRoot = m_GameResRoot;
+                Directory.Delete(m_DataDir, true);
             }
-            SignIn(string.Empty, string.Empty);
-            PlatSDKMgr._loginPlat = string.Empty;
-            PlatSDKMgr._uid = string.Empty;
-            PlatSDKMgr.PlatName = string.Empty;
-            MainGame._current = null;
-            GameAppRoot.m_MainGame = null;
-            Global.Data = m_Data;
-            GameInstance.Game = m_Game;
-            Global.RootParams = m_RootParams;
-            Application.persistentDataPath = m_PersistentDataPath;
-            Application.streamingAssetsPath = m_StreamingAssetsPath;
-            Application.platform = m_Platform;
-            XmlManager.GameResRoot = m_GameResRoot;
-            Directory.Delete(m_DataDir, true);
         }
     }
 }

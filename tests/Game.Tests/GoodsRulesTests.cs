@@ -25,13 +25,6 @@ namespace Game.Tests
             return new RulesWorld(new Dictionary<string, string>() { { "Good", Goods } });
         }
 
-        private static T Part<T>(GameObject parent, string name) where T : Component
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            return go.AddComponent<T>();
-        }
-
         [Fact]
         public void AnIconShowsAPlainStackByItsCountAndANeedAsOwnedOverNeeded()
         {
@@ -39,26 +32,10 @@ namespace Game.Tests
             {
                 world.Role.GoodsDataList.Add(new GoodsData() { Id = 11, GoodsID = 90001, GCount = 3, Site = 0 });
 
-                // The icon as its prefab wires it.
-                GameObject root = new GameObject("GoodIcon");
-                new GameObject("effectRoot").transform.parent = root.transform;
-                GoodsIcon icon = root.AddComponent<GoodsIcon>();
+                GoodsIcon icon = RulesWorld.MakeIcon();
+                GameObject root = icon.gameObject;
                 try
                 {
-                    GameObject image = new GameObject("GoodImg");
-                    image.transform.parent = root.transform;
-                    image.SetActive(false); // no download of the picture
-                    icon.GoodImg = image.AddComponent<ShowNetImage>();
-                    icon.BackgroundSprite = Part<UISprite>(root, "Bg");
-                    icon.BindingSprite = Part<UISprite>(root, "Binding");
-                    icon.CanNotUseSprite = Part<UISprite>(root, "CanNotUse");
-                    icon.ZhanLiSprite = Part<UISprite>(root, "ZhanLi");
-                    icon.SelectSprite = Part<UISprite>(root, "Select");
-                    icon.ZheZhao = Part<UISprite>(root, "ZheZhao");
-                    icon.EnhanceLevel = Part<UILabel>(root, "EnhanceLevel");
-                    icon.GoodsNum = Part<UILabel>(root, "GoodsNum");
-                    icon.G_ZhuJiaTxt = Part<UILabel>(root, "ZhuJia");
-
                     // A bag stack shows its count; a single item shows none.
                     icon.goodsData = new GoodsData() { GoodsID = 90001, GCount = 7 };
                     Assert.Equal("7", icon.GoodsNum.text);

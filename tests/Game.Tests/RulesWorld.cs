@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
+using UnityEngine;
 
 namespace Game.Tests
 {
@@ -21,6 +23,11 @@ namespace Game.Tests
         private readonly StringWriter m_Log = new StringWriter();
         private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "rules-test-" + Guid.NewGuid().ToString("N"));
 
+        // The system parameters are read once per process: the world's own are read afresh and the
+        // ones read before are put back afterwards.
+        private static readonly FieldInfo s_Params = typeof(ConfigSystemParam).GetField("m_Params", BindingFlags.NonPublic | BindingFlags.Static);
+        private readonly object m_Params = s_Params.GetValue(null);
+
         public readonly RoleData Role;
 
         /// <param name="tables">table name (Config/NAME.xml) and its rows</param>
@@ -37,7 +44,7 @@ namespace Game.Tests
             }
 
             XmlManager.GameResRoot = m_Dir;
-            ReloadSystemParams();
+            s_Params.SetValue(null, null);
 
             Global.Data = new GData();
             GameInstance.Game = new TCPGame();
@@ -71,11 +78,36 @@ namespace Game.Tests
             }
         }
 
-        private static void ReloadSystemParams()
+        /// <summary>
+        /// A goods icon wired as its prefab is (the prefab itself is no part of this checkout).
+        /// </summary>
+        public static GoodsIcon MakeIcon()
         {
-            XmlDataManager.isDirty = true;
-            ConfigSystemParam.GetSystemParamByName(string.Empty, true);
-            XmlDataManager.isDirty = false;
+            GameObject root = new GameObject("GoodIcon");
+            new GameObject("effectRoot").transform.parent = root.transform;
+            GoodsIcon icon = root.AddComponent<GoodsIcon>();
+            GameObject image = new GameObject("GoodImg");
+            image.transform.parent = root.transform;
+            image.SetActive(false); // no download of the picture
+            icon.GoodImg = image.AddComponent<ShowNetImage>();
+            icon.BackgroundSprite = Part<UISprite>(root, "Bg");
+            icon.BindingSprite = Part<UISprite>(root, "Binding");
+            icon.CanNotUseSprite = Part<UISprite>(root, "CanNotUse");
+            icon.ZhanLiSprite = Part<UISprite>(root, "ZhanLi");
+            icon.SelectSprite = Part<UISprite>(root, "Select");
+            icon.ZheZhao = Part<UISprite>(root, "ZheZhao");
+            icon.EnhanceLevel = Part<UILabel>(root, "EnhanceLevel");
+            icon.GoodsNum = Part<UILabel>(root, "GoodsNum");
+            icon.G_ZhuJiaTxt = Part<UILabel>(root, "ZhuJia");
+            icon.listener = UIEventListener.Get(root);
+            return icon;
+        }
+
+        private static T Part<T>(GameObject parent, string name) where T : Component
+        {
+            GameObject go = new GameObject(name);
+            go.transform.parent = parent.transform;
+            return go.AddComponent<T>();
         }
 
         public void Dispose()
@@ -84,7 +116,7 @@ namespace Game.Tests
             Global.Data = m_Data;
             GameInstance.Game = m_Game;
             XmlManager.GameResRoot = m_ResRoot;
-            ReloadSystemParams();
+            s_Params.SetValue(null, m_Params);
             Directory.Delete(m_Dir, true);
         }
     }

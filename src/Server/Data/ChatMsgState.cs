@@ -5,6 +5,8 @@ namespace Server.Data
 {
     public enum ChatMsgState
     {
+        // 普通消息: 发送时的默认值 default(ChatMsgState)
+        Normal,
         OpenedHongBao,
         Sending,
         RedEnvelope,
@@ -12,7 +14,6 @@ namespace Server.Data
         CHATMSGSTATE_FULL,
         State_Normal,
         ChatMsgStateNormal,
-        CMD_CHAT,
-        Normal
+        CMD_CHAT
     }
 }

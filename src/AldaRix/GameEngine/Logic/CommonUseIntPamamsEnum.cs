@@ -5,7 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum CommonUseIntPamamsEnum
     {
-        VIPTryHint,
-        ZhanMengRiChangTimes
+        VIPTryHint = 23,
+        // 战盟日常次数：ActivityItemZMRC 读参数 44，与系统参数 ZhanMengRiChangTimes 相比
+        ZhanMengRiChangTimes = 44
     }
 }

@@ -5,9 +5,10 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum EVIPType
     {
-        MONTH,
-        SEASON,
-        HALFYEAR,
+        // VIP buff 的值是买的月数：VipManager.IsVipOfMonth / IsVipOfSeason / IsVipOfHalfYear 比 1、3、6
+        MONTH = 1,
+        SEASON = 3,
+        HALFYEAR = 6,
         MaxVipLeve
     }
 }

@@ -5,8 +5,9 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum GoodsPropTypes
     {
-        MaxAttackV,
-        MaxMAttackV,
+        // Global.GetCurrentRoleProp 第 2 级的下标：8 最大攻击，10 最大魔攻 (DataStatistics.ReportData_1)
+        MaxAttackV = 8,
+        MaxMAttackV = 10,
         MaxDSAttackV
     }
 }

@@ -3,16 +3,54 @@ using System.Collections.Generic;
 
 namespace AldaRix.GameEngine.Logic
 {
+    /// <summary>
+    /// 物品表的 Categoriy 列
+    /// </summary>
     public enum ItemCategories
     {
-        ItemCangBaoTu,
-        MingWen,
-        Pet,
-        Weapon,
-        Boots,
-        AskEquip,
-        EquipGem,
-        Decorations,
+        // 装备为 0..32 (GEquipTips.6: Categoriy >= 0 && <= 32)，其中 7..10 不是穿在身上的装备：
+        // GoodsIcon 的 "< Pet && != AskEquip && != EquipGem && != Decorations && != pingkunzhihuan"
+        // 与 GoodIconTip 的 "< 33 && != 9 && != 10 && != 7 && != 8" 是同一个判断
+        Weapon = 0,
+        TouKui = 0,
+        KaiJia = 1,
+        HuShou = 2,
+        HuTui = 3,
+        XueZi = 4,
+        XiangLian = 5,
+        // 戒指分左右手 (GoodIconTip: Categoriy == 6 时取左右手各一件)
+        JieZhi = 6,
+        Decorations = 7,
+        pingkunzhihuan = 8,
+        // 9 有宠物资质条 (GEquipTips.3)，GoodsIcon 只给 AskEquip 显示宠物
+        AskEquip = 9,
+        EquipGem = 10,
+        // 武器 11..24 (RoleDataHelper, GoodIconTip: "GoodsCategoriy >= 11 && GoodsCategoriy <= 24 //武器")
+        BingQi = 11,
+        TaoTuoZhang = 24,
+        Boots = 32,
+        // 精灵 (KuaFuStoreUILogic: Categoriy == 33 的物品换成宠物 ID)
+        Pet = 33,
+        // GoodsManager.6 的 "categoriyG >= 0 && categoriyG < STONE" 即装备 (同 GEquipTips.3 的 < 33)
+        STONE = 33,
+        // 宝石: GGoodTips.4 给 90 类物品显示镶嵌按钮 (BaoShiEquip)
+        Gem = 90,
+        // 时装武器 263..271、275..280，每个职业三种 (GoodsManager.6.IsFashionWeapon*)；GoodsManager.7 按
+        // Warrior..Magician-1、Magician..Archer-1、Archer..Archer+2、Wizzard..Wizzard+2、Warrior..Wizzard+5 取
+        Fashion_Weapon_Warrior = 263,
+        Fashion_Weapon_Magician = 266,
+        Fashion_Weapon_Archer = 269,
+        // 时装衣服 Fashion_Head..Fashion_Head+2 = 272..274 (IsFashionWeapon 不含 272..274)
+        Fashion_Head = 272,
+        Fashion_Weapon_Wizzard = 275,
+        // 以下三种没有行给出数值，接在时装武器之后 (IsFashion: Fashion_Head..Fashion_ZuoQi)
+        Fashion_HunQi = 281,
+        Fashion_Wing = 282,
+        Fashion_ZuoQi = 283,
+        // 铭文 (GEquipTips.6: Categoriy == 500 且铭文功能开启)
+        MingWen = 500,
+        // 以下没有行给出数值，接在行里用到的类型之后
+        ItemCangBaoTu = 501,
         ShiShi,
         LingShiStar_Yellow,
         LingShiStar_Prismatic,
@@ -20,30 +58,10 @@ namespace AldaRix.GameEngine.Logic
         DunJiaMingWenShi,
         xingzuophi_Pass,
         baojizhongzi_Pass,
-        pingkunzhihuan,
-        TouKui,
-        KaiJia,
-        HuShou,
-        HuTui,
-        XueZi,
-        XiangLian,
-        JieZhi,
-        BingQi,
-        TaoTuoZhang,
         HuFu,
         CONSUME,
-        STONE,
         YUSHENGDAN,
-        Fashion_Weapon_Warrior,
-        Fashion_Weapon_Magician,
-        Fashion_Weapon_Archer,
-        Fashion_Weapon_Wizzard,
-        Fashion_Head,
-        Fashion_HunQi,
-        Fashion_Wing,
-        Fashion_ZuoQi,
         TimeLimitGiftPackage,
-        Gem,
         Ornament,
         ChongWu,
         ShouHuChong

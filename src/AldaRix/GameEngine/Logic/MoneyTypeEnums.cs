@@ -5,6 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum MoneyTypeEnums
     {
-        RongLian
+        // 熔炼值：HuoBiTongYong 按 GetRoleOwnNumByMoneyType(13) 读它
+        RongLian = 13
     }
 }

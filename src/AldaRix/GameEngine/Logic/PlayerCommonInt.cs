@@ -8,6 +8,6 @@ namespace AldaRix.GameEngine.Logic
         /// <summary>
         /// 月卡: 剩余天数*10 + 今天是否已领取
         /// </summary>
-        MonthCardInfo,
+        MonthCardInfo = 28,
     }
 }

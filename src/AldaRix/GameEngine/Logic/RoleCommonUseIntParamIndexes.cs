@@ -5,6 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum RoleCommonUseIntParamIndexes
     {
-        HuaYuanHaoGan
+        // 没有行给出数值，取不与行里下标重叠的值 (见 RoleCommonUseIntParamsIndexs)
+        HuaYuanHaoGan = 24
     }
 }

@@ -5,7 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum RoleIntParamType
     {
-        DailyTaskExperience,
-        RoleVipLevel
+        // 没有行给出数值，取不与行里下标重叠的值 (见 RoleCommonUseIntParamsIndexs)
+        DailyTaskExperience = 30,
+        RoleVipLevel = 31
     }
 }

@@ -5,6 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum RolePropType
     {
-        IntPropType_FreePoint
+        // Global.GetCurrentRoleProp 第 0 级的下标 1：未分配的属性点
+        IntPropType_FreePoint = 1
     }
 }

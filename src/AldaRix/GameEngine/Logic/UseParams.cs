@@ -5,6 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum UseParams
     {
-        TASK_LUCK
+        // 没有行给出数值，取不与行里下标重叠的值 (见 RoleCommonUseIntParamsIndexs)
+        TASK_LUCK = 25
     }
 }

@@ -5,7 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum ePropGroup
     {
-        AttribAddPoint,
-        AttribPoint
+        // Global.GetCurrentRolePropOutGuoShi 的级别：0 升级所得点数，1 各属性的点数
+        AttribAddPoint = 1,
+        AttribPoint = 0
     }
 }

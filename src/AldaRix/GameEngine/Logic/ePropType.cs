@@ -5,7 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum ePropType
     {
-        EErCiPro,
-        ChrAttrib
+        // Global.GetCurrentRoleProp 的级别：2 数值类（二次属性），1 四大属性
+        EErCiPro = 2,
+        ChrAttrib = 1
     }
 }

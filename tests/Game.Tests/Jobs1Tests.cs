@@ -1,0 +1,117 @@
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.UIEngine;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The jobs login, roles, entering the game and chat, clicked through the screens against the servers' stand-in.
+    /// </summary>
+    public class Jobs1Tests
+    {
+        [Fact]
+        public void SignedInPlayerGetsTheServerListAndTheLoginServerHandsHimToTheRoleScreens()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("alice"));
+
+                LoginLogic login = s.Screen<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
+                Assert.Equal(1, login.CurServerInfo.nServerID);
+                Assert.Equal("Test", login.CurServerInfo.strServerName);
+                Assert.Equal("Test", s.Find("UI Root/GUI_LOGIN/TextServerName").GetComponent<UILabel>().text);
+                // the login server's answer: the account and its token, which the game server checks
+                Assert.Equal("alice", GameInstance.Game.CurrentSession.UserID);
+                Assert.Equal(s.Servers.World.FindAccount("alice").Token, GameInstance.Game.CurrentSession.UserToken);
+                // a new account has no roles: role creation opens
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_CreateRoleUI));
+            }
+        }
+
+        [Fact]
+        public void LoginServerRefusesAnEmptyUserIdAndTheLoginScreenSaysSo()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // the client strips ':' from the platform's user id: this one arrives empty
+                Assert.False(s.Login(":"));
+
+                Assert.True(MsgBoxUILogic.Current.isOpen());
+                Assert.Equal(TMLocalization.Get("STR_Login_UserError"), MsgBoxUILogic.Current.Message);
+            }
+        }
+
+        [Fact]
+        public void CreatedRoleIsInTheRoleListUntilDeleted()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("bob"));
+                Assert.True(s.CreateRole("Bobby", 1));
+                int roleID = Global.Data.roleData.RoleID;
+                Assert.Equal((int)Occupation.Magician, s.Servers.World.GetRole(roleID).Data.Occupation);
+
+                s.StopClient();
+                s.StartClient();
+                Assert.True(s.Login("bob"));
+                SelectRoleUILogic select = s.Screen<SelectRoleUILogic>(E_UIWindows_Type.E_UIWindows_SelectRoleUI);
+                Assert.True(select.isOpen());
+                string item = "UI Root/GUI_SELECTROLE/RoleGrid/RoleItem" + roleID;
+                Assert.Equal("Bobby", s.Find(item + "/RoleName").GetComponent<UILabel>().text);
+
+                s.Click(item);
+                s.Click("UI Root/GUI_SELECTROLE/DeleteBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_DeleteRoleUI));
+                s.Type("UI Root/GUI_DELETEROLEUIPART/Input", s.Find("UI Root/GUI_DELETEROLEUIPART/YanZhengMa").GetComponent<UILabel>().text);
+                s.Click("UI Root/GUI_DELETEROLEUIPART/OkBtn");
+
+                Assert.True(s.RunUntil(() => select.GetRolesCount() == 0));
+                Assert.Null(GameObject.Find(item));
+                Assert.True(s.Servers.World.GetRole(roleID).Deleted);
+            }
+        }
+
+        [Fact]
+        public void NewRoleEntersTheGameWithTheMainScreenOpen()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("carol"));
+                Assert.True(s.CreateRole("Carol", 2));
+
+                GameServer.RoleState role = s.Servers.World.FindRoleByName("Carol");
+                Assert.True(role.InMap);
+                Assert.Equal(role.RoleID, Global.Data.roleData.RoleID);
+                Assert.Equal("Carol", Global.Data.roleData.RoleName);
+                Assert.Equal(1, Global.Data.roleData.Level);
+                Assert.Equal((int)Occupation.Archer, Global.Data.roleData.Occupation);
+                Assert.Equal("Carol", PlayZone.GetInstance().scene.Leader.VSName);
+                Assert.NotNull(GameObject.Find("SceneObjects/Role" + role.RoleID));
+                Assert.Equal(s.Servers.World.Tables.Maps[role.Data.MapCode].Name, s.Find("UI Root/GUI_MainUI/RTopTxtMapName").GetComponent<UILabel>().text);
+            }
+        }
+
+        [Fact]
+        public void ChatMessageSentOnTheMapChannelComesBackIntoTheChatScreen()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("dave"));
+                Assert.True(s.CreateRole("Dave", 0));
+
+                PlayZone.GetInstance().ShowGameChatBoxWindow((int)ChatUILogic.ENUM_ChatUI.Map);
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_ChatUI));
+                s.Type("UI Root/GUI_CHATUI/Input", "hello map");
+
+                string item = "UI Root/GUI_CHATUI/TextList/" + Global.Data.roleData.RoleID;
+                Assert.True(s.RunUntil(() => null != GameObject.Find(item)));
+                Assert.Equal("hello map", s.Find(item + "/MeassagePanel/Line").GetComponent<UILabel>().text);
+                Assert.Equal("Dave", s.Find(item + "/RoleName_Label").GetComponent<UILabel>().text);
+            }
+        }
+    }
+}

@@ -9,8 +9,8 @@ using UnityEngine;
 public class FriendsManager
 {
 
-    // 好友申请列表 (回应 AddFriendApplyRespond 557)
-    private const int CMD_FRIEND_APPLY_LIST = 557;
+    // 好友申请列表 (回应 GetFriendRequestRespond 1513)
+    private const int CMD_FRIEND_APPLY_LIST = 1513;
 
     /// <summary>
     /// 好友类型 (FriendData.FriendType): 0 好友, 1 屏蔽, 2 仇人
@@ -117,6 +117,7 @@ public class FriendsManager
         FriendsUI_FriendsLogic friendsUI = frame.GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUIFriends) as FriendsUI_FriendsLogic;
         if (friendsUI != null && friendsUI.isOpen())
         {
+            friendsUI.RefreshData();
             friendsUI.RefreshFriendRequestRedPoint();
         }
         FriendsUI_EnemyLogic enemyUI = frame.GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUIEnemy) as FriendsUI_EnemyLogic;

@@ -38,9 +38,75 @@ public class GoodIconManager
         GoodsIcon icon = U3DUtils.NEW<GoodsIcon>(GOODS_ICON_PREFAB);
         if (icon != null)
         {
+            InitGoodsIcon(icon);
             icon.gameObject.SetActive(true);
         }
         return icon;
+    }
+
+    /// <summary>
+    /// 新建的图标: 预设上的控件 (按字段名的子物体) 接到图标的字段上, 已经接好的不动
+    /// </summary>
+    private static void InitGoodsIcon(GoodsIcon icon)
+    {
+        if (icon.GoodImg == null)
+        {
+            icon.GoodImg = Child<ShowNetImage>(icon, "GoodImg");
+        }
+        if (icon.BackgroundSprite == null)
+        {
+            icon.BackgroundSprite = Child<UISprite>(icon, "BackgroundSprite");
+        }
+        if (icon.BindingSprite == null)
+        {
+            icon.BindingSprite = Child<UISprite>(icon, "BindingSprite");
+        }
+        if (icon.CanNotUseSprite == null)
+        {
+            icon.CanNotUseSprite = Child<UISprite>(icon, "CanNotUseSprite");
+        }
+        if (icon.ZhanLiSprite == null)
+        {
+            icon.ZhanLiSprite = Child<UISprite>(icon, "ZhanLiSprite");
+        }
+        if (icon.SelectSprite == null)
+        {
+            icon.SelectSprite = Child<UISprite>(icon, "SelectSprite");
+        }
+        if (icon.ZheZhao == null)
+        {
+            icon.ZheZhao = Child<UISprite>(icon, "ZheZhao");
+        }
+        if (icon.EnhanceLevel == null)
+        {
+            icon.EnhanceLevel = Child<UILabel>(icon, "EnhanceLevel");
+        }
+        if (icon.GoodsNum == null)
+        {
+            icon.GoodsNum = Child<UILabel>(icon, "GoodsNum");
+        }
+        if (icon.G_ZhuJiaTxt == null)
+        {
+            icon.G_ZhuJiaTxt = Child<UILabel>(icon, "G_ZhuJiaTxt");
+        }
+        if (icon.effectRoot == null)
+        {
+            icon.effectRoot = icon.transform.FindChild("effectRoot");
+        }
+        if (icon.listener == null)
+        {
+            icon.listener = UIEventListener.Get(icon.gameObject);
+        }
+        if (icon.Collider == null)
+        {
+            icon.Collider = icon.gameObject.GetComponent<BoxCollider>();
+        }
+    }
+
+    private static T Child<T>(GoodsIcon icon, string name) where T : Component
+    {
+        Transform child = icon.transform.FindChild(name);
+        return child != null ? child.gameObject.GetComponent<T>() : null;
     }
 
     /// <summary>

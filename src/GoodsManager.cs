@@ -503,7 +503,7 @@ public partial class GoodsManager
             return TMLocalization.Get("STR_DUN2083");
         else if (category == (int)ItemCategory.DAO)
             return TMLocalization.Get("STR_DAO2084");
-        else if (category == (int)ItemCategory.DUN)
+        else if (category == (int)ItemCategory.GUN)
             return TMLocalization.Get("STR_GUN2085");
         else if (category == (int)ItemCategory.SHAN)
             return TMLocalization.Get("STR_SHANZI2086");

@@ -21,7 +21,7 @@ public class SkillActVO : TableVO
         base.CopyFrom(xml);
         xml.ParseInt("NeedLevel", ref NeedLevel);
         int[] childSkill = XElementExtend.SplitToInts(xml.GetAttributeStr("ChildSkill"), ',');
-        ChildSkill = childSkill.Length > 0 ? new List<int>(childSkill) : null;
+        ChildSkill = new List<int>(childSkill);
         Lock = xml.GetAttributeInt("Lock", 0) != 0;
         xml.ParseInt("MainSLevel", ref MainSLevel);
         xml.ParseInt("MainSkillID", ref MainSkillID);

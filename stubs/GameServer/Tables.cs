@@ -51,7 +51,7 @@ namespace GameServer
         public int ManuLearn;
     }
 
-    public class Tables
+    public partial class Tables
     {
         public Dictionary<int, GoodsInfo> Goods = new Dictionary<int, GoodsInfo>();
         public Dictionary<int, TaskInfo> Tasks = new Dictionary<int, TaskInfo>();
@@ -60,9 +60,14 @@ namespace GameServer
         public Dictionary<string, string> SystemParams = new Dictionary<string, string>();
         public Dictionary<int, string> NpcNames = new Dictionary<int, string>();
         public Dictionary<int, string> MonsterNames = new Dictionary<int, string>();
+        /// <summary>
+        /// 表所在的目录(src/Res): 各功能的分部类从这里读自己的表
+        /// </summary>
+        public string ResDir;
 
         public void Load(string resDir)
         {
+            ResDir = resDir;
             string config = Path.Combine(resDir, "Config");
             foreach (XElement x in Elements(Path.Combine(config, "Good.xml")))
             {

@@ -13,7 +13,7 @@ namespace GameServer
     /// <summary>
     /// 账号(登录服务器建立, 游戏服务器用令牌核对)
     /// </summary>
-    public class Account
+    public partial class Account
     {
         public string UserID;
         public string UserName;
@@ -26,7 +26,7 @@ namespace GameServer
     /// <summary>
     /// 一个角色在服务器上保存的全部状态: 发给客户端的RoleData本身, 以及RoleData之外的部分
     /// </summary>
-    public class RoleState
+    public partial class RoleState
     {
         public RoleData Data;
         public string UserID;

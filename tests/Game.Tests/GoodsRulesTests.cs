@@ -102,6 +102,13 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachWeaponCategoryHasItsOwnName()
+        {
+            Assert.Equal(TMLocalization.Get("STR_GUN2085"), GoodsManager.GetGoodsNameByCategory((int)ItemCategory.GUN));
+            Assert.Equal(TMLocalization.Get("STR_DUN2083"), GoodsManager.GetGoodsNameByCategory((int)ItemCategory.DUN));
+        }
+
+        [Fact]
         public void UseChecksSexAndLevelExceptForBooks()
         {
             using (RulesWorld world = World())

@@ -47,6 +47,7 @@ namespace Game.Tests
             s_Params.SetValue(null, null);
 
             Global.Data = new GData();
+            Global.Data.CurrentPropData = new Server.Data.EquipPropsData();
             GameInstance.Game = new TCPGame();
             Role = new RoleData();
             Role.RoleID = 4242;

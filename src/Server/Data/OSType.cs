@@ -8,6 +8,8 @@ namespace Server.Data
         IOS,
         Android,
         OSTYPE_UNKOWN,
-        All
+        All,
+        OSTYPE_ANDROID,
+        OSTYPE_IOS
     }
 }

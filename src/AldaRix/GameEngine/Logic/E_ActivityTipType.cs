@@ -5,7 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum E_ActivityTipType
     {
-        E_Promote_Point,
-        E_RoleChangeEquipPage
+        // 红点编号，没有行给出数值；不与 ActivityTipTypes、SystemWizardTypes 等重叠
+        E_Promote_Point = 24220,
+        E_RoleChangeEquipPage = 24221
     }
 }

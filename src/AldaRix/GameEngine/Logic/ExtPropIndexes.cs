@@ -8,10 +8,11 @@ namespace AldaRix.GameEngine.Logic
     /// </summary>
     public static class ExtPropIndexes
     {
-        public const int WarriorAttackMin = 5;
-        public const int WarriorAttackMax = 6;
-        public const int SaGodAttackMin = 7;
-        public const int SaGodAttackMax = 8;
+        // GoodsManager.5 的战力计算：equipFields[7]/[8] WarriorAttack，[9]/[10] MasterAttack，[47]/[48] SaGodAttack
+        public const int WarriorAttackMin = 7;
+        public const int WarriorAttackMax = 8;
+        public const int SaGodAttackMin = 47;
+        public const int SaGodAttackMax = 48;
         public const int MasterAttackMin = 9;
         public const int MasterAttackMax = 10;
 
@@ -35,14 +36,18 @@ namespace AldaRix.GameEngine.Logic
                 names[i] = "属性" + i;
             }
 
-            names[3] = "最小防御";
-            names[4] = "最大防御";
-            names[5] = "最小物理攻击";
-            names[6] = "最大物理攻击";
-            names[7] = "最小神圣攻击";
-            names[8] = "最大神圣攻击";
+            // 与角色属性同一套下标 (DataStatistics.ReportData_1, Global.GetCurrentRolePropOutGuoShi 第 4 级)
+            names[3] = "最小物理防御";
+            names[4] = "最大物理防御";
+            names[5] = "最小魔法防御";
+            names[6] = "最大魔法防御";
+            names[7] = "最小物理攻击";
+            names[8] = "最大物理攻击";
             names[9] = "最小魔法攻击";
             names[10] = "最大魔法攻击";
+            names[13] = "生命上限";
+            names[47] = "最小神圣攻击";
+            names[48] = "最大神圣攻击";
 
             return names;
         }

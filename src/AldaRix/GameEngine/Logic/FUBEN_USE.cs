@@ -5,6 +5,7 @@ namespace AldaRix.GameEngine.Logic
     /// </summary>
     public enum FUBEN_USE
     {
-        T_FUBEN_DUORENFUBEN,
+        // 多人副本：FuBenBaseUILogic (带组队进入、匹配的副本界面) 只列 FuBenUse == 1 的副本
+        T_FUBEN_DUORENFUBEN = 1,
     }
 }

@@ -5,6 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum FriendType
     {
-        Enemy
+        // FriendData.FriendType: 0 好友，1 屏蔽，2 宿敌 (FriendsUI_SearchLogic, Global.cs 的阵营判断)
+        Enemy = 2
     }
 }

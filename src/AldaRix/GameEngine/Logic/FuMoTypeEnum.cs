@@ -5,7 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum FuMoTypeEnum
     {
-        PROP,
-        SKILL
+        // GoodsManager.5: FuMoType == 1 是附魔属性
+        PROP = 1,
+        SKILL = 2
     }
 }

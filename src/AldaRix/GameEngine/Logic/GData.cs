@@ -307,7 +307,21 @@ namespace AldaRix.GameEngine.Logic
         public List<FriendData> FriendDataList = null;
         public List<FriendData> FriendRecommendDataList = new List<FriendData>();
         public List<FriendapplyProperty> FriendApplyList = null;
-        public SearchFriendData SearchFriendDataList = null;
+        private SearchFriendData _SearchFriendDataList = null;
+
+        /// <summary>
+        /// 搜索或推荐到的角色; 设置时推荐列表 (FriendRecommendDataList) 换成其中的角色 (同一个列表)
+        /// </summary>
+        public SearchFriendData SearchFriendDataList
+        {
+            get { return _SearchFriendDataList; }
+            set
+            {
+                _SearchFriendDataList = value;
+                FriendRecommendDataList = (null != value && null != value.FriendDataList) ? value.FriendDataList : new List<FriendData>();
+            }
+        }
+
         public FriendsSearchResultDataSource SearchFriendDataType;
 
         public CopyTeamData CurrentCopyTeamData = null;

@@ -59,8 +59,10 @@ namespace AldaRix.GameEngine.Logic
         xingzuophi_Pass,
         baojizhongzi_Pass,
         HuFu,
-        CONSUME,
-        YUSHENGDAN,
+        // 一键出售的类型 (SpriteOneKeyQuickSaleOut 的第一个参数)：2 装备，3 宠物、坐骑 (GEquipTips.2 按 9、10 类选 3)，
+        // 1 其余物品 (TestCodeUILogic 把背包先按 2 再按 1 卖)
+        CONSUME = 1,
+        YUSHENGDAN = 511,
         TimeLimitGiftPackage,
         Ornament,
         ChongWu,

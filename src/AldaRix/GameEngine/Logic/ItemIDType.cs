@@ -5,6 +5,7 @@ namespace AldaRix.GameEngine.Logic
     /// </summary>
     public enum ItemIDType
     {
-        GoodsIDs,
+        // 商城图标的购买事件：KuaFuStoreUILogic 的同一段按 IDType == 8 判断 (TipsOperationTypes.Goumai)
+        GoodsIDs = 8,
     }
 }

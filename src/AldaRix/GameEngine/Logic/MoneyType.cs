@@ -5,7 +5,8 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum MoneyType
     {
-        BindGold,
-        EMType_YUANBAO
+        // MoneyTypes 的数值：绑定金币 8，元宝 40 (ChangeNameUILogic 用它读元宝)
+        BindGold = 8,
+        EMType_YUANBAO = 40
     }
 }

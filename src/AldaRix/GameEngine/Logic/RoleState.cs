@@ -5,6 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum RoleState
     {
-        Online
+        // OnlineState 为 1 是在线 (FightTeamManagerLogic: isOnline = OnlineState == 1)
+        Online = 1
     }
 }

@@ -5,6 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum SlotType
     {
-        SlotType_Use
+        // GoodsData.Using 为 1 是穿在身上
+        SlotType_Use = 1
     }
 }

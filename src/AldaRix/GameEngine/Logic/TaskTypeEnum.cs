@@ -5,6 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum TaskTypeEnum
     {
-        ZhanMengRiChang
+        // 战盟日常任务的任务类 (TaskBoxMiniUILogic: GetTaskDataByTaskType(7))
+        ZhanMengRiChang = 7
     }
 }

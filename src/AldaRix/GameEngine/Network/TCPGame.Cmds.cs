@@ -1037,10 +1037,11 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 搜索好友(ONEKEYFINDFRIEND)
+        /// 搜索好友(ONEKEYFINDFRIEND); 回复按这次的来源处理(Global.Data.SearchFriendDataType)
         /// </summary>
         public void SpriteSearchFriendCmd(FriendsSearchResultDataSource dataSource, string roleName)
         {
+            Global.Data.SearchFriendDataType = dataSource;
             SendData(string.Format("{0}:{1}:{2}", RoleID, (int)dataSource, roleName), 556);
         }
 

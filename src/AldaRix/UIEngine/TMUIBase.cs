@@ -424,6 +424,7 @@ namespace AldaRix.UIEngine
             }
 
             InitializeComponent(bSuccess);
+            OnUILoadFinish(bSuccess);
             if (bSuccess && m_aTMPanel != null)
             {
                 InitializeComponent_Local();
@@ -435,7 +436,6 @@ namespace AldaRix.UIEngine
                     act();
                 }
             }
-            OnUILoadFinish(bSuccess);
         }
 
         /// <summary>
@@ -446,7 +446,8 @@ namespace AldaRix.UIEngine
         }
 
         /// <summary>
-        /// 本地化调整: layout adjustments made after InitializeComponent.
+        /// 本地化调整: layout adjustments made after InitializeComponent and OnUILoadFinish (some
+        /// windows look up their controls in OnUILoadFinish).
         /// </summary>
         protected virtual void InitializeComponent_Local()
         {

@@ -100,13 +100,13 @@ public class DalbeNo
         dic.Add((int)E_UIWindows_Type.E_UIWindows_RoleAttr, "biaotizi_juese");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_BEIBAO, "beibao");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_FRIENDS, "PaiHangBang");
-        dic.Add((int)E_UIWindows_Type.E_UIWindows_EquipmentPower, "PaiHangBang");
-        dic.Add((int)E_UIWindows_Type.E_UIWindows_WanMoTaPaiHang, "PaiHangBang");
-        dic.Add((int)E_UIWindows_Type.E_UIWindows_ChiBangPaiHang, "PaiHangBang");
-        dic.Add((int)E_UIWindows_Type.E_UiWindows_TuJian, "PaiHangBang");
-        dic.Add((int)E_UIWindows_Type.E_CrossChampionShip, "PaiHangBang");
-        dic.Add((int)E_UIWindows_Type.E_CrossChampionShip_LastTop, "PaiHangBang");
-        dic.Add((int)E_UIWindows_Type.E_UIWindows_JingJiChangPaiHang, "PaiHangBang");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_Rank_Fight, "PaiHangBang");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_Rank_HolyTower, "PaiHangBang");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_Rank_Wing, "PaiHangBang");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_Rank_Level, "PaiHangBang");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_ShengShiJiaRenRank, "PaiHangBang");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_ShengShiYingJieRank, "PaiHangBang");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_Rank_Arena, "PaiHangBang");
         dic.Add((int)E_UIWindows_Type.E_UiWindows_TuJianYuanHun, "PaiHangBang");
         dic.Add((int)E_UIWindows_Type.E_UiWindows_ShenBing, "PaiHangBang");
         dic.Add((int)E_UIWindows_Type.E_UiWindows_Shared_Qiji, "PaiHangBang");
@@ -246,7 +246,7 @@ public class DalbeNo
         dic.Add((int)AldaRix.UIEngine.E_UIWindows_Type.E_UiWindow_GodHeadMoonForm, "zhushenshenglian");
         dic.Add((int)AldaRix.UIEngine.E_UIWindows_Type.E_UiWindow_ShenGeYuanFenForm, TMLocalization.Get("STR_YUANFEN296"));
         dic.Add((int)AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_HunJieUI, TMLocalization.Get("STR_HUNJIE550"));
-        dic.Add((int)AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_CrossChampionship, "PaiHangBang");
+        dic.Add((int)AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_Rank_ShenGe, "PaiHangBang");
         _mlNeedPublicUITitleStrDic = dic;
 
         // Window id to the currency shown in the shared top bar. Windows missing from this table
@@ -412,16 +412,16 @@ public class DalbeNo
         if (!_mlSytemAndUIDic.ContainsKey((int)E_System_Type.E_Rank_System))
         {
             _mlSytemAndUIDic.Add((int)E_System_Type.E_Rank_System, new Dictionary<int, string>() 
-            {{ (int)E_UIWindows_Type.E_UIWindows_EquipmentPower, TMLocalization.Get("STR_ZHANDOULI7041") },
-            { (int)E_UIWindows_Type.E_UiWindows_TuJian, TMLocalization.Get("STR_DENGJI7042") },
-            { (int)E_UIWindows_Type.E_UIWindows_CrossChampionship, TMLocalization.Get("STR_SHENGE553") },
-            { (int)E_UIWindows_Type.E_UIWindows_JingJiChangPaiHang, TMLocalization.Get("STR_JINGJICHANG7043") },
-            { (int)E_UIWindows_Type.E_UIWindows_WanMoTaPaiHang, TMLocalization.Get("STR_WANMOTA7044") },
-            { (int)E_UIWindows_Type.E_UIWindows_ChiBangPaiHang, TMLocalization.Get("STR_CHIBANG7045") },
+            {{ (int)E_UIWindows_Type.E_UIWindows_Rank_Fight, TMLocalization.Get("STR_ZHANDOULI7041") },
+            { (int)E_UIWindows_Type.E_UIWindows_Rank_Level, TMLocalization.Get("STR_DENGJI7042") },
+            { (int)E_UIWindows_Type.E_UIWindows_Rank_ShenGe, TMLocalization.Get("STR_SHENGE553") },
+            { (int)E_UIWindows_Type.E_UIWindows_Rank_Arena, TMLocalization.Get("STR_JINGJICHANG7043") },
+            { (int)E_UIWindows_Type.E_UIWindows_Rank_HolyTower, TMLocalization.Get("STR_WANMOTA7044") },
+            { (int)E_UIWindows_Type.E_UIWindows_Rank_Wing, TMLocalization.Get("STR_CHIBANG7045") },
             { (int)E_UIWindows_Type.E_UIWindows_GuildWash, TMLocalization.Get("STR_SHENGHUI7035") },
             {(int)E_UIWindows_Type.E_UiWindows_TuJianYuanHun, TMLocalization.Get("STR_SHENYUAN7046") },
-            {(int)E_UIWindows_Type.E_CrossChampionShip, TMLocalization.Get("STR_SHENGSHIJIAREN524") },
-            {(int)E_UIWindows_Type.E_CrossChampionShip_LastTop, TMLocalization.Get("STR_SHENGSHIYINGJIE525") },
+            {(int)E_UIWindows_Type.E_UIWindows_ShengShiJiaRenRank, TMLocalization.Get("STR_SHENGSHIJIAREN524") },
+            {(int)E_UIWindows_Type.E_UIWindows_ShengShiYingJieRank, TMLocalization.Get("STR_SHENGSHIYINGJIE525") },
             });
         }
 

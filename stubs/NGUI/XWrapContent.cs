@@ -1,6 +1,7 @@
 // Stand-in for the game's XWrapContent: a list that shows a long data list through the few item
 // objects under it (its children), each bound to one data element by RefreshDataDel. Without a
-// scrolling touch screen the items show the first elements; items without data are hidden.
+// scrolling touch screen the items show the first elements; items without data are hidden. Inside a
+// placeholder (no prefab, so no items) an item is created blank for each element.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -58,7 +59,8 @@ public class XWrapContent : MonoBehaviour
     private void Refresh()
     {
         Transform t = transform;
-        for (int i = 0; i < t.childCount; i++)
+        int count = gameObject.m_Placeholder ? Mathf.Max(t.childCount, m_Data.Count) : t.childCount;
+        for (int i = 0; i < count; i++)
         {
             Transform item = t.GetChild(i);
             if (i >= m_Data.Count)

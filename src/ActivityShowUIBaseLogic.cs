@@ -294,7 +294,7 @@ public class ActivityShowUIBaseLogic : TMUIBase
 
     private void RefreshInfoRows()
     {
-        if (m_InfoGridTrans == null || m_InfoGridTrans.childCount == 0)
+        if (m_InfoGridTrans == null)
         {
             return;
         }
@@ -306,6 +306,7 @@ public class ActivityShowUIBaseLogic : TMUIBase
                 maxIndex = key;
             }
         }
+        // 第一行是行的模板(预制体里信息表的第一个子物体)
         GameObject template = m_InfoGridTrans.GetChild(0).gameObject;
         for (int i = m_InfoGridTrans.childCount; i <= maxIndex; i++)
         {

@@ -5,7 +5,10 @@
 // "RoleID" -> "结果:领取的封数"; 367 删除 "RoleID:MailID" -> "结果"); 新邮件时发370 "RoleID:MailID".
 // 活动(246 "RoleID" / 1020 "RoleID:Day" / 552 "RoleID" -> HuodongData; 1021 签到 "RoleID:ID" -> "结果:ID",
 // 每天一次, 奖励1000金币; 553 累计登录奖励 "RoleID:天数" / 634 等级礼包 "RoleID:等级" -> "结果:ID", 各领一次).
-// 副本(254): "RoleID:副本ID(地图号):是否组队" -> "结果:地图号", 成功时接着换地图(108 SCMapChange).
+// 副本(读自 Config/FuBen.xml: ID, MapCode, MinLevel, EnterNumber 每天可进次数(负数不限), TimesID 共用次数):
+// 进入(254) "RoleID:副本ID:是否组队" -> "结果:地图号"(没有这个副本-1, 等级不够-5, 今天的次数用完-6),
+// 成功时记一次, 发这个副本的新次数(253 FuBenData), 接着换到副本的地图(108 SCMapChange);
+// 查询(875) "RoleID" -> FuBenSystemData(今天的次数, 按TimesID).
 // 设置: 自动喝药(229) "RoleID:生命:魔法" -> "生命:魔法"; 自动加点(561) "RoleID:开关" -> "0:开关";
 // PK模式(149) "RoleID:模式" -> 同地图的人 "RoleID:模式"; 拾取设置(293) 只保存.
 using System;
@@ -38,7 +41,9 @@ namespace GameServer
             On(1021, SignUp);
             On(553, TotalLoginAward);
             On(634, UpLevelGift);
+            Tables.LoadFuBen();
             On(254, EnterFuBen);
+            On(875, QueryFuBenInfo);
         }
 
         private void RegisterSettings()
@@ -172,6 +177,42 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// 角色今天进这个副本(按共用次数的TimesID)的记录; 过了一天从零算起
+        /// </summary>
+        private static FuBenData FuBenDataOf(RoleState role, FuBenInfo fb)
+        {
+            if (null == role.Data.FuBenDatas)
+            {
+                role.Data.FuBenDatas = new FuBenSystemData();
+            }
+            if (null == role.Data.FuBenDatas.FuBenDataList)
+            {
+                role.Data.FuBenDatas.FuBenDataList = new List<FuBenData>();
+            }
+            int timesID = fb.TimesID > 0 ? fb.TimesID : fb.ID;
+            // 天数从2011-11-11算起(同客户端的Global.GetOffsetDay)
+            int dayID = (int)(DateTime.Now.Date - new DateTime(2011, 11, 11)).TotalDays;
+            foreach (FuBenData d in role.Data.FuBenDatas.FuBenDataList)
+            {
+                if (d.TimesID == timesID)
+                {
+                    if (d.DayID != dayID)
+                    {
+                        d.DayID = dayID;
+                        d.EnterNum = 0;
+                        d.FinishNum = 0;
+                    }
+                    return d;
+                }
+            }
+            FuBenData data = new FuBenData();
+            data.TimesID = timesID;
+            data.DayID = dayID;
+            role.Data.FuBenDatas.FuBenDataList.Add(data);
+            return data;
+        }
+
         private void EnterFuBen(ClientConnection conn, Request req)
         {
             RoleState role = Self(conn, req);
@@ -179,17 +220,26 @@ namespace GameServer
             {
                 return;
             }
-            MapInfo map;
-            if (!Tables.Maps.TryGetValue(req.Int(1), out map))
+            FuBenInfo fb;
+            MapInfo map = null;
+            if (!Tables.FuBens.TryGetValue(req.Int(1), out fb) || !Tables.Maps.TryGetValue(fb.MapCode, out map))
             {
-                conn.SendFields(254, -1, 0);
+                conn.SendFields(254, -1, null == fb ? 0 : fb.MapCode);
                 return;
             }
-            if (role.Data.Level < map.Level)
+            if (role.Data.Level < fb.MinLevel)
             {
                 conn.SendFields(254, -5, map.ID);
                 return;
             }
+            FuBenData data = FuBenDataOf(role, fb);
+            if (fb.EnterNumber >= 0 && data.EnterNum >= fb.EnterNumber)
+            {
+                conn.SendFields(254, -6, map.ID);
+                return;
+            }
+            data.EnterNum++;
+            conn.SendProto(253, data);
             conn.SendFields(254, 0, map.ID);
             MoveToMap(role, map, 0, 0, role.Data.RoleDirection);
             SCMapChange mc = new SCMapChange();
@@ -201,6 +251,20 @@ namespace GameServer
             mc.ToNewMapY = role.Data.PosY;
             mc.ToNewDiection = role.Data.RoleDirection;
             conn.SendProto(108, mc);
+        }
+
+        private void QueryFuBenInfo(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            foreach (FuBenInfo fb in Tables.FuBens.Values)
+            {
+                FuBenDataOf(role, fb);
+            }
+            conn.SendProto(875, role.Data.FuBenDatas);
         }
 
         #endregion 活动

@@ -1,5 +1,6 @@
 // Stand-in for the NGUI UIToggle: a check box or, with a group number, one of a set of radio buttons.
 // A change shows or hides its active sprite and runs onChange (UIToggle.current is the toggle).
+// On a placeholder its active sprite is a blank child named Checkmark.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -40,6 +41,15 @@ public class UIToggle : MonoBehaviour
             {
                 Set(value);
             }
+        }
+    }
+
+    void Awake()
+    {
+        // On a placeholder (no prefab), the checkmark is a blank child named Checkmark.
+        if (activeSprite == null && gameObject.m_Placeholder)
+        {
+            activeSprite = transform.Find("Checkmark").GetComponent<UISprite>();
         }
     }
 

@@ -246,19 +246,19 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 查询副本信息(QUERYFUBENINFO)
+        /// 查询副本信息(QUERYFUBENINFO 875, 回复所有副本的FuBenSystemData)
         /// </summary>
         public void SpriteQueryFubenInfo()
         {
-            SendData(string.Format("{0}", RoleID), 523);
+            SendData(string.Format("{0}", RoleID), 875);
         }
 
         /// <summary>
-        /// 查询某个副本的信息(QUERYFUBENINFO 875)
+        /// 查询某个副本的信息(523, 回复这个副本的FuBenData)
         /// </summary>
         public void SpriteQureyFuBenInfo(int mapCode, int copyID)
         {
-            SendData(string.Format("{0}:{1}:{2}", RoleID, mapCode, copyID), 875);
+            SendData(string.Format("{0}:{1}:{2}", RoleID, mapCode, copyID), 523);
         }
 
         /// <summary>

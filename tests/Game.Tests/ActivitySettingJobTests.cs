@@ -1,0 +1,157 @@
+using System.Collections.Generic;
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using GameServer;
+using Server.Data;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The jobs activities (the experience dungeon the main screen's task box opens, entered through the
+    /// server) and system settings (changed, saved, there again after the client restarts), clicked through
+    /// the client's screens against the servers' stand-in.
+    /// </summary>
+    public class ActivitySettingJobTests
+    {
+        private const string FuBenUI = "UI Root/GUI_ACTIVITYJINGYANINFO";
+        private const string SettingUI = "UI Root/GUI_SYSTEMSETTING";
+        private const int FuBenID = 5009;
+        private const int CopyMapCode = 3;
+
+        /// <summary>The texts of the active children's labels named label under the object at path.</summary>
+        private static List<string> Texts(GameSession s, string path, string label)
+        {
+            List<string> texts = new List<string>();
+            Transform list = s.Find(path).transform;
+            for (int i = 0; i < list.childCount; i++)
+            {
+                Transform row = list.GetChild(i);
+                if (row.gameObject.activeSelf)
+                {
+                    texts.Add(row.Find(label).GetComponent<UILabel>().text);
+                }
+            }
+            return texts;
+        }
+
+        /// <summary>The hints floating on the screen now.</summary>
+        private static List<string> Hints(GameSession s)
+        {
+            return Texts(s, "UI Root/GUI_MAINHINT/HintGrid", "HintText");
+        }
+
+        /// <summary>Opens the dungeon screen as the task box does and waits for the server's entry counts.</summary>
+        private static List<string> OpenFuBen(GameSession s, string entries)
+        {
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_JingYanFuBen);
+            Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_JingYanFuBen));
+            Assert.True(s.RunUntil(() => Texts(s, FuBenUI + "/InfoGrid", "InfoLb").Contains(entries)), "no entry count " + entries);
+            return Texts(s, FuBenUI + "/InfoGrid", "InfoLb");
+        }
+
+        private static FuBenData ServerFuBenData(GameServer.RoleState role)
+        {
+            if (null == role.Data.FuBenDatas || null == role.Data.FuBenDatas.FuBenDataList)
+            {
+                return null;
+            }
+            return role.Data.FuBenDatas.FuBenDataList.Find(d => d.TimesID == FuBenID);
+        }
+
+        [Fact]
+        public void TheExperienceDungeonShowsTodaysEntriesAndEnteringTakesTheRoleToTheCopysMap()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("fb1"));
+                Assert.True(s.CreateRole("Diver", 0));
+                GameServer.RoleState role = s.Servers.World.FindRoleByName("Diver");
+
+                List<string> rows = OpenFuBen(s, "进入次数:0/2");
+                Assert.Equal(new[] { "人物等级1级-100级", "活动时间:全天", "活动人数1", "进入次数:0/2" }, rows.ToArray());
+                Assert.Equal("经验副本", s.Find(FuBenUI + "/TitleLb").GetComponent<UILabel>().text);
+
+                s.Click(FuBenUI + "/BtnEnter");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == CopyMapCode && role.InMap));
+                Assert.Equal(CopyMapCode, role.Data.MapCode);
+                Assert.Equal(1, ServerFuBenData(role).EnterNum);
+                Assert.Equal(1, Global.GetFuBenData(FuBenID).EnterNum);
+                Assert.Equal("经验副本", s.Find("UI Root/GUI_MainUI/RTopTxtMapName").GetComponent<UILabel>().text);
+            }
+        }
+
+        [Fact]
+        public void EntryIsRefusedBelowTheDungeonsLevelAndOnceTodaysEntriesAreUsed()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("fb2"));
+                Assert.True(s.CreateRole("Rookie", 1));
+                GameServer.RoleState role = s.Servers.World.FindRoleByName("Rookie");
+                FuBenInfo fuBen = s.Servers.World.Tables.FuBens[FuBenID];
+
+                // the server's level rule: the client shows its answer
+                fuBen.MinLevel = 30;
+                OpenFuBen(s, "进入次数:0/2");
+                s.Click(FuBenUI + "/BtnEnter");
+                Assert.True(s.RunUntil(() => Hints(s).Contains(TMLocalization.Get("STR_NINDANGQIANDENGJIBU4338"))));
+                Assert.Equal(1, role.Data.MapCode);
+                Assert.Equal(0, ServerFuBenData(role).EnterNum);
+
+                // today's entries used: the screen counts them and the client sends nothing
+                fuBen.MinLevel = 1;
+                ServerFuBenData(role).EnterNum = 2;
+                s.Click(FuBenUI + "/BtnClose");
+                OpenFuBen(s, "进入次数:2/2");
+                s.Click(FuBenUI + "/BtnEnter");
+                Assert.True(s.RunUntil(() => Hints(s).Contains(TMLocalization.Get("STR_JINRICISHUYIMAN5301"))));
+                s.RunUntil(() => false, 20);
+                Assert.Equal(1, role.Data.MapCode);
+                Assert.Equal(1, Global.Data.roleData.MapCode);
+                Assert.Equal(2, ServerFuBenData(role).EnterNum);
+            }
+        }
+
+        [Fact]
+        public void ASettingChangedOnTheSettingsScreenIsSavedAndThereAgainAfterARestart()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("set1"));
+                Assert.True(s.CreateRole("Setter", 0));
+                int roleID = Global.Data.roleData.RoleID;
+
+                PlayZone.GetInstance().ShowSystemSettingWindow();
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_SystemSettingUI));
+                Assert.Equal("Setter", s.Find(SettingUI + "/lblName").GetComponent<UILabel>().text);
+                UIToggle refuseTeam = s.Find(SettingUI + "/ChkDuiWu").GetComponent<UIToggle>();
+                Assert.False(refuseTeam.value);
+                s.Click(SettingUI + "/ChkDuiWu");
+                Assert.True(refuseTeam.value);
+                // the potion threshold slider dragged to 30%
+                s.Find(SettingUI + "/Slider1").GetComponent<UISlider>().value = 30 / 99f;
+                Assert.Equal("30%", s.Find(SettingUI + "/attr1").GetComponent<UILabel>().text);
+                s.Click(SettingUI + "/BtnClose");
+
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_SystemSettingUI));
+                Assert.True(Global.Data.SysSetting.RefuseTeamRequest);
+                GameServer.RoleState role = s.Servers.World.GetRole(roleID);
+                Assert.True(s.RunUntil(() => role.Settings.ContainsKey(229) && role.Settings[229].StartsWith("30:")));
+
+                s.StopClient();
+                s.StartClient();
+                Assert.True(s.Login("set1"));
+                s.Click("UI Root/GUI_SELECTROLE/RoleGrid/RoleItem" + roleID);
+                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+                Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame));
+
+                PlayZone.GetInstance().ShowSystemSettingWindow();
+                Assert.True(s.Find(SettingUI + "/ChkDuiWu").GetComponent<UIToggle>().value);
+                Assert.Equal("30%", s.Find(SettingUI + "/attr1").GetComponent<UILabel>().text);
+                Assert.True(Global.Data.SysSetting.RefuseTeamRequest);
+            }
+        }
+    }
+}

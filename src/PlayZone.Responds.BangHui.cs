@@ -54,8 +54,12 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             scene.ServerChangeBangHuiInfo(Global.Data.roleData.RoleID, bhid, bhName, 1);
         }
-        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FightTeamCreate, false, false);
-        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FightTeamHouse, true, false, true, true, null);
+        // 交给创建界面: 成功时关闭它并打开战盟成员界面
+        FightTeamCreateLogic logic = GetOpenUI<FightTeamCreateLogic>(E_UIWindows_Type.E_UIWindows_FightTeamCreate);
+        if (null != logic)
+        {
+            logic.NotifyCreateBangHuiResult(result, Global.Data.roleData.RoleID, bhid);
+        }
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 // 游戏服务器的替身(stand-in for the game's servers): 战盟.
-// 列表(295) "RoleID:IsVerify:Start:End" -> BangHuiListData; 创建(296) "RoleID:名字:公告" -> "结果:战盟ID:战盟名"
-// (花10000金币, -1已在战盟中, -2名字已有, -3钱不够); 详情(298) "RoleID:BHID" -> BangHuiDetailData;
+// 列表(295) "RoleID:IsVerify:Start:End" -> BangHuiListData; 创建(296) "RoleID:名字$平台:公告" -> "结果:战盟ID:战盟名"
+// (花SystemParams的CreateBangHuiNeedTongQian绑钻(Gold); -1已在战盟中, -2名字已有, -12绑钻不够);
+// 详情(298) "RoleID:BHID" -> BangHuiDetailData;
 // 公告(299) "RoleID:BHID:公告" -> "结果"; 成员(300) "RoleID:BHID:类型" -> List<BangHuiMemberData>;
 // 申请(302) "RoleID:BHID:名字" -> BangHuiApplyRet_2_client, 直接加入; 踢人(304) "RoleID:BHID:对方ID:对方名"
 // -> "结果:对方ID:原职务:战盟ID"; 退出(305) "RoleID:BHID" -> "结果:RoleID:战盟ID"; 职务(309)
@@ -29,7 +30,6 @@ namespace GameServer
 
     public partial class World
     {
-        public const int GuildCreateCost = 10000;
         public const int MaxGuildMembers = 50;
         private Dictionary<int, Guild> _Guilds = new Dictionary<int, Guild>();
         private int _NextGuildID = 1;
@@ -131,7 +131,8 @@ namespace GameServer
             {
                 return;
             }
-            string name = req.Str(1);
+            string name = req.Str(1).Split('$')[0];
+            int cost = Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
             if (null != GuildOf(role))
             {
                 conn.SendFields(296, -1, 0, string.Empty);
@@ -150,12 +151,12 @@ namespace GameServer
                 conn.SendFields(296, -2, 0, string.Empty);
                 return;
             }
-            if (role.Data.Money1 < GuildCreateCost)
+            if (role.Data.Gold < cost)
             {
-                conn.SendFields(296, -3, 0, string.Empty);
+                conn.SendFields(296, (int)BangHuiErrorCodes.BangHuiErrorEnum.BangZuanNotEnough, 0, string.Empty);
                 return;
             }
-            role.Data.Money1 -= GuildCreateCost;
+            role.Data.Gold -= cost;
             Guild g = new Guild();
             g.BHID = _NextGuildID++;
             g.Name = name;
@@ -164,7 +165,7 @@ namespace GameServer
             _Guilds[g.BHID] = g;
             SetGuild(role, g, 1);
             conn.SendFields(296, 0, g.BHID, g.Name);
-            SendMoney(role);
+            SendGold(role);
         }
 
         /// <summary>
@@ -315,6 +316,7 @@ namespace GameServer
             else
             {
                 ret.RetCode = 0;
+                ret.AppliedBHList = new List<int>() { g.BHID };
             }
             conn.SendProto(302, ret);
             if (ret.RetCode == 0)

@@ -1,8 +1,9 @@
 // 游戏服务器的替身(stand-in for the game's servers): 队伍.
 // TEAM(179): "RoleID:TeamCmd:OtherRoleID:TeamID:Param", COPYTEAM(623): "RoleID:TeamCmd:Ext1:Ext2:Ext3:Ext4"
-// (Ext1为对方角色ID或队伍ID), TeamCmd见TeamCmds. 队伍变化后给每个队员发CopyTeamData(623, 不在队伍时
-// LeaderRoleID为-1), 并给同地图的人发TEAMID(179) "RoleID:TeamID:LeaderRoleID".
-// 邀请: 对方收到提示(195), 由对方AcceptInvite/RefuseInvite; 申请入队直接加入(队伍不满5人时).
+// (Ext1为队伍ID/目标, 踢人和移交队长时Ext2为对方角色ID), TeamCmd见TeamCmds. 队伍变化后给每个队员发新组队的
+// 队伍数据(1570 CopyTeamData, 不在队伍时LeaderRoleID为-1), 并给同地图的人发TEAMID(179) "RoleID:TeamID:LeaderRoleID".
+// 邀请: 对方收到组队邀请(1304) "队长ID:队长名:职业:队伍ID", 由对方申请入队(Apply 队伍ID)或AcceptInvite/RefuseInvite;
+// 申请入队直接加入(队伍不满5人时).
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
@@ -30,6 +31,35 @@ namespace GameServer
             On(623, CopyTeamCommand);
             // LISTCOPYTEAMS: "RoleID:场景:是否登记", 回复CopySearchTeamData(自己的队伍和所有没满的队伍)
             On(621, ListTeams);
+            // LISTROLES: "RoleID:SerchType", 回复ListRolesData(同地图不在队伍中的在线角色, 邀请组队用)
+            On(234, ListNearRoles);
+        }
+
+        private void ListNearRoles(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            ListRolesData data = new ListRolesData();
+            data.SearchRoleDataList = new List<SearchRoleData>();
+            foreach (RoleState r in RolesInMap(role.Data.MapCode, role))
+            {
+                if (null == TeamOf(r))
+                {
+                    SearchRoleData d = new SearchRoleData();
+                    d.RoleID = r.RoleID;
+                    d.RoleName = r.Data.RoleName;
+                    d.Level = r.Data.Level;
+                    d.Occupation = r.Data.Occupation;
+                    d.VipLv = r.Data.VIPLevel;
+                    d.CombatForce = r.Data.CombatForce;
+                    d.ZhuanZhiLv = r.Data.ZhuanZhiLv;
+                    data.SearchRoleDataList.Add(d);
+                }
+            }
+            conn.SendProto(234, data);
         }
 
         private void ListTeams(ClientConnection conn, Request req)
@@ -101,7 +131,8 @@ namespace GameServer
             if (null != role)
             {
                 long ext = req.Long(2);
-                DoTeamCommand(role, (TeamCmds)req.Int(1), (int)ext, ext);
+                int other = req.Int(3);
+                DoTeamCommand(role, (TeamCmds)req.Int(1), other > 0 ? other : (int)ext, ext);
             }
         }
 
@@ -143,7 +174,7 @@ namespace GameServer
                         team = TeamOf(role);
                     }
                     team.Invited.Add(other.RoleID);
-                    SendHint(other, string.Format("{0} 邀请你加入队伍", role.Data.RoleName));
+                    other.Conn.SendFields(1304, role.RoleID, role.Data.RoleName, role.Data.Occupation, team.TeamID);
                     break;
                 case TeamCmds.AcceptInvite:
                     {
@@ -263,7 +294,7 @@ namespace GameServer
             {
                 CopyTeamData none = new CopyTeamData();
                 none.LeaderRoleID = -1;
-                role.Conn.SendProto(623, none);
+                role.Conn.SendProto(1570, none);
                 SendTeamID(role);
             }
             if (team.Members.Count == 0)
@@ -297,7 +328,7 @@ namespace GameServer
                 RoleState r = GetRole(id);
                 if (null != r && r.Online)
                 {
-                    r.Conn.SendProto(623, data);
+                    r.Conn.SendProto(1570, data);
                     SendTeamID(r);
                 }
             }

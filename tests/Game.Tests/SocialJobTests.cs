@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
+using System.Reflection;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
@@ -132,6 +133,56 @@ namespace Game.Tests
             return rows;
         }
 
+        /// <summary>
+        /// The part of a screen's layout that its code takes ready-made (no layouts exist here): the item
+        /// script on the object at path in the layout, each of its own control fields an object named after it.
+        /// </summary>
+        private static void LayoutItem(string layoutPath, string path, Type itemType)
+        {
+            Transform t = Layout(layoutPath, path);
+            Component item = t.gameObject.GetComponent(itemType);
+            foreach (FieldInfo f in itemType.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+            {
+                if (f.FieldType == typeof(GameObject))
+                {
+                    f.SetValue(item, t.Find(f.Name).gameObject);
+                }
+                else if (typeof(Component).IsAssignableFrom(f.FieldType))
+                {
+                    f.SetValue(item, t.Find(f.Name).GetComponent(f.FieldType));
+                }
+            }
+        }
+
+        /// <summary>The object at path in a screen's layout (made where it is not there yet).</summary>
+        private static Transform Layout(string layoutPath, string path)
+        {
+            return (Resources.Load(layoutPath) as GameObject).transform.Find(path);
+        }
+
+        /// <summary>The path of the first object named name under the object at path.</summary>
+        private static string PathTo(GameSession s, string path, string name)
+        {
+            foreach (Transform t in Child(s, path).GetComponentsInChildren<Transform>(true))
+            {
+                if (t.name == name)
+                {
+                    string p = t.name;
+                    for (Transform up = t.parent; null != up; up = up.parent)
+                    {
+                        p = up.name + "/" + p;
+                    }
+                    return p;
+                }
+            }
+            return null;
+        }
+
+        private static string Text(GameSession s, string path)
+        {
+            return s.Find(path).GetComponent<UILabel>().text;
+        }
+
         private const string FriendsUI = "UI Root/GUI_FRIENDSUI_FRIENDS";
         private const string SearchUI = "UI Root/GUI_FriendsSearch";
         private const string SearchResultUI = "UI Root/GUI_FriendsSearchResult";
@@ -186,6 +237,179 @@ namespace Game.Tests
                     Assert.False(FriendsManager.isFriend(bob.RoleID));
                     Assert.Empty(s.Servers.World.GetRole(aliceID).Friends);
                 }
+            }
+        }
+
+        private const string TeamShowUI = "UI Root/GUI_TEAMSHOW/GridObj/Member";
+
+        [Fact]
+        public void TeamCreatedOnTheTeamScreenTakesTheInvitedPlayerLosesHimWhenKickedAndEndsWhenTheLeaderLeaves()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("t1"));
+                Assert.True(s.CreateRole("Alice", 0));
+                int aliceID = Global.Data.roleData.RoleID;
+                using (Peer bob = Peer.Enter(s, "t2", "Bobo"))
+                {
+                    // the finder's target table sits in a scroll view inside its left part
+                    Layout(UIConst.UI_TEAM_CREATE_PATH, "TargetPart/ScrollView/TargetTable");
+                    LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "TeamItem", typeof(TeamTargetTeamItem));
+                    LayoutItem(UIConst.UI_TEAM_INVITE_PATH, "RoleItem", typeof(TeamInviteRoleItem));
+                    for (int i = 0; i < TeamUIManager.TEAM_MAX_PLAYER; i++)
+                    {
+                        LayoutItem(UIConst.UI_TEAM_SHOW_PATH, "GridObj/Member" + i, typeof(TeamShowMemberItem));
+                    }
+
+                    // as the main screen's team tab opens it without a team
+                    DalbeNo.UI(E_UIWindows_Type.E_UIWindows_TeamNewTargetList);
+                    s.Click("UI Root/GUI_TEAMCREATE/BtnCreate");
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewShow)));
+                    Assert.Equal("Alice", Text(s, TeamShowUI + "0/nameLb"));
+                    Assert.True(s.Find(TeamShowUI + "0/leaderFlag").activeSelf);
+
+                    // an empty place's invite button: the players nearby
+                    s.Click(TeamShowUI + "1/inviteBtn");
+                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewInvite));
+                    s.Click("UI Root/GUI_TEAMINVITE/btnNear");
+                    string list = "UI Root/GUI_TEAMINVITE/listBox";
+                    Assert.True(s.RunUntil(() => Rows(s, list).Count == 1));
+                    Assert.Equal("Bobo", Rows(s, list)[0].Find("nameLb").GetComponent<UILabel>().text);
+                    s.Click(list + "/" + Rows(s, list)[0].name + "/inviteBtn");
+
+                    // the other side gets the invite and takes it as the invite's tip does
+                    string[] invite = bob.WaitFor(s, 1304).fields;
+                    Assert.Equal(aliceID.ToString(), invite[0]);
+                    Assert.Equal("Alice", invite[1]);
+                    bob.Game.SpriteCopyTeam(TeamCmds.Apply, long.Parse(invite[3]));
+
+                    Assert.True(s.RunUntil(() => Text(s, TeamShowUI + "1/nameLb") == "Bobo"));
+                    Assert.True(TeamManager.IsInTeam(bob.RoleID));
+                    CopyTeamData bobsTeam = Peer.Proto<CopyTeamData>(bob.WaitFor(s, 1570, e => Peer.Proto<CopyTeamData>(e).TeamRoles.Count == 2));
+                    Assert.Equal(aliceID, bobsTeam.LeaderRoleID);
+                    Assert.Equal("Alice", bobsTeam.TeamRoles[0].RoleName);
+                    Assert.Equal("Bobo", bobsTeam.TeamRoles[1].RoleName);
+
+                    // the leader's menu on the member: kick him out
+                    s.Click(TeamShowUI + "1/iconImg");
+                    s.Click(PathTo(s, TeamShowUI + "1/iconImg", "Item_4"));
+                    Assert.True(s.RunUntil(() => null != GameObject.Find(TeamShowUI + "1/NullObj")));
+                    Assert.False(TeamManager.IsInTeam(bob.RoleID));
+                    bob.WaitFor(s, 1570, e => Peer.Proto<CopyTeamData>(e).LeaderRoleID < 0);
+                    Assert.Equal(0, s.Servers.World.GetRole(bob.RoleID).Data.TeamID);
+                    Assert.True(s.Servers.World.GetRole(aliceID).Data.TeamID > 0);
+
+                    // the leader leaves too: the team is gone
+                    s.Click("UI Root/GUI_TEAMSHOW/LeaveTeamBtn");
+                    s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                    Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewShow)));
+                    Assert.False(TeamUIManager.HasTeam);
+                    Assert.Equal(0, s.Servers.World.GetRole(aliceID).Data.TeamID);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Quits the client and enters the game again with the account's first role (what the server changed
+        /// meanwhile comes with it).
+        /// </summary>
+        private static void Reenter(GameSession s, string openId, int roleID)
+        {
+            s.StopClient();
+            s.StartClient();
+            Assert.True(s.Login(openId));
+            s.Click("UI Root/GUI_SELECTROLE/RoleGrid/RoleItem" + roleID);
+            s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+            Assert.True(s.RunUntil(() => Global.Data.PlayGame && null != GameUIFrameLogic.GetInstance().m_MainUILogic
+                && GameUIFrameLogic.GetInstance().m_MainUILogic.isOpen()));
+        }
+
+        private const string GuildCreateUI = "UI Root/GUI_FightTeamCreate";
+        private const string GuildRolesLayout = "MU2Prefabs/NewUI/NewFightTeam/FightTeamRolesUI";
+        private const string GuildRolesUI = "UI Root/FightTeamRolesUI/ScrollView/RolesGrid";
+
+        [Fact]
+        public void GuildCreatedForItsPriceListsTheMemberWhoJoinedUntilHeLeaves()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("g1"));
+                Assert.True(s.CreateRole("Alice", 0));
+                int aliceID = Global.Data.roleData.RoleID;
+                GameServer.RoleState alice = s.Servers.World.GetRole(aliceID);
+                int cost = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
+                alice.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
+                alice.Data.Gold = cost + 7;
+                Reenter(s, "g1", aliceID);
+                LayoutItem(UIConst.UI_FightTeamCreate_PATH, "Item", typeof(FightTeamCreateItem));
+                LayoutItem(GuildRolesLayout, "RoleItem", typeof(FightTeamManagerItem));
+                // the member list scrolls in the grid's parent
+                Layout(GuildRolesLayout, "ScrollView/RolesGrid").parent.GetComponent<UIScrollView>();
+                using (Peer bob = Peer.Enter(s, "g2", "Bobo"))
+                {
+                    // as the main screen's guild button opens it without a guild
+                    DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FightTeamCreate, true, true, true, true);
+                    s.Click(GuildCreateUI + "/Btn_OpenCreatePanel");
+                    s.Find(GuildCreateUI + "/Input").GetComponent<UIInput>().value = "Knights";
+                    s.Click(GuildCreateUI + "/Btn_Create");
+
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamManager) && Rows(s, GuildRolesUI).Count == 1));
+                    Assert.Equal("Alice", Rows(s, GuildRolesUI)[0].Find("Lbl_PlayerName").GetComponent<UILabel>().text);
+                    Assert.Equal("Knights", Global.Data.roleData.BHName);
+                    Assert.Equal(7, alice.Data.Gold);
+                    int bhid = Global.Data.roleData.Faction;
+
+                    // the other one applies and is in
+                    bob.Game.SpriteApplyToBHMember(bhid, "Knights");
+                    Assert.Equal(0, Peer.Proto<BangHuiApplyRet_2_client>(bob.WaitFor(s, 302)).RetCode);
+                    // the guild button again: the member list afresh
+                    PlayZone.GetInstance().ShowUI(ChuanQiUI.BangHui);
+                    Assert.True(s.RunUntil(() => Rows(s, GuildRolesUI).Count == 2));
+                    Assert.Equal("Bobo", Rows(s, GuildRolesUI)[1].Find("Lbl_PlayerName").GetComponent<UILabel>().text);
+
+                    // and leaves
+                    bob.Game.SpriteQuitFromBangHui(bhid);
+                    Assert.Equal("0", bob.WaitFor(s, 305).fields[0]);
+                    PlayZone.GetInstance().ShowUI(ChuanQiUI.BangHui);
+                    Assert.True(s.RunUntil(() => Rows(s, GuildRolesUI).Count == 1));
+                    Assert.Equal(0, s.Servers.World.GetRole(bob.RoleID).Data.Faction);
+                }
+            }
+        }
+
+        [Fact]
+        public void GuildIsNotCreatedBelowTheLevelNorWithoutTheBindDiamondsItCosts()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("g3"));
+                Assert.True(s.CreateRole("Carol", 0));
+                GameServer.RoleState carol = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
+                LayoutItem(UIConst.UI_FightTeamCreate_PATH, "Item", typeof(FightTeamCreateItem));
+                for (int round = 0; round < 2; round++)
+                {
+                    if (round == 1)
+                    {
+                        // the level comes, the diamonds stay short of the price
+                        carol.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
+                        carol.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0) - 1;
+                        Reenter(s, "g3", carol.RoleID);
+                    }
+                    DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FightTeamCreate, true, true, true, true);
+                    s.Click(GuildCreateUI + "/Btn_OpenCreatePanel");
+                    s.Find(GuildCreateUI + "/Input").GetComponent<UIInput>().value = "Knights";
+                    s.Click(GuildCreateUI + "/Btn_Create");
+                    if (round == 1)
+                    {
+                        // asked whether to pay the rest otherwise, the player goes on
+                        s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                    }
+                    s.RunUntil(() => false, 30);
+                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamCreate));
+                    Assert.Equal(0, Global.Data.roleData.Faction);
+                    Assert.Equal(0, carol.Data.Faction);
+                }
+                Assert.Equal(s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0) - 1, carol.Data.Gold);
             }
         }
     }

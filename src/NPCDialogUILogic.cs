@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
@@ -10,6 +11,7 @@ using UnityEngine;
 /// NPC对话：NPC 的名字和话，下面一列可选项。选中一项时报告给 DPSelectedItem：
 ///   IDType 0 = 正在做、在这个 NPC 交的任务(ID 为任务ID)
 ///   IDType 1 = 这个 NPC 给的、可以接的任务(ID 为任务ID)
+/// 只显示一个任务时(ShowTaskID，PlayZone.ShowNPCDoingTaskWindow)选中它就接(NEWTASK)或交(COMPTASK)这个任务。
 /// 预设：Name_Lbl、Talk_Lbl、Grid(列表)、Item(列表项模板，子节点 Title_Lbl)、CloseBtn。
 /// </summary>
 public class NPCDialogUILogic : TMUIBase
@@ -257,6 +259,23 @@ public class NPCDialogUILogic : TMUIBase
 
     private void OnOptionClick(DialogOption option)
     {
+        if (ShowTaskID > 0 && option.ID == ShowTaskID)
+        {
+            if (ShowNewTask)
+            {
+                GameInstance.Game.SpriteNewTask(NpcID, option.ID);
+            }
+            else
+            {
+                TaskData taskData = Super.GetTaskDataByTaskID(option.ID);
+                if (taskData != null)
+                {
+                    GameInstance.Game.SpriteCompleteTask(NpcID, option.ID, taskData.DbID);
+                }
+            }
+            OnCloseBtnClick(null);
+            return;
+        }
         if (DPSelectedItem != null)
         {
             DPSelectedItemEventArgs e = new DPSelectedItemEventArgs();

@@ -35,7 +35,8 @@ public class TMUIModulePanel : MonoBehaviour
     public UIProgressBar[] m_allUIProgressBar;
     public TMButton[] m_allTMButton;
     public UISprite[] m_allUISprite;
-    public GameObject[] m_allGameObject;
+    // 引擎给新加的组件的序列化数组是空数组(不是null): 没有列出控件的条目模板没有子控件
+    public GameObject[] m_allGameObject = new GameObject[0];
     public UIPanelaItem[] m_allChildUIPanel;
 
     public TabButton[] tabs;

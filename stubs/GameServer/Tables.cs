@@ -30,6 +30,7 @@ namespace GameServer
         public int NextTask;
         public int TargetType;
         public int TargetNPC;
+        public int TargetNum;
         public int TargetMapCode;
     }
 
@@ -94,6 +95,7 @@ namespace GameServer
                 t.NextTask = Int(x, "NextTask", -1);
                 t.TargetType = Int(x, "TargetType1");
                 t.TargetNPC = Int(x, "TargetNPC1");
+                t.TargetNum = Int(x, "TargetNum1");
                 t.TargetMapCode = Int(x, "TargetMapCode1");
                 Tasks[t.ID] = t;
             }

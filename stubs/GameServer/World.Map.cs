@@ -1,5 +1,5 @@
 // 游戏服务器的替身(stand-in for the game's servers): 地图上的角色和怪物, 移动和换地图.
-// 进入地图时把同地图的其他角色(114 RoleDataMini)和怪物(107 MonsterData)发给自己, 把自己发给别人;
+// 进入地图时把同地图的其他角色(114 RoleDataMini), NPC(407 NPCRole)和怪物(107 MonsterData)发给自己, 把自己发给别人;
 // 离开时通知同地图的人(112 "RoleID:MapCode").
 using System;
 using System.Collections.Generic;
@@ -92,6 +92,7 @@ namespace GameServer
             MapInfo map;
             if (Tables.Maps.TryGetValue(role.Data.MapCode, out map))
             {
+                SendMapNpcs(conn, map);
                 for (int i = 0; i < map.Monsters.Count; i++)
                 {
                     int[] m = map.Monsters[i];

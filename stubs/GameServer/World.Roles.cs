@@ -238,6 +238,8 @@ namespace GameServer
                 }
             }
 
+            NewSkillScheme(d);
+
             // 第一个主线任务
             int firstTask = Tables.GetParamInt("FirstMainTaskID", 1000);
             if (null != Tables.GetTask(firstTask))

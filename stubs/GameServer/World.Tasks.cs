@@ -1,9 +1,12 @@
-// 游戏服务器的替身(stand-in for the game's servers): 任务. 任务表(Task.xml)给出任务链(NextTask)和目标.
-// NEWTASK(110): "RoleID:NpcID:TaskID", 回复TaskData(DbID小于0为拒绝).
-// CLICKON(106): "RoleID:MapCode:NpcID:ExtensionID", 回复NPCData; 对话类任务(TargetType 4)的目标NPC
-//     被点到时任务完成一步, 发MODTASK(139) "1:TaskID:Val1:Val2:Focus:Quality".
-// COMPTASK(140): "RoleID:NpcID:TaskID:DbID", 回复SCCompTask(state小于0为失败), 奖励经验(141)和金币(138),
-//     有下一个任务时接着发NEWTASK(110).
+// 游戏服务器的替身(stand-in for the game's servers): 任务. 任务表(Task.xml)给出任务链(NextTask)和目标
+// (TargetType1: 0 与NPC对话, 其他为计数目标, 要 TargetNum1 次). 新角色有第一个主线任务; 地图上的NPC
+// 在进入地图时发给自己(NEWNPC 407 NPCRole). 客户端的NPC编号是 0x7F000000 + NPC配置ID.
+// NEWTASK(110): "RoleID:NpcID:TaskID", 回复TaskData(DbID小于0为拒绝: -1 没有这个任务, -2 已接或已做过,
+//     -3 等级不够; -1000 在客户端是背包满).
+// CLICKON(106): "RoleID:MapCode:NpcID:ExtensionID", 回复NPCData; 对话类任务的目标NPC被点到时
+//     任务完成一步, 发MODTASK(139) "1:TaskID:Val1:Val2:Focus:Quality".
+// COMPTASK(140): "RoleID:NpcID:TaskID:DbID", 回复SCCompTask(state小于0为失败: -1 没有这个任务, -3 目标未完成);
+//     成功时先发MODTASK "-1:TaskID:..."(从任务列表去掉), 再奖励经验(141)和金币(138), 有下一个任务时接着发NEWTASK(110).
 using System;
 using System.Collections.Generic;
 using Server.Data;
@@ -12,6 +15,16 @@ namespace GameServer
 {
     public partial class World
     {
+        /// <summary>
+        /// 客户端里NPC的编号(精灵ID) = NPCRoleIDBase + NPC配置ID
+        /// </summary>
+        public const int NPCRoleIDBase = 0x7F000000;
+
+        /// <summary>
+        /// 交一个任务的金币
+        /// </summary>
+        public const int TaskMoneyAward = 500;
+
         private int _NextTaskDbID = 1;
 
         private void RegisterTasks()
@@ -21,12 +34,45 @@ namespace GameServer
             On(140, CompleteTask);
         }
 
+        private static int NpcConfigID(int npcID)
+        {
+            return npcID >= NPCRoleIDBase ? npcID - NPCRoleIDBase : npcID;
+        }
+
+        /// <summary>
+        /// 交任务得的经验: 200 * 任务等级
+        /// </summary>
+        private static long TaskExperience(TaskInfo info)
+        {
+            return 200L * Math.Max(1, info.LimitLevel);
+        }
+
+        private void SendMapNpcs(ClientConnection conn, MapInfo map)
+        {
+            foreach (int[] npc in map.Npcs)
+            {
+                NPCRole r = new NPCRole();
+                r.MapCode = map.ID;
+                r.NpcID = npc[0];
+                r.PosX = npc[1];
+                r.PosY = npc[2];
+                r.Dir = 4;
+                conn.SendProto(407, r);
+            }
+        }
+
         private TaskData AddTask(RoleState role, int taskID)
         {
             TaskData t = new TaskData();
             t.DbID = _NextTaskDbID++;
             t.DoingTaskID = taskID;
             t.AddDateTime = DateTime.Now.Ticks;
+            TaskInfo info = Tables.GetTask(taskID);
+            if (null != info)
+            {
+                t.TaskAwards = new TaskAwardsData();
+                t.TaskAwards.Experienceaward = TaskExperience(info);
+            }
             role.Data.TaskDataList.Add(t);
             return t;
         }
@@ -60,15 +106,15 @@ namespace GameServer
                 conn.SendProto(110, refused);
                 return;
             }
-            if (role.Data.Level < info.LimitLevel)
-            {
-                refused.DbID = -1000;
-                conn.SendProto(110, refused);
-                return;
-            }
             if (null != FindTask(role, taskID) || (info.TaskClass == 0 && taskID <= role.Data.CompletedMainTaskID))
             {
                 refused.DbID = -2;
+                conn.SendProto(110, refused);
+                return;
+            }
+            if (role.Data.Level < info.LimitLevel)
+            {
+                refused.DbID = -3;
                 conn.SendProto(110, refused);
                 return;
             }
@@ -86,7 +132,7 @@ namespace GameServer
             foreach (TaskData t in role.Data.TaskDataList)
             {
                 TaskInfo info = Tables.GetTask(t.DoingTaskID);
-                if (null != info && info.TargetType == 4 && info.TargetNPC == npcID && t.DoingTaskVal1 < 1)
+                if (null != info && info.TargetType == 0 && info.TargetNPC == NpcConfigID(npcID) && t.DoingTaskVal1 < 1)
                 {
                     t.DoingTaskVal1 = 1;
                     conn.SendFields(139, 1, t.DoingTaskID, t.DoingTaskVal1, t.DoingTaskVal2, t.DoingTaskFocus, t.Quality);
@@ -101,12 +147,12 @@ namespace GameServer
 
         private bool TaskDone(TaskData t, TaskInfo info, int npcID)
         {
-            if (info.TargetType == 4)
+            if (info.TargetType == 0)
             {
                 // 对话任务: 点过目标NPC, 或者就在目标NPC处交
-                return t.DoingTaskVal1 >= 1 || info.TargetNPC == npcID;
+                return t.DoingTaskVal1 >= 1 || info.TargetNPC == NpcConfigID(npcID);
             }
-            return t.DoingTaskVal1 >= 1;
+            return t.DoingTaskVal1 >= Math.Max(1, info.TargetNum);
         }
 
         private void CompleteTask(ClientConnection conn, Request req)
@@ -137,17 +183,18 @@ namespace GameServer
                 return;
             }
             role.Data.TaskDataList.Remove(t);
+            conn.SendFields(139, -1, t.DoingTaskID, t.DoingTaskVal1, t.DoingTaskVal2, t.DoingTaskFocus, t.Quality);
             if (info.TaskClass == 0)
             {
                 role.Data.CompletedMainTaskID = Math.Max(role.Data.CompletedMainTaskID, taskID);
                 role.Data.MainTaskNum++;
             }
+
+            AddExperience(role, TaskExperience(info));
+            role.Data.Money1 += TaskMoneyAward;
+            SendMoney(role);
             ret.state = 0;
             conn.SendProto(140, ret);
-
-            AddExperience(role, 200L * Math.Max(1, info.LimitLevel));
-            role.Data.Money1 += 500;
-            SendMoney(role);
 
             if (info.NextTask > 0 && null != Tables.GetTask(info.NextTask) && null == FindTask(role, info.NextTask))
             {

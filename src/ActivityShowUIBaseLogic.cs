@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
@@ -92,6 +93,57 @@ public class ActivityShowUIBaseLogic : TMUIBase
             }
         }
         return list;
+    }
+
+    /// <summary>
+    /// 取角色等级所在的配置行 (the first whose level range holds it, else the first) 并显示等级/时间/人数
+    /// </summary>
+    protected ActivityAllVO ShowLevelRangeVO(ActivityTeamType teamType)
+    {
+        ActivityAllVO curVO = null;
+        ListView<ActivityAllVO> vos = GetVoData(teamType);
+        int level = Global.Data.roleData.Level;
+        for (int i = 0; i < vos.Count; i++)
+        {
+            if (level >= vos[i].MinLevel && (vos[i].MaxLevel <= 0 || level <= vos[i].MaxLevel))
+            {
+                curVO = vos[i];
+                break;
+            }
+        }
+        if (curVO == null && vos.Count > 0)
+        {
+            curVO = vos[0];
+        }
+        if (curVO == null)
+        {
+            return null;
+        }
+        Dictionary<int, string> infos = new Dictionary<int, string>();
+        infos.Add(0, string.Format(TMLocalization.Get("STR_JINRUDENGJI288"), Global.SetLevel(curVO.MinLevel), Global.SetLevel(curVO.MaxLevel)));
+        infos.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), curVO.HuoDongTime));
+        infos.Add(2, string.Format(TMLocalization.Get("STR_HUODONGRENSHU5211"), curVO.HuoDongNum));
+        SetInfoData(infos);
+        SetBaseInfo(curVO, true);
+        return curVO;
+    }
+
+    /// <summary>
+    /// 进入活动地图 (等级不足时提示)
+    /// </summary>
+    protected void EnterActivityMap(ActivityAllVO curVO)
+    {
+        if (curVO == null)
+        {
+            return;
+        }
+        if (Global.Data.roleData.Level < curVO.MinLevel)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_DENGJIBUZU5278"), 0, MainHintLogic.HintIconType.Goods);
+            return;
+        }
+        GameInstance.Game.SpriteEnterFuBen(curVO.HuoDongMap);
+        Close();
     }
 
     public override void Open()

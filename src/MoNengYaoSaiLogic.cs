@@ -44,36 +44,9 @@ public class MoNengYaoSaiLogic : ActivityShowUIBaseLogic
         InitData();
     }
 
-    /// <summary>
-    /// 取角色等级所在的配置行 (the first whose level range holds it)
-    /// </summary>
     private void InitData()
     {
-        m_CurVO = null;
-        ListView<ActivityAllVO> vos = GetVoData(ActivityTeamType.AngelPalace);
-        int level = Global.Data.roleData.Level;
-        for (int i = 0; i < vos.Count; i++)
-        {
-            if (level >= vos[i].MinLevel && (vos[i].MaxLevel <= 0 || level <= vos[i].MaxLevel))
-            {
-                m_CurVO = vos[i];
-                break;
-            }
-        }
-        if (m_CurVO == null && vos.Count > 0)
-        {
-            m_CurVO = vos[0];
-        }
-        if (m_CurVO == null)
-        {
-            return;
-        }
-        Dictionary<int, string> infos = new Dictionary<int, string>();
-        infos.Add(0, string.Format(TMLocalization.Get("STR_JINRUDENGJI288"), Global.SetLevel(m_CurVO.MinLevel), Global.SetLevel(m_CurVO.MaxLevel)));
-        infos.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO.HuoDongTime));
-        infos.Add(2, string.Format(TMLocalization.Get("STR_HUODONGRENSHU5211"), m_CurVO.HuoDongNum));
-        SetInfoData(infos);
-        SetBaseInfo(m_CurVO, true);
+        m_CurVO = ShowLevelRangeVO(ActivityTeamType.AngelPalace);
     }
 
     protected override void OnBtnCloseClick(GameObject go)
@@ -87,17 +60,7 @@ public class MoNengYaoSaiLogic : ActivityShowUIBaseLogic
     /// </summary>
     protected override void OnBtnEnterClick(GameObject go)
     {
-        if (m_CurVO == null)
-        {
-            return;
-        }
-        if (Global.Data.roleData.Level < m_CurVO.MinLevel)
-        {
-            Super.HintMainText(TMLocalization.Get("STR_DENGJIBUZU5278"), 0, MainHintLogic.HintIconType.Goods);
-            return;
-        }
-        GameInstance.Game.SpriteEnterFuBen(m_CurVO.HuoDongMap);
-        Close();
+        EnterActivityMap(m_CurVO);
     }
 
     /// <summary>

@@ -146,7 +146,8 @@ public class BeiBaoLogic : TMUIBase
             case BaoGuoMode.ZhongShenCangKu:
                 return Global.Data.ZhongShenGoodsDataList;
             case BaoGuoMode.CangKu:
-                return Global.Data.NewCangKuGoodsDataList;
+                // 页签0是普通仓库(GETGOODSLISTBYSITE -1000 的物品)
+                return CurIndex == 0 ? Global.Data.PortableGoodsDataList : Global.Data.NewCangKuGoodsDataList;
             default:
                 return Global.Data.roleData.GoodsDataList;
         }
@@ -185,7 +186,8 @@ public class BeiBaoLogic : TMUIBase
         icon.SetPartent(m_GoodsGrid.transform);
         icon.OnMouseButtonUp = (GameObject s) =>
         {
-            TMTools.ShowTip(icon, TipTypes.GoodsText, GoodsOwnerTypes.SelfBag, icon.goodsData, true);
+            // 仓库里的物品: 提示上可以取回
+            TMTools.ShowTip(icon, TipTypes.GoodsText, BaoMode == BaoGuoMode.CangKu ? GoodsOwnerTypes.Exchange : GoodsOwnerTypes.SelfBag, icon.goodsData, true);
         };
         m_GoodsIcons[gd.Id] = icon;
     }

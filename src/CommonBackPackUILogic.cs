@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
@@ -74,6 +75,8 @@ public class CommonBackPackUILogic : TMUIBase
         }
         base.Open();
         s_Instance = this;
+        // 物品离开背包(出售, 移走)时去掉它的图标
+        GoodsManager.OnGoodsRemove += RemoveBackpackGoods;
         LoadUIByPath(UIConst.UI_COMMONBACKPACK_PATH);
         if (aTmUIPanel != null && m_ParentPanel != null)
         {
@@ -185,9 +188,44 @@ public class CommonBackPackUILogic : TMUIBase
         icon.SetPartent(m_GoodsGrid.transform);
         icon.OnMouseButtonUp = (GameObject s) =>
         {
-            TMTools.ShowTip(icon, TipTypes.GoodsText, GoodsOwnerTypes.SelfBag, icon.goodsData, true);
+            // 仓库开着时提示上可以放入仓库
+            TMTools.ShowTip(icon, TipTypes.GoodsText, GoodsOwnerTypes.SelfBag, icon.goodsData, true, null, null == BeiBaoLogic.Instance);
+        };
+        icon.DPSelectedItem = (object sender, DPSelectedItemEventArgs e) =>
+        {
+            OnGoodsTipsOperation(icon.goodsData, (TipsOperationTypes)e.IDType);
         };
         m_Icons[gd.Id] = icon;
+    }
+
+    /// <summary>
+    /// 物品提示上点的按钮: 使用, 出售, 放入仓库
+    /// </summary>
+    private void OnGoodsTipsOperation(GoodsData gd, TipsOperationTypes type)
+    {
+        if (gd == null)
+        {
+            return;
+        }
+        switch (type)
+        {
+            case TipsOperationTypes.Peidai:
+                GoodsManager.ToUseGoods(gd);
+                break;
+            case TipsOperationTypes.Chushou:
+                GameInstance.Game.SpriteSaleGoods(gd.Id, 0, 0, 0, 0, gd.GCount);
+                break;
+            case TipsOperationTypes.Fangru:
+                if (BeiBaoLogic.CurIndex == 0)
+                {
+                    Global.MoveGoodsToParcel(gd, -1000);
+                }
+                else
+                {
+                    BeiBaoLogic.MoveGoodsToNewCangKu(gd, -1000, BeiBaoLogic.CurIndex);
+                }
+                break;
+        }
     }
 
     public void AddBackpackGoods(GoodsData gd)
@@ -277,6 +315,7 @@ public class CommonBackPackUILogic : TMUIBase
         {
             s_Instance = null;
         }
+        GoodsManager.OnGoodsRemove -= RemoveBackpackGoods;
         m_Icons.Clear();
         base.Close();
     }

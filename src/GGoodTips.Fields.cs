@@ -140,6 +140,140 @@ public partial class GGoodTips : MonoBehaviour
 
     #endregion
 
+    #region 初始化
+
+    /// <summary>
+    /// 预设上的控件 (按字段名的子物体, 按钮在Menus下) 接到字段上, 已经接好的不动; 按钮点击交给TipsCallBack
+    /// </summary>
+    void Awake()
+    {
+        Bak = Child(Bak, "Bak");
+        newBak = Child(newBak, "newBak");
+        OnClickClose = ChildObject(OnClickClose, "OnClickClose");
+        SprTitleBak = Child(SprTitleBak, "SprTitleBak");
+        IconSprite = Child(IconSprite, "IconSprite");
+        gIcon = Child(gIcon, "gIcon");
+        newGoodIcon = Child(newGoodIcon, "newGoodIcon");
+        txtTitle = Child(txtTitle, "txtTitle");
+        txtLevel = Child(txtLevel, "txtLevel");
+        txtOcc = Child(txtOcc, "txtOcc");
+        txtType = Child(txtType, "txtType");
+        txtInfo = Child(txtInfo, "Body/Info/txtInfo");
+        txtInfoFashion1 = Child(txtInfoFashion1, "txtInfoFashion1");
+        txtInfoFashion2 = Child(txtInfoFashion2, "txtInfoFashion2");
+        FootIntroTxtNum = Child(FootIntroTxtNum, "FootIntroTxtNum");
+        if (ConstTexts == null || ConstTexts.Length == 0)
+        {
+            ConstTexts = new TextBlock[] { Child<TextBlock>(null, "ConstText0"), Child<TextBlock>(null, "ConstText1") };
+        }
+        txtNum_1 = Child(txtNum_1, "txtNum_1");
+        txtNum_Bak = Child(txtNum_Bak, "txtNum_Bak");
+        txtSalePrice_1 = Child(txtSalePrice_1, "txtSalePrice_1");
+        txtSalePrice = Child(txtSalePrice, "txtSalePrice");
+        priceAll = Child(priceAll, "priceAll");
+        FootBuyTxtNum = Child(FootBuyTxtNum, "FootBuyTxtNum");
+        BangDing = Child(BangDing, "BangDing");
+        m_CannotSell = Child(m_CannotSell, "m_CannotSell");
+        m_AwareLab = Child(m_AwareLab, "m_AwareLab");
+        lableFulingProper = Child(lableFulingProper, "lableFulingProper");
+        lableNoFuLingTitle = Child(lableNoFuLingTitle, "lableNoFuLingTitle");
+        DaoJiShiLimitedTimeLabel = Child(DaoJiShiLimitedTimeLabel, "DaoJiShiLimitedTimeLabel");
+        FootBuyNumber = Child(FootBuyNumber, "FootBuyNumber");
+        JiaoYiNumber = Child(JiaoYiNumber, "JiaoYiNumber");
+        m_shenGeJueXingItemCanResetNum = Child(m_shenGeJueXingItemCanResetNum, "m_shenGeJueXingItemCanResetNum");
+        Body = Child(Body, "Body");
+        Foot = Child(Foot, "Foot");
+        BottomTrans = Child(BottomTrans, "BottomTrans");
+        FootBuy = ChildObject(FootBuy, "FootBuy");
+        GoodsProperty = Child(GoodsProperty, "GoodsProperty");
+        BaoShiPoint = Child(BaoShiPoint, "BaoShiPoint");
+        XiangQianXuQiu = Child(XiangQianXuQiu, "XiangQianXuQiu");
+        fashionFuLingRoot = ChildObject(fashionFuLingRoot, "fashionFuLingRoot");
+        FashionSliderStar = Child(FashionSliderStar, "FashionSliderStar");
+        m_AwardGrid = Child(m_AwardGrid, "Award/m_AwardGrid");
+        ScrollPanel = Child(ScrollPanel, "ScrollPanel");
+        DragColider = Child(DragColider, "DragColider");
+        // 倒计时: 第0个子物体是标题, 第1个是数值(按这个顺序先找到)
+        DaoJiShi = ChildObject(DaoJiShi, "DaoJiShi");
+        ChildObject(null, "DaoJiShi/DaoJiShiTxt");
+        ChildObject(null, "DaoJiShi/DaoJiShiValue");
+        _MoneyType = ChildObject(_MoneyType, "_MoneyType");
+        _MoneyBak = Child(_MoneyBak, "_MoneyBak");
+        money1 = Child(money1, "_MoneyType/money1");
+        money2 = Child(money2, "_MoneyType/money2");
+        EmptyBtn = ChildObject(EmptyBtn, "EmptyBtn");
+
+        // 按钮都在Menus下(SetMenus先全部隐藏再按物品打开)
+        Menus = ChildObject(Menus, "Menus");
+        MenusList = Child(MenusList, "Menus");
+        ShiyongIcon = Child(ShiyongIcon, "Menus/ShiyongIcon");
+        ChushouIcon = Child(ChushouIcon, "Menus/ChushouIcon");
+        FangruIcon = Child(FangruIcon, "Menus/FangruIcon");
+        QuhuiIcon = Child(QuhuiIcon, "Menus/QuhuiIcon");
+        BuyNumIcon = Child(BuyNumIcon, "Menus/BuyNumIcon");
+        AddIcon = Child(AddIcon, "Menus/BuyNumIcon/AddIcon");
+        SubIcon = Child(SubIcon, "Menus/BuyNumIcon/SubIcon");
+        m_BtnMaxNum = Child(m_BtnMaxNum, "Menus/m_BtnMaxNum");
+        m_BtnShangJia = Child(m_BtnShangJia, "Menus/m_BtnShangJia");
+        m_BtnCuiHui = Child(m_BtnCuiHui, "Menus/m_BtnCuiHui");
+        m_ShowBtn = Child(m_ShowBtn, "Menus/m_ShowBtn");
+        btnXiaJia = Child(btnXiaJia, "Menus/btnXiaJia");
+        btnXiangQian = Child(btnXiangQian, "Menus/btnXiangQian");
+        btnHeCheng = Child(btnHeCheng, "Menus/btnHeCheng");
+        m_ChaiFen = Child(m_ChaiFen, "Menus/m_ChaiFen");
+        m_QiangHua = Child(m_QiangHua, "Menus/m_QiangHua");
+        m_LianLing = Child(m_LianLing, "Menus/m_LianLing");
+        m_HuiShou = Child(m_HuiShou, "Menus/m_HuiShou");
+        m_FuLing = Child(m_FuLing, "Menus/m_FuLing");
+        BtnFaHongBao = Child(BtnFaHongBao, "Menus/BtnFaHongBao");
+
+        UIEventListener.Get(OnClickClose).onClick = delegate(GameObject go)
+        {
+            if (DPCloseTipsPart != null)
+            {
+                DPCloseTipsPart(this, new DPSelectedItemEventArgs());
+            }
+        };
+        ShiyongIcon.MouseLeftButtonUp = delegate(GameObject go)
+        {
+            TipsCallBack(TipsOperationTypes.Peidai);
+        };
+        ChushouIcon.MouseLeftButtonUp = delegate(GameObject go)
+        {
+            TipsCallBack(TipsOperationTypes.Chushou);
+        };
+        FangruIcon.MouseLeftButtonUp = delegate(GameObject go)
+        {
+            TipsCallBack(TipsOperationTypes.Fangru);
+        };
+        QuhuiIcon.MouseLeftButtonUp = delegate(GameObject go)
+        {
+            TipsCallBack(TipsOperationTypes.Quhui);
+        };
+    }
+
+    private T Child<T>(T current, string path) where T : Component
+    {
+        if (current != null)
+        {
+            return current;
+        }
+        Transform child = transform.FindChild(path);
+        return child != null ? child.gameObject.GetComponent<T>() : null;
+    }
+
+    private GameObject ChildObject(GameObject current, string path)
+    {
+        if (current != null)
+        {
+            return current;
+        }
+        Transform child = transform.FindChild(path);
+        return child != null ? child.gameObject : null;
+    }
+
+    #endregion
+
     #region 背景
 
     /// <summary>

@@ -55,6 +55,17 @@ public class NewBackpackUILogic : TMUIBase
         }
     }
 
+    /// <summary>
+    /// 背包的物品格子: 通用背包放在本界面里
+    /// </summary>
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        if (CommonBackPackUILogic.CommonBackInstance == null || !CommonBackPackUILogic.CommonBackInstance.isOpen())
+        {
+            DalbeNo.AddCommonBackPack(m_aTMPanel.GetComponent<UIPanel>(), Vector3.zero, BaoGuoMode.BackPack);
+        }
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
@@ -63,6 +74,10 @@ public class NewBackpackUILogic : TMUIBase
     public override void Close()
     {
         Instance = null;
+        if (CommonBackPackUILogic.CommonBackInstance != null)
+        {
+            CommonBackPackUILogic.CommonBackInstance.Close();
+        }
         base.Close();
     }
 

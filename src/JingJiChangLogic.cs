@@ -47,6 +47,7 @@ public class JingJiChangLogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        PlayZone.GetInstance().ShowArenaWindow();
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -65,9 +66,13 @@ public class JingJiChangLogic : TMUIBase
     public List<JingJiChallengeInfoData> m_ChallengeList = new List<JingJiChallengeInfoData>();
     public RoleData4Selector m_ShowRole;
 
+    /// <summary>
+    /// 竞技场详情: 自己的名次 (1000名以后不显示名次)
+    /// </summary>
     public void ReceiveJingJiDetailData(JingJiDetailData data)
     {
         m_DetailData = data;
+        GetLabel("MyRank").text = data.AwardRank > 1000 ? TMLocalization.Get("STR_MINGYIHOU6149") : data.AwardRank.ToString();
     }
 
     public void RefreshData(JingJiTimesData data)

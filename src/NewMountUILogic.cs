@@ -49,6 +49,7 @@ public class NewMountUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        RefreshUI();
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -134,6 +135,12 @@ public class NewMountUILogic : TMUIBase
     /// </summary>
     public void RefreshUI()
     {
+        MountsDataV2 mount = MountData;
+        UILabel level = GetLabel("MountLevel_Lbl");
+        if (level != null)
+        {
+            level.text = (mount != null && mount.MountID > 0) ? mount.Level.ToString() : string.Empty;
+        }
         UpButtonRefresh(false);
     }
 

@@ -45,6 +45,7 @@ public class XiuXingLogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        RefreshAwardState();
     }
 
     private void OnCloseBtnClick(GameObject go)

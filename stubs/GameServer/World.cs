@@ -129,6 +129,7 @@ namespace GameServer
             RegisterMail();
             RegisterActivity();
             RegisterSettings();
+            RegisterScreensC();
         }
 
         private void On(int cmdID, RequestHandler handler)

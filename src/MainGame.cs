@@ -35,6 +35,11 @@ public class MainGame : TTMonoBehaviour
     /// </summary>
     public static bool IsUpdateEnabled = true;
 
+    /// <summary>
+    /// 主界面副系统(页签)已初始化: 每个进程只初始化一次
+    /// </summary>
+    private static bool s_UIDicInited = false;
+
     private static List<Action> s_Actions = new List<Action>();
     private static List<Action> s_RunningActions = new List<Action>();
 
@@ -138,6 +143,11 @@ public class MainGame : TTMonoBehaviour
             GameInstance.Game = new TCPGame();
         }
         MUDebug.IsOpenDebug = Global.GetXapParamByName("debug", "0") == "1";
+        if (!s_UIDicInited)
+        {
+            s_UIDicInited = true;
+            DalbeNo.InitUIDic();
+        }
 
         GameUIFrameLogic.GetInstance().Init();
         GameUIFrameLogic.GetInstance().m_iUpdateUILogic.Open();

@@ -1,5 +1,5 @@
 // 游戏服务器的替身(stand-in for the game's servers): 排行榜. 263 "RoleID:类型" -> PaiHangData: 没删除的
-// 角色按数值从大到小(类型0等级, 1战力, 2金币), 最多100名; Val1为数值, Val2为名次.
+// 角色按数值从大到小(类型0等级, 1战力; 其他类型(竞技场等)替身不记, 榜上无人), 最多100名; Val1为数值, Val2为名次.
 using System;
 using System.Collections.Generic;
 using Server.Data;
@@ -21,7 +21,7 @@ namespace GameServer
             List<RoleState> roles = new List<RoleState>();
             foreach (RoleState r in _Roles.Values)
             {
-                if (!r.Deleted)
+                if (!r.Deleted && type >= 0 && type <= 1)
                 {
                     roles.Add(r);
                 }
@@ -52,8 +52,6 @@ namespace GameServer
             {
                 case 1:
                     return r.Data.CombatForce;
-                case 2:
-                    return r.Data.Money1;
                 default:
                     return r.Data.Level;
             }

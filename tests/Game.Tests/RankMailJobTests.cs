@@ -11,11 +11,12 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The mail job, clicked through the client's screens against the servers' stand-in.
+    /// The ranking and mail jobs, clicked through the client's screens against the servers' stand-in.
     /// </summary>
     public class RankMailJobTests
     {
         private const string MailUI = "UI Root/GUI_GAMEMAIL";
+        private const string RankUI = "UI Root/GUI_RANK";
 
         /// <summary>The rows of a list: the active children of the object at path.</summary>
         private static List<Transform> Rows(GameSession s, string path)
@@ -58,6 +59,52 @@ namespace Game.Tests
             Assert.True(s.RunUntil(() => null != GameObject.Find(MailUI + "/MailGrid/" + mailID)));
             s.Click(MailUI + "/MailGrid/" + mailID);
             Assert.True(s.RunUntil(() => s.Find(MailUI).transform.Find("MailInfo").gameObject.activeSelf));
+        }
+
+        /// <summary>The rank screen's rows as "rank icon name title value", and whether the player's own row is marked.</summary>
+        private static string RankRows(GameSession s)
+        {
+            List<string> texts = new List<string>();
+            foreach (Transform row in Rows(s, RankUI + "/Grid"))
+            {
+                texts.Add(string.Join(" ", row.Find("rankicon").GetComponent<UISprite>().spriteName, Text(row, "playername"),
+                    Text(row, "WrapLabel/lb1"), Text(row, "WrapLabel/lb2"), Text(row, "zhanMengLb"), row.Find("isme").gameObject.activeSelf ? "me" : "-"));
+            }
+            return string.Join(" | ", texts);
+        }
+
+        [Fact]
+        public void TheRankingListsTheRolesByFightingPowerAndByLevelWithThePlayersOwnRank()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("r1"));
+                Assert.True(s.CreateRole("Alpha", 0));
+                s.StopClient();
+                GameServer.RoleState alpha = s.Servers.World.FindRoleByName("Alpha");
+                alpha.Data.Level = 50;
+                alpha.Data.CombatForce = 100;
+                s.StartClient();
+                Assert.True(s.Login("r2"));
+                Assert.True(s.CreateRole("Beta", 1));
+                s.Servers.World.FindRoleByName("Beta").Data.CombatForce = 5000;
+
+                // the ranking opens on fighting power: Beta first, the player's own rank 1
+                PlayZone.GetInstance().ShowTopListPartWindow();
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Rank_Fight) && Rows(s, RankUI + "/Grid").Count == 2));
+                Assert.Equal("PaiHang_MingCi_01 Beta 战力 5000 战盟：无 me | PaiHang_MingCi_02 Alpha 战力 100 战盟：无 -", RankRows(s));
+                Assert.Equal("1", s.Find(RankUI + "/myrank").GetComponent<UILabel>().text);
+
+                // the level tab: Alpha (level 50) before Beta (level 1), the player's own rank 2
+                string levelTab = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindows_Rank_Level;
+                Assert.Equal("等级", s.Find(levelTab + "/BtnLabel").GetComponent<UILabel>().text);
+                s.Click(levelTab);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Rank_Level) && RankRows(s).Contains("级")));
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_Rank_Fight));
+                Assert.Equal("PaiHang_MingCi_01 Alpha 等级 50级 战盟：无 - | PaiHang_MingCi_02 Beta 等级 1级 战盟：无 me", RankRows(s));
+                Assert.Equal("2", s.Find(RankUI + "/myrank").GetComponent<UILabel>().text);
+                Assert.False(s.Find(RankUI).transform.Find("norank").gameObject.activeSelf);
+            }
         }
 
         [Fact]

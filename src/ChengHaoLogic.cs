@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Server.Data;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -46,6 +47,8 @@ public class ChengHaoLogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        // 打开时取角色已有的称号(之后的变化由称号的通知合并进来)
+        UpdateTitleData(Global.Data.roleData.TitleDatas, false);
     }
 
     private void OnCloseBtnClick(GameObject go)

@@ -1,4 +1,5 @@
 using Server.Data;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -35,6 +36,7 @@ public class ShiPinZhuangPeiUILogic : TMUIBase
         base.Open();
         LoadUIByPath(UIConst.UI_SHIPINZHUANGPEI_PATH);
         OpenForm();
+        ShiPinManager.RequestOranmentInfo(Global.Data.roleData.RoleID);
     }
 
     protected override void InitializeComponent(bool bSuccess)

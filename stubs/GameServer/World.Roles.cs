@@ -197,7 +197,8 @@ namespace GameServer
             d.SkillDataList = new List<SkillData>();
             d.BuffDataList = new List<BuffData>();
             d.BufferDataList = new List<BufferData>();
-            d.RoleCommonUseIntPamams = new Dictionary<int, int>();
+            // 通用参数: 成就(0)等计数, 客户端(角色界面)总是读到这张表
+            d.RoleCommonUseIntPamams = new Dictionary<int, int>() { { (int)AldaRix.GameEngine.Logic.RoleCommonUseIntParamsIndexs.ChengJiu, 0 } };
 
             RoleState role = new RoleState();
             role.Data = d;
@@ -391,6 +392,8 @@ namespace GameServer
             role.JustEntered = true;
             role.Data.LoginNum++;
             Console.WriteLine("GameServer: role {0} {1} enters the game on map {2}", role.RoleID, role.Data.RoleName, role.Data.MapCode);
+            // 界面上的等级(没有转生时: N级)
+            role.Data.UiLevel = string.Format("{0}级", role.Data.Level);
             conn.SendProto(86, role.Data);
         }
 
@@ -407,6 +410,7 @@ namespace GameServer
                 return;
             }
             conn.SendFields(96, role.RoleID);
+            SendAttribs(role);
             EnterMap(role);
             if (role.JustEntered)
             {

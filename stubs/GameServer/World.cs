@@ -116,6 +116,7 @@ namespace GameServer
 
             RegisterLogin();
             RegisterRoles();
+            RegisterScreensA();
             RegisterMap();
             RegisterChat();
             RegisterGoods();

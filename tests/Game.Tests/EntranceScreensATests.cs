@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using System.Reflection;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using GameServer;
+using Server.Data;
+using UnityEngine;
+using Xunit;
+using RoleState = GameServer.RoleState;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The screens behind the main screen's entrance buttons 角色 (the role's attributes), 成就, 称号, 图鉴
+    /// (wings), 饰品 and 美兰, clicked as a player does against the servers' stand-in.
+    /// </summary>
+    public class EntranceScreensATests
+    {
+        private const string Entrance = "UI Root/GUI_UIENTRANCENEW/";
+        private const string Role = "UI Root/GUI_NEWROLEUI/RightAnchor/ShuXingPanel/";
+
+        private static string Text(GameSession s, string path)
+        {
+            return s.Find(path).GetComponent<UILabel>().text;
+        }
+
+        /// <summary>
+        /// A prefab's part whose script holds its controls in fields (set in the real layout): each
+        /// empty control field gets the child of its name.
+        /// </summary>
+        private static void Part<T>(Transform prefab, string path) where T : MonoBehaviour
+        {
+            Transform t = prefab.Find(path);
+            T part = t.gameObject.GetComponent<T>();
+            foreach (FieldInfo f in typeof(T).GetFields())
+            {
+                if (typeof(Component).IsAssignableFrom(f.FieldType) && null == f.GetValue(part))
+                {
+                    f.SetValue(part, t.Find(f.Name).gameObject.GetComponent(f.FieldType));
+                }
+            }
+        }
+
+        /// <summary>The role screen's fruit items and its wash point panel, as its layout holds them.</summary>
+        private static void RoleWindowParts()
+        {
+            Transform prefab = ((GameObject)Resources.Load(UIConst.UI_NEWROLEUI_PATH)).transform;
+            foreach (string item in new string[] { "GuoShiLiLiangItem", "GuoShiMinJieItem", "GuoShiShengMingItem", "GuoShiZhiLiItem" })
+            {
+                Part<MiJiItem>(prefab, "RightAnchor/GuoShiPartUI/" + item);
+            }
+            Part<WashPointPart>(prefab, "RightAnchor/AddPointPanel/ClearPointTipPanel");
+        }
+
+        private static T Open<T>(GameSession s, string button, E_UIWindows_Type type) where T : TMUIBase
+        {
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+            s.Click(Entrance + button);
+            Assert.True(s.RunUntil(() => s.IsOpen(type)), button);
+            return s.Screen<T>(type);
+        }
+
+        [Fact]
+        public void EntranceButtonsOpenTheirScreensWithTheRoleOwnData()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // a warrior whose record the server changed while he was offline
+                Assert.True(s.Login("entrant"));
+                Assert.True(s.CreateRole("Entrant", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Entrant");
+                s.StopClient();
+                role.Data.Level = 3;
+                role.Strength = 26;
+                role.Data.TitleDatas = new List<TitleData> { new TitleData { ID = 5, IsUse = 1 } };
+                role.Data.MyWingData = new WingData { WingID = 2, ForgeLevel = 4, Using = 1 };
+                role.Data.OrnamentHoleInfoList = new List<Ornament_HoleMiniInfo> { new Ornament_HoleMiniInfo { nHoleIndex = 1, nOpenState = 1, nGoodsID = 7001, nGoodsDBID = 77 } };
+                s.StartClient();
+                Assert.True(s.Login("entrant"));
+                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+                Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame && null != Global.Data.CurrentPropData));
+
+                // 角色: name and level, experience, the four attributes the server sent, life
+                RoleWindowParts();
+                Open<RoleUILogic>(s, "CenterBtn_JueSe", E_UIWindows_Type.E_UIWindows_RoleUI);
+                Assert.Equal("Entrant     3级", Text(s, "UI Root/GUI_NEWROLEUI/Name_Label"));
+                Assert.Equal("3级", Text(s, Role + "LevelValue"));
+                Assert.Equal("力量", Text(s, Role + "Up/120/ShuXingStatic"));
+                Assert.Equal("26", Text(s, Role + "Up/120/ShuXingValue"));
+                Assert.Equal("智力", Text(s, Role + "Up/121/ShuXingStatic"));
+                Assert.Equal("20", Text(s, Role + "Up/121/ShuXingValue"));
+                Assert.Equal("生命上限", Text(s, Role + "Down/13/ShuXingStatic"));
+                Assert.Equal("1000/1000", Text(s, Role + "Down/13/ShuXingValue"));
+                // PointToShuXing.xml, warrior: a strength point 1 to 1.5 attack, an agility point 0.5 to 1 defence
+                Assert.Equal("物理攻击", Text(s, Role + "Down/50/ShuXingStatic"));
+                Assert.Equal("26-39", Text(s, Role + "Down/50/ShuXingValue"));
+                Assert.Equal("10-20", Text(s, Role + "Down/52/ShuXingValue"));
+
+                // 成就: the achievement screen opens (it holds no more than its frame)
+                Open<NewChengJiuUILogicYouLi>(s, "CenterBtn_ChengJiu", E_UIWindows_Type.E_UIWindow_ChengJiuUiYouLi);
+
+                // 称号: the role's titles
+                ChengHaoLogic titles = Open<ChengHaoLogic>(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
+                Assert.Equal(5, Assert.Single(titles.m_TitleDatas).ID);
+
+                // 图鉴: the wings screen with the role's wing stage and star
+                Open<ChiBangUILogic>(s, "CenterBtn_TuJian", E_UIWindows_Type.E_UIWindows_ChiBangUI);
+                Assert.Equal("2", Text(s, "UI Root/GUI_CHIBANG/LevelLabel"));
+                Assert.Equal("4", Text(s, "UI Root/GUI_CHIBANG/StarLabel"));
+
+                // 饰品: the screen asks for the role's ornament holes and gets them
+                ShiPinZhuangPeiUILogic jewels = Open<ShiPinZhuangPeiUILogic>(s, "CenterBtn_ShiPin", E_UIWindows_Type.E_UIWindows_ShiPin_ZhuangPei);
+                Assert.True(s.RunUntil(() => null != jewels.EquipInfo));
+                SOrnamentSys_HoleInfo hole = Assert.Single(jewels.EquipInfo.listHoleInfo);
+                Assert.Equal(1, hole.nIndex);
+                Assert.Equal(7001, hole.ItemInfo.nGoodsID);
+
+                // 美兰: only closes the entrance
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+                s.Click(Entrance + "CenterBtn_MeiLan");
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_UIEntrance));
+            }
+        }
+    }
+}

@@ -1,4 +1,6 @@
 using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -9,8 +11,21 @@ using UnityEngine;
 public class HeChengLogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_GoodsName_Lbl = "GoodsName_Lbl";
+    private const string n_NeedGoods_Lbl = "NeedGoods_Lbl";
+    private const string n_CostMoney_Lbl = "CostMoney_Lbl";
+    private const string n_HeChengBtn = "HeChengBtn";
 
     private TMButton m_CloseBtn;
+    private UILabel m_GoodsName_Lbl;
+    private UILabel m_NeedGoods_Lbl;
+    private UILabel m_CostMoney_Lbl;
+    private TMButton m_HeChengBtn;
+
+    /// <summary>
+    /// 显示的合成(合成表里道具合成的第一行)
+    /// </summary>
+    private HeChengVO m_CurVO;
 
     public HeChengLogic()
     {
@@ -46,6 +61,51 @@ public class HeChengLogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        m_GoodsName_Lbl = GetLabel(n_GoodsName_Lbl);
+        m_NeedGoods_Lbl = GetLabel(n_NeedGoods_Lbl);
+        m_CostMoney_Lbl = GetLabel(n_CostMoney_Lbl);
+        m_HeChengBtn = GetTMButton(n_HeChengBtn);
+        if (m_HeChengBtn != null)
+        {
+            m_HeChengBtn.MouseLeftButtonUp = OnHeChengBtnClick;
+        }
+        RefreshUI();
+    }
+
+    /// <summary>
+    /// 合成: 服务器回 GET_MERGENEWGOODS (132) "角色ID:结果:新物品DbID:孔数"
+    /// </summary>
+    private void OnHeChengBtnClick(GameObject go)
+    {
+        if (m_CurVO != null)
+        {
+            GameInstance.Game.SpriteMergeNewGoods(m_CurVO.ID);
+        }
+    }
+
+    /// <summary>
+    /// 显示合成出的物品, 材料(背包里有的/需要的)和金币, 并记下能否合成
+    /// </summary>
+    public void RefreshUI()
+    {
+        m_CurVO = null;
+        foreach (HeChengVO vo in ConfigVO<HeChengVO>.Instance.GetDataList())
+        {
+            if (vo.Type == (int)RongHeLogic.RongHe_DAOJU)
+            {
+                m_CurVO = vo;
+                break;
+            }
+        }
+        if (m_CurVO == null || m_GoodsName_Lbl == null)
+        {
+            return;
+        }
+        int have = GoodsManager.GetTotalGoodsCountByID(m_CurVO.NeedGoodsID);
+        m_GoodsName_Lbl.text = GoodsManager.GetGoodsNameByID(m_CurVO.GoodsID);
+        m_NeedGoods_Lbl.text = string.Format("{0} {1}/{2}", GoodsManager.GetGoodsNameByID(m_CurVO.NeedGoodsID), have, m_CurVO.NeedGoodsCount);
+        m_CostMoney_Lbl.text = m_CurVO.Money.ToString();
+        SetCanHeCheng(RongHeLogic.RongHe_DAOJU, have >= m_CurVO.NeedGoodsCount && Global.Data.roleData.Money1 >= m_CurVO.Money);
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -85,10 +145,11 @@ public class HeChengLogic : TMUIBase
     }
 
     /// <summary>
-    /// 合成结果: 成功 (>= 0) 提示成功, 否则提示失败
+    /// 合成结果: 成功 (>= 0) 提示成功, 否则提示失败; 刷新材料
     /// </summary>
     public void RefreshData(int result)
     {
+        RefreshUI();
         if (result >= 0)
         {
             Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));

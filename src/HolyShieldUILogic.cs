@@ -1,3 +1,5 @@
+using AldaRix.GameEngine.Logic;
+using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -7,8 +9,14 @@ using UnityEngine;
 public class HolyShieldUILogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_ShieldLevel_Lbl = "ShieldLevel_Lbl";
+    private const string n_ShieldHP_Lbl = "ShieldHP_Lbl";
+    private const string n_ShieldExp_Lbl = "ShieldExp_Lbl";
 
     private TMButton m_CloseBtn;
+    private UILabel m_ShieldLevel_Lbl;
+    private UILabel m_ShieldHP_Lbl;
+    private UILabel m_ShieldExp_Lbl;
 
     public HolyShieldUILogic()
     {
@@ -44,6 +52,32 @@ public class HolyShieldUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        m_ShieldLevel_Lbl = GetLabel(n_ShieldLevel_Lbl);
+        m_ShieldHP_Lbl = GetLabel(n_ShieldHP_Lbl);
+        m_ShieldExp_Lbl = GetLabel(n_ShieldExp_Lbl);
+        ShowShield();
+    }
+
+    /// <summary>
+    /// 主角的圣盾: 等级(HolyShieldID), 生命(上限没有给出时取 HolyShield 表的 ShieldHP), 经验
+    /// </summary>
+    private void ShowShield()
+    {
+        RoleData roleData = Global.Data.roleData;
+        m_Level = roleData.HolyShieldID;
+        m_Exp = roleData.HolyShieldExp;
+        if (m_ShieldLevel_Lbl == null)
+        {
+            return;
+        }
+        int hpMax = roleData.HolyShieldHPMax;
+        if (hpMax <= 0 && m_Level > 0)
+        {
+            hpMax = HolyShieldData.GetHolyShieldHPMax(m_Level);
+        }
+        m_ShieldLevel_Lbl.text = m_Level.ToString();
+        m_ShieldHP_Lbl.text = string.Format("{0}/{1}", roleData.HolyShieldHP, hpMax);
+        m_ShieldExp_Lbl.text = m_Exp.ToString();
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -67,10 +101,12 @@ public class HolyShieldUILogic : TMUIBase
     /// </summary>
     public bool m_IsLock;
 
-    public void RefreshUI(int level, int exp)
+    /// <summary>
+    /// 升级的回复已写入主角数据: 增加的经验, 升级前的圣盾
+    /// </summary>
+    public void RefreshUI(int increaseExp, int oldHolyShieldID)
     {
-        m_Level = level;
-        m_Exp = exp;
+        ShowShield();
     }
 
     public void SetIsAuto(bool isAuto)

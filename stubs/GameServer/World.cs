@@ -123,6 +123,7 @@ namespace GameServer
             RegisterStore();
             RegisterSkills();
             RegisterTasks();
+            RegisterScreensB();
             RegisterFriends();
             RegisterTeam();
             RegisterGuild();

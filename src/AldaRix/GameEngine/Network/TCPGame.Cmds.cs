@@ -594,6 +594,22 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 强化装备(866): 服务器回"结果:DbID:强化等级:材料消耗:绑定"(QingHuaRespond)
+        /// </summary>
+        public void SpriteQiangHua(long dbID)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, dbID), 866);
+        }
+
+        /// <summary>
+        /// 合成(GET_MERGENEWGOODS): 合成表(HeCheng)的ID; 服务器回"角色ID:结果:新物品DbID:孔数"
+        /// </summary>
+        public void SpriteMergeNewGoods(int heChengID)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, heChengID), 132);
+        }
+
+        /// <summary>
         /// 拆分背包中的物品(SPLIT_GOODS, 背包)
         /// </summary>
         public void ChaiFenBackpack(long dbID, int count)

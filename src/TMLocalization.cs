@@ -123,6 +123,8 @@ public static class TMLocalization
 
             m_Strings[fields[0]] = fields[1];
         }
+        // NGUI 的本地化随之载入 (DalbeNo.GetStringByLocalization 看它)
+        Localization.LoadCSV(bytes);
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for the NGUI Localization: the key → text dictionary is read from the "Localization" text
-// resource on first use; whether that gave any text is localizationHasBeenSet.
+// resource on first use, or handed over by the game (LoadCSV); whether that gave any text is
+// localizationHasBeenSet.
 using UnityEngine;
 
 public static class Localization
@@ -19,5 +20,15 @@ public static class Localization
             }
             return s_HasBeenSet;
         }
+    }
+
+    /// <summary>
+    /// The game's own string table (CSV bytes) handed over once loaded.
+    /// </summary>
+    public static bool LoadCSV(byte[] bytes)
+    {
+        s_Loaded = true;
+        s_HasBeenSet = bytes != null && bytes.Length > 0;
+        return s_HasBeenSet;
     }
 }

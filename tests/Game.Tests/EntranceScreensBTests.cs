@@ -140,6 +140,7 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => Text(s, GodHead + "FightingValue_Lbl") == "32"));
                 Assert.Equal("1阶", Text(s, GodHead + "FullLevel_Lbl"));
                 Assert.Equal(8, GodHeadManager.Instance.GodHeadData.PersonalityCount);
+                Assert.Equal("神格总数：8", Text(s, GodHead + "GodHeadCount_Lbl"));
 
                 // 炼金 opens; 缘分 (open from level 60) shows the single role's side
                 ClickEntrance(s, "CenterBtn_LianJin", E_UIWindows_Type.E_UIWindows_Alchemy);

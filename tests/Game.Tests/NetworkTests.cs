@@ -51,6 +51,8 @@ namespace Game.Tests
 
         private static TcpClient ConnectGame(TcpListener listener)
         {
+            // what an earlier client in this process left queued for the main thread runs against its own state
+            MainGame.RunQueuedActions();
             Global.Data = new GData();
             GameInstance.Game = new TCPGame();
             GameInstance.Game.CurrentSession.UserID = "u1";

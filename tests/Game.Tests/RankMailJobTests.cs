@@ -54,8 +54,15 @@ namespace Game.Tests
         /// <summary>Opens the mail screen from the new mail hint and reads the mail in the row mailID.</summary>
         private static void ReadMail(GameSession s, int mailID)
         {
-            s.Click("UI Root/GUI_HINTQUEUE/BotActivityBtn_1");
-            Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_MailUI));
+            // the player clicks the new mail hint once it shows (the hint queue fills it over frames)
+            Assert.True(s.RunUntil(() =>
+            {
+                if (null != GameObject.Find("UI Root/GUI_HINTQUEUE/BotActivityBtn_1"))
+                {
+                    s.Click("UI Root/GUI_HINTQUEUE/BotActivityBtn_1");
+                }
+                return s.IsOpen(E_UIWindows_Type.E_UIWindows_MailUI);
+            }));
             Assert.True(s.RunUntil(() => null != GameObject.Find(MailUI + "/MailGrid/" + mailID)));
             s.Click(MailUI + "/MailGrid/" + mailID);
             Assert.True(s.RunUntil(() => s.Find(MailUI).transform.Find("MailInfo").gameObject.activeSelf));

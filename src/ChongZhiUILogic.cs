@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using AldaRix.Common;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -58,9 +61,53 @@ public class ChongZhiUILogic : TMUIBase
 
     private bool m_FirstCharged = false;
 
+    /// <summary>
+    /// 充值项: 直购方案里的充神石 (直购类型 5, 与支付回复的订单来源 5 相同)
+    /// </summary>
+    private const int ChargeZhiGouType = 5;
+
     protected override void OnUILoadFinish(bool bSuccess)
     {
+        RefreshChargeItems();
         OpenUI(curType);
+    }
+
+    /// <summary>
+    /// 充值项列表: 每项的名字和价格, 点击时向服务器下单
+    /// </summary>
+    private void RefreshChargeItems()
+    {
+        GameObject grid = GetGameObject("ChargeGrid");
+        GameObject template = GetGameObject("ChargeItem");
+        if (grid == null || template == null)
+        {
+            return;
+        }
+        template.SetActive(false);
+        for (int i = grid.transform.childCount - 1; i >= 0; i--)
+        {
+            Object.Destroy(grid.transform.GetChild(i).gameObject);
+        }
+        DictionaryView<int, ZhiGouItemVO> items = ZhiGouVO.GetZhiGouVOByType(ChargeZhiGouType);
+        if (items == null)
+        {
+            return;
+        }
+        foreach (KeyValuePair<int, ZhiGouItemVO> pair in items)
+        {
+            ZhiGouItemVO item = pair.Value;
+            GameObject go = NGUITools.AddChild(grid, template);
+            go.name = item.ID.ToString();
+            go.SetActive(true);
+            GetLabel("NameLabel", go).text = item.Name;
+            GetLabel("PriceLabel", go).text = string.Format(TMLocalization.Get("STR_YUAN10"), item.jiage);
+            UIEventListener.Get(go).onClick = delegate(GameObject g)
+            {
+                // 服务器回复订单(TENCENT_PAYTRY)后由米大师支付
+                GameInstance.Game.SendZhiGouStateRequest(item.ProductID, item.Value, item.StraightBuyID);
+            };
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 
     /// <summary>

@@ -334,6 +334,14 @@ public partial class MainUILogic : TMUIBase
 
         GameObject skillRoot = GetGameObject("SkillIcons");
         SkillIcons = skillRoot.GetComponentsInChildren<GSkillIcon>(true);
+
+        m_RankingBtn.MouseLeftButtonUp = OnRankBtnClick;
+        GetTMButton("RightBot_BtnSwitch").MouseLeftButtonUp = OnRightBot_BtnSwitchClick;
+        m_RightBot_BtnScheme1.MouseLeftButtonUp = OnRightBot_BtnScheme1Click;
+        m_RightBot_BtnScheme2.MouseLeftButtonUp = OnRightBot_BtnScheme2Click;
+        m_RightBot_BtnScheme3.MouseLeftButtonUp = OnRightBot_BtnScheme3Click;
+        m_RightBot_BtnScheme4.MouseLeftButtonUp = OnRightBot_BtnScheme4Click;
+        GetTMButton("WXMiniWeb", m_BtnGroupSheQu).MouseLeftButtonUp = OnClickWXMiniWeb;
     }
 
     protected override void OnUILoadFinish(bool bSuccess)

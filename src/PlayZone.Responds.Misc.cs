@@ -582,7 +582,18 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void GETTOTALLOGINAWARDRespond(MUSocketConnectEventArgs e) { ProcessGetAwardResult(e); }
 
-    private void GETUPLEVELGIFTAWARDRespond(MUSocketConnectEventArgs e) { ProcessGetAwardResult(e); }
+    /// <summary>
+    /// 领取等级礼包: 结果:礼包ID; 成功时等级礼包页标为已领
+    /// </summary>
+    private void GETUPLEVELGIFTAWARDRespond(MUSocketConnectEventArgs e)
+    {
+        ProcessGetAwardResult(e);
+        FuLiPartLevelLogic logic = GetOpenUI<FuLiPartLevelLogic>(E_UIWindows_Type.E_UIWindow_FuLiItemLevel);
+        if (null != logic && e.fields.Length >= 2 && Global.SafeConvertToInt32(e.fields[0]) >= 0)
+        {
+            logic.UpdateAwardGainState(Global.SafeConvertToInt32(e.fields[1]));
+        }
+    }
 
     private void GETNEWZONEACTIVEAWARDRespond(MUSocketConnectEventArgs e) { ProcessGetAwardResult(e); }
 
@@ -597,11 +608,15 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     private void EXECWABAOBYYAOSHIRespond(MUSocketConnectEventArgs e) { ProcessGetAwardResult(e); }
 
     /// <summary>
-    /// 签到: 结果
+    /// 签到: 结果:RoleID:本月签到的位, 交给每日签到页
     /// </summary>
     private void CMD_SPR_SIGN_UPRespond(MUSocketConnectEventArgs e)
     {
-        ProcessGetAwardResult(e);
+        FuLiPartEveryDayLogic logic = GetOpenUI<FuLiPartEveryDayLogic>(E_UIWindows_Type.E_UIWindow_FuLiMeiRi);
+        if (null != logic)
+        {
+            logic.SignTodayResult(e);
+        }
     }
 
     /// <summary>
@@ -616,7 +631,18 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void QUERYTOTALLOGININFORespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
 
-    private void QUERYUPLEVELGIFTINFORespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
+    /// <summary>
+    /// 等级礼包的领取信息: List&lt;int&gt; 已领的位, 交给等级礼包页
+    /// </summary>
+    private void QUERYUPLEVELGIFTINFORespond(MUSocketConnectEventArgs e)
+    {
+        List<int> flags = DataHelperEx.BytesToObject<List<int>>(e.bytesData, 0, e.bytesData.Length);
+        FuLiPartLevelLogic logic = GetOpenUI<FuLiPartLevelLogic>(E_UIWindows_Type.E_UIWindow_FuLiItemLevel);
+        if (null != flags && null != logic)
+        {
+            logic.UpdateAwardGainStates(flags);
+        }
+    }
 
     private void QUERYUPLEVELMADMANRespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
 
@@ -644,7 +670,17 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void GetMeiRiHuoYueAwardRightRespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
 
-    private void UPDATEEVERYDAYSERIESLOGININFORespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
+    /// <summary>
+    /// 每日签到的信息: 结果:RoleID:本月签到的位:已领的累计签到奖励, 交给每日签到页
+    /// </summary>
+    private void UPDATEEVERYDAYSERIESLOGININFORespond(MUSocketConnectEventArgs e)
+    {
+        FuLiPartEveryDayLogic logic = GetOpenUI<FuLiPartEveryDayLogic>(E_UIWindows_Type.E_UIWindow_FuLiMeiRi);
+        if (null != logic)
+        {
+            logic.GetDengluChouJiangNum(e);
+        }
+    }
 
     /// <summary>
     /// 活动(节日)的排行数据: 充值王, 等级王, 装备王, 坐骑王等

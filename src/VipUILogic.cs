@@ -50,4 +50,25 @@ public class VipUILogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        RefreshVipInfo();
+    }
+
+    /// <summary>
+    /// 主角的VIP等级, 和下一级要的VIP经验 (MuVip 表的 NeedExp; 到了最高一级时不显示下一级)
+    /// </summary>
+    public void RefreshVipInfo()
+    {
+        int level = VipManager.GetVIPLeve();
+        GetLabel("VipLevel").text = level.ToString();
+        MuVipVO next = ConfigVO<MuVipVO>.Instance.GetData(level + 1);
+        GetGameObject("NextPart").SetActive(next != null);
+        if (next != null)
+        {
+            GetLabel("NextVipLevel").text = next.ID.ToString();
+            GetLabel("NeedExp").text = next.NeedExp.ToString();
+        }
+    }
 }

@@ -3,8 +3,8 @@
 // 排行(263): "RoleID:类型" -> PaiHangData(类型0等级, 1战力, 2金币; Val1为数值, 按它从大到小).
 // 邮件(364 列表 "RoleID" -> List<MailData>; 366 领取附件 "RoleID:MailID" -> "结果:MailID"; 673 一键领取
 // "RoleID" -> "结果:领取的封数"; 367 删除 "RoleID:MailID" -> "结果"); 新邮件时发370 "RoleID:MailID".
-// 活动(246 "RoleID" / 1020 "RoleID:Day" / 552 "RoleID" -> HuodongData; 1021 签到 "RoleID:ID" -> "结果:ID",
-// 每天一次, 奖励1000金币; 553 累计登录奖励 "RoleID:天数" / 634 等级礼包 "RoleID:等级" -> "结果:ID", 各领一次).
+// 活动(246 "RoleID" / 552 "RoleID" -> HuodongData; 553 累计登录奖励 "RoleID:天数" -> "结果:ID", 领一次;
+// 签到和等级礼包见 World.Welfare.cs).
 // 副本(读自 Config/FuBen.xml: ID, MapCode, MinLevel, EnterNumber 每天可进次数(负数不限), TimesID 共用次数):
 // 进入(254) "RoleID:副本ID:是否组队" -> "结果:地图号"(没有这个副本-1, 等级不够-5, 今天的次数用完-6),
 // 成功时记一次, 发这个副本的新次数(253 FuBenData), 接着换到副本的地图(108 SCMapChange);
@@ -36,11 +36,8 @@ namespace GameServer
         private void RegisterActivity()
         {
             On(246, HuoDongData);
-            On(1020, HuoDongData);
             On(552, HuoDongData);
-            On(1021, SignUp);
             On(553, TotalLoginAward);
-            On(634, UpLevelGift);
             Tables.LoadFuBen();
             On(254, EnterFuBen);
             On(875, QueryFuBenInfo);
@@ -115,26 +112,6 @@ namespace GameServer
             }
         }
 
-        private void SignUp(ClientConnection conn, Request req)
-        {
-            RoleState role = Self(conn, req);
-            if (null == role)
-            {
-                return;
-            }
-            if (role.LastSignDay.Date == DateTime.Now.Date)
-            {
-                conn.SendFields(1021, -1, req.Int(1));
-                return;
-            }
-            role.LastSignDay = DateTime.Now;
-            role.SignDays++;
-            role.Data.Money1 += 1000;
-            conn.SendFields(1021, 0, req.Int(1));
-            SendMoney(role);
-            conn.SendProto(1020, MakeHuoDongData(role));
-        }
-
         /// <summary>
         /// 一次性奖励(按键只领一次): key区分种类和ID
         /// </summary>
@@ -164,16 +141,6 @@ namespace GameServer
             {
                 int day = req.Int(1);
                 OnceAward(conn, req, 100000 + day, day > 0 && role.LoginDays >= day);
-            }
-        }
-
-        private void UpLevelGift(ClientConnection conn, Request req)
-        {
-            RoleState role = Self(conn, req);
-            if (null != role)
-            {
-                int level = req.Int(1);
-                OnceAward(conn, req, 200000 + level, level > 0 && role.Data.Level >= level);
             }
         }
 

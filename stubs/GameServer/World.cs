@@ -121,8 +121,10 @@ namespace GameServer
             RegisterChat();
             RegisterGoods();
             RegisterStore();
+            RegisterPay();
             RegisterSkills();
             RegisterTasks();
+            RegisterWelfare();
             RegisterScreensB();
             RegisterFriends();
             RegisterTeam();

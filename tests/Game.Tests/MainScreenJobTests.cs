@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using UnityEngine;
+using Xunit;
+using RoleState = GameServer.RoleState;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The main screen's skill schemes (战魂方案): the bottom-right switch shows the scheme buttons,
+    /// clicked through the client's main screen against the servers' stand-in.
+    /// </summary>
+    public class MainScreenJobTests
+    {
+        private const string Main = "UI Root/GUI_MainUI/";
+
+        private static string Text(GameSession s, string path)
+        {
+            return s.Find(path).GetComponent<UILabel>().text;
+        }
+
+        /// <summary>Whether a part of the main screen is shown (hidden ones are not found by path).</summary>
+        private static bool Shown(string part)
+        {
+            return GameUIFrameLogic.GetInstance().m_MainUILogic.GetGameObject(part).activeSelf;
+        }
+
+        /// <summary>The hints on the main screen, as the player reads them.</summary>
+        private static List<string> Hints()
+        {
+            List<string> hints = new List<string>();
+            GameObject grid = GameObject.Find("UI Root/GUI_MAINHINT/HintGrid");
+            for (int i = 0; null != grid && i < grid.transform.childCount; i++)
+            {
+                Transform item = grid.transform.GetChild(i);
+                if (item.gameObject.activeSelf)
+                {
+                    hints.Add(item.Find("HintText").GetComponent<UILabel>().text);
+                }
+            }
+            return hints;
+        }
+
+        [Fact]
+        public void SwitchShowsTheSkillSchemesAndALockedOneHints()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("schemer"));
+                Assert.True(s.CreateRole("Schemer", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Schemer");
+
+                // the new role's only scheme is 1: it comes first, the other three are locked
+                s.Click(Main + "RightBot_BtnSwitch");
+                Assert.False(Shown("RBotBtnsPart"));
+                Assert.True(Shown("RBotSchemeBtnsPart"));
+                Assert.Equal("技能组1", Text(s, Main + "RightBot_BtnScheme1"));
+                Assert.Equal("未解锁2", Text(s, Main + "RightBot_BtnScheme2"));
+                Assert.Equal("未解锁3", Text(s, Main + "RightBot_BtnScheme3"));
+                Assert.Equal("未解锁4", Text(s, Main + "RightBot_BtnScheme4"));
+
+                s.Click(Main + "RightBot_BtnScheme3");
+                Assert.True(s.RunUntil(() => Hints().Contains("战魂页3未解锁")));
+                Assert.Equal(1, Global.Data.roleData.ZhanHunSchemeID);
+                Assert.Equal(1, role.Data.ZhanHunSchemeID);
+
+                s.Click(Main + "RightBot_BtnSwitch");
+                Assert.True(Shown("RBotBtnsPart"));
+                Assert.False(Shown("RBotSchemeBtnsPart"));
+            }
+        }
+    }
+}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Xml.Linq;
 using AldaRix.GameEngine;
@@ -79,6 +80,10 @@ namespace Game.Tests
             Global.Data = null;
             GameInstance.Game = null;
             DispatcherTimerDriver.ClearAll();
+            // nor what the quit client's connection queued for the main thread after it closed
+            ((List<Action>)typeof(MainGame).GetField("s_Actions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            // nor the UI root it found: the windows go under the new start's root
+            typeof(TMUIBase).GetField("s_UIRootObject", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             LogicResDownload.NetVersionXML = null;
             ShareManager.ResetData();
             new GameObject("MainGame").AddComponent<MainGame>();

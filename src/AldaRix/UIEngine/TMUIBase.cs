@@ -369,11 +369,15 @@ namespace AldaRix.UIEngine
             {
                 if (s_UIRootObject == null)
                 {
-                    if (UIRoot.list != null && UIRoot.list.Count > 0 && UIRoot.list[0] != null)
+                    // the first live root (a destroyed one may still stand in the list)
+                    for (int i = 0; UIRoot.list != null && i < UIRoot.list.Count && s_UIRootObject == null; i++)
                     {
-                        s_UIRootObject = UIRoot.list[0].gameObject;
+                        if (UIRoot.list[i] != null)
+                        {
+                            s_UIRootObject = UIRoot.list[i].gameObject;
+                        }
                     }
-                    else
+                    if (s_UIRootObject == null)
                     {
                         s_UIRootObject = new GameObject("UI Root");
                         s_UIRootObject.AddComponent<UIRoot>();

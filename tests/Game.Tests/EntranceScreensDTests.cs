@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using UnityEngine;
+using Xunit;
+using RoleState = GameServer.RoleState;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The screens behind the main screen's entrance buttons 战盟 (without and with a guild), 队伍, 好友, 任务,
+    /// 排行榜 and 设置, clicked as a player does against the servers' stand-in.
+    /// </summary>
+    public class EntranceScreensDTests
+    {
+        private const string Entrance = "UI Root/GUI_UIENTRANCENEW/";
+        private const string GuildCreateUI = "UI Root/GUI_FightTeamCreate/";
+        private const string GuildRolesLayout = "MU2Prefabs/NewUI/NewFightTeam/FightTeamRolesUI";
+        private const string GuildRolesUI = "UI Root/FightTeamRolesUI/ScrollView/RolesGrid";
+        private const string GuildHallUI = "UI Root/GUI_FightTeamHouseNew/";
+
+        private static string Text(GameSession s, string path)
+        {
+            return s.Find(path).GetComponent<UILabel>().text;
+        }
+
+        /// <summary>The object at path in a screen's layout (made where it is not there yet).</summary>
+        private static Transform Layout(string layoutPath, string path)
+        {
+            return ((GameObject)Resources.Load(layoutPath)).transform.Find(path);
+        }
+
+        /// <summary>An item script of a layout with its control fields, each an object named after it.</summary>
+        private static void LayoutItem(string layoutPath, string path, Type itemType)
+        {
+            Transform t = Layout(layoutPath, path);
+            Component item = t.gameObject.GetComponent(itemType);
+            foreach (FieldInfo f in itemType.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+            {
+                if (f.FieldType == typeof(GameObject))
+                {
+                    f.SetValue(item, t.Find(f.Name).gameObject);
+                }
+                else if (typeof(Component).IsAssignableFrom(f.FieldType))
+                {
+                    f.SetValue(item, t.Find(f.Name).GetComponent(f.FieldType));
+                }
+            }
+        }
+
+        /// <summary>The value beside a caption: the label of the second child.</summary>
+        private static string Value(GameSession s, string path)
+        {
+            return s.Find(path).transform.GetChild(1).GetComponent<UILabel>().text;
+        }
+
+        private static int Rows(GameSession s, string path)
+        {
+            int n = 0;
+            foreach (Transform t in s.Find(path).transform)
+            {
+                n += t.gameObject.activeSelf ? 1 : 0;
+            }
+            return n;
+        }
+
+        /// <summary>
+        /// Clicks the entrance's button; the screen it opens is open after a few frames, and nothing the
+        /// screen did meanwhile (opening, answers, frames) ended in an exception the engine logged.
+        /// </summary>
+        private static T Open<T>(GameSession s, string button, E_UIWindows_Type type) where T : TMUIBase
+        {
+            StringWriter log = new StringWriter();
+            TextWriter console = Console.Error;
+            Console.SetError(log);
+            try
+            {
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+                s.Click(Entrance + button);
+                s.RunUntil(() => false, 30);
+            }
+            finally
+            {
+                Console.SetError(console);
+            }
+            Assert.True(s.IsOpen(type), button);
+            Assert.DoesNotContain("Exception", log.ToString());
+            return s.Screen<T>(type);
+        }
+
+        [Fact]
+        public void EntranceButtonsOpenTheirScreensWithTheRoleOwnData()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // a role that can found a guild: the level and the bind diamonds it costs
+                Assert.True(s.Login("entrant-d"));
+                Assert.True(s.CreateRole("Dora", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Dora");
+                s.StopClient();
+                role.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
+                role.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
+                s.StartClient();
+                Assert.True(s.Login("entrant-d"));
+                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+                Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame && null != Global.Data.CurrentPropData));
+
+                // what the layouts hold ready-made: list items, the notice editor's label, the team finder's table
+                LayoutItem(UIConst.UI_FightTeamCreate_PATH, "Item", typeof(FightTeamCreateItem));
+                LayoutItem(GuildRolesLayout, "RoleItem", typeof(FightTeamManagerItem));
+                Layout(GuildRolesLayout, "ScrollView/RolesGrid").parent.GetComponent<UIScrollView>();
+                UIInput notice = Layout(UIConst.UI_FightTeamHouseNew_PATH, "TeamSword/TextInPut").GetComponent<UIInput>();
+                notice.label = notice.transform.Find("Label").GetComponent<UILabel>();
+                Layout(UIConst.UI_TEAM_CREATE_PATH, "TargetPart/ScrollView/TargetTable");
+                LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "TeamItem", typeof(TeamTargetTeamItem));
+
+                // 战盟 without a guild: the create/list screen; the guild founded there lists its founder
+                Open<FightTeamCreateLogic>(s, "CenterBtn_ZhanMeng", E_UIWindows_Type.E_UIWindows_FightTeamCreate);
+                s.Click(GuildCreateUI + "Btn_OpenCreatePanel");
+                s.Find(GuildCreateUI + "Input").GetComponent<UIInput>().value = "Knights";
+                s.Click(GuildCreateUI + "Btn_Create");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamManager) && Rows(s, GuildRolesUI) == 1));
+                Assert.Equal("Knights", Global.Data.roleData.BHName);
+
+                // 战盟 with the guild: the guild hall with its name, leader and members
+                Open<FightTeamHouseEventLogic>(s, "CenterBtn_ZhanMeng", E_UIWindows_Type.E_UIWindows_FightTeamHouse);
+                Assert.True(s.RunUntil(() => Text(s, GuildHallUI + "name") == "Knights"));
+                Assert.Contains("Dora", Value(s, GuildHallUI + "Right/MengZhu"));
+                Assert.Equal("1/50", Value(s, GuildHallUI + "Right/MemberCount"));
+                Assert.Equal("Knights", role.Data.BHName);
+
+                // 队伍: the team finder, the role in no team and not matching
+                Open<TeamTargetListUILogic>(s, "CenterBtn_DuiWu", E_UIWindows_Type.E_UIWindows_TeamNewTargetList);
+                Assert.False(TeamUIManager.HasTeam);
+                Assert.True(s.Find("UI Root/GUI_TEAMCREATE/BtnAutoMatch").activeSelf);
+                Assert.False(s.Find("UI Root/GUI_TEAMCREATE").transform.Find("BtnCancelMatch").gameObject.activeSelf);
+
+                // 好友: the platform friends' board (the platform stand-in lists no one); 任务: the alchemy screen
+                Open<QinPengUILogic>(s, "CenterBtn_HaoYou", E_UIWindows_Type.E_UIWindow_QinPeng);
+                Open<AlchemyUILogic>(s, "CenterBtn_RenWu", E_UIWindows_Type.E_UIWindows_Alchemy);
+
+                // 排行榜: the arena only from a common map or the guild's land, not from the main city
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+                s.Click(Entrance + "CenterBtn_PangHangBang");
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindow_JingJiChang));
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_UIEntrance));
+
+                // 设置: the role's name and ID
+                Open<SystemSettingUILogic>(s, "CenterBtn_SheZhi", E_UIWindows_Type.E_UIWindows_SystemSettingUI);
+                Assert.Equal("Dora", Text(s, "UI Root/GUI_SYSTEMSETTING/lblName"));
+                Assert.Equal("UID " + role.RoleID, Text(s, "UI Root/GUI_SYSTEMSETTING/lblUID"));
+            }
+        }
+    }
+}

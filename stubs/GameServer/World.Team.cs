@@ -3,7 +3,8 @@
 // (Ext1为队伍ID/目标, 踢人和移交队长时Ext2为对方角色ID), TeamCmd见TeamCmds. 队伍变化后给每个队员发新组队的
 // 队伍数据(1570 CopyTeamData, 不在队伍时LeaderRoleID为-1), 并给同地图的人发TEAMID(179) "RoleID:TeamID:LeaderRoleID".
 // 邀请: 对方收到组队邀请(1304) "队长ID:队长名:职业:队伍ID", 由对方申请入队(Apply 队伍ID)或AcceptInvite/RefuseInvite;
-// 申请入队直接加入(队伍不满5人时).
+// 申请入队直接加入(队伍不满客户端的TeamUIManager.TEAM_MAX_PLAYER即4人时). 新组队建队时(COPYTEAM Create)Ext1为组队目标
+// (TeamTargetList.xml的type); 组队界面查目标的队伍列表(1549) "RoleID:目标:子目标", 回复CopySearchTeamData.
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
@@ -15,13 +16,14 @@ namespace GameServer
     {
         public long TeamID;
         public int LeaderRoleID;
+        public int TargetType;
         public List<int> Members = new List<int>();
         public HashSet<int> Invited = new HashSet<int>();
     }
 
     public partial class World
     {
-        public const int MaxTeamMembers = 5;
+        public const int MaxTeamMembers = 4;
         private Dictionary<long, Team> _Teams = new Dictionary<long, Team>();
         private long _NextTeamID = 1;
 
@@ -31,6 +33,7 @@ namespace GameServer
             On(623, CopyTeamCommand);
             // LISTCOPYTEAMS: "RoleID:场景:是否登记", 回复CopySearchTeamData(自己的队伍和所有没满的队伍)
             On(621, ListTeams);
+            On(1549, ListTargetTeams);
             // LISTROLES: "RoleID:SerchType", 回复ListRolesData(同地图不在队伍中的在线角色, 邀请组队用)
             On(234, ListNearRoles);
         }
@@ -86,6 +89,30 @@ namespace GameServer
                 }
             }
             conn.SendProto(621, data);
+        }
+
+        /// <summary>
+        /// 组队目标的队伍列表: 目标相同、没满、不是自己的队伍
+        /// </summary>
+        private void ListTargetTeams(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            CopySearchTeamData data = new CopySearchTeamData();
+            data.TargetType = req.Int(1);
+            data.TeamDataList = new List<CopyTeamData>();
+            Team mine = TeamOf(role);
+            foreach (Team t in _Teams.Values)
+            {
+                if (t != mine && t.TargetType == data.TargetType && t.Members.Count < MaxTeamMembers)
+                {
+                    data.TeamDataList.Add(TeamData(t));
+                }
+            }
+            conn.SendProto(1549, data);
         }
 
         private Team TeamOf(RoleState role)
@@ -148,6 +175,8 @@ namespace GameServer
                         team = new Team();
                         team.TeamID = _NextTeamID++;
                         team.LeaderRoleID = role.RoleID;
+                        // 新组队(COPYTEAM)建队时teamID为Ext1的组队目标
+                        team.TargetType = (int)teamID;
                         _Teams[team.TeamID] = team;
                         JoinTeam(team, role);
                     }
@@ -339,6 +368,7 @@ namespace GameServer
             CopyTeamData data = new CopyTeamData();
             data.TeamID = team.TeamID;
             data.LeaderRoleID = team.LeaderRoleID;
+            data.TeamTargetType = team.TargetType;
             data.TeamRoles = new List<CopyTeamMemberData>();
             foreach (int id in team.Members)
             {

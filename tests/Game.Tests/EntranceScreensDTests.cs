@@ -125,6 +125,8 @@ namespace Game.Tests
                 s.Click(GuildCreateUI + "Btn_Create");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamManager) && Rows(s, GuildRolesUI) == 1));
                 Assert.Equal("Knights", Global.Data.roleData.BHName);
+                // the member list's auto-approve toggle starts here (its panel, hidden in the prefab, is shown on the placeholder)
+                s.RunUntil(() => false, 30);
 
                 // 战盟 with the guild: the guild hall with its name, leader and members
                 Open<FightTeamHouseEventLogic>(s, "CenterBtn_ZhanMeng", E_UIWindows_Type.E_UIWindows_FightTeamHouse);

@@ -25,7 +25,7 @@ namespace Game.Tests
         /// server), entering the game with the requests the role screens send and answering with the game's
         /// request methods. What the game server sends it is kept for the test to read.
         /// </summary>
-        private sealed class Peer : IDisposable
+        internal sealed class Peer : IDisposable
         {
             public readonly TCPGame Game = new TCPGame();
             public int RoleID;
@@ -254,6 +254,7 @@ namespace Game.Tests
                 {
                     // the finder's target table sits in a scroll view inside its left part
                     Layout(UIConst.UI_TEAM_CREATE_PATH, "TargetPart/ScrollView/TargetTable");
+                    LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "FubenItem", typeof(TeamTargetFubenItem));
                     LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "TeamItem", typeof(TeamTargetTeamItem));
                     LayoutItem(UIConst.UI_TEAM_INVITE_PATH, "RoleItem", typeof(TeamInviteRoleItem));
                     for (int i = 0; i < TeamUIManager.TEAM_MAX_PLAYER; i++)

@@ -1,4 +1,5 @@
-using System.Collections.Generic;
+using System;
+using System.IO;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using UnityEngine;
@@ -26,22 +27,6 @@ namespace Game.Tests
             return GameUIFrameLogic.GetInstance().m_MainUILogic.GetGameObject(part).activeSelf;
         }
 
-        /// <summary>The hints on the main screen, as the player reads them.</summary>
-        private static List<string> Hints()
-        {
-            List<string> hints = new List<string>();
-            GameObject grid = GameObject.Find("UI Root/GUI_MAINHINT/HintGrid");
-            for (int i = 0; null != grid && i < grid.transform.childCount; i++)
-            {
-                Transform item = grid.transform.GetChild(i);
-                if (item.gameObject.activeSelf)
-                {
-                    hints.Add(item.Find("HintText").GetComponent<UILabel>().text);
-                }
-            }
-            return hints;
-        }
-
         [Fact]
         public void SwitchShowsTheSkillSchemesAndALockedOneHints()
         {
@@ -60,8 +45,19 @@ namespace Game.Tests
                 Assert.Equal("未解锁3", Text(s, Main + "RightBot_BtnScheme3"));
                 Assert.Equal("未解锁4", Text(s, Main + "RightBot_BtnScheme4"));
 
-                s.Click(Main + "RightBot_BtnScheme3");
-                Assert.True(s.RunUntil(() => Hints().Contains("战魂页3未解锁")));
+                StringWriter log = new StringWriter();
+                TextWriter console = Console.Out;
+                Console.SetOut(log);
+                try
+                {
+                    s.Click(Main + "RightBot_BtnScheme3");
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
+                // the hint in the middle of the screen (Super.HintMainText logs each one)
+                Assert.Contains("HintMainText: 战魂页3未解锁", log.ToString());
                 Assert.Equal(1, Global.Data.roleData.ZhanHunSchemeID);
                 Assert.Equal(1, role.Data.ZhanHunSchemeID);
 

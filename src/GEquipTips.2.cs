@@ -18,6 +18,7 @@ public partial class GEquipTips : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
+		BindControls();
 		// The sell button starts hidden here. Its handler further down branches on BtnTag, so
 		// whoever shows it again must set BtnTag first.
 		BtnSell.gameObject.SetActive(false);

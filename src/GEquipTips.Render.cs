@@ -15,6 +15,8 @@ public partial class GEquipTips : MonoBehaviour
         ShowData = goodsData;
         IsSelfData = isSelfData;
         m_RoleDataEquipDta = roleEquipData;
+        GIcon = icon as GoodsIcon;
+        gameObject.SetActive(true);
         SetText(goodsOwner, goodsData, priceInfo, handValue, isSelfData, maxBuyNum);
         SetMenus(goodsOwner, goodsData, selfBagOnly);
         ResetTipsScroll();

@@ -477,10 +477,30 @@ public partial class GoodsManager
     }
 
     /// <summary>
-    /// 真正使用物品: 检查冷却和互斥效果后发给服务器
+    /// 真正使用物品: 装备穿上; 其他物品检查冷却和互斥效果后发给服务器
     /// </summary>
     static void ToUseGoods1(GoodsData goodsData, bool needCheck, bool isBatchUse, Action<bool> action)
     {
+        // 装备: 职业, 等级等不够时提示; 够时换下同一部位(武器按手)身上的再穿上
+        GoodVO goodVO = ConfigVO<GoodVO>.Instance.GetData(goodsData.GoodsID);
+        if (IsEquip(goodVO))
+        {
+            if (!CanUseGoods(goodsData.GoodsID))
+            {
+                if (null != action)
+                {
+                    action(false);
+                }
+                return;
+            }
+            List<GoodsData> unloadList = goodVO.Categoriy >= 11 && goodVO.Categoriy <= 24 ? Super.FindWuQi(goodVO.Categoriy, goodVO.ActionType, goodVO.HandType) : Super.FindEquip(goodVO.Categoriy);
+            HandleEquip(goodsData, unloadList);
+            if (null != action)
+            {
+                action(true);
+            }
+            return;
+        }
         if (needCheck && GoodsCoolDown(goodsData.GoodsID))
         {
             if (null != action)
@@ -509,6 +529,18 @@ public partial class GoodsManager
         if (null != action)
         {
             action(true);
+        }
+    }
+
+    /// <summary>
+    /// 脱下身上的装备, 放回背包(格子由服务器选)
+    /// </summary>
+    public static void ToUnloadEquip(GoodsData goodsData)
+    {
+        GoodVO goodVO = null != goodsData ? ConfigVO<GoodVO>.Instance.GetData(goodsData.GoodsID) : null;
+        if (null != goodVO && goodsData.Using > 0)
+        {
+            UnloadEquip(goodsData, -1, goodVO.Categoriy);
         }
     }
 

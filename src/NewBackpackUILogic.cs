@@ -1,5 +1,6 @@
 using Server.Data;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -15,8 +16,10 @@ public class NewBackpackUILogic : TMUIBase
     public static NewBackpackUILogic Instance;
 
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_EquipGrid = "EquipGrid";
 
     private TMButton m_CloseBtn;
+    private UIGrid m_EquipGrid;
 
     public NewBackpackUILogic()
     {
@@ -53,6 +56,7 @@ public class NewBackpackUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        m_EquipGrid = GetGrid(n_EquipGrid);
     }
 
     /// <summary>
@@ -64,6 +68,7 @@ public class NewBackpackUILogic : TMUIBase
         {
             DalbeNo.AddCommonBackPack(m_aTMPanel.GetComponent<UIPanel>(), Vector3.zero, BaoGuoMode.BackPack);
         }
+        LoadRoleEquip(true);
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -88,13 +93,17 @@ public class NewBackpackUILogic : TMUIBase
     public List<GoodsData> m_RoleEquips = new List<GoodsData>();
 
     /// <summary>
-    /// 物品进了背包
+    /// 物品进了背包(如脱下的装备): 背包格子里也显示
     /// </summary>
     public void AddBackpackGoods(GoodsData goods)
     {
         if (goods == null)
         {
             return;
+        }
+        if (CommonBackPackUILogic.CommonBackInstance != null)
+        {
+            CommonBackPackUILogic.CommonBackInstance.AddBackpackGoods(goods);
         }
         for (int i = 0; i < m_BagGoods.Count; i++)
         {
@@ -151,6 +160,40 @@ public class NewBackpackUILogic : TMUIBase
                 m_BagGoods.Add(goodsList[i]);
             }
         }
+        ShowRoleEquips();
+    }
+
+    /// <summary>
+    /// 身上的装备列在装备格里: 点开提示, 提示上点卸下就脱下
+    /// </summary>
+    private void ShowRoleEquips()
+    {
+        ReleaseGoodIcons();
+        if (m_EquipGrid == null)
+        {
+            return;
+        }
+        for (int i = 0; i < m_RoleEquips.Count; i++)
+        {
+            GoodsIcon icon = GetGoodsIcon(m_RoleEquips[i]);
+            if (icon == null)
+            {
+                continue;
+            }
+            icon.SetPartent(m_EquipGrid.transform);
+            icon.OnMouseButtonUp = (GameObject s) =>
+            {
+                TMTools.ShowTip(icon, TipTypes.GoodsText, GoodsOwnerTypes.SelfBag, icon.goodsData);
+            };
+            icon.DPSelectedItem = (object sender, DPSelectedItemEventArgs e) =>
+            {
+                if ((TipsOperationTypes)e.IDType == TipsOperationTypes.Xiexia)
+                {
+                    GoodsManager.ToUnloadEquip(icon.goodsData);
+                }
+            };
+        }
+        m_EquipGrid.Reposition();
     }
 
     /// <summary>

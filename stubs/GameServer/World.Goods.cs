@@ -96,6 +96,7 @@ namespace GameServer
                 g.GainTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 g.Props = string.Empty;
                 g.Jewellist = string.Empty;
+                g.nIdentified = 1;
                 role.Data.GoodsDataList.Add(g);
                 count -= g.GCount;
                 last = g;
@@ -406,9 +407,9 @@ namespace GameServer
 
             if (modType == 1)
             {
-                // 穿上: 同类的先脱下
+                // 穿上(本职业且等级够): 同类的先脱下
                 GoodsInfo info = Tables.GetGoods(goods.GoodsID);
-                if (null == info || (info.ToOccupation >= 0 && info.ToOccupation != role.Data.Occupation))
+                if (null == info || !CanWear(role, info))
                 {
                     ret.State = -2;
                     conn.SendProto(126, ret);
@@ -463,6 +464,10 @@ namespace GameServer
                 goods.Using = isUsing;
             }
             conn.SendProto(126, ModGoodsReply(goods, modType));
+            if (modType == 1 || modType == 2)
+            {
+                SendAttribs(role);
+            }
         }
 
         private static SCModGoods ModGoodsReply(GoodsData goods, int modType)

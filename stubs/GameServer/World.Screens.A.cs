@@ -95,6 +95,7 @@ namespace GameServer
                     }
                 }
             }
+            AddEquipProps(role, data.DicProperty);
             role.Conn.SendProto(111, data);
         }
 

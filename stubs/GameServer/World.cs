@@ -122,6 +122,7 @@ namespace GameServer
             RegisterGoods();
             RegisterStore();
             RegisterPay();
+            RegisterEquip();
             RegisterSkills();
             RegisterTasks();
             RegisterWelfare();

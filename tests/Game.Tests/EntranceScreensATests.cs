@@ -92,10 +92,11 @@ namespace Game.Tests
                 Assert.Equal("20", Text(s, Role + "Up/121/ShuXingValue"));
                 Assert.Equal("生命上限", Text(s, Role + "Down/13/ShuXingStatic"));
                 Assert.Equal("1000/1000", Text(s, Role + "Down/13/ShuXingValue"));
-                // PointToShuXing.xml, warrior: a strength point 1 to 1.5 attack, an agility point 0.5 to 1 defence
+                // PointToShuXing.xml, warrior: a strength point 1 to 1.5 attack, an agility point 0.5 to 1 defence;
+                // the worn novice sword adds 12-18 attack, the cloth 8-12 defence
                 Assert.Equal("物理攻击", Text(s, Role + "Down/50/ShuXingStatic"));
-                Assert.Equal("26-39", Text(s, Role + "Down/50/ShuXingValue"));
-                Assert.Equal("10-20", Text(s, Role + "Down/52/ShuXingValue"));
+                Assert.Equal("38-57", Text(s, Role + "Down/50/ShuXingValue"));
+                Assert.Equal("18-32", Text(s, Role + "Down/52/ShuXingValue"));
 
                 // 成就: the achievement screen opens (it holds no more than its frame)
                 Open<NewChengJiuUILogicYouLi>(s, "CenterBtn_ChengJiu", E_UIWindows_Type.E_UIWindow_ChengJiuUiYouLi);

@@ -143,7 +143,7 @@ namespace Server.Data
         public List<long> WashProps;
 
         [ProtoMember(46)]
-        public Dictionary<int, int> propDir;
+        public Dictionary<int, int> propDir = new Dictionary<int, int>();
 
         [ProtoMember(47)]
         public int nIsPick;

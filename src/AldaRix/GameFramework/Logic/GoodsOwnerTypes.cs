@@ -22,6 +22,8 @@ namespace AldaRix.GameFramework.Logic
         None,
         ZhanMengZhiHuan,
         Own,
+        // 自己背包: 背包和获得装备提示按SelfBag打开提示, 装备提示按Own给出穿戴等按钮, 同一个值
+        SelfBag = Own,
         SelfOnSale,
         Exchange,
         LianLuChuanChen,
@@ -33,7 +35,6 @@ namespace AldaRix.GameFramework.Logic
         MingWenLeft,
         MingWenHuiShouLeft,
         MingWenHuiShouRight,
-        SelfBag,
         SelfFashionSystemNoEquip,
         SelfFashionSystemEquip,
         Guide

@@ -20,11 +20,6 @@ namespace Game.Tests
         private const string Entrance = "UI Root/GUI_UIENTRANCENEW/";
         private const string Role = "UI Root/GUI_NEWROLEUI/RightAnchor/ShuXingPanel/";
 
-        private static string Text(GameSession s, string path)
-        {
-            return s.Find(path).GetComponent<UILabel>().text;
-        }
-
         /// <summary>
         /// A prefab's part whose script holds its controls in fields (set in the real layout): each
         /// empty control field gets the child of its name.
@@ -43,7 +38,7 @@ namespace Game.Tests
         }
 
         /// <summary>The role screen's fruit items and its wash point panel, as its layout holds them.</summary>
-        private static void RoleWindowParts()
+        internal static void RoleWindowParts()
         {
             Transform prefab = ((GameObject)Resources.Load(UIConst.UI_NEWROLEUI_PATH)).transform;
             foreach (string item in new string[] { "GuoShiLiLiangItem", "GuoShiMinJieItem", "GuoShiShengMingItem", "GuoShiZhiLiItem" })
@@ -84,19 +79,19 @@ namespace Game.Tests
                 // 角色: name and level, experience, the four attributes the server sent, life
                 RoleWindowParts();
                 Open<RoleUILogic>(s, "CenterBtn_JueSe", E_UIWindows_Type.E_UIWindows_RoleUI);
-                Assert.Equal("Entrant     3级", Text(s, "UI Root/GUI_NEWROLEUI/Name_Label"));
-                Assert.Equal("3级", Text(s, Role + "LevelValue"));
-                Assert.Equal("力量", Text(s, Role + "Up/120/ShuXingStatic"));
-                Assert.Equal("26", Text(s, Role + "Up/120/ShuXingValue"));
-                Assert.Equal("智力", Text(s, Role + "Up/121/ShuXingStatic"));
-                Assert.Equal("20", Text(s, Role + "Up/121/ShuXingValue"));
-                Assert.Equal("生命上限", Text(s, Role + "Down/13/ShuXingStatic"));
-                Assert.Equal("1000/1000", Text(s, Role + "Down/13/ShuXingValue"));
+                Assert.Equal("Entrant     3级", s.Text("UI Root/GUI_NEWROLEUI/Name_Label"));
+                Assert.Equal("3级", s.Text(Role + "LevelValue"));
+                Assert.Equal("力量", s.Text(Role + "Up/120/ShuXingStatic"));
+                Assert.Equal("26", s.Text(Role + "Up/120/ShuXingValue"));
+                Assert.Equal("智力", s.Text(Role + "Up/121/ShuXingStatic"));
+                Assert.Equal("20", s.Text(Role + "Up/121/ShuXingValue"));
+                Assert.Equal("生命上限", s.Text(Role + "Down/13/ShuXingStatic"));
+                Assert.Equal("1000/1000", s.Text(Role + "Down/13/ShuXingValue"));
                 // PointToShuXing.xml, warrior: a strength point 1 to 1.5 attack, an agility point 0.5 to 1 defence;
                 // the worn novice sword adds 12-18 attack, the cloth 8-12 defence
-                Assert.Equal("物理攻击", Text(s, Role + "Down/50/ShuXingStatic"));
-                Assert.Equal("38-57", Text(s, Role + "Down/50/ShuXingValue"));
-                Assert.Equal("18-32", Text(s, Role + "Down/52/ShuXingValue"));
+                Assert.Equal("物理攻击", s.Text(Role + "Down/50/ShuXingStatic"));
+                Assert.Equal("38-57", s.Text(Role + "Down/50/ShuXingValue"));
+                Assert.Equal("18-32", s.Text(Role + "Down/52/ShuXingValue"));
 
                 // 成就: the achievement screen opens (it holds no more than its frame)
                 Open<NewChengJiuUILogicYouLi>(s, "CenterBtn_ChengJiu", E_UIWindows_Type.E_UIWindow_ChengJiuUiYouLi);
@@ -107,8 +102,8 @@ namespace Game.Tests
 
                 // 图鉴: the wings screen with the role's wing stage and star
                 Open<ChiBangUILogic>(s, "CenterBtn_TuJian", E_UIWindows_Type.E_UIWindows_ChiBangUI);
-                Assert.Equal("2", Text(s, "UI Root/GUI_CHIBANG/LevelLabel"));
-                Assert.Equal("4", Text(s, "UI Root/GUI_CHIBANG/StarLabel"));
+                Assert.Equal("2", s.Text("UI Root/GUI_CHIBANG/LevelLabel"));
+                Assert.Equal("4", s.Text("UI Root/GUI_CHIBANG/StarLabel"));
 
                 // 饰品: the screen asks for the role's ornament holes and gets them
                 ShiPinZhuangPeiUILogic jewels = Open<ShiPinZhuangPeiUILogic>(s, "CenterBtn_ShiPin", E_UIWindows_Type.E_UIWindows_ShiPin_ZhuangPei);

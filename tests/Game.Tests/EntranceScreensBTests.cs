@@ -23,11 +23,6 @@ namespace Game.Tests
         private const string HeCheng = "UI Root/GUI_HECHENG/";
         private const string GodHead = "UI Root/GUI_GodHead/";
 
-        private static string Text(GameSession s, string path)
-        {
-            return s.Find(path).GetComponent<UILabel>().text;
-        }
-
         /// <summary>
         /// A new warrior whose server record is changed while he is offline, entering the game again.
         /// </summary>
@@ -61,22 +56,6 @@ namespace Game.Tests
             return role.Data.GoodsDataList.Find(g => g.Using > 0 && g.GoodsID == goodsID);
         }
 
-        /// <summary>The hints on the main screen, as the player reads them.</summary>
-        private static List<string> Hints()
-        {
-            List<string> hints = new List<string>();
-            GameObject grid = GameObject.Find("UI Root/GUI_MAINHINT/HintGrid");
-            for (int i = 0; null != grid && i < grid.transform.childCount; i++)
-            {
-                Transform item = grid.transform.GetChild(i);
-                if (item.gameObject.activeSelf)
-                {
-                    hints.Add(item.Find("HintText").GetComponent<UILabel>().text);
-                }
-            }
-            return hints;
-        }
-
         private static void ClickEntrance(GameSession s, string button, E_UIWindows_Type screen)
         {
             DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
@@ -103,26 +82,26 @@ namespace Game.Tests
 
                 // 炼炉: the worn weapon at +0, the cost to +1 from CQQiangHua.xml (1000 gold, 1 stone)
                 ClickEntrance(s, "CenterBtn_LianLu", E_UIWindows_Type.E_UIWindows_LianLuQiangHua);
-                Assert.Equal("新手之剑", Text(s, QiangHua + "EquipName_Lbl"));
-                Assert.Equal("+0", Text(s, QiangHua + "QiangHuaLevel_Lbl"));
-                Assert.Equal("1000", Text(s, QiangHua + "CostMoney_Lbl"));
-                Assert.Equal("强化石 3/1", Text(s, QiangHua + "CostStone_Lbl"));
+                Assert.Equal("新手之剑", s.Text(QiangHua + "EquipName_Lbl"));
+                Assert.Equal("+0", s.Text(QiangHua + "QiangHuaLevel_Lbl"));
+                Assert.Equal("1000", s.Text(QiangHua + "CostMoney_Lbl"));
+                Assert.Equal("强化石 3/1", s.Text(QiangHua + "CostStone_Lbl"));
                 s.Click(QiangHua + "QiangHuaBtn");
-                Assert.True(s.RunUntil(() => Text(s, QiangHua + "QiangHuaLevel_Lbl") == "+1"));
-                Assert.Equal("2000", Text(s, QiangHua + "CostMoney_Lbl"));
-                Assert.Equal("强化石 2/2", Text(s, QiangHua + "CostStone_Lbl"));
+                Assert.True(s.RunUntil(() => s.Text(QiangHua + "QiangHuaLevel_Lbl") == "+1"));
+                Assert.Equal("2000", s.Text(QiangHua + "CostMoney_Lbl"));
+                Assert.Equal("强化石 2/2", s.Text(QiangHua + "CostStone_Lbl"));
                 Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == 9000));
                 Assert.Equal(1, Worn(role, 1101).Forge_level);
                 Assert.Equal(9000, role.Data.Money1);
 
                 // 合成: 强化石 from 5 小瓶红药水 (of the new role's 10) and 100 gold, from HeCheng.xml
                 ClickEntrance(s, "CenterBtn_HeCheng", E_UIWindows_Type.E_UIWindows_HeCheng_DaoJu);
-                Assert.Equal("强化石", Text(s, HeCheng + "GoodsName_Lbl"));
-                Assert.Equal("小瓶红药水 10/5", Text(s, HeCheng + "NeedGoods_Lbl"));
-                Assert.Equal("100", Text(s, HeCheng + "CostMoney_Lbl"));
+                Assert.Equal("强化石", s.Text(HeCheng + "GoodsName_Lbl"));
+                Assert.Equal("小瓶红药水 10/5", s.Text(HeCheng + "NeedGoods_Lbl"));
+                Assert.Equal("100", s.Text(HeCheng + "CostMoney_Lbl"));
                 Assert.True(HeChengLogic.CheckCanHeCheng(HeChengLogic.RongHeLogic.RongHe_DAOJU));
                 s.Click(HeCheng + "HeChengBtn");
-                Assert.True(s.RunUntil(() => Text(s, HeCheng + "NeedGoods_Lbl") == "小瓶红药水 5/5"));
+                Assert.True(s.RunUntil(() => s.Text(HeCheng + "NeedGoods_Lbl") == "小瓶红药水 5/5"));
                 Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == 8900));
                 Assert.Equal(3, GoodsManager.GetTotalGoodsCountByID(1401));
                 Assert.Equal(3, role.Data.GoodsDataList.FindAll(g => g.GoodsID == 1401).Sum(g => g.GCount));
@@ -130,17 +109,17 @@ namespace Game.Tests
 
                 // 圣盾: the role's shield 1 with its life of the table's 500
                 ClickEntrance(s, "CenterBtn_HolyShield", E_UIWindows_Type.E_UIWindows_HolyShield);
-                Assert.Equal("1", Text(s, "UI Root/GUI_HOLYSHIELD/ShieldLevel_Lbl"));
-                Assert.Equal("300/500", Text(s, "UI Root/GUI_HOLYSHIELD/ShieldHP_Lbl"));
-                Assert.Equal("40", Text(s, "UI Root/GUI_HOLYSHIELD/ShieldExp_Lbl"));
+                Assert.Equal("1", s.Text("UI Root/GUI_HOLYSHIELD/ShieldLevel_Lbl"));
+                Assert.Equal("300/500", s.Text("UI Root/GUI_HOLYSHIELD/ShieldHP_Lbl"));
+                Assert.Equal("40", s.Text("UI Root/GUI_HOLYSHIELD/ShieldExp_Lbl"));
 
                 // 神格: stage 1 of GodHeadRefining.xml, the role's 5 + 3 refined points from the server, each
                 // point worth 4 in Divinity.xml
                 ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
-                Assert.True(s.RunUntil(() => Text(s, GodHead + "FightingValue_Lbl") == "32"));
-                Assert.Equal("1阶", Text(s, GodHead + "FullLevel_Lbl"));
+                Assert.True(s.RunUntil(() => s.Text(GodHead + "FightingValue_Lbl") == "32"));
+                Assert.Equal("1阶", s.Text(GodHead + "FullLevel_Lbl"));
                 Assert.Equal(8, GodHeadManager.Instance.GodHeadData.PersonalityCount);
-                Assert.Equal("神格总数：8", Text(s, GodHead + "GodHeadCount_Lbl"));
+                Assert.Equal("神格总数：8", s.Text(GodHead + "GodHeadCount_Lbl"));
 
                 // 炼金 opens; 缘分 (open from level 60) shows the single role's side
                 ClickEntrance(s, "CenterBtn_LianJin", E_UIWindows_Type.E_UIWindows_Alchemy);
@@ -161,17 +140,17 @@ namespace Game.Tests
 
                 // the cloth at +3, the table's last level
                 GameInstance.Game.SpriteQiangHua(Worn(role, 1201).Id);
-                Assert.True(s.RunUntil(() => Hints().Contains(TMLocalization.Get("STR_YIDADAOQIANGHUASHANG4248"))));
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_YIDADAOQIANGHUASHANG4248"))));
                 // the weapon +0 -> +1 (1000 gold, 1 stone), then +2 wants 2 stones of the 1 left
                 GameInstance.Game.SpriteQiangHua(weapon);
                 Assert.True(s.RunUntil(() => GoodsManager.GetGoodsDataByDbID(weapon).Forge_level == 1));
                 GameInstance.Game.SpriteQiangHua(weapon);
-                Assert.True(s.RunUntil(() => Hints().Contains(TMLocalization.Get("STR_CAILIAOBUZU241"))));
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_CAILIAOBUZU241"))));
                 // a stone composed (100 gold): 2 stones, but 500 gold for the 2000 wanted
                 GameInstance.Game.SpriteMergeNewGoods(1);
                 Assert.True(s.RunUntil(() => GoodsManager.GetTotalGoodsCountByID(1401) == 2));
                 GameInstance.Game.SpriteQiangHua(weapon);
-                Assert.True(s.RunUntil(() => Hints().Contains(TMLocalization.Get("STR_ITEM_GOLD_NOTENOUGH"))));
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_ITEM_GOLD_NOTENOUGH"))));
 
                 Assert.Equal(1, GoodsManager.GetGoodsDataByDbID(weapon).Forge_level);
                 Assert.Equal(1, Worn(role, 1101).Forge_level);

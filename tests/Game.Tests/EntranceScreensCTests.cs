@@ -22,11 +22,6 @@ namespace Game.Tests
     {
         private const string Entrance = "UI Root/GUI_UIENTRANCENEW/";
 
-        private static string Text(GameSession s, string path)
-        {
-            return s.Find(path).GetComponent<UILabel>().text;
-        }
-
         private static void ClickEntrance(GameSession s, string button)
         {
             DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
@@ -56,19 +51,19 @@ namespace Game.Tests
                     // the mount: its level from the role's mount data
                     ClickEntrance(s, "CenterBtn_ZuoQi");
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NewMountMain)));
-                    Assert.Equal("3", Text(s, "UI Root/GUI_NEWMOUNT/MountLevel_Lbl"));
+                    Assert.Equal("3", s.Text("UI Root/GUI_NEWMOUNT/MountLevel_Lbl"));
 
                     // the arena (open from level 30): the role's rank, asked of the server, who ranks him
                     ClickEntrance(s, "CenterBtn_JingJi");
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_JingJiChang)));
                     Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_JINGJICHANG/MyRank")));
-                    Assert.Equal("1", Text(s, "UI Root/GUI_JINGJICHANG/MyRank"));
+                    Assert.Equal("1", s.Text("UI Root/GUI_JINGJICHANG/MyRank"));
                     Assert.Equal(new List<int> { role.RoleID }, s.Servers.World.JingJiRanks);
 
                     // meditation: the role's training time, nothing to take yet
                     ClickEntrance(s, "CenterBtn_MingXiang");
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_MinXiangUI)));
-                    Assert.Equal(Global.GetTimeStrBySecEx(0), Text(s, "UI Root/GUI_XIUXING/XiuXingTime_Lbl"));
+                    Assert.Equal(Global.GetTimeStrBySecEx(0), s.Text("UI Root/GUI_XIUXING/XiuXingTime_Lbl"));
                     Assert.False(s.Find("UI Root/GUI_XIUXING").transform.Find("LingQuBtn").gameObject.activeSelf);
 
                     // the pets and the notice board open; marriage only closes the entrance

@@ -23,11 +23,6 @@ namespace Game.Tests
         private const string GuildRolesUI = "UI Root/FightTeamRolesUI/ScrollView/RolesGrid";
         private const string GuildHallUI = "UI Root/GUI_FightTeamHouseNew/";
 
-        private static string Text(GameSession s, string path)
-        {
-            return s.Find(path).GetComponent<UILabel>().text;
-        }
-
         /// <summary>The object at path in a screen's layout (made where it is not there yet).</summary>
         private static Transform Layout(string layoutPath, string path)
         {
@@ -116,7 +111,7 @@ namespace Game.Tests
 
                 // 战盟 with the guild: the guild hall with its name, leader and members
                 Open<FightTeamHouseEventLogic>(s, "CenterBtn_ZhanMeng", E_UIWindows_Type.E_UIWindows_FightTeamHouse);
-                Assert.True(s.RunUntil(() => Text(s, GuildHallUI + "name") == "Knights"));
+                Assert.True(s.RunUntil(() => s.Text(GuildHallUI + "name") == "Knights"));
                 Assert.Contains("Dora", Value(s, GuildHallUI + "Right/MengZhu"));
                 Assert.Equal("1/50", Value(s, GuildHallUI + "Right/MemberCount"));
                 Assert.Equal("Knights", role.Data.BHName);
@@ -138,8 +133,8 @@ namespace Game.Tests
 
                 // 设置: the role's name and ID
                 Open<SystemSettingUILogic>(s, "CenterBtn_SheZhi", E_UIWindows_Type.E_UIWindows_SystemSettingUI);
-                Assert.Equal("Dora", Text(s, "UI Root/GUI_SYSTEMSETTING/lblName"));
-                Assert.Equal("UID " + role.RoleID, Text(s, "UI Root/GUI_SYSTEMSETTING/lblUID"));
+                Assert.Equal("Dora", s.Text("UI Root/GUI_SYSTEMSETTING/lblName"));
+                Assert.Equal("UID " + role.RoleID, s.Text("UI Root/GUI_SYSTEMSETTING/lblUID"));
             }
         }
     }

@@ -68,33 +68,6 @@ namespace Game.Tests
             return false;
         }
 
-        /// <summary>
-        /// The role screen's fruit items and wash point panel hold their controls in fields set in the real
-        /// layout (as EntranceScreensATests gives them): each empty control field gets the child of its name.
-        /// </summary>
-        private static void Part<T>(Transform prefab, string path) where T : MonoBehaviour
-        {
-            Transform t = prefab.Find(path);
-            T part = t.gameObject.GetComponent<T>();
-            foreach (FieldInfo f in typeof(T).GetFields())
-            {
-                if (typeof(Component).IsAssignableFrom(f.FieldType) && null == f.GetValue(part))
-                {
-                    f.SetValue(part, t.Find(f.Name).gameObject.GetComponent(f.FieldType));
-                }
-            }
-        }
-
-        private static void RoleWindowParts()
-        {
-            Transform prefab = ((GameObject)Resources.Load(UIConst.UI_NEWROLEUI_PATH)).transform;
-            foreach (string item in new string[] { "GuoShiLiLiangItem", "GuoShiMinJieItem", "GuoShiShengMingItem", "GuoShiZhiLiItem" })
-            {
-                Part<MiJiItem>(prefab, "RightAnchor/GuoShiPartUI/" + item);
-            }
-            Part<WashPointPart>(prefab, "RightAnchor/AddPointPanel/ClearPointTipPanel");
-        }
-
         /// <summary>Opens the character screen from the entrance: the attack it shows, and whether the model holds the sword.</summary>
         private static string CharacterScreen(GameSession s, out bool sword)
         {
@@ -118,7 +91,7 @@ namespace Game.Tests
                 Assert.True(s.CreateRole("Equipper", 0));
                 RoleState role = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
                 Assert.True(s.RunUntil(() => null != Global.Data.CurrentPropData));
-                RoleWindowParts();
+                EntranceScreensATests.RoleWindowParts();
                 bool sword;
                 // 20 strength gives 20-30, the sword adds 12-18
                 Assert.Equal("32-48", CharacterScreen(s, out sword));

@@ -145,6 +145,28 @@ namespace Game.Tests
             return GameUIFrameLogic.GetInstance().GetUIInstanceByType(type) as T;
         }
 
+        /// <summary>The text of the label at a path.</summary>
+        public string Text(string path)
+        {
+            return Find(path).GetComponent<UILabel>().text;
+        }
+
+        /// <summary>The hints in the middle of the main screen, as the player reads them.</summary>
+        public List<string> Hints()
+        {
+            List<string> hints = new List<string>();
+            GameObject grid = GameObject.Find("UI Root/GUI_MAINHINT/HintGrid");
+            for (int i = 0; null != grid && i < grid.transform.childCount; i++)
+            {
+                Transform item = grid.transform.GetChild(i);
+                if (item.gameObject.activeSelf)
+                {
+                    hints.Add(item.Find("HintText").GetComponent<UILabel>().text);
+                }
+            }
+            return hints;
+        }
+
         public bool IsOpen(E_UIWindows_Type type)
         {
             TMUIBase ui = Screen<TMUIBase>(type);

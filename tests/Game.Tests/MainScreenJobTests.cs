@@ -16,11 +16,6 @@ namespace Game.Tests
     {
         private const string Main = "UI Root/GUI_MainUI/";
 
-        private static string Text(GameSession s, string path)
-        {
-            return s.Find(path).GetComponent<UILabel>().text;
-        }
-
         /// <summary>Whether a part of the main screen is shown (hidden ones are not found by path).</summary>
         private static bool Shown(string part)
         {
@@ -40,10 +35,10 @@ namespace Game.Tests
                 s.Click(Main + "RightBot_BtnSwitch");
                 Assert.False(Shown("RBotBtnsPart"));
                 Assert.True(Shown("RBotSchemeBtnsPart"));
-                Assert.Equal("技能组1", Text(s, Main + "RightBot_BtnScheme1"));
-                Assert.Equal("未解锁2", Text(s, Main + "RightBot_BtnScheme2"));
-                Assert.Equal("未解锁3", Text(s, Main + "RightBot_BtnScheme3"));
-                Assert.Equal("未解锁4", Text(s, Main + "RightBot_BtnScheme4"));
+                Assert.Equal("技能组1", s.Text(Main + "RightBot_BtnScheme1"));
+                Assert.Equal("未解锁2", s.Text(Main + "RightBot_BtnScheme2"));
+                Assert.Equal("未解锁3", s.Text(Main + "RightBot_BtnScheme3"));
+                Assert.Equal("未解锁4", s.Text(Main + "RightBot_BtnScheme4"));
 
                 StringWriter log = new StringWriter();
                 TextWriter console = Console.Out;

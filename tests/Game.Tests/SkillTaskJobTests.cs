@@ -21,27 +21,6 @@ namespace Game.Tests
     {
         private const string Skill = "UI Root/GUI_SKILL/";
 
-        private static string Text(GameSession s, string path)
-        {
-            return s.Find(path).GetComponent<UILabel>().text;
-        }
-
-        /// <summary>The hints on the main screen, as the player reads them.</summary>
-        private static List<string> Hints()
-        {
-            List<string> hints = new List<string>();
-            GameObject grid = GameObject.Find("UI Root/GUI_MAINHINT/HintGrid");
-            for (int i = 0; null != grid && i < grid.transform.childCount; i++)
-            {
-                Transform item = grid.transform.GetChild(i);
-                if (item.gameObject.activeSelf)
-                {
-                    hints.Add(item.Find("HintText").GetComponent<UILabel>().text);
-                }
-            }
-            return hints;
-        }
-
         private static SkillData ServerSkill(RoleState role, int skillID)
         {
             return role.Data.SkillDataList.Find(d => d.SkillID == skillID);
@@ -114,14 +93,14 @@ namespace Game.Tests
 
                 // the warrior's skill 110 (旋风斩) at level 1; its cost from SkillLevelUp.xml: NeedJinBi 100
                 s.Click(Skill + "Pos0/110/110");
-                Assert.Equal("旋风斩", Text(s, Skill + "SkillName"));
-                Assert.Equal("1", Text(s, Skill + "LevelAdd/0"));
-                Assert.Equal("100", Text(s, Skill + "UpgradePanel/CostBox/CostMoney"));
+                Assert.Equal("旋风斩", s.Text(Skill + "SkillName"));
+                Assert.Equal("1", s.Text(Skill + "LevelAdd/0"));
+                Assert.Equal("100", s.Text(Skill + "UpgradePanel/CostBox/CostMoney"));
 
                 s.Click(Skill + "UpgradePanel/Upgrade");
                 Assert.True(s.RunUntil(() => SkillManager.GetSkillDataByID(110).SkillLevel == 2));
-                Assert.Equal("2", Text(s, Skill + "LevelAdd/0"));
-                Assert.Equal("110", Text(s, Skill + "UpgradePanel/CostBox/CostMoney"));      // 100 + 10 * 1^2
+                Assert.Equal("2", s.Text(Skill + "LevelAdd/0"));
+                Assert.Equal("110", s.Text(Skill + "UpgradePanel/CostBox/CostMoney"));      // 100 + 10 * 1^2
                 Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == 10000 - 100));
                 Assert.Equal(2, ServerSkill(role, 110).SkillLevel);
                 Assert.Equal(10000 - 100, role.Data.Money1);
@@ -141,14 +120,14 @@ namespace Game.Tests
                 GameInstance.Game.SpriteUpSkillLevel(110, 1);
                 Assert.True(s.RunUntil(() => SkillManager.GetSkillDataByID(110).SkillLevel == 3 && Global.Data.roleData.Money1 == 190));
                 GameInstance.Game.SpriteUpSkillLevel(110, 0);
-                Assert.True(s.RunUntil(() => Hints().Contains(atTop)));
+                Assert.True(s.RunUntil(() => s.Hints().Contains(atTop)));
                 Assert.Equal(3, ServerSkill(role, 110).SkillLevel);
 
                 // the basic attack: 1 -> 2 (100), then 110 is more than the 90 left
                 GameInstance.Game.SpriteUpSkillLevel(100, 1);
                 Assert.True(s.RunUntil(() => SkillManager.GetSkillDataByID(100).SkillLevel == 2 && Global.Data.roleData.Money1 == 90));
                 GameInstance.Game.SpriteUpSkillLevel(100, 0);
-                Assert.True(s.RunUntil(() => Hints().Contains(noGold)));
+                Assert.True(s.RunUntil(() => s.Hints().Contains(noGold)));
                 Assert.Equal(2, ServerSkill(role, 100).SkillLevel);
                 Assert.Equal(90, role.Data.Money1);
             }
@@ -168,15 +147,15 @@ namespace Game.Tests
                 // the task box's main task (初入大陆, talk to 村长): the role runs to him and his dialog opens
                 s.Click("MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NPCDialogUI)));
-                Assert.Equal("村长", Text(s, "UI Root/GUI_NPCDIALOG/Name_Lbl"));
-                Assert.Equal("初入大陆", Text(s, "UI Root/GUI_NPCDIALOG/Grid/0/Title_Lbl"));
+                Assert.Equal("村长", s.Text("UI Root/GUI_NPCDIALOG/Name_Lbl"));
+                Assert.Equal("初入大陆", s.Text("UI Root/GUI_NPCDIALOG/Grid/0/Title_Lbl"));
                 s.Click("UI Root/GUI_NPCDIALOG/Grid/0");     // the task
                 s.Click("UI Root/GUI_NPCDIALOG/Grid/0");     // hand it in
 
                 Assert.True(s.RunUntil(() => Tasks(Global.Data.roleData.TaskDataList).Contains(1001)));
                 Assert.Equal(new[] { 1001 }, Tasks(Global.Data.roleData.TaskDataList).ToArray());
-                Assert.Contains("小野猪", Text(s, "MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo"));
-                Assert.Contains("(0/5)", Text(s, "MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo"));
+                Assert.Contains("小野猪", s.Text("MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo"));
+                Assert.Contains("(0/5)", s.Text("MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo"));
                 // the award: 200 experience (level 2 with 100 over) and 500 gold
                 Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == 10500 && Global.Data.roleData.Level == 2));
                 Assert.Equal(1000, Global.Data.roleData.CompletedMainTaskID);
@@ -203,7 +182,7 @@ namespace Game.Tests
                 GameInstance.Game.SpriteNewTask(village, 1000);              // held already
                 GameInstance.Game.SpriteNewTask(village, 1002);              // a level 3 task at level 1
                 GameInstance.Game.SpriteCompleteTask(shop, 1000, first);     // talked to nobody, handed in elsewhere
-                Assert.True(s.RunUntil(() => Hints().Contains(SubmitRefused("初入大陆"))));
+                Assert.True(s.RunUntil(() => s.Hints().Contains(SubmitRefused("初入大陆"))));
                 Assert.Equal(new[] { 1000 }, Tasks(Global.Data.roleData.TaskDataList).ToArray());
                 Assert.Equal(new[] { 1000 }, Tasks(role.Data.TaskDataList).ToArray());
 
@@ -211,7 +190,7 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => Tasks(Global.Data.roleData.TaskDataList).Contains(1001)));
                 GameInstance.Game.SpriteNewTask(village, 1000);              // done already
                 GameInstance.Game.SpriteCompleteTask(village, 1001, Global.Data.roleData.TaskDataList[0].DbID);   // 0 of 5 killed
-                Assert.True(s.RunUntil(() => Hints().Contains(SubmitRefused("清理野猪"))));
+                Assert.True(s.RunUntil(() => s.Hints().Contains(SubmitRefused("清理野猪"))));
                 Assert.Equal(new[] { 1001 }, Tasks(Global.Data.roleData.TaskDataList).ToArray());
                 Assert.Equal(new[] { 1001 }, Tasks(role.Data.TaskDataList).ToArray());
                 Assert.Equal(10500, role.Data.Money1);

@@ -119,7 +119,7 @@ namespace Game.Tests
         }
 
         /// <summary>The rows of a list: the active children of the object at path.</summary>
-        private static List<Transform> Rows(GameSession s, string path)
+        internal static List<Transform> Rows(GameSession s, string path)
         {
             List<Transform> rows = new List<Transform>();
             Transform list = Child(s, path);
@@ -137,7 +137,7 @@ namespace Game.Tests
         /// The part of a screen's layout that its code takes ready-made (no layouts exist here): the item
         /// script on the object at path in the layout, each of its own control fields an object named after it.
         /// </summary>
-        private static void LayoutItem(string layoutPath, string path, Type itemType)
+        internal static void LayoutItem(string layoutPath, string path, Type itemType)
         {
             Transform t = Layout(layoutPath, path);
             Component item = t.gameObject.GetComponent(itemType);
@@ -155,7 +155,7 @@ namespace Game.Tests
         }
 
         /// <summary>The object at path in a screen's layout (made where it is not there yet).</summary>
-        private static Transform Layout(string layoutPath, string path)
+        internal static Transform Layout(string layoutPath, string path)
         {
             return (Resources.Load(layoutPath) as GameObject).transform.Find(path);
         }
@@ -176,11 +176,6 @@ namespace Game.Tests
                 }
             }
             return null;
-        }
-
-        private static string Text(GameSession s, string path)
-        {
-            return s.Find(path).GetComponent<UILabel>().text;
         }
 
         private const string FriendsUI = "UI Root/GUI_FRIENDSUI_FRIENDS";
@@ -266,7 +261,7 @@ namespace Game.Tests
                     DalbeNo.UI(E_UIWindows_Type.E_UIWindows_TeamNewTargetList);
                     s.Click("UI Root/GUI_TEAMCREATE/BtnCreate");
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewShow)));
-                    Assert.Equal("Alice", Text(s, TeamShowUI + "0/nameLb"));
+                    Assert.Equal("Alice", s.Text(TeamShowUI + "0/nameLb"));
                     Assert.True(s.Find(TeamShowUI + "0/leaderFlag").activeSelf);
 
                     // an empty place's invite button: the players nearby
@@ -284,7 +279,7 @@ namespace Game.Tests
                     Assert.Equal("Alice", invite[1]);
                     bob.Game.SpriteCopyTeam(TeamCmds.Apply, long.Parse(invite[3]));
 
-                    Assert.True(s.RunUntil(() => Text(s, TeamShowUI + "1/nameLb") == "Bobo"));
+                    Assert.True(s.RunUntil(() => s.Text(TeamShowUI + "1/nameLb") == "Bobo"));
                     Assert.True(TeamManager.IsInTeam(bob.RoleID));
                     CopyTeamData bobsTeam = Peer.Proto<CopyTeamData>(bob.WaitFor(s, 1570, e => Peer.Proto<CopyTeamData>(e).TeamRoles.Count == 2));
                     Assert.Equal(aliceID, bobsTeam.LeaderRoleID);

@@ -30,12 +30,12 @@ namespace Game.Tests
         /// </summary>
         private static void OpenFinder(GameSession s)
         {
-            Layout(UIConst.UI_TEAM_CREATE_PATH, "TargetPart/ScrollView/TargetTable");
-            LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "FubenItem", typeof(TeamTargetFubenItem));
-            LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "TeamItem", typeof(TeamTargetTeamItem));
+            SocialJobTests.Layout(UIConst.UI_TEAM_CREATE_PATH, "TargetPart/ScrollView/TargetTable");
+            SocialJobTests.LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "FubenItem", typeof(TeamTargetFubenItem));
+            SocialJobTests.LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "TeamItem", typeof(TeamTargetTeamItem));
             for (int i = 0; i < TeamUIManager.TEAM_MAX_PLAYER; i++)
             {
-                LayoutItem(UIConst.UI_TEAM_SHOW_PATH, "GridObj/Member" + i, typeof(TeamShowMemberItem));
+                SocialJobTests.LayoutItem(UIConst.UI_TEAM_SHOW_PATH, "GridObj/Member" + i, typeof(TeamShowMemberItem));
             }
             DalbeNo.UI(E_UIWindows_Type.E_UIWindows_TeamNewTargetList);
             Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewTargetList));
@@ -45,7 +45,7 @@ namespace Game.Tests
         private static List<string> TargetNames(GameSession s)
         {
             List<string> names = new List<string>();
-            foreach (Transform row in Rows(s, TargetTable))
+            foreach (Transform row in SocialJobTests.Rows(s, TargetTable))
             {
                 names.Add(row.Find("nameLb").GetComponent<UILabel>().text);
             }
@@ -87,11 +87,11 @@ namespace Game.Tests
                     OpenFinder(s);
                     Assert.Equal(new List<string>() { "野外(" + Global.GetCurrentMapName() + ")", "血色城堡", "恶魔广场" }, TargetNames(s));
 
-                    Click(Rows(s, TargetTable)[1]);
-                    Assert.True(s.RunUntil(() => Rows(s, TeamGrid).Count == 1));
+                    Click(SocialJobTests.Rows(s, TargetTable)[1]);
+                    Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, TeamGrid).Count == 1));
                     Assert.Equal(BloodCastle, TeamManager.CopyTeamSearchData.TargetType);
                     Assert.False(NoTeam(s));
-                    Transform row = Rows(s, TeamGrid)[0];
+                    Transform row = SocialJobTests.Rows(s, TeamGrid)[0];
                     Assert.Equal("Bobo", Text(row, "nameLb"));
                     Assert.Equal("1/" + TeamUIManager.TEAM_MAX_PLAYER, Text(row, "numLb"));
 
@@ -134,9 +134,9 @@ namespace Game.Tests
 
                     // one place left: listed
                     OpenFinder(s);
-                    Click(Rows(s, TargetTable)[1]);
-                    Assert.True(s.RunUntil(() => Rows(s, TeamGrid).Count == 1));
-                    Transform row = Rows(s, TeamGrid)[0];
+                    Click(SocialJobTests.Rows(s, TargetTable)[1]);
+                    Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, TeamGrid).Count == 1));
+                    Transform row = SocialJobTests.Rows(s, TeamGrid)[0];
                     Assert.Equal((TeamUIManager.TEAM_MAX_PLAYER - 1) + "/" + TeamUIManager.TEAM_MAX_PLAYER, Text(row, "numLb"));
 
                     // the last one takes it before Alice applies: she is refused
@@ -151,7 +151,7 @@ namespace Game.Tests
 
                     // and the full team is no longer listed
                     s.Click(FinderUI + "/BtnRefresh");
-                    Assert.True(s.RunUntil(() => Rows(s, TeamGrid).Count == 0));
+                    Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, TeamGrid).Count == 0));
                     Assert.True(NoTeam(s));
                 }
                 finally
@@ -159,48 +159,6 @@ namespace Game.Tests
                     peers.ForEach(p => p.Dispose());
                 }
             }
-        }
-
-        /// <summary>The rows of a list: the active children of the object at path.</summary>
-        private static List<Transform> Rows(GameSession s, string path)
-        {
-            List<Transform> rows = new List<Transform>();
-            Transform list = s.Find(path).transform;
-            for (int i = 0; i < list.childCount; i++)
-            {
-                if (list.GetChild(i).gameObject.activeSelf)
-                {
-                    rows.Add(list.GetChild(i));
-                }
-            }
-            return rows;
-        }
-
-        /// <summary>
-        /// The item script on the object at path in a screen's layout, each of its own control fields an
-        /// object named after it (as SocialJobTests lays them out).
-        /// </summary>
-        private static void LayoutItem(string layoutPath, string path, Type itemType)
-        {
-            Transform t = Layout(layoutPath, path);
-            Component item = t.gameObject.GetComponent(itemType);
-            foreach (FieldInfo f in itemType.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-            {
-                if (f.FieldType == typeof(GameObject))
-                {
-                    f.SetValue(item, t.Find(f.Name).gameObject);
-                }
-                else if (typeof(Component).IsAssignableFrom(f.FieldType))
-                {
-                    f.SetValue(item, t.Find(f.Name).GetComponent(f.FieldType));
-                }
-            }
-        }
-
-        /// <summary>The object at path in a screen's layout (made where it is not there yet).</summary>
-        private static Transform Layout(string layoutPath, string path)
-        {
-            return (Resources.Load(layoutPath) as GameObject).transform.Find(path);
         }
     }
 }

@@ -23,27 +23,6 @@ namespace Game.Tests
         private const string MeiRi = "UI Root/GUI_FULIMeiRi/";
         private const string Level = "UI Root/GUI_FULIItemLevel/";
 
-        private static string Text(GameSession s, string path)
-        {
-            return s.Find(path).GetComponent<UILabel>().text;
-        }
-
-        /// <summary>The hints on the main screen, as the player reads them.</summary>
-        private static List<string> Hints()
-        {
-            List<string> hints = new List<string>();
-            GameObject grid = GameObject.Find("UI Root/GUI_MAINHINT/HintGrid");
-            for (int i = 0; null != grid && i < grid.transform.childCount; i++)
-            {
-                Transform item = grid.transform.GetChild(i);
-                if (item.gameObject.activeSelf)
-                {
-                    hints.Add(item.Find("HintText").GetComponent<UILabel>().text);
-                }
-            }
-            return hints;
-        }
-
         private static int ServerCount(RoleState role, int goodsID)
         {
             return Count(role.Data.GoodsDataList, goodsID);
@@ -105,8 +84,8 @@ namespace Game.Tests
             {
                 RoleState role = Warrior(s, "Welfarer");
                 OpenWelfare(s);
-                Assert.Equal("每日签到", Text(s, FuLi + "BtnGrid/BtnItem45/BtnLabel"));
-                Assert.Equal("等级礼包", Text(s, FuLi + "BtnGrid/BtnItem41/BtnLabel"));
+                Assert.Equal("每日签到", s.Text(FuLi + "BtnGrid/BtnItem45/BtnLabel"));
+                Assert.Equal("等级礼包", s.Text(FuLi + "BtnGrid/BtnItem41/BtnLabel"));
 
                 // today's cell shows today's award from FuLiMeiRi.xml: odd days 小瓶红药水 (1001), even days
                 // 小瓶蓝药水 (1002), one more for each ten days
@@ -120,14 +99,14 @@ namespace Game.Tests
                     Assert.Equal(goodsID, cell.goodsData.GoodsID);
                     Assert.Equal(count, cell.goodsData.GCount);
                 }
-                Assert.True(s.RunUntil(() => Text(s, MeiRi + "leijiqiandao") == "累计签到0次"));
+                Assert.True(s.RunUntil(() => s.Text(MeiRi + "leijiqiandao") == "累计签到0次"));
                 GameObject sign = s.Find(MeiRi + "BtnSign");
                 Assert.True(sign.GetComponent<TMButton>().isEnabled);
 
                 int before = ServerCount(role, goodsID);
                 s.Click(MeiRi + "BtnSign");
-                Assert.True(s.RunUntil(() => Text(s, MeiRi + "leijiqiandao") == "累计签到1次"));
-                Assert.Contains("签到成功", Hints());
+                Assert.True(s.RunUntil(() => s.Text(MeiRi + "leijiqiandao") == "累计签到1次"));
+                Assert.Contains("签到成功", s.Hints());
                 Assert.Equal(day > 30 ? before : before + count, ServerCount(role, goodsID));
                 Assert.True(s.RunUntil(() => Count(Global.Data.roleData.GoodsDataList, goodsID) == ServerCount(role, goodsID)));
                 Assert.Equal(1, role.SignDays);
@@ -149,7 +128,7 @@ namespace Game.Tests
                 int potions = ServerCount(role, 1001);
                 int scrolls = ServerCount(role, 1003);
                 s.Click(Level + "Award/FuLiPartLevelItem/BtnGet");
-                Assert.True(s.RunUntil(() => Hints().Contains("领取成功")));
+                Assert.True(s.RunUntil(() => s.Hints().Contains("领取成功")));
                 Assert.Equal(potions + 5, ServerCount(role, 1001));
                 Assert.Equal(scrolls + 1, ServerCount(role, 1003));
                 Assert.True(s.RunUntil(() => Count(Global.Data.roleData.GoodsDataList, 1003) == scrolls + 1));
@@ -168,22 +147,22 @@ namespace Game.Tests
             {
                 RoleState role = Warrior(s, "Greedy");
                 OpenWelfare(s);
-                Assert.True(s.RunUntil(() => Text(s, MeiRi + "leijiqiandao") == "累计签到0次"));
+                Assert.True(s.RunUntil(() => s.Text(MeiRi + "leijiqiandao") == "累计签到0次"));
                 int day = DateTime.Now.Day;
 
                 // another day than today: 日期错误, nothing signed
                 GameInstance.Game.SpriteQureyeEverydaySeriesLoginInfo(day == 1 ? 2 : day - 1);
-                Assert.True(s.RunUntil(() => Hints().Contains("日期错误")));
+                Assert.True(s.RunUntil(() => s.Hints().Contains("日期错误")));
                 Assert.Equal(0, role.SignDays);
 
                 GameInstance.Game.SpriteQureyeEverydaySeriesLoginInfo(day);
-                Assert.True(s.RunUntil(() => Text(s, MeiRi + "leijiqiandao") == "累计签到1次"));
+                Assert.True(s.RunUntil(() => s.Text(MeiRi + "leijiqiandao") == "累计签到1次"));
                 int total = 0;
                 role.Data.GoodsDataList.ForEach(g => total += g.GCount);
 
                 // today again: 该日已经签过, no second award
                 GameInstance.Game.SpriteQureyeEverydaySeriesLoginInfo(day);
-                Assert.True(s.RunUntil(() => Hints().Contains("该日已经签过")));
+                Assert.True(s.RunUntil(() => s.Hints().Contains("该日已经签过")));
                 Assert.Equal(1, role.SignDays);
                 int after = 0;
                 role.Data.GoodsDataList.ForEach(g => after += g.GCount);
@@ -193,13 +172,13 @@ namespace Game.Tests
                 // no goods when refused
                 int potions = ServerCount(role, 1001);
                 GameInstance.Game.SpriteGetUpLevelGiftFlagList(2);
-                Assert.True(s.RunUntil(() => Hints().Contains("操作失败(-2)")));
+                Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败(-2)")));
                 Assert.Equal(potions, ServerCount(role, 1001));
                 Assert.DoesNotContain(300002, role.FetchedAwards);
                 GameInstance.Game.SpriteGetUpLevelGiftFlagList(1);
                 Assert.True(s.RunUntil(() => ServerCount(role, 1001) == potions + 5));
                 GameInstance.Game.SpriteGetUpLevelGiftFlagList(1);
-                Assert.True(s.RunUntil(() => Hints().Contains("操作失败(-3)")));
+                Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败(-3)")));
                 Assert.Equal(potions + 5, ServerCount(role, 1001));
             }
         }

@@ -33,7 +33,7 @@ namespace GameServer
             On(623, CopyTeamCommand);
             // LISTCOPYTEAMS: "RoleID:场景:是否登记", 回复CopySearchTeamData(自己的队伍和所有没满的队伍)
             On(621, ListTeams);
-            On(1549, ListTargetTeams);
+            On(1549, ListTeams);
             // LISTROLES: "RoleID:SerchType", 回复ListRolesData(同地图不在队伍中的在线角色, 邀请组队用)
             On(234, ListNearRoles);
         }
@@ -65,6 +65,9 @@ namespace GameServer
             conn.SendProto(234, data);
         }
 
+        /// <summary>
+        /// 队伍列表: 没满、不是自己的队伍; 621 列出全部并带上自己的队伍, 1549 只列组队目标相同的
+        /// </summary>
         private void ListTeams(ClientConnection conn, Request req)
         {
             RoleState role = Self(conn, req);
@@ -78,41 +81,19 @@ namespace GameServer
             Team mine = TeamOf(role);
             foreach (Team t in _Teams.Values)
             {
-                CopyTeamData d = TeamData(t);
                 if (t == mine)
                 {
-                    data.MyTeamData = d;
+                    if (621 == req.CmdID)
+                    {
+                        data.MyTeamData = TeamData(t);
+                    }
                 }
-                else if (t.Members.Count < MaxTeamMembers)
-                {
-                    data.TeamDataList.Add(d);
-                }
-            }
-            conn.SendProto(621, data);
-        }
-
-        /// <summary>
-        /// 组队目标的队伍列表: 目标相同、没满、不是自己的队伍
-        /// </summary>
-        private void ListTargetTeams(ClientConnection conn, Request req)
-        {
-            RoleState role = Self(conn, req);
-            if (null == role)
-            {
-                return;
-            }
-            CopySearchTeamData data = new CopySearchTeamData();
-            data.TargetType = req.Int(1);
-            data.TeamDataList = new List<CopyTeamData>();
-            Team mine = TeamOf(role);
-            foreach (Team t in _Teams.Values)
-            {
-                if (t != mine && t.TargetType == data.TargetType && t.Members.Count < MaxTeamMembers)
+                else if (t.Members.Count < MaxTeamMembers && (621 == req.CmdID || t.TargetType == data.TargetType))
                 {
                     data.TeamDataList.Add(TeamData(t));
                 }
             }
-            conn.SendProto(1549, data);
+            conn.SendProto(req.CmdID, data);
         }
 
         private Team TeamOf(RoleState role)

@@ -1,9 +1,10 @@
 // The engine's settings for the game, shared by the host and the tests that start the game: the folders
 // (the repo's shipped game resources src/Res, the launch settings in src/Res/StreamingAssets, a folder for
-// PlayerPrefs) and the platform the player runs as.
+// PlayerPrefs), the platform the player runs as and the account its sign-in stand-in signs in as.
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using Msdk;
 using UnityEngine;
 
 public static class HostSettings
@@ -32,9 +33,10 @@ public static class HostSettings
 
     /// <summary>
     /// Sets the engine's folders and platform for a run of the game from the repository at repo, with
-    /// PlayerPrefs kept in dataDir.
+    /// PlayerPrefs kept in dataDir, and the account a login signs in as: the given one, or without one the
+    /// account kept in dataDir (made up on the first run there).
     /// </summary>
-    public static void Apply(string repo, string dataDir)
+    public static void Apply(string repo, string dataDir, string account = null)
     {
         Application.persistentDataPath = dataDir;
         Application.streamingAssetsPath = Path.Combine(repo, "src", "Res", "StreamingAssets");
@@ -42,6 +44,25 @@ public static class HostSettings
         // 127.0.0.1) on every platform but the editor and the Windows player.
         Application.platform = RuntimePlatform.Android;
         AldaRix.GameEngine.Logic.XmlManager.GameResRoot = Path.Combine(repo, "src", "Res");
+        if (string.IsNullOrEmpty(account))
+        {
+            string file = Path.Combine(dataDir, "account.txt");
+            if (!File.Exists(file))
+            {
+                File.WriteAllText(file, "player-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            }
+            account = File.ReadAllText(file).Trim();
+        }
+        SignInAs(account);
+    }
+
+    /// <summary>
+    /// The account that the platform's sign-in stand-in signs in as from now on, at a QQ, WeChat or guest
+    /// login (the host's --account).
+    /// </summary>
+    public static void SignInAs(string account)
+    {
+        WGPlatform.Account = account;
     }
 
     private static string SourceFolder([CallerFilePath] string sourceFile = "")

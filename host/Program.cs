@@ -1,10 +1,11 @@
 // The host: does the engine's part for the game and no more. It sets the folders (the repo's shipped game
-// resources, a per-run folder for PlayerPrefs) and the platform, creates the object with the game's start
-// script (MainGame), runs frames at a steady rate, and reads typed commands, the stand-in for the touch
+// resources, a per-run folder for PlayerPrefs or --data DIR), the platform and the account a platform login
+// signs in as (--account NAME, else the one kept in the data folder), creates the object with the game's
+// start script (MainGame), runs frames at a steady rate, and reads typed commands, the stand-in for the touch
 // screen, from standard input and from a file given as an argument:
 //   show [PATH]        the tree of active objects (under PATH) with each label's text and each toggle's/input's value
 //   click PATH         raises the UI kit's click on the object at PATH (OnClick: UIEventListener, UIButton, TMButton …)
-//   type PATH TEXT     sets the input's value at PATH and submits it
+//   type PATH = TEXT   sets the input's value at PATH to TEXT (both may hold spaces; none after '=': empty) and submits it
 //   wait N             runs N frames
 //   quit               stops
 using System;
@@ -23,13 +24,17 @@ public static class Program
     {
         string repo = HostSettings.FindRepoRoot();
         string dataDir = Path.Combine(Path.GetTempPath(), "game-host-" + Environment.ProcessId);
-        Directory.CreateDirectory(dataDir);
         string script = null;
+        string account = null;
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--data" && i + 1 < args.Length)
             {
                 dataDir = args[++i];
+            }
+            else if (args[i] == "--account" && i + 1 < args.Length)
+            {
+                account = args[++i];
             }
             else
             {
@@ -37,7 +42,8 @@ public static class Program
             }
         }
 
-        HostSettings.Apply(repo, dataDir);
+        Directory.CreateDirectory(dataDir);
+        HostSettings.Apply(repo, dataDir, account);
 
         if (null != script)
         {
@@ -108,7 +114,7 @@ public static class Program
         }
         Console.WriteLine("> " + command);
         string[] parts = command.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
-        // show and click take the rest of the line as the path (names such as "UI Root" hold spaces)
+        // show, click and type take the rest of the line as the path (names such as "UI Root" hold spaces)
         string rest = command.Substring(parts[0].Length).Trim();
         switch (parts[0])
         {
@@ -155,7 +161,10 @@ public static class Program
                 }
             case "type":
                 {
-                    GameObject go = parts.Length > 1 ? Find(parts[1]) : null;
+                    // "type PATH = TEXT": the path ends at the first '='
+                    int equals = rest.IndexOf('=');
+                    string path = equals > 0 ? rest.Substring(0, equals).Trim() : rest;
+                    GameObject go = equals > 0 ? Find(path) : null;
                     UIInput input = null;
                     if (null != go)
                     {
@@ -166,15 +175,16 @@ public static class Program
                     }
                     if (null == input)
                     {
-                        Console.WriteLine("no input at " + (parts.Length > 1 ? parts[1] : string.Empty));
+                        Console.WriteLine("no input at " + path + " (type PATH = TEXT)");
                         return 0;
                     }
-                    input.value = parts.Length > 2 ? parts[2] : string.Empty;
+                    string text = rest.Substring(equals + 1);
+                    input.value = text.StartsWith(" ") ? text.Substring(1) : text;
                     UICamera.Notify(go, "OnSubmit", null);
                     return 1;
                 }
             default:
-                Console.WriteLine("commands: show [PATH] | click PATH | type PATH TEXT | wait N | quit");
+                Console.WriteLine("commands: show [PATH] | click PATH | type PATH = TEXT | wait N | quit");
                 return 0;
         }
     }

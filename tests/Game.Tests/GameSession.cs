@@ -103,7 +103,7 @@ namespace Game.Tests
                 RunUntil(() => false, 10);
             }
             DispatcherTimerDriver.ClearAll();
-            SignIn(string.Empty, string.Empty);
+            WGPlatform.Instance.WGLogout();
             PlatSDKMgr._loginPlat = string.Empty;
             PlatSDKMgr._uid = string.Empty;
             PlatSDKMgr.PlatName = string.Empty;
@@ -197,20 +197,14 @@ namespace Game.Tests
             EngineLoop.Tick();
         }
 
-        /// <summary>The test's own sign-in: the MSDK stand-in's login record (an empty openId: not signed in).</summary>
-        public void SignIn(string openId, string token)
-        {
-            WGPlatformUnity.openId = openId;
-            WGPlatformUnity._acctoken = token;
-        }
-
         /// <summary>
-        /// Signed in as openId, clicks QQ, takes the zone the server list offers, agrees to the terms and
-        /// clicks "start game"; true once the role screens are open.
+        /// Clicks QQ with the host's account setting at openId (the sign-in stand-in signs in as it), takes the
+        /// zone the server list offers, agrees to the terms and clicks "start game"; true once the role screens
+        /// are open.
         /// </summary>
         public bool Login(string openId)
         {
-            SignIn(openId, "token-" + openId);
+            HostSettings.SignInAs(openId);
             Click("UI Root/GUI_LOGIN/QQBtn");
             LoginLogic login = Screen<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
             if (!RunUntil(() => null != login.CurServerInfo))

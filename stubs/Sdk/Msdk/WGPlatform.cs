@@ -1,8 +1,9 @@
 // Stand-in for the Tencent MSDK (Msdk): WGPlatform, the platform calls of the QQ/WeChat login service. There
-// is no QQ or WeChat client and no platform service here: nothing is installed, the login record is the
-// one WGPlatformUnity holds (empty, so not signed in, unless a test sets its openId), group requests are
-// answered at once through MsdkEvent with a failure, and every share, report, URL and feedback call is kept
-// in Calls with what it was given.
+// is no QQ or WeChat client and no platform service here: nothing is installed; a login (QQ, WeChat or
+// guest) signs in at once as Account, the account that the host's setting names (HostSettings), and the
+// login record is the one WGPlatformUnity then holds (empty before a login and after WGLogout: not signed
+// in); group requests are answered at once through MsdkEvent with a failure, and every share, report, URL
+// and feedback call is kept in Calls with what it was given.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,7 +15,14 @@ namespace Msdk
         // The flag of an answer from a service that is not here (0 means success).
         public const int FlagNoService = -1;
 
+        /// <summary>
+        /// The account a login signs in as: the host's setting (HostSettings.SignInAs).
+        /// </summary>
+        public static string Account = string.Empty;
+
         private static WGPlatform s_Instance;
+
+        private int m_Platform;
 
         public readonly List<KeyValuePair<string, object[]>> Calls = new List<KeyValuePair<string, object[]>>();
 
@@ -36,12 +44,16 @@ namespace Msdk
         }
 
         /// <summary>
-        /// Asks for a login on the given platform. There is no QQ or WeChat client to sign in with, so the
-        /// login record stays as it is (not signed in unless a test set WGPlatformUnity.openId).
+        /// Asks for a login on the given platform: signs in at once as Account on that platform (the login
+        /// record's openid; the access token is the same at each login of the account, as the login server
+        /// keeps the first one as the account's password).
         /// </summary>
         public void WGLogin(ePlatform platform)
         {
             Keep("WGLogin", platform);
+            WGPlatformUnity.openId = Account ?? string.Empty;
+            WGPlatformUnity._acctoken = "token-" + Account;
+            m_Platform = (int)platform;
         }
 
         /// <summary>
@@ -52,6 +64,7 @@ namespace Msdk
             Keep("WGLogout");
             WGPlatformUnity.openId = string.Empty;
             WGPlatformUnity._acctoken = string.Empty;
+            m_Platform = 0;
             return true;
         }
 
@@ -59,6 +72,7 @@ namespace Msdk
         {
             LoginRet ret = new LoginRet();
             ret.open_id = WGPlatformUnity.openId ?? string.Empty;
+            ret.platform = ret.open_id.Length > 0 ? m_Platform : 0;
             ret.flag = ret.open_id.Length > 0 ? 0 : FlagNoService;
             ret.desc = ret.open_id.Length > 0 ? string.Empty : "not signed in";
             return ret;

@@ -1,7 +1,7 @@
 // Stand-in for the Tencent MSDK (Msdk): WGPlatformUnity, the engine-side MSDK entry with the current login
-// (app id, openid, access token: empty, so not signed in, unless a test sets them), the payment switches
-// the server sends, and the image share / friend calls, which are kept in WGPlatform.Instance.Calls. Friend
-// and profile queries get no answer: there is no signed-in platform account to ask about.
+// (app id; openid and access token, which WGPlatform's login sets: empty, so not signed in, before a login),
+// the payment switches the server sends, and the image share / friend calls, which are kept in
+// WGPlatform.Instance.Calls. Friend and profile queries get no answer: no platform service is here to ask.
 using UnityEngine;
 
 namespace Msdk
@@ -46,12 +46,12 @@ namespace Msdk
 
         public static void MsdkGetMyUserInfo()
         {
-            Debug.Log("MSDK: not signed in, no user info (inited " + s_Inited + ")");
+            Debug.Log("MSDK: no platform service, no user info for " + openId + " (inited " + s_Inited + ")");
         }
 
         public static void MsdkGetFriendsInfo()
         {
-            Debug.Log("MSDK: not signed in, no friend list (inited " + s_Inited + ")");
+            Debug.Log("MSDK: no platform service, no friend list for " + openId + " (inited " + s_Inited + ")");
         }
 
         public static void MsdkShareImage(byte[] imgData)

@@ -660,6 +660,34 @@ public class ActityBaseUILogic : TMUIBase
     }
 
     /// <summary>
+    /// 打开时显示的页 (PlayZone.ShowOnlineHuoDongWindow): 页的序号同 UIActivityShowType
+    /// </summary>
+    public void ShowUI(ActivityPart_enum startType)
+    {
+        SetShowType((UIActivityShowType)startType);
+    }
+
+    /// <summary>
+    /// 打开指定活动的详情: 序号是活动组 (ActivityTeamType); 不在当前页里时什么也不做
+    /// </summary>
+    public void OpenZHiDingPanel(RiChangPart_enum part)
+    {
+        ActivityItemBase item = GetItem((ActivityTeamType)part);
+        if (item != null)
+        {
+            item.OnItemClick();
+        }
+    }
+
+    /// <summary>
+    /// 战盟信息变了 (战盟详细信息的回复): 刷新各项的外显
+    /// </summary>
+    public void NotifyBangHuiDetailData(Server.Data.BangHuiDetailData data)
+    {
+        m_baseItems.ForEach(item => item.RefreshUI());
+    }
+
+    /// <summary>
     /// Passes the string to that team's card and re-sorts the grids. It does nothing if the team
     /// isn't in the current view.
     /// </summary>

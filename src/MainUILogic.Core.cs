@@ -244,7 +244,7 @@ public partial class MainUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 找到界面上的控件(名字就是字段名去掉m_)
+    /// 找到界面上的控件(名字就是字段名去掉m_), 挂上玩家按的按钮 (MainUILogic.Btns)
     /// </summary>
     protected override void InitializeComponent(bool bSuccess)
     {
@@ -342,6 +342,40 @@ public partial class MainUILogic : TMUIBase
         m_RightBot_BtnScheme3.MouseLeftButtonUp = OnRightBot_BtnScheme3Click;
         m_RightBot_BtnScheme4.MouseLeftButtonUp = OnRightBot_BtnScheme4Click;
         GetTMButton("WXMiniWeb", m_BtnGroupSheQu).MouseLeftButtonUp = OnClickWXMiniWeb;
+
+        GetTMButton("RightBot_BtnMenu", m_RBotBtnsPart).MouseLeftButtonUp = OnRightBot_BtnMenuClick;
+        GetTMButton("RightBot_BtnBeiBao", m_RBotBtnsPart).MouseLeftButtonUp = OnRightBot_BtnBeiBaoClick;
+        GetTMButton("RightBot_BtnShangCheng", m_RBotBtnsPart).MouseLeftButtonUp = OnRightBot_BtnShangChengClick;
+        GetTMButton("RightBot_BtnZhiGou", m_RBotBtnsPart).MouseLeftButtonUp = OnRightBot_BtnZhiGouClick;
+        GetTMButton("RightBot_BtnFuLi", m_RBotBtnsPart).MouseLeftButtonUp = OnRightBot_BtnFuLiClick;
+
+        m_RTopBtn_HuoDong.MouseLeftButtonUp = OnRTopBtn_HuoDongClick;
+        m_RTopBtnOpenMap.MouseLeftButtonUp = OnRTopBtnOpenMapClick;
+        UIEventListener.Get(m_RTopMapNetImage.gameObject).onClick = OnRTopMapClick;
+        m_RTopBtn_Change.MouseLeftButtonUp = OnRTopBtn_ChangeClick;
+        m_RTopBtnShowOther.MouseLeftButtonUp = OnRTopBtnShowOtherClick;
+        UIEventListener.Get(m_RTopChangeLineBtn).onClick = ClickChangeLine;
+        UIEventListener.Get(m_RTopChangeLine).onClick = ClickCloseChooseMapLine;
+        m_RTopBtn_TiSheng.MouseLeftButtonUp = OnRTopBtn_TiShengClick;
+        m_RTopBtnJoin.MouseLeftButtonUp = OnRTopBtnJoinClick;
+        m_RTopBtn_QQTeQuan.MouseLeftButtonUp = OnTeQuanClick;
+        m_RTopBtn_WXTeQuan.MouseLeftButtonUp = OnTeQuanClick;
+        m_LunchFromCenterBtn.MouseLeftButtonUp = OnTeQuanClick;
+        m_RightBot_TWGongGaoBtn.MouseLeftButtonUp = OnRightBot_TWGongGaoBtnClick;
+
+        m_LeftTopBtnQiRi.MouseLeftButtonUp = OnXinFuKuangHuanBtnClick;
+        m_XinFuKuangHuanBtn.MouseLeftButtonUp = OnXinFuKuangHuanBtnClick;
+        GetTMButton("BotBtnXinChun").MouseLeftButtonUp = BotBtnXinChun_Click;
+        m_ShouChongBtn.MouseLeftButtonUp = OnShouChongBtnClick;
+        m_DailyChargeBtn.MouseLeftButtonUp = OnDailyChargeBtnClick;
+        m_RedBagBtn.MouseLeftButtonUp = OnRedBagBtnClick;
+        m_MountBtn.MouseLeftButtonUp = OnMountBtnClick;
+        m_ZhuanZhiBtn.MouseLeftButtonUp = OnZhuanZhiBtnClick;
+
+        UIEventListener.Get(m_RolePhoto.gameObject).onClick = OnRolePhotoClick;
+        UIEventListener.Get(m_TightBotBtnGuajiIcon).onClick = OnTightBotBtnGuajiIconClick;
+        UIEventListener.Get(GetGameObject("ChatBox")).onClick = OnChatBoxClick;
+        m_DuiWuChatBtn.MouseLeftButtonUp = OnDuiWuChatBtnClick;
     }
 
     protected override void OnUILoadFinish(bool bSuccess)

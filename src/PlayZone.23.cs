@@ -192,8 +192,8 @@ partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPa
             fightTeamEventLogic.RefreshZhanMengInfo(retData);
         }
 
-        BaseActivityUIlogic mBaseActivity = GameUIFrameLogic.GetInstance()
-            .GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic) as BaseActivityUIlogic;
+        ActityBaseUILogic mBaseActivity = GameUIFrameLogic.GetInstance()
+            .GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic) as ActityBaseUILogic;
         if (mBaseActivity != null && mBaseActivity.bIsOpen)
         {
             mBaseActivity.NotifyBangHuiDetailData(retData);

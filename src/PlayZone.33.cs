@@ -57,7 +57,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         }
         // The window is opened first so that the instance lookup below can find it.
         DalbeNo.UI(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic, true, true, true, true, null);
-        BaseActivityUIlogic BaseActivityUI = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic) as BaseActivityUIlogic;
+        ActityBaseUILogic BaseActivityUI = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic) as ActityBaseUILogic;
         if (BaseActivityUI != null)
         {
             BaseActivityUI.ShowUI(startType);

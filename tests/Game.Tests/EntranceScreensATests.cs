@@ -50,7 +50,7 @@ namespace Game.Tests
 
         private static T Open<T>(GameSession s, string button, E_UIWindows_Type type) where T : TMUIBase
         {
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+            s.OpenEntrance();
             s.Click(Entrance + button);
             Assert.True(s.RunUntil(() => s.IsOpen(type)), button);
             return s.Screen<T>(type);
@@ -113,7 +113,7 @@ namespace Game.Tests
                 Assert.Equal(7001, hole.ItemInfo.nGoodsID);
 
                 // 美兰: only closes the entrance
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+                s.OpenEntrance();
                 s.Click(Entrance + "CenterBtn_MeiLan");
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_UIEntrance));
             }

@@ -58,7 +58,7 @@ namespace Game.Tests
 
         private static void ClickEntrance(GameSession s, string button, E_UIWindows_Type screen)
         {
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+            s.OpenEntrance();
             s.Click(Entrance + button);
             Assert.True(s.RunUntil(() => s.IsOpen(screen)), button);
         }

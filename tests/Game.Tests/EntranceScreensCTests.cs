@@ -24,7 +24,7 @@ namespace Game.Tests
 
         private static void ClickEntrance(GameSession s, string button)
         {
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+            s.OpenEntrance();
             s.Click(Entrance + button);
         }
 
@@ -76,7 +76,7 @@ namespace Game.Tests
 
                     // sharing is hidden without an MSDK notice id; feedback opens the settings, whose
                     // feedback button hands the forum's address to the platform
-                    DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+                    s.OpenEntrance();
                     Assert.Null(GameObject.Find(Entrance + "CenterBtn_FenXiang"));
                     s.Click(Entrance + "CenterBtn_FanKui");
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_SystemSettingUI)));

@@ -68,7 +68,7 @@ namespace Game.Tests
         /// </summary>
         private static T Open<T>(GameSession s, string button, E_UIWindows_Type type) where T : TMUIBase
         {
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+            s.OpenEntrance();
             s.Click(Entrance + button);
             s.RunUntil(() => false, 30);
             Assert.True(s.IsOpen(type), button);
@@ -126,7 +126,7 @@ namespace Game.Tests
                 Open<AlchemyUILogic>(s, "CenterBtn_RenWu", E_UIWindows_Type.E_UIWindows_Alchemy);
 
                 // 排行榜: the arena only from a common map or the guild's land, not from the main city
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+                s.OpenEntrance();
                 s.Click(Entrance + "CenterBtn_PangHangBang");
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindow_JingJiChang));
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_UIEntrance));

@@ -71,7 +71,7 @@ namespace Game.Tests
         /// <summary>Opens the character screen from the entrance: the attack it shows, and whether the model holds the sword.</summary>
         private static string CharacterScreen(GameSession s, out bool sword)
         {
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+            s.OpenEntrance();
             s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JueSe");
             Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI)));
             // the model loads in the next frame

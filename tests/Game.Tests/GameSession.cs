@@ -86,6 +86,8 @@ namespace Game.Tests
             typeof(TMUIBase).GetField("s_UIRootObject", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             LogicResDownload.NetVersionXML = null;
             ShareManager.ResetData();
+            // nor the chats the quit client kept
+            ChatManager.GetInstance().Clear();
             new GameObject("MainGame").AddComponent<MainGame>();
             EngineLoop.Tick();
             Assert.True(RunUntil(() => IsOpen(E_UIWindows_Type.E_UIWindows_LoginUI)), "login screen not open");
@@ -179,6 +181,16 @@ namespace Game.Tests
             GameObject go = GameObject.Find(path);
             Assert.True(null != go, "not found: " + path);
             return go;
+        }
+
+        /// <summary>The main screen's function buttons (bottom right): the menu (the entrance), bag, mall, direct-purchase mall, welfare.</summary>
+        public const string FunctionButtons = "UI Root/GUI_MainUI/RBotBtnsPart/";
+
+        /// <summary>From the main screen, as the player: the menu button opens the entrance.</summary>
+        public void OpenEntrance()
+        {
+            Click(FunctionButtons + "RightBot_BtnMenu");
+            Assert.True(IsOpen(E_UIWindows_Type.E_UIWindows_UIEntrance), "entrance not open");
         }
 
         /// <summary>The host's "click": the UI kit's click on the object, then a frame.</summary>

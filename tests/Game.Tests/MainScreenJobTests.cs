@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
 using UnityEngine;
 using Xunit;
 using RoleState = GameServer.RoleState;
@@ -9,8 +10,9 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// The main screen's skill schemes (战魂方案): the bottom-right switch shows the scheme buttons,
-    /// clicked through the client's main screen against the servers' stand-in.
+    /// The main screen's buttons: the screens they open (the entrance and its buttons' screens, the function
+    /// buttons', the activity list, recharge, red packets, the map, chat), and the skill schemes (战魂方案)
+    /// the bottom-right switch shows, clicked through the client's main screen against the servers' stand-in.
     /// </summary>
     public class MainScreenJobTests
     {
@@ -20,6 +22,48 @@ namespace Game.Tests
         private static bool Shown(string part)
         {
             return GameUIFrameLogic.GetInstance().m_MainUILogic.GetGameObject(part).activeSelf;
+        }
+
+        [Fact]
+        public void TheMainScreensButtonsOpenTheirScreens()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("clicker"));
+                Assert.True(s.CreateRole("Clicker", 0));
+
+                // the button the player presses, the screen that opens
+                object[,] buttons =
+                {
+                    { GameSession.FunctionButtons + "RightBot_BtnBeiBao", E_UIWindows_Type.E_UIWindows_NewBackPack },
+                    { GameSession.FunctionButtons + "RightBot_BtnShangCheng", E_UIWindows_Type.E_UIWindow_BaseStore },
+                    { GameSession.FunctionButtons + "RightBot_BtnFuLi", E_UIWindows_Type.E_UIWindow_FuLiLogic },
+                    { Main + "RTopBtn_HuoDong", E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic },
+                    { Main + "ShouChongBtn", E_UIWindows_Type.E_UIWindows_ChongZhi },
+                    { Main + "RedBagBtn", E_UIWindows_Type.E_UIWindows_RedBagUI },
+                    { Main + "RTopMapNetImage", E_UIWindows_Type.E_UIWindows_AreaNavigation },
+                };
+                for (int i = 0; i < buttons.GetLength(0); i++)
+                {
+                    E_UIWindows_Type screen = (E_UIWindows_Type)buttons[i, 1];
+                    s.Click((string)buttons[i, 0]);
+                    Assert.True(s.IsOpen(screen), (string)buttons[i, 0]);
+                }
+
+                // the entrance, and one of its buttons' screens
+                s.OpenEntrance();
+                s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JiNeng");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_SkillUI));
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_UIEntrance));
+
+                // the chat box: the chat screen, where a message typed goes out (and comes back on the map channel)
+                s.Click(Main + "ChatBox");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_ChatUI));
+                s.Type("UI Root/GUI_CHATUI/Input", "hello all");
+                string item = "UI Root/GUI_CHATUI/TextList/" + Global.Data.roleData.RoleID;
+                Assert.True(s.RunUntil(() => null != GameObject.Find(item)));
+                Assert.Equal("hello all", s.Text(item + "/MeassagePanel/Line"));
+            }
         }
 
         [Fact]

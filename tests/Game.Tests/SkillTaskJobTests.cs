@@ -78,7 +78,7 @@ namespace Game.Tests
         private static void OpenSkillScreen(GameSession s)
         {
             SkillWindowBoxes();
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
+            s.OpenEntrance();
             s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JiNeng");
             Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_SkillUI)));
         }

@@ -130,7 +130,7 @@ using AldaRix.UIEngine;
                 {
                     DalbeNo.UI(E_UIWindows_Type.E_UIWindows_YongZheZhiLu, false, false, true, true, null);
                 }
-                BaseActivityUIlogic BaseActivityUIlogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic) as BaseActivityUIlogic;
+                ActityBaseUILogic BaseActivityUIlogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic) as ActityBaseUILogic;
                 if (null != BaseActivityUIlogic && BaseActivityUIlogic.isOpen())
                 {
                     DalbeNo.UI(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic, false, false, true, true, null);

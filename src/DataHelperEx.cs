@@ -8,11 +8,11 @@ using ProtoBuf;
 public static class DataHelperEx
 {
     /// <summary>
-    /// 把 bytes 中从 offset 开始的 length 个字节解成 T；没有数据或解包失败时返回 default(T)
+    /// 把 bytes 中从 offset 开始的 length 个字节解成 T；长度为 0 是各字段都为默认值的对象；越界或解包失败时返回 default(T)
     /// </summary>
     public static T BytesToObject<T>(this byte[] bytes, int offset, int length)
     {
-        if (null == bytes || length <= 0 || offset < 0 || offset + length > bytes.Length)
+        if (null == bytes || length < 0 || offset < 0 || offset + length > bytes.Length)
         {
             return default(T);
         }

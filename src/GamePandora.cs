@@ -43,6 +43,7 @@ public class GamePandora
 
     public void PandoraInt()
     {
+        com.tencent.pandora.Pandora.Instance.Init();
         IsInited = true;
         Report("pandorainit");
     }

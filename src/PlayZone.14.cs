@@ -41,6 +41,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         // Zero or a positive State means the server accepted the transfer.
         if (State >= 0)//地图交换
         {
+            // 离开地图: 这一场战斗的安全日志结束
+            GameSecRoundEndFlowLogHpMp.StartLog(false);
             // The instance ID must be stored before InitChangeMapBtn reads it for the button.
             Global.Data.roleData.MapInstID = mapCha.NewMapInstID;
             //刷新更换副本地图按钮

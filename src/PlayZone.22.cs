@@ -308,6 +308,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         HideChangingLineWindow();
 
         scene.ServerPlayGame(Convert.ToInt32(e.fields[0]));
+        GSDKGame.Start();
         // Activity data is fetched only on the first entry after the flag is set. Later scene
         // changes skip it.
         if (FirstGetHuoDongData)

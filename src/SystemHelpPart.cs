@@ -49,6 +49,15 @@ public class SystemHelpPart : MonoBehaviour
     private float m_CountdownLeft = 0f;
     private EventHandler m_OnCountdownEnd;
 
+    void Awake()
+    {
+        // 预制体上的面板: 显示时按它排层级
+        if (GetComponent<UIPanelContain>() == null)
+        {
+            gameObject.AddComponent<UIPanelContain>();
+        }
+    }
+
     public static SystemHelpPart GGetInstance()
     {
         return m_GInstance;

@@ -69,6 +69,7 @@ namespace GameServer
                 SendMail(role, "系统", "欢迎来到" + ZoneName, "送你一些药水和金币", 1001, 5, 1000);
             }
             NotifyFriendsOfState(role);
+            SendSecurity(role);
             Team team = TeamOf(role);
             if (null != team)
             {
@@ -218,6 +219,7 @@ namespace GameServer
             mc.ToNewMapY = role.Data.PosY;
             mc.ToNewDiection = role.Data.RoleDirection;
             conn.SendProto(108, mc);
+            SendCopyBattleID(role);
         }
 
         private void QueryFuBenInfo(ClientConnection conn, Request req)

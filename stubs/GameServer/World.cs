@@ -135,6 +135,9 @@ namespace GameServer
             RegisterActivity();
             RegisterSettings();
             RegisterScreensC();
+            RegisterSecurity();
+            RegisterBattleLog();
+            RegisterBountyTask();
         }
 
         private void On(int cmdID, RequestHandler handler)

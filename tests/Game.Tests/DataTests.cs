@@ -41,8 +41,8 @@ namespace Game.Tests
             Assert.Equal(4, got.GoodsDataList[0].BagIndex);
             Assert.Equal(9, got.RoleCommonUseIntPamams[5]);
 
-            // An empty body decodes to nothing, as the handlers' null checks expect.
-            Assert.Null(DataHelperEx.BytesToObject<RoleData>(bytesData, 0, 0));
+            // An empty body is a message whose fields all hold their defaults (a reply whose result is 0).
+            Assert.Equal(0, DataHelperEx.BytesToObject<RoleData>(bytesData, 0, 0).RoleID);
         }
     }
 }

@@ -1,15 +1,10 @@
 using AldaRix.UIEngine;
-using UnityEngine;
 
 /// <summary>
-/// 平台公告
+/// 平台公告 (进入游戏时): 与服务器公告一样显示本平台的公告
 /// </summary>
-public class PLGongGaoLogic : TMUIBase
+public class PLGongGaoLogic : GongGaoLogic
 {
-    private const string n_CloseBtn = "CloseBtn";
-
-    private TMButton m_CloseBtn;
-
     public PLGongGaoLogic()
     {
     }
@@ -19,35 +14,8 @@ public class PLGongGaoLogic : TMUIBase
         return E_UIWindows_Type.E_UIWindows_PLGongGao;
     }
 
-    public override E_UIWindow_Level UIWindowLevel()
+    protected override string UIPath()
     {
-        return E_UIWindow_Level.E_UIWindow_Level_NormalTop;
-    }
-
-    public override void Open()
-    {
-        m_bIsFullScreenUI = false;
-        if (isOpen())
-        {
-            Close();
-        }
-        base.Open();
-        LoadUIByPath(UIConst.UI_PLGONGGAO_PATH);
-        OpenForm();
-    }
-
-    protected override void InitializeComponent(bool bSuccess)
-    {
-        base.InitializeComponent(bSuccess);
-        m_CloseBtn = GetTMButton(n_CloseBtn);
-        if (m_CloseBtn != null)
-        {
-            m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
-        }
-    }
-
-    private void OnCloseBtnClick(GameObject go)
-    {
-        Close();
+        return UIConst.UI_PLGONGGAO_PATH;
     }
 }

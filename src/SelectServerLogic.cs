@@ -62,8 +62,8 @@ public class SelectServerLogic : TMUIBase
     private const string n_MyFriendBtn = "MyFriendBtn";
 
     /// <summary>
-    /// 选服回调 (LoginLogic): ID 1 refresh the list, ID 2 a server was chosen (Data the
-    /// BuffServerInfo), ID 3 the window was left.
+    /// 选服回调 (LoginLogic): ID 2 a server was chosen (Data the BuffServerInfo), ID 3 refresh (the
+    /// zones with the player's roles and the whole list are fetched again and the list reopens).
     /// </summary>
     public static DPSelectedItemEventHandler DPSelectedItem = null;
 
@@ -74,7 +74,7 @@ public class SelectServerLogic : TMUIBase
         TMButton refresh = GetTMButton(n_RefreshBtn);
         if (refresh != null)
         {
-            refresh.MouseLeftButtonUp = (GameObject go) => { Raise(1, null); };
+            refresh.MouseLeftButtonUp = (GameObject go) => { Raise(3, null); };
         }
         TMButton myFriend = GetTMButton(n_MyFriendBtn);
         if (myFriend != null)
@@ -150,12 +150,7 @@ public class SelectServerLogic : TMUIBase
 
     public override void Close()
     {
-        bool wasOpen = isOpen();
         m_ShowMyFriend = false;
         base.Close();
-        if (wasOpen)
-        {
-            Raise(3, null);
-        }
     }
 }

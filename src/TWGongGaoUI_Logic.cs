@@ -1,15 +1,10 @@
 using AldaRix.UIEngine;
-using UnityEngine;
 
 /// <summary>
-/// 公告
+/// 公告 (海外版完成第一个主线任务后): 与服务器公告一样显示本平台的公告
 /// </summary>
-public class TWGongGaoUI_Logic : TMUIBase
+public class TWGongGaoUI_Logic : GongGaoLogic
 {
-    private const string n_CloseBtn = "CloseBtn";
-
-    private TMButton m_CloseBtn;
-
     public TWGongGaoUI_Logic()
     {
     }
@@ -19,35 +14,8 @@ public class TWGongGaoUI_Logic : TMUIBase
         return E_UIWindows_Type.E_UIWindows_TW_GongGaoUI;
     }
 
-    public override E_UIWindow_Level UIWindowLevel()
+    protected override string UIPath()
     {
-        return E_UIWindow_Level.E_UIWindow_Level_NormalTop;
-    }
-
-    public override void Open()
-    {
-        m_bIsFullScreenUI = false;
-        if (isOpen())
-        {
-            Close();
-        }
-        base.Open();
-        LoadUIByPath(UIConst.UI_TWGONGGAO_PATH);
-        OpenForm();
-    }
-
-    protected override void InitializeComponent(bool bSuccess)
-    {
-        base.InitializeComponent(bSuccess);
-        m_CloseBtn = GetTMButton(n_CloseBtn);
-        if (m_CloseBtn != null)
-        {
-            m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
-        }
-    }
-
-    private void OnCloseBtnClick(GameObject go)
-    {
-        Close();
+        return UIConst.UI_TWGONGGAO_PATH;
     }
 }

@@ -184,7 +184,7 @@ public class UpdateZipManager : MonoBehaviour
 	{
 		if (mMainDownloadThread != null)
 		{
-			mMainDownloadThread.Abort();
+			m_isRun = false;
 			mMainDownloadThread = null;
 		}
 	}
@@ -250,7 +250,7 @@ public class UpdateZipManager : MonoBehaviour
 
 		if (mMainDownloadThread != null)
 		{
-			mMainDownloadThread.Abort();
+			m_isRun = false;
 		}
 		m_isRun = true;
 		mMainDownloadThread = new Thread(new ThreadStart(RunCheckZipUpdateStateThread));
@@ -271,7 +271,7 @@ public class UpdateZipManager : MonoBehaviour
 		
 		if (mMainDownloadThread != null)
 		{
-			mMainDownloadThread.Abort();
+			m_isRun = false;
 		}
 		m_isRun = true;
 		mMainDownloadThread = new Thread(new ThreadStart(RunDownloadThread));
@@ -457,7 +457,7 @@ public class UpdateZipManager : MonoBehaviour
 			}
 		}
 		
-		mMainDownloadThread.Abort();
+		m_isRun = false;
 		mMainDownloadThread = null;
 	}
 
@@ -714,7 +714,7 @@ public class UpdateZipManager : MonoBehaviour
 			{
 				m_CkeckZipUpdateState = CkeckZipUpdateState.UpdateError;
 				DoMainThreadCheckState();
-				mMainDownloadThread.Abort();
+				m_isRun = false;
 				mMainDownloadThread = null;
 
 				
@@ -731,7 +731,7 @@ public class UpdateZipManager : MonoBehaviour
 			{
 				m_CkeckZipUpdateState = CkeckZipUpdateState.UpdateError;
 				DoMainThreadCheckState();
-				mMainDownloadThread.Abort();
+				m_isRun = false;
 				mMainDownloadThread = null;
 
 				
@@ -801,7 +801,7 @@ public class UpdateZipManager : MonoBehaviour
 			DoMainThreadCheckState();
 		}
 		
-		mMainDownloadThread.Abort();
+		m_isRun = false;
 		mMainDownloadThread = null;
 	}
 

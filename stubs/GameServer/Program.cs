@@ -10,12 +10,15 @@ namespace GameServer
     {
         private static void Usage()
         {
-            Console.WriteLine("usage: GameServer --web PORT --login PORT [--game PORT] [--res DIR] [--zone ID] [--zonename NAME]");
+            Console.WriteLine("usage: GameServer --web PORT --login PORT [--game PORT] [--res DIR] [--zone ID] [--zonename NAME] [--zones ID:NAME,...] [--resver N] [--update DIR]");
             Console.WriteLine("  --web       port of the server-list web service (client setting serverlisturl = 127.0.0.1:PORT/)");
             Console.WriteLine("  --login     port of the login server; the zone list gives it to the client as the zone's port");
             Console.WriteLine("  --game      port of the game server (default: the login port; both answer on one listener)");
             Console.WriteLine("  --res       the client's resource folder with Config/*.xml and MapSettings/ (default: src/Res)");
             Console.WriteLine("  --zone      id of the hosted zone (default 1); --zonename its name");
+            Console.WriteLine("  --zones     more zones listed beside it, on the same port (e.g. 2:Zone 2,3:Zone 3)");
+            Console.WriteLine("  --resver    the resource version the update at http://127.0.0.1:WEB/update/ brings (default 1)");
+            Console.WriteLine("  --update    a folder whose files the update's zip carries besides its version.xml");
         }
 
         public static int Main(string[] args)
@@ -26,6 +29,9 @@ namespace GameServer
             int zoneID = 1;
             string zoneName = null;
             string resDir = null;
+            string zones = null;
+            int resVersion = 1;
+            string updateDir = null;
             for (int i = 0; i < args.Length; i++)
             {
                 string value = (i + 1 < args.Length) ? args[i + 1] : null;
@@ -37,6 +43,9 @@ namespace GameServer
                     case "--res": resDir = value; i++; break;
                     case "--zone": int.TryParse(value, out zoneID); i++; break;
                     case "--zonename": zoneName = value; i++; break;
+                    case "--zones": zones = value; i++; break;
+                    case "--resver": int.TryParse(value, out resVersion); i++; break;
+                    case "--update": updateDir = value; i++; break;
                     default:
                         Usage();
                         return 2;
@@ -60,6 +69,17 @@ namespace GameServer
             try
             {
                 servers.Start(resDir, webPort, loginPort, gamePort, zoneID, zoneName);
+                servers.World.ResVersion = resVersion;
+                servers.World.UpdateDir = updateDir;
+                foreach (string zone in (zones ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] idName = zone.Split(':', 2);
+                    int id;
+                    if (int.TryParse(idName[0], out id))
+                    {
+                        servers.World.AddZone(id, idName.Length > 1 ? idName[1] : ("Zone " + id));
+                    }
+                }
             }
             catch (Exception ex)
             {

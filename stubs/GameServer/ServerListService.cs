@@ -1,7 +1,7 @@
 // 游戏服务器的替身(stand-in for the game's servers): 服务器列表网页服务.
 // 客户端(LoginLogic)向 Global.ServerListURL + "getuserserverlist.php" / "getserverlist.aspx|php",
 // Global.ServerListURLSecond + "getuserserverid.aspx|php" POST一个protobuf的ClientServerListData(或JSON),
-// 这里回答本替身所开的区服.
+// 这里回答本替身所开的区服; 还有账号验证(Global.VerifyAccountServerURL + "VerifySID.aspx")和资源更新的下载(/update/).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,11 +10,13 @@ using System.Text;
 using System.Text.Json;
 using System.Threading;
 using Server.Data;
+using Server.Tools;
 
 namespace GameServer
 {
     public class ServerListService
     {
+        private const string UpdatePath = "/update/";
         private World _World;
         private int _Port;
         private HttpListener _Listener;
@@ -88,11 +90,44 @@ namespace GameServer
                 context.Request.InputStream.CopyTo(ms);
                 body = ms.ToArray();
             }
-            ClientServerListData request = ReadRequest(body);
             string path = context.Request.Url.AbsolutePath.ToLowerInvariant();
             string page = path.Substring(path.LastIndexOf('/') + 1);
 
             byte[] answer;
+            if (path.StartsWith(UpdatePath))
+            {
+                // 资源更新(启动设置的URL): 页名区分大小写
+                answer = _World.UpdateFile(context.Request.Url.AbsolutePath.Substring(UpdatePath.Length));
+            }
+            else if (page == "verifysid.aspx")
+            {
+                answer = VerifySID(body);
+            }
+            else
+            {
+                answer = ServerList(page, ReadRequest(body));
+            }
+            if (null == answer)
+            {
+                Console.WriteLine("ServerListService: unknown page " + path);
+                context.Response.StatusCode = 404;
+                context.Response.Close();
+                return;
+            }
+
+            context.Response.StatusCode = 200;
+            context.Response.ContentType = "application/octet-stream";
+            context.Response.ContentLength64 = answer.Length;
+            context.Response.OutputStream.Write(answer, 0, answer.Length);
+            context.Response.Close();
+        }
+
+        /// <summary>
+        /// 服务器列表的几页, 不认识的为null
+        /// </summary>
+        private byte[] ServerList(string page, ClientServerListData request)
+        {
+            byte[] answer = null;
             if (page.StartsWith("getuserserverlist"))
             {
                 // 推荐的区服(全部)和玩家登录过的区服(请求的ServerIds中本替身开着的)
@@ -116,19 +151,45 @@ namespace GameServer
                 // 该账号有角色的区服ID, 以','分隔
                 answer = Encoding.UTF8.GetBytes(_World.GetZoneIDsWithRoles(request.strUID));
             }
-            else
-            {
-                Console.WriteLine("ServerListService: unknown page " + path);
-                context.Response.StatusCode = 404;
-                context.Response.Close();
-                return;
-            }
+            return answer;
+        }
 
-            context.Response.StatusCode = 200;
-            context.Response.ContentType = "application/octet-stream";
-            context.Response.ContentLength64 = answer.Length;
-            context.Response.OutputStream.Write(answer, 0, answer.Length);
-            context.Response.Close();
+        /// <summary>
+        /// 账号验证(PlatformAccountVerify): 请求为JSON {"strSID":渠道的会话(JSON: strPlatformUserID, strToken), "lTime", "strMD5"},
+        /// 回复protobuf的ServerVerifySIDData: 会话里的用户ID和令牌(令牌是登录服务器核对的密码); 没有用户ID时回复为空
+        /// </summary>
+        private static byte[] VerifySID(byte[] body)
+        {
+            ServerVerifySIDData data = new ServerVerifySIDData();
+            try
+            {
+                using (JsonDocument doc = JsonDocument.Parse(body))
+                using (JsonDocument session = JsonDocument.Parse(doc.RootElement.GetProperty("strSID").GetString()))
+                {
+                    JsonElement e;
+                    if (session.RootElement.TryGetProperty("strPlatformUserID", out e))
+                    {
+                        data.strPlatformUserID = e.ToString();
+                    }
+                    if (session.RootElement.TryGetProperty("strToken", out e))
+                    {
+                        data.strToken = e.ToString();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("ServerListService: VerifySID " + ex.Message);
+            }
+            if (string.IsNullOrEmpty(data.strPlatformUserID))
+            {
+                return new byte[0];
+            }
+            data.lTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            data.strCM = "1";
+            data.QQ = string.Empty;
+            data.strAccountName = data.strPlatformUserID;
+            return DataHelper.ObjectToBytes(data);
         }
 
         /// <summary>

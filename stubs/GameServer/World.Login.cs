@@ -30,7 +30,7 @@ namespace GameServer
                 userName = req.Str(1);
             }
             int zoneID = req.Int(6, -1);
-            if (zoneID > 0 && zoneID != ZoneID)
+            if (zoneID > 0 && !HasZone(zoneID))
             {
                 // 选择的区服不在这里
                 conn.SendFields(req.CmdID, -11008);
@@ -85,7 +85,7 @@ namespace GameServer
                 return;
             }
             int serverID = req.Int(4, -1);
-            if (serverID > 0 && serverID != ZoneID)
+            if (serverID > 0 && !HasZone(serverID))
             {
                 conn.SendFields(80, -11008);
                 return;

@@ -69,11 +69,13 @@ namespace GameServer
                 conn.SendFields(81, -4, "not logged in");
                 return;
             }
+            // 只列所选区服的角色(没有这个区时为本替身的区)
+            int zoneID = HasZone(req.Int(1)) ? req.Int(1) : ZoneID;
             List<string> entries = new List<string>();
             foreach (int roleID in account.RoleIDs)
             {
                 RoleState role = GetRole(roleID);
-                if (null != role && !role.Deleted)
+                if (null != role && !role.Deleted && role.Data.ZoneID == zoneID)
                 {
                     entries.Add(RoleEntry(role));
                 }
@@ -149,6 +151,7 @@ namespace GameServer
             }
 
             RoleState role = NewRole(account, name, sex, occupation);
+            role.Data.ZoneID = HasZone(req.Int(4)) ? req.Int(4) : ZoneID;
             Console.WriteLine("GameServer: account {0} created role {1} {2} (occupation {3})", account.UserID, role.RoleID, name, occupation);
             conn.SendFields(84, 1, RoleEntry(role));
         }

@@ -113,6 +113,7 @@ namespace GameServer
             ZoneName = zoneName;
             Host = host;
             Port = port;
+            _Zones[zoneID] = zoneName;
 
             RegisterLogin();
             RegisterRoles();
@@ -135,6 +136,7 @@ namespace GameServer
             RegisterActivity();
             RegisterSettings();
             RegisterScreensC();
+            RegisterRename();
         }
 
         private void On(int cmdID, RequestHandler handler)
@@ -196,76 +198,6 @@ namespace GameServer
                 }
             }
         }
-
-        #region 区服
-
-        public List<BuffServerInfo> GetZoneInfos(List<int> onlyIDs)
-        {
-            List<BuffServerInfo> list = new List<BuffServerInfo>();
-            if (null != onlyIDs && !onlyIDs.Contains(ZoneID))
-            {
-                return list;
-            }
-            BuffServerInfo info = new BuffServerInfo();
-            info.nServerID = ZoneID;
-            info.strServerName = ZoneName;
-            info.strURL = Host;
-            info.nServerPort = Port;
-            info.nServerOrder = ZoneID;
-            lock (_Lock)
-            {
-                info.nOnlineNum = OnlineCount();
-            }
-            // 5/6: 畅通
-            info.mStatus = 6;
-            info.nStatus = 6;
-            info.Forceup = "0";
-            info.CliVersion = "0";
-            info.freeip = string.Empty;
-            info.freeport = string.Empty;
-            info.newstatus = "0";
-            info.suggeststatus = "0";
-            info.strMaintainTxt = string.Empty;
-            info.strMaintainStarTime = string.Empty;
-            info.strMaintainTerminalTime = string.Empty;
-            list.Add(info);
-            return list;
-        }
-
-        public string GetZoneIDsWithRoles(string userID)
-        {
-            lock (_Lock)
-            {
-                Account account = FindAccount(userID);
-                if (null != account)
-                {
-                    foreach (int roleID in account.RoleIDs)
-                    {
-                        RoleState role = GetRole(roleID);
-                        if (null != role && !role.Deleted)
-                        {
-                            return ZoneID.ToString();
-                        }
-                    }
-                }
-                return string.Empty;
-            }
-        }
-
-        private int OnlineCount()
-        {
-            int count = 0;
-            foreach (RoleState role in _Roles.Values)
-            {
-                if (role.Online)
-                {
-                    count++;
-                }
-            }
-            return count;
-        }
-
-        #endregion 区服
 
         #region 查找
 

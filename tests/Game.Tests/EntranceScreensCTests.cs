@@ -74,10 +74,10 @@ namespace Game.Tests
                     ClickEntrance(s, "CenterBtn_HunYin");
                     Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_UIEntrance));
 
-                    // sharing is hidden without an MSDK notice id; feedback opens the settings, whose
+                    // sharing shows with the MSDK notice id; feedback opens the settings, whose
                     // feedback button hands the forum's address to the platform
                     DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
-                    Assert.Null(GameObject.Find(Entrance + "CenterBtn_FenXiang"));
+                    Assert.NotNull(GameObject.Find(Entrance + "CenterBtn_FenXiang"));
                     s.Click(Entrance + "CenterBtn_FanKui");
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_SystemSettingUI)));
                     s.Click("UI Root/GUI_SYSTEMSETTING/BtnFanKui");

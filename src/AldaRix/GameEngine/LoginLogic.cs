@@ -109,6 +109,8 @@ namespace AldaRix.GameEngine
 
 		private const string TongWanFriendLabel = "TongWanFriendLabel";
 
+		private const string LanguageBtn = "LanguageBtn";
+
 		public LoginType m_GameLoginType = LoginType.PlatformUser_Login;
 
 		private TCPClient tcpClient = new TCPClient(2);
@@ -829,6 +831,10 @@ namespace AldaRix.GameEngine
 			{
 				ShowLogin(1);
 			}
+			else if (m_GameLoginType == LoginType.TM_Login)
+			{
+				ShowLogin(0);
+			}
 			else
 			{
 				TencentPluginMgr.SetTencentloginCallback();
@@ -885,6 +891,7 @@ namespace AldaRix.GameEngine
 			m_GongGao_Button.MouseLeftButtonUp = OnGongGaoBtnClick;
 			UIEventListener.Get(m_SpriteChangeServer).onClick = OnSelectServerBtnClick;
 			UIEventListener.Get(m_MyFriendInGame).onClick = OnClickMyFriendInGameClick;
+			GetTMButton(LanguageBtn).MouseLeftButtonUp = OnLanguageBtnClick;
 		}
 
 		private void InitLabelStr()
@@ -1068,6 +1075,18 @@ namespace AldaRix.GameEngine
 			ShowGongGao();
 		}
 
+		private void OnLanguageBtnClick(object _obj)
+		{
+			SelectLanguageLogic selectLanguageLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_SelectLangugae) as SelectLanguageLogic;
+			// 选了语言后登录界面的文字换成新语言
+			selectLanguageLogic.Next = delegate
+			{
+				InitLabelStr();
+				SetCurServerInfo(CurServerInfoVO);
+			};
+			DalbeNo.UI(E_UIWindows_Type.E_UIWindows_SelectLangugae, true, false, true, true);
+		}
+
 		private void UITimer_Tick(object sender, object e)
 		{
 			if (ConfigVO<TaskVO>.Instance.GetData().Count > 0 && ConfigVO<GoodVO>.Instance.GetData().Count > 0 && ConfigVO<NPCInfoVO>.Instance.GetData().Count > 0 && ConfigVO<MonsterVO>.Instance.GetData().Count > 0)
@@ -1135,6 +1154,7 @@ namespace AldaRix.GameEngine
 					}
 					PlayerPrefs.SetInt("NewLastServerInfoID", curServerInfo.nServerID);
 					RecordSelectServerID = curServerInfo.nServerID;
+					Global.Data.GameServerID = curServerInfo.nServerID;
 					if (MainGame.IsGloudUpdate && MainGame._current != null)
 					{
 						if (IsReLoad)

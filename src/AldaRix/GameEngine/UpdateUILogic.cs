@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -108,6 +109,12 @@ namespace AldaRix.GameEngine
                         LogicResDownload.NetVersionXML = root;
                 }
             }
+
+            // 数据目录里的版本表: 更新包解压出的version.xml, 没有更新过时没有
+            string localVersion = PathUtils.GetPersistentPath("version.xml");
+            LogicResDownload.VersionXml = File.Exists(localVersion) ? XElement.Parse(Global.GetUTF8StringFromBytes(File.ReadAllBytes(localVersion))) : null;
+            // CDN资源的下载(地址是启动设置的URL)
+            MainGame._current.gameObject.AddComponent<DownLoadAssestManager>();
 
             //初始化网路配置参数
             InitRootParams();
@@ -325,6 +332,9 @@ namespace AldaRix.GameEngine
                 Network.Tools.MyDateTime.Before1970Ticks -= 10000L * 1000L * 3600L * 10;
             }
             Game.CurrentSession.GamePingTaiID = Super.GetXapParamByName("gameid", "local");
+            // 数据目录里的资源版本比启动设置的旧时, 登录界面在后台下载更新包
+            Context.ResVersion = Global.SafeConvertToInt32(Super.GetXapParamByName("resver", "0"));
+            LogicResDownload.IsFenBao = LogicResDownload.ReadXmlConfigInt(LogicResDownload.NetVersionXML, "Resource", "VerCode") > Context.ResVersion;
             Context.GameLang = Global.SafeConvertToInt32(Super.GetXapParamByName("lang", "0"));
             Context.IsolateResID = Super.GetXapParamByName("isolateresid", "1");
             Context.PingTaiName = Super.GetXapParamByName("pingtainame", "local");

@@ -212,13 +212,14 @@ namespace AldaRix.GameFramework.Logic
         public static LoginLogic platformLogin = null;
 
         /// <summary>
-        /// 账号登录界面
+        /// 账号登录界面: 游戏自己的账号登录(登录方式"0")
         /// </summary>
         public static void ShowUserLogin(SpriteSL root)
         {
             LoginLogic login = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI) as LoginLogic;
             if (null != login)
             {
+                login.m_GameLoginType = LoginLogic.LoginType.TM_Login;
                 login.Open();
             }
         }
@@ -232,6 +233,7 @@ namespace AldaRix.GameFramework.Logic
             LoginLogic login = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI) as LoginLogic;
             if (null != login)
             {
+                login.m_GameLoginType = LoginLogic.LoginType.PlatformUser_Login;
                 login.Open();
             }
             platformLogin = login;

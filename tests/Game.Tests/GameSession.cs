@@ -54,11 +54,14 @@ namespace Game.Tests
             {
                 info.SetAttributeValue(name, string.Format("127.0.0.1:{0}/", webPort));
             }
+            settings.Root.SetAttributeValue("URL", string.Format("http://127.0.0.1:{0}/update/", webPort));
             info.SetAttributeValue("loginport", loginPort);
             info.SetAttributeValue("gameport", loginPort);
             Application.streamingAssetsPath = Path.Combine(m_DataDir, "StreamingAssets");
             Directory.CreateDirectory(Application.streamingAssetsPath);
             settings.Save(Path.Combine(Application.streamingAssetsPath, "version.xml"));
+            // the release's resources are installed: no update at start
+            settings.Save(Path.Combine(m_DataDir, "version.xml"));
             StartClient();
         }
 

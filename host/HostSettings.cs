@@ -42,6 +42,7 @@ public static class HostSettings
         // 127.0.0.1) on every platform but the editor and the Windows player.
         Application.platform = RuntimePlatform.Android;
         AldaRix.GameEngine.Logic.XmlManager.GameResRoot = Path.Combine(repo, "src", "Res");
+        EngineLoop.ResourcesFolder = Path.Combine(repo, "src", "Res");
     }
 
     private static string SourceFolder([CallerFilePath] string sourceFile = "")

@@ -1,7 +1,7 @@
 // Stand-in for the engine (UnityEngine): assets — Resources, AssetBundle, TextAsset, AudioClip. No prefab or
-// art exists here: a prefab, bundle asset or unknown asset loads as a blank placeholder named after its path
-// (one object per path and type). A TextAsset is read from EngineLoop.ResourcesFolder when the host set it and
-// the file is there.
+// art exists here: a prefab, bundle asset or unknown asset loads as a placeholder named after its path (one
+// object per path and type), built from the prefab's layout where the game ships one (Layouts.cs), blank
+// elsewhere. A TextAsset is read from EngineLoop.ResourcesFolder when the host set it and the file is there.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -70,14 +70,11 @@ namespace UnityEngine
         internal static Object Create(string path, Type type)
         {
             string name = NameOf(path);
-            if (type == null || type == typeof(Object) || type == typeof(GameObject))
-            {
-                return GameObject.CreatePlaceholderAsset(name);
-            }
-            if (typeof(Component).IsAssignableFrom(type))
+            if (type == null || type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 GameObject go = GameObject.CreatePlaceholderAsset(name);
-                return go.GetComponent(type);
+                Layouts.Build(go, path);
+                return typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : go;
             }
             Object result;
             if (type == typeof(TextAsset))

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
@@ -19,34 +18,6 @@ namespace Game.Tests
     {
         private const string Entrance = "UI Root/GUI_UIENTRANCENEW/";
         private const string Role = "UI Root/GUI_NEWROLEUI/RightAnchor/ShuXingPanel/";
-
-        /// <summary>
-        /// A prefab's part whose script holds its controls in fields (set in the real layout): each
-        /// empty control field gets the child of its name.
-        /// </summary>
-        private static void Part<T>(Transform prefab, string path) where T : MonoBehaviour
-        {
-            Transform t = prefab.Find(path);
-            T part = t.gameObject.GetComponent<T>();
-            foreach (FieldInfo f in typeof(T).GetFields())
-            {
-                if (typeof(Component).IsAssignableFrom(f.FieldType) && null == f.GetValue(part))
-                {
-                    f.SetValue(part, t.Find(f.Name).gameObject.GetComponent(f.FieldType));
-                }
-            }
-        }
-
-        /// <summary>The role screen's fruit items and its wash point panel, as its layout holds them.</summary>
-        internal static void RoleWindowParts()
-        {
-            Transform prefab = ((GameObject)Resources.Load(UIConst.UI_NEWROLEUI_PATH)).transform;
-            foreach (string item in new string[] { "GuoShiLiLiangItem", "GuoShiMinJieItem", "GuoShiShengMingItem", "GuoShiZhiLiItem" })
-            {
-                Part<MiJiItem>(prefab, "RightAnchor/GuoShiPartUI/" + item);
-            }
-            Part<WashPointPart>(prefab, "RightAnchor/AddPointPanel/ClearPointTipPanel");
-        }
 
         private static T Open<T>(GameSession s, string button, E_UIWindows_Type type) where T : TMUIBase
         {
@@ -77,7 +48,6 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame && null != Global.Data.CurrentPropData));
 
                 // 角色: name and level, experience, the four attributes the server sent, life
-                RoleWindowParts();
                 Open<RoleUILogic>(s, "CenterBtn_JueSe", E_UIWindows_Type.E_UIWindows_RoleUI);
                 Assert.Equal("Entrant     3级", s.Text("UI Root/GUI_NEWROLEUI/Name_Label"));
                 Assert.Equal("3级", s.Text(Role + "LevelValue"));

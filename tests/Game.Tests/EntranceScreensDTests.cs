@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
@@ -19,33 +17,8 @@ namespace Game.Tests
     {
         private const string Entrance = "UI Root/GUI_UIENTRANCENEW/";
         private const string GuildCreateUI = "UI Root/GUI_FightTeamCreate/";
-        private const string GuildRolesLayout = "MU2Prefabs/NewUI/NewFightTeam/FightTeamRolesUI";
         private const string GuildRolesUI = "UI Root/FightTeamRolesUI/ScrollView/RolesGrid";
         private const string GuildHallUI = "UI Root/GUI_FightTeamHouseNew/";
-
-        /// <summary>The object at path in a screen's layout (made where it is not there yet).</summary>
-        private static Transform Layout(string layoutPath, string path)
-        {
-            return ((GameObject)Resources.Load(layoutPath)).transform.Find(path);
-        }
-
-        /// <summary>An item script of a layout with its control fields, each an object named after it.</summary>
-        private static void LayoutItem(string layoutPath, string path, Type itemType)
-        {
-            Transform t = Layout(layoutPath, path);
-            Component item = t.gameObject.GetComponent(itemType);
-            foreach (FieldInfo f in itemType.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-            {
-                if (f.FieldType == typeof(GameObject))
-                {
-                    f.SetValue(item, t.Find(f.Name).gameObject);
-                }
-                else if (typeof(Component).IsAssignableFrom(f.FieldType))
-                {
-                    f.SetValue(item, t.Find(f.Name).GetComponent(f.FieldType));
-                }
-            }
-        }
 
         /// <summary>The value beside a caption: the label of the second child.</summary>
         private static string Value(GameSession s, string path)
@@ -91,15 +64,6 @@ namespace Game.Tests
                 Assert.True(s.Login("entrant-d"));
                 s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
                 Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame && null != Global.Data.CurrentPropData));
-
-                // what the layouts hold ready-made: list items, the notice editor's label, the team finder's table
-                LayoutItem(UIConst.UI_FightTeamCreate_PATH, "Item", typeof(FightTeamCreateItem));
-                LayoutItem(GuildRolesLayout, "RoleItem", typeof(FightTeamManagerItem));
-                Layout(GuildRolesLayout, "ScrollView/RolesGrid").parent.GetComponent<UIScrollView>();
-                UIInput notice = Layout(UIConst.UI_FightTeamHouseNew_PATH, "TeamSword/TextInPut").GetComponent<UIInput>();
-                notice.label = notice.transform.Find("Label").GetComponent<UILabel>();
-                Layout(UIConst.UI_TEAM_CREATE_PATH, "TargetPart/ScrollView/TargetTable");
-                LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "TeamItem", typeof(TeamTargetTeamItem));
 
                 // 战盟 without a guild: the create/list screen; the guild founded there lists its founder
                 Open<FightTeamCreateLogic>(s, "CenterBtn_ZhanMeng", E_UIWindows_Type.E_UIWindows_FightTeamCreate);

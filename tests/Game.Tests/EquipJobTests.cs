@@ -91,7 +91,6 @@ namespace Game.Tests
                 Assert.True(s.CreateRole("Equipper", 0));
                 RoleState role = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
                 Assert.True(s.RunUntil(() => null != Global.Data.CurrentPropData));
-                EntranceScreensATests.RoleWindowParts();
                 bool sword;
                 // 20 strength gives 20-30, the sword adds 12-18
                 Assert.Equal("32-48", CharacterScreen(s, out sword));

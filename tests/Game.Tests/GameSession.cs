@@ -33,6 +33,7 @@ namespace Game.Tests
         private readonly string m_StreamingAssetsPath = Application.streamingAssetsPath;
         private readonly RuntimePlatform m_Platform = Application.platform;
         private readonly string m_GameResRoot = XmlManager.GameResRoot;
+        private readonly string m_ResourcesFolder = EngineLoop.ResourcesFolder;
         private readonly GData m_Data = Global.Data;
         private readonly TCPGame m_Game = GameInstance.Game;
         private readonly Dictionary<string, string> m_RootParams = Global.RootParams;
@@ -256,6 +257,7 @@ namespace Game.Tests
                 Application.streamingAssetsPath = m_StreamingAssetsPath;
                 Application.platform = m_Platform;
                 XmlManager.GameResRoot = m_GameResRoot;
+                EngineLoop.ResourcesFolder = m_ResourcesFolder;
                 Directory.Delete(m_DataDir, true);
             }
         }

@@ -32,7 +32,7 @@ namespace Game.Tests
             {
                 world.Role.GoodsDataList.Add(new GoodsData() { Id = 11, GoodsID = 90001, GCount = 3, Site = 0 });
 
-                GoodsIcon icon = RulesWorld.MakeIcon();
+                GoodsIcon icon = GoodIconManager.GetGoodsIcon();
                 GameObject root = icon.gameObject;
                 try
                 {

@@ -17,6 +17,7 @@ namespace Game.Tests
     internal sealed class RulesWorld : IDisposable
     {
         private readonly string m_ResRoot = XmlManager.GameResRoot;
+        private readonly string m_ResourcesFolder = EngineLoop.ResourcesFolder;
         private readonly GData m_Data = Global.Data;
         private readonly TCPGame m_Game = GameInstance.Game;
         private readonly TextWriter m_Out = Console.Out;
@@ -44,6 +45,8 @@ namespace Game.Tests
             }
 
             XmlManager.GameResRoot = m_Dir;
+            // the shipped resources: the prefabs' layouts
+            EngineLoop.ResourcesFolder = Path.Combine(HostSettings.FindRepoRoot(), "src", "Res");
             s_Params.SetValue(null, null);
 
             Global.Data = new GData();
@@ -79,44 +82,13 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>
-        /// A goods icon wired as its prefab is (the prefab itself is no part of this checkout).
-        /// </summary>
-        public static GoodsIcon MakeIcon()
-        {
-            GameObject root = new GameObject("GoodIcon");
-            new GameObject("effectRoot").transform.parent = root.transform;
-            GoodsIcon icon = root.AddComponent<GoodsIcon>();
-            GameObject image = new GameObject("GoodImg");
-            image.transform.parent = root.transform;
-            image.SetActive(false); // no download of the picture
-            icon.GoodImg = image.AddComponent<ShowNetImage>();
-            icon.BackgroundSprite = Part<UISprite>(root, "Bg");
-            icon.BindingSprite = Part<UISprite>(root, "Binding");
-            icon.CanNotUseSprite = Part<UISprite>(root, "CanNotUse");
-            icon.ZhanLiSprite = Part<UISprite>(root, "ZhanLi");
-            icon.SelectSprite = Part<UISprite>(root, "Select");
-            icon.ZheZhao = Part<UISprite>(root, "ZheZhao");
-            icon.EnhanceLevel = Part<UILabel>(root, "EnhanceLevel");
-            icon.GoodsNum = Part<UILabel>(root, "GoodsNum");
-            icon.G_ZhuJiaTxt = Part<UILabel>(root, "ZhuJia");
-            icon.listener = UIEventListener.Get(root);
-            return icon;
-        }
-
-        private static T Part<T>(GameObject parent, string name) where T : Component
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            return go.AddComponent<T>();
-        }
-
         public void Dispose()
         {
             Console.SetOut(m_Out);
             Global.Data = m_Data;
             GameInstance.Game = m_Game;
             XmlManager.GameResRoot = m_ResRoot;
+            EngineLoop.ResourcesFolder = m_ResourcesFolder;
             s_Params.SetValue(null, m_Params);
             Directory.Delete(m_Dir, true);
         }

@@ -44,27 +44,6 @@ namespace Game.Tests
             return role;
         }
 
-        /// <summary>
-        /// The skill window's prefab is not here: its placeholder gets the boxes that hold the cost and
-        /// cooldown labels in the real layout, as the screen shows and hides a label's box (its parent).
-        /// </summary>
-        private static void SkillWindowBoxes()
-        {
-            Transform prefab = ((GameObject)Resources.Load(UIConst.UI_SKILL_PATH)).transform;
-            prefab.Find("ActiveMoneyBox/ActiveMoney");
-            prefab.Find("CDValueBox/CDValue");
-            prefab.Find("UpgradePanel/CostBox/CostMoney");
-        }
-
-        /// <summary>
-        /// A click on an NPC also opens the clicked object's info window, whose layout reaches from a menu
-        /// button two levels up to the menu's background: its placeholder gets that nesting.
-        /// </summary>
-        private static void RoleInfoMenuNesting()
-        {
-            ((GameObject)Resources.Load(UIConst.UI_ChaKanOtherRoleInfo_PATH)).transform.Find("RoleInfoCaiDan/ButtonGroups/ButtonGroup2");
-        }
-
         private static List<int> Tasks(List<TaskData> list)
         {
             return list.ConvertAll(t => t.DoingTaskID);
@@ -77,7 +56,6 @@ namespace Game.Tests
 
         private static void OpenSkillScreen(GameSession s)
         {
-            SkillWindowBoxes();
             DalbeNo.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true, true, true, true);
             s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JiNeng");
             Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_SkillUI)));
@@ -102,6 +80,8 @@ namespace Game.Tests
                 Assert.Equal("2", s.Text(Skill + "LevelAdd/0"));
                 Assert.Equal("110", s.Text(Skill + "UpgradePanel/CostBox/CostMoney"));      // 100 + 10 * 1^2
                 Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == 10000 - 100));
+                // the screen's currency bar shows the gold left
+                Assert.Equal("9900", s.Text(Skill + "HuoBiTongYong/BangDingJinBi/Label"));
                 Assert.Equal(2, ServerSkill(role, 110).SkillLevel);
                 Assert.Equal(10000 - 100, role.Data.Money1);
             }
@@ -142,7 +122,6 @@ namespace Game.Tests
                 Assert.True(s.CreateRole("Tasker", 0));
                 RoleState role = s.Servers.World.FindRoleByName("Tasker");
                 Assert.Equal(new[] { 1000 }, Tasks(Global.Data.roleData.TaskDataList).ToArray());
-                RoleInfoMenuNesting();
 
                 // the task box's main task (初入大陆, talk to 村长): the role runs to him and his dialog opens
                 s.Click("MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo");

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
-using System.Reflection;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
@@ -133,33 +132,6 @@ namespace Game.Tests
             return rows;
         }
 
-        /// <summary>
-        /// The part of a screen's layout that its code takes ready-made (no layouts exist here): the item
-        /// script on the object at path in the layout, each of its own control fields an object named after it.
-        /// </summary>
-        internal static void LayoutItem(string layoutPath, string path, Type itemType)
-        {
-            Transform t = Layout(layoutPath, path);
-            Component item = t.gameObject.GetComponent(itemType);
-            foreach (FieldInfo f in itemType.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-            {
-                if (f.FieldType == typeof(GameObject))
-                {
-                    f.SetValue(item, t.Find(f.Name).gameObject);
-                }
-                else if (typeof(Component).IsAssignableFrom(f.FieldType))
-                {
-                    f.SetValue(item, t.Find(f.Name).GetComponent(f.FieldType));
-                }
-            }
-        }
-
-        /// <summary>The object at path in a screen's layout (made where it is not there yet).</summary>
-        internal static Transform Layout(string layoutPath, string path)
-        {
-            return (Resources.Load(layoutPath) as GameObject).transform.Find(path);
-        }
-
         /// <summary>The path of the first object named name under the object at path.</summary>
         private static string PathTo(GameSession s, string path, string name)
         {
@@ -247,16 +219,6 @@ namespace Game.Tests
                 int aliceID = Global.Data.roleData.RoleID;
                 using (Peer bob = Peer.Enter(s, "t2", "Bobo"))
                 {
-                    // the finder's target table sits in a scroll view inside its left part
-                    Layout(UIConst.UI_TEAM_CREATE_PATH, "TargetPart/ScrollView/TargetTable");
-                    LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "FubenItem", typeof(TeamTargetFubenItem));
-                    LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "TeamItem", typeof(TeamTargetTeamItem));
-                    LayoutItem(UIConst.UI_TEAM_INVITE_PATH, "RoleItem", typeof(TeamInviteRoleItem));
-                    for (int i = 0; i < TeamUIManager.TEAM_MAX_PLAYER; i++)
-                    {
-                        LayoutItem(UIConst.UI_TEAM_SHOW_PATH, "GridObj/Member" + i, typeof(TeamShowMemberItem));
-                    }
-
                     // as the main screen's team tab opens it without a team
                     DalbeNo.UI(E_UIWindows_Type.E_UIWindows_TeamNewTargetList);
                     s.Click("UI Root/GUI_TEAMCREATE/BtnCreate");
@@ -321,7 +283,6 @@ namespace Game.Tests
         }
 
         private const string GuildCreateUI = "UI Root/GUI_FightTeamCreate";
-        private const string GuildRolesLayout = "MU2Prefabs/NewUI/NewFightTeam/FightTeamRolesUI";
         private const string GuildRolesUI = "UI Root/FightTeamRolesUI/ScrollView/RolesGrid";
 
         [Fact]
@@ -337,10 +298,6 @@ namespace Game.Tests
                 alice.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
                 alice.Data.Gold = cost + 7;
                 Reenter(s, "g1", aliceID);
-                LayoutItem(UIConst.UI_FightTeamCreate_PATH, "Item", typeof(FightTeamCreateItem));
-                LayoutItem(GuildRolesLayout, "RoleItem", typeof(FightTeamManagerItem));
-                // the member list scrolls in the grid's parent
-                Layout(GuildRolesLayout, "ScrollView/RolesGrid").parent.GetComponent<UIScrollView>();
                 using (Peer bob = Peer.Enter(s, "g2", "Bobo"))
                 {
                     // as the main screen's guild button opens it without a guild
@@ -381,7 +338,6 @@ namespace Game.Tests
                 Assert.True(s.Login("g3"));
                 Assert.True(s.CreateRole("Carol", 0));
                 GameServer.RoleState carol = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
-                LayoutItem(UIConst.UI_FightTeamCreate_PATH, "Item", typeof(FightTeamCreateItem));
                 for (int round = 0; round < 2; round++)
                 {
                     if (round == 1)

@@ -21,6 +21,7 @@ namespace Game.Tests
             string streamingAssetsPath = Application.streamingAssetsPath;
             RuntimePlatform platform = Application.platform;
             string gameResRoot = XmlManager.GameResRoot;
+            string resourcesFolder = EngineLoop.ResourcesFolder;
             GData data = Global.Data;
             TCPGame game = GameInstance.Game;
             Dictionary<string, string> rootParams = Global.RootParams;
@@ -48,6 +49,8 @@ namespace Game.Tests
                 Assert.Equal("http://127.0.0.1:8080/", Global.ServerListURL);
                 Assert.Equal(TMLocalization.Get("STR_Common_StartGame"), login.GetLabel("Login_Lable").text);
                 Assert.Equal(TMLocalization.Get("STR_Common_None"), login.GetLabel("TextServerName").text);
+                // the change-server button carries its text
+                Assert.Equal(TMLocalization.Get("STR_Click_ChangeServer"), login.GetLabel("TextChangeServer", login.GetGameObject("SpriteChangeServer")).text);
                 string phone = ConfigSystemParam.GetSystemParamByName("ServerPhoneNum", true);
                 Assert.False(string.IsNullOrEmpty(phone));
                 Assert.Equal(phone, login.GetLabel("ContactTal").text);
@@ -71,6 +74,7 @@ namespace Game.Tests
                 Application.streamingAssetsPath = streamingAssetsPath;
                 Application.platform = platform;
                 XmlManager.GameResRoot = gameResRoot;
+                EngineLoop.ResourcesFolder = resourcesFolder;
                 Directory.Delete(dataDir, true);
             }
         }

@@ -52,8 +52,6 @@ namespace Game.Tests
 
                 PlayZone.GetInstance().ShowMallWindow();
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_BaseStore));
-                // The goods cell template carries its goods icon, as the prefab has it.
-                RulesWorld.MakeIcon().transform.parent = s.Find(Store + "/StoreItem").transform;
 
                 // The shop tabs, and the first shop's pages (热销, 药品) with their goods and prices.
                 Assert.True(s.RunUntil(() => null != GameObject.Find(Store + "/Table/101_1")));

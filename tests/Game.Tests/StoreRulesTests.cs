@@ -49,8 +49,6 @@ namespace Game.Tests
                     frame.OpenUI(type, true, false);
                     TMUIBase window = frame.GetUIInstanceByType(type);
                     Assert.True(window.isOpen());
-                    // The item cell template carries its goods icon, wired as the prefab has it.
-                    RulesWorld.MakeIcon().transform.parent = window.GetGameObject("StoreItem").transform;
 
                     // The shop list, then the items of the one shop (a daily refresh at 05:00).
                     AllShopInfoData all = new AllShopInfoData();

@@ -18,25 +18,17 @@ namespace Game.Tests
     {
         private const string FinderUI = "UI Root/GUI_TEAMCREATE";
         private const string TargetTable = FinderUI + "/TargetPart/ScrollView/TargetTable";
-        private const string TeamGrid = FinderUI + "/TeamGrid";
+        private const string TeamGrid = FinderUI + "/TeamPart/ScrollView/TeamGrid";
         private const string TeamShowUI = "UI Root/GUI_TEAMSHOW/GridObj/Member";
 
         /// <summary>血色城堡 in TeamTargetList.xml</summary>
         private const int BloodCastle = 4;
 
         /// <summary>
-        /// The part of the team screens' layouts that their code takes ready-made (no layouts exist here),
-        /// then the finder opened as the main screen's team tab opens it without a team.
+        /// The finder opened as the main screen's team tab opens it without a team.
         /// </summary>
         private static void OpenFinder(GameSession s)
         {
-            SocialJobTests.Layout(UIConst.UI_TEAM_CREATE_PATH, "TargetPart/ScrollView/TargetTable");
-            SocialJobTests.LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "FubenItem", typeof(TeamTargetFubenItem));
-            SocialJobTests.LayoutItem(UIConst.UI_TEAM_CREATE_PATH, "TeamItem", typeof(TeamTargetTeamItem));
-            for (int i = 0; i < TeamUIManager.TEAM_MAX_PLAYER; i++)
-            {
-                SocialJobTests.LayoutItem(UIConst.UI_TEAM_SHOW_PATH, "GridObj/Member" + i, typeof(TeamShowMemberItem));
-            }
             DalbeNo.UI(E_UIWindows_Type.E_UIWindows_TeamNewTargetList);
             Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewTargetList));
         }

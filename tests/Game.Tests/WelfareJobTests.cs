@@ -59,19 +59,8 @@ namespace Game.Tests
             return role;
         }
 
-        /// <summary>
-        /// The daily page's prefab is not here: its day cell template gets the goods icon the real one holds.
-        /// </summary>
-        private static void DayCellIcon()
-        {
-            GoodsIcon icon = RulesWorld.MakeIcon();
-            icon.name = "GoodsIcon";
-            icon.transform.parent = ((GameObject)Resources.Load(UIConst.UI_FULI_MeiRi)).transform.Find("everyDayAward");
-        }
-
         private static void OpenWelfare(GameSession s)
         {
-            DayCellIcon();
             PlayZone.GetInstance().ShowUI(ChuanQiUI.FuLi, 0);
             Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_FuLiLogic));
             Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_FuLiMeiRi));

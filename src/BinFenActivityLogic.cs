@@ -132,5 +132,10 @@ public class BinFenActivityLogic : TMUIBase
         {
             huiKui.RefreshData(data);
         }
+        BinFenGetGiftLogic getGift = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BinFen_GetGift) as BinFenGetGiftLogic;
+        if (getGift != null && getGift.isOpen())
+        {
+            getGift.NetDataCallBack();
+        }
     }
 }

@@ -1307,13 +1307,12 @@ public class FuLiPartEveryDayLogic : TMUIBase
 
 
     /// <summary>
-    /// Pooled icons must be released before goodpool is set to null, since GoodClear reads it. All
-    /// item and data maps are dropped, and InitController rebuilds them on the next load.
+    /// Pooled icons are released first. All item and data maps are emptied, and InitController
+    /// refills them on the next load.
     /// </summary>
     public override void Close()
     {
         GoodClear(true);
-        goodpool = null;
         //关闭界面时，
         if (dailySignItem != null)
         {
@@ -1322,22 +1321,18 @@ public class FuLiPartEveryDayLogic : TMUIBase
         if (dailySignData != null)
         {
             dailySignData.Clear();
-            dailySignData = null;
         }
         if (dailyTotalSignItem != null)
         {
             dailyTotalSignItem.Clear();
-            dailyTotalSignItem = null;
         }
         if (dailySignItem != null)
         {
             dailySignItem.Clear();
-            dailySignItem = null;
         }
         if (dailyTotalSignData != null)
         {
             dailyTotalSignData.Clear();
-            dailyTotalSignData = null;
         }
 
         mCenterTotalSignItem = null;

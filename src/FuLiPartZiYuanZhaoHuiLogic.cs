@@ -580,11 +580,8 @@ public class FuLiPartZiYuanZhaoHuiLogic : TMUIBase
         {
             itemDic.Clear();
         }
-        // The collections are set to null after clearing. The next Open rebuilds them through the
-        // server query, not through these fields.
+        // The list is dropped after clearing; the next Open gets it again through the server query.
         dataList = null;
-        itemData = null;
-        itemDic = null;
         // Pooled icons are set active again before release so that they go back to the pool in
         // their default visible state.
         for (int i = 0; i < ManagerIcons.Count; i++)

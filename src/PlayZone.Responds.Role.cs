@@ -712,6 +712,10 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         }
         Global.Data.MeditateSecs1 = Global.SafeConvertToInt32(e.fields[0]);
         Global.Data.MeditateSecs2 = Global.SafeConvertToInt32(e.fields[1]);
+        if (null != LiXianShouYiUILogic.Instance)
+        {
+            LiXianShouYiUILogic.Instance.UpdateMingXiangInfo(Global.Data.MeditateSecs1, Global.Data.MeditateSecs2);
+        }
     }
 
     /// <summary>

@@ -74,10 +74,12 @@ namespace GameServer
             {
                 SendTeam(team);
             }
+            AddOfflineGains(role);
         }
 
         private void OnRoleOffline(RoleState role)
         {
+            role.OfflineTime = DateTime.Now;
             NotifyFriendsOfState(role);
             Team team = TeamOf(role);
             if (null != team)

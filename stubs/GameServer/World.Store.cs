@@ -241,6 +241,7 @@ namespace GameServer
                     break;
                 case MoneyTypes.YuanBao:
                     role.Data.UserMoney -= (int)amount;
+                    role.ConsumedZuanShi += (int)amount;
                     SendUserMoney(role);
                     break;
                 case MoneyTypes.BindYuanBao:

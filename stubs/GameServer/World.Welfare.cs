@@ -6,10 +6,19 @@
 // 等级礼包(表 Config/FuLiLevel.xml: ID, level, occupation, shenge 神格, AwardGoods "...|..."):
 // 633 "RoleID" -> List<int> 已领的位(礼包ID*2+1); 634 领取 "RoleID:ID" -> "结果:ID"
 // (0成功, -1没有这个礼包, -2等级不够, -3已领过, -4背包满), 物品放入背包.
+// 月卡(表 Config/MonthCard.xml: ID 剩余天数, BandZuanShiAward 每天的绑钻): 角色参数28(PlayerCommonInt.MonthCardInfo)
+// 为 剩余天数*10+今天已领(1); 851 "RoleID" -> "RoleID:结果"(0成功, 否则YueKaError: 没有月卡, 今天已领过),
+// 成功时加绑钻(398), 先发参数的变化(428 "RoleID:28:值").
+// 礼包码(880 "RoleID:码" -> "结果"): 认得的码(GiftCodes)每个角色给一次物品: 0成功, -1没有这个码, -2用过了, -3背包满.
+// 资源找回: 每个角色一项昨天没做完的日常(RecallInfo), 找回一次; 643 "RoleID" -> List<ResourceGetInfo>(找回过就是空的);
+// 644 "RoleID:类型:方式(0金币, 1钻石)" -> "结果:类型:花费"(0成功, -1金币不够, -2钻石不够, -3没有这项, -4找回过了),
+// 钻石先扣绑钻再扣钻石, 物品放入背包.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
+using Server.Data;
 
 namespace GameServer
 {
@@ -25,8 +34,20 @@ namespace GameServer
         public List<int[]> Goods = new List<int[]>();
     }
 
+    public partial class RoleState
+    {
+        /// <summary>
+        /// 用过的礼包码
+        /// </summary>
+        public HashSet<string> GiftCodes = new HashSet<string>();
+    }
+
     public partial class Tables
     {
+        /// <summary>
+        /// 月卡每天的绑钻(按剩余天数)
+        /// </summary>
+        public Dictionary<int, int> MonthCardAwards = new Dictionary<int, int>();
         public Dictionary<int, WelfareAward> SignAwards = new Dictionary<int, WelfareAward>();
         public Dictionary<int, WelfareAward> LevelAwards = new Dictionary<int, WelfareAward>();
 
@@ -45,22 +66,36 @@ namespace GameServer
                 a.ShenGe = Int(x, "shenge");
                 LevelAwards[a.ID] = a;
             }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "MonthCard.xml")))
+            {
+                MonthCardAwards[Int(x, "ID")] = Int(x, "BandZuanShiAward");
+            }
         }
 
         private static WelfareAward WelfareAwardOf(XElement x)
         {
             WelfareAward a = new WelfareAward();
             a.ID = Int(x, "ID");
-            foreach (string item in Str(x, "AwardGoods").Split('|'))
+            a.Goods = GoodsOf(Str(x, "AwardGoods"));
+            return a;
+        }
+
+        /// <summary>
+        /// "物品ID,数量,...|..." 的物品ID和数量
+        /// </summary>
+        private static List<int[]> GoodsOf(string text)
+        {
+            List<int[]> goods = new List<int[]>();
+            foreach (string item in text.Split('|'))
             {
                 string[] fields = item.Split(',');
                 int goodsID, count;
                 if (fields.Length >= 2 && int.TryParse(fields[0], out goodsID) && int.TryParse(fields[1], out count))
                 {
-                    a.Goods.Add(new int[] { goodsID, count });
+                    goods.Add(new int[] { goodsID, count });
                 }
             }
-            return a;
+            return goods;
         }
     }
 
@@ -71,12 +106,26 @@ namespace GameServer
         /// </summary>
         private const int LevelAwardKey = 300000;
 
+        /// <summary>
+        /// 找回过的资源在FetchedAwards里的键: 310000 + 类型
+        /// </summary>
+        private const int RecallKey = 310000;
+
+        /// <summary>
+        /// 礼包码: 物品ID, 数量
+        /// </summary>
+        private static readonly Dictionary<string, int[]> GiftCodes = new Dictionary<string, int[]>() { { "LIBAO2024", new int[] { 1001, 10 } } };
+
         private void RegisterWelfare()
         {
             Tables.LoadWelfare();
             On(1020, SignInfo);
             On(633, LevelAwardInfo);
             On(634, TakeLevelAward);
+            On(851, TakeMonthCardAward);
+            On(880, TakeGiftCode);
+            On(643, RecallInfo);
+            On(644, Recall);
         }
 
         private static int SignKey(DateTime day)
@@ -222,6 +271,153 @@ namespace GameServer
                 GiveAward(role, award);
             }
             conn.SendFields(634, result, id);
+        }
+
+        private void TakeMonthCardAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int info;
+            role.Data.RoleCommonUseIntPamams.TryGetValue((int)PlayerCommonInt.MonthCardInfo, out info);
+            int result = 0;
+            if (info / 10 <= 0)
+            {
+                result = (int)YueKaError.YK_CannotAward_HasNotYueKa;
+            }
+            else if (info % 10 > 0)
+            {
+                result = (int)YueKaError.YK_CannotAward_AlreadyAward;
+            }
+            if (result == 0)
+            {
+                int award;
+                Tables.MonthCardAwards.TryGetValue(info / 10, out award);
+                info = info / 10 * 10 + 1;
+                role.Data.RoleCommonUseIntPamams[(int)PlayerCommonInt.MonthCardInfo] = info;
+                conn.SendFields(428, role.RoleID, (int)PlayerCommonInt.MonthCardInfo, info);
+                role.Data.Gold += award;
+                SendGold(role);
+            }
+            conn.SendFields(851, role.RoleID, result);
+        }
+
+        private void TakeGiftCode(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            string code = req.Str(1);
+            int[] goods;
+            int result = 0;
+            if (!GiftCodes.TryGetValue(code, out goods))
+            {
+                result = -1;
+            }
+            else if (role.GiftCodes.Contains(code))
+            {
+                result = -2;
+            }
+            else if (!CanAddGoods(role, goods[0], goods[1]))
+            {
+                result = -3;
+            }
+            if (result == 0)
+            {
+                role.GiftCodes.Add(code);
+                AddGoods(role, goods[0], goods[1], true);
+            }
+            conn.SendFields(880, result);
+        }
+
+        /// <summary>
+        /// 昨天没做完的日常: 类型1, 还剩1次, 金币1000或钻石10找回
+        /// </summary>
+        private static ResourceGetInfo RecallItem()
+        {
+            ResourceGetInfo info = new ResourceGetInfo();
+            info.type = 1;
+            info.resName = "日常任务";
+            info.leftCount = 1;
+            info.needJinBi = 1000;
+            info.needZuanShi = 10;
+            info.awardJinBi = new List<string>() { "1001,2,0" };
+            info.awardZuanShi = new List<string>() { "1001,5,0" };
+            return info;
+        }
+
+        private void RecallInfo(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            List<ResourceGetInfo> list = new List<ResourceGetInfo>();
+            ResourceGetInfo item = RecallItem();
+            if (!role.FetchedAwards.Contains(RecallKey + item.type))
+            {
+                list.Add(item);
+            }
+            conn.SendProto(643, list);
+        }
+
+        private void Recall(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int type = req.Int(1);
+            bool diamond = req.Int(2) == 1;
+            ResourceGetInfo item = RecallItem();
+            long cost = diamond ? item.needZuanShi : item.needJinBi;
+            int result = 0;
+            if (type != item.type)
+            {
+                result = -3;
+            }
+            else if (role.FetchedAwards.Contains(RecallKey + type))
+            {
+                result = -4;
+            }
+            else if (!diamond && role.Data.Money1 < cost)
+            {
+                result = -1;
+            }
+            else if (diamond && role.Data.Gold + role.Data.UserMoney < cost)
+            {
+                result = -2;
+            }
+            if (result == 0)
+            {
+                role.FetchedAwards.Add(RecallKey + type);
+                if (diamond)
+                {
+                    int gold = (int)Math.Min(cost, role.Data.Gold);
+                    role.Data.Gold -= gold;
+                    role.Data.UserMoney -= (int)cost - gold;
+                    SendGold(role);
+                    SendUserMoney(role);
+                }
+                else
+                {
+                    role.Data.Money1 -= cost;
+                    SendMoney(role);
+                }
+                foreach (string s in diamond ? item.awardZuanShi : item.awardJinBi)
+                {
+                    string[] fields = s.Split(',');
+                    AddGoods(role, int.Parse(fields[0]), int.Parse(fields[1]), false);
+                }
+                SendBag(role);
+            }
+            conn.SendFields(644, result, type, result == 0 ? cost : 0);
         }
     }
 }

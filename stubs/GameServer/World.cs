@@ -126,6 +126,7 @@ namespace GameServer
             RegisterSkills();
             RegisterTasks();
             RegisterWelfare();
+            RegisterRewards();
             RegisterScreensB();
             RegisterFriends();
             RegisterTeam();

@@ -15,15 +15,21 @@ namespace Game.Tests
     /// The welfare screen (PlayZone.ShowUI(ChuanQiUI.FuLi) → FuLiPartLogic with its tabs from FuLiTab.xml):
     /// the daily sign-in page shows today's award (FuLiMeiRi.xml) and the month's state from the server,
     /// signs in once a day with the goods arriving; the level-award page (FuLiLevel.xml) gives an award the
-    /// role's level reaches and refuses one above it.
+    /// role's level reaches and refuses one above it; each tab opens its page; the month card (MonthCard.xml),
+    /// the gift code, resource recall and the new-year spending tiers (NewYearTotalConsume.xml, a group-3 tab
+    /// while XinChunActivityTime holds) give their awards once.
     /// </summary>
     public class WelfareJobTests
     {
         private const string FuLi = "UI Root/GUI_FULI/";
         private const string MeiRi = "UI Root/GUI_FULIMeiRi/";
         private const string Level = "UI Root/GUI_FULIItemLevel/";
+        private const string YueKa = "UI Root/GUI_FULIYUEKA/";
+        private const string JiHuoMa = "UI Root/GUI_FULIItemJiHuoMa/";
+        private const string ZiYuan = "UI Root/GUI_FULIItemZiYuan/";
+        private const string XiaoFei = "UI Root/GUI_XinChunXiaoFei/";
 
-        private static int ServerCount(RoleState role, int goodsID)
+        internal static int ServerCount(RoleState role, int goodsID)
         {
             return Count(role.Data.GoodsDataList, goodsID);
         }
@@ -42,16 +48,20 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A new warrior at level 7 (set on the server while he is offline), entering the game again from
-        /// the role screen.
+        /// A new warrior at level 7 (set on the server while he is offline, with what else the test changes
+        /// there), entering the game again from the role screen.
         /// </summary>
-        private static RoleState Warrior(GameSession s, string name)
+        internal static RoleState Warrior(GameSession s, string name, Action<RoleState> offline = null)
         {
             Assert.True(s.Login(name));
             Assert.True(s.CreateRole(name, 0));
             RoleState role = s.Servers.World.FindRoleByName(name);
             s.StopClient();
             role.Data.Level = 7;
+            if (null != offline)
+            {
+                offline(role);
+            }
             s.StartClient();
             Assert.True(s.Login(name));
             s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
@@ -72,7 +82,7 @@ namespace Game.Tests
         private static void OpenWelfare(GameSession s)
         {
             DayCellIcon();
-            PlayZone.GetInstance().ShowUI(ChuanQiUI.FuLi, 0);
+            PlayZone.GetInstance().ShowUI(ChuanQiUI.FuLi, 0); // TODO open by click: the main screen's welfare function button
             Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_FuLiLogic));
             Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_FuLiMeiRi));
         }
@@ -179,6 +189,189 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => ServerCount(role, 1001) == potions + 5));
                 GameInstance.Game.SpriteGetUpLevelGiftFlagList(1);
                 Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败(-3)")));
+                Assert.Equal(potions + 5, ServerCount(role, 1001));
+            }
+        }
+
+        /// <summary>The welfare screen, then its tab of the page's window type.</summary>
+        private static void OpenPage(GameSession s, E_UIWindows_Type page)
+        {
+            OpenWelfare(s);
+            s.Click(FuLi + "BtnGrid/BtnItem" + (int)page);
+            Assert.True(s.IsOpen(page));
+        }
+
+        [Fact]
+        public void EachWelfareTabOpensItsPage()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Warrior(s, "Browser");
+                OpenWelfare(s);
+                Transform tabs = s.Find(FuLi + "BtnGrid").transform;
+                List<string> names = new List<string>();
+                for (int i = 0; i < tabs.childCount; i++)
+                {
+                    Transform tab = tabs.GetChild(i);
+                    E_UIWindows_Type page = (E_UIWindows_Type)int.Parse(tab.name.Substring("BtnItem".Length));
+                    s.Click(FuLi + "BtnGrid/" + tab.name);
+                    Assert.True(s.IsOpen(page), page.ToString());
+                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_FuLiLogic));
+                    names.Add(tab.Find("BtnLabel").GetComponent<UILabel>().text);
+                }
+                // back to the sign-in page: it opens again with the month's state
+                s.Click(FuLi + "BtnGrid/BtnItem45");
+                Assert.True(s.RunUntil(() => s.Text(MeiRi + "leijiqiandao") == "累计签到0次"));
+                Assert.Equal("每日签到 等级礼包 月卡 在线奖励 战力奖励 奇迹之旅 欢乐日 每日直购 特惠礼包 投资礼包 回归奖励 资源找回 礼包兑换 消费返利",
+                    string.Join(" ", names));
+            }
+        }
+
+        [Fact]
+        public void TheMonthCardPageBuysUnpaidAndGivesACardHolderTodaysDiamondsOnce()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // no card: the price (直购 type 2) and its diamonds; buying stays unpaid, no card, and
+                // the server refuses the award
+                RoleState role = Warrior(s, "Carder");
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiPartYueKa);
+                Assert.Equal("月卡", s.Text(FuLi + "BtnGrid/BtnItem47/BtnLabel"));
+                Assert.Equal("30元", s.Text(YueKa + "btnYueKaLab"));
+                Assert.Equal("300", s.Text(YueKa + "yuekagoumaiNum"));
+                int orders = MidasMPplugin.orders.Count;
+                s.Click(YueKa + "BtnYueKaBuy");
+                Assert.True(s.RunUntil(() => MidasMPplugin.orders.Count == orders + 1));
+                Assert.True(s.RunUntil(() => 0 == role.PayOrders.Count));
+                GameInstance.Game.SpriteGetMonthCardAwardCard();
+                Assert.True(s.RunUntil(() => ErrorText(s).Contains("不是月卡用户")));
+                Assert.False(role.Data.RoleCommonUseIntPamams.ContainsKey((int)PlayerCommonInt.MonthCardInfo));
+
+                // a card with 30 days left (given on the server while he is offline), today's award not taken
+                s.StopClient();
+                role.Data.RoleCommonUseIntPamams[(int)PlayerCommonInt.MonthCardInfo] = 300;
+                s.StartClient();
+                Assert.True(s.Login("Carder"));
+                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+                Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame));
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiPartYueKa);
+                Assert.Equal("30天有效", s.Text(YueKa + "yuekayouxiao"));
+                Assert.Equal("100", s.Text(YueKa + "yuekalingNum"));
+                Transform page = s.Find(YueKa).transform;
+                Assert.False(page.Find("BtnYueKaBuy").gameObject.activeSelf);
+                Assert.False(page.Find("yilingquYueKa").gameObject.activeSelf);
+
+                int gold = role.Data.Gold;
+                s.Click(YueKa + "BtnYueKaGet");
+                Assert.True(s.RunUntil(() => page.Find("yilingquYueKa").gameObject.activeSelf));
+                Assert.False(page.Find("BtnYueKaGet").gameObject.activeSelf);
+                Assert.Equal(gold + 100, role.Data.Gold);
+                Assert.True(s.RunUntil(() => Global.Data.roleData.Gold == gold + 100));
+
+                // taken today: the server refuses another, no diamonds
+                GameInstance.Game.SpriteGetMonthCardAwardCard();
+                Assert.True(s.RunUntil(() => ErrorText(s).Contains("今日已领取")));
+                Assert.Equal(gold + 100, role.Data.Gold);
+                Assert.Equal(301, role.Data.RoleCommonUseIntPamams[(int)PlayerCommonInt.MonthCardInfo]);
+            }
+        }
+
+        /// <summary>The error texts floating over the screen.</summary>
+        private static string ErrorText(GameSession s)
+        {
+            GameObject label = GameObject.Find("UI Root/GUI_SYSTEMERRORTEXT/ErrorText_Lbl");
+            return null != label ? label.GetComponent<UILabel>().text : string.Empty;
+        }
+
+        [Fact]
+        public void TheGiftCodePageRedeemsACodeOnceAndAsksForOneWhenEmpty()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = Warrior(s, "Coder");
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemJiHuoMa);
+
+                s.Click(JiHuoMa + "BtnGet");
+                Assert.Contains("请输入礼品码", s.Hints());
+
+                int potions = ServerCount(role, 1001);
+                s.Type(JiHuoMa + "Input", "LIBAO2024");
+                s.Click(JiHuoMa + "BtnGet");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("领取成功")));
+                Assert.Equal(potions + 10, ServerCount(role, 1001));
+                Assert.True(s.RunUntil(() => Count(Global.Data.roleData.GoodsDataList, 1001) == potions + 10));
+
+                s.Click(JiHuoMa + "BtnGet");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败(-2)")));
+                s.Type(JiHuoMa + "Input", "NOSUCHCODE");
+                s.Click(JiHuoMa + "BtnGet");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败(-1)")));
+                Assert.Equal(potions + 10, ServerCount(role, 1001));
+            }
+        }
+
+        [Fact]
+        public void TheRecallPageRecallsYesterdaysDailyOnceForGold()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = Warrior(s, "Recaller");
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemZiYuan);
+                Transform rows = s.Find(ZiYuan + "Award").transform;
+                Assert.True(s.RunUntil(() => rows.childCount == 1 && rows.GetChild(0).gameObject.activeSelf));
+                Transform row = rows.GetChild(0);
+                Assert.Equal("日常任务", row.Find("renwu").GetComponent<UILabel>().text);
+                Assert.Equal(5, row.Find("grid").GetChild(0).GetComponent<GoodsIcon>().goodsData.GCount);
+
+                // the gold tab: 1000 gold for two potions
+                s.Click(ZiYuan + "jinbibutton");
+                Assert.Equal("1000", row.Find("BtnGetCount").GetComponent<UILabel>().text);
+                Assert.Equal(2, row.Find("grid").GetChild(0).GetComponent<GoodsIcon>().goodsData.GCount);
+                long money = role.Data.Money1;
+                int potions = ServerCount(role, 1001);
+                UICamera.Notify(row.Find("BtnGet").gameObject, "OnClick", null);
+                Assert.True(s.RunUntil(() => !row.gameObject.activeSelf && s.Find(ZiYuan + "noren").activeSelf));
+                Assert.Equal(money - 1000, role.Data.Money1);
+                Assert.Equal(potions + 2, ServerCount(role, 1001));
+
+                // recalled: the page shows nothing more when it opens again, and the server refuses again
+                s.Click(FuLi + "BtnGrid/BtnItem40");
+                s.Click(FuLi + "BtnGrid/BtnItem43");
+                Assert.True(s.RunUntil(() => s.Find(ZiYuan + "noren").activeSelf));
+                Assert.Equal(0, s.Find(ZiYuan + "Award").transform.childCount);
+                GameInstance.Game.GetOldResource(1, 0);
+                Assert.True(s.RunUntil(() => s.Hints().Contains("不能重复找回")));
+                Assert.Equal(money - 1000, role.Data.Money1);
+                Assert.Equal(potions + 2, ServerCount(role, 1001));
+            }
+        }
+        [Fact]
+        public void TheNewYearSpendingPageGivesEachTierTheSpendingReachesOnce()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // 600 diamonds spent: the tiers of 100 and 500 are reached, the one of 2000 is not
+                RoleState role = Warrior(s, "Spender", r => r.ConsumedZuanShi = 600);
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_XinChunXiaoFei);
+                Assert.Equal("消费返利", s.Text(FuLi + "BtnGrid/BtnItem77/BtnLabel"));
+                Assert.True(s.RunUntil(() => null != GameObject.Find(XiaoFei + "Award/3")));
+                Assert.True(s.Find(XiaoFei + "Award/1/1").GetComponent<TMButton>().isEnabled);
+                Assert.True(s.Find(XiaoFei + "Award/2/2").GetComponent<TMButton>().isEnabled);
+                Assert.False(s.Find(XiaoFei + "Award/3/3").GetComponent<TMButton>().isEnabled);
+                Assert.Equal("600/2000", s.Text(XiaoFei + "Award/3/ChongZhiNumLable"));
+
+                int potions = ServerCount(role, 1001);
+                Transform tiers = s.Find(XiaoFei + "Award").transform;
+                s.Click(XiaoFei + "Award/2/2");
+                Assert.True(s.RunUntil(() => tiers.Find("2/yiwancheng").gameObject.activeSelf));
+                Assert.False(tiers.Find("2/2").gameObject.activeSelf);
+                Assert.Equal(potions + 5, ServerCount(role, 1001));
+
+                // taken: refused again; the tier of 2000 is refused too
+                GameInstance.Game.RequestGetNYInfo(73, 2);
+                Assert.True(s.RunUntil(() => s.Hints().Contains("重复领取了")));
+                GameInstance.Game.RequestGetNYInfo(73, 3);
+                Assert.True(s.RunUntil(() => s.Hints().Contains("不满足领取条件")));
                 Assert.Equal(potions + 5, ServerCount(role, 1001));
             }
         }

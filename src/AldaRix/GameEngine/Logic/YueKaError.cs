@@ -3,9 +3,12 @@ using System.Collections.Generic;
 
 namespace AldaRix.GameEngine.Logic
 {
+    /// <summary>
+    /// 月卡领奖的错误码: 回复里0为成功, 所以从1起
+    /// </summary>
     public enum YueKaError
     {
-        YK_CannotAward_AlreadyAward,
+        YK_CannotAward_AlreadyAward = 1,
         YK_CannotAward_BagNotEnough,
         YK_CannotAward_ConfigError,
         YK_CannotAward_DayHasPassed,

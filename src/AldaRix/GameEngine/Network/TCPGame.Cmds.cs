@@ -430,19 +430,19 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 离线收益时间(GETLIXIANBAITANTICKS)
+        /// 离线收益时间(GETMEDITATETIMEINFO)
         /// </summary>
         public void SpriteGetMeditateTimeInfoCmd()
         {
-            SendData(string.Format("{0}", RoleID), 597);
+            SendData(string.Format("{0}", RoleID), 551);
         }
 
         /// <summary>
-        /// 领取离线经验(UPDATELIXIANBAITANTICKS)
+        /// 领取离线经验(冥想奖励)
         /// </summary>
         public void SpriteGetMeditateExpCmd(int multi)
         {
-            SendData(string.Format("{0}:{1}", RoleID, multi), 598);
+            SendData(string.Format("{0}:{1}", RoleID, multi), 550);
         }
 
         /// <summary>

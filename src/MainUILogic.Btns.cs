@@ -118,9 +118,12 @@ public partial class MainUILogic : TMUIBase
         DalbeNo.UI(E_UIWindows_Type.E_UIWindow_SevenDayActivity, true, true, true, true);
     }
 
+    /// <summary>
+    /// 首充: 按钮在首充礼包可领时显示, 打开首充礼包
+    /// </summary>
     private void OnShouChongBtnClick(GameObject go)
     {
-        PlayZone.GetInstance().ShowChongZhiWindow();
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindow_FuLiGiftShouChong, true, true, true, true);
     }
 
     private void OnDailyChargeBtnClick(GameObject go)

@@ -127,6 +127,7 @@ namespace GameServer
             RegisterSkills();
             RegisterTasks();
             RegisterWelfare();
+            RegisterRewards();
             RegisterScreensB();
             RegisterFriends();
             RegisterTeam();

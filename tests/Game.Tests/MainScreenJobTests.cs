@@ -39,7 +39,7 @@ namespace Game.Tests
                     { GameSession.FunctionButtons + "RightBot_BtnShangCheng", E_UIWindows_Type.E_UIWindow_BaseStore },
                     { GameSession.FunctionButtons + "RightBot_BtnFuLi", E_UIWindows_Type.E_UIWindow_FuLiLogic },
                     { Main + "RTopBtn_HuoDong", E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic },
-                    { Main + "ShouChongBtn", E_UIWindows_Type.E_UIWindows_ChongZhi },
+                    { Main + "ShouChongBtn", E_UIWindows_Type.E_UIWindow_FuLiGiftShouChong },
                     { Main + "RedBagBtn", E_UIWindows_Type.E_UIWindows_RedBagUI },
                     { Main + "RTopMapNetImage", E_UIWindows_Type.E_UIWindows_AreaNavigation },
                 };

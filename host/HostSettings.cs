@@ -48,4 +48,19 @@ public static class HostSettings
     {
         return Path.GetDirectoryName(sourceFile);
     }
+
+    /// <summary>
+    /// The host's click on an object: on an object of the game's scene (a sprite on the map: it carries a
+    /// GObjectOwner) a tap on the touch screen where the camera shows it, read by the game in the next frame;
+    /// on anything else the UI kit's click. False when the scene object is not on the screen (nothing tapped).
+    /// </summary>
+    public static bool Click(GameObject go)
+    {
+        if (go.GetComponents<AldaRix.GameEngine.Logic.GObjectOwner>().Length > 0)
+        {
+            return Input.TapOn(go);
+        }
+        UICamera.Notify(go, "OnClick", null);
+        return true;
+    }
 }

@@ -147,9 +147,9 @@ public static class Program
             case "click":
                 {
                     GameObject go = rest.Length > 0 ? Find(rest) : null;
-                    if (null != go)
+                    if (null != go && !HostSettings.Click(go))
                     {
-                        UICamera.Notify(go, "OnClick", null);
+                        Console.WriteLine("not on the screen: " + rest);
                     }
                     return 1;
                 }

@@ -237,11 +237,14 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 关闭角色详细属性界面
+    /// 关闭角色详细属性界面(界面框架里有它时)
     /// </summary>
     protected void CloseDetailAttribPart()
     {
-        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_RoleAttr, false, false);
+        if (GameUIFrameLogic.GetInstance().UINameDic.ContainsKey((int)E_UIWindows_Type.E_UIWindows_RoleAttr))
+        {
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_RoleAttr, false, false);
+        }
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ using UnityEngine;
 public class TaskUILogic : TMUIBase
 {
     /// <summary>
-    /// 打开中的界面, 关闭后为 null
+    /// 任务界面(界面框架建立时创建, 打开和关闭都是它)
     /// </summary>
     public static TaskUILogic Instance;
 
@@ -20,6 +20,7 @@ public class TaskUILogic : TMUIBase
 
     public TaskUILogic()
     {
+        Instance = this;
     }
 
     public override E_UIWindows_Type UIWinowsType()
@@ -40,7 +41,6 @@ public class TaskUILogic : TMUIBase
             Close();
         }
         base.Open();
-        Instance = this;
         LoadUIByPath(UIConst.UI_TASK_PATH);
         OpenForm();
     }
@@ -62,7 +62,6 @@ public class TaskUILogic : TMUIBase
 
     public override void Close()
     {
-        Instance = null;
         base.Close();
     }
 

@@ -37,6 +37,25 @@ namespace GameServer
         }
 
         /// <summary>
+        /// 断网: 登录和游戏服务器停止监听, 断开所有连接; 状态保留, Resume 后重新接受连接
+        /// </summary>
+        public void Drop()
+        {
+            foreach (TcpService tcp in _Tcp)
+            {
+                tcp.Stop();
+            }
+        }
+
+        public void Resume()
+        {
+            foreach (TcpService tcp in _Tcp)
+            {
+                tcp.Start();
+            }
+        }
+
+        /// <summary>
         /// 停止监听, 断开所有连接
         /// </summary>
         public void Stop()
@@ -45,10 +64,7 @@ namespace GameServer
             {
                 _Web.Stop();
             }
-            foreach (TcpService tcp in _Tcp)
-            {
-                tcp.Stop();
-            }
+            Drop();
             _Tcp.Clear();
         }
     }

@@ -68,6 +68,7 @@ namespace GameServer
             m.BHZhiWu = d.BHZhiWu;
             m.BattleNameStart = string.Empty;
             m.BattleNameIndex = string.Empty;
+            m.RoleOtherCommonUseIntPamams = d.RoleCommonUseIntPamams;
             List<GoodsData> using1 = new List<GoodsData>();
             foreach (GoodsData g in d.GoodsDataList)
             {

@@ -1,5 +1,6 @@
-// Stand-in for the engine (UnityEngine): Input. There is no touch screen, keyboard or gyroscope here: no touch
-// and no key is reported, the gyroscope keeps the values set on it.
+// Stand-in for the engine (UnityEngine): Input. There is no touch screen, keyboard or gyroscope here: no key
+// is reported, the gyroscope keeps the values set on it, and the only touch is the host's tap on an object of
+// the scene (TapOn): one finger down where a camera shows the object, up the frame after.
 using System;
 
 namespace UnityEngine
@@ -56,6 +57,8 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly Gyroscope s_Gyro = new Gyroscope();
+        private static Vector2 s_TapPosition;
+        private static int s_TapFrame = int.MinValue;
 
         public static Gyroscope gyro
         {
@@ -69,12 +72,45 @@ namespace UnityEngine
 
         public static int touchCount
         {
-            get { return 0; }
+            get { return Time.frameCount == s_TapFrame || Time.frameCount == s_TapFrame + 1 ? 1 : 0; }
         }
 
         public static Touch GetTouch(int index)
         {
-            throw new ArgumentException("Index out of bounds.");
+            if (index >= touchCount)
+            {
+                throw new ArgumentException("Index out of bounds.");
+            }
+            Touch touch = new Touch();
+            touch.position = s_TapPosition;
+            touch.phase = Time.frameCount == s_TapFrame ? TouchPhase.Began : TouchPhase.Ended;
+            return touch;
+        }
+
+        /// <summary>
+        /// For the host: a tap on the object's box collider where an enabled camera shows it in front and on the
+        /// screen (down in the next frame, up in the one after); false, and no tap, when go has no box collider
+        /// or no camera shows it.
+        /// </summary>
+        public static bool TapOn(GameObject go)
+        {
+            BoxCollider[] boxes = go.GetComponents<BoxCollider>();
+            if (boxes.Length == 0)
+            {
+                return false;
+            }
+            Vector3 center = go.transform.TransformPoint(boxes[0].center);
+            foreach (Camera camera in Camera.allCameras)
+            {
+                Vector3 p = camera.WorldToScreenPoint(center);
+                if (p.z > camera.nearClipPlane && camera.pixelRect.Contains(p))
+                {
+                    s_TapPosition = p;
+                    s_TapFrame = Time.frameCount + 1;
+                    return true;
+                }
+            }
+            return false;
         }
 
         public static bool GetKeyDown(KeyCode key)

@@ -82,6 +82,8 @@ namespace Game.Tests
             DispatcherTimerDriver.ClearAll();
             // nor what the quit client's connection queued for the main thread after it closed
             ((List<Action>)typeof(MainGame).GetField("s_Actions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            // nor the reconnect cycle that the quit client's closing connection started
+            typeof(ReconnectionUI).GetField("netReconnectoinTimer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             // nor the UI root it found: the windows go under the new start's root
             typeof(TMUIBase).GetField("s_UIRootObject", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             LogicResDownload.NetVersionXML = null;
@@ -181,10 +183,10 @@ namespace Game.Tests
             return go;
         }
 
-        /// <summary>The host's "click": the UI kit's click on the object, then a frame.</summary>
+        /// <summary>The host's "click": the UI kit's click on the object (a tap where it is a sprite on the map), then a frame.</summary>
         public void Click(string path)
         {
-            UICamera.Notify(Find(path), "OnClick", null);
+            Assert.True(HostSettings.Click(Find(path)), "not on the screen: " + path);
             EngineLoop.Tick();
         }
 

@@ -9,7 +9,7 @@ namespace AldaRix.GameEngine.GameCore
 {
     /// <summary>
     /// 场景中的精灵(主角, 其他角色, 怪物, NPC, 军旗...).
-    /// 场景中有一个对象(The3DGameObject, 挂GObjectOwner以便点选), 模型(BodyObject)挂在它下面;
+    /// 场景中有一个对象(The3DGameObject, 挂GObjectOwner和一人高的碰撞体以便点选), 模型(BodyObject)挂在它下面;
     /// Coordinate为地图坐标(百分之一世界单位), 设置时移动对象. 名字, 血条, 头顶文字, 锁定框等挂在对象下.
     /// </summary>
     public class GSprite : IObject
@@ -66,6 +66,9 @@ namespace AldaRix.GameEngine.GameCore
             m_3DGameObject.transform.parent = SceneRoot.transform;
             m_3DGameObject.layer = LayerMask.NameToLayer("Sprites");
             m_3DGameObject.AddComponent<GObjectOwner>().Owner = this;
+            BoxCollider box = m_3DGameObject.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 1f, 0f);
+            box.size = new Vector3(1f, 2f, 1f);
         }
 
         #region IObject

@@ -833,6 +833,53 @@ namespace AldaRix.GameEngine.Scene
 
         #endregion NPC对话
 
+        #region 点选
+
+        /// <summary>
+        /// 手指按下屏幕时: 点中NPC就走过去和它对话, 点中别的精灵就锁定它, 点中物品包由 CheckSelectedGoodsPack 走过去打开;
+        /// 什么都没点中时走到点中的地面
+        /// </summary>
+        private void CheckTap()
+        {
+            if (Input.touchCount != 1 || Input.GetTouch(0).phase != TouchPhase.Began)
+            {
+                return;
+            }
+            Vector3 position = Input.GetTouch(0).position;
+            if (HitIObject(position))
+            {
+                GSprite sprite = SelectedSprite;
+                if (null != sprite && sprite.SpriteType == GSpriteTypes.NPC)
+                {
+                    AutoFindRoad(Global.Data.roleData.MapCode, sprite.Coordinate, 2, ExtActionTypes.EXTACTION_NPCDLG, sprite.ExtensionID, true);
+                }
+                else if (null != sprite)
+                {
+                    GSprite locked = ObjectsManager.FindSprite(Global.LockedSpriteID);
+                    SetLockDeco(locked, false);
+                    SetLockTargetDeco(locked, false);
+                    Leader.LockedSpriteID = sprite.RoleID;
+                    Global.LockedSpriteID = sprite.RoleID;
+                    SetLockDeco(sprite, true);
+                    SetLockTargetDeco(sprite, true);
+                    if (null != LeftButtonClickOnSprite)
+                    {
+                        LeftButtonClickOnSprite(this, new SpriteNotifyEventArgs() { RoleID = sprite.RoleID, SpriteType = sprite.SpriteType, ExtensionID = sprite.ExtensionID });
+                    }
+                }
+                return;
+            }
+            Camera camera = Global.MainCamera;
+            RaycastHit hit;
+            if (null != camera && CanLeaderMove() && Physics.Raycast(camera.ScreenPointToRay(position), out hit, 1000f, ~(1 << LayerMask.NameToLayer("Sprites"))))
+            {
+                CancelAutoFindRoad(true);
+                MoveLeaderTo(GetMapCursorPoint(new Point((int)(hit.point.x * 100), (int)(hit.point.z * 100))), 0, null);
+            }
+        }
+
+        #endregion 点选
+
         #region 物品包
 
         /// <summary>

@@ -168,7 +168,7 @@ namespace AldaRix.GameEngine.Scene
         #region 加载和清除
 
         /// <summary>
-        /// 加载地图: 地图数据, 主角, 传送点; 然后继续未走完的自动寻路
+        /// 加载地图: 地图数据, 主角, 传送点, 跟随主角的摄像机; 然后继续未走完的自动寻路
         /// </summary>
         public void LoadScene(int mapCode, int leaderX, int leaderY, double direction, bool newLifeDeco = false)
         {
@@ -200,6 +200,11 @@ namespace AldaRix.GameEngine.Scene
             }
 
             LoadTeleports(mapCode);
+            // 地图场景的根(界面按名字"scene"找它): 上面的PlayerCamera让摄像机跟着主角
+            if (null == GameObject.Find("scene"))
+            {
+                new GameObject("scene").AddComponent<PlayerCamera>();
+            }
 
             EnableChangMap = true;
             Global.Data.WaitingForMapChange = false;
@@ -272,7 +277,7 @@ namespace AldaRix.GameEngine.Scene
         }
 
         /// <summary>
-        /// 每帧: 加载精灵, 主角位置, 安全区, 传送点, 自动战斗和跟随, 心跳
+        /// 每帧: 加载精灵, 主角位置, 安全区, 点选, 传送点, 自动战斗和跟随, 心跳
         /// </summary>
         public void Update()
         {
@@ -298,6 +303,7 @@ namespace AldaRix.GameEngine.Scene
                 }
             }
 
+            CheckTap();
             CheckTeleports();
             CheckSelectedGoodsPack();
 

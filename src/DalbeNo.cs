@@ -458,10 +458,10 @@ public class DalbeNo
 
         _mlSytemAndUIDic.Add((int)E_System_Type.E_FightTeam_System, new Dictionary<int, string>() 
         { 
-        { (int)E_UIWindows_Type.E_UiWindows_FightTeamInfo, TMLocalization.Get("STR_ZHANMENGXINXI7060") },
-        { (int)E_UIWindows_Type.E_UiWindows_FightTeamMeChange, TMLocalization.Get("STR_ZHANMENGGUANLI7061") },
-         { (int)E_UIWindows_Type.E_UiWindows_FightTeamContribute, TMLocalization.Get("STR_ZHANMENGJUANXIAN7062") },
-        { (int)E_UIWindows_Type.E_UIWindow_FightingSignaturePlace, TMLocalization.Get("STR_YUNSHIFENXIANG7063") },
+        { (int)E_UIWindows_Type.E_UIWindows_FightTeamHouse, TMLocalization.Get("STR_ZHANMENGXINXI7060") },
+        { (int)E_UIWindows_Type.E_UIWindows_FightTeamManager, TMLocalization.Get("STR_ZHANMENGGUANLI7061") },
+         { (int)E_UIWindows_Type.E_UIWindows_FightTeamDonate, TMLocalization.Get("STR_ZHANMENGJUANXIAN7062") },
+        { (int)E_UIWindows_Type.E_UIWindow_FightTeamHuZhu, TMLocalization.Get("STR_YUNSHIFENXIANG7063") },
         {(int)E_UIWindows_Type.E_UiWindows_FightTeamBoss,TMLocalization.Get("STR_ZHANMENGJINENG476") }});
 
         _mlSytemAndUIDic.Add((int)E_System_Type.E_QiFu_System, new Dictionary<int, string>() { { (int)E_UIWindows_Type.E_UIWindows_Mohun, TMLocalization.Get("STR_MOHUNJUEXING7064") } });

@@ -470,14 +470,24 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 今日运势刷新
+    /// 改运的结果: 结果(GuildProto._ManualRefreshYunShiResult); 打开的互助和改运界面显示新的运势
     /// </summary>
     private void CMD_SPR_BANGHUI_RefreshYunShiRespond(MUSocketConnectEventArgs e)
     {
+        if (!AssertNetworkException(e.fields.Length >= 1, e.fields.Length, (TCPGameServerCmds)e.CmdID))
+        {
+            return;
+        }
+        Super.HintMainText(FightTeamJinRiYunShiLogic.GetErrStr(Global.SafeConvertToInt32(e.fields[0])), 0, MainHintLogic.HintIconType.Goods);
         FightTeamHuZhuLogic logic = GetOpenHuZhu();
         if (null != logic)
         {
             logic.RefreshYunShi();
+        }
+        FightTeamJinRiYunShiLogic change = GetOpenUI<FightTeamJinRiYunShiLogic>(E_UIWindows_Type.E_UIWindow_FightTeamChangeYunShi);
+        if (null != change)
+        {
+            change.RefreshYunShi();
         }
     }
 

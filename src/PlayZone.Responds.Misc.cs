@@ -825,19 +825,44 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 婚戒信息: 与结婚数据同样的格式
+    /// 婚戒信息: 阶:心:配偶的阶:配偶的心:经验, 交给打开的婚戒界面
     /// </summary>
     private void CMD_SPR_MARRY_RING_GETRINGINFO_RESPOND(MUSocketConnectEventArgs e)
     {
-        MarrySystemUIManager.CMD_SPR_MARRY_UPDATE(e);
+        if (!AssertNetworkException(e.fields.Length >= 5, e.fields.Length, (TCPGameServerCmds)e.CmdID))
+        {
+            return;
+        }
+        int grade = Global.SafeConvertToInt32(e.fields[0]);
+        HunJieBraranoChengUILogic logic = GetOpenUI<HunJieBraranoChengUILogic>(E_UIWindows_Type.E_UIWindows_HunJieUI);
+        if (grade > 0 && null != logic)
+        {
+            logic.OpenHunJie(grade, Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3]), Global.SafeConvertToInt32(e.fields[4]));
+        }
     }
 
     /// <summary>
-    /// 婚戒升级: 新的结婚数据
+    /// 婚戒升级: 结果:阶:心:经验:暴击; 失败时提示并停下自动升级
     /// </summary>
     private void CMD_SPR_MARRY_RING_UPLEVEL_RESPOND(MUSocketConnectEventArgs e)
     {
-        MarrySystemUIManager.CMD_SPR_MARRY_UPDATE(e);
+        if (!AssertNetworkException(e.fields.Length >= 5, e.fields.Length, (TCPGameServerCmds)e.CmdID))
+        {
+            return;
+        }
+        HunJieBraranoChengUILogic logic = GetOpenUI<HunJieBraranoChengUILogic>(E_UIWindows_Type.E_UIWindows_HunJieUI);
+        if (!MarrySystemUIManager.IsRequestOK(Global.SafeConvertToInt32(e.fields[0]), true))
+        {
+            if (null != logic)
+            {
+                logic.FrobidenUpLevel();
+            }
+            return;
+        }
+        if (null != logic)
+        {
+            logic.Refresh(Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3]), Global.SafeConvertToFloat(e.fields[4]), true);
+        }
     }
 
     /// <summary>

@@ -12,7 +12,8 @@ namespace MobileProto
         /// </summary>
         public enum RoleCommonUseIntParamType
         {
-            YunShiType = 60,
+            // 今日运势: 与 RoleCommonUseIntParamsIndexs.TodayYunShi 同一个下标
+            YunShiType = 12,
             RefreshYunShiTimes = 61,
         }
 

@@ -74,6 +74,7 @@ namespace GameServer
             {
                 SendTeam(team);
             }
+            SendMarriage(role);
         }
 
         private void OnRoleOffline(RoleState role)

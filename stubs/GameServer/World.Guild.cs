@@ -7,8 +7,29 @@
 // -> "结果:对方ID:原职务:战盟ID"; 退出(305) "RoleID:BHID" -> "结果:RoleID:战盟ID"; 职务(309)
 // "RoleID:BHID:对方ID:职务" -> "结果:对方ID:原职务:新职务:战盟ID". 加入/离开时发CHGBANGHUIINFO(297)
 // "RoleID:战盟ID:战盟名:职务"给同地图的人.
+// 捐献(表 Config/ZhanMengJuanXian.xml: ID 1金币 2绑钻 3钻石, NeedBangJin/NeedBangZuan 花的, ZhanMengZiJin 战盟资金,
+// ZhanGong 战功; 每人每天 SystemParams ZhanMengJuanXianTimes 次): 查询(1405) "RoleID" -> BangHuiQueryJuanXianData;
+// 捐(1406) "RoleID:ID" -> "结果:ID"(0成功, -800次数已满, -10金币 -12绑钻 -11钻石不够, -1021不在战盟), 再发1405的数据;
+// 当天的战盟资金到了 Config/ZhanMengZiJin.xml 一档的NeedZiJin, 领这档的物品(1407) "RoleID:档" -> "结果:档"
+// (1成功, -801资金不到, -802已领过, -803背包满), 再发1405的数据.
+// 升级(602) "RoleID:战盟ID:到的等级" -> "结果:新等级:花的资金"(首领才能升; 花 Config/ZhanMengJiBie.xml 当前等级的
+// ShengJiZiJin; -1070没有权限, -700已到最高, -702资金不够).
+// 运势(角色通用参数 12今日运势 0..4, 61今天改运的次数, 27改过运(0时下一次免费), 54今天分享出去的次数; 加入战盟时都为0,
+// 变化时发ROLEPARAMSCHANGE(428) "RoleID:下标:值"): 改运(1418) "RoleID" -> "结果"(0成功运势升一档, 1没有战盟, 2次数已满
+// (SystemParams YunShiCiShu), 3刷新券(ShuaXinJuanID, 第n次要YunShiCiShuShuaXinJuan的第n个数)不够且钻石(每张
+// ShuaXinJuanZuanShi)不够); 成员的运势(1462) "RoleID" -> List<BangHuiRoleLuckShareData>; 请人分享(1463)
+// "RoleID:区:对方ID" -> "结果"(0成功, 对方收到1465 BangHuiRoleLuckShareData, -1021对方不在本战盟或不在线);
+// 分享给人(1464) "RoleID:区:对方ID:0" -> "结果"(0成功: 对方的运势至少是自己的, 对方当天被分享的次数和自己的54各加一;
+// -800自己或对方的次数已满(SystemParams YunShiShareTimes), -1021对方不在本战盟).
+// 拍卖记录(1472 战盟的, 1474 自己的) -> FightTeamAuctionRecordAllItemInforData, MyAuctionRecordAllItemInforData:
+// 没有战斗就没有拍卖的东西, 记录总是空的.
+// 事件(567) "RoleID:页" -> 战盟的事件(建立, 加入, 离开, 捐献, 升级), 新的在前: 回567 List<ZhanMengShiJianData>(战盟事件界面读它)
+// 和314 BangHuiShiJianQueryList(战盟大厅读它).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using Server.Data;
 
 namespace GameServer
@@ -26,6 +47,86 @@ namespace GameServer
         /// 成员ID -> 职务(1首领)
         /// </summary>
         public Dictionary<int, int> Members = new Dictionary<int, int>();
+        /// <summary>
+        /// 当天(JuanXianDay)捐献的战盟资金
+        /// </summary>
+        public int TodayJuanXian;
+        public DateTime JuanXianDay = DateTime.Now.Date;
+        public List<BangHuiShiJianData> Events = new List<BangHuiShiJianData>();
+    }
+
+    public class JuanXianInfo
+    {
+        public int ID;
+        public int NeedBangJin;
+        public int NeedBangZuan;
+        public int ZhanGong;
+        public int ZiJin;
+    }
+
+    public class JuanXianAward
+    {
+        public int ID;
+        public int NeedZiJin;
+        public List<int[]> Goods = new List<int[]>();
+    }
+
+    public partial class Tables
+    {
+        public Dictionary<int, JuanXianInfo> JuanXians = new Dictionary<int, JuanXianInfo>();
+        public Dictionary<int, JuanXianAward> JuanXianAwards = new Dictionary<int, JuanXianAward>();
+        /// <summary>
+        /// 战盟等级 -> 升到下一级的资金(0为最高级)
+        /// </summary>
+        public Dictionary<int, int> GuildLevelUpCosts = new Dictionary<int, int>();
+
+        public void LoadGuild()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "ZhanMengJuanXian.xml")))
+            {
+                JuanXianInfo j = new JuanXianInfo();
+                j.ID = Int(x, "ID");
+                j.NeedBangJin = Int(x, "NeedBangJin");
+                j.NeedBangZuan = Int(x, "NeedBangZuan");
+                j.ZhanGong = Int(x, "ZhanGong");
+                j.ZiJin = Int(x, "ZhanMengZiJin");
+                JuanXians[j.ID] = j;
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "ZhanMengZiJin.xml")))
+            {
+                JuanXianAward a = new JuanXianAward();
+                a.ID = Int(x, "ID");
+                a.NeedZiJin = Int(x, "NeedZiJin");
+                foreach (string item in Str(x, "GoodsID").Split('|'))
+                {
+                    string[] fields = item.Split(',');
+                    int goodsID, count;
+                    if (fields.Length >= 2 && int.TryParse(fields[0], out goodsID) && int.TryParse(fields[1], out count))
+                    {
+                        a.Goods.Add(new int[] { goodsID, count });
+                    }
+                }
+                JuanXianAwards[a.ID] = a;
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "ZhanMengJiBie.xml")))
+            {
+                GuildLevelUpCosts[Int(x, "ID")] = Int(x, "ShengJiZiJin");
+            }
+        }
+    }
+
+    public partial class RoleState
+    {
+        /// <summary>
+        /// 当天(JuanXianDay)各项捐献的次数和领过的捐献奖励
+        /// </summary>
+        public Dictionary<int, int> JuanXianToday = new Dictionary<int, int>();
+        public List<int> JuanXianAwardsToday = new List<int>();
+        public DateTime JuanXianDay = DateTime.Now.Date;
+        /// <summary>
+        /// 当天被战盟成员分享运势的次数
+        /// </summary>
+        public int ShareLuckTimes = 0;
     }
 
     public partial class World
@@ -36,6 +137,7 @@ namespace GameServer
 
         private void RegisterGuild()
         {
+            Tables.LoadGuild();
             On(295, GuildList);
             On(296, CreateGuild);
             On(298, GuildDetail);
@@ -45,6 +147,17 @@ namespace GameServer
             On(304, RemoveGuildMember);
             On(305, QuitGuild);
             On(309, ChangeGuildZhiWu);
+            On(567, GuildEvents);
+            On(602, GuildLevelUp);
+            On(1405, JuanXianData);
+            On(1406, JuanXian);
+            On(1407, JuanXianAward);
+            On(1418, RefreshYunShi);
+            On(1462, YunShiList);
+            On(1463, RequestShareYunShi);
+            On(1464, ShareYunShi);
+            On(1472, AuctionRecord);
+            On(1474, MyAuctionRecord);
         }
 
         private Guild GuildOf(RoleState role)
@@ -164,6 +277,7 @@ namespace GameServer
             g.LeaderRoleID = role.RoleID;
             _Guilds[g.BHID] = g;
             SetGuild(role, g, 1);
+            AddGuildEvent(g, BangHuiShiJianType.BangHui_Create, role, 0, 0);
             conn.SendFields(296, 0, g.BHID, g.Name);
             SendGold(role);
         }
@@ -177,10 +291,22 @@ namespace GameServer
             if (null != old)
             {
                 old.Members.Remove(role.RoleID);
+                AddGuildEvent(old, BangHuiShiJianType.BangHui_Dismiss, role, 0, 0);
             }
             if (null != g)
             {
+                if (!g.Members.ContainsKey(role.RoleID) && g.Members.Count > 0)
+                {
+                    AddGuildEvent(g, BangHuiShiJianType.BangHui_Join, role, 0, 0);
+                }
                 g.Members[role.RoleID] = zhiWu;
+                foreach (int index in new int[] { YunShiIndex, YunShiTimesIndex, YunShiChangedIndex, YunShiSharedIndex })
+                {
+                    if (!role.Data.RoleCommonUseIntPamams.ContainsKey(index))
+                    {
+                        SetRoleParam(role, index, 0);
+                    }
+                }
                 role.Data.Faction = g.BHID;
                 role.Data.BHName = g.Name;
                 role.Data.BHZhiWu = zhiWu;
@@ -386,5 +512,426 @@ namespace GameServer
                 other.Conn.SendFields(309, 0, other.RoleID, oldZhiWu, zhiWu, g.BHID);
             }
         }
+
+        #region 事件
+
+        /// <summary>
+        /// 记一件战盟的事: v1 数量(捐献的资金, 升到的等级), v2 捐献的种类(1金币 2钻石 3绑钻)
+        /// </summary>
+        private void AddGuildEvent(Guild g, BangHuiShiJianType type, RoleState role, int v1, int v2)
+        {
+            BangHuiShiJianData e = new BangHuiShiJianData();
+            e.bhid = g.BHID;
+            e.Type = (int)type;
+            e.Time = DateTime.Now;
+            e.IntVal1 = role.RoleID;
+            e.StrVal1 = role.Data.RoleName;
+            e.IntVal2 = v1;
+            e.IntVal3 = v2;
+            e.StrVal2 = string.Empty;
+            g.Events.Insert(0, e);
+        }
+
+        private void GuildEvents(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            Guild g = null != role ? GuildOf(role) : null;
+            if (null == g)
+            {
+                return;
+            }
+            List<ZhanMengShiJianData> list = new List<ZhanMengShiJianData>();
+            foreach (BangHuiShiJianData e in g.Events)
+            {
+                ZhanMengShiJianData d = new ZhanMengShiJianData();
+                d.ShiJianType = e.Type;
+                d.RoleName = e.StrVal1;
+                int zhiWu;
+                g.Members.TryGetValue(e.IntVal1, out zhiWu);
+                d.RoleZhiWu = zhiWu;
+                d.SubValue1 = e.IntVal2;
+                d.SubValue2 = e.IntVal3 == 1 ? 1 : 2;
+                d.SubValue3 = -1;
+                d.OtherRoleName = string.Empty;
+                d.CreateTime = e.Time.ToString("yyyy-MM-dd HH:mm:ss");
+                list.Add(d);
+            }
+            conn.SendProto(567, list);
+            BangHuiShiJianQueryList query = new BangHuiShiJianQueryList();
+            query.ShiJianList = new List<BangHuiShiJianData>(g.Events);
+            conn.SendProto(314, query);
+        }
+
+        #endregion 事件
+
+        #region 升级 捐献
+
+        private void GuildLevelUp(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            Guild g = null != role ? GuildOf(role) : null;
+            int cost;
+            if (null == g || g.LeaderRoleID != role.RoleID)
+            {
+                conn.SendFields(602, (int)BangHuiErrorCodes.BangHuiErrorEnum.HadNoPower, 0, 0);
+                return;
+            }
+            if (!Tables.GuildLevelUpCosts.TryGetValue(g.Level, out cost) || cost <= 0)
+            {
+                conn.SendFields(602, (int)BangHuiErrorCodes.BangHuiErrorEnum.BHLvlIsFull, 0, 0);
+                return;
+            }
+            if (g.Money < cost)
+            {
+                conn.SendFields(602, (int)BangHuiErrorCodes.BangHuiErrorEnum.BHZiJinNotEnough, 0, 0);
+                return;
+            }
+            g.Money -= cost;
+            g.Level++;
+            AddGuildEvent(g, BangHuiShiJianType.BangHui_LevelUp, role, g.Level, 0);
+            conn.SendFields(602, 0, g.Level, cost);
+        }
+
+        /// <summary>
+        /// 过了一天: 战盟和角色当天的捐献从头算
+        /// </summary>
+        private void NewJuanXianDay(Guild g, RoleState role)
+        {
+            if (g.JuanXianDay != DateTime.Now.Date)
+            {
+                g.JuanXianDay = DateTime.Now.Date;
+                g.TodayJuanXian = 0;
+            }
+            if (role.JuanXianDay != DateTime.Now.Date)
+            {
+                role.JuanXianDay = DateTime.Now.Date;
+                role.JuanXianToday.Clear();
+                role.JuanXianAwardsToday.Clear();
+            }
+        }
+
+        private void SendJuanXianData(RoleState role, Guild g)
+        {
+            NewJuanXianDay(g, role);
+            BangHuiQueryJuanXianData d = new BangHuiQueryJuanXianData();
+            d.BangHuiTodayTotalJuanXian = g.TodayJuanXian;
+            d.BangHuiLvl = g.Level;
+            d.BangHuiTotalMoney = g.Money;
+            d.GetJuanXianAwardList = new List<int>(role.JuanXianAwardsToday);
+            d.JuanXianDict = new Dictionary<int, int>(role.JuanXianToday);
+            role.Conn.SendProto(1405, d);
+        }
+
+        private void JuanXianData(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            Guild g = null != role ? GuildOf(role) : null;
+            if (null != g)
+            {
+                SendJuanXianData(role, g);
+            }
+        }
+
+        private void JuanXian(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            Guild g = null != role ? GuildOf(role) : null;
+            JuanXianInfo j;
+            int id = req.Int(1);
+            if (null == g || !Tables.JuanXians.TryGetValue(id, out j))
+            {
+                conn.SendFields(1406, (int)BangHuiErrorCodes.BangHuiErrorEnum.NotInFaction, id);
+                return;
+            }
+            NewJuanXianDay(g, role);
+            int times = 0;
+            foreach (int n in role.JuanXianToday.Values)
+            {
+                times += n;
+            }
+            int result = 0;
+            if (times >= Tables.GetParamInt("ZhanMengJuanXianTimes", 0))
+            {
+                result = (int)BangHuiErrorCodes.BangHuiErrorEnum.JuanXianTimesFull;
+            }
+            else if (id == 1 && role.Data.Money1 < j.NeedBangJin)
+            {
+                result = (int)BangHuiErrorCodes.BangHuiErrorEnum.JinBiNotEnough;
+            }
+            else if (id == 2 && role.Data.Gold < j.NeedBangZuan)
+            {
+                result = (int)BangHuiErrorCodes.BangHuiErrorEnum.BangZuanNotEnough;
+            }
+            else if (id == 3 && role.Data.UserMoney < j.NeedBangZuan)
+            {
+                result = (int)BangHuiErrorCodes.BangHuiErrorEnum.ZuanShiNotEnough;
+            }
+            conn.SendFields(1406, result, id);
+            if (result < 0)
+            {
+                return;
+            }
+            if (id == 1)
+            {
+                role.Data.Money1 -= j.NeedBangJin;
+                SendMoney(role);
+            }
+            else if (id == 2)
+            {
+                role.Data.Gold -= j.NeedBangZuan;
+                SendGold(role);
+            }
+            else
+            {
+                role.Data.UserMoney -= j.NeedBangZuan;
+                SendUserMoney(role);
+            }
+            role.JuanXianToday[id] = (role.JuanXianToday.ContainsKey(id) ? role.JuanXianToday[id] : 0) + 1;
+            role.Data.BangGong += j.ZhanGong;
+            g.Money += j.ZiJin;
+            g.TodayJuanXian += j.ZiJin;
+            AddGuildEvent(g, BangHuiShiJianType.BangHui_JuanXian, role, id == 1 ? j.NeedBangJin : j.NeedBangZuan, id == 1 ? 1 : (id == 3 ? 2 : 3));
+            SendJuanXianData(role, g);
+        }
+
+        private void JuanXianAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            Guild g = null != role ? GuildOf(role) : null;
+            JuanXianAward a;
+            int id = req.Int(1);
+            if (null == g || !Tables.JuanXianAwards.TryGetValue(id, out a))
+            {
+                conn.SendFields(1407, (int)BangHuiErrorCodes.BangHuiErrorEnum.NotInFaction, id);
+                return;
+            }
+            NewJuanXianDay(g, role);
+            int count = 0;
+            foreach (int[] goods in a.Goods)
+            {
+                count += goods[1];
+            }
+            int result = 1;
+            if (g.TodayJuanXian < a.NeedZiJin)
+            {
+                result = (int)BangHuiErrorCodes.BangHuiErrorEnum.JuanXianValueNotEnough;
+            }
+            else if (role.JuanXianAwardsToday.Contains(id))
+            {
+                result = (int)BangHuiErrorCodes.BangHuiErrorEnum.AlreadyGetJuanXianAward;
+            }
+            else if (a.Goods.Count > 0 && !CanAddGoods(role, a.Goods[0][0], count))
+            {
+                result = (int)BangHuiErrorCodes.BangHuiErrorEnum.BagNotEnough;
+            }
+            conn.SendFields(1407, result, id);
+            if (result < 0)
+            {
+                return;
+            }
+            role.JuanXianAwardsToday.Add(id);
+            foreach (int[] goods in a.Goods)
+            {
+                AddGoods(role, goods[0], goods[1], false);
+            }
+            SendBag(role);
+            SendJuanXianData(role, g);
+        }
+
+        #endregion 升级 捐献
+
+        private void AuctionRecord(ClientConnection conn, Request req)
+        {
+            FightTeamAuctionRecordAllItemInforData data = new FightTeamAuctionRecordAllItemInforData();
+            data.listItemUIInfo = new List<FightTeamAuctionRecordItemInforData>();
+            conn.SendProto(1472, data);
+        }
+
+        private void MyAuctionRecord(ClientConnection conn, Request req)
+        {
+            MyAuctionRecordAllItemInforData data = new MyAuctionRecordAllItemInforData();
+            data.listItemUIInfo = new List<MyAuctionRecordItemInforData>();
+            conn.SendProto(1474, data);
+        }
+
+        #region 运势
+
+        public const int YunShiIndex = 12;
+        public const int YunShiTimesIndex = 61;
+        public const int YunShiChangedIndex = 27;
+        public const int YunShiSharedIndex = 54;
+
+        private int RoleParam(RoleState role, int index)
+        {
+            int value;
+            role.Data.RoleCommonUseIntPamams.TryGetValue(index, out value);
+            return value;
+        }
+
+        private void SetRoleParam(RoleState role, int index, int value)
+        {
+            role.Data.RoleCommonUseIntPamams[index] = value;
+            if (role.Online)
+            {
+                role.Conn.SendFields(428, role.RoleID, index, value);
+            }
+        }
+
+        /// <summary>
+        /// SystemParams里以','分开的数(没有时为空)
+        /// </summary>
+        private List<int> ParamInts(string name)
+        {
+            List<int> list = new List<int>();
+            string value;
+            if (Tables.SystemParams.TryGetValue(name, out value))
+            {
+                foreach (string item in value.Split(','))
+                {
+                    int n;
+                    if (int.TryParse(item, out n))
+                    {
+                        list.Add(n);
+                    }
+                }
+            }
+            return list;
+        }
+
+        private void RefreshYunShi(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int times = RoleParam(role, YunShiTimesIndex);
+            List<int> costs = ParamInts("YunShiCiShuShuaXinJuan");
+            int ticketID = Tables.GetParamInt("ShuaXinJuanID", 0);
+            int tickets = 0;
+            int diamonds = 0;
+            if (RoleParam(role, YunShiChangedIndex) > 0 && costs.Count > 0)
+            {
+                int need = costs[Math.Min(times, costs.Count - 1)];
+                tickets = Math.Min(need, BagCount(role, ticketID));
+                diamonds = (need - tickets) * Tables.GetParamInt("ShuaXinJuanZuanShi", 0);
+            }
+            int result = 0;
+            if (null == GuildOf(role))
+            {
+                result = 1;
+            }
+            else if (times >= Tables.GetParamInt("YunShiCiShu", 0))
+            {
+                result = 2;
+            }
+            else if (role.Data.UserMoney < diamonds)
+            {
+                result = 3;
+            }
+            if (result == 0)
+            {
+                if (tickets > 0)
+                {
+                    TakeGoods(role, ticketID, tickets);
+                    SendBag(role);
+                }
+                if (diamonds > 0)
+                {
+                    role.Data.UserMoney -= diamonds;
+                    SendUserMoney(role);
+                }
+                SetRoleParam(role, YunShiIndex, Math.Min(RoleParam(role, YunShiIndex) + 1, 4));
+                SetRoleParam(role, YunShiTimesIndex, times + 1);
+                SetRoleParam(role, YunShiChangedIndex, 1);
+            }
+            conn.SendFields(1418, result);
+        }
+
+        private BangHuiRoleLuckShareData LuckShareData(RoleState r)
+        {
+            BangHuiRoleLuckShareData d = new BangHuiRoleLuckShareData();
+            d.RoleID = r.RoleID;
+            d.ZoneID = ZoneID;
+            d.RoleName = r.Data.RoleName;
+            d.Level = r.Data.Level;
+            d.Occupation = r.Data.Occupation;
+            d.ZhuanZhiLv = r.Data.ZhuanZhiLv;
+            d.BangHuiMemberCombatForce = r.Data.CombatForce;
+            d.YunShi = RoleParam(r, YunShiIndex);
+            d.ShareLuckTimes = r.ShareLuckTimes;
+            d.openid = r.UserID;
+            d.headIconURL = string.Empty;
+            return d;
+        }
+
+        private void YunShiList(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            Guild g = null != role ? GuildOf(role) : null;
+            List<BangHuiRoleLuckShareData> list = new List<BangHuiRoleLuckShareData>();
+            if (null != g)
+            {
+                foreach (int id in g.Members.Keys)
+                {
+                    RoleState r = GetRole(id);
+                    if (null != r)
+                    {
+                        list.Add(LuckShareData(r));
+                    }
+                }
+            }
+            conn.SendProto(1462, list);
+        }
+
+        /// <summary>
+        /// 同一个战盟的另一个成员(不在时为null)
+        /// </summary>
+        private RoleState GuildMate(RoleState role, int otherRoleID)
+        {
+            Guild g = null != role ? GuildOf(role) : null;
+            RoleState other = GetRole(otherRoleID);
+            if (null == g || null == other || other == role || !g.Members.ContainsKey(other.RoleID))
+            {
+                return null;
+            }
+            return other;
+        }
+
+        private void RequestShareYunShi(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            RoleState other = GuildMate(role, req.Int(2));
+            if (null == other || !other.Online)
+            {
+                conn.SendFields(1463, (int)BangHuiErrorCodes.BangHuiErrorEnum.NotInFaction);
+                return;
+            }
+            conn.SendFields(1463, 0);
+            other.Conn.SendProto(1465, LuckShareData(role));
+        }
+
+        private void ShareYunShi(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            RoleState other = GuildMate(role, req.Int(2));
+            int limit = Tables.GetParamInt("YunShiShareTimes", 0);
+            if (null == other)
+            {
+                conn.SendFields(1464, (int)BangHuiErrorCodes.BangHuiErrorEnum.NotInFaction);
+                return;
+            }
+            if (RoleParam(role, YunShiSharedIndex) >= limit || other.ShareLuckTimes >= limit)
+            {
+                conn.SendFields(1464, (int)BangHuiErrorCodes.BangHuiErrorEnum.JuanXianTimesFull);
+                return;
+            }
+            other.ShareLuckTimes++;
+            SetRoleParam(role, YunShiSharedIndex, RoleParam(role, YunShiSharedIndex) + 1);
+            SetRoleParam(other, YunShiIndex, Math.Max(RoleParam(other, YunShiIndex), RoleParam(role, YunShiIndex)));
+            conn.SendFields(1464, 0);
+        }
+
+        #endregion 运势
     }
 }

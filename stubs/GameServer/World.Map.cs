@@ -77,6 +77,7 @@ namespace GameServer
                 }
             }
             m.GoodsDataList = using1;
+            m.RoleOtherCommonUseIntPamams = d.RoleCommonUseIntPamams;
             return m;
         }
 

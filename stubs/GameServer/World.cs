@@ -130,6 +130,9 @@ namespace GameServer
             RegisterFriends();
             RegisterTeam();
             RegisterGuild();
+            RegisterFlower();
+            RegisterRedBag();
+            RegisterMarry();
             RegisterRanking();
             RegisterMail();
             RegisterActivity();

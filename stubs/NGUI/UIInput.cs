@@ -79,6 +79,15 @@ public class UIInput : MonoBehaviour
         }
     }
 
+    void Awake()
+    {
+        // On a placeholder (no prefab), the label is a blank child named Label.
+        if (label == null && gameObject.m_Placeholder)
+        {
+            label = transform.Find("Label").GetComponent<UILabel>();
+        }
+    }
+
     void Start()
     {
         UpdateLabel();

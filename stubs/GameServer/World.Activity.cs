@@ -76,6 +76,7 @@ namespace GameServer
                 SendTeam(team);
             }
             AddOfflineGains(role);
+            SendMarriage(role);
         }
 
         private void OnRoleOffline(RoleState role)

@@ -132,6 +132,9 @@ namespace GameServer
             RegisterFriends();
             RegisterTeam();
             RegisterGuild();
+            RegisterFlower();
+            RegisterRedBag();
+            RegisterMarry();
             RegisterRanking();
             RegisterMail();
             RegisterActivity();

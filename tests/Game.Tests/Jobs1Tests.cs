@@ -96,21 +96,25 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChatMessageSentOnTheMapChannelComesBackIntoTheChatScreen()
+        public void ChatMessageTypedByOnePlayerShowsInTheOthersChatAndTheirsInHis()
         {
             using (GameSession s = new GameSession())
             {
                 Assert.True(s.Login("dave"));
                 Assert.True(s.CreateRole("Dave", 0));
+                using (SocialJobTests.Peer eve = SocialJobTests.Peer.Enter(s, "eve", "Eve"))
+                {
+                    s.Click("UI Root/GUI_MainUI/ChatBox");
+                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_ChatUI));
+                    s.Type("UI Root/GUI_CHATUI/Input", "hello map");
+                    eve.WaitFor(s, 158, e => e.fields[e.fields.Length - 1] == "hello map" && e.fields[1] == "Dave");
 
-                PlayZone.GetInstance().ShowGameChatBoxWindow((int)ChatUILogic.ENUM_ChatUI.Map);
-                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_ChatUI));
-                s.Type("UI Root/GUI_CHATUI/Input", "hello map");
-
-                string item = "UI Root/GUI_CHATUI/TextList/" + Global.Data.roleData.RoleID;
-                Assert.True(s.RunUntil(() => null != GameObject.Find(item)));
-                Assert.Equal("hello map", s.Find(item + "/MeassagePanel/Line").GetComponent<UILabel>().text);
-                Assert.Equal("Dave", s.Find(item + "/RoleName_Label").GetComponent<UILabel>().text);
+                    eve.Game.SpriteSendChat((int)ENUM_ChatChannel.Map, "Eve", string.Empty, "hi Dave");
+                    string item = "UI Root/GUI_CHATUI/TextList/" + eve.RoleID;
+                    Assert.True(s.RunUntil(() => null != GameObject.Find(item)));
+                    Assert.Equal("hi Dave", s.Text(item + "/MeassagePanel/Line"));
+                    Assert.Equal("Eve", s.Text(item + "/RoleName_Label"));
+                }
             }
         }
     }

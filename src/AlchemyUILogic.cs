@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
 using AldaRix.UIEngine;
@@ -9,8 +10,12 @@ using UnityEngine;
 public class AlchemyUILogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_LianZhiBtn = "LianZhiBtn";
+    private const string n_LianZhiCount_Lbl = "LianZhiCount_Lbl";
 
     private TMButton m_CloseBtn;
+    private TMButton m_LianZhiBtn;
+    private UILabel m_LianZhiCount_Lbl;
 
     public AlchemyUILogic()
     {
@@ -46,6 +51,21 @@ public class AlchemyUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        m_LianZhiBtn = GetTMButton(n_LianZhiBtn);
+        if (m_LianZhiBtn != null)
+        {
+            m_LianZhiBtn.MouseLeftButtonUp = OnLianZhiBtnClick;
+        }
+        m_LianZhiCount_Lbl = GetLabel(n_LianZhiCount_Lbl);
+        GameInstance.Game.SpriteQueryLianZhiCountCmd();
+    }
+
+    /// <summary>
+    /// 炼制: 回复 EXEC_LIANZHI (NotifyLianzhiResult)
+    /// </summary>
+    private void OnLianZhiBtnClick(GameObject go)
+    {
+        GameInstance.Game.SpriteExecLianZhiCmd();
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -59,7 +79,7 @@ public class AlchemyUILogic : TMUIBase
     public int m_HadDoCnt = 0;
 
     /// <summary>
-    /// 查询炼制信息的回应
+    /// 炼制的回应 (EXEC_LIANZHI; 未加入战盟等已由回复处理提示): 错误码为 0 时记下已炼制次数
     /// </summary>
     public void NotifyLianzhiResult(QueryLianZhiData data)
     {
@@ -67,20 +87,32 @@ public class AlchemyUILogic : TMUIBase
         {
             return;
         }
-        m_HadDoCnt = data.HadDoCnt;
+        if (data.ErrorCode != 0)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_CAOZUOSHIBAI") + data.ErrorCode);
+            return;
+        }
+        SetHadDoCnt(data.HadDoCnt);
+        Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
     }
 
     /// <summary>
-    /// 炼制的回应: 错误码为 0 时记下已炼制次数
+    /// 查询今日已炼制次数的回应 (QUERY_LIANZHICOUNT)
     /// </summary>
     public void NotifyLianzhiCount(int errorCode, int hadDoCnt)
     {
-        if (errorCode != 0)
+        if (errorCode == 0)
         {
-            Super.HintMainText(TMLocalization.Get("STR_CAOZUOSHIBAI") + errorCode);
-            return;
+            SetHadDoCnt(hadDoCnt);
         }
+    }
+
+    private void SetHadDoCnt(int hadDoCnt)
+    {
         m_HadDoCnt = hadDoCnt;
-        Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
+        if (m_LianZhiCount_Lbl != null)
+        {
+            m_LianZhiCount_Lbl.text = hadDoCnt.ToString();
+        }
     }
 }

@@ -206,7 +206,7 @@ public class ChuanChenLogic : TMUIBase
 
 	public override E_UIWindows_Type UIWinowsType()
 	{
-		return E_UIWindows_Type.E_UIWindows_LianLuChuanCheng;
+		return E_UIWindows_Type.E_UIWindow_ChuanChen;
 	}
 
 	public override E_UIWindow_Level UIWindowLevel()

@@ -89,6 +89,10 @@ public class GoodIconManager
         {
             icon.G_ZhuJiaTxt = Child<UILabel>(icon, "G_ZhuJiaTxt");
         }
+        if (icon.jianDing == null)
+        {
+            icon.jianDing = Child<UISprite>(icon, "jianDing");
+        }
         if (icon.effectRoot == null)
         {
             icon.effectRoot = icon.transform.FindChild("effectRoot");

@@ -96,7 +96,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 装备传承: 结果. 成功时调用发起传承时给的回调(GoodsManager里在回调中穿上装备), 然后清掉
+    /// 装备传承: 结果:原装备DbID:新装备DbID(两件的新数据已随背包发来). 成功时调用发起传承时给的回调
+    /// (GoodsManager里在回调中穿上装备), 然后清掉; 打开着的传承界面显示两件传承后的装备
     /// </summary>
     private void EQUIPINHERITRespond(MUSocketConnectEventArgs e)
     {
@@ -109,6 +110,13 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         if (null != callback)
         {
             callback();
+        }
+        ChuanChenLogic chuanChen = GetOpenUI<ChuanChenLogic>(E_UIWindows_Type.E_UIWindow_ChuanChen);
+        GoodsData left = e.fields.Length >= 3 ? GoodsManager.GetGoodsDataByDbID(Global.SafeConvertToInt64(e.fields[1])) : null;
+        GoodsData right = e.fields.Length >= 3 ? GoodsManager.GetGoodsDataByDbID(Global.SafeConvertToInt64(e.fields[2])) : null;
+        if (null != chuanChen && null != left && null != right)
+        {
+            chuanChen.OnEquipInheritCompleted(Global.SafeConvertToInt32(e.fields[0]), left, right);
         }
     }
 

@@ -404,23 +404,31 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 转生: 结果:转生次数
+    /// 转生: 结果:角色ID:转生次数 (1 成功); 打开着的转生界面显示结果
     /// </summary>
     private void EXECUTECHANGELIFERespond(MUSocketConnectEventArgs e)
     {
-        if (!AssertNetworkException(e.fields.Length >= 2, e.fields.Length, (TCPGameServerCmds)e.CmdID))
+        if (!AssertNetworkException(e.fields.Length >= 3, e.fields.Length, (TCPGameServerCmds)e.CmdID))
         {
             return;
         }
         int result = Global.SafeConvertToInt32(e.fields[0]);
-        if (result < 0)
+        ZhuanShengUILogic zhuanSheng = GetOpenUI<ZhuanShengUILogic>(E_UIWindows_Type.E_UIWindows_ZhuanShengUI);
+        if (result < 0 && null == zhuanSheng)
         {
             ShowResultError(result);
             return;
         }
-        Global.Data.roleData.ChangeLifeCount = Global.SafeConvertToInt32(e.fields[1]);
-        RefreshLeaderExprienceBar();
-        GongnengYugaoMgr.UpdateIcons(false);
+        if (result > 0)
+        {
+            Global.Data.roleData.ChangeLifeCount = Global.SafeConvertToInt32(e.fields[2]);
+            RefreshLeaderExprienceBar();
+            GongnengYugaoMgr.UpdateIcons(false);
+        }
+        if (null != zhuanSheng)
+        {
+            zhuanSheng.NotifyResult(result, Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]));
+        }
     }
 
     /// <summary>

@@ -397,6 +397,11 @@ public class ShenGeJueXingManager
         {
             IsJueXing = true;
         }
+        ShenGeJueXingUILogic window = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UiWindow_EquipForm) as ShenGeJueXingUILogic;
+        if (type == ShenGeClientToServerType.LevelUp && window != null && window.isOpen())
+        {
+            window.ReturnLevelUp();
+        }
         MainUILogic mainUI = GameUIFrameLogic.GetInstance().m_MainUILogic;
         if (mainUI != null)
         {

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -45,12 +46,25 @@ public class XiuXingLogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        TMButton lingQu = GetTMButton("LingQuBtn");
+        if (lingQu != null)
+        {
+            lingQu.MouseLeftButtonUp = OnLingQuBtnClick;
+        }
         RefreshAwardState();
     }
 
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 领取修行奖励 (不加倍): 回复 1028 (XiuXingAwardRespond)
+    /// </summary>
+    private void OnLingQuBtnClick(GameObject go)
+    {
+        GameInstance.Game.SpriteGetXiuXingAwardCmd(0);
     }
 
     /// <summary>

@@ -69,6 +69,7 @@ namespace GameServer
                 SendMail(role, "系统", "欢迎来到" + ZoneName, "送你一些药水和金币", 1001, 5, 1000);
             }
             NotifyFriendsOfState(role);
+            SendXiuXing(role);
             Team team = TeamOf(role);
             if (null != team)
             {

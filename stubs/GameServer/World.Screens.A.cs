@@ -108,6 +108,7 @@ namespace GameServer
             }
             SOrnamentSys_OranmentInfoPlayer ret = new SOrnamentSys_OranmentInfoPlayer();
             ret.listHoleInfo = new List<SOrnamentSys_HoleInfo>();
+            OrnamentHoles(role);
             if (null != role.Data.OrnamentHoleInfoList)
             {
                 foreach (Ornament_HoleMiniInfo mi in role.Data.OrnamentHoleInfoList)

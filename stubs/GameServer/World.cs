@@ -135,6 +135,8 @@ namespace GameServer
             RegisterActivity();
             RegisterSettings();
             RegisterScreensC();
+            RegisterForge();
+            RegisterGrowth();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -26,7 +26,7 @@ namespace Game.Tests
         /// <summary>
         /// A new warrior whose server record is changed while he is offline, entering the game again.
         /// </summary>
-        private static RoleState Warrior(GameSession s, string name, Action<RoleState> change)
+        internal static RoleState Warrior(GameSession s, string name, Action<RoleState> change)
         {
             Assert.True(s.Login(name));
             Assert.True(s.CreateRole(name, 0));

@@ -86,6 +86,7 @@ namespace Game.Tests
             typeof(TMUIBase).GetField("s_UIRootObject", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             LogicResDownload.NetVersionXML = null;
             ShareManager.ResetData();
+            GodHeadManager.Instance.ClearData();
             new GameObject("MainGame").AddComponent<MainGame>();
             EngineLoop.Tick();
             Assert.True(RunUntil(() => IsOpen(E_UIWindows_Type.E_UIWindows_LoginUI)), "login screen not open");

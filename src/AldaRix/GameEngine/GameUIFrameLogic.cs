@@ -296,6 +296,7 @@ namespace AldaRix.GameEngine
              Add(new VIPFuBenTaskLogic());
              Add(new JuQingFuBenUILogic());
              Add(new RelifeLogic(), TMLocalization.Get("STR_SIWANGFUHUO4930"));
+             Add(new ZhuanShengUILogic(), TMLocalization.Get("STR_ZHUANSHENGSHUXINGZHUAN2660"));
              Add(new TongYongTimeStateLogic());
              Add(new JuQingFuBenTaskLogic());
             //ADD坐骑

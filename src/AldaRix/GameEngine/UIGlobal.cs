@@ -52,7 +52,7 @@ namespace AldaRix.GameEngine
 
         #region 货币
         /// <summary>
-        /// 刷新所有通用货币条; type is the currency to light up (-1 none).
+        /// 刷新所有通用货币条和标题栏的货币; type is the currency to light up (-1 none).
         /// </summary>
         public static void RefreshHuoBi(int type = -1)
         {
@@ -72,6 +72,12 @@ namespace AldaRix.GameEngine
                 }
                 huoBi.setHuoBi();
                 huoBi.ShowEffect(type);
+            }
+            // 打开着的窗口标题栏上的货币
+            PublicTopUILogic top = GameUIFrameLogic.GetInstance().m_iPublicTopUILogic;
+            if (top != null && top.isOpen())
+            {
+                top.setHuoBi(0);
             }
         }
         #endregion

@@ -62,7 +62,7 @@ namespace Server.Data
         public int EquipAwakeLevel;
 
         [ProtoMember(19)]
-        public Dictionary<long, double> Refining_Props;
+        public Dictionary<long, double> Refining_Props = new Dictionary<long, double>();
 
         [ProtoMember(20)]
         public string Jewellist;
@@ -149,7 +149,7 @@ namespace Server.Data
         public int nIsPick;
 
         [ProtoMember(48)]
-        public Dictionary<long, double> Refining_NoSave_Props;
+        public Dictionary<long, double> Refining_NoSave_Props = new Dictionary<long, double>();
 
         [ProtoMember(49)]
         public int LuckyHit;

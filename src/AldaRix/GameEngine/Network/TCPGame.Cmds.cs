@@ -446,6 +446,30 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 领取修行奖励(XiuXingAwardRespond 1028): 倍数类型
+        /// </summary>
+        public void SpriteGetXiuXingAwardCmd(int type)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, type), 1028);
+        }
+
+        /// <summary>
+        /// 炼制(EXEC_LIANZHI)
+        /// </summary>
+        public void SpriteExecLianZhiCmd()
+        {
+            SendData(string.Format("{0}", RoleID), 669);
+        }
+
+        /// <summary>
+        /// 今日已炼制次数(QUERY_LIANZHICOUNT)
+        /// </summary>
+        public void SpriteQueryLianZhiCountCmd()
+        {
+            SendData(string.Format("{0}", RoleID), 670);
+        }
+
+        /// <summary>
         /// 离线收益物品(GET_MEDITATE_GOODS)
         /// </summary>
         public void CMD_SPR_GET_MEDITATE_GOODS_Request()

@@ -1,0 +1,263 @@
+// 游戏服务器的替身(stand-in for the game's servers): 角色的成长. 转生(EXECUTECHANGELIFE 510): "RoleID",
+// 下一次转生的条件读自 src/Res/Config/ZhuanSheng/ZhuanSheng_<职业>.xml (一行一次: ChangeLifeID, Level 要的等级,
+// NeedJinBi 要的金币, 先扣绑定金币), 转生次数到系统参数 ChangeLifeMaxValue 为止. 回复"结果:RoleID:转生次数"
+// (1 成功, -1 等级不够或已满, -2 金币不足).
+// 外观: 穿上(15095) "RoleID:DbID:种类", 同种类只能穿一件(先脱下穿着的, 回复15096), 回复
+// "种类:DbID:种类:1:0"; 没有这件或已过期的回复一个字段 CAN_NOT_FIND_OWNER_GOODS. 脱下(15096) "RoleID:DbID:种类",
+// 回复"DbID:物品ID:种类"; 没穿着的回复 CAN_NOT_FIND_UNLOAD_SETTING.
+// 修行: 上线时推送修行时间(1027 "RoleID:秒数"); 领取(1028 "RoleID:倍数类型")每秒一点经验, 回复"1:经验",
+// 没有修行时间的回复"0:0".
+// 炼制(战盟的炼金): 查询今日次数(670 "RoleID")和炼制(669 "RoleID")都回复 QueryLianZhiData(错误码, 已炼制次数);
+// 没有加入战盟的炼制回复错误码 -1000.
+// 神格觉醒: 升级(GODHOODOPT 3006 "RoleID:1") 的花费读自 src/Res/Config/JueXingLevelCost.xml (JieShu 阶数, Level 等级,
+// JinBi, LingLi), 扣金币和灵力(推送 15157 "RoleID:灵力"), 回复"0:1:阶数:等级" (-1 已满级, -2 金币不足, -3 灵力不足).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
+using Server.Data;
+
+namespace GameServer
+{
+    public class ZhuanShengRow
+    {
+        public int Level;
+        public long NeedJinBi;
+    }
+
+    public partial class RoleState
+    {
+        /// <summary>
+        /// 穿着的外观: 种类 -> DbID
+        /// </summary>
+        public Dictionary<int, long> Surfaces = new Dictionary<int, long>();
+
+        /// <summary>
+        /// 修行的秒数, 今日已炼制的次数
+        /// </summary>
+        public int XiuXingSecs;
+        public int LianZhiCount;
+
+        /// <summary>
+        /// 神格觉醒的阶数和等级
+        /// </summary>
+        public int JueXingJieShu = 1;
+        public int JueXingLevel = 0;
+    }
+
+    public partial class Tables
+    {
+        /// <summary>
+        /// 职业 -> 第几次转生 -> 条件
+        /// </summary>
+        public Dictionary<int, Dictionary<int, ZhuanShengRow>> ZhuanShengs = new Dictionary<int, Dictionary<int, ZhuanShengRow>>();
+
+        /// <summary>
+        /// "阶数:等级" -> 升到这一级的金币和灵力
+        /// </summary>
+        public Dictionary<string, long[]> JueXingLevelCosts = new Dictionary<string, long[]>();
+
+        public void LoadJueXingLevelCost()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "JueXingLevelCost.xml")))
+            {
+                JueXingLevelCosts[Int(x, "JieShu") + ":" + Int(x, "Level")] = new long[] { Int(x, "JinBi"), Int(x, "LingLi") };
+            }
+        }
+
+        public void LoadZhuanSheng()
+        {
+            for (int occupation = 0; occupation < 4; occupation++)
+            {
+                Dictionary<int, ZhuanShengRow> rows = new Dictionary<int, ZhuanShengRow>();
+                foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "ZhuanSheng", "ZhuanSheng_" + occupation + ".xml")))
+                {
+                    ZhuanShengRow r = new ZhuanShengRow();
+                    r.Level = Int(x, "Level");
+                    r.NeedJinBi = Int(x, "NeedJinBi");
+                    rows[Int(x, "ChangeLifeID")] = r;
+                }
+                ZhuanShengs[occupation] = rows;
+            }
+        }
+    }
+
+    public partial class World
+    {
+        private void RegisterGrowth()
+        {
+            Tables.LoadZhuanSheng();
+            Tables.LoadJueXingLevelCost();
+            On(510, ChangeLife);
+            On(15095, SurfaceLoad);
+            On(15096, SurfaceUnload);
+            On(1028, XiuXingAward);
+            On(669, ExecLianZhi);
+            On(670, QueryLianZhiCount);
+            On(3006, GodHoodLevelUp);
+        }
+
+        private void ChangeLife(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            Dictionary<int, ZhuanShengRow> rows;
+            ZhuanShengRow row = null;
+            if (!Tables.ZhuanShengs.TryGetValue(role.Data.Occupation, out rows) || !rows.TryGetValue(role.Data.ChangeLifeCount + 1, out row)
+                || role.Data.ChangeLifeCount >= Tables.GetParamInt("ChangeLifeMaxValue", 0) || role.Data.Level < row.Level)
+            {
+                conn.SendFields(510, -1, role.RoleID, role.Data.ChangeLifeCount);
+                return;
+            }
+            if (role.Data.YinLiang + role.Data.Money1 < row.NeedJinBi)
+            {
+                conn.SendFields(510, -2, role.RoleID, role.Data.ChangeLifeCount);
+                return;
+            }
+            long bound = row.NeedJinBi < role.Data.YinLiang ? row.NeedJinBi : role.Data.YinLiang;
+            role.Data.YinLiang -= bound;
+            role.Data.Money1 -= row.NeedJinBi - bound;
+            role.Data.ChangeLifeCount++;
+            SendYinLiang(role);
+            SendMoney(role);
+            conn.SendFields(510, 1, role.RoleID, role.Data.ChangeLifeCount);
+        }
+
+        private void SurfaceLoad(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int category = req.Int(2);
+            GoodsData goods = FindGoods(role.Data.GoodsDataList, req.Long(1));
+            GoodsInfo info = null != goods ? Tables.GetGoods(goods.GoodsID) : null;
+            DateTime end;
+            if (null == info || info.Categoriy != category || (DateTime.TryParse(goods.Endtime, out end) && end < DateTime.Now))
+            {
+                conn.SendFields(15095, (int)Surface_Error.CAN_NOT_FIND_OWNER_GOODS);
+                return;
+            }
+            long worn;
+            if (role.Surfaces.TryGetValue(category, out worn) && worn != goods.Id)
+            {
+                GoodsData old = FindGoods(role.Data.GoodsDataList, worn);
+                conn.SendFields(15096, worn, null != old ? old.GoodsID : 0, category);
+            }
+            role.Surfaces[category] = goods.Id;
+            conn.SendFields(15095, category, goods.Id, category, 1, 0);
+        }
+
+        private void SurfaceUnload(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            long dbID = req.Long(1);
+            int category = req.Int(2);
+            long worn;
+            if (!role.Surfaces.TryGetValue(category, out worn) || worn != dbID)
+            {
+                conn.SendFields(15096, (int)Surface_Error.CAN_NOT_FIND_UNLOAD_SETTING);
+                return;
+            }
+            role.Surfaces.Remove(category);
+            GoodsData goods = FindGoods(role.Data.GoodsDataList, dbID);
+            conn.SendFields(15096, dbID, null != goods ? goods.GoodsID : 0, category);
+        }
+
+        private void SendXiuXing(RoleState role)
+        {
+            role.Conn.SendFields(1027, role.RoleID, role.XiuXingSecs);
+        }
+
+        private void XiuXingAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            if (role.XiuXingSecs <= 0)
+            {
+                conn.SendFields(1028, 0, 0);
+                return;
+            }
+            long exp = role.XiuXingSecs;
+            role.XiuXingSecs = 0;
+            AddExperience(role, exp);
+            conn.SendFields(1028, 1, exp);
+        }
+
+        private void ExecLianZhi(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            QueryLianZhiData data = new QueryLianZhiData();
+            if (role.Data.Faction <= 0)
+            {
+                data.ErrorCode = -1000;
+            }
+            else
+            {
+                role.LianZhiCount++;
+            }
+            data.HadDoCnt = role.LianZhiCount;
+            conn.SendProto(669, data);
+        }
+
+        private void QueryLianZhiCount(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            QueryLianZhiData data = new QueryLianZhiData();
+            data.HadDoCnt = role.LianZhiCount;
+            conn.SendProto(670, data);
+        }
+
+        private void GodHoodLevelUp(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            long[] cost;
+            int ret = 0;
+            if (!Tables.JueXingLevelCosts.TryGetValue(role.JueXingJieShu + ":" + (role.JueXingLevel + 1), out cost))
+            {
+                ret = -1;
+            }
+            else if (role.Data.Money1 < cost[0])
+            {
+                ret = -2;
+            }
+            else if (role.Data.LingLi < cost[1])
+            {
+                ret = -3;
+            }
+            if (0 == ret)
+            {
+                role.Data.Money1 -= cost[0];
+                role.Data.LingLi -= (int)cost[1];
+                role.JueXingLevel++;
+                SendMoney(role);
+                conn.SendFields(15157, role.RoleID, role.Data.LingLi);
+            }
+            conn.SendFields(3006, ret, req.Int(1), role.JueXingJieShu, role.JueXingLevel);
+        }
+    }
+}

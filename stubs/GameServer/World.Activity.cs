@@ -70,6 +70,7 @@ namespace GameServer
             }
             NotifyFriendsOfState(role);
             SendSecurity(role);
+            SendXiuXing(role);
             Team team = TeamOf(role);
             if (null != team)
             {

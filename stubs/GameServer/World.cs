@@ -144,6 +144,8 @@ namespace GameServer
             RegisterBattleLog();
             RegisterBountyTask();
             RegisterRename();
+            RegisterForge();
+            RegisterGrowth();
         }
 
         private void On(int cmdID, RequestHandler handler)

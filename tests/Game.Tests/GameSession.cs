@@ -94,6 +94,7 @@ namespace Game.Tests
             ShareManager.ResetData();
             // nor the chats the quit client kept
             ChatManager.GetInstance().Clear();
+            GodHeadManager.Instance.ClearData();
             new GameObject("MainGame").AddComponent<MainGame>();
             EngineLoop.Tick();
             Assert.True(RunUntil(() => IsOpen(E_UIWindows_Type.E_UIWindows_LoginUI)), "login screen not open");

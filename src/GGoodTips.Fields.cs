@@ -250,6 +250,33 @@ public partial class GGoodTips : MonoBehaviour
         {
             TipsCallBack(TipsOperationTypes.Quhui);
         };
+        // 购买: 买得起的数量(MaxBuyNum)之内交给图标, 多了打开缺的那种钱的获取指引
+        BuyNumIcon.MouseLeftButtonUp = delegate(GameObject go)
+        {
+            if (BuyNum > MaxBuyNum)
+            {
+                if (PriceTypeIndex == 0 || PriceTypeIndex == 4)
+                {
+                    Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi, null, string.Empty, string.Empty);
+                }
+                else if (PriceTypeIndex == 2)
+                {
+                    Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao, null, string.Empty, string.Empty);
+                }
+            }
+            else if (BuyNum > 0)
+            {
+                TipsCallBack(TipsOperationTypes.Goumai, BuyNum);
+            }
+        };
+        UIEventListener.Get(AddIcon.gameObject).onClick = delegate(GameObject go)
+        {
+            if (AddIcon.isEnabled) AddNum();
+        };
+        UIEventListener.Get(SubIcon.gameObject).onClick = delegate(GameObject go)
+        {
+            if (SubIcon.isEnabled) SubNum();
+        };
     }
 
     private T Child<T>(T current, string path) where T : Component

@@ -1799,6 +1799,7 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
 
     protected override void OnUILoadFinish(bool bSuccess)
     {
+        VIPTryShow();
         RefreshZhuanZhiHintActive();
         RefreshZhuanZhiRedPoint();
     }

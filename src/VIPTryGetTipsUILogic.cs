@@ -71,6 +71,10 @@ public class VIPTryGetTipsUILogic : TMUIBase
 			{
 				DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ChongZhi, true, true, true, true, null);
 			}
+			else
+			{
+				SpriteGetVIPTryTeQuan();
+			}
 			Close();
 		};
 	}

@@ -1,7 +1,7 @@
 // 游戏服务器的替身(stand-in for the game's servers): 充值/直购的下单. 直购项读自 src/Res/Config/ZhiGou.xml
 // (一行一套价格方案, 用系统参数 ZhiGouPlate 那套, 没有时用第一套; 子元素 Item 为直购项: ID, jiage 价格, type,
 // ProductID, Value, StraightBuyID).
-// 直购(3292): "RoleID:ProductID:Value:ZhiGouID", 记下角色的未付订单, 回复TENCENT_PAYTRY(2010)
+// 直购(3292): "RoleID:ProductID:Value:ZhiGouID" (直购商城只发"RoleID:ZhiGouID"), 记下角色的未付订单, 回复TENCENT_PAYTRY(2010)
 //     "0:订单号:价格:直购项ID:type"; 没有这个直购项(StraightBuyID)或商品号不对时 "-1::0:ZhiGouID:0".
 //     ProductID 为 "clear" 时: 客户端的支付没有成功, 去掉这个直购项的未付订单, 不回复.
 // 支付由平台(米大师)确认; 这里没有支付服务, 订单都不会付款, 所以不发钻石也不加VIP经验.
@@ -19,6 +19,12 @@ namespace GameServer
         public string ProductID;
         public int Value;
         public int StraightBuyID;
+        // 直购商城的商品(yeqian页签 > 0): 物品, 描述, 限购次数, 等级
+        public int Goods;
+        public string Des;
+        public int YeQian;
+        public int GouMaiNum;
+        public int Level;
     }
 
     public partial class Tables
@@ -54,6 +60,11 @@ namespace GameServer
                 r.ProductID = Str(x, "ProductID");
                 r.Value = Int(x, "Value");
                 r.StraightBuyID = Int(x, "StraightBuyID");
+                r.Goods = Int(x, "Goods");
+                r.Des = Str(x, "Des");
+                r.YeQian = Int(x, "yeqian");
+                r.GouMaiNum = Int(x, "GouMaiNum", -1);
+                r.Level = Int(x, "Level");
                 ZhiGouItems.Add(r);
             }
         }
@@ -86,6 +97,12 @@ namespace GameServer
             }
             string productID = req.Str(1);
             int zhiGouID = req.Int(3);
+            if (req.Count == 2)
+            {
+                // 直购商城(CANBUYZHIGOU)只带直购ID
+                zhiGouID = req.Int(1);
+                productID = null;
+            }
             if (productID == "clear")
             {
                 role.PayOrders.Remove(zhiGouID);
@@ -94,7 +111,7 @@ namespace GameServer
             ZhiGouRow item = null;
             foreach (ZhiGouRow r in Tables.ZhiGouItems)
             {
-                if (r.StraightBuyID == zhiGouID && r.ProductID == productID)
+                if (r.StraightBuyID == zhiGouID && (null == productID || r.ProductID == productID))
                 {
                     item = r;
                 }

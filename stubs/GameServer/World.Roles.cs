@@ -200,8 +200,8 @@ namespace GameServer
             d.SkillDataList = new List<SkillData>();
             d.BuffDataList = new List<BuffData>();
             d.BufferDataList = new List<BufferData>();
-            // 通用参数: 成就(0)等计数, 客户端(角色界面)总是读到这张表
-            d.RoleCommonUseIntPamams = new Dictionary<int, int>() { { (int)AldaRix.GameEngine.Logic.RoleCommonUseIntParamsIndexs.ChengJiu, 0 } };
+            // 通用参数: 成就(0)等计数, 客户端(角色界面)总是读到这张表; 贵族特权体验(23)还没有领
+            d.RoleCommonUseIntPamams = new Dictionary<int, int>() { { (int)AldaRix.GameEngine.Logic.RoleCommonUseIntParamsIndexs.ChengJiu, 0 }, { (int)AldaRix.GameEngine.Logic.CommonUseIntPamamsEnum.VIPTryHint, 0 } };
 
             RoleState role = new RoleState();
             role.Data = d;

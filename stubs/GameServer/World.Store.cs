@@ -8,6 +8,8 @@
 // 购买(1922): "RoleID:MallID:Num:SalesID:StoreType", 回复ResponseShopBuy: 没有这个商品-1, 次数不够-2, 背包满-3,
 //     钱不够-5; 成功时先发背包(236)和这种钱的变化, 再回复0(strCustom "物品ID,数量").
 // 常用物品(2021): "RoleID", 回复在商店买过的物品ID(买得多的在前), 以':'连接.
+// 直购商城(3291): "RoleID", 回复ZhiGouHuoDongList: ZhiGou.xml当前方案里有页签(yeqian)的直购项, 价格以分计,
+//     角色等级不到Level时state 3(否则1); 只有付了款才算买过, 这里没有付款, 买过的次数总是0.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -141,6 +143,7 @@ namespace GameServer
             On(1921, StoreRefresh);
             On(1922, StoreBuy);
             On(2021, FrequentlyBoughtGoods);
+            On(3291, ZhiGouStoreList);
         }
 
         #region 刷新点和次数
@@ -413,6 +416,36 @@ namespace GameServer
                 fields.Add(id);
             }
             conn.SendFields(2021, fields.ToArray());
+        }
+
+        private void ZhiGouStoreList(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            ZhiGouHuoDongList ret = new ZhiGouHuoDongList();
+            ret.zhiGouList = new List<ZhiGouHuoDongData>();
+            foreach (ZhiGouRow r in Tables.ZhiGouItems)
+            {
+                if (r.YeQian <= 0)
+                {
+                    continue;
+                }
+                ZhiGouHuoDongData d = new ZhiGouHuoDongData();
+                d.id = r.StraightBuyID;
+                d.state = role.Data.Level < r.Level ? 3 : 1;
+                d.tiaojiancanshu = r.Level;
+                d.yeqian = r.YeQian;
+                d.wupinID = r.Goods;
+                d.zhekou = "-1";
+                d.goumaicishu = r.GouMaiNum;
+                d.jiage = float.Parse(r.Jiage, System.Globalization.CultureInfo.InvariantCulture) * 100;
+                d.miaoshu = r.Des;
+                ret.zhiGouList.Add(d);
+            }
+            conn.SendProto(3291, ret);
         }
     }
 }

@@ -140,6 +140,7 @@ namespace GameServer
             RegisterBattleLog();
             RegisterBountyTask();
             RegisterRename();
+            RegisterVipTry();
         }
 
         private void On(int cmdID, RequestHandler handler)

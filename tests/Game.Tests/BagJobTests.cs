@@ -59,8 +59,8 @@ namespace Game.Tests
         {
             Assert.True(s.Login(user));
             Assert.True(s.CreateRole(user, 0));
-            // as the bag-full hint opens it
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_NewBackPack, true, true);
+            s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
+            Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack));
             return s.Servers.World.GetRole(Global.Data.roleData.RoleID);
         }
 

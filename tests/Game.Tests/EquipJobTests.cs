@@ -96,7 +96,7 @@ namespace Game.Tests
                 Assert.Equal("32-48", CharacterScreen(s, out sword));
                 Assert.True(sword);
 
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_NewBackPack, true, true);
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
                 Assert.NotNull(Icon(s, EquipGrid, 1201));
                 Assert.Null(Icon(s, BagGrid, 1101));
                 ClickTip(s, EquipGrid, 1101, "XiexiaIcon");
@@ -108,7 +108,7 @@ namespace Game.Tests
                 Assert.Equal("20-30", CharacterScreen(s, out sword));
                 Assert.False(sword);
 
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_NewBackPack, true, true);
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
                 ClickTip(s, BagGrid, 1101, "BtnPeiDai");
                 Assert.True(s.RunUntil(() => null != Icon(s, EquipGrid, 1101)));
                 Assert.Null(Icon(s, BagGrid, 1101));
@@ -136,7 +136,7 @@ namespace Game.Tests
                 Assert.True(s.Login("equip2"));
                 s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
                 Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame && null != Global.Data.CurrentPropData));
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_NewBackPack, true, true);
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
 
                 // the bow's tip offers no wearing
                 UICamera.Notify(Icon(s, BagGrid, 1102).gameObject, "OnClick", null);

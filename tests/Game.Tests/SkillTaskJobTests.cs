@@ -62,11 +62,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SkillScreenLevelsTheChosenSkillUpAndTheServerTakesTheCost()
+        public void SkillScreenLevelsTheChosenSkillUpAndRefusesAtTheRoleLevelOrShortOfGold()
         {
             using (GameSession s = new GameSession())
             {
-                RoleState role = Warrior(s, "Skiller", r => r.Data.Level = 3);
+                RoleState role = Warrior(s, "Skiller", r => { r.Data.Level = 3; r.Data.Money1 = 250; });
                 OpenSkillScreen(s);
 
                 // the warrior's skill 110 (旋风斩) at level 1; its cost from SkillLevelUp.xml: NeedJinBi 100
@@ -79,11 +79,24 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => SkillManager.GetSkillDataByID(110).SkillLevel == 2));
                 Assert.Equal("2", s.Text(Skill + "LevelAdd/0"));
                 Assert.Equal("110", s.Text(Skill + "UpgradePanel/CostBox/CostMoney"));      // 100 + 10 * 1^2
-                Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == 10000 - 100));
+                Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == 150));
                 // the screen's currency bar shows the gold left
-                Assert.Equal("9900", s.Text(Skill + "HuoBiTongYong/BangDingJinBi/Label"));
-                Assert.Equal(2, ServerSkill(role, 110).SkillLevel);
-                Assert.Equal(10000 - 100, role.Data.Money1);
+                Assert.Equal("150", s.Text(Skill + "HuoBiTongYong/BangDingJinBi/Label"));
+                s.Click(Skill + "UpgradePanel/Upgrade");
+                Assert.True(s.RunUntil(() => SkillManager.GetSkillDataByID(110).SkillLevel == 3 && Global.Data.roleData.Money1 == 40));
+
+                // at the role's level 3 the screen refuses; the basic attack's 100 is more than the 40 left
+                s.Click(Skill + "UpgradePanel/Upgrade");
+                Assert.Contains(TMLocalization.Get("STR_YIDADAOZUIGAODENG6722"), s.Hints());
+                s.Click(Skill + "UpgradePanel/100");
+                Assert.Equal("普通攻击", s.Text(Skill + "SkillName"));
+                s.Click(Skill + "UpgradePanel/Upgrade");
+                Assert.Contains(TMLocalization.Get("STR_JINBIBUZUWUFA6723"), s.Hints());
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
+                s.RunUntil(() => false, 20);
+                Assert.Equal(3, ServerSkill(role, 110).SkillLevel);
+                Assert.Equal(1, ServerSkill(role, 100).SkillLevel);
+                Assert.Equal(40, role.Data.Money1);
             }
         }
 

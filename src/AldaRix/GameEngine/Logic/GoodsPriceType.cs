@@ -17,7 +17,8 @@ namespace AldaRix.GameEngine.Logic
         zhanhun,
         sprite,
         brave,
-        hunjing,
+        // 魂晶的图标和指引是13 (GoodIconTip.PriceIconUnits, GEquipTips)
+        hunjing = 13,
         luck
     }
 }

@@ -17,9 +17,10 @@ namespace AldaRix.GameEngine.Logic
         eICT_ZhanHun,
         eICT_SpriteMoney,
         eICT_ForceMoney,
-        eICT_Eligma,
+        // GGoodTips的价格类型同值: 13魂晶, 14幸运星, 334天威钥匙, 333天威精华
+        eICT_Eligma = 13,
         eICT_Luck,
-        eICT_ThearchyKey,
-        eICT_ThearchyElite
+        eICT_ThearchyKey = 334,
+        eICT_ThearchyElite = 333
     }
 }

@@ -5,8 +5,9 @@ namespace AldaRix.GameEngine.Logic
 {
     /// <summary>
     /// 物品提示上的操作，作为 DPSelectedItemEventArgs.IDType 交给图标 (GGoodTips.5 只转 1..17)。行里给出的：
-    /// 0 关闭，5 放入、6 取回 (ChuanChenLogic)，8 购买 (KuaFuStoreUILogic: IDType == 8 是购买)，12 上架 (GoodIconTip)；
-    /// GEquipTips.7 把 Close 与 TouBao 之间的操作转给图标
+    /// 0 关闭，5 放入、6 取回 (ChuanChenLogic)，8 购买 (KuaFuStoreUILogic: IDType == 8 是购买)；
+    /// GEquipTips.7 把 Close 与 TouBao 之间的操作(商城的装备也在那里买)以及 CheckPet、UsePet、CuiHui 转给图标，
+    /// 交易所购买和上架另有分支，所以在 TouBao 之后
     /// </summary>
     public enum TipsOperationTypes
     {
@@ -17,16 +18,16 @@ namespace AldaRix.GameEngine.Logic
         Chushou = 4,
         Fangru = 5,
         Quhui = 6,
-        TouBao = 7,
         Goumai = 8,
-        CheckPet = 9,
-        UsePet = 10,
-        CuiHui = 11,
-        ShangJia = 12,
-        JiaoYiShuoGouMai = 13,
-        HeCheng = 14,
-        OtherStallGouMai = 15,
-        Caifen = 16,
-        CMax = 17
+        TouBao,
+        CheckPet,
+        UsePet,
+        CuiHui,
+        ShangJia,
+        JiaoYiShuoGouMai,
+        HeCheng,
+        OtherStallGouMai,
+        Caifen,
+        CMax
     }
 }

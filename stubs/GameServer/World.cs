@@ -146,6 +146,7 @@ namespace GameServer
             RegisterRename();
             RegisterForge();
             RegisterGrowth();
+            RegisterVipTry();
         }
 
         private void On(int cmdID, RequestHandler handler)

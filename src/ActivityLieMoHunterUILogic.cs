@@ -292,6 +292,7 @@ public class ActivityLieMoHunterUILogic : ActivityShowUIBaseLogic
         if (null == m_VODatas || m_VODatas.Count <= 0)
             return;
 
+        m_ItemUIs.Clear();
         for (int i = 0; i < m_VODatas.Count; i++)
         {
             ActivityAllVO vo = m_VODatas[i];

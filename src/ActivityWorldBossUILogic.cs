@@ -242,6 +242,7 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
             return;
         }
 
+        m_ItemUIs.Clear();
         for (int i = 0; i < m_VODatas.Count; i++)
         {
             ActivityAllVO vo = m_VODatas[i];
@@ -258,6 +259,7 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
             UIEventListener.Get(obj).onClick = OnBossItemClick;
 
             ActivityBossItemUI itemUI = obj.GetComponent<ActivityBossItemUI>();
+            m_ItemUIs.Add(itemUI);
             // The first comma-separated field of ModelId names the list icon. The third field is
             // used as the model level in SetCurShow.
             itemUI.icon.ShowImage("NetImages/GameRes/MU2ImagesNew/activity/" + vo.ModelId.Split(',')[0]);

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -7,8 +8,10 @@ using UnityEngine;
 public class DragonBattleInfoLogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_Btn_Leave = "Btn_Leave";
 
     private TMButton m_CloseBtn;
+    private TMButton m_Btn_Leave;
 
     public DragonBattleInfoLogic()
     {
@@ -44,10 +47,37 @@ public class DragonBattleInfoLogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        m_Btn_Leave = GetTMButton(n_Btn_Leave);
+        if (m_Btn_Leave != null)
+        {
+            m_Btn_Leave.MouseLeftButtonUp = OnBtn_LeaveClick;
+        }
     }
 
     private void OnCloseBtnClick(GameObject go)
     {
+        Close();
+    }
+
+    /// <summary>
+    /// 离开战场 (结算界面的退出在龙战里只关闭结算): 战斗结束(阶段4)前先确认
+    /// </summary>
+    private void OnBtn_LeaveClick(GameObject go)
+    {
+        if (m_SceneStage < 4)
+        {
+            DalbeNo.MessageBox(DalbeNo.GetStringByLocalization("STR_OUT_COPYBATTLE"), delegate(GameObject sv)
+            {
+                Leave();
+            });
+            return;
+        }
+        Leave();
+    }
+
+    private void Leave()
+    {
+        GameInstance.Game.SpriteRunNPCScript(1000000, 10);
         Close();
     }
 

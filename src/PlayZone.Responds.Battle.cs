@@ -397,6 +397,18 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         }
     }
 
+    /// <summary>
+    /// 进入血色城堡, 恶魔广场时打开战斗信息
+    /// </summary>
+    private static void OpenFightingScene(int type, int leftSecs)
+    {
+        if (null == GetOpenUI<EMoFightingInfoLogic>(E_UIWindows_Type.E_UIWindows_EMoFightingInfo))
+        {
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_EMoFightingInfo, true, false, true, true, null);
+        }
+        SetFightingScene(type, leftSecs);
+    }
+
     private void RefreshBloodCastleScore()
     {
         EMoFightingInfoLogic logic = GetOpenUI<EMoFightingInfoLogic>(E_UIWindows_Type.E_UIWindows_EMoFightingInfo);
@@ -420,6 +432,19 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             logic.HandleYongZheInfo(e.fields[0], Global.SafeConvertToInt32(e.fields[1]), e.fields[2], e.fields[3]);
         }
+        UpdateActivityItem(ActivityTeamType.XueSeChengBao, e.fields);
+    }
+
+    /// <summary>
+    /// 活动界面里这个活动的卡片: 回复的字段以':'连接交给它 (第二个字段为进入次数)
+    /// </summary>
+    private static void UpdateActivityItem(ActivityTeamType teamType, string[] fields)
+    {
+        ActityBaseUILogic activityUI = GetOpenUI<ActityBaseUILogic>(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic);
+        if (null != activityUI)
+        {
+            activityUI.UpdateTheItem(teamType, string.Join(":", fields));
+        }
     }
 
     /// <summary>
@@ -435,7 +460,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         m_BloodCastleKilled = 0;
         m_BloodCastleNeedKill = 0;
         m_BloodCastleScore = -1;
-        SetFightingScene(2, Global.SafeConvertToInt32(e.fields[0]));
+        OpenFightingScene(2, Global.SafeConvertToInt32(e.fields[0]));
     }
 
     /// <summary>
@@ -545,6 +570,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             logic.NotifyHuoDongData(e.fields[0], Global.SafeConvertToInt32(e.fields[1]), e.fields[2], e.fields[3]);
         }
+        UpdateActivityItem(ActivityTeamType.EMoGuangChang, e.fields);
     }
 
     /// <summary>
@@ -556,7 +582,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             return;
         }
-        SetFightingScene(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]));
+        OpenFightingScene(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]));
     }
 
     /// <summary>

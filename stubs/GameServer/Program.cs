@@ -96,6 +96,7 @@ namespace GameServer
                 {
                     break;
                 }
+                servers.World.RunCommand(line);
             }
             if (null == line)
             {

@@ -110,6 +110,7 @@ namespace GameServer
                     conn.SendProto(107, md);
                 }
             }
+            StartActivityScene(role);
         }
 
         private void LeaveMap(RoleState role)
@@ -236,6 +237,14 @@ namespace GameServer
             {
                 return;
             }
+            ChangeRoleMap(role, map, x, y);
+        }
+
+        /// <summary>
+        /// 把角色换到地图的(x, y)(坐标不大于0时为出生点), 告诉它的客户端(108 SCMapChange)
+        /// </summary>
+        private void ChangeRoleMap(RoleState role, MapInfo map, int x, int y)
+        {
             MoveToMap(role, map, x, y, role.Data.RoleDirection);
             SCMapChange ret = new SCMapChange();
             ret.RoleID = role.RoleID;
@@ -245,7 +254,7 @@ namespace GameServer
             ret.ToNewMapX = role.Data.PosX;
             ret.ToNewMapY = role.Data.PosY;
             ret.ToNewDiection = role.Data.RoleDirection;
-            conn.SendProto(108, ret);
+            role.Conn.SendProto(108, ret);
         }
     }
 }

@@ -140,6 +140,7 @@ namespace GameServer
             RegisterBattleLog();
             RegisterBountyTask();
             RegisterRename();
+            RegisterActivities();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -567,6 +567,7 @@ namespace AldaRix.GameEngine
              Add(new CastleWarEatUILogic(),TMLocalization.Get("STR_LUOLANCHENGZHAN183"));
              Add(new CastleWarInfoUILogic(),TMLocalization.Get("STR_LUOLANCHENGZHAN183"));
              Add(new CastleWarTipUILogic(), TMLocalization.Get("STR_LUOLANCHENGZHAN183"));
+             Add(new CityHolyUILogic());
 
              Add(new FightTeamListUILogic(),TMLocalization.Get("STR_ZHANMENGLIEBIAO777"));
 

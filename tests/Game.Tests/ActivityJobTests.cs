@@ -1,0 +1,210 @@
+using System;
+using System.IO;
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using RoleState = GameServer.RoleState;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The activity list (the main screen's activity button): each activity's card opens its screen, the screen
+    /// enters the activity through the servers' stand-in, and its end shows the result; clicked through the
+    /// client's screens.
+    /// </summary>
+    public class ActivityJobTests
+    {
+        private const string List = "UI Root/GUI_ACTIVITYBASEUI/";
+
+        /// <summary>From the main screen: the activity button, then the activity's card in its list.</summary>
+        private static void OpenCard(GameSession s, string grid, int id)
+        {
+            s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+            s.Click(List + grid + "/ActivityTab" + id + "/ActivityContentBg");
+        }
+
+        [Fact]
+        public void EachActivityOpensFromItsCardEntersAndShowsItsResult()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("act1"));
+                Assert.True(s.CreateRole("Actor", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Actor");
+
+                Func<E_UIWindows_Type, bool> opens = (window) => s.IsOpen(window);
+                Func<string, string, bool> shows = (label, text) => null != GameObject.Find("UI Root/" + label) && s.Text("UI Root/" + label).EndsWith(text);
+                // a field boss's screen, opened again from the list where it is closed: whether the object there is shown
+                Func<string, int, E_UIWindows_Type, string, bool> onScreen = (grid, id, screen, path) =>
+                {
+                    if (!s.IsOpen(screen))
+                    {
+                        OpenCard(s, grid, id);
+                    }
+                    return null != GameObject.Find("UI Root/" + path);
+                };
+
+                // the card (grid, ID), the screen it opens, its enter button, the activity's map, what shows the result
+                // (not there before the end) and the clicks that leave
+                object[,] activities =
+                {
+                    { "RightGrid", 2401, E_UIWindows_Type.E_UIWindows_YongZheZhiLu, "GUI_ACTIVITYBLOODCASTLEUI/BtnEnter", 2001,
+                        (Func<bool>)(() => shows("GUI_ACTIVITYEMOINFO/Lbl_Info4", "100[-]")), "GUI_ACTIVITYEMOINFO/Btn_Leave" },
+                    { "RightGrid", 2501, E_UIWindows_Type.E_UIWindows_EMoGuangChang, "GUI_ACTIVITYEMOGUANGCHANG/BtnEnter", 2002,
+                        (Func<bool>)(() => shows("GUI_ACTIVITYEMOINFO/Lbl_Info4", "100[-]")), "GUI_ACTIVITYEMOINFO/Btn_Leave" },
+                    { "RightGrid", 1601, E_UIWindows_Type.E_UIWindows_LostTower, "GUI_ACTIVITYLOSTTOWER/ActivityPanel/SingleEnter", 2003,
+                        (Func<bool>)(() => shows("GUI_ACTIVITYLOSTTOWERRESULT/MyExp", "1000")), "GUI_ACTIVITYLOSTTOWERRESULT/CopyButton1" },
+                    { "RightGrid", 5001, E_UIWindows_Type.E_UIWindows_AngelPalaceUI, "GUI_AngelPalace/BtnEnter", 2005,
+                        (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)), "GUI_COPYJIESUAN/CenterBtn" },
+                    { "RightGrid", 1701, E_UIWindows_Type.E_UIWindow_LostCity, "GUI_ACTIVITYLOSTCITY/ActivityPanel/SingleEnter", 2004,
+                        (Func<bool>)(() => shows("GUI_ACTIVITYLOSTCITYINFO/LblState", TMLocalization.Get("STR_HUODONGJIESHU5313"))),
+                        "GUI_ACTIVITYLOSTCITYINFO/Btn_Leave" },
+                    { "LeftBottomGrid", 6002, E_UIWindows_Type.E_UIWindows_DragonBattle, "GUI_ACTIVITYBINGHUO/BtnEnter", 2007,
+                        (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindows_TieXueJieSuanUI)), "GUI_DRAGONBATTLEINFO/Btn_Leave" },
+                    // the battle's end hides its countdown
+                    { "LeftBottomGrid", 1101, E_UIWindows_Type.E_UIWindows_WangZheXiaGu, "GUI_ACTIVITYBINGHUO/BtnEnter", 2008,
+                        (Func<bool>)(() => null == GameObject.Find("UI Root/GUI_WANGZHEXIAGUINFO/LblTimeTic")),
+                        "GUI_WANGZHEXIAGUINFO/Btn_Leave|GUI_CommonMessageTMNew/OK" },
+                    // the field bosses: the screen marks the boss the role defeated (the last stay on the boss's map)
+                    { "RightGrid", 701, E_UIWindows_Type.E_UIWindows_WorldBoss, "GUI_WORLDBOSS/BtnEnter", 2016,
+                        (Func<bool>)(() => onScreen("RightGrid", 701, E_UIWindows_Type.E_UIWindows_WorldBoss, "GUI_WORLDBOSS/ActivityPanel/Grid/0/die")), null },
+                    { "LeftTopGrid", 2601, E_UIWindows_Type.E_UIWindows_ActivityLieMoHunter, "GUI_HUNTERRARITY/BtnEnter", 2017,
+                        (Func<bool>)(() => !onScreen("LeftTopGrid", 2601, E_UIWindows_Type.E_UIWindows_ActivityLieMoHunter, "GUI_HUNTERRARITY/ActivityPanel/Grid/0/tip")), null },
+                    // the last: its result has no way out (the fortress's own window that leaves is not shown)
+                    { "LeftBottomGrid", 1401, E_UIWindows_Type.E_UIWindows_ChiSeYaoSai, "GUI_CHISEYAOSAIACTIVITY/BtnEnter", 2010,
+                        (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)), null },
+                };
+                for (int i = 0; i < activities.GetLength(0); i++)
+                {
+                    string name = activities[i, 2].ToString();
+                    int map = (int)activities[i, 4];
+                    Func<bool> result = (Func<bool>)activities[i, 5];
+                    OpenCard(s, (string)activities[i, 0], (int)activities[i, 1]);
+                    Assert.True(s.IsOpen((E_UIWindows_Type)activities[i, 2]), name);
+                    s.RunUntil(() => false, 10);
+                    s.Click("UI Root/" + activities[i, 3]);
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == map && role.InMap), name + " not entered");
+
+                    s.RunUntil(() => false, 10);
+                    Assert.False(result(), name);
+                    Assert.True(s.Servers.World.EndActivity(role, true), name);
+                    Assert.True(s.RunUntil(result), name + " shows no result");
+                    if (null == activities[i, 6])
+                    {
+                        continue;
+                    }
+                    foreach (string leave in ((string)activities[i, 6]).Split('|'))
+                    {
+                        s.Click("UI Root/" + leave);
+                    }
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap), name + " not left");
+                }
+            }
+        }
+
+        [Fact]
+        public void TheLostTowerRefusesEntryOutOfHoursOutsideItsLevelsAndPastTodaysCount()
+        {
+            const string Enter = "UI Root/GUI_ACTIVITYLOSTTOWER/ActivityPanel/SingleEnter";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("act3"));
+                Assert.True(s.CreateRole("Climber", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Climber");
+                ActivityAllVO vo = ConfigVO<ActivityAllVO>.Instance.GetData(1601);
+                string openTime = vo.OpenTime;
+                try
+                {
+                    // each refusal: the row as the screen reads it, the hint; nothing is sent
+                    object[,] refusals =
+                    {
+                        { "00:00-00:00:01", 1, 400, "STR_DANGQIANBUSHIHUODONG5077" },
+                        { openTime, 30, 400, "STR_DENGJIBUZUWUFA5268" },
+                        { openTime, 1, 0, "STR_DENGJITAIGAOWUFA5269" },
+                    };
+                    for (int i = 0; i < refusals.GetLength(0); i++)
+                    {
+                        vo.OpenTime = (string)refusals[i, 0];
+                        vo.MinLevel = (int)refusals[i, 1];
+                        vo.MaxLevel = (int)refusals[i, 2];
+                        OpenCard(s, "RightGrid", 1601);
+                        s.Click(Enter);
+                        Assert.Contains(TMLocalization.Get((string)refusals[i, 3]), s.Hints());
+                        s.Click("UI Root/GUI_ACTIVITYLOSTTOWER/BtnClose");
+                    }
+                }
+                finally
+                {
+                    vo.OpenTime = openTime;
+                    vo.MinLevel = 1;
+                    vo.MaxLevel = 400;
+                }
+                s.RunUntil(() => false, 20);
+                Assert.Equal(1, role.Data.MapCode);
+
+                // today's two entries, then once too many: the screen counts them and sends nothing
+                for (int i = 0; i < 2; i++)
+                {
+                    OpenCard(s, "RightGrid", 1601);
+                    s.Click(Enter);
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2003 && role.InMap));
+                    Assert.True(s.Servers.World.EndActivity(role, true));
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_LostTowerJieSuan)));
+                    s.Click("UI Root/GUI_ACTIVITYLOSTTOWERRESULT/CopyButton1");
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
+                }
+                OpenCard(s, "RightGrid", 1601);
+                Assert.Equal("进入次数:2/2", s.Text("UI Root/GUI_ACTIVITYLOSTTOWER/InfoGrid/Info3/InfoLb"));
+                s.Click(Enter);
+                Assert.Contains(TMLocalization.Get("STR_JINRUCISHUBUZU5271"), s.Hints());
+                s.RunUntil(() => false, 20);
+                Assert.Equal(1, role.Data.MapCode);
+            }
+        }
+
+        [Fact]
+        public void TheOtherActivitiesCardsOpenTheirScreens()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("act2"));
+                Assert.True(s.CreateRole("Viewer", 0));
+
+                // the card's grid and ID, the screen it opens (without an error on the way; the list closes it again)
+                object[,] cards =
+                {
+                    { "LeftTopGrid", 101, E_UIWindows_Type.E_UIWindows_ZhuShenShengLianUI },
+                    { "RightGrid", 2701, E_UIWindows_Type.E_UIWindow_CastleWarUI },
+                    { "RightGrid", 2801, E_UIWindows_Type.E_UIWindow_CastleWarEatUI },
+                    { "LeftTopGrid", 1501, E_UIWindows_Type.E_UIWindows_KaLiMaUILogic },
+                    { "LeftTopGrid", 1, E_UIWindows_Type.E_UIWindwos_WolfSoulUILogic },
+                    { "RightGrid", 901, E_UIWindows_Type.E_UIWindows_ActivityAnswer },
+                    { "RightGrid", 3001, E_UIWindows_Type.E_UIWindows_ActivityFire },
+                    { "RightGrid", 2901, E_UIWindows_Type.E_UIWindows_ActivityFightTeamFightUI },
+                    { "RightGrid", 3201, E_UIWindows_Type.E_UIWindows_WeddingParty },
+                    { "LeftTopGrid", 4201, E_UIWindows_Type.E_UIWindows_CityHolyUI },
+                    { "LeftTopGrid", 6001, E_UIWindows_Type.E_UIWindows_GuaiWuGongChengActivityUI },
+                };
+                for (int i = 0; i < cards.GetLength(0); i++)
+                {
+                    E_UIWindows_Type screen = (E_UIWindows_Type)cards[i, 2];
+                    StringWriter log = new StringWriter();
+                    TextWriter errors = Console.Error;
+                    Console.SetError(log);
+                    try
+                    {
+                        OpenCard(s, (string)cards[i, 0], (int)cards[i, 1]);
+                        s.RunUntil(() => false, 10);
+                    }
+                    finally
+                    {
+                        Console.SetError(errors);
+                    }
+                    Assert.True(s.IsOpen(screen), screen.ToString());
+                    Assert.DoesNotContain("Exception", log.ToString());
+                }
+            }
+        }
+    }
+}

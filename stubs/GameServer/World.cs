@@ -147,6 +147,7 @@ namespace GameServer
             RegisterForge();
             RegisterGrowth();
             RegisterVipTry();
+            RegisterActivities();
         }
 
         private void On(int cmdID, RequestHandler handler)

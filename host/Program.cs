@@ -6,6 +6,7 @@
 //   show [PATH]        the tree of active objects (under PATH) with each label's text and each toggle's/input's value
 //   click PATH         raises the UI kit's click on the object at PATH (OnClick: UIEventListener, UIButton, TMButton …)
 //   type PATH = TEXT   sets the input's value at PATH to TEXT (both may hold spaces; none after '=': empty) and submits it
+//   key NAME           presses the key (KeyCode name, as F1) for the engine's Input: down in the next frame
 //   wait N             runs N frames
 //   quit               stops
 using System;
@@ -183,8 +184,19 @@ public static class Program
                     UICamera.Notify(go, "OnSubmit", null);
                     return 1;
                 }
+            case "key":
+                {
+                    KeyCode key;
+                    if (parts.Length < 2 || !Enum.TryParse(parts[1], out key))
+                    {
+                        Console.WriteLine("no key " + rest + " (key NAME, as F1)");
+                        return 0;
+                    }
+                    Input.PressKey(key);
+                    return 1;
+                }
             default:
-                Console.WriteLine("commands: show [PATH] | click PATH | type PATH = TEXT | wait N | quit");
+                Console.WriteLine("commands: show [PATH] | click PATH | type PATH = TEXT | key NAME | wait N | quit");
                 return 0;
         }
     }

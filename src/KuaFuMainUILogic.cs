@@ -470,7 +470,7 @@ public class KuaFuMainUILogic : TMUIBase
                 return;
             }
 
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_KuaFuMap, true, true, true, true);
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindow_DeepMineMap, true, true, true, true);
         };
         //查看服务器列表
         m_KuaFuZhanTipsBtnLookUp.MouseLeftButtonUp = (s) =>

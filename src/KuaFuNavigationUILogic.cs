@@ -2,7 +2,7 @@ using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 跨服地图
+/// 跨服(深渊位面)地图: 地图界面的深渊位面页, 跨服主界面也打开它
 /// </summary>
 public class KuaFuNavigationUILogic : TMUIBase
 {
@@ -16,7 +16,7 @@ public class KuaFuNavigationUILogic : TMUIBase
 
     public override E_UIWindows_Type UIWinowsType()
     {
-        return E_UIWindows_Type.E_UIWindows_KuaFuMap;
+        return E_UIWindows_Type.E_UIWindow_DeepMineMap;
     }
 
     public override E_UIWindow_Level UIWindowLevel()

@@ -81,6 +81,11 @@ public partial class PlayZone : BasePlayZone , ISystemHelpPart
             }
             return 0;
         }
+        // F1, or the GM's share button (TestKeyPush), opens the test panel
+        if(Input.GetKeyDown(KeyCode.F1) || TestKeyPush) {
+            TestKeyPush = false;
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindow_F1_TestCode, true, false, true, true, null);
+        }
         RefushRoleFace();
 
         return 0;

@@ -317,8 +317,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 break;
             case ChuanQiUI.FanKui:
             case ChuanQiUI.Setting:
-                winType = E_UIWindows_Type.E_UIWindows_SystemSettingUI;
-                break;
+                // 设置界面的按钮(关闭, 换角色, 退出 …)由 ShowSystemSettingWindow 接上
+                ShowSystemSettingWindow(param);
+                return;
             case ChuanQiUI.FuLi:
                 winType = E_UIWindows_Type.E_UIWindow_FuLiLogic;
                 break;

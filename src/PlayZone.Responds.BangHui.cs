@@ -543,7 +543,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 传功的数据变化
+    /// 传功的数据变化: 传功开始, 传功的进度提示打开
     /// </summary>
     private void CMD_SPR_BANGHUI_CHUANGONG_MSGRespond(MUSocketConnectEventArgs e)
     {
@@ -551,6 +551,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         if (null != data)
         {
             Global.Data.roleData.ChuanGongData = data;
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindow_ChuanGong, true, false, true, true, null);
         }
     }
 

@@ -389,11 +389,15 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 物资采集(战盟领地)的可交付数量: 数量
+    /// 物资采集任务今天是否可接(QingQiuCanWuZiCaiJi 的回复): 1 可接
     /// </summary>
     private void GetWuZiCaiJiCanJieQu(MUSocketConnectEventArgs e)
     {
-        CAIJI_LASTNUMRespond(e);
+        if (!AssertNetworkException(e.fields.Length >= 1, e.fields.Length, (TCPGameServerCmds)e.CmdID))
+        {
+            return;
+        }
+        Global.CanGetWuZiCaiJiTask = Global.SafeConvertToInt32(e.fields[0]) > 0;
     }
 
     /// <summary>

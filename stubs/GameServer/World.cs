@@ -141,6 +141,8 @@ namespace GameServer
             RegisterBattleLog();
             RegisterBountyTask();
             RegisterRename();
+            RegisterGather();
+            RegisterChuanGong();
         }
 
         private void On(int cmdID, RequestHandler handler)

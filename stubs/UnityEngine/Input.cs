@@ -1,6 +1,7 @@
-// Stand-in for the engine (UnityEngine): Input. There is no touch screen, keyboard or gyroscope here: no key
-// is reported, the gyroscope keeps the values set on it, and the only touch is the host's tap on an object of
-// the scene (TapOn): one finger down where a camera shows the object, up the frame after.
+// Stand-in for the engine (UnityEngine): Input. There is no touch screen, keyboard or gyroscope here: the only
+// key is the host's press (PressKey: down in the next frame), the gyroscope keeps the values set on it, and the
+// only touch is the host's tap on an object of the scene (TapOn): one finger down where a camera shows the
+// object, up the frame after.
 using System;
 
 namespace UnityEngine
@@ -19,6 +20,7 @@ namespace UnityEngine
         None = 0,
         Escape = 27,
         Home = 278,
+        F1 = 282,
     }
 
     public struct Touch
@@ -59,6 +61,8 @@ namespace UnityEngine
         private static readonly Gyroscope s_Gyro = new Gyroscope();
         private static Vector2 s_TapPosition;
         private static int s_TapFrame = int.MinValue;
+        private static KeyCode s_Key = KeyCode.None;
+        private static int s_KeyFrame = int.MinValue;
 
         public static Gyroscope gyro
         {
@@ -113,9 +117,16 @@ namespace UnityEngine
             return false;
         }
 
+        /// <summary>For the host: the key goes down in the next frame (GetKeyDown is true in that frame only).</summary>
+        public static void PressKey(KeyCode key)
+        {
+            s_Key = key;
+            s_KeyFrame = Time.frameCount + 1;
+        }
+
         public static bool GetKeyDown(KeyCode key)
         {
-            return false;
+            return key == s_Key && Time.frameCount == s_KeyFrame;
         }
     }
 }

@@ -1,5 +1,7 @@
 // Stand-in for the engine (UnityEngine): WWW and WWWForm. Requests are real: http(s) through
-// System.Net.Http, file:// (or a plain path) read from disk. A coroutine yielding a WWW waits until it is done.
+// System.Net.Http, file:// (or a plain path) read from disk. No scene exists here: a scene bundle (a .unity3d
+// file in a Map folder) that is not on disk loads as a blank placeholder bundle, as other loads do. A
+// coroutine yielding a WWW waits until it is done.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,6 +55,11 @@ namespace UnityEngine
                 if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || uri.IsFile)
                 {
                     string path = uri != null && uri.IsFile ? uri.LocalPath : url;
+                    if (!File.Exists(path) && IsSceneBundle(path))
+                    {
+                        ResponseCode = 200;
+                        return;
+                    }
                     if (!File.Exists(path))
                     {
                         NetworkError = true;
@@ -120,6 +127,12 @@ namespace UnityEngine
                 NetworkError = true;
                 Error = e.InnerException != null ? e.InnerException.Message : e.Message;
             }
+        }
+
+        private static bool IsSceneBundle(string path)
+        {
+            return path.EndsWith(".unity3d", StringComparison.OrdinalIgnoreCase)
+                && string.Equals(Path.GetFileName(Path.GetDirectoryName(path)), "Map", StringComparison.OrdinalIgnoreCase);
         }
 
         internal static string DecodeText(byte[] data)

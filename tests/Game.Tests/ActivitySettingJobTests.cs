@@ -42,6 +42,14 @@ namespace Game.Tests
             return Texts(s, "UI Root/GUI_MAINHINT/HintGrid", "HintText");
         }
 
+        /// <summary>From the main screen, as the player: the entrance's settings button.</summary>
+        private static void OpenSettings(GameSession s)
+        {
+            s.OpenEntrance();
+            s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_SheZhi");
+            Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_SystemSettingUI));
+        }
+
         /// <summary>Opens the dungeon screen as the task box does and waits for the server's entry counts.</summary>
         private static List<string> OpenFuBen(GameSession s, string entries)
         {
@@ -123,8 +131,7 @@ namespace Game.Tests
                 Assert.True(s.CreateRole("Setter", 0));
                 int roleID = Global.Data.roleData.RoleID;
 
-                PlayZone.GetInstance().ShowSystemSettingWindow();
-                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_SystemSettingUI));
+                OpenSettings(s);
                 Assert.Equal("Setter", s.Find(SettingUI + "/lblName").GetComponent<UILabel>().text);
                 UIToggle refuseTeam = s.Find(SettingUI + "/ChkDuiWu").GetComponent<UIToggle>();
                 Assert.False(refuseTeam.value);
@@ -147,7 +154,7 @@ namespace Game.Tests
                 s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
                 Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame));
 
-                PlayZone.GetInstance().ShowSystemSettingWindow();
+                OpenSettings(s);
                 Assert.True(s.Find(SettingUI + "/ChkDuiWu").GetComponent<UIToggle>().value);
                 Assert.Equal("30%", s.Find(SettingUI + "/attr1").GetComponent<UILabel>().text);
                 Assert.True(Global.Data.SysSetting.RefuseTeamRequest);

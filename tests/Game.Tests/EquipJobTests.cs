@@ -23,7 +23,7 @@ namespace Game.Tests
         private const string Tip = "UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)";
         private const string Attack = "UI Root/GUI_NEWROLEUI/RightAnchor/ShuXingPanel/Down/50/ShuXingValue";
 
-        private static GoodsIcon Icon(GameSession s, string grid, int goodsID)
+        internal static GoodsIcon Icon(GameSession s, string grid, int goodsID)
         {
             Transform t = s.Find(grid).transform;
             for (int i = 0; i < t.childCount; i++)

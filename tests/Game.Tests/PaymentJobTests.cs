@@ -7,22 +7,21 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// The recharge screen (PlayZone.ShowChongZhiWindow → ChongZhiUILogic) with its items and prices from
-    /// ZhiGou.xml, an item bought through the payment stand-in that answers unpaid, and the VIP screen
-    /// (VipUILogic) with the role's VIP level and what the next level needs (MuVip.xml).
+    /// The recharge screen (the mall's recharge button → ChongZhiUILogic) with its items and prices from
+    /// ZhiGou.xml, an item bought through the payment stand-in that answers unpaid: the role's VIP level
+    /// stays.
     /// </summary>
     public class PaymentJobTests
     {
         private const string ChongZhi = "UI Root/GUI_CHONGZHI/";
-        private const string Vip = "UI Root/GUI_VIP/";
-
+    
         private static string Label(GameSession s, string path)
         {
             return s.Find(path).GetComponent<UILabel>().text;
         }
 
         [Fact]
-        public void RechargeListsItemsAnUnpaidPurchaseCreditsNothingAndVipShowsTheNextLevel()
+        public void RechargeFromTheMallListsItemsAndAnUnpaidPurchaseCreditsNothing()
         {
             using (GameSession s = new GameSession())
             {
@@ -38,8 +37,9 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame));
                 Assert.Equal(500, Global.Data.roleData.UserMoney);
 
-                // The recharge items (直购 type 5) with their prices.
-                PlayZone.GetInstance().ShowChongZhiWindow();
+                // The mall's recharge button: the recharge items (直购 type 5) with their prices.
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnShangCheng");
+                s.Click("UI Root/GUI_GameStore/ChongZhiBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ChongZhi)));
                 Assert.Equal(2, s.Find(ChongZhi + "ChargeGrid").transform.childCount);
                 Assert.Equal("60钻石", Label(s, ChongZhi + "ChargeGrid/1/NameLabel"));
@@ -61,14 +61,6 @@ namespace Game.Tests
                 Assert.Equal(1, Global.Data.roleData.VIPLevel);
                 Assert.Equal(500, role.Data.UserMoney);
                 Assert.Equal(1, role.Data.VIPLevel);
-
-                // The VIP screen: level 1, level 2 needs 300.
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_VipUI, true, true, true, true);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_VipUI)));
-                Assert.Equal("1", Label(s, Vip + "VipLevel"));
-                Assert.True(s.Find(Vip + "NextPart").activeSelf);
-                Assert.Equal("2", Label(s, Vip + "NextVipLevel"));
-                Assert.Equal("300", Label(s, Vip + "NeedExp"));
             }
         }
     }

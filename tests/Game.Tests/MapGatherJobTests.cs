@@ -1,0 +1,139 @@
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using Server.Data;
+using UnityEngine;
+using Xunit;
+using Peer = Game.Tests.SocialJobTests.Peer;
+using RoleState = GameServer.RoleState;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Gathering and the maps: the main task's gathering (采集草药 1003: the herb, a gathering NPC), the
+    /// transfer of skill between two players (传功) with its progress tip, the area map from the minimap.
+    /// </summary>
+    public class MapGatherJobTests
+    {
+        [Fact]
+        public void TheGatheringTaskRunsToTheHerbGathersItAndTheServerCountsIt()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // a role at the gathering task (the one after visiting the drugstore)
+                Assert.True(s.Login("gatherer"));
+                Assert.True(s.CreateRole("Gatherer", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Gatherer");
+                s.StopClient();
+                role.Data.Level = 3;
+                role.Data.CompletedMainTaskID = 1002;
+                role.Data.TaskDataList.Clear();
+                role.Data.TaskDataList.Add(new TaskData() { DbID = 9001, DoingTaskID = 1003 });
+                s.StartClient();
+                Assert.True(s.Login("gatherer"));
+                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+                Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame));
+
+                s.Click("MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo");
+                // the gathering bar (made when a gathering starts, not one of the registered screens)
+                Assert.True(s.RunUntil(() => null != GameUIFrameLogic.GetInstance().m_CaiJiLogic));
+                Assert.Equal("采集草药", s.Text("UI Root/GUI_ACTIVITYCaiJiTip/Name"));
+                Assert.Equal(0, role.Data.TaskDataList[0].DoingTaskVal1);
+                Assert.True(s.RunUntil(() => 1 == role.Data.TaskDataList[0].DoingTaskVal1));
+                Assert.True(s.RunUntil(() => 1 == Global.Data.roleData.TaskDataList[0].DoingTaskVal1));
+                Assert.Null(GameUIFrameLogic.GetInstance().m_CaiJiLogic);
+            }
+        }
+
+        [Fact]
+        public void AnAcceptedTransferOfSkillShowsItsProgressTipUntilItEnds()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("taught"));
+                Assert.True(s.CreateRole("Taught", 0));
+                using (Peer bob = Peer.Enter(s, "teacher", "Bobo"))
+                {
+                    // the other player asks; the request comes as the hint icon
+                    ReqChuanGongData ask = new ReqChuanGongData() { ToRoleID = Global.Data.roleData.RoleID, FromRoleID = bob.RoleID };
+                    bob.Game.SpriteReqChuanGong(ask);
+                    string icon = "UI Root/GUI_HINTQUEUE/BotActivityBtn_2";
+                    Assert.True(s.RunUntil(() => TMLocalization.Get("STR_LINGHUNCHUANDAO790") == s.Find(icon).GetComponent<TMButton>().Label.text));
+                    s.Click(icon);
+                    Assert.True(MsgBoxUILogic.Current.isOpen());
+                    Assert.Contains("Bobo", MsgBoxUILogic.Current.Message);
+                    s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+
+                    // both get the transfer's end; the tip shows its progress and closes at the end (5 s)
+                    bob.WaitFor(s, 1414);
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_ChuanGong)));
+                    Assert.NotNull(Global.Data.roleData.ChuanGongData);
+                    Assert.EndsWith("%", s.Text("UI Root/GUI_ChuanGongiTip/ProgressLabel"));
+                    Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindow_ChuanGong), 1500));
+                }
+            }
+        }
+    
+        [Fact]
+        public void TheMinimapOpensTheAreaMapWhoseTabsOpenTheWorldAndTheDeepMaps()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // the login map: no scene exists, its bundle loads as a placeholder and the load is marked done
+                Assert.NotNull(Global.Login3DBakMapLoader);
+                Assert.Null(CubeApmAgent.loadingLevel);
+                Assert.True(s.Login("mapper"));
+                Assert.True(s.CreateRole("Mapper", 0));
+
+                s.Click("UI Root/GUI_MainUI/RTopMapNetImage");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_AreaNavigation));
+                Assert.Equal("地图说明", s.Text("UI Root/GUI_AREANAVIGATION/MapMode/TitleName"));
+                Assert.StartsWith("普通地图\n", s.Text("UI Root/GUI_AREANAVIGATION/MapMode/NorMalMap"));
+
+                // the map screen's tabs: the world map, the deep (cross-server) map
+                string tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem";
+                s.Click(tabs + (int)E_UIWindows_Type.E_UIWindows_MAP);
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_MAP));
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_AreaNavigation));
+                s.Click(tabs + (int)E_UIWindows_Type.E_UIWindow_DeepMineMap);
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_DeepMineMap));
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_MAP));
+            }
+        }
+    
+        [Fact]
+        public void TheDailyGatheringFromTheActivityListShowsTodaysTryAndRunsToTheGuildKeeper()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("supplier"));
+                Assert.True(s.CreateRole("Supplier", 0));
+                Assert.True(s.RunUntil(() => Global.CanGetWuZiCaiJiTask));
+
+                // the activity list's card (ActivityAll 801, team 800) opens the gathering screen
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                Transform card = null;
+                foreach (ActivityItem item in s.Find("UI Root/GUI_ACTIVITYBASEUI").GetComponentsInChildren<ActivityItem>())
+                {
+                    card = item.itemBase is ActivityItemWZCJ ? item.transform : card;
+                }
+                Assert.NotNull(card);
+                string path = card.name;
+                for (Transform up = card.parent; null != up; up = up.parent)
+                {
+                    path = up.name + "/" + path;
+                }
+                s.Click(path + "/ItemCollider");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_WuZiCaiJi));
+                Assert.Equal("0/1", s.Text("UI Root/GUI_WuZiCaiJi/LastNumValue"));
+
+                // going alone: the screen closes and the role runs to the guild keeper (NPC 33) for the task
+                s.Click("UI Root/GUI_WuZiCaiJi/DanRenBtnEnter");
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_WuZiCaiJi));
+                Assert.Equal(33, Global.Data.TargetNpcID);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NPCDialogUI)));
+                Assert.Equal("战盟管理员", s.Text("UI Root/GUI_NPCDIALOG/Name_Lbl"));
+            }
+        }
+    }
+}

@@ -148,6 +148,8 @@ namespace GameServer
             RegisterGrowth();
             RegisterVipTry();
             RegisterActivities();
+            RegisterGather();
+            RegisterChuanGong();
         }
 
         private void On(int cmdID, RequestHandler handler)

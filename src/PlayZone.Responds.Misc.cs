@@ -486,15 +486,34 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 副本通关: 打开结算
+    /// 副本通关: 塔的信息面板显示过关, 其他副本打开结算(通关的经验, 金币和物品)
     /// </summary>
     private void FUBENPASSNOTIFYRespond(MUSocketConnectEventArgs e)
     {
         FuBenTongGuanData data = DataHelperEx.BytesToObject<FuBenTongGuanData>(e.bytesData, 0, e.bytesData.Length);
-        if (null != data)
+        if (null == data)
         {
-            ShowFuBenPassWindow(data, null);
+            return;
         }
+        fuBenTongGuanData = data;
+        if (null != ClimbingTowerInfoBaseLogic.Instance && ClimbingTowerInfoBaseLogic.Instance.isOpen())
+        {
+            ClimbingTowerInfoBaseLogic.Instance.SceneEnd(data);
+            return;
+        }
+        CopyWolfAwardsData award = new CopyWolfAwardsData();
+        award.Exp = data.AwardExp;
+        award.Money = data.AwardJinBi;
+        award.GoodsList = new List<GoodsData>();
+        if (null != data.GoodsIDList)
+        {
+            for (int i = 0; i < data.GoodsIDList.Count; i++)
+            {
+                award.GoodsList.Add(new GoodsData { GoodsID = data.GoodsIDList[i], GCount = 1 });
+            }
+        }
+        award.Result = 1;
+        ShowFuBenPassWindow(data, award);
     }
 
     /// <summary>

@@ -3,11 +3,13 @@ using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 日常副本
+/// 日常副本: 页签 Tab0 铜币副本, Tab1 经验副本, Tab2 活动; 选中的页由 PlayZone.ShowFubenWindow 打开
 /// </summary>
 public class RiChangFuBenBaseUILogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_Tab = "Tab";
+    private const int TabCount = 3;
 
     private TMButton m_CloseBtn;
 
@@ -45,6 +47,15 @@ public class RiChangFuBenBaseUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        for (int i = 0; i < TabCount; i++)
+        {
+            int index = i;
+            TMButton tab = GetTMButton(n_Tab + i);
+            if (tab != null)
+            {
+                tab.MouseLeftButtonUp = (GameObject go) => JumpTo(index);
+            }
+        }
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -58,11 +69,12 @@ public class RiChangFuBenBaseUILogic : TMUIBase
     public int m_Index;
 
     /// <summary>
-    /// 跳到副本 fubenID 的那一页
+    /// 跳到第 index 页
     /// </summary>
-    public void JumpTo(int fubenID)
+    public void JumpTo(int index)
     {
-        m_Index = fubenID;
+        m_Index = index;
+        PlayZone.GetInstance().ShowFubenWindow(0, index);
     }
 
     /// <summary>
@@ -86,10 +98,7 @@ public class RiChangFuBenBaseUILogic : TMUIBase
 
     protected override void OnUILoadFinish(bool bSuccess)
     {
-        if (s_PendingIndex >= 0)
-        {
-            JumpTo(s_PendingIndex);
-            s_PendingIndex = -1;
-        }
+        JumpTo(s_PendingIndex >= 0 ? s_PendingIndex : m_Index);
+        s_PendingIndex = -1;
     }
 }

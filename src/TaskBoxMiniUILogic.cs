@@ -3699,6 +3699,7 @@ using UnityEngine;
                 m_zhuanzhiinfo.text = str;
             }
 
+            InitZhiXianTask();
             if (aTmUIPanel != null && aTmUIPanel.gameObject.activeInHierarchy)
             {
                 StartCoroutine(SetReposition(), "TaskBoxMiniUILogic.SetReposition");

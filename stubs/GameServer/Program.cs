@@ -19,6 +19,7 @@ namespace GameServer
             Console.WriteLine("  --zones     more zones listed beside it, on the same port (e.g. 2:Zone 2,3:Zone 3)");
             Console.WriteLine("  --resver    the resource version the update at http://127.0.0.1:WEB/update/ brings (default 1)");
             Console.WriteLine("  --update    a folder whose files the update's zip carries besides its version.xml");
+            Console.WriteLine("console: end ROLENAME win|lose (ends the role's dungeon or fight with that result), merge (the zone merged today), quit");
         }
 
         public static int Main(string[] args)
@@ -88,7 +89,7 @@ namespace GameServer
                 return 1;
             }
 
-            // 直到标准输入关闭或输入quit
+            // 直到标准输入关闭或输入quit; 其他的行是替身的控制台命令(World.Command)
             string line;
             while (null != (line = Console.ReadLine()))
             {
@@ -96,6 +97,7 @@ namespace GameServer
                 {
                     break;
                 }
+                Console.WriteLine(servers.World.Command(line));
             }
             if (null == line)
             {

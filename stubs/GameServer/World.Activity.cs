@@ -70,6 +70,7 @@ namespace GameServer
             }
             NotifyFriendsOfState(role);
             SendSecurity(role);
+            SendBranchTasks(role);
             Team team = TeamOf(role);
             if (null != team)
             {
@@ -209,16 +210,8 @@ namespace GameServer
             data.EnterNum++;
             conn.SendProto(253, data);
             conn.SendFields(254, 0, map.ID);
-            MoveToMap(role, map, 0, 0, role.Data.RoleDirection);
-            SCMapChange mc = new SCMapChange();
-            mc.State = 0;
-            mc.RoleID = role.RoleID;
-            mc.NewMapCode = map.ID;
-            mc.NewMapInstID = map.ID;
-            mc.ToNewMapX = role.Data.PosX;
-            mc.ToNewMapY = role.Data.PosY;
-            mc.ToNewDiection = role.Data.RoleDirection;
-            conn.SendProto(108, mc);
+            BeginCopy(role, fb);
+            MoveToMapAndTell(role, map);
             SendCopyBattleID(role);
         }
 

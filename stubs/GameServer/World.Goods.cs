@@ -312,16 +312,7 @@ namespace GameServer
                         MapInfo map;
                         if (Tables.Maps.TryGetValue(value, out map))
                         {
-                            MoveToMap(role, map, 0, 0, role.Data.RoleDirection);
-                            SCMapChange mc = new SCMapChange();
-                            mc.State = 0;
-                            mc.RoleID = role.RoleID;
-                            mc.NewMapCode = map.ID;
-                            mc.NewMapInstID = map.ID;
-                            mc.ToNewMapX = role.Data.PosX;
-                            mc.ToNewMapY = role.Data.PosY;
-                            mc.ToNewDiection = role.Data.RoleDirection;
-                            conn.SendProto(108, mc);
+                            MoveToMapAndTell(role, map);
                         }
                     }
                     break;

@@ -68,6 +68,7 @@ namespace GameServer
             m.BHZhiWu = d.BHZhiWu;
             m.BattleNameStart = string.Empty;
             m.BattleNameIndex = string.Empty;
+            m.RoleOtherCommonUseIntPamams = d.RoleCommonUseIntPamams;
             List<GoodsData> using1 = new List<GoodsData>();
             foreach (GoodsData g in d.GoodsDataList)
             {
@@ -110,6 +111,7 @@ namespace GameServer
                     conn.SendProto(107, md);
                 }
             }
+            ArrivedInMap(role);
         }
 
         private void LeaveMap(RoleState role)
@@ -186,6 +188,22 @@ namespace GameServer
             role.Data.RoleDirection = direction;
         }
 
+        /// <summary>
+        /// 换到地图map的(x, y)(不大于0时出生点), 告诉客户端(108 SCMapChange)
+        /// </summary>
+        private void MoveToMapAndTell(RoleState role, MapInfo map, int x = 0, int y = 0)
+        {
+            MoveToMap(role, map, x, y, role.Data.RoleDirection);
+            SCMapChange mc = new SCMapChange();
+            mc.RoleID = role.RoleID;
+            mc.NewMapCode = map.ID;
+            mc.NewMapInstID = map.ID;
+            mc.ToNewMapX = role.Data.PosX;
+            mc.ToNewMapY = role.Data.PosY;
+            mc.ToNewDiection = role.Data.RoleDirection;
+            role.Conn.SendProto(108, mc);
+        }
+
         private void RunToMap(ClientConnection conn, Request req)
         {
             RoleState role = Self(conn, req);
@@ -236,16 +254,7 @@ namespace GameServer
             {
                 return;
             }
-            MoveToMap(role, map, x, y, role.Data.RoleDirection);
-            SCMapChange ret = new SCMapChange();
-            ret.RoleID = role.RoleID;
-            ret.State = 0;
-            ret.NewMapCode = map.ID;
-            ret.NewMapInstID = map.ID;
-            ret.ToNewMapX = role.Data.PosX;
-            ret.ToNewMapY = role.Data.PosY;
-            ret.ToNewDiection = role.Data.RoleDirection;
-            conn.SendProto(108, ret);
+            MoveToMapAndTell(role, map, x, y);
         }
     }
 }

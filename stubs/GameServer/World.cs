@@ -140,6 +140,12 @@ namespace GameServer
             RegisterBattleLog();
             RegisterBountyTask();
             RegisterRename();
+            RegisterLoginQueries();
+            RegisterTeamBattles();
+            RegisterDungeons();
+            RegisterArena();
+            RegisterHeFu();
+            RegisterKuaFu();
         }
 
         private void On(int cmdID, RequestHandler handler)

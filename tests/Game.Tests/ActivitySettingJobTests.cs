@@ -10,13 +10,14 @@ namespace Game.Tests
 {
     /// <summary>
     /// The jobs activities (the experience dungeon the main screen's task box opens, entered through the
-    /// server) and system settings (changed, saved, there again after the client restarts), clicked through
-    /// the client's screens against the servers' stand-in.
+    /// server, ended by the stand-in's command with its settlement) and system settings (changed, saved, there
+    /// again after the client restarts), clicked through the client's screens against the servers' stand-in.
     /// </summary>
     public class ActivitySettingJobTests
     {
         private const string FuBenUI = "UI Root/GUI_ACTIVITYJINGYANINFO";
         private const string SettingUI = "UI Root/GUI_SYSTEMSETTING";
+        private const string JieSuanUI = "UI Root/GUI_COPYJIESUAN";
         private const int FuBenID = 5009;
         private const int CopyMapCode = 3;
 
@@ -42,10 +43,15 @@ namespace Game.Tests
             return Texts(s, "UI Root/GUI_MAINHINT/HintGrid", "HintText");
         }
 
-        /// <summary>Opens the dungeon screen as the task box does and waits for the server's entry counts.</summary>
+        /// <summary>
+        /// Opens the dungeon screen as the player does (the task box's daily-dungeon task, the experience tab) and
+        /// waits for the server's entry counts.
+        /// </summary>
         private static List<string> OpenFuBen(GameSession s, string entries)
         {
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_JingYanFuBen);
+            s.ClickBranchTask(1);
+            Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_RiChangFuBenUI)));
+            s.Click("UI Root/GUI_RICHANGFUBENBASE/Tab1");
             Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_JingYanFuBen));
             Assert.True(s.RunUntil(() => Texts(s, FuBenUI + "/InfoGrid", "InfoLb").Contains(entries)), "no entry count " + entries);
             return Texts(s, FuBenUI + "/InfoGrid", "InfoLb");
@@ -79,6 +85,16 @@ namespace Game.Tests
                 Assert.Equal(1, ServerFuBenData(role).EnterNum);
                 Assert.Equal(1, Global.GetFuBenData(FuBenID).EnterNum);
                 Assert.Equal("经验副本", s.Find("UI Root/GUI_MainUI/RTopTxtMapName").GetComponent<UILabel>().text);
+
+                // no fight: the stand-in's console command ends the copy won; the settlement shows the win, and
+                // leaving takes the role back to where it came from
+                Assert.Equal("ended", s.Servers.World.Command("end Diver win"));
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
+                Assert.True(s.Find(JieSuanUI + "/WinObj").activeSelf);
+                Assert.False(s.Find(JieSuanUI).transform.Find("LoseObj").gameObject.activeSelf);
+                s.Click(JieSuanUI + "/CenterBtn");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
+                Assert.Equal("勇者大陆", s.Find("UI Root/GUI_MainUI/RTopTxtMapName").GetComponent<UILabel>().text);
             }
         }
 

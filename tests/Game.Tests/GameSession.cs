@@ -197,6 +197,16 @@ namespace Game.Tests
             Assert.True(IsOpen(E_UIWindows_Type.E_UIWindows_UIEntrance), "entrance not open");
         }
 
+        /// <summary>
+        /// From the main screen's task box, as the player: clicks the branch task (ZhiXian.xml) whose link opens a
+        /// screen (a dungeon, the cross-server map …).
+        /// </summary>
+        public void ClickBranchTask(int taskID)
+        {
+            Assert.True(RunUntil(() => null != GameObject.Find("MainGame/NewStage/GUI_MAINLEFTBOX/TaskTable/F|" + taskID)), "no branch task " + taskID);
+            Click("MainGame/NewStage/GUI_MAINLEFTBOX/TaskTable/F|" + taskID);
+        }
+
         /// <summary>The host's "click": the UI kit's click on the object, then a frame.</summary>
         public void Click(string path)
         {

@@ -63,7 +63,9 @@ namespace Game.Tests
                 RoleState role = NewRole(s, "Hunter");
                 Assert.True(s.RunUntil(() => null != TaskManager.XuanShangTaskData && TaskManager.XuanShangTaskData.FreeCount == role.XuanShangFreeCount));
 
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_JingYanFuBen);
+                // the experience dungeon: the task box's daily-dungeon task, its experience tab
+                s.ClickBranchTask(1);
+                s.Click("UI Root/GUI_RICHANGFUBENBASE/Tab1");
                 Assert.True(s.RunUntil(() => s.Find("UI Root/GUI_ACTIVITYJINGYANINFO/InfoGrid").transform.childCount > 0));
                 s.Click("UI Root/GUI_ACTIVITYJINGYANINFO/BtnEnter");
                 Assert.True(s.RunUntil(() => Global.Data.CopyFightID == role.RoleID + "-1"));

@@ -260,6 +260,7 @@ namespace AldaRix.GameEngine
             Add(new FightTeamAuctionLogic(),TMLocalization.Get("STR_JIAOYIXING1464"));
 
             Add(new FuBenBaseUILogic(), TMLocalization.Get("STR_FUBEN444"));
+            Add(new DuoRenFuBenUIlogic());
             Add(new ActivityWolfSoulUILogic(), TMLocalization.Get("STR_HUODONG21"));
             Add(new ActivityKaLiMaTempleUILogic(), TMLocalization.Get("STR_HUODONG21"));
             Add(new ShiLianZhiDiLogic(), TMLocalization.Get("STR_HUODONG21"));

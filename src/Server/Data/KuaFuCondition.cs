@@ -23,9 +23,9 @@ namespace Server.Data
         public List<int> OriginalServerID;
 
         [ProtoMember(6)]
-        public int KuaFuOpenTime;
+        public long KuaFuOpenTime;
 
         [ProtoMember(7)]
-        public int KuaFuCloseTime;
+        public long KuaFuCloseTime;
     }
 }

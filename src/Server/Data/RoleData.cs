@@ -66,7 +66,7 @@ namespace Server.Data
         public int LifeV;
 
         [ProtoMember(20)]
-        public Dictionary<int, int> RoleCommonUseIntPamams;
+        public Dictionary<int, int> RoleCommonUseIntPamams = new Dictionary<int, int>();
 
         [ProtoMember(21)]
         public List<SurfaceData> surfaceList;

@@ -12,5 +12,11 @@ namespace AldaRix.GameEngine.Logic
 
         [ProtoMember(2)]
         public int lastRewardTime;
+
+        /// <summary>
+        /// 可以挑战的对手(名次在自己之前)
+        /// </summary>
+        [ProtoMember(3)]
+        public List<AldaRix.GameEngine.PlayerJingJiMiniData> beChallengerData;
     }
 }

@@ -426,7 +426,7 @@ namespace AldaRix.GameEngine.Network
         /// </summary>
         public void SpriteStartMeditateCmd(int start)
         {
-            SendData(string.Format("{0}:{1}", RoleID, start), 88);
+            SendData(string.Format("{0}:{1}", RoleID, start), 601);
         }
 
         /// <summary>
@@ -1123,6 +1123,14 @@ namespace AldaRix.GameEngine.Network
         public void SpriteJingJiDetailCmd(int type)
         {
             SendData(string.Format("{0}:{1}", RoleID, type), 579);
+        }
+
+        /// <summary>
+        /// 竞技场挑战(JINGJI_REQUEST_CHALLENGE): 对手的角色ID和名次
+        /// </summary>
+        public void SpriteJingJiRequestChallengeCmd(int beChallengerID, int beChallengerRanking)
+        {
+            SendData(string.Format("{0}:{1}:{2}", RoleID, beChallengerID, beChallengerRanking), 580);
         }
 
         /// <summary>

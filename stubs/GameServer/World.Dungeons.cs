@@ -1,0 +1,192 @@
+// 游戏服务器的替身(stand-in for the game's servers): 副本的一次进入到结束, 以及角色的支线任务.
+// 支线任务(读自 Config/ZhiXian.xml, 每行一个任务): 角色上线时发1654 List<ZhiXianTaskData>, 表里的每个任务都在做(Status 0,
+// Value 0); 客户端任务栏点"挑战副本"类的任务(ZhiXianType 1)打开 TaskLink 指的界面.
+// 副本(254 进入, 见 World.Activity.cs): 进入时记下回来的地图和位置. 开始信息(267) "RoleID" -> "副本ID:剩余秒数"
+// (FuBen.xml 的 MaxTime 减去已过的秒数). 离开(415 执行NPC脚本 "RoleID:1000000:10") -> 回到进来前的地图(108 SCMapChange).
+// 没有战斗: 替身的控制台命令 "end 角色名 win|lose" 结束角色所在的副本或活动("merge" 见 World.HeFu.cs); 副本通关(win)发522 FuBenTongGuanData
+// (用时, 奖励物品是 FuBen.xml 的 RewardGoods), 失败(lose)直接送回进来前的地图.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
+using Server.Data;
+
+namespace GameServer
+{
+    public partial class RoleState
+    {
+        /// <summary>
+        /// 所在的副本(没有时为null), 进副本前的地图和位置
+        /// </summary>
+        public FuBenInfo CopyFuBen;
+        public int CopyBackMap;
+        public int CopyBackX;
+        public int CopyBackY;
+        public DateTime CopyStartTime;
+    }
+
+    public partial class Tables
+    {
+        public List<int> ZhiXianTasks = new List<int>();
+
+        public void LoadZhiXian()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "ZhiXian.xml")))
+            {
+                ZhiXianTasks.Add(Int(x, "ID"));
+            }
+        }
+    }
+
+    /// <summary>
+    /// 控制台命令结束一种活动: 角色在这个活动里时处理并返回true
+    /// </summary>
+    public delegate bool ActivityEnder(RoleState role, bool win);
+
+    public partial class World
+    {
+        private List<ActivityEnder> _Enders = new List<ActivityEnder>();
+
+        private void RegisterDungeons()
+        {
+            Tables.LoadZhiXian();
+            On(267, FuBenBeginInfo);
+            On(415, RunNpcScript);
+            _Enders.Add(EndCopy);
+        }
+
+        private void SendBranchTasks(RoleState role)
+        {
+            List<ZhiXianTaskData> list = new List<ZhiXianTaskData>();
+            foreach (int id in Tables.ZhiXianTasks)
+            {
+                ZhiXianTaskData data = new ZhiXianTaskData();
+                data.TaskId = id;
+                list.Add(data);
+            }
+            role.Conn.SendProto(1654, list);
+        }
+
+        /// <summary>
+        /// 进副本或活动的地图前: 记下回来的地方(已在副本里时不变)
+        /// </summary>
+        private void RememberWayBack(RoleState role)
+        {
+            if (role.CopyBackMap <= 0)
+            {
+                role.CopyBackMap = role.Data.MapCode;
+                role.CopyBackX = role.Data.PosX;
+                role.CopyBackY = role.Data.PosY;
+            }
+        }
+
+        private void BeginCopy(RoleState role, FuBenInfo fb)
+        {
+            RememberWayBack(role);
+            role.CopyFuBen = fb;
+            role.CopyStartTime = DateTime.Now;
+        }
+
+        /// <summary>
+        /// 角色进了地图(PLAY_GAME之后): 活动的地图上发它的开始
+        /// </summary>
+        private void ArrivedInMap(RoleState role)
+        {
+            ArrivedInArena(role);
+        }
+
+        private void FuBenBeginInfo(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role && null != role.CopyFuBen)
+            {
+                int used = (int)(DateTime.Now - role.CopyStartTime).TotalSeconds;
+                conn.SendFields(267, role.CopyFuBen.ID, Math.Max(0, role.CopyFuBen.MaxTime - used));
+            }
+        }
+
+        private void RunNpcScript(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role && req.Int(1) == 1000000 && req.Int(2) == 10)
+            {
+                LeaveCopy(role);
+            }
+        }
+
+        /// <summary>
+        /// 离开副本(或活动的地图), 回到进来前的地图
+        /// </summary>
+        private void LeaveCopy(RoleState role)
+        {
+            MapInfo map;
+            if (role.CopyBackMap <= 0 || !Tables.Maps.TryGetValue(role.CopyBackMap, out map))
+            {
+                return;
+            }
+            role.CopyFuBen = null;
+            role.CopyBackMap = 0;
+            MoveToMapAndTell(role, map, role.CopyBackX, role.CopyBackY);
+        }
+
+        private bool EndCopy(RoleState role, bool win)
+        {
+            FuBenInfo fb = role.CopyFuBen;
+            if (null == fb)
+            {
+                return false;
+            }
+            if (!win)
+            {
+                LeaveCopy(role);
+                return true;
+            }
+            FuBenTongGuanData data = new FuBenTongGuanData();
+            data.FuBenID = fb.ID;
+            data.UsedSecs = (int)(DateTime.Now - role.CopyStartTime).TotalSeconds;
+            data.GoodsIDList = new List<int>();
+            foreach (string id in (fb.RewardGoods ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries))
+            {
+                data.GoodsIDList.Add(int.Parse(id));
+            }
+            role.Conn.SendProto(522, data);
+            return true;
+        }
+
+        /// <summary>
+        /// 替身的控制台命令: "end 角色名 win|lose" 结束角色所在的副本或活动; "merge" 本服今天合服(合服活动开始); 回复一行结果
+        /// </summary>
+        public string Command(string line)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 1 && words[0] == "merge")
+            {
+                lock (_Lock)
+                {
+                    MergeTime = DateTime.Now.Date;
+                }
+                return "merged";
+            }
+            if (words.Length != 3 || words[0] != "end" || (words[2] != "win" && words[2] != "lose"))
+            {
+                return "commands: end ROLENAME win|lose, merge";
+            }
+            lock (_Lock)
+            {
+                RoleState role = FindRoleByName(words[1]);
+                if (null == role || !role.Online)
+                {
+                    return "no role online named " + words[1];
+                }
+                foreach (ActivityEnder end in _Enders)
+                {
+                    if (end(role, words[2] == "win"))
+                    {
+                        return "ended";
+                    }
+                }
+                return words[1] + " is in no dungeon or activity";
+            }
+        }
+    }
+}

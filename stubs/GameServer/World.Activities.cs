@@ -110,6 +110,7 @@ namespace GameServer
         private void RegisterActivities()
         {
             Tables.LoadActivities();
+            _Enders.Add(EndActivity);
             // 副本类的活动: 进入副本后记下活动
             On(254, EnterActivityFuBen);
             On(415, RunNpcScript);
@@ -125,24 +126,6 @@ namespace GameServer
             On(262, BossInfoDict);
             On(885, WorldBossKills);
             On(TCPGameServerCmds.CMD_HUNTER_RARITY_INFO, HunterRarityInfo);
-        }
-
-        /// <summary>
-        /// 控制台命令: "end 角色名 [lose]" 结束角色的活动; 别的命令回答命令的用法
-        /// </summary>
-        public void RunCommand(string line)
-        {
-            string[] words = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length >= 2 && words[0] == "end")
-            {
-                RoleState role = FindRoleByName(words[1]);
-                bool ended = null != role && EndActivity(role, words.Length < 3 || words[2] != "lose");
-                Console.WriteLine(ended ? "GameServer: {0}'s activity ended" : "GameServer: {0} is in no activity", words[1]);
-            }
-            else if (words.Length > 0)
-            {
-                Console.WriteLine("GameServer: commands: end ROLENAME [lose] (ends the role's activity), quit");
-            }
         }
 
         /// <summary>
@@ -211,6 +194,9 @@ namespace GameServer
                         SendBossInfo(conn);
                         SendHunterInfo(conn);
                         break;
+                    default:
+                        // 副本(经验, 金币)由副本的结束来结算
+                        return false;
                 }
                 return true;
             }
@@ -303,7 +289,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// NPC的脚本: 1000000:10 离开活动(回到进入前的地图)
+        /// NPC的脚本: 1000000:10 离开副本或活动(回到进入前的地图)
         /// </summary>
         private void RunNpcScript(ClientConnection conn, Request req)
         {
@@ -315,9 +301,13 @@ namespace GameServer
             int npcID = req.Int(1);
             int scriptID = req.Int(2);
             MapInfo map;
-            if (npcID == 1000000 && scriptID == 10 && role.ActivityTeam >= 0 && Tables.Maps.TryGetValue(role.ActivityFromMap, out map))
+            if (npcID == 1000000 && scriptID == 10 && role.CopyBackMap > 0)
             {
-                ChangeRoleMap(role, map, 0, 0);
+                LeaveCopy(role);
+            }
+            else if (npcID == 1000000 && scriptID == 10 && role.ActivityTeam >= 0 && Tables.Maps.TryGetValue(role.ActivityFromMap, out map))
+            {
+                MoveToMapAndTell(role, map);
             }
             else if (npcID == -1 && scriptID == 400)
             {
@@ -349,7 +339,7 @@ namespace GameServer
                 role.Conn.SendProto(253, data);
             }
             int fromMap = role.Data.MapCode;
-            ChangeRoleMap(role, map, 0, 0);
+            MoveToMapAndTell(role, map);
             JoinActivity(role, team, fromMap);
             return true;
         }

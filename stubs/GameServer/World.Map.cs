@@ -112,6 +112,7 @@ namespace GameServer
                 }
             }
             StartActivityScene(role);
+            ArrivedInMap(role);
         }
 
         private void LeaveMap(RoleState role)
@@ -188,6 +189,22 @@ namespace GameServer
             role.Data.RoleDirection = direction;
         }
 
+        /// <summary>
+        /// 换到地图map的(x, y)(不大于0时出生点), 告诉客户端(108 SCMapChange)
+        /// </summary>
+        private void MoveToMapAndTell(RoleState role, MapInfo map, int x = 0, int y = 0)
+        {
+            MoveToMap(role, map, x, y, role.Data.RoleDirection);
+            SCMapChange mc = new SCMapChange();
+            mc.RoleID = role.RoleID;
+            mc.NewMapCode = map.ID;
+            mc.NewMapInstID = map.ID;
+            mc.ToNewMapX = role.Data.PosX;
+            mc.ToNewMapY = role.Data.PosY;
+            mc.ToNewDiection = role.Data.RoleDirection;
+            role.Conn.SendProto(108, mc);
+        }
+
         private void RunToMap(ClientConnection conn, Request req)
         {
             RoleState role = Self(conn, req);
@@ -238,24 +255,7 @@ namespace GameServer
             {
                 return;
             }
-            ChangeRoleMap(role, map, x, y);
-        }
-
-        /// <summary>
-        /// 把角色换到地图的(x, y)(坐标不大于0时为出生点), 告诉它的客户端(108 SCMapChange)
-        /// </summary>
-        private void ChangeRoleMap(RoleState role, MapInfo map, int x, int y)
-        {
-            MoveToMap(role, map, x, y, role.Data.RoleDirection);
-            SCMapChange ret = new SCMapChange();
-            ret.RoleID = role.RoleID;
-            ret.State = 0;
-            ret.NewMapCode = map.ID;
-            ret.NewMapInstID = map.ID;
-            ret.ToNewMapX = role.Data.PosX;
-            ret.ToNewMapY = role.Data.PosY;
-            ret.ToNewDiection = role.Data.RoleDirection;
-            role.Conn.SendProto(108, ret);
+            MoveToMapAndTell(role, map, x, y);
         }
     }
 }

@@ -150,6 +150,12 @@ namespace GameServer
             RegisterActivities();
             RegisterGather();
             RegisterChuanGong();
+            RegisterLoginQueries();
+            RegisterTeamBattles();
+            RegisterDungeons();
+            RegisterArena();
+            RegisterHeFu();
+            RegisterKuaFu();
         }
 
         private void On(int cmdID, RequestHandler handler)

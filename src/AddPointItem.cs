@@ -4,9 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// 加点项: one attribute row of the role's point allocation (name, value text, bar of spent points,
-/// slider of pending points, + and - buttons). The row reports clicks through ClickCallBack with a
-/// MouseEvent: ID 1 for a button (X the step), ID 0 for the slider (X the pending amount); Y the
-/// attribute.
+/// slider, + and - buttons). The row reports its buttons' clicks through ClickCallBack with a MouseEvent:
+/// ID 1, X the new pending amount, Y the attribute. The screen sets the slider itself (the spent share), so
+/// the slider reports nothing.
 /// </summary>
 public class AddPointItem : MonoBehaviour
 {
@@ -48,33 +48,16 @@ public class AddPointItem : MonoBehaviour
         {
             _DelBtn.MouseLeftButtonUp = OnDelClick;
         }
-        if (_CurrPro != null)
-        {
-            EventDelegate.Add(_CurrPro.onChange, OnSliderChange);
-        }
     }
 
     private void OnAddClick(GameObject go)
     {
-        Raise(1, 1);
+        Raise(1, ProCurrVal + 1);
     }
 
     private void OnDelClick(GameObject go)
     {
-        Raise(1, -1);
-    }
-
-    private void OnSliderChange()
-    {
-        if (_CurrPro == null || ProMaxVal <= 0)
-        {
-            return;
-        }
-        int val = Mathf.RoundToInt(_CurrPro.value * ProMaxVal);
-        if (val != ProCurrVal)
-        {
-            Raise(0, val - ProCurrVal);
-        }
+        Raise(1, ProCurrVal - 1);
     }
 
     private void Raise(int id, int x)

@@ -322,6 +322,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             return;
         }
         Global.Data.CurrentPropData = data;
+        RoleUILogic roleUI = GetOpenUI<RoleUILogic>(E_UIWindows_Type.E_UIWindows_RoleUI);
+        if (null != roleUI)
+        {
+            roleUI.RefreshUI();
+        }
     }
 
     /// <summary>
@@ -364,7 +369,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 加点的结果: 结果:剩余点数 (三种加点共用)
+    /// 加点的结果: 结果:剩余点数 (三种加点和洗点共用); 打开着的角色界面显示结果
     /// </summary>
     private void EXECUTEPROPADDPOINTRespond(MUSocketConnectEventArgs e)
     {
@@ -373,7 +378,12 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             return;
         }
         int result = Global.SafeConvertToInt32(e.fields[0]);
-        if (result < 0)
+        RoleUILogic roleUI = GetOpenUI<RoleUILogic>(E_UIWindows_Type.E_UIWindows_RoleUI);
+        if (null != roleUI)
+        {
+            roleUI.NotifyResult(result);
+        }
+        else if (result < 0)
         {
             ShowResultError(result);
         }

@@ -7,8 +7,8 @@
 // 精炼: 表 src/Res/Config/JingLianShuXing.xml (ID 为物品的 JingLianID; JinBiShuXing / ZuanShiShuXing
 // "属性ID,每次最少,每次最多,上限,战力;...", NeedJinBi / NeedZuanShi, NeedGoods "材料ID,数量"). 15124 "RoleID:货币"
 // 回复"0:货币"; 15125 "RoleID:货币(1金币 2钻石 3混沌):DbID:绑定" 扣花费, 把每个属性的增量(不超过上限)记为未保存,
-// 回复 RefiningResult (-4 没有装备, -6 不能精炼, -8 都到上限, -9 货币不足, -10 材料不足); 15126 "RoleID:DbID"
-// 把未保存的加到已保存上, 回复"0:DbID" (-13 没有可保存的).
+// 材料逐堆发新数量(MOD_GOODS), 回复 RefiningResult (-4 没有装备, -6 不能精炼, -8 都到上限, -9 货币不足,
+// -10 材料不足); 15126 "RoleID:DbID" 把未保存的加到已保存上, 回复"0:DbID" (-13 没有可保存的).
 // 饰品: 角色的饰品栏位在第一次用到时开出 OrnamentHoleCount 个(编号从1起), 第一个已解锁.
 using System;
 using System.Collections.Generic;
@@ -254,8 +254,13 @@ namespace GameServer
                 role.Data.UserMoney -= row.NeedZuanShi;
                 SendUserMoney(role);
             }
+            // 材料的新数量逐堆发(MOD_GOODS): 整个背包重发会换掉精炼界面拿着的那件装备
+            List<GoodsData> stacks = role.Data.GoodsDataList.FindAll(g => g.GoodsID == row.NeedGoodsID);
             TakeGoods(role, row.NeedGoodsID, row.NeedGoodsCount);
-            SendBag(role);
+            foreach (GoodsData g in stacks)
+            {
+                conn.SendProto(126, ModGoodsReply(g, 0));
+            }
             goods.Refining_NoSave_Props = ret.props;
             conn.SendProto(15125, ret);
         }

@@ -307,6 +307,9 @@ namespace GameServer
                 case "ADD_MAGIC":
                     role.Data.MagicV = Math.Min(role.Data.MaxMagicV, role.Data.MagicV + value * count);
                     break;
+                case "ADD_GUOSHI":
+                    AddGuoShi(role, value, count);
+                    break;
                 case "GOTO_MAP":
                     {
                         MapInfo map;

@@ -11,6 +11,11 @@
 // 没有加入战盟的炼制回复错误码 -1000.
 // 神格觉醒: 升级(GODHOODOPT 3006 "RoleID:1") 的花费读自 src/Res/Config/JueXingLevelCost.xml (JieShu 阶数, Level 等级,
 // JinBi, LingLi), 扣金币和灵力(推送 15157 "RoleID:灵力"), 回复"0:1:阶数:等级" (-1 已满级, -2 金币不足, -3 灵力不足).
+// 加点: 四项一级属性(力量, 智力, 敏捷, 体力)新角色各 BasePoint 点, 每升一级多 PointsPerLevel 点可分配(属性里的
+// PointsByLevelUp 为总点数, 含新角色的四项); 吃果实加的另计(属性里的 TEMP*), 不算分配的点. 加点(514
+// "RoleID:力量:智力:敏捷:体力") 超出未分配的点回复"-1:未分配", 否则回复"0:未分配"并推送属性; 洗点(517 "RoleID")
+// 把分配的点退回(四项回到 BasePoint 加果实的), 等级高于系统参数 MianFeiXiDian 时扣 ClearPointCost 钻石, 不够回复
+// "-2:未分配". 果实: 使用物品时 ExecMagic "ADD_GUOSHI,属性(0力量 1智力 2敏捷 3体力)"每个加一点, 推送属性.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,6 +49,11 @@ namespace GameServer
         /// </summary>
         public int JueXingJieShu = 1;
         public int JueXingLevel = 0;
+
+        /// <summary>
+        /// 吃果实加的点数: 力量, 智力, 敏捷, 体力
+        /// </summary>
+        public int[] GuoShiPoints = new int[4];
     }
 
     public partial class Tables
@@ -85,6 +95,9 @@ namespace GameServer
 
     public partial class World
     {
+        public const int BasePoint = 20;
+        public const int PointsPerLevel = 5;
+
         private void RegisterGrowth()
         {
             Tables.LoadZhuanSheng();
@@ -96,6 +109,94 @@ namespace GameServer
             On(669, ExecLianZhi);
             On(670, QueryLianZhiCount);
             On(3006, GodHoodLevelUp);
+            On(514, AddPropPoints);
+            On(517, CleanPropPoints);
+        }
+
+        /// <summary>
+        /// 属性里的加点部分: 总点数和果实加的
+        /// </summary>
+        private void SetPropPoints(RoleState role, EquipPropsData data)
+        {
+            data.PointsByLevelUp = 4 * BasePoint + (role.Data.Level - 1) * PointsPerLevel;
+            data.TEMPStrength = role.GuoShiPoints[0];
+            data.TEMPIntelligsence = role.GuoShiPoints[1];
+            data.TEMPDexterity = role.GuoShiPoints[2];
+            data.TEMPConstitution = role.GuoShiPoints[3];
+        }
+
+        private int FreePoints(RoleState role)
+        {
+            int used = role.Strength + role.Intelligence + role.Dexterity + role.Constitution;
+            foreach (int n in role.GuoShiPoints)
+            {
+                used -= n;
+            }
+            return 4 * BasePoint + (role.Data.Level - 1) * PointsPerLevel - used;
+        }
+
+        private void AddPoints(RoleState role, int[] points)
+        {
+            role.Strength += points[0];
+            role.Intelligence += points[1];
+            role.Dexterity += points[2];
+            role.Constitution += points[3];
+        }
+
+        private void AddPropPoints(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int[] points = { req.Int(1), req.Int(2), req.Int(3), req.Int(4) };
+            if (points[0] + points[1] + points[2] + points[3] > FreePoints(role))
+            {
+                conn.SendFields(514, -1, FreePoints(role));
+                return;
+            }
+            AddPoints(role, points);
+            conn.SendFields(514, 0, FreePoints(role));
+            SendAttribs(role);
+        }
+
+        private void CleanPropPoints(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int cost = role.Data.Level > Tables.GetParamInt("MianFeiXiDian", 0) ? Tables.GetParamInt("ClearPointCost", 0) : 0;
+            if (role.Data.UserMoney < cost)
+            {
+                conn.SendFields(517, -2, FreePoints(role));
+                return;
+            }
+            if (cost > 0)
+            {
+                role.Data.UserMoney -= cost;
+                SendUserMoney(role);
+            }
+            role.Strength = BasePoint + role.GuoShiPoints[0];
+            role.Intelligence = BasePoint + role.GuoShiPoints[1];
+            role.Dexterity = BasePoint + role.GuoShiPoints[2];
+            role.Constitution = BasePoint + role.GuoShiPoints[3];
+            conn.SendFields(517, 0, FreePoints(role));
+            SendAttribs(role);
+        }
+
+        /// <summary>
+        /// 吃了 count 个加 prop 属性的果实
+        /// </summary>
+        private void AddGuoShi(RoleState role, int prop, int count)
+        {
+            int[] points = new int[4];
+            points[prop] = count;
+            role.GuoShiPoints[prop] += count;
+            AddPoints(role, points);
+            SendAttribs(role);
         }
 
         private void ChangeLife(ClientConnection conn, Request req)

@@ -76,6 +76,7 @@ namespace GameServer
             data.Dexterity = role.Dexterity;
             data.Constitution = role.Constitution;
             data.CombatForce = role.Data.CombatForce;
+            SetPropPoints(role, data);
             data.DicProperty = new Dictionary<int, double>();
             Dictionary<string, float>[] row;
             if (Tables.PointToShuXings.TryGetValue(role.Data.Occupation, out row))

@@ -161,15 +161,12 @@ public class UIGrid : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys the list-box items.
+    /// Destroys the list's items: every child, whether added through AddChildToListBox or as a child.
     /// </summary>
     public void ClearListBox()
     {
-        for (int i = 0; i < ListBox.Count; i++)
-        {
-            NGUITools.Destroy(ListBox[i]);
-        }
         ListBox.Clear();
+        NGUITools.DestroyGameObjectChild(gameObject);
         Reposition();
     }
 

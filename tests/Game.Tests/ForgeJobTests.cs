@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
@@ -158,6 +159,57 @@ namespace Game.Tests
                 Assert.Equal(new int[] { 1, 0, 0, 0 }, jewels.EquipInfo.listHoleInfo.ConvertAll(h => h.nIsUnLocked).ToArray());
                 Assert.True(jewels.EquipInfo.listHoleInfo.TrueForAll(h => null == h.ItemInfo));
                 Assert.Equal(4, Global.Data.roleData.OrnamentHoleInfoList.Count);
+            }
+        }
+
+        /// <summary>The refined life (attribute 13) saved on the client's goods.</summary>
+        private static double Saved(GoodsData goods)
+        {
+            double value;
+            GoodsManager.GetGoodsDataByDbID(goods.Id).Refining_Props.TryGetValue(13, out value);
+            return value;
+        }
+
+        [Fact]
+        public void RefiningAddsToTheWornSwordUntilTheStonesRunOut()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string refine = "UI Root/GUI_JingLian/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "Refiner", r => r.Data.GoodsDataList.Add(new GoodsData { Id = 900, GoodsID = 1401, GCount = 2, BagIndex = 50 }));
+                GoodsData sword = Goods(role, 1101);
+                Func<bool> refined = () => GoodsManager.GetGoodsDataByDbID(sword.Id).Refining_NoSave_Props.Count > 0;
+
+                // 精炼 of the forge: the worn sword first, its one attribute from JingLianShuXing.xml (生命上限, 5 a
+                // refine for 1000 gold and a stone)
+                OpenForgeTab(s, E_UIWindows_Type.E_UIWindows_JingLian);
+                Assert.Equal("[fff1d4]新手之剑[-]", s.Text(refine + "ItemPrefabGrid/0_11/GoodsName"));
+                Assert.Equal("生命上限:", s.Text(refine + "PropGrid/13/PropName"));
+                Assert.Equal("0", s.Text(refine + "PropGrid/13/PropValue"));
+                Assert.Equal("1000", s.Text(refine + "ConsumeGold/CostNum"));
+
+                // refined and saved, twice
+                s.Click(refine + "JingLianBtn");
+                Assert.True(s.RunUntil(refined));
+                s.Click(refine + "SaveBtn");
+                Assert.True(s.RunUntil(() => 5 == Saved(sword)));
+                Assert.Equal("5", s.Text(refine + "PropGrid/13/PropValue"));
+                s.Click(refine + "JingLianBtn");
+                Assert.True(s.RunUntil(refined));
+                s.Click(refine + "SaveBtn");
+                Assert.True(s.RunUntil(() => 10 == Saved(sword)));
+                Assert.Equal("10", s.Text(refine + "PropGrid/13/PropValue"));
+                Assert.Equal(10, sword.Refining_Props[13]);
+                Assert.True(s.Find(refine + "ItemPrefabGrid/0_11/JingLianTag").activeSelf);
+                Assert.Equal(8000, role.Data.Money1);
+                Assert.Null(Goods(role, 1401));
+
+                // no stone left: the guide to stones opens, nothing is sent
+                s.Click(refine + "JingLianBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
+                s.RunUntil(() => false, 10);
+                Assert.Empty(sword.Refining_NoSave_Props);
+                Assert.Equal(8000, role.Data.Money1);
             }
         }
     }

@@ -969,11 +969,11 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 洗点(CleanUp_Point)
+        /// 洗点(QUERYCLEANPROPADDPOINT)
         /// </summary>
         public void SpriteClearPoint()
         {
-            SendData(string.Format("{0}", RoleID), 865);
+            SendData(string.Format("{0}", RoleID), 517);
         }
 
         /// <summary>

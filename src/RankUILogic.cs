@@ -212,6 +212,7 @@ public abstract class RankUILogic : TMUIBase, IRecoverable
 	public override void Open()
 	{
         m_inst = this;
+        rankDir = new Dictionary<int, Transform>();
 		m_bIsFullScreenUI = true;
 		// Reopening while already open closes first, so handlers and rankDir are rebuilt instead
 		// of stacking on old state.

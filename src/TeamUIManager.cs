@@ -993,7 +993,7 @@ public class TeamUIManager
     }
 
     /// <summary>
-    /// 好友的组队邀请 (1304): "队长ID:队长名:职业:队伍ID"
+    /// 好友的组队邀请 (1304): "队长ID:队长名:副本ID:队伍ID"
     /// </summary>
     public static void RespondTeamNotifyFriend(MUSocketConnectEventArgs e)
     {
@@ -1003,7 +1003,7 @@ public class TeamUIManager
         }
         int leaderRoleID = Global.SafeConvertToInt32(e.fields[0]);
         string leaderName = e.fields[1];
-        int occupation = Global.SafeConvertToInt32(e.fields[2]);
+        int fuBenID = Global.SafeConvertToInt32(e.fields[2]);
         long teamID = Global.SafeConvertToInt64(e.fields[3]);
         if (leaderRoleID == Global.Data.RoleID)
         {
@@ -1012,7 +1012,7 @@ public class TeamUIManager
         MainUILogic mainUI = GameUIFrameLogic.GetInstance().m_MainUILogic;
         if (mainUI != null)
         {
-            mainUI.ShowYaoQingTip(YaoQingTipType.TeamFubenInvite, leaderRoleID, leaderName, occupation, teamID);
+            mainUI.ShowYaoQingTip(YaoQingTipType.TeamFubenInvite, leaderRoleID, leaderName, fuBenID, teamID);
         }
     }
 

@@ -398,7 +398,7 @@ public class UIEntranceLogic : TMUIBase
 
         m_CenterBtn_PangHangBang.MouseLeftButtonUp = delegate(GameObject s)
         {
-            if (!GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.JingJiChang))
+            if (!GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.Rank))
             {
                 Super.HintMainText(TMLocalization.Get("STR_GONGNENGSHANGWEIKAIQI3444"));
                 return;
@@ -409,7 +409,7 @@ public class UIEntranceLogic : TMUIBase
                 Super.HintMainText(TMLocalization.Get("STR_DANGQIANCHANGJINGBUKE6497"));
                 return;
             }
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindow_JingJiChang, true, true, true, true);
+            PlayZone.GetInstance().ShowTopListPartWindow();
             CloseForm();
         };
 

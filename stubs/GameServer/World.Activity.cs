@@ -1,6 +1,6 @@
 // 游戏服务器的替身(stand-in for the game's servers): 排行榜, 邮件式的奖励, 活动(签到, 累计登录, 等级礼包),
 // 副本进入, 设置, 以及上线/下线时的处理.
-// 排行(263): "RoleID:类型" -> PaiHangData(类型0等级, 1战力, 2金币; Val1为数值, 按它从大到小).
+// 排行(263)见 World.Ranking.cs.
 // 邮件(364 列表 "RoleID" -> List<MailData>; 366 领取附件 "RoleID:MailID" -> "结果:MailID"; 673 一键领取
 // "RoleID" -> "结果:领取的封数"; 367 删除 "RoleID:MailID" -> "结果"); 新邮件时发370 "RoleID:MailID".
 // 活动(246 "RoleID" / 552 "RoleID" -> HuodongData; 553 累计登录奖励 "RoleID:天数" -> "结果:ID", 领一次;

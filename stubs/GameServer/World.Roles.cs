@@ -351,12 +351,14 @@ namespace GameServer
 
         private void RoleForSelector(ClientConnection conn, Request req)
         {
-            RoleState role = OwnRole(conn.Account, req.Int(req.Count - 1));
+            // 选角色界面问自己的角色, 游戏中(排行榜上)问任何角色
+            RoleState role = null != conn.Role ? GetRole(req.Int(req.Count - 1)) : OwnRole(conn.Account, req.Int(req.Count - 1));
             if (null == role)
             {
                 return;
             }
             RoleData4Selector s = new RoleData4Selector();
+            s.MyWingData = role.Data.MyWingData ?? new WingData();
             s.RoleID = role.RoleID;
             s.RoleName = role.Data.RoleName;
             s.Occupation = role.Data.Occupation;

@@ -2,11 +2,15 @@
 // TEAM(179): "RoleID:TeamCmd:OtherRoleID:TeamID:Param", COPYTEAM(623): "RoleID:TeamCmd:Ext1:Ext2:Ext3:Ext4"
 // (Ext1为队伍ID/目标, 踢人和移交队长时Ext2为对方角色ID), TeamCmd见TeamCmds. 队伍变化后给每个队员发新组队的
 // 队伍数据(1570 CopyTeamData, 不在队伍时LeaderRoleID为-1), 并给同地图的人发TEAMID(179) "RoleID:TeamID:LeaderRoleID".
-// 邀请: 对方收到组队邀请(1304) "队长ID:队长名:职业:队伍ID", 由对方申请入队(Apply 队伍ID)或AcceptInvite/RefuseInvite;
+// 邀请: 队伍的目标有副本时(TeamTargetList.xml的Data列出副本ID, 取第一个)对方收到组队邀请(1304) "队长ID:队长名:副本ID:队伍ID",
+// 由对方申请入队(Apply 队伍ID)或AcceptInvite/RefuseInvite; 目标没有副本(野外)时不发邀请, 队长收到提示.
 // 申请入队直接加入(队伍不满客户端的TeamUIManager.TEAM_MAX_PLAYER即4人时). 新组队建队时(COPYTEAM Create)Ext1为组队目标
-// (TeamTargetList.xml的type); 组队界面查目标的队伍列表(1549) "RoleID:目标:子目标", 回复CopySearchTeamData.
+// (TeamTargetList.xml的type), 等级范围为1到最高等级(PlayerMaxLevel); 组队界面查目标的队伍列表(1549) "RoleID:目标:子目标", 回复CopySearchTeamData.
+// 修改队伍(1574) "RoleID:目标:最低等级:最高等级"(队长), 队员收到 "0:目标:最低等级:最高等级". 进入确认见 World.TeamReady.cs.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
 
@@ -19,6 +23,33 @@ namespace GameServer
         public int TargetType;
         public List<int> Members = new List<int>();
         public HashSet<int> Invited = new HashSet<int>();
+        public int MinLevel;
+        public int MaxLevel;
+        /// <summary>
+        /// 队长开始的进入确认(没有时为null)
+        /// </summary>
+        public NewTeamMemberConfirmState Confirm;
+    }
+
+    public partial class Tables
+    {
+        /// <summary>
+        /// 组队目标(type) -> 它的副本(TeamTargetList.xml 的 Data 列出的第一个副本ID); 野外等没有副本的目标不在其中
+        /// </summary>
+        public Dictionary<int, int> TeamTargetFuBens = new Dictionary<int, int>();
+
+        public void LoadTeamTargets()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "TeamTargetList.xml")))
+            {
+                int fuBenID;
+                string[] ids = Str(x, "Data").Split(',', '|');
+                if (int.TryParse(ids[0], out fuBenID))
+                {
+                    TeamTargetFuBens[Int(x, "type")] = fuBenID;
+                }
+            }
+        }
     }
 
     public partial class World
@@ -36,6 +67,25 @@ namespace GameServer
             On(1549, ListTeams);
             // LISTROLES: "RoleID:SerchType", 回复ListRolesData(同地图不在队伍中的在线角色, 邀请组队用)
             On(234, ListNearRoles);
+            On(1574, ModifyTeam);
+            Tables.LoadTeamTargets();
+        }
+
+        private void ModifyTeam(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            Team team = null == role ? null : TeamOf(role);
+            if (null == team || team.LeaderRoleID != role.RoleID)
+            {
+                return;
+            }
+            team.TargetType = req.Int(1);
+            team.MinLevel = req.Int(2);
+            team.MaxLevel = req.Int(3);
+            foreach (RoleState r in TeamMembersOnline(role))
+            {
+                r.Conn.SendFields(1574, 0, team.TargetType, team.MinLevel, team.MaxLevel);
+            }
         }
 
         private void ListNearRoles(ClientConnection conn, Request req)
@@ -158,6 +208,8 @@ namespace GameServer
                         team.LeaderRoleID = role.RoleID;
                         // 新组队(COPYTEAM)建队时teamID为Ext1的组队目标
                         team.TargetType = (int)teamID;
+                        team.MinLevel = 1;
+                        team.MaxLevel = Tables.GetParamInt("PlayerMaxLevel", 1);
                         _Teams[team.TeamID] = team;
                         JoinTeam(team, role);
                     }
@@ -183,8 +235,14 @@ namespace GameServer
                         DoTeamCommand(role, TeamCmds.Create, 0, 0);
                         team = TeamOf(role);
                     }
+                    int fuBenID;
+                    if (!Tables.TeamTargetFuBens.TryGetValue(team.TargetType, out fuBenID))
+                    {
+                        SendHint(role, "队伍目标没有副本, 不能邀请");
+                        break;
+                    }
                     team.Invited.Add(other.RoleID);
-                    other.Conn.SendFields(1304, role.RoleID, role.Data.RoleName, role.Data.Occupation, team.TeamID);
+                    other.Conn.SendFields(1304, role.RoleID, role.Data.RoleName, fuBenID, team.TeamID);
                     break;
                 case TeamCmds.AcceptInvite:
                     {
@@ -350,6 +408,8 @@ namespace GameServer
             data.TeamID = team.TeamID;
             data.LeaderRoleID = team.LeaderRoleID;
             data.TeamTargetType = team.TargetType;
+            data.MinLevel = team.MinLevel;
+            data.MaxLvl = team.MaxLevel;
             data.TeamRoles = new List<CopyTeamMemberData>();
             foreach (int id in team.Members)
             {

@@ -130,8 +130,11 @@ namespace GameServer
             RegisterScreensB();
             RegisterFriends();
             RegisterTeam();
+            RegisterTeamReady();
             RegisterGuild();
             RegisterRanking();
+            RegisterAdmire();
+            RegisterTradeRecord();
             RegisterMail();
             RegisterActivity();
             RegisterSettings();

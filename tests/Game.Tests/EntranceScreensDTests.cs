@@ -89,11 +89,8 @@ namespace Game.Tests
                 Open<QinPengUILogic>(s, "CenterBtn_HaoYou", E_UIWindows_Type.E_UIWindow_QinPeng);
                 Open<AlchemyUILogic>(s, "CenterBtn_RenWu", E_UIWindows_Type.E_UIWindows_Alchemy);
 
-                // 排行榜: the arena only from a common map or the guild's land, not from the main city
-                s.OpenEntrance();
-                s.Click(Entrance + "CenterBtn_PangHangBang");
-                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindow_JingJiChang));
-                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_UIEntrance));
+                // 排行榜: the ranking, on fighting power
+                Open<RankFightUILogic>(s, "CenterBtn_PangHangBang", E_UIWindows_Type.E_UIWindows_Rank_Fight);
 
                 // 设置: the role's name and ID
                 Open<SystemSettingUILogic>(s, "CenterBtn_SheZhi", E_UIWindows_Type.E_UIWindows_SystemSettingUI);

@@ -90,8 +90,9 @@ namespace Game.Tests
             typeof(TMUIBase).GetField("s_UIRootObject", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             LogicResDownload.NetVersionXML = null;
             ShareManager.ResetData();
-            // nor the chats the quit client kept
+            // nor the chats the quit client kept, nor the rankings it fetched
             ChatManager.GetInstance().Clear();
+            ITopListUI.Destroy();
             new GameObject("MainGame").AddComponent<MainGame>();
             EngineLoop.Tick();
             Assert.True(RunUntil(() => IsOpen(E_UIWindows_Type.E_UIWindows_LoginUI)), "login screen not open");

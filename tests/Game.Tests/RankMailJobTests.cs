@@ -80,37 +80,95 @@ namespace Game.Tests
             return string.Join(" | ", texts);
         }
 
+        /// <summary>
+        /// Two roles: Alpha (level 50, fighting power 100) offline, and the player's Beta (level 20, where the
+        /// ranking opens, fighting power 5000), whose entrance's 排行榜 opens the ranking on fighting power.
+        /// </summary>
+        private static GameServer.RoleState OpenRanking(GameSession s, string prefix)
+        {
+            Assert.True(s.Login(prefix + "1"));
+            Assert.True(s.CreateRole("Alpha", 0));
+            s.StopClient();
+            GameServer.RoleState alpha = s.Servers.World.FindRoleByName("Alpha");
+            alpha.Data.Level = 50;
+            alpha.Data.CombatForce = 100;
+            s.StartClient();
+            Assert.True(s.Login(prefix + "2"));
+            Assert.True(s.CreateRole("Beta", 1));
+            GameServer.RoleState beta = s.Servers.World.FindRoleByName("Beta");
+            beta.Data.CombatForce = 5000;
+            beta.Data.Level = 20;
+            SocialJobTests.Reenter(s, prefix + "2", beta.RoleID);
+            s.OpenEntrance();
+            s.Click(SocialJobTests.Entrance + "CenterBtn_PangHangBang");
+            Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Rank_Fight) && Rows(s, RankUI + "/Grid").Count == 2));
+            return alpha;
+        }
+
         [Fact]
         public void TheRankingListsTheRolesByFightingPowerAndByLevelWithThePlayersOwnRank()
         {
             using (GameSession s = new GameSession())
             {
-                Assert.True(s.Login("r1"));
-                Assert.True(s.CreateRole("Alpha", 0));
-                s.StopClient();
-                GameServer.RoleState alpha = s.Servers.World.FindRoleByName("Alpha");
-                alpha.Data.Level = 50;
-                alpha.Data.CombatForce = 100;
-                s.StartClient();
-                Assert.True(s.Login("r2"));
-                Assert.True(s.CreateRole("Beta", 1));
-                s.Servers.World.FindRoleByName("Beta").Data.CombatForce = 5000;
-
                 // the ranking opens on fighting power: Beta first, the player's own rank 1
-                PlayZone.GetInstance().ShowTopListPartWindow();
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Rank_Fight) && Rows(s, RankUI + "/Grid").Count == 2));
+                OpenRanking(s, "r");
                 Assert.Equal("PaiHang_MingCi_01 Beta 战力 5000 战盟：无 me | PaiHang_MingCi_02 Alpha 战力 100 战盟：无 -", RankRows(s));
                 Assert.Equal("1", s.Find(RankUI + "/myrank").GetComponent<UILabel>().text);
 
-                // the level tab: Alpha (level 50) before Beta (level 1), the player's own rank 2
+                // the level tab: Alpha (level 50) before Beta (level 20), the player's own rank 2
                 string levelTab = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindows_Rank_Level;
                 Assert.Equal("等级", s.Find(levelTab + "/BtnLabel").GetComponent<UILabel>().text);
                 s.Click(levelTab);
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Rank_Level) && RankRows(s).Contains("级")));
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_Rank_Fight));
-                Assert.Equal("PaiHang_MingCi_01 Alpha 等级 50级 战盟：无 - | PaiHang_MingCi_02 Beta 等级 1级 战盟：无 me", RankRows(s));
+                Assert.Equal("PaiHang_MingCi_01 Alpha 等级 50级 战盟：无 - | PaiHang_MingCi_02 Beta 等级 20级 战盟：无 me", RankRows(s));
                 Assert.Equal("2", s.Find(RankUI + "/myrank").GetComponent<UILabel>().text);
                 Assert.False(s.Find(RankUI).transform.Find("norank").gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void EveryTabListsTheRolesAndAWorshipCountsOnceForTheOtherNotForOneself()
+        {
+            using (GameSession s = new GameSession())
+            {
+                GameServer.RoleState alpha = OpenRanking(s, "w");
+                GameServer.RoleState beta = s.Servers.World.FindRoleByName("Beta");
+                // the arena's ranking lists those who entered the arena, in its order
+                s.Servers.World.JingJiRanks.Add(alpha.RoleID);
+                s.Servers.World.JingJiRanks.Add(beta.RoleID);
+                alpha.RankValues[(int)ITopListUI.RankType.ShengWang] = 7;
+
+                Assert.Equal(10, Rows(s, "UI Root/GUI_PUBLICNEWLEFT/BtnGrid").Count);
+                foreach (Transform tab in Rows(s, "UI Root/GUI_PUBLICNEWLEFT/BtnGrid"))
+                {
+                    string label = Text(tab, "BtnLabel");
+                    UICamera.Notify(tab.gameObject, "OnClick", null);
+                    // (the screen the tab left goes at the end of the frame)
+                    s.RunUntil(() => false, 2);
+                    Assert.True(s.RunUntil(() => tab.name == "BtnItem" + (int)RankUILogic.Inst.UIWinowsType()
+                        && RankRows(s).Contains("Alpha") && RankRows(s).Contains("Beta")), label);
+                    if ("竞技场" == label || "圣徽" == label)
+                    {
+                        // the arena's first, the prestige's highest
+                        Assert.StartsWith("PaiHang_MingCi_01 Alpha", RankRows(s));
+                    }
+                }
+
+                // worshipping Alpha on the fighting power tab (row 2): marked, counted on both sides
+                s.Click("UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindows_Rank_Fight);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Rank_Fight) && Rows(s, RankUI + "/Grid").Count == 2));
+                s.Click(RankUI + "/Grid/1/chongbaiBtn");
+                Assert.True(s.RunUntil(() => s.Find(RankUI + "/Grid/1").transform.Find("hasChongBai").gameObject.activeSelf));
+                Assert.Equal("1/" + RankUILogic.MAX_CHONGBAI, s.Text(RankUI + "/ChongBaiPart/MinePart/chongbaiMine"));
+                Assert.Equal(1, alpha.AdmiredCount);
+                Assert.Equal(1, beta.Data.AdorationCount);
+
+                // worshipping oneself is refused
+                s.Click(RankUI + "/Grid/0/chongbaiBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_WUFACHONGBAIGAIJIAO150"))));
+                Assert.Equal(1, beta.Data.AdorationCount);
+                Assert.Equal(0, beta.AdmiredCount);
             }
         }
 

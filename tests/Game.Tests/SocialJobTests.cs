@@ -150,6 +150,41 @@ namespace Game.Tests
             return null;
         }
 
+        internal const string Entrance = "UI Root/GUI_UIENTRANCENEW/";
+
+        /// <summary>
+        /// From the main screen, as the player: the entrance's 好友 opens the friends' board with the friend
+        /// screens' tabs beside it, and the tab of the screen type opens it.
+        /// </summary>
+        internal static void OpenFriends(GameSession s, E_UIWindows_Type tab)
+        {
+            s.OpenEntrance();
+            s.Click(Entrance + "CenterBtn_HaoYou");
+            Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_QinPeng));
+            s.Click("UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem" + (int)tab);
+            Assert.True(s.IsOpen(tab));
+        }
+
+        /// <summary>
+        /// From the main screen, as the player: the entrance's 队伍 opens the team finder, where the team is
+        /// created for the target in the row of that name.
+        /// </summary>
+        internal static void CreateTeam(GameSession s, string target)
+        {
+            s.OpenEntrance();
+            s.Click(Entrance + "CenterBtn_DuiWu");
+            Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewTargetList));
+            foreach (Transform row in Rows(s, "UI Root/GUI_TEAMCREATE/TargetPart/ScrollView/TargetTable"))
+            {
+                if (row.Find("nameLb").GetComponent<UILabel>().text == target)
+                {
+                    UICamera.Notify(row.gameObject, "OnClick", null);
+                }
+            }
+            s.Click("UI Root/GUI_TEAMCREATE/BtnCreate");
+            Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewShow)));
+        }
+
         private const string FriendsUI = "UI Root/GUI_FRIENDSUI_FRIENDS";
         private const string SearchUI = "UI Root/GUI_FriendsSearch";
         private const string SearchResultUI = "UI Root/GUI_FriendsSearchResult";
@@ -164,9 +199,7 @@ namespace Game.Tests
                 int aliceID = Global.Data.roleData.RoleID;
                 using (Peer bob = Peer.Enter(s, "f2", "Bobo"))
                 {
-                    // as PlayZone.ShowFriendsWindow opens it
-                    DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FriendUIFriends, true, true, true, true, null);
-                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_FriendUIFriends));
+                    OpenFriends(s, E_UIWindows_Type.E_UIWindows_FriendUIFriends);
                     s.Click(FriendsUI + "/FriendsPartPage/SearchBtn");
                     Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_FriendUISearch));
                     s.Find(SearchUI + "/InputUserName").GetComponent<UIInput>().value = "Bobo";
@@ -207,7 +240,11 @@ namespace Game.Tests
             }
         }
 
-        private const string TeamShowUI = "UI Root/GUI_TEAMSHOW/GridObj/Member";
+        internal const string TeamShowUI = "UI Root/GUI_TEAMSHOW/GridObj/Member";
+
+        /// <summary>The team target 经验副本 in TeamTargetList.xml, and its dungeon</summary>
+        internal const string ExpDungeon = "经验副本";
+        internal const int ExpDungeonID = 5009;
 
         [Fact]
         public void TeamCreatedOnTheTeamScreenTakesTheInvitedPlayerLosesHimWhenKickedAndEndsWhenTheLeaderLeaves()
@@ -219,10 +256,7 @@ namespace Game.Tests
                 int aliceID = Global.Data.roleData.RoleID;
                 using (Peer bob = Peer.Enter(s, "t2", "Bobo"))
                 {
-                    // as the main screen's team tab opens it without a team
-                    DalbeNo.UI(E_UIWindows_Type.E_UIWindows_TeamNewTargetList);
-                    s.Click("UI Root/GUI_TEAMCREATE/BtnCreate");
-                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewShow)));
+                    CreateTeam(s, ExpDungeon);
                     Assert.Equal("Alice", s.Text(TeamShowUI + "0/nameLb"));
                     Assert.True(s.Find(TeamShowUI + "0/leaderFlag").activeSelf);
 
@@ -235,10 +269,11 @@ namespace Game.Tests
                     Assert.Equal("Bobo", Rows(s, list)[0].Find("nameLb").GetComponent<UILabel>().text);
                     s.Click(list + "/" + Rows(s, list)[0].name + "/inviteBtn");
 
-                    // the other side gets the invite and takes it as the invite's tip does
+                    // the other side gets the invite to the team's dungeon and takes it as the invite's tip does
                     string[] invite = bob.WaitFor(s, 1304).fields;
                     Assert.Equal(aliceID.ToString(), invite[0]);
                     Assert.Equal("Alice", invite[1]);
+                    Assert.Equal(ExpDungeonID.ToString(), invite[2]);
                     bob.Game.SpriteCopyTeam(TeamCmds.Apply, long.Parse(invite[3]));
 
                     Assert.True(s.RunUntil(() => s.Text(TeamShowUI + "1/nameLb") == "Bobo"));
@@ -271,7 +306,7 @@ namespace Game.Tests
         /// Quits the client and enters the game again with the account's first role (what the server changed
         /// meanwhile comes with it).
         /// </summary>
-        private static void Reenter(GameSession s, string openId, int roleID)
+        internal static void Reenter(GameSession s, string openId, int roleID)
         {
             s.StopClient();
             s.StartClient();
@@ -280,6 +315,23 @@ namespace Game.Tests
             s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
             Assert.True(s.RunUntil(() => Global.Data.PlayGame && null != GameUIFrameLogic.GetInstance().m_MainUILogic
                 && GameUIFrameLogic.GetInstance().m_MainUILogic.isOpen()));
+        }
+
+        /// <summary>
+        /// From the main screen, as the player: the entrance's 战盟 opens the guild's create/list screen
+        /// without a guild, the guild's hall with one.
+        /// </summary>
+        private static void OpenGuild(GameSession s, E_UIWindows_Type screen)
+        {
+            s.OpenEntrance();
+            s.Click(Entrance + "CenterBtn_ZhanMeng");
+            Assert.True(s.IsOpen(screen));
+        }
+
+        /// <summary>The guild hall's member count ("members/most").</summary>
+        private static string GuildMembers(GameSession s)
+        {
+            return s.Find("UI Root/GUI_FightTeamHouseNew/Right/MemberCount").transform.GetChild(1).GetComponent<UILabel>().text;
         }
 
         private const string GuildCreateUI = "UI Root/GUI_FightTeamCreate";
@@ -300,8 +352,7 @@ namespace Game.Tests
                 Reenter(s, "g1", aliceID);
                 using (Peer bob = Peer.Enter(s, "g2", "Bobo"))
                 {
-                    // as the main screen's guild button opens it without a guild
-                    DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FightTeamCreate, true, true, true, true);
+                    OpenGuild(s, E_UIWindows_Type.E_UIWindows_FightTeamCreate);
                     s.Click(GuildCreateUI + "/Btn_OpenCreatePanel");
                     s.Find(GuildCreateUI + "/Input").GetComponent<UIInput>().value = "Knights";
                     s.Click(GuildCreateUI + "/Btn_Create");
@@ -315,16 +366,15 @@ namespace Game.Tests
                     // the other one applies and is in
                     bob.Game.SpriteApplyToBHMember(bhid, "Knights");
                     Assert.Equal(0, Peer.Proto<BangHuiApplyRet_2_client>(bob.WaitFor(s, 302)).RetCode);
-                    // the guild button again: the member list afresh
-                    PlayZone.GetInstance().ShowUI(ChuanQiUI.BangHui);
-                    Assert.True(s.RunUntil(() => Rows(s, GuildRolesUI).Count == 2));
-                    Assert.Equal("Bobo", Rows(s, GuildRolesUI)[1].Find("Lbl_PlayerName").GetComponent<UILabel>().text);
+                    // the guild button again: the guild's hall counts him
+                    OpenGuild(s, E_UIWindows_Type.E_UIWindows_FightTeamHouse);
+                    Assert.True(s.RunUntil(() => GuildMembers(s) == "2/50"));
 
                     // and leaves
                     bob.Game.SpriteQuitFromBangHui(bhid);
                     Assert.Equal("0", bob.WaitFor(s, 305).fields[0]);
-                    PlayZone.GetInstance().ShowUI(ChuanQiUI.BangHui);
-                    Assert.True(s.RunUntil(() => Rows(s, GuildRolesUI).Count == 1));
+                    OpenGuild(s, E_UIWindows_Type.E_UIWindows_FightTeamHouse);
+                    Assert.True(s.RunUntil(() => GuildMembers(s) == "1/50"));
                     Assert.Equal(0, s.Servers.World.GetRole(bob.RoleID).Data.Faction);
                 }
             }
@@ -347,7 +397,7 @@ namespace Game.Tests
                         carol.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0) - 1;
                         Reenter(s, "g3", carol.RoleID);
                     }
-                    DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FightTeamCreate, true, true, true, true);
+                    OpenGuild(s, E_UIWindows_Type.E_UIWindows_FightTeamCreate);
                     s.Click(GuildCreateUI + "/Btn_OpenCreatePanel");
                     s.Find(GuildCreateUI + "/Input").GetComponent<UIInput>().value = "Knights";
                     s.Click(GuildCreateUI + "/Btn_Create");

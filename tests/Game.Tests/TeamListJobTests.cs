@@ -25,11 +25,12 @@ namespace Game.Tests
         private const int BloodCastle = 4;
 
         /// <summary>
-        /// The finder opened as the main screen's team tab opens it without a team.
+        /// The finder opened from the main screen: the entrance's 队伍 without a team.
         /// </summary>
         private static void OpenFinder(GameSession s)
         {
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_TeamNewTargetList);
+            s.OpenEntrance();
+            s.Click(SocialJobTests.Entrance + "CenterBtn_DuiWu");
             Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewTargetList));
         }
 
@@ -77,9 +78,9 @@ namespace Game.Tests
                     long teamID = Peer.Proto<CopyTeamData>(bob.WaitFor(s, 1570)).TeamID;
 
                     OpenFinder(s);
-                    Assert.Equal(new List<string>() { "野外(" + Global.GetCurrentMapName() + ")", "血色城堡", "恶魔广场" }, TargetNames(s));
+                    Assert.Equal(new List<string>() { "经验副本", "野外(" + Global.GetCurrentMapName() + ")", "血色城堡", "恶魔广场" }, TargetNames(s));
 
-                    Click(SocialJobTests.Rows(s, TargetTable)[1]);
+                    Click(SocialJobTests.Rows(s, TargetTable)[2]);
                     Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, TeamGrid).Count == 1));
                     Assert.Equal(BloodCastle, TeamManager.CopyTeamSearchData.TargetType);
                     Assert.False(NoTeam(s));
@@ -126,7 +127,7 @@ namespace Game.Tests
 
                     // one place left: listed
                     OpenFinder(s);
-                    Click(SocialJobTests.Rows(s, TargetTable)[1]);
+                    Click(SocialJobTests.Rows(s, TargetTable)[2]);
                     Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, TeamGrid).Count == 1));
                     Transform row = SocialJobTests.Rows(s, TeamGrid)[0];
                     Assert.Equal((TeamUIManager.TEAM_MAX_PLAYER - 1) + "/" + TeamUIManager.TEAM_MAX_PLAYER, Text(row, "numLb"));

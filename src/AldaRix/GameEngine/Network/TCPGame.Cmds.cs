@@ -797,11 +797,11 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 领取交易所得(MARKETSALEMONEY2)
+        /// 领取交易所得(回应887: 角色ID:收益:结果)
         /// </summary>
         public void SpriteGetAwardCmd()
         {
-            SendData(string.Format("{0}", RoleID), 654);
+            SendData(string.Format("{0}", RoleID), 887);
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ namespace AldaRix.GameFramework.Logic
         Unknown = 45,
         All = 46,
         CangBaoTuCopy = 47,
-        CommonMap = 48,
+        CommonMap = Normal,
         ZhanMengJingjiChang = 49,
         LostCity = 50,
         LostCity1 = 51,

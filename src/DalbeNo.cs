@@ -99,7 +99,7 @@ public class DalbeNo
         dic.Add((int)E_UIWindows_Type.E_UIWindows_LINGYU, "biaotizi_juese");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_RoleAttr, "biaotizi_juese");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_BEIBAO, "beibao");
-        dic.Add((int)E_UIWindows_Type.E_UIWindows_FRIENDS, "PaiHangBang");
+        dic.Add((int)E_UIWindows_Type.E_UIWindow_QinPeng, "PaiHangBang");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_Rank_Fight, "PaiHangBang");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_Rank_HolyTower, "PaiHangBang");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_Rank_Wing, "PaiHangBang");
@@ -107,10 +107,10 @@ public class DalbeNo
         dic.Add((int)E_UIWindows_Type.E_UIWindows_ShengShiJiaRenRank, "PaiHangBang");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_ShengShiYingJieRank, "PaiHangBang");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_Rank_Arena, "PaiHangBang");
-        dic.Add((int)E_UIWindows_Type.E_UiWindows_TuJianYuanHun, "PaiHangBang");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_Rank_KuaFu, "PaiHangBang");
         dic.Add((int)E_UIWindows_Type.E_UiWindows_ShenBing, "PaiHangBang");
         dic.Add((int)E_UIWindows_Type.E_UiWindows_Shared_Qiji, "PaiHangBang");
-        dic.Add((int)E_UIWindows_Type.E_UIWindows_GuildWash, "PaiHangBang");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_RankShengWang, "PaiHangBang");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_EquipIntensify, "LianLu");
         dic.Add((int)E_UIWindows_Type.E_UIWindow_ChuanChen, "ChuanChen");
         dic.Add((int)E_UIWindows_Type.E_UiWindows_HuiShou, "HuiShou");
@@ -130,7 +130,7 @@ public class DalbeNo
         dic.Add((int)E_UIWindows_Type.E_UIWindows_JiaoYiHang_Sold, "JiaoYiHang");
         dic.Add((int)E_UIWindows_Type.E_UiWindows_JiaoYiHang_Record, "JiaoYiHang");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_JiaoYiHang_Mine, "JiaoYiHang");
-        dic.Add((int)E_UIWindows_Type.E_UIWindows_JiaoYiHang_MoneySetting, "JiaoYiHang");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_Trade_Record, "JiaoYiHang");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_FightTeamAuction, "JiaoYiHang");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_ZuoQi, "ZuoQi");
         dic.Add((int)E_UIWindows_Type.E_UiWindows_FaZhen, "Mount");
@@ -158,8 +158,8 @@ public class DalbeNo
         dic.Add((int)E_UIWindows_Type.E_UiWindow_Xiangqian, "chakanjuesexunxi");
         dic.Add((int)E_UIWindows_Type.E_UiWindow_OtherRole, "chakanjuesexunxi");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_FriendsHaoyou, "HaoYou");
-        dic.Add((int)E_UIWindows_Type.E_UIWindows_FriendsSudi, "HaoYou");
-        dic.Add((int)E_UIWindows_Type.E_UIWindows_FriendsPingbi, "HaoYou");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_FriendUIEnemy, "HaoYou");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_FriendUIShield, "HaoYou");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_MailAll, "HaoYou");
         dic.Add((int)E_UIWindows_Type.E_UiWindows_shenyuanxiangqian, "Nvshencifu");
         dic.Add((int)E_UIWindows_Type.E_UiWindows_DialogBox03, "Diaoxiangmobai");
@@ -418,8 +418,8 @@ public class DalbeNo
             { (int)E_UIWindows_Type.E_UIWindows_Rank_Arena, TMLocalization.Get("STR_JINGJICHANG7043") },
             { (int)E_UIWindows_Type.E_UIWindows_Rank_HolyTower, TMLocalization.Get("STR_WANMOTA7044") },
             { (int)E_UIWindows_Type.E_UIWindows_Rank_Wing, TMLocalization.Get("STR_CHIBANG7045") },
-            { (int)E_UIWindows_Type.E_UIWindows_GuildWash, TMLocalization.Get("STR_SHENGHUI7035") },
-            {(int)E_UIWindows_Type.E_UiWindows_TuJianYuanHun, TMLocalization.Get("STR_SHENYUAN7046") },
+            { (int)E_UIWindows_Type.E_UIWindows_RankShengWang, TMLocalization.Get("STR_SHENGHUI7035") },
+            {(int)E_UIWindows_Type.E_UIWindows_Rank_KuaFu, TMLocalization.Get("STR_SHENYUAN7046") },
             {(int)E_UIWindows_Type.E_UIWindows_ShengShiJiaRenRank, TMLocalization.Get("STR_SHENGSHIJIAREN524") },
             {(int)E_UIWindows_Type.E_UIWindows_ShengShiYingJieRank, TMLocalization.Get("STR_SHENGSHIYINGJIE525") },
             });
@@ -453,7 +453,7 @@ public class DalbeNo
         { 
         { (int)E_UIWindows_Type.E_UIWindows_JiaoYiHang_Buy, TMLocalization.Get("STR_GOUMAI7056") },
         { (int)E_UIWindows_Type.E_UIWindows_JiaoYiHang_Sold, TMLocalization.Get("STR_CHUSHOU7057") },
-         { (int)E_UIWindows_Type.E_UIWindows_JiaoYiHang_MoneySetting, TMLocalization.Get("STR_SHOUYI7058") },
+         { (int)E_UIWindows_Type.E_UIWindows_Trade_Record, TMLocalization.Get("STR_SHOUYI7058") },
          { (int)E_UIWindows_Type.E_UIWindows_FightTeamAuction, TMLocalization.Get("STR_ZHANMENGPAIMAI7059") }});
 
         _mlSytemAndUIDic.Add((int)E_System_Type.E_FightTeam_System, new Dictionary<int, string>() 
@@ -468,9 +468,9 @@ public class DalbeNo
 
         _mlSytemAndUIDic.Add((int)E_System_Type.E_Friends_Syste, new Dictionary<int, string>() { 
         { (int)E_UIWindows_Type.E_UIWindows_FriendsHaoyou, TMLocalization.Get("STR_HAOYOU7065") },
-        { (int)E_UIWindows_Type.E_UIWindows_FriendsSudi, TMLocalization.Get("STR_SUDI477") },
-        { (int)E_UIWindows_Type.E_UIWindows_FriendsPingbi, TMLocalization.Get("STR_PINGBI7067") }, 
-         { (int)E_UIWindows_Type.E_UIWindows_FRIENDS, TMLocalization.Get("STR_QINPENG7068") } });
+        { (int)E_UIWindows_Type.E_UIWindows_FriendUIEnemy, TMLocalization.Get("STR_SUDI477") },
+        { (int)E_UIWindows_Type.E_UIWindows_FriendUIShield, TMLocalization.Get("STR_PINGBI7067") }, 
+         { (int)E_UIWindows_Type.E_UIWindow_QinPeng, TMLocalization.Get("STR_QINPENG7068") } });
 
         _mlSytemAndUIDic.Add((int)E_System_Type.E_ChengJiu_System, new Dictionary<int, string>() { 
         { (int)E_UIWindows_Type.E_UIWindow_ChengJiu, TMLocalization.Get("STR_RONGYAO7069") },
@@ -600,7 +600,7 @@ public class DalbeNo
                 // The FRIENDS tab replaces its stored label with a platform-specific one. On
                 // Weixin or QQ it appears only while sharing is open, and on every other platform
                 // it is left out. The unlock id is still read from the stored text.
-                if (item.Key == (int)E_UIWindows_Type.E_UIWindows_FRIENDS)
+                if (item.Key == (int)E_UIWindows_Type.E_UIWindow_QinPeng)
                 {
                     Msdk.ePlatform platformType = PlatSDKMgr.MsdkPlatform;
                     switch (platformType)

@@ -131,11 +131,14 @@ namespace GameServer
             RegisterScreensB();
             RegisterFriends();
             RegisterTeam();
+            RegisterTeamReady();
             RegisterGuild();
             RegisterFlower();
             RegisterRedBag();
             RegisterMarry();
             RegisterRanking();
+            RegisterAdmire();
+            RegisterTradeRecord();
             RegisterMail();
             RegisterActivity();
             RegisterSettings();

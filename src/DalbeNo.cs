@@ -169,7 +169,7 @@ public class DalbeNo
         dic.Add((int)E_UIWindows_Type.E_UIWindows_SHENGHUI, "biaotizi_juese");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_MeiRiBiZuo, string.Empty);
         dic.Add((int)E_UIWindows_Type.E_UIWindows_JINGLING, "jingling");
-        dic.Add((int)E_UIWindows_Type.E_UIWindows_PetBraranoCheng, TMLocalization.Get("STR_ZUHE7030"));
+        dic.Add((int)E_UIWindows_Type.E_UIWindow_JingLin_ZuHe, TMLocalization.Get("STR_ZUHE7030"));
         dic.Add((int)E_UIWindows_Type.E_UIWindows_PetHuiShou, "Chengjiu");
         dic.Add((int)E_UIWindows_Type.E_UIWindow_JuLongBaoZang, "JuLongBaoZang");
         dic.Add((int)E_UIWindows_Type.E_UIWindow_JuLongBaoZang_Panzi, "JuLongBaoZang");
@@ -491,7 +491,7 @@ public class DalbeNo
         _mlSytemAndUIDic.Add((int)E_System_Type.E_JingLing, new Dictionary<int, string>() { 
         { (int)E_UIWindows_Type.E_UIWindows_JINGLING, TMLocalization.Get("STR_CHUZHAN7079") },
         { (int)E_UIWindows_Type.E_UiWindows_TuJianBody, TMLocalization.Get("STR_TUJIAN7080") },
-        { (int)E_UIWindows_Type.E_UIWindows_PetBraranoCheng, TMLocalization.Get("STR_JIBAN7081") },
+        { (int)E_UIWindows_Type.E_UIWindow_JingLin_ZuHe, TMLocalization.Get("STR_JIBAN7081") },
         { (int)E_UIWindows_Type.E_UiWindows_HuiShou, TMLocalization.Get("STR_HUISHOU7082") },
         {(int)E_UIWindows_Type.E_UiWindows_YuanSuZhiXin,TMLocalization.Get("STR_JINGLINGZHIXIN478") }});
         _mlSytemAndUIDic.Add((int)E_System_Type.E_Activity_System, new Dictionary<int, string>() 

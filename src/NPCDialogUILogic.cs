@@ -11,6 +11,7 @@ using UnityEngine;
 /// NPC对话：NPC 的名字和话，下面一列可选项。选中一项时报告给 DPSelectedItem：
 ///   IDType 0 = 正在做、在这个 NPC 交的任务(ID 为任务ID)
 ///   IDType 1 = 这个 NPC 给的、可以接的任务(ID 为任务ID)
+///   IDType 2 = 这个 NPC 的功能(ID 为功能ID，NPCInfo.xml 的 Operations)
 /// 只显示一个任务时(ShowTaskID，PlayZone.ShowNPCDoingTaskWindow)选中它就接(NEWTASK)或交(COMPTASK)这个任务。
 /// 预设：Name_Lbl、Talk_Lbl、Grid(列表)、Item(列表项模板，子节点 Title_Lbl)、CloseBtn。
 /// </summary>
@@ -192,6 +193,18 @@ public class NPCDialogUILogic : TMUIBase
                 continue;
             }
             Options.Add(new DialogOption { ID = next.ID, IDType = 1, Title = next.Title });
+        }
+
+        // 这个 NPC 的功能(仓库、出售……)
+        NPCInfoVO npcVO = ConfigVO<NPCInfoVO>.Instance.GetData(npcID);
+        if (npcVO != null && !string.IsNullOrEmpty(npcVO.Operations))
+        {
+            string[] operations = npcVO.Operations.Split('|');
+            for (int i = 0; i < operations.Length; i++)
+            {
+                string[] fields = operations[i].Split(',');
+                Options.Add(new DialogOption { ID = int.Parse(fields[0]), IDType = 2, Title = fields.Length > 1 ? TMLocalization.Get(fields[1]) : string.Empty });
+            }
         }
 
         RefreshUI();

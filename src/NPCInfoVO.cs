@@ -3,6 +3,10 @@ using Mellalia.Xml;
 public class NPCInfoVO : TableVO
 {
     public string Function;
+    /// <summary>
+    /// NPC 的功能(对话里 IDType 2 的项): "功能ID,名字|功能ID,名字"
+    /// </summary>
+    public string Operations;
     public string GatherCondition;
     public bool IsGatherNPC;
     public int MapCode;
@@ -17,6 +21,7 @@ public class NPCInfoVO : TableVO
         base.CopyFrom(xml);
         xml.ParseFloat("Scale", ref Scale);
         xml.ParseStr("Function", ref Function);
+        xml.ParseStr("Operations", ref Operations);
         xml.ParseStr("GatherCondition", ref GatherCondition);
         IsGatherNPC = xml.GetAttributeInt("IsGatherNPC", 0) != 0;
         xml.ParseInt("MapCode", ref MapCode);

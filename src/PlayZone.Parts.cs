@@ -298,7 +298,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         switch (ui)
         {
             case ChuanQiUI.BackPack:
-                winType = E_UIWindows_Type.E_UIWindows_BeiBao;
+                // 便携包(仓库, GETGOODSLISTBYSITE -1000): 仓库打开它的格子和旁边的背包
+                winType = E_UIWindows_Type.E_UIWindows_CangKu;
                 break;
             case ChuanQiUI.BangHui:
                 winType = E_UIWindows_Type.E_UIWindows_FightTeamManager;

@@ -147,6 +147,7 @@ namespace GameServer
             RegisterForge();
             RegisterGrowth();
             RegisterVipTry();
+            RegisterPets();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using AldaRix.GameEngine;
+using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
+using GameServer;
 using RoleState = GameServer.RoleState;
 using Server.Data;
 using UnityEngine;
@@ -12,7 +14,7 @@ namespace Game.Tests
     /// <summary>
     /// The bag jobs clicked through the client's screens against the servers' stand-in: the goods a new role
     /// holds (10 red potions 1001, 10 blue potions 1002, 2 town scrolls 1003) listed in the bag, used, sold
-    /// and moved into the warehouse and back from the goods tip.
+    /// and moved into the warehouse (opened from the warehouse keeper's dialog on the map) and back from the goods tip.
     /// </summary>
     public class BagJobTests
     {
@@ -62,6 +64,22 @@ namespace Game.Tests
             s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
             Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack));
             return s.Servers.World.GetRole(Global.Data.roleData.RoleID);
+        }
+
+        /// <summary>
+        /// A tap on the warehouse keeper (NPC 3) walks there and opens his dialog, whose one item, the warehouse,
+        /// opens the warehouse's grid with the bag beside it.
+        /// </summary>
+        private static void OpenWarehouse(GameSession s)
+        {
+            GSprite keeper = null;
+            Assert.True(s.RunUntil(() => null != (keeper = ObjectsManager.FindSprite(World.NPCRoleIDBase + 3))));
+            s.Click("SceneObjects/NPC" + keeper.RoleID);
+            Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NPCDialogUI)));
+            Assert.Equal("仓库", s.Text("UI Root/GUI_NPCDIALOG/Grid/0/Title_Lbl"));
+            s.Click("UI Root/GUI_NPCDIALOG/Grid/0");
+            Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_CangKu));
+            Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BeiBao) && s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack));
         }
 
         private static GoodsData ServerGoods(RoleState role, int goodsID)
@@ -128,8 +146,7 @@ namespace Game.Tests
                 Assert.True(s.CreateRole("bag3", 0));
                 RoleState role = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
                 // the warehouse opens its grid and the bag beside it, and asks for what it holds (nothing yet)
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_CangKu, true, true);
-                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BeiBao) && s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack));
+                OpenWarehouse(s);
                 Assert.Empty(Icons(s, HouseGrid));
 
                 OpenTip(s, BagGrid, 1003);
@@ -169,7 +186,7 @@ namespace Game.Tests
                 s.Click("UI Root/GUI_NEWBACKPACK/CloseBtn");
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack));
 
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_CangKu, true, true);
+                OpenWarehouse(s);
                 OpenTip(s, BagGrid, 1003);
                 Assert.True(Shown(s, "FangruIcon"));
                 s.Click(Tip + "/Menus/FangruIcon");

@@ -682,11 +682,11 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 宠物列表(GET_PET_LIST)
+        /// 上阵(备战)的精灵(GETDAMONGOODSLIST, 回复设 Global.Data.equipPet)
         /// </summary>
         public void GetBeiZhanPetList()
         {
-            SendData(string.Format("{0}", RoleID), 750);
+            SendData(string.Format("{0}", RoleID), 740);
         }
 
         /// <summary>

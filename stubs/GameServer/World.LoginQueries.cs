@@ -1,6 +1,6 @@
 // 游戏服务器的替身(stand-in for the game's servers): 进入游戏和主界面上客户端问的杂项, 各回客户端处理时读的样子.
 // 心跳(29) "RoleID:令牌:时间" -> SCClientHeart(新的令牌); 冥想(601) "RoleID:状态" -> 状态变了时 "RoleID:状态";
-// 宠物(750) "RoleID" -> List<GoodsData>(空); 盾牌(890) "RoleID" -> ShieldData; 神格觉醒保留灵力(3008)
+// 盾牌(890) "RoleID" -> ShieldData; 神格觉醒保留灵力(3008)
 // "RoleID" -> "0"; 卖王的上一任(3105) "RoleID" -> 没有(空); 禁用功能(3114)
 // "RoleID" -> ForbidFunInfoList(空, 都可用); 神秘商店(3293) "RoleID" -> SecreStoreInfo(未开); 爆竹(14996) "RoleID" ->
 // "总数:是否进行中"(0:0); 抢麦的主播(3109) -> QiangMaiRoleData(没有主播, roleID 0).
@@ -28,7 +28,6 @@ namespace GameServer
         {
             On(29, ClientHeart);
             On(601, StartMeditate);
-            On(750, (conn, req) => conn.SendProto(750, new List<GoodsData>()));
             On(890, ShieldInfo);
             On(3008, (conn, req) => conn.SendFields(3008, 0));
             On(3105, (conn, req) => conn.Send(3105, string.Empty));

@@ -159,6 +159,7 @@ namespace GameServer
             RegisterArena();
             RegisterHeFu();
             RegisterKuaFu();
+            RegisterPets();
         }
 
         private void On(int cmdID, RequestHandler handler)

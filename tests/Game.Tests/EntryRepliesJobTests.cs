@@ -32,7 +32,7 @@ namespace Game.Tests
                     Console.SetOut(console);
                 }
                 Assert.DoesNotContain("指令处理时发生异常", log.ToString());
-                foreach (int cmd in new int[] { 29, 636, 750, 890, 1803, 1910, 1928, 1948, 3008, 3068, 3105, 3109, 3114, 3293, 3305, 14996 })
+                foreach (int cmd in new int[] { 29, 636, 890, 1803, 1910, 1928, 1948, 3008, 3068, 3105, 3109, 3114, 3293, 3305, 14996 })
                 {
                     Assert.DoesNotContain("unknown command " + cmd + " ", log.ToString());
                 }
@@ -43,9 +43,8 @@ namespace Game.Tests
                 Assert.True(s.Find("UI Root/GUI_MainUI/ShouChongBtn").activeSelf);
                 Assert.True(Global.Data.xinFuKuangHuanIsOpen);
                 Assert.True(s.Find("UI Root/GUI_MainUI/XinFuKuangHuanBtn").activeSelf);
-                // nothing forbidden, no pets, the shield at its start, the secret store closed
+                // nothing forbidden, the shield at its start, the secret store closed
                 Assert.NotNull(Global.Data.forbidFunInfoList);
-                Assert.Empty(Global.Data.JingLingGoodsDataList);
                 Assert.Equal(0, Global.Data.roleData.MyShieldData.Level);
                 Assert.Equal(0, Global.Data.newSecreStoreInfo.isOpen);
             }

@@ -449,7 +449,7 @@ public class WeddingPartyManager
 
         // Ticks are 100 ns units, so dividing by 10,000,000 gives whole seconds since year 1. For
         // example, 20:00:00 on day N is N*86400 + 72000. The result is compared with
-        // GetCorrectLocalTime()/1000, so both sides must be in seconds.
+        // the corrected now in the same seconds since year 1.
         long bt = beginTime.Ticks / 10000000;
 
         return bt;
@@ -546,9 +546,7 @@ public class WeddingPartyManager
     public static bool GetWeddingPartyIsStart(WeddingPartyType type)
     {
         long startTime = GetWeddingPartyStartTime(type);
-        long dateNow = Global.GetCorrectLocalTime() / 1000;
-        // This compares seconds with seconds, because GetCorrectLocalTime is divided by 1000 on
-        // the line above.
+        long dateNow = Global.GetCorrectDateTime().Ticks / 10000000;
         bool isStart = (dateNow >= startTime);
         return isStart;
     }
@@ -557,7 +555,7 @@ public class WeddingPartyManager
     {
         long endTime = GetWeddingPartyEndTime(type);
 
-        long dateNow = Global.GetCorrectLocalTime() / 1000;
+        long dateNow = Global.GetCorrectDateTime().Ticks / 10000000;
         // The party counts as over at the end second itself, not after it.
         bool isOver = (dateNow >= endTime);
         return isOver;
@@ -568,7 +566,7 @@ public class WeddingPartyManager
     {
         long startTime = GetWeddingPartyStartTime(type);
         long endTime = GetWeddingPartyEndTime(type);
-        long dateNow = Global.GetCorrectLocalTime() / 1000;
+        long dateNow = Global.GetCorrectDateTime().Ticks / 10000000;
         int remainTime = 0;
         if (dateNow < startTime)
         {
@@ -589,7 +587,7 @@ public class WeddingPartyManager
         bool isShow = false;
         long yuDingStartTime = GetWeddingPartyBaoMingStartTime((WeddingPartyType)type);
         long yuDingEndTime = GetWeddingPartyBaoMingEndTime((WeddingPartyType)type);
-        long dateNow = Global.GetCorrectLocalTime() / 1000;
+        long dateNow = Global.GetCorrectDateTime().Ticks / 10000000;
 
         // The window is half-open: booking is allowed from the start second and stops at the end
         // second.

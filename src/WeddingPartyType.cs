@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 public enum WeddingPartyType
 {
+    None,
     NORMAL,
     RICH,
-    LUXURY,
-    None
+    LUXURY
 }

@@ -46,6 +46,19 @@ public class YuanFenUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        GameObject juBan = GetGameObject("JuBanWeddingPartyBtn");
+        if (juBan != null)
+        {
+            UIEventListener.Get(juBan).onClick = OnJuBanWeddingPartyBtnClick;
+        }
+    }
+
+    /// <summary>
+    /// 举办婚宴: 婚宴界面的预订页
+    /// </summary>
+    private void OnJuBanWeddingPartyBtnClick(GameObject go)
+    {
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_WeddingParty);
     }
 
     private void OnCloseBtnClick(GameObject go)

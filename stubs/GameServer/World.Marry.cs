@@ -105,6 +105,7 @@ namespace GameServer
             Tables.LoadRingCultures();
             On(1072, RingInfo);
             On(1073, RingUpLevel);
+            RegisterWeddingParty();
         }
 
         private bool IsMarried(RoleState role)

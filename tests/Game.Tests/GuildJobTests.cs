@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
@@ -6,6 +7,7 @@ using UnityEngine;
 using Xunit;
 using Peer = Game.Tests.SocialJobTests.Peer;
 using RoleState = GameServer.RoleState;
+using World = GameServer.World;
 
 namespace Game.Tests
 {
@@ -79,6 +81,64 @@ namespace Game.Tests
 
         private const string HuZhu = "UI Root/GUI_FightHuZhu/";
         private const string ChangeYunShi = "UI Root/GUI_FightChangeYunShi/";
+
+        /// <summary>The sharing list's row of the member of that name, once it shows that fortune.</summary>
+        private static Transform SharingRow(GameSession s, string name, string fortune)
+        {
+            Transform found = null;
+            Assert.True(s.RunUntil(() =>
+            {
+                foreach (Transform row in s.Find(HuZhu + "TeamRolesUI/RolesGrid").transform)
+                {
+                    if (row.Find("Lbl_PlayerName").GetComponent<UILabel>().text == name && row.Find("yunShi").GetComponent<UILabel>().text.Contains(fortune))
+                    {
+                        found = row;
+                    }
+                }
+                return null != found;
+            }), "no row " + name);
+            // its buttons are hooked in its first frame
+            EngineLoop.Tick();
+            return found;
+        }
+
+        private static void Tap(Transform row, string button)
+        {
+            Assert.True(HostSettings.Click(row.Find(button).gameObject));
+            EngineLoop.Tick();
+        }
+
+        [Fact]
+        public void FortuneSharedFromTheSharingListRaisesTheOthersButNotOnceHisSharesAreFull()
+        {
+            using (GameSession s = new GameSession())
+            using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => a.Data.RoleCommonUseIntPamams[World.YunShiIndex] = 2))
+            {
+                // one share short of his day's shares
+                s.Servers.World.GetRole(bob.RoleID).ShareLuckTimes = s.Servers.World.Tables.GetParamInt("YunShiShareTimes", 0) - 1;
+                MarryRedBagJobTests.OpenGuildHall(s);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindow_FightTeamHuZhu);
+                Transform row = SharingRow(s, "Bobo", "平");
+                Assert.True(SharingRow(s, "Alice", "中吉").Find("IsMe").gameObject.activeSelf);
+
+                // asked, he is told
+                Tap(row, "AskShare");
+                Assert.Equal("Alice", Peer.Proto<BangHuiRoleLuckShareData>(bob.WaitFor(s, 1465)).RoleName);
+
+                // shared, his fortune is hers; the list again: his shares are full, no more asking
+                Tap(row, "ShareToHim");
+                Assert.True(s.RunUntil(() => s.Text(HuZhu + "lblRight/0") == "1/3"));
+                s.Click(HuZhu + "Btn_TeamList");
+                row = SharingRow(s, "Bobo", "中吉");
+                Assert.True(row.Find("AskShareLabel").gameObject.activeSelf);
+
+                // sharing again is refused
+                Tap(row, "ShareToHim");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_JINRIJUANXIANCISHU5718"))));
+                s.RunUntil(() => false, 20);
+                Assert.Equal("1/3", s.Text(HuZhu + "lblRight/0"));
+            }
+        }
 
         [Fact]
         public void FortuneChangedFromTheSharingTabRisesOnceADayAndTheOtherMemberSeesIt()

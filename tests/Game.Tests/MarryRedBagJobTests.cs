@@ -65,16 +65,22 @@ namespace Game.Tests
             return bob;
         }
 
+        /// <summary>Alice, the session's client, with her new role and Bob, a second player, in the game.</summary>
+        private static Peer AliceAndBob(GameSession s)
+        {
+            Assert.True(s.Login("alice"));
+            Assert.True(s.CreateRole("Alice", 0));
+            return Peer.Enter(s, "bob", "Bobo");
+        }
+
         /// <summary>
         /// Bob founds the guild Knights and Alice joins it (applying from the guild list: SocialJobTests);
         /// Alice's record changed while she is offline.
         /// </summary>
         internal static Peer InOneGuild(GameSession s, Action<RoleState> change)
         {
-            Assert.True(s.Login("alice"));
-            Assert.True(s.CreateRole("Alice", 0));
+            Peer bob = AliceAndBob(s);
             RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
-            Peer bob = Peer.Enter(s, "bob", "Bobo");
             RoleState b = s.Servers.World.GetRole(bob.RoleID);
             b.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
             b.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
@@ -84,6 +90,36 @@ namespace Game.Tests
             Assert.True(s.RunUntil(() => Global.Data.roleData.Faction == bhid));
             Reenter(s, alice, change);
             return bob;
+        }
+
+        /// <summary>
+        /// Alice and Bob, married (she the husband's side by her occupation); Alice's record changed while
+        /// she is offline.
+        /// </summary>
+        private static Peer Married(GameSession s, Action<RoleState> change)
+        {
+            Peer bob = AliceAndBob(s);
+            RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
+            RoleState b = s.Servers.World.GetRole(bob.RoleID);
+            Reenter(s, alice, a =>
+            {
+                a.Data.Level = 60;
+                a.SpouseID = b.RoleID;
+                b.SpouseID = a.RoleID;
+                a.Marriage = new MarriageData() { byMarrytype = 1, nRingID = 2301 };
+                b.Marriage = new MarriageData() { byMarrytype = 2, nRingID = 2301 };
+                change(a);
+            });
+            Assert.True(s.RunUntil(() => null != MarrySystemUIManager.mMarriageData && MarrySystemUIManager.mMarriageData.byMarrytype == 1));
+            return bob;
+        }
+
+        /// <summary>The main screen's entrance, its 缘分 button.</summary>
+        private static void OpenYuanFen(GameSession s)
+        {
+            s.OpenEntrance();
+            s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_YuanFen");
+            Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_YuanFenUI)));
         }
 
         /// <summary>The main screen's entrance, its 战盟 button: the guild hall, once the guild's details are in.</summary>
@@ -166,9 +202,7 @@ namespace Game.Tests
                 Assert.Equal(bob.RoleID, s.Servers.World.GetRole(Global.Data.roleData.RoleID).SpouseID);
 
                 // the entrance's 缘分: the married view, and its 婚戒 tab the ring at its first grade
-                s.OpenEntrance();
-                s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_YuanFen");
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_YuanFenUI)));
+                OpenYuanFen(s);
                 Assert.True(s.Find("UI Root/GUI_YUANFEN/MarryObj").activeSelf);
                 s.Click("UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindows_HunJieUI);
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_HunJieUI));
@@ -189,6 +223,106 @@ namespace Game.Tests
                 s.RunUntil(() => false, 20);
                 Assert.Empty(s.Servers.World.GetRole(bob.RoleID).MarryApplies);
                 Assert.Equal(1, GoodsManager.GetTotalGoodsCountByID(2301));
+            }
+        }
+
+        private const string Ring = "UI Root/GUI_HunJieBraranoCheng/";
+
+        [Fact]
+        public void RingRaisedFromItsTabWithStonesAndCoinsUntilTheCoinsRunShort()
+        {
+            using (GameSession s = new GameSession())
+            using (Peer bob = Married(s, a => { a.Data.Money1 = 200; a.Data.GoodsDataList.Add(Goods(903, 1401, 2)); }))
+            {
+                OpenYuanFen(s);
+                s.Click("UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindows_HunJieUI);
+                Assert.True(s.RunUntil(() => null != GameObject.Find(Ring + "NeedItemObj/GoodIcon(Clone)")));
+                Assert.Equal("2/1", s.Text(Ring + "NeedItemObj/GoodIcon(Clone)/GoodsNum"));
+                Assert.Equal("[ffffff]100[-]", s.Text(Ring + "CostGlodNum_Label"));
+
+                // a stone and a hundred coins a time: half a heart, then the first heart
+                s.Click(Ring + "UP_Button");
+                Assert.True(s.RunUntil(() => s.Text(Ring + "ProgressBarNum_Label") == "50/100"));
+                s.RunUntil(() => false, 20);
+                s.Click(Ring + "UP_Button");
+                string ring = "1" + TMLocalization.Get("STR_JIE5086") + "1" + TMLocalization.Get("STR_XIN428");
+                Assert.True(s.RunUntil(() => s.Text(Ring + "jieshuLb") == ring));
+                Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(1401));
+                Assert.Equal(0, Global.Data.roleData.Money1);
+
+                // no coins left: the guide to gold, nothing sent
+                s.RunUntil(() => false, 20);
+                s.Click(Ring + "UP_Button");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
+                s.RunUntil(() => false, 20);
+                RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
+                Assert.Equal(1, alice.RingHeart);
+                Assert.Equal(0, alice.RingExp);
+            }
+        }
+
+        private const string Party = "UI Root/GUI_WeddingParty/";
+
+        /// <summary>The wedding party's tab of that name (the tabs' objects have one name).</summary>
+        private static void ClickPartyTab(GameSession s, string key)
+        {
+            foreach (Transform tab in s.Find(Party + "tabGrid").transform)
+            {
+                if (tab.Find("tabName").GetComponent<UILabel>().text == TMLocalization.Get(key))
+                {
+                    Assert.True(HostSettings.Click(tab.Find("tabBtn").gameObject));
+                    EngineLoop.Tick();
+                }
+            }
+        }
+
+        private static bool BookingShown(GameSession s)
+        {
+            return s.Find("UI Root/GUI_WeddingParty").transform.Find("rightBottomBtn").gameObject.activeSelf;
+        }
+
+        [Fact]
+        public void WeddingPartyBookedFromYuanFenTakesItsCostAndTellsTheSpouseButNotOneBeyondTheDiamondsNorASecond()
+        {
+            using (GameSession s = new GameSession())
+            using (Peer bob = Married(s, a => a.Data.Gold = 300))
+            {
+                RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
+                OpenYuanFen(s);
+                s.Click("UI Root/GUI_YUANFEN/JuBanWeddingPartyBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_WeddingParty));
+
+                // the luxury one costs 520 diamonds and she has none: the guide to diamonds, nothing sent
+                ClickPartyTab(s, "STR_WeddingParty_HaoHuaWeddingPartyTabName");
+                Assert.True(s.RunUntil(() => s.Text(Party + "costLabel") == "520" && BookingShown(s)));
+                s.Click(Party + "rightBottomBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
+
+                // the rich one for 200 bound diamonds, once confirmed; the spouse's marriage tells of it too
+                ClickPartyTab(s, "STR_WeddingParty_FengShengWeddingPartyTabName");
+                Assert.True(s.RunUntil(() => s.Text(Party + "costLabel") == "200" && BookingShown(s)));
+                s.Click(Party + "rightBottomBtn");
+                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                Assert.True(s.RunUntil(() => !BookingShown(s)));
+                Assert.Equal(100, Global.Data.roleData.Gold);
+                Assert.Equal((int)WeddingPartyType.RICH, MarrySystemUIManager.mMarriageData.HunYanStartDay % 10);
+                Assert.Equal(MarrySystemUIManager.mMarriageData.HunYanStartDay, Peer.Proto<MarriageData>(bob.WaitFor(s, 1065)).HunYanStartDay);
+
+                // another one is refused before anything is sent
+                ClickPartyTab(s, "STR_WeddingParty_PuTongWeddingPartyTabName");
+                Assert.True(s.RunUntil(() => s.Text(Party + "costLabel") == "100000" && BookingShown(s)));
+                s.Click(Party + "rightBottomBtn");
+                Assert.True(s.Hints().Contains(TMLocalization.Get("STR_YIJINGYUDINGGUOHUN470")));
+                Assert.Null(GameObject.Find("UI Root/GUI_CommonMessageTMNew"));
+
+                // a guest's view, from the activity list's 豪华婚宴: the joins left today
+                s.Click(Party + "closeBtn");
+                s.Click("UI Root/GUI_YUANFEN/CloseBtn");
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab3201/ActivityContentBg");
+                Assert.True(s.RunUntil(() => s.Text(Party + "canJoinNumValue") == "5"));
+                Assert.Equal(TMLocalization.Get("STR_WeddingParty_TakePartName"), s.Text(Party + "weddingPartyName"));
+                Assert.Equal(100, alice.Data.Gold);
             }
         }
 

@@ -978,6 +978,12 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             logic.HandleKuaFuCondition(condition);
         }
+        // 混沌魔王的界面等它才能传送
+        HunDunActivityUILogic hunDun = GetOpenUI<HunDunActivityUILogic>(E_UIWindows_Type.E_UIWindows_KunDunNinXi);
+        if (null != hunDun)
+        {
+            hunDun.HandleMsg();
+        }
     }
 
     /// <summary>

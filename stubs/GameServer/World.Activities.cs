@@ -14,7 +14,7 @@
 // 是否报名:报名时间", 报名回复 "结果(BingHuo_Error):时间", 次数用完时 NoTimes.
 // 野外首领(到了首领的地图就算参加, 传送见 World.Map.cs): 世界首领(262 "RoleID" -> Dictionary<活动表行ID, BossData>, 885
 // "RoleID" -> Dictionary<首领ID, WorldBossData>), 猎魔(30026 "RoleID" -> 1813 HuntingRarityMonsterActivityInfoRet);
-// 结束时首领被击败, 发新的 262 和 1813.
+// 结束时首领被击败, 发新的 262 和 1813 (混沌魔王见 World.HunDun.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -185,14 +185,25 @@ namespace GameServer
                     case BingHuo:
                         conn.SendProto(1914, BattleResult(role, win));
                         break;
+                    case TieXueLuJingTeam:
+                        conn.SendProto(1932, BattleResult(role, win));
+                        break;
+                    case HuanYingSiYuanTeam:
+                        conn.SendProto(10218, HuanYingSiYuanResult(role, win));
+                        break;
+                    case YongZheShiLian:
+                        EndBrave(role, win);
+                        break;
                     case WorldBoss:
                     case LieMo:
+                    case HunDun:
                         if (win)
                         {
                             _KilledBosses[Tables.ActivityOfTeam(role.ActivityTeam).ID] = role.Data.RoleName;
                         }
                         SendBossInfo(conn);
                         SendHunterInfo(conn);
+                        SendHunDunMonsters(conn);
                         break;
                     default:
                         // 副本(经验, 金币)由副本的结束来结算
@@ -245,7 +256,7 @@ namespace GameServer
                 role.ActivityTeam = -1;
             }
             // 野外首领的活动: 到了首领所在的地图就算参加
-            foreach (int field in new int[] { WorldBoss, LieMo })
+            foreach (int field in new int[] { WorldBoss, LieMo, HunDun })
             {
                 ActivityInfo a = Tables.ActivityOfTeam(field);
                 if (role.ActivityTeam < 0 && null != a && a.Map == role.Data.MapCode)
@@ -284,6 +295,12 @@ namespace GameServer
                     break;
                 case BingHuo:
                     conn.SendFields(1913, 10);
+                    break;
+                case TieXueLuJingTeam:
+                    conn.SendFields(1931, 10);
+                    break;
+                case YongZheShiLian:
+                    conn.SendFields(1648, 1, 10000);
                     break;
             }
         }

@@ -140,6 +140,7 @@ namespace GameServer
                 data.GoodsIDList.Add(int.Parse(id));
             }
             role.Conn.SendProto(522, data);
+            PassTowerFloor(role, fb);
             return true;
         }
 

@@ -1,43 +1,17 @@
-// 游戏服务器的替身(stand-in for the game's servers): 报名匹配的组队战(铁血路径; 王者峡谷即冰火战场, 见 World.Activities.cs).
-// 活动信息: 铁血路径(1928) "RoleID" -> "上次积分:最高积分:本服最高者:本服最高分:今天剩余次数:是否已报名:报名时间";
-// 每天的次数是活动表 Config/ActivityAll.xml 里这个活动(ActivityTeam 1009)的 ActivityTime, 没有这行为0.
-using System.Collections.Generic;
-using System.IO;
-using System.Xml.Linq;
-
+// 游戏服务器的替身(stand-in for the game's servers): 报名匹配的组队战 铁血炼狱(活动组 1009; 王者峡谷即冰火战场, 龙战见
+// World.Activities.cs, 同样的报名和信息). 信息(1928) "RoleID" -> "上次积分:最高积分:本服最高者:本服最高分:今天剩余次数:是否已报名:
+// 报名时间"; 报名(30096) "RoleID:报名(1)或取消(0):0" -> 1927 "结果(BingHuo_Error):时间", 报名即匹配成功, 进入活动表里这个活动的
+// HuoDongMap (次数按 FuBen.xml 同号的行记, 用完时 NoTimes); 到了战场发开战倒计时(1931 秒数), 结束(控制台 end)发 1932 IronBloodResultData.
 namespace GameServer
 {
-    public partial class Tables
-    {
-        /// <summary>
-        /// 活动表: 活动组(ActivityTeam) -> 每天的次数(ActivityTime)
-        /// </summary>
-        public Dictionary<int, int> ActivityTimes = new Dictionary<int, int>();
-
-        public void LoadActivityTimes()
-        {
-            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "ActivityAll.xml")))
-            {
-                ActivityTimes[Int(x, "ActivityTeam")] = Int(x, "ActivityTime");
-            }
-        }
-    }
-
     public partial class World
     {
         public const int TieXueLuJingTeam = 1009;
 
         private void RegisterTeamBattles()
         {
-            Tables.LoadActivityTimes();
-            On(1928, (conn, req) => SendTeamBattleInfo(conn, req, TieXueLuJingTeam));
-        }
-
-        private void SendTeamBattleInfo(ClientConnection conn, Request req, int team)
-        {
-            int times;
-            Tables.ActivityTimes.TryGetValue(team, out times);
-            conn.SendFields(req.CmdID, 0, 0, string.Empty, 0, times, 0, 0);
+            On(1928, (conn, req) => SendBattleInfo(conn, req, TieXueLuJingTeam, 1928));
+            On(30096, (conn, req) => BattleSignUp(conn, req, TieXueLuJingTeam, 1927));
         }
     }
 }

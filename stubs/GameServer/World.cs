@@ -160,6 +160,11 @@ namespace GameServer
             RegisterHeFu();
             RegisterKuaFu();
             RegisterPets();
+            RegisterTowers();
+            RegisterHunDun();
+            RegisterHuanYingSiYuan();
+            RegisterYongZheShiLian();
+            RegisterBaBieTa();
         }
 
         private void On(int cmdID, RequestHandler handler)

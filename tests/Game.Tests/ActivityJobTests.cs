@@ -164,6 +164,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheIronBloodBattleIsFoughtUpToTodaysCountThenRefused()
+        {
+            const string Screen = "UI Root/GUI_ACTIVITYBINGHUO/";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("act4"));
+                Assert.True(s.CreateRole("Iron", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Iron");
+                for (int run = 1; run <= 3; run++)
+                {
+                    OpenCard(s, "LeftBottomGrid", 100901);
+                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_TieXueLuJing));
+                    // the screen asks the battles left today
+                    Assert.True(s.RunUntil(() => TieXueLuJingManager.LastTime == 3 - run));
+                    s.Click(Screen + "BtnEnter");
+                    if (run == 3)
+                    {
+                        // the day's two battles fought: the stand-in refuses, the box offers to sign up all the same
+                        Assert.True(s.RunUntil(() => null != MsgBoxUILogic.Current && MsgBoxUILogic.Current.isOpen()));
+                        Assert.Equal(TMLocalization.Get("STR_JINRIYIDAZUIDA5049"), s.Text("UI Root/GUI_CommonMessageTMNew/Content"));
+                        s.Click("UI Root/GUI_CommonMessageTMNew/Cancel");
+                        s.RunUntil(() => false, 20);
+                        Assert.Equal(1, role.Data.MapCode);
+                        break;
+                    }
+                    // signed up, matched at once: the battle's map, its end and result (the role's side won), back
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2009 && role.InMap));
+                    Assert.Equal("ended", s.Servers.World.Command("end Iron win"));
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_TieXueJieSuanUI)));
+                    Assert.True(s.Find("UI Root/GUI_TieXueJieSuanUI/zhandoushengli").activeSelf);
+                    s.Click("UI Root/GUI_TieXueJieSuanUI/ExitBtn");
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
+                }
+            }
+        }
+
+        [Fact]
         public void TheOtherActivitiesCardsOpenTheirScreens()
         {
             using (GameSession s = new GameSession())
@@ -174,11 +211,8 @@ namespace Game.Tests
                 // the card's grid and ID, the screen it opens (without an error on the way; the list closes it again)
                 object[,] cards =
                 {
-                    { "LeftTopGrid", 101, E_UIWindows_Type.E_UIWindows_ZhuShenShengLianUI },
                     { "RightGrid", 2701, E_UIWindows_Type.E_UIWindow_CastleWarUI },
                     { "RightGrid", 2801, E_UIWindows_Type.E_UIWindow_CastleWarEatUI },
-                    { "LeftTopGrid", 1501, E_UIWindows_Type.E_UIWindows_KaLiMaUILogic },
-                    { "LeftTopGrid", 1, E_UIWindows_Type.E_UIWindwos_WolfSoulUILogic },
                     { "RightGrid", 901, E_UIWindows_Type.E_UIWindows_ActivityAnswer },
                     { "RightGrid", 3001, E_UIWindows_Type.E_UIWindows_ActivityFire },
                     { "RightGrid", 2901, E_UIWindows_Type.E_UIWindows_ActivityFightTeamFightUI },

@@ -78,7 +78,7 @@ namespace Game.Tests
                     long teamID = Peer.Proto<CopyTeamData>(bob.WaitFor(s, 1570)).TeamID;
 
                     OpenFinder(s);
-                    Assert.Equal(new List<string>() { "经验副本", "野外(" + Global.GetCurrentMapName() + ")", "血色城堡", "恶魔广场" }, TargetNames(s));
+                    Assert.Equal(new List<string>() { "经验副本", "野外(" + Global.GetCurrentMapName() + ")", "血色城堡", "恶魔广场", "卡利玛神庙", "狼魂要塞" }, TargetNames(s));
 
                     Click(SocialJobTests.Rows(s, TargetTable)[2]);
                     Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, TeamGrid).Count == 1));

@@ -536,15 +536,18 @@ namespace AldaRix.GameEngine.Logic
 
         /// <summary>
         /// 活动阶段: true when today's sessions are over; otherwise leftSecs is the time to the next
-        /// start and stage tells whether entry (prepareTime before the start) is already open.
+        /// start and stage tells whether entry (prepareTime before the start) is already open;
+        /// isTimeToBegin while a session (with its prepare time) is running.
         /// </summary>
-        public static bool GetActivityStage(List<KeyValuePair<int, int>> timeList, int prepareTime, out Enum_Activity_Stage stage, out int leftSecs, out bool crossDay)
+        public static bool GetActivityStage(List<KeyValuePair<int, int>> timeList, int prepareTime, out Enum_Activity_Stage stage, out int leftSecs, out bool isTimeToBegin)
         {
             stage = Enum_Activity_Stage.None;
             leftSecs = 0;
             int now = NowSecondOfDay();
             int begin, end;
+            bool crossDay;
             GetActivityTimes(timeList, now, out begin, out end, out crossDay);
+            isTimeToBegin = !crossDay && null != timeList && timeList.Count > 0 && now >= begin - prepareTime && now < end;
             if (timeList == null || timeList.Count == 0 || crossDay)
             {
                 return true;

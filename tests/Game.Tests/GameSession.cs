@@ -135,19 +135,51 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>Runs frames until the condition holds (true) or the frames run out (false).</summary>
+        /// <summary>
+        /// Runs frames until the condition holds (true) or the frames run out (false). Once it holds, the rest of
+        /// the reply that made it hold comes in too: a reply is often several messages (the money, the bag, the
+        /// result), and the condition may see only the first.
+        /// </summary>
         public bool RunUntil(Func<bool> condition, int frames = 600)
         {
             for (int i = 0; i < frames; i++)
             {
                 if (condition())
                 {
+                    Settle();
                     return true;
                 }
                 EngineLoop.Tick();
                 Thread.Sleep(5);
             }
-            return condition();
+            if (condition())
+            {
+                Settle();
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>Waits for the servers to finish the request they are on, then runs what came in from them.</summary>
+        private void Settle()
+        {
+            object serverLock = typeof(World).GetField("_Lock", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Servers.World);
+            List<Action> queued = (List<Action>)typeof(MainGame).GetField("s_Actions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            for (int i = 0; i < 20; i++)
+            {
+                lock (serverLock)
+                {
+                }
+                Thread.Sleep(2);
+                lock (queued)
+                {
+                    if (0 == queued.Count)
+                    {
+                        return;
+                    }
+                }
+                EngineLoop.Tick();
+            }
         }
 
         public T Screen<T>(E_UIWindows_Type type) where T : TMUIBase

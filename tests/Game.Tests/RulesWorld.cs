@@ -12,7 +12,8 @@ namespace Game.Tests
     /// <summary>
     /// The state the rules tests set up and put back: a role logged in with a bag, config tables of
     /// the test's own (written to a folder of their own, so the shipped ones stay as they are), and
-    /// the console, where Super.HintMainText writes every hint it shows.
+    /// the console, where Super.HintMainText writes every hint it shows. What the test leaves in the scene
+    /// (the UI root that its windows made) goes with it: no later start finds it.
     /// </summary>
     internal sealed class RulesWorld : IDisposable
     {
@@ -22,6 +23,7 @@ namespace Game.Tests
         private readonly TCPGame m_Game = GameInstance.Game;
         private readonly TextWriter m_Out = Console.Out;
         private readonly StringWriter m_Log = new StringWriter();
+        private readonly List<Transform> m_RootsBefore = new List<Transform>(EngineLoop.GetRoots());
         private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "rules-test-" + Guid.NewGuid().ToString("N"));
 
         // The system parameters are read once per process: the world's own are read afresh and the
@@ -91,6 +93,13 @@ namespace Game.Tests
             EngineLoop.ResourcesFolder = m_ResourcesFolder;
             s_Params.SetValue(null, m_Params);
             Directory.Delete(m_Dir, true);
+            foreach (Transform t in EngineLoop.GetRoots())
+            {
+                if (!m_RootsBefore.Contains(t))
+                {
+                    UnityEngine.Object.DestroyImmediate(t.gameObject);
+                }
+            }
         }
     }
 }

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -9,6 +11,7 @@ namespace Game.Tests
         [Fact]
         public void ScreensOpenedThroughTheFrameLoadSetTheirLabelsAndCloseBackToTheOneBelow()
         {
+            List<Transform> rootsBefore = new List<Transform>(EngineLoop.GetRoots());
             GameUIFrameLogic frame = GameUIFrameLogic.GetInstance();
             frame.Add(new ShenGeJueXingHelpUI(), string.Empty);
             frame.Add(new VIPTryGetTipsUILogic(), string.Empty);
@@ -41,6 +44,14 @@ namespace Game.Tests
             finally
             {
                 frame.Release();
+                // nor the UI root that the windows made: a later start would put its windows there
+                foreach (Transform t in EngineLoop.GetRoots())
+                {
+                    if (!rootsBefore.Contains(t))
+                    {
+                        Object.DestroyImmediate(t.gameObject);
+                    }
+                }
             }
         }
     }

@@ -40,6 +40,9 @@ namespace Game.Tests
         private readonly Mellalia.Xml.XElement m_NetVersionXML = LogicResDownload.NetVersionXML;
         private readonly List<Transform> m_RootsBefore = new List<Transform>(EngineLoop.GetRoots());
 
+        // what the client's connection queued for the main thread
+        private static readonly FieldInfo s_Actions = typeof(MainGame).GetField("s_Actions", BindingFlags.NonPublic | BindingFlags.Static);
+
         public GameSession()
         {
             string repo = HostSettings.FindRepoRoot();
@@ -85,7 +88,7 @@ namespace Game.Tests
             GameInstance.Game = null;
             DispatcherTimerDriver.ClearAll();
             // nor what the quit client's connection queued for the main thread after it closed
-            ((List<Action>)typeof(MainGame).GetField("s_Actions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            ((List<Action>)s_Actions.GetValue(null)).Clear();
             // nor the reconnect cycle that the quit client's closing connection started
             typeof(ReconnectionUI).GetField("netReconnectoinTimer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             // nor the UI root it found: the windows go under the new start's root
@@ -123,28 +126,35 @@ namespace Game.Tests
             }
             finally
             {
-                foreach (Transform t in EngineLoop.GetRoots())
-                {
-                    if (!m_RootsBefore.Contains(t))
-                    {
-                        UnityEngine.Object.DestroyImmediate(t.gameObject);
-                    }
-                }
+                DestroyRootsNotIn(m_RootsBefore);
                 MainGame._current = null;
                 GameAppRoot.m_MainGame = null;
+            }
+        }
+
+        /// <summary>Destroys the root objects that were not there before (what a test put in the scene).</summary>
+        internal static void DestroyRootsNotIn(List<Transform> before)
+        {
+            foreach (Transform t in EngineLoop.GetRoots())
+            {
+                if (!before.Contains(t))
+                {
+                    UnityEngine.Object.DestroyImmediate(t.gameObject);
+                }
             }
         }
 
         /// <summary>
         /// Runs frames until the condition holds (true) or the frames run out (false). Once it holds, the rest of
         /// the reply that made it hold comes in too: a reply is often several messages (the money, the bag, the
-        /// result), and the condition may see only the first.
+        /// result), and the condition may see only the first. A condition that reads an object not on the screen
+        /// yet (Find, Text) does not hold until it is there; at the end it fails as Find does.
         /// </summary>
         public bool RunUntil(Func<bool> condition, int frames = 600)
         {
             for (int i = 0; i < frames; i++)
             {
-                if (condition())
+                if (Holds(condition))
                 {
                     Settle();
                     return true;
@@ -160,11 +170,23 @@ namespace Game.Tests
             return false;
         }
 
+        private static bool Holds(Func<bool> condition)
+        {
+            try
+            {
+                return condition();
+            }
+            catch (Xunit.Sdk.XunitException)
+            {
+                return false;
+            }
+        }
+
         /// <summary>Waits for the servers to finish the request they are on, then runs what came in from them.</summary>
         private void Settle()
         {
             object serverLock = typeof(World).GetField("_Lock", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Servers.World);
-            List<Action> queued = (List<Action>)typeof(MainGame).GetField("s_Actions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            List<Action> queued = (List<Action>)s_Actions.GetValue(null);
             for (int i = 0; i < 20; i++)
             {
                 lock (serverLock)

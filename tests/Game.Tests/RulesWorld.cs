@@ -93,13 +93,7 @@ namespace Game.Tests
             EngineLoop.ResourcesFolder = m_ResourcesFolder;
             s_Params.SetValue(null, m_Params);
             Directory.Delete(m_Dir, true);
-            foreach (Transform t in EngineLoop.GetRoots())
-            {
-                if (!m_RootsBefore.Contains(t))
-                {
-                    UnityEngine.Object.DestroyImmediate(t.gameObject);
-                }
-            }
+            GameSession.DestroyRootsNotIn(m_RootsBefore);
         }
     }
 }

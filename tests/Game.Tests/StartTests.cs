@@ -58,13 +58,7 @@ namespace Game.Tests
             finally
             {
                 GameUIFrameLogic.GetInstance().Release();
-                foreach (Transform t in EngineLoop.GetRoots())
-                {
-                    if (!rootsBefore.Contains(t))
-                    {
-                        UnityEngine.Object.DestroyImmediate(t.gameObject);
-                    }
-                }
+                GameSession.DestroyRootsNotIn(rootsBefore);
                 MainGame._current = null;
                 GameAppRoot.m_MainGame = null;
                 Global.Data = data;

@@ -45,13 +45,7 @@ namespace Game.Tests
             {
                 frame.Release();
                 // nor the UI root that the windows made: a later start would put its windows there
-                foreach (Transform t in EngineLoop.GetRoots())
-                {
-                    if (!rootsBefore.Contains(t))
-                    {
-                        Object.DestroyImmediate(t.gameObject);
-                    }
-                }
+                GameSession.DestroyRootsNotIn(rootsBefore);
             }
         }
     }

@@ -3,6 +3,7 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
+using AldaRix.UIEngine;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -36,6 +37,14 @@ public class FriendRecommendPart : MonoBehaviour
         if (btnClose == null)
         {
             btnClose = FindChild("btnClose");
+        }
+        if (btnClose != null)
+        {
+            // 关闭按钮: 关掉搜索结果界面(关闭时清空推荐列表, 下一次搜索的回复重新设置)
+            UIEventListener.Get(btnClose).onClick = delegate(GameObject go)
+            {
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FriendUISearchResult, false, false, true, true, null);
+            };
         }
         if (haveFriendObj == null)
         {

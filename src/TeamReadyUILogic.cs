@@ -86,6 +86,8 @@ public class TeamReadyUILogic : TMUIBase
         m_Slider = GetSlider(n_Slider);
         m_GridObj = GetGrid(n_GridObj);
 
+        // 每次打开都重新加载界面: 上一次的队员位已随旧界面销毁
+        m_ItemUIs.Clear();
         int childCount = m_GridObj.transform.childCount;
         for (int i = 0; i < childCount; i++)
         {

@@ -182,7 +182,8 @@ public class TeamShowUILogic : TMUIBase
     {
         // Collects the member slots in child order. The first child is the leader slot, which is
         // why only index 0 shows the leader flag. SetTeamData indexes this list by position, so it
-        // must be filled before that call.
+        // must be filled before that call. The slots of an earlier opening went with its layout.
+        m_MembersItems.Clear();
         int childCount = m_GridObj.transform.childCount;
         for (int i = 0; i < childCount; i++)
         {

@@ -17,6 +17,7 @@ namespace Game.Tests
         private const string RequestUI = "UI Root/GUI_FriendsRequestList";
         private const string EnemyUI = "UI Root/GUI_FriendsEnemys/FriendsPartPage";
         private const string SearchUI = "UI Root/GUI_FriendsSearch/";
+        private const string ResultUI = "UI Root/GUI_FriendsSearchResult/FriendRecommendUI/";
 
         private static List<string> Names(GameSession s, string list, string label)
         {
@@ -67,7 +68,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheEnemyTabsSearchAddsTheOneFoundAndHintsForNoOneForHimAgainAndForTheSearcher()
+        public void TheEnemyTabsSearchFindsTheRoleAgainAfterItsResultClosedAddsHimAndHintsForNoOneForHimAgainAndForTheSearcher()
         {
             using (GameSession s = new GameSession())
             {
@@ -85,11 +86,22 @@ namespace Game.Tests
                     Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_MEIYOUSOUSUODAOGAI4535"))));
                     Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_FriendUISearchResult));
 
-                    // his name: found, and added to the enemies at once
-                    s.Type(SearchUI + "InputUserName", "Bobo");
-                    s.Click(SearchUI + "btnSearch");
-                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_FriendUISearchResult)));
-                    s.Click("UI Root/GUI_FriendsSearchResult/FriendRecommendUI/BtnAdd");
+                    // his name: found; the result's close button closes it, and the next search finds him again
+                    for (int round = 0; round < 2; round++)
+                    {
+                        if (round == 1)
+                        {
+                            s.Click(ResultUI + "btnClose");
+                            Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_FriendUISearchResult));
+                            s.Click(EnemyUI + "/SearchBtn");
+                        }
+                        s.Type(SearchUI + "InputUserName", "Bobo");
+                        s.Click(SearchUI + "btnSearch");
+                        Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_FriendUISearchResult)));
+                        Assert.Equal(new List<string>() { "Bobo" }, Names(s, ResultUI + "HaveFriend/ScrollView/listBox", "Name"));
+                    }
+                    // added to the enemies at once
+                    s.Click(ResultUI + "BtnAdd");
                     Assert.True(s.RunUntil(() => Names(s, EnemyUI + "/Grid", "Name").Count == 1));
                     Assert.Equal("Bobo", Names(s, EnemyUI + "/Grid", "Name")[0]);
                     Assert.Equal(2, s.Servers.World.GetRole(aliceID).Friends[0].FriendType);

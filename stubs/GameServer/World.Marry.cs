@@ -8,6 +8,7 @@
 // 离婚(1062) "RoleID:类型": 0强制 -> 双方单身, 回"-22:0:0"; 1协议 -> 对方收到通知(1064) "5:RoleID:名字:0", 回"1:1:0";
 // 2同意协议 -> 双方单身, 回"-23:2:0"; 3拒绝协议 -> 对方收到通知(1064) "2:RoleID:名字:0", 回"1:3:0"; 没结婚回"-16:类型:0",
 // 配偶没有提出协议离婚时同意或拒绝回"-34:类型:0".
+// 求婚列表(1071) "RoleID" -> List<MarryApplyPlayerData>(向自己求婚、还没有答复的人; 没有时为空).
 // 单身的byMarrytype为-1, 上线时发结婚数据(1065). 自动拒绝(1063) "RoleID:1开/0关" -> "1:开关".
 // 买钻戒(1070) "RoleID" -> "结果:0"(-13钻石不够; SystemParams HunJieCostDiamond).
 // 婚戒(表 Config/WeddingRingCulture.xml: 每阶(Grade)每心(Heart)一行, Exp 升一心要的经验, GoodsCost "物品ID,数量",
@@ -102,6 +103,7 @@ namespace GameServer
             On(1062, Divorce);
             On(1063, AutoRejectMarry);
             On(1070, BuyMarryRing);
+            On(1071, MarryApplyList);
             Tables.LoadRingCultures();
             On(1072, RingInfo);
             On(1073, RingUpLevel);
@@ -219,6 +221,34 @@ namespace GameServer
                 other.MarryApplies.Add(role.RoleID);
                 other.Conn.SendFields(1064, 0, role.RoleID, role.Data.RoleName, 0);
             }
+        }
+
+        private void MarryApplyList(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            List<MarryApplyPlayerData> list = new List<MarryApplyPlayerData>();
+            foreach (int id in role.MarryApplies)
+            {
+                RoleState other = GetRole(id);
+                if (null == other)
+                {
+                    continue;
+                }
+                MarryApplyPlayerData d = new MarryApplyPlayerData();
+                d.m_nRoleID = other.RoleID;
+                d.m_nRoleName = other.Data.RoleName;
+                d.m_nLevel = other.Data.Level;
+                d.m_nOccupation = other.Data.Occupation;
+                d.m_nChangeLifeLev = other.Data.ChangeLifeCount;
+                d.VipLv = other.Data.VIPLevel;
+                d.m_nCombatForce = other.Data.CombatForce;
+                list.Add(d);
+            }
+            conn.SendProto(1071, list);
         }
 
         private void ReplyMarry(ClientConnection conn, Request req)

@@ -211,6 +211,65 @@ namespace Game.Tests
             }
         }
 
+        private const string ProposalsUI = "UI Root/GUI_GETREQUESTMARRYLIST/";
+
+        /// <summary>The hint queue's button of the proposals (求婚列表) clicked once it shows: its list opens.</summary>
+        private static void OpenProposals(GameSession s)
+        {
+            Assert.True(s.RunUntil(() =>
+            {
+                for (int i = 1; i <= 5 && !s.IsOpen(E_UIWindows_Type.E_UIWindows_GetRequestMarryListUI); i++)
+                {
+                    if (null != GameObject.Find("UI Root/GUI_HINTQUEUE/BotActivityBtn_" + i))
+                    {
+                        s.Click("UI Root/GUI_HINTQUEUE/BotActivityBtn_" + i);
+                    }
+                }
+                return s.IsOpen(E_UIWindows_Type.E_UIWindows_GetRequestMarryListUI);
+            }));
+        }
+
+        [Fact]
+        public void TheOthersProposalIsListedRefusedOnceAndTakenTheSecondTime()
+        {
+            using (GameSession s = new GameSession())
+            using (Peer bob = MeetInChat(s, 2, a => { }))
+            {
+                int aliceID = Global.Data.roleData.RoleID;
+                s.Servers.World.GetRole(bob.RoleID).Data.GoodsDataList.Add(Goods(902, 2301, 1));
+                s.Click(Chat + "Close_Button");
+                for (int round = 0; round < 2; round++)
+                {
+                    // he proposes (as his proposal screen does): the hint, the list with him in it
+                    bob.Game.SendData(string.Format("{0}:{1}", bob.RoleID, aliceID), 1060);
+                    Assert.Equal("1", bob.WaitFor(s, 1060, e => e.fields[0] == "1" && s.Servers.World.GetRole(aliceID).MarryApplies.Count == 1).fields[0]);
+                    OpenProposals(s);
+                    string row = ProposalsUI + "HaveRequest/ScrollView/listBox/" + bob.RoleID;
+                    Assert.True(s.RunUntil(() => s.Text(row + "/nameLb") == "Bobo"));
+
+                    // the row's answer: the proposal screen, refused the first time, taken the second
+                    s.Click(row + "/inviteBtn");
+                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_RequestMarry));
+                    s.Click(Marry + (round == 0 ? "CancelBtn" : "AgreeBtn"));
+                    if (round == 0)
+                    {
+                        Assert.Equal("1", bob.WaitFor(s, 1064).fields[0]);
+                        Assert.Empty(s.Servers.World.GetRole(aliceID).MarryApplies);
+                        Assert.False(IsMarried());
+                    }
+                }
+                Assert.True(s.RunUntil(IsMarried));
+                Assert.True(Peer.Proto<MarriageData>(bob.WaitFor(s, 1065)).byMarrytype > 0);
+                Assert.Equal(bob.RoleID, s.Servers.World.GetRole(aliceID).SpouseID);
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_GetRequestMarryListUI));
+            }
+        }
+
+        private static bool IsMarried()
+        {
+            return null != MarrySystemUIManager.mMarriageData && MarrySystemUIManager.mMarriageData.byMarrytype > 0;
+        }
+
         [Fact]
         public void ProposalBetweenTwoOfTheSameSideIsRefusedBeforeAnythingIsSent()
         {

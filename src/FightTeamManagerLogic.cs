@@ -389,6 +389,8 @@ public class FightTeamManagerLogic : TMUIBase
         {
             CloseApplyList();
         };
+        // 申请名单在首领打开(DisplayApplyList)前是收起的: 它的审核开关在那之前不改审核方式
+        m_FightTeamApplyListUI.SetActive(false);
 
         #endregion
 

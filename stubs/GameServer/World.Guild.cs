@@ -3,7 +3,11 @@
 // (花SystemParams的CreateBangHuiNeedTongQian绑钻(Gold); -1已在战盟中, -2名字已有, -12绑钻不够);
 // 详情(298) "RoleID:BHID" -> BangHuiDetailData;
 // 公告(299) "RoleID:BHID:公告" -> "结果"; 成员(300) "RoleID:BHID:类型" -> List<BangHuiMemberData>;
-// 申请(302) "RoleID:BHID:名字" -> BangHuiApplyRet_2_client, 直接加入; 踢人(304) "RoleID:BHID:对方ID:对方名"
+// 申请(302) "RoleID:BHID:名字"(BHID -1 一键申请: 向每个没满的战盟) -> BangHuiApplyRet_2_client(AppliedBHList 申请了的战盟):
+// 自动审核(IsVerify 0)的战盟直接加入, 要审核(1)的记下申请, 在线的首领收到申请人的名单(30021 List<BangHuiApplyerData>);
+// 审核方式(297) "RoleID:BHID:0自动/1审核"(首领); 同意(303) "RoleID:BHID:对方ID:对方名"(首领) -> 对方加入; 拒绝(301)
+// "RoleID:BHID:对方ID"(首领) -> 去掉申请. 列表(295)的AppliedBHList是自己申请了的战盟. 罗兰城主的角色信息(705) "RoleID"
+// -> LuoLanChengZhanLongTaOwnerData(没有字段可填); 踢人(304) "RoleID:BHID:对方ID:对方名"
 // -> "结果:对方ID:原职务:战盟ID"; 退出(305) "RoleID:BHID" -> "结果:RoleID:战盟ID"; 职务(309)
 // "RoleID:BHID:对方ID:职务" -> "结果:对方ID:原职务:新职务:战盟ID". 加入/离开时发CHGBANGHUIINFO(297)
 // "RoleID:战盟ID:战盟名:职务"给同地图的人.
@@ -53,6 +57,10 @@ namespace GameServer
         public int TodayJuanXian;
         public DateTime JuanXianDay = DateTime.Now.Date;
         public List<BangHuiShiJianData> Events = new List<BangHuiShiJianData>();
+        /// <summary>
+        /// 申请加入、首领还没有审核的角色
+        /// </summary>
+        public List<int> Applies = new List<int>();
     }
 
     public class JuanXianInfo
@@ -143,7 +151,11 @@ namespace GameServer
             On(298, GuildDetail);
             On(299, GuildBulletin);
             On(300, GuildMembers);
+            On(297, SetGuildVerify);
+            On(301, RefuseGuildApply);
             On(302, ApplyGuild);
+            On(303, AgreeGuildApply);
+            On(705, LuoLanChengZhuInfo);
             On(304, RemoveGuildMember);
             On(305, QuitGuild);
             On(309, ChangeGuildZhiWu);
@@ -233,6 +245,10 @@ namespace GameServer
                 item.TotalCombatForce = GuildCombatForce(g);
                 item.Bulletin = g.Bulletin;
                 data.BangHuiItemDataList.Add(item);
+                if (g.Applies.Contains(role.RoleID))
+                {
+                    data.AppliedBHList.Add(g.BHID);
+                }
             }
             conn.SendProto(295, data);
         }
@@ -426,29 +442,160 @@ namespace GameServer
                 return;
             }
             BangHuiApplyRet_2_client ret = new BangHuiApplyRet_2_client();
+            ret.AppliedBHList = new List<int>();
+            List<Guild> targets = new List<Guild>();
             Guild g;
-            if (!_Guilds.TryGetValue(req.Int(1), out g))
+            if (req.Int(1) == -1)
             {
-                ret.RetCode = -1050;
+                // 一键申请: 每个没满的战盟
+                foreach (Guild one in _Guilds.Values)
+                {
+                    if (one.Members.Count < MaxGuildMembers)
+                    {
+                        targets.Add(one);
+                    }
+                }
             }
-            else if (null != GuildOf(role))
+            else if (_Guilds.TryGetValue(req.Int(1), out g))
+            {
+                targets.Add(g);
+            }
+            if (null != GuildOf(role))
             {
                 ret.RetCode = -603;
             }
-            else if (g.Members.Count >= MaxGuildMembers)
+            else if (targets.Count == 0)
+            {
+                ret.RetCode = req.Int(1) == -1 ? -1012 : -1050;
+            }
+            else if (targets[0].Members.Count >= MaxGuildMembers)
             {
                 ret.RetCode = -1012;
             }
-            else
-            {
-                ret.RetCode = 0;
-                ret.AppliedBHList = new List<int>() { g.BHID };
-            }
-            conn.SendProto(302, ret);
+            Guild joined = null;
             if (ret.RetCode == 0)
             {
-                // 战盟不审核: 直接成为普通成员
-                SetGuild(role, g, 5);
+                foreach (Guild one in targets)
+                {
+                    if (one.IsVerify == 0)
+                    {
+                        // 战盟不审核: 直接成为普通成员
+                        joined = one;
+                        ret.AppliedBHList = new List<int>() { one.BHID };
+                        break;
+                    }
+                    if (!one.Applies.Contains(role.RoleID))
+                    {
+                        one.Applies.Add(role.RoleID);
+                    }
+                }
+                foreach (Guild one in _Guilds.Values)
+                {
+                    if (null == joined && one.Applies.Contains(role.RoleID))
+                    {
+                        ret.AppliedBHList.Add(one.BHID);
+                    }
+                }
+            }
+            conn.SendProto(302, ret);
+            if (null != joined)
+            {
+                SetGuild(role, joined, 5);
+                return;
+            }
+            foreach (Guild one in targets)
+            {
+                SendGuildApplies(one);
+            }
+        }
+
+        /// <summary>
+        /// 在线的首领收到战盟的申请人名单(30021)
+        /// </summary>
+        private void SendGuildApplies(Guild g)
+        {
+            RoleState leader = GetRole(g.LeaderRoleID);
+            if (null == leader || !leader.Online)
+            {
+                return;
+            }
+            List<BangHuiApplyerData> list = new List<BangHuiApplyerData>();
+            foreach (int id in g.Applies)
+            {
+                RoleState r = GetRole(id);
+                if (null == r)
+                {
+                    continue;
+                }
+                BangHuiApplyerData d = new BangHuiApplyerData();
+                d.RoleId = r.RoleID;
+                d.Rolename = r.Data.RoleName;
+                d.Occupation = r.Data.Occupation;
+                d.Level = r.Data.Level;
+                d.ChangeLifeCount = r.Data.ChangeLifeCount;
+                d.ToBHId = g.BHID;
+                d.ToBHName = g.Name;
+                d.Combat = r.Data.CombatForce;
+                d.Sex = r.Data.RoleSex;
+                d.VipLv = r.Data.VIPLevel;
+                d.IsOnline = r.Online;
+                d.ZhuanZhiLv = r.Data.ZhuanZhiLv;
+                list.Add(d);
+            }
+            leader.Conn.SendProto(30021, list);
+        }
+
+        /// <summary>
+        /// 首领的战盟(RoleID的战盟是BHID且是首领), 否则为null
+        /// </summary>
+        private Guild LeadersGuild(RoleState role, int bhid)
+        {
+            Guild g = null != role ? GuildOf(role) : null;
+            return null != g && g.BHID == bhid && g.LeaderRoleID == role.RoleID ? g : null;
+        }
+
+        private void SetGuildVerify(ClientConnection conn, Request req)
+        {
+            Guild g = LeadersGuild(Self(conn, req), req.Int(1));
+            if (null != g)
+            {
+                g.IsVerify = req.Int(2) == 0 ? 0 : 1;
+            }
+        }
+
+        private void AgreeGuildApply(ClientConnection conn, Request req)
+        {
+            Guild g = LeadersGuild(Self(conn, req), req.Int(1));
+            RoleState other = GetRole(req.Int(2));
+            if (null == g || null == other || !g.Applies.Remove(other.RoleID))
+            {
+                return;
+            }
+            foreach (Guild one in _Guilds.Values)
+            {
+                one.Applies.Remove(other.RoleID);
+            }
+            if (null == GuildOf(other) && g.Members.Count < MaxGuildMembers)
+            {
+                SetGuild(other, g, 5);
+            }
+            SendGuildApplies(g);
+        }
+
+        private void RefuseGuildApply(ClientConnection conn, Request req)
+        {
+            Guild g = LeadersGuild(Self(conn, req), req.Int(1));
+            if (null != g && g.Applies.Remove(req.Int(2)))
+            {
+                SendGuildApplies(g);
+            }
+        }
+
+        private void LuoLanChengZhuInfo(ClientConnection conn, Request req)
+        {
+            if (null != Self(conn, req))
+            {
+                conn.SendProto(705, new LuoLanChengZhanLongTaOwnerData());
             }
         }
 

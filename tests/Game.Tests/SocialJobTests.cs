@@ -414,5 +414,64 @@ namespace Game.Tests
                 Assert.Equal(s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0) - 1, carol.Data.Gold);
             }
         }
+
+        [Fact]
+        public void APlayerAppliesToTheGuildIsTakenByItsLeaderLeavesAndTheLeaderDismissesIt()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("h1"));
+                Assert.True(s.CreateRole("Alice", 0));
+                int aliceID = Global.Data.roleData.RoleID;
+                s.Servers.World.GetRole(aliceID).Data.Level = Global.JoinBangHuiNeedLevel;
+                Reenter(s, "h1", aliceID);
+                using (Peer bob = Peer.Enter(s, "h2", "Bobo"))
+                {
+                    // he founds Knights and has applications checked
+                    GameServer.RoleState b = s.Servers.World.GetRole(bob.RoleID);
+                    b.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
+                    b.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
+                    bob.Game.SpriteCreateBangHui("Knights", string.Empty);
+                    int bhid = int.Parse(bob.WaitFor(s, 296).fields[1]);
+                    bob.Game.SpriteUpdateBHVerify(bhid, 1);
+                    bob.Game.SpriteGetBangHuiListData(0, 0, 10);
+                    MUSocketConnectEventArgs first = bob.WaitFor(s, 295);
+                    Assert.Equal("Knights", Peer.Proto<BangHuiListData>(first).BangHuiItemDataList[0].BHName);
+
+                    // her guild list: the row, selected; she applies: he gets her application, her row is marked
+                    OpenGuild(s, E_UIWindows_Type.E_UIWindows_FightTeamCreate);
+                    Assert.True(s.RunUntil(() => s.Text(GuildCreateUI + "/ScrollView/Grid/0/Lbl_TeamName") == "Knights"));
+                    s.Click(GuildCreateUI + "/ScrollView/Grid/0");
+                    s.Click(GuildCreateUI + "/Btn_Apply");
+                    MUSocketConnectEventArgs applied = bob.WaitFor(s, 30021);
+                    Assert.Equal("Alice", Peer.Proto<List<BangHuiApplyerData>>(applied)[0].Rolename);
+                    Assert.True(s.RunUntil(() => s.Find(GuildCreateUI + "/ScrollView/Grid/0/Applyed").activeSelf));
+
+                    // again: refused by her client; he refuses, her one-key application comes anew
+                    s.Click(GuildCreateUI + "/Btn_Apply");
+                    Assert.Contains(TMLocalization.Get("STR_YISHENQINGJIARU5771"), s.Hints());
+                    bob.Game.SpriteRefuseApplyToBHMember(bhid, aliceID);
+                    MUSocketConnectEventArgs refused = bob.WaitFor(s, 30021, e => e != applied && 0 == e.bytesData.Length);
+                    s.Click(GuildCreateUI + "/Btn_OneKey");
+                    applied = bob.WaitFor(s, 30021, e => e != applied && e != refused);
+                    Assert.Equal(aliceID, Peer.Proto<List<BangHuiApplyerData>>(applied)[0].RoleId);
+                    Assert.Equal(0, Global.Data.roleData.Faction);
+
+                    // he takes her: she is in, her guild's members are both
+                    bob.Game.AddBHMember(bhid, aliceID, "Alice");
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.Faction == bhid && s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamManager)
+                        && Rows(s, GuildRolesUI).Count == 2));
+
+                    // she leaves (the members' screen's quit, confirmed); he, the last one, dismisses it: no guild is listed
+                    s.Click("UI Root/FightTeamRolesUI/Btn_Quit");
+                    s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.Faction == 0));
+                    bob.Game.SpriteQuitFromBangHui(bhid);
+                    Assert.Equal("0", bob.WaitFor(s, 305).fields[0]);
+                    bob.Game.SpriteGetBangHuiListData(0, 0, 10);
+                    Assert.Null(Peer.Proto<BangHuiListData>(bob.WaitFor(s, 295, e => e != first)).BangHuiItemDataList);
+                }
+            }
+        }
     }
 }

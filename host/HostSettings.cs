@@ -67,6 +67,74 @@ public static class HostSettings
         WGPlatform.Account = account;
     }
 
+    /// <summary>
+    /// The object at a path from a root, as the host's "show" prints it (null when it is not there or not active).
+    /// A name after the first may end in [N]: the Nth of the siblings of that name (from 1; the name alone is the
+    /// first), as rows cloned from one prefab are.
+    /// </summary>
+    public static GameObject Find(string path)
+    {
+        string[] parts = path.Split('/');
+        int first = 1;
+        while (first < parts.Length && Nth(parts[first], out _) == 0)
+        {
+            first++;
+        }
+        if (first >= parts.Length)
+        {
+            return GameObject.Find(path);
+        }
+        GameObject go = GameObject.Find(string.Join("/", parts, 0, first));
+        for (int i = first; null != go && i < parts.Length; i++)
+        {
+            string name;
+            int n = Math.Max(1, Nth(parts[i], out name));
+            Transform t = go.transform;
+            go = null;
+            for (int c = 0; c < t.childCount && null == go; c++)
+            {
+                Transform child = t.GetChild(c);
+                if (child && child.name == name && --n == 0)
+                {
+                    go = child.gameObject;
+                }
+            }
+        }
+        return null != go && go.activeInHierarchy ? go : null;
+    }
+
+    /// <summary>
+    /// How "show" writes a child: its name, with [N] after it when it is the Nth (N from 2) of the siblings of that
+    /// name, which Find reads back.
+    /// </summary>
+    public static string PathName(Transform t)
+    {
+        int n = 1;
+        Transform parent = t.parent;
+        for (int c = 0; null != parent && c < parent.childCount && parent.GetChild(c) != t; c++)
+        {
+            if (parent.GetChild(c) && parent.GetChild(c).name == t.name)
+            {
+                n++;
+            }
+        }
+        return n > 1 ? t.name + "[" + n + "]" : t.name;
+    }
+
+    /// <summary>N of a name written "name[N]" (name without it), 0 for a plain name.</summary>
+    private static int Nth(string part, out string name)
+    {
+        name = part;
+        int open = part.LastIndexOf('[');
+        int n;
+        if (open > 0 && part.EndsWith("]") && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out n) && n > 0)
+        {
+            name = part.Substring(0, open);
+            return n;
+        }
+        return 0;
+    }
+
     private static string SourceFolder([CallerFilePath] string sourceFile = "")
     {
         return Path.GetDirectoryName(sourceFile);

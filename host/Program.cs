@@ -3,7 +3,8 @@
 // signs in as (--account NAME, else the one kept in the data folder), creates the object with the game's
 // start script (MainGame), runs frames at a steady rate, and reads typed commands, the stand-in for the touch
 // screen, from standard input and from a file given as an argument:
-//   show [PATH]        the tree of active objects (under PATH) with each label's text and each toggle's/input's value
+//   show [PATH]        the tree of active objects (under PATH) with each label's text and each toggle's/input's value;
+//                      the Nth (from 2) of the siblings of one name is written name[N], as PATH takes it
 //   click PATH         raises the UI kit's click on the object at PATH (OnClick: UIEventListener, UIButton, TMButton …)
 //   type PATH = TEXT   sets the input's value at PATH to TEXT (both may hold spaces; none after '=': empty) and submits it
 //   key NAME           presses the key (KeyCode name, as F1) for the engine's Input: down in the next frame
@@ -203,7 +204,7 @@ public static class Program
 
     private static GameObject Find(string path)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = HostSettings.Find(path);
         if (null == go)
         {
             Console.WriteLine("not found: " + path);
@@ -217,7 +218,7 @@ public static class Program
         {
             return;
         }
-        sb.Append(' ', depth * 2).Append(t.name);
+        sb.Append(' ', depth * 2).Append(depth > 0 ? HostSettings.PathName(t) : t.name);
         // GetComponents, not GetComponent: a placeholder's GetComponent adds what it lacks
         foreach (Component c in t.GetComponents<Component>())
         {

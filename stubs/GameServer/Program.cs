@@ -10,7 +10,7 @@ namespace GameServer
     {
         private static void Usage()
         {
-            Console.WriteLine("usage: GameServer --web PORT --login PORT [--game PORT] [--res DIR] [--zone ID] [--zonename NAME] [--zones ID:NAME,...] [--resver N] [--update DIR]");
+            Console.WriteLine("usage: GameServer --web PORT --login PORT [--game PORT] [--res DIR] [--zone ID] [--zonename NAME] [--zones ID:NAME,...] [--resver N] [--update DIR] [--sms]");
             Console.WriteLine("  --web       port of the server-list web service (client setting serverlisturl = 127.0.0.1:PORT/)");
             Console.WriteLine("  --login     port of the login server; the zone list gives it to the client as the zone's port");
             Console.WriteLine("  --game      port of the game server (default: the login port; both answer on one listener)");
@@ -19,6 +19,7 @@ namespace GameServer
             Console.WriteLine("  --zones     more zones listed beside it, on the same port (e.g. 2:Zone 2,3:Zone 3)");
             Console.WriteLine("  --resver    the resource version the update at http://127.0.0.1:WEB/update/ brings (default 1)");
             Console.WriteLine("  --update    a folder whose files the update's zip carries besides its version.xml");
+            Console.WriteLine("  --sms       every new account must pass the SMS check of sensitive operations (the code is printed here)");
             Console.WriteLine("console: end ROLENAME win|lose (ends the role's dungeon or fight with that result), merge (the zone merged today), quit");
         }
 
@@ -33,6 +34,7 @@ namespace GameServer
             string zones = null;
             int resVersion = 1;
             string updateDir = null;
+            bool sms = false;
             for (int i = 0; i < args.Length; i++)
             {
                 string value = (i + 1 < args.Length) ? args[i + 1] : null;
@@ -47,6 +49,7 @@ namespace GameServer
                     case "--zones": zones = value; i++; break;
                     case "--resver": int.TryParse(value, out resVersion); i++; break;
                     case "--update": updateDir = value; i++; break;
+                    case "--sms": sms = true; break;
                     default:
                         Usage();
                         return 2;
@@ -72,6 +75,7 @@ namespace GameServer
                 servers.Start(resDir, webPort, loginPort, gamePort, zoneID, zoneName);
                 servers.World.ResVersion = resVersion;
                 servers.World.UpdateDir = updateDir;
+                servers.World.SensitiveCheck = sms;
                 foreach (string zone in (zones ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries))
                 {
                     string[] idName = zone.Split(':', 2);

@@ -3,7 +3,7 @@
 // 回复给发送者和频道上的其他人(158), 字段与请求相同, 第一个字段换成发送者的角色ID(PlayZone.CHATRespond读它):
 //     "FromRoleID:FromName:ToName:Channel:ChatType:MsgState:ExtraType:ExtraParams:Text"
 // 频道(ENUM_ChatChannel): 世界/综合/喇叭给所有在线的人, 队伍给队员, 私聊给ToName, 地图给同地图的人,
-// 战盟给同战盟的人, 其余只回给发送者.
+// 战盟给同战盟的人, 其余只回给发送者. 以'-'开头的是测试面板的GM命令(World.GmCommands.cs), 不转给任何人.
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine;
@@ -28,6 +28,10 @@ namespace GameServer
             string toName = req.Str(2);
             int channel = req.Int(3);
             string text = req.Rest(8);
+            if (GmCommand(role, text))
+            {
+                return;
+            }
             string reply = Join(role.RoleID, req.Str(1), toName, channel, req.Int(4), req.Int(5), req.Int(6), req.Str(7), text);
 
             List<RoleState> listeners = new List<RoleState>();
@@ -76,7 +80,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 聊天里的名字可能带区服前缀(Global.FormatRoleName), 先找原名, 再找去掉前缀的
+        /// 聊天里的名字可能带区服前缀(Global.FormatRoleName: "1区·名字"), 先找原名, 再找去掉前缀的
         /// </summary>
         private RoleState FindRoleByChatName(string name)
         {
@@ -87,7 +91,7 @@ namespace GameServer
             RoleState role = FindRoleByName(name);
             if (null == role)
             {
-                int pos = Math.Max(name.LastIndexOf(']'), name.LastIndexOf('】'));
+                int pos = Math.Max(Math.Max(name.LastIndexOf(']'), name.LastIndexOf('】')), name.LastIndexOf('·'));
                 if (pos >= 0 && pos + 1 < name.Length)
                 {
                     role = FindRoleByName(name.Substring(pos + 1));

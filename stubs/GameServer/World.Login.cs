@@ -59,6 +59,7 @@ namespace GameServer
                 account = new Account();
                 account.UserID = userID;
                 account.Password = password;
+                account.NeedSensitiveCheck = SensitiveCheck;
                 _Accounts[userID] = account;
                 Console.WriteLine("GameServer: new account {0}", userID);
             }

@@ -1,9 +1,10 @@
 // 游戏服务器的替身(stand-in for the game's servers): 安全SDK(TSS)的数据和敏感操作的验证.
 // 角色上线时发3002: 交给客户端安全SDK的数据(这里没有安全服务, 内容只是一段不透明的字节);
-// 接着发17206 MsgSensitiveSafeModeInfo: 不需要验证; 账号标为要验证(NeedSensitiveCheck, 只由测试设)时要验证,
-// 要绑定手机. 30073 发验证码 -> 17209 MsgSensitiveSmsRsp(0成功), 验证码记在账号上(SmsCode,
-// 替身不发短信); 30074 绑定手机 -> 17207 MsgSensitiveBindPhoneNumResult(成功, 号码记下);
+// 接着发17206 MsgSensitiveSafeModeInfo: 不需要验证; 账号标为要验证(NeedSensitiveCheck: 测试设, 或替身的选项 --sms
+// 让新账号都要验证)时要验证, 要绑定手机. 30073 发验证码 -> 17209 MsgSensitiveSmsRsp(0成功), 验证码记在账号上(SmsCode,
+// 替身不发短信; 有 --sms 时打印在控制台上); 30074 绑定手机 -> 17207 MsgSensitiveBindPhoneNumResult(成功, 号码记下);
 // 30075 验证 -> 17208 MsgSensitiveSMSResult: 与发出的验证码相同时成功(之后不再要验证), 否则验证码错误.
+using System;
 using Server.Data;
 
 namespace GameServer
@@ -18,6 +19,11 @@ namespace GameServer
     public partial class World
     {
         public const string TssAntiData = "tss-anti-data";
+
+        /// <summary>
+        /// 新账号的敏感操作都要短信验证(替身的选项 --sms)
+        /// </summary>
+        public bool SensitiveCheck;
 
         private void RegisterSecurity()
         {
@@ -46,6 +52,10 @@ namespace GameServer
                 return;
             }
             FindAccount(role.UserID).SmsCode = _Random.Next(100000, 1000000).ToString();
+            if (SensitiveCheck)
+            {
+                Console.WriteLine("GameServer: SMS code for {0}: {1}", role.UserID, FindAccount(role.UserID).SmsCode);
+            }
             MsgSensitiveSmsRsp rsp = new MsgSensitiveSmsRsp();
             rsp.result = 0;
             conn.SendProto(17209, rsp);

@@ -7,8 +7,12 @@
 //     任务完成一步, 发MODTASK(139) "1:TaskID:Val1:Val2:Focus:Quality".
 // COMPTASK(140): "RoleID:NpcID:TaskID:DbID", 回复SCCompTask(state小于0为失败: -1 没有这个任务, -3 目标未完成);
 //     成功时先发MODTASK "-1:TaskID:..."(从任务列表去掉), 再奖励经验(141)和金币(138), 有下一个任务时接着发NEWTASK(110).
+// 经验: 升一级要的读自 Experience.xml (转生后乘 ChangeLifeExp.xml 的倍数), 升了级时同地图的人收到新的等级(114).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Xml.Linq;
 using Server.Data;
 
 namespace GameServer
@@ -29,6 +33,7 @@ namespace GameServer
 
         private void RegisterTasks()
         {
+            Tables.LoadExperience();
             On(110, NewTask);
             On(106, ClickOnNpc);
             On(140, CompleteTask);
@@ -203,21 +208,76 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 升一级要 等级*100 经验
+        /// 升一级要的经验是这一级在 Experience.xml 里的一行, 转生过的乘 ChangeLifeExp.xml 里的倍数(与客户端的经验条相同);
+        /// 表里没有的等级不再升, 经验照加
         /// </summary>
         private void AddExperience(RoleState role, long exp)
         {
+            int level = role.Data.Level;
             double total = role.Data.Experience + exp;
-            while (total >= role.Data.Level * 100.0)
+            double need;
+            while ((need = Tables.LevelUpExperience(role.Data.Level, role.Data.ChangeLifeCount)) > 0 && total >= need)
             {
-                total -= role.Data.Level * 100.0;
+                total -= need;
                 role.Data.Level++;
             }
             role.Data.Experience = total;
-            if (role.Online)
+            SendLevel(role, level != role.Data.Level);
+        }
+
+        /// <summary>
+        /// 等级和经验发给自己(EXPCHANGE 141 "RoleID:等级:经验"); 等级变了时新的等级也发给同地图上看得见他的人
+        /// (OTHER_ROLE 114 RoleDataMini: 客户端更新已知角色的数据, 如求婚时查的对方等级)
+        /// </summary>
+        private void SendLevel(RoleState role, bool levelChanged)
+        {
+            if (!role.Online)
             {
-                role.Conn.SendFields(141, role.RoleID, role.Data.Level, (long)role.Data.Experience);
+                return;
             }
+            role.Conn.SendFields(141, role.RoleID, role.Data.Level, (long)role.Data.Experience);
+            if (levelChanged && role.InMap)
+            {
+                foreach (RoleState other in RolesInMap(role.Data.MapCode, role))
+                {
+                    other.Conn.SendProto(114, Mini(role.Data));
+                }
+            }
+        }
+    }
+
+    public partial class Tables
+    {
+        /// <summary>
+        /// 等级 -> 从这一级升到下一级的经验(Experience.xml); 转生次数 -> 经验的倍数(ChangeLifeExp.xml)
+        /// </summary>
+        public Dictionary<int, long> LevelUpExperiences = new Dictionary<int, long>();
+        public Dictionary<int, double> LevelUpExpProportions = new Dictionary<int, double>();
+
+        public void LoadExperience()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "Experience.xml")))
+            {
+                LevelUpExperiences[Int(x, "Level")] = Int(x, "Experience");
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "ChangeLifeExp.xml")))
+            {
+                LevelUpExpProportions[Int(x, "ChangeLifeID")] = double.Parse(Str(x, "ExpProportion"), CultureInfo.InvariantCulture);
+            }
+        }
+
+        /// <summary>
+        /// 这一级升到下一级要的经验, 表里没有这一级时为0
+        /// </summary>
+        public double LevelUpExperience(int level, int changeLifeCount)
+        {
+            long exp;
+            double proportion;
+            if (!LevelUpExperiences.TryGetValue(level, out exp))
+            {
+                return 0;
+            }
+            return LevelUpExpProportions.TryGetValue(changeLifeCount, out proportion) ? exp * proportion : exp;
         }
     }
 }

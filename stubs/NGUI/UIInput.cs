@@ -90,6 +90,11 @@ public class UIInput : MonoBehaviour
 
     void Start()
     {
+        // as the kit's own Init: the label's text at the start is the text shown while the field is empty
+        if (label != null && m_DefaultText.Length == 0)
+        {
+            m_DefaultText = label.text ?? "";
+        }
         UpdateLabel();
     }
 

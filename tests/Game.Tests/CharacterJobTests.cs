@@ -101,10 +101,10 @@ namespace Game.Tests
 
                 ClickEntrance(s, "CenterBtn_MingXiang", E_UIWindows_Type.E_UIWindows_MinXiangUI);
                 Assert.Equal(Global.GetTimeStrBySecEx(600), s.Text("UI Root/GUI_XIUXING/XiuXingTime_Lbl"));
-                // a second of meditation is a point of experience: 600 takes level 1 to 4 (100, 200, 300 a level)
+                // a second of meditation is a point of experience: 600 takes level 1 to 3 (120, 260 a level: Experience.xml)
                 s.Click("UI Root/GUI_XIUXING/LingQuBtn");
-                Assert.True(s.RunUntil(() => Global.Data.roleData.Level == 4));
-                Assert.Equal(4, role.Data.Level);
+                Assert.True(s.RunUntil(() => Global.Data.roleData.Level == 3));
+                Assert.Equal(3, role.Data.Level);
                 Assert.Equal(0, role.XiuXingSecs);
 
                 // nothing left to take: the button is gone

@@ -237,10 +237,10 @@ namespace Game.Tests
             return null != ui && ui.isOpen();
         }
 
-        /// <summary>The object at a path from a root, as the host's "show" prints it.</summary>
+        /// <summary>The object at a path from a root, as the host's "show" prints it (name[N]: the Nth of that name).</summary>
         public GameObject Find(string path)
         {
-            GameObject go = GameObject.Find(path);
+            GameObject go = HostSettings.Find(path);
             Assert.True(null != go, "not found: " + path);
             return go;
         }

@@ -35,9 +35,9 @@ namespace Game.Tests
                 long money = role.Data.Money1;
                 s.Click(LiXian + "LingQu_Button");
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_LiXianShouYi));
-                // level 7 takes 700 of the 1000 experience
-                Assert.True(s.RunUntil(() => Global.Data.roleData.Level == 8));
-                Assert.Equal(300, (int)role.Data.Experience);
+                // level 7 asks 2650 (Experience.xml): the 1000 experience stay on level 7
+                Assert.True(s.RunUntil(() => Global.Data.roleData.Experience == 1000));
+                Assert.Equal(7, role.Data.Level);
                 Assert.Equal(money + 100, role.Data.Money1);
                 // taken: the hint that opened it is gone
                 Assert.Null(GameObject.Find("UI Root/GUI_HINTQUEUE/BotActivityBtn_1"));

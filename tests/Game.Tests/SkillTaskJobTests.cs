@@ -148,14 +148,14 @@ namespace Game.Tests
                 Assert.Equal(new[] { 1001 }, Tasks(Global.Data.roleData.TaskDataList).ToArray());
                 Assert.Contains("小野猪", s.Text("MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo"));
                 Assert.Contains("(0/5)", s.Text("MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo"));
-                // the award: 200 experience (level 2 with 100 over) and 500 gold
+                // the award: 200 experience (level 1 asks 120: level 2 with 80 over) and 500 gold
                 Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == 10500 && Global.Data.roleData.Level == 2));
                 Assert.Equal(1000, Global.Data.roleData.CompletedMainTaskID);
                 Assert.Equal(new[] { 1001 }, Tasks(role.Data.TaskDataList).ToArray());
                 Assert.Equal(1000, role.Data.CompletedMainTaskID);
                 Assert.Equal(10500, role.Data.Money1);
                 Assert.Equal(2, role.Data.Level);
-                Assert.Equal(100, role.Data.Experience);
+                Assert.Equal(80, role.Data.Experience);
             }
         }
 

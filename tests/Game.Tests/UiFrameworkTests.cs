@@ -38,8 +38,10 @@ namespace Game.Tests
                 Assert.Equal(new[] { helpType }, frame.m_StackOpenedUI.ToArray());
                 Assert.Equal(help.WindowDepth, GameUIFrameLogic.GetTopDepthByWindowLevel(help.UIWindowLevel()));
 
+                // a closed window's logic is released: the next opening is a new one
                 frame.OpenUI(vipType, true, false);
-                Assert.Equal(TMLocalization.Get("STR_GUIZUTEQUANTIYAN1505"), vip.GetLabel("VIPTitle").text);
+                Assert.NotSame(vip, frame.GetUIInstanceByType(vipType));
+                Assert.Equal(TMLocalization.Get("STR_GUIZUTEQUANTIYAN1505"), frame.GetUIInstanceByType(vipType).GetLabel("VIPTitle").text);
             }
             finally
             {

@@ -275,6 +275,12 @@ namespace AldaRix.UIEngine
             m_nWindowDepth = 0;
             m_bInitLocalFinish = false;
             m_OnInitLocalFinish = null;
+            // 普通界面关闭即释放: the frame puts a new instance in its place, so the next opening starts
+            // from a fresh logic (a resident window keeps its own)
+            if (!frame.GetUIIsResident(type))
+            {
+                frame.DestroyUIInstance(this);
+            }
 
             if (OnClose != null)
             {

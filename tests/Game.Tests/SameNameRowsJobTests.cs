@@ -12,8 +12,6 @@ namespace Game.Tests
     /// </summary>
     public class SameNameRowsJobTests
     {
-        private const string Panel = "UI Root/GUI_F1TESTCODE/";
-
         [Fact]
         public void ASwordThatIsNotTheBagsFirstIconIsPutOnSaleFromItsTip()
         {
@@ -23,12 +21,10 @@ namespace Game.Tests
                 Assert.True(s.CreateRole("Trader", 0));
 
                 // two swords (精钢剑 1105) from the test panel's 刷物品 row
-                Input.PressKey(KeyCode.F1);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_F1_TestCode)));
-                s.Click(Panel + "btn2");
-                s.Type(Panel + "Panel2/list2_2/刷物品/Input", "1105");
-                s.Type(Panel + "Panel2/list2_2/刷物品/Input[2]", "2");
-                s.Click(Panel + "Panel2/list2_2/刷物品/btn");
+                TestPanelJobTests.OpenPageTwo(s);
+                s.Type(TestPanelJobTests.GoodsRow + "刷物品/Input", "1105");
+                s.Type(TestPanelJobTests.GoodsRow + "刷物品/Input[2]", "2");
+                s.Click(TestPanelJobTests.GoodsRow + "刷物品/btn");
                 Assert.True(s.RunUntil(() => 2 == GoodsManager.GetTotalGoodsCountByID(1105)));
 
                 // the bag: the second sword's icon, as "show" names it

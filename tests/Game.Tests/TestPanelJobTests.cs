@@ -48,7 +48,14 @@ namespace Game.Tests
         }
 
         private const string LevelRow = Panel + "Panel2/list2_1/";
-        private const string MoneyRow = Panel + "Panel2/list2_2/";
+        internal const string GoodsRow = Panel + "Panel2/list2_2/";
+
+        /// <summary>F1, then the second page: the game-master rows.</summary>
+        internal static void OpenPageTwo(GameSession s)
+        {
+            PressF1(s);
+            s.Click(Panel + "btn2");
+        }
 
         [Fact]
         public void TheRowThatRaisesTheLevelTakesANewRoleToTheArena()
@@ -60,8 +67,7 @@ namespace Game.Tests
                 RoleState role = s.Servers.World.FindRoleByName("Tester");
 
                 // 升级到等级 30: the experience that Experience.xml asks up to level 30
-                PressF1(s);
-                s.Click(Panel + "btn2");
+                OpenPageTwo(s);
                 s.Type(LevelRow + "升级到等级/Input", "30");
                 s.Click(LevelRow + "升级到等级/btn");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.Level == 30));
@@ -85,16 +91,14 @@ namespace Game.Tests
                 long money = role.Data.Money1;
 
                 // the second of the two 金币 rows adds gold
-                PressF1(s);
-                s.Click(Panel + "btn2");
-                s.Type(MoneyRow + "金币[2]/Input", "100");
-                s.Click(MoneyRow + "金币[2]/btn");
+                OpenPageTwo(s);
+                s.Type(GoodsRow + "金币[2]/Input", "100");
+                s.Click(GoodsRow + "金币[2]/btn");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == money + 100));
 
-                PressF1(s);
-                s.Click(Panel + "btn2");
-                s.Type(MoneyRow + "金币[2]/Input", "250");
-                s.Click(MoneyRow + "金币[2]/btn");
+                OpenPageTwo(s);
+                s.Type(GoodsRow + "金币[2]/Input", "250");
+                s.Click(GoodsRow + "金币[2]/btn");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == money + 350));
                 Assert.Equal(money + 350, role.Data.Money1);
             }
@@ -112,8 +116,7 @@ namespace Game.Tests
             {
                 Assert.True(s.Login("alice"));
                 Assert.True(s.CreateRole("Alice", 2));
-                PressF1(s);
-                s.Click(Panel + "btn2");
+                OpenPageTwo(s);
                 s.Type(LevelRow + "设置等级/Input", "60");
                 s.Click(LevelRow + "设置等级/btn");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.Level == 60));
@@ -121,14 +124,13 @@ namespace Game.Tests
                 using (Peer bob = Peer.Enter(s, "bob", "Bobo"))
                 {
                     Assert.True(s.RunUntil(() => Global.Data.OtherRoles.ContainsKey(bob.RoleID)));
-                    string level = TMLocalization.Get("STR_DUIFANGDENGJIBUZU478");
                     s.Click("UI Root/GUI_MainUI/ChatBox");
                     bob.Game.SpriteSendChat((int)ENUM_ChatChannel.Map, "Bobo", string.Empty, "hello");
                     string item = "UI Root/GUI_CHATUI/TextList/" + bob.RoleID;
                     Assert.True(s.RunUntil(() => null != GameObject.Find(item)));
                     s.Click(item + "/Icon");
                     s.Click("UI Root/GUI_CHATUI/QiuHunBtn");
-                    Assert.True(s.Hints().Exists(h => h.Contains(level)));
+                    Assert.True(s.Hints().Exists(h => h.Contains(TMLocalization.Get("STR_DUIFANGDENGJIBUZU478"))));
                     Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_RequestMarry));
 
                     bob.Game.SpriteSendChat(0, string.Empty, string.Empty, "-setlev Bobo 0 60");

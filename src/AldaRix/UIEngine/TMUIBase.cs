@@ -15,7 +15,8 @@ namespace AldaRix.UIEngine
     /// TMUIModulePanel (aTmUIPanel) that lists its controls; the Get* look-ups find a control by
     /// name there, or else by name in the loaded hierarchy.
     /// 打开顺序: Open -> LoadUIByPath (InitializeComponent, InitializeComponent_Local,
-    /// OnUILoadFinish) -> OpenForm (depth, stack). Close destroys the loaded layout.
+    /// OnUILoadFinish) -> OpenForm (depth, stack). Close destroys the loaded layout, and the frame puts a new
+    /// logic in the place of a window that is not resident (GameUIFrameLogic.DestroyUIInstance).
     /// </summary>
     public class TMUIBase : TMLogicBase
     {

@@ -15,7 +15,8 @@ namespace AldaRix.UIEngine
     /// TMUIModulePanel (aTmUIPanel) that lists its controls; the Get* look-ups find a control by
     /// name there, or else by name in the loaded hierarchy.
     /// 打开顺序: Open -> LoadUIByPath (InitializeComponent, InitializeComponent_Local,
-    /// OnUILoadFinish) -> OpenForm (depth, stack). Close destroys the loaded layout.
+    /// OnUILoadFinish) -> OpenForm (depth, stack). Close destroys the loaded layout, and the frame puts a new
+    /// logic in the place of a window that is not resident (GameUIFrameLogic.DestroyUIInstance).
     /// </summary>
     public class TMUIBase : TMLogicBase
     {
@@ -275,6 +276,12 @@ namespace AldaRix.UIEngine
             m_nWindowDepth = 0;
             m_bInitLocalFinish = false;
             m_OnInitLocalFinish = null;
+            // 普通界面关闭即释放: the frame puts a new instance in its place, so the next opening starts
+            // from a fresh logic (a resident window keeps its own)
+            if (!frame.GetUIIsResident(type))
+            {
+                frame.DestroyUIInstance(this);
+            }
 
             if (OnClose != null)
             {

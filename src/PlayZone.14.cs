@@ -374,6 +374,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     tHuanYingSiYuanInfoLogic.Close();
                 }
             }
+            // 进入赤色要塞: 要塞的任务界面(离开按钮, 结算的离开都由它来)
+            if (sc == SceneUIClasses.PKKing)
+            {
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ChiSeYaoSaiRaskUILogic, true, false, true, true, null);
+            }
 
             //离开王者争霸观战场景时恢复主角显示
             if (Global.IsPKKingGuanZhan && Global.GetMapSceneUIClass() != SceneUIClasses.PKKing)

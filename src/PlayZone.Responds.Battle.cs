@@ -263,6 +263,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         if (null != logic)
         {
             logic.SetData(data);
+            // 离开按钮和倒计时结束都离开战场(同分享关闭后)
+            logic.actLeave = () => GameInstance.Game.SpriteRunNPCScript(1000000, 10);
         }
     }
 

@@ -71,9 +71,9 @@ namespace Game.Tests
                         (Func<bool>)(() => onScreen("RightGrid", 701, E_UIWindows_Type.E_UIWindows_WorldBoss, "GUI_WORLDBOSS/ActivityPanel/Grid/0/die")), null },
                     { "LeftTopGrid", 2601, E_UIWindows_Type.E_UIWindows_ActivityLieMoHunter, "GUI_HUNTERRARITY/BtnEnter", 2017,
                         (Func<bool>)(() => !onScreen("LeftTopGrid", 2601, E_UIWindows_Type.E_UIWindows_ActivityLieMoHunter, "GUI_HUNTERRARITY/ActivityPanel/Grid/0/tip")), null },
-                    // the last: its result has no way out (the fortress's own window that leaves is not shown)
+                    // the fortress's own window, open on its map, gives the result its way out (to the hunt's map it came from)
                     { "LeftBottomGrid", 1401, E_UIWindows_Type.E_UIWindows_ChiSeYaoSai, "GUI_CHISEYAOSAIACTIVITY/BtnEnter", 2010,
-                        (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)), null },
+                        (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)), "GUI_COPYJIESUAN/RightBtn" },
                 };
                 for (int i = 0; i < activities.GetLength(0); i++)
                 {
@@ -83,6 +83,7 @@ namespace Game.Tests
                     OpenCard(s, (string)activities[i, 0], (int)activities[i, 1]);
                     Assert.True(s.IsOpen((E_UIWindows_Type)activities[i, 2]), name);
                     s.RunUntil(() => false, 10);
+                    int from = Global.Data.roleData.MapCode;
                     s.Click("UI Root/" + activities[i, 3]);
                     Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == map && role.InMap), name + " not entered");
 
@@ -98,7 +99,7 @@ namespace Game.Tests
                     {
                         s.Click("UI Root/" + leave);
                     }
-                    Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap), name + " not left");
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == from && role.InMap), name + " not left");
                 }
             }
         }
@@ -160,6 +161,28 @@ namespace Game.Tests
                 Assert.Contains(TMLocalization.Get("STR_JINRUCISHUBUZU5271"), s.Hints());
                 s.RunUntil(() => false, 20);
                 Assert.Equal(1, role.Data.MapCode);
+            }
+        }
+
+        [Fact]
+        public void TheLostTowersLostRoundShowsItsResultAndLeaves()
+        {
+            const string Result = "UI Root/GUI_ACTIVITYLOSTTOWERRESULT/";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("act5"));
+                Assert.True(s.CreateRole("Loser", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Loser");
+                OpenCard(s, "RightGrid", 1601);
+                s.Click("UI Root/GUI_ACTIVITYLOSTTOWER/ActivityPanel/SingleEnter");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2003 && role.InMap));
+
+                // lost: no goods, the result shows its experience and the way out
+                Assert.Equal("ended", s.Servers.World.Command("end Loser lose"));
+                Assert.True(s.RunUntil(() => "100" == s.Text(Result + "MyExp")));
+                Assert.Equal(TMLocalization.Get("STR_LIKAI86"), s.Find(Result + "CopyButton1").GetComponent<TMButton>().Label.text);
+                s.Click(Result + "CopyButton1");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
             }
         }
 

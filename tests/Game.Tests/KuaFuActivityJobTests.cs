@@ -20,7 +20,7 @@ namespace Game.Tests
         private const int TempleMap = 2019;
 
         /// <summary>From the main screen: the task box's cross-server task, then the activity's card.</summary>
-        private static void OpenCard(GameSession s, int id)
+        internal static void OpenCard(GameSession s, int id)
         {
             s.ClickBranchTask(5);
             Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_KuaFuActivity));
@@ -29,7 +29,7 @@ namespace Game.Tests
         }
 
         /// <summary>The demon king's window, once the cross-server condition is in, takes the role to its map in the abyss.</summary>
-        private static void ToAbyss(GameSession s, RoleState role)
+        internal static void ToAbyss(GameSession s, RoleState role)
         {
             OpenCard(s, 3901);
             Assert.True(s.RunUntil(() => "剩余数量:1/1" == s.Text(HunDun + "InfoGrid/Info3/InfoLb")));

@@ -110,6 +110,19 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamPKResultUI)));
                 Assert.Equal("1", s.Text("UI Root/GUI_FightTeamPKResultUI/MyRank"));
                 Assert.True(s.Find("UI Root/GUI_FightTeamPKResultUI/shengli1").activeSelf);
+                Assert.Null(UnityEngine.GameObject.Find("UI Root/GUI_FightTeamPKResultUI/shibai1"));
+
+                // leaving takes the role back to the city; a later battle in the abyss's temple leaves back to the abyss
+                s.Click("UI Root/GUI_FightTeamPKResultUI/CopyButton1");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
+                KuaFuActivityJobTests.ToAbyss(s, role);
+                KuaFuActivityJobTests.OpenCard(s, 3801);
+                s.Click("UI Root/GUI_ACTIVITYHUANYINGSIYUAN/BtnEnter");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2019 && role.InMap));
+                Assert.Equal("ended", s.Servers.World.Command("end Leaguer win"));
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_TieXueJieSuanUI)));
+                s.Click("UI Root/GUI_TieXueJieSuanUI/ExitBtn");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2018 && role.InMap));
             }
         }
 

@@ -42,6 +42,12 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             logic.SetData(info);
         }
+        // 活动界面里战盟战场的卡片按新的活动页显示(同罗兰盛宴的回复)
+        ActityBaseUILogic list = GetOpenUI<ActityBaseUILogic>(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic);
+        if (null != list)
+        {
+            list.UpdateTheItem(ActivityTeamType.ZhanMengZhanChang);
+        }
     }
 
     /// <summary>

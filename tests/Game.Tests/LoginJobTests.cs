@@ -156,6 +156,36 @@ namespace Game.Tests
                 Assert.Equal(LoginLogic.LoginType.TM_Login, s.Screen<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI).m_GameLoginType);
                 Assert.True(s.Find(Login + "PlatformUserLogin").activeSelf);
                 Assert.Null(GameObject.Find(Login + "TecentLogin"));
+
+                // the account and password typed on the panel: none refused, then the role list of the new account
+                LoginLogic login = s.Screen<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
+                Assert.True(s.RunUntil(() => null != login.CurServerInfo));
+                s.Click(Login + "TongYi");
+                s.Click(Login + "Login_Button");
+                Assert.Contains(TMLocalization.Get("STR_QINGSHURUZHENGQUEYONG7141"), s.Hints());
+                s.Type(Login + "PlatformUserLogin/UserLogin/UserNameInput", "owner");
+                s.Type(Login + "PlatformUserLogin/UserLogin/PassWordInput", "secret");
+                s.Click(Login + "Login_Button");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_CreateRoleUI)));
+                Assert.True(s.CreateRole("Owner", 0));
+                Assert.Equal("owner", s.Servers.World.FindRoleByName("Owner").UserID);
+
+                // the next start: a wrong password is refused by the server
+                s.StopClient();
+                s.StartClient();
+                login = s.Screen<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
+                Assert.True(s.RunUntil(() => null != login.CurServerInfo));
+                s.Type(Login + "PlatformUserLogin/UserLogin/UserNameInput", "owner");
+                s.Type(Login + "PlatformUserLogin/UserLogin/PassWordInput", "guess");
+                if (!s.Find(Login + "TongYi").GetComponent<UIToggle>().value)
+                {
+                    s.Click(Login + "TongYi");
+                }
+                s.Click(Login + "Login_Button");
+                Assert.True(s.RunUntil(() => null != MsgBoxUILogic.Current && MsgBoxUILogic.Current.isOpen()));
+                Assert.Equal(TMLocalization.Get("STR_NINSHURUDEYONGHU3342"), MsgBoxUILogic.Current.Message);
+                // the account login's way through the role manager is the client's own, not the next test's
+                Global.g_bReconnRoleManager = false;
             }
         }
 

@@ -145,6 +145,10 @@ namespace AldaRix.GameEngine
 
 		private GameObject m_PlatformUserLogin;
 
+		private UIInput m_UserNameInput;
+
+		private UIInput m_PassWordInput;
+
 		private GameObject m_LogoImg;
 
 		private TMButton m_Login_Button;
@@ -366,6 +370,8 @@ namespace AldaRix.GameEngine
 			m_StateSpr = GetGameObject("StateSpr");
 			m_TecentLogin = GetGameObject("TecentLogin");
 			m_PlatformUserLogin = GetGameObject("PlatformUserLogin");
+			m_UserNameInput = GetUIInput("UserNameInput");
+			m_PassWordInput = GetUIInput("PassWordInput");
 			m_LogoImg = GetGameObject("LogoImg");
 			m_guestTip = GetGameObject("guestTip");
 			m_iosParent = GetGameObject("iosParent");
@@ -834,6 +840,9 @@ namespace AldaRix.GameEngine
 			else if (m_GameLoginType == LoginType.TM_Login)
 			{
 				ShowLogin(0);
+				// 游戏自己的账号: 面板上输入账号和密码, 不等平台登录的回调就取区服列表
+				GetGameObject("UserLogin").SetActive(true);
+				GetDataForCallBack();
 			}
 			else
 			{
@@ -1114,6 +1123,18 @@ namespace AldaRix.GameEngine
 			{
 				Global.InitFilterFieldsForTencent();
 			}
+			if ("0" == Global.GetLoginMode())
+			{
+				// 游戏自己的账号: 面板上的账号和密码(空的不收), 账号就是用户ID
+				if (string.IsNullOrEmpty(m_UserNameInput.value) || string.IsNullOrEmpty(m_PassWordInput.value))
+				{
+					Super.HintMainText(TMLocalization.Get("STR_QINGSHURUZHENGQUEYONG7141"));
+					return;
+				}
+				Global.g_strUserName = m_UserNameInput.value;
+				Global.g_strPassWord = m_PassWordInput.value;
+				Global.RootParams["uid"] = Global.g_strUserName;
+			}
 			string value = Global.StringReplaceAll(Super.GetXapParamByName("uid"), ":", string.Empty);
 			if ("-1" == value)
 			{
@@ -1204,6 +1225,16 @@ namespace AldaRix.GameEngine
 						MainGame._current.StartCoroutine(GetData());
 					}
 				}
+			}
+			else if (CurServerInfoVO != null)
+			{
+				// 游戏自己的账号: 角色管理带着账号和密码连登录服务器(命令1), 通过后连选中区的游戏服务器
+				Global.RootParams["serverip"] = CurServerInfoVO.strURL;
+				Global.RootParams["gameport"] = string.Empty + CurServerInfoVO.nServerPort;
+				Global.RootParams["loginport"] = string.Empty + CurServerInfoVO.nServerPort;
+				Global.Data.GameServerID = CurServerInfoVO.nServerID;
+				Global.g_bReconnRoleManager = true;
+				Super.OnGameServerLoginSuccess();
 			}
 		}
 

@@ -2,7 +2,7 @@
 // 网页服务在 /update/ 下回答, UpdateZipManager 读它). 更新包是现做的一个zip: 新版本的version.xml
 // (<Version><Resource VerCode="版本"/></Version>, 客户端解压到数据目录后, 下次启动读它知道已是这个版本)
 // 和设置(--update)目录里的全部文件.
-//   ZIP/ZIPIndex.xml      更新包的清单 <File ID FileSize CRC32 FileName>
+//   ZIP/ZIPIndex.xml      更新包的清单 <File ID FileSize CRC32 FileName>, ID 是包带来的资源版本(客户端启动时读它, 比数据目录的新就更新)
 //   ZIP/ZIPFilesIndex.xml 包里的文件 <File FileName CRC32>
 //   index.xml             资源的文件 <File Name CRC32> (校验码与上一张一致的文件才覆盖本地已有的)
 //   ZIP/Res版本.zip        更新包
@@ -38,7 +38,7 @@ namespace GameServer
             StringBuilder sb = new StringBuilder();
             if (page == "ZIP/ZIPIndex.xml")
             {
-                sb.AppendFormat("<ZIPIndex><File ID=\"1\" FileSize=\"{0}\" CRC32=\"{1}\" FileName=\"{2}\"/></ZIPIndex>", zip.Length, Crc(zip), zipName);
+                sb.AppendFormat("<ZIPIndex><File ID=\"{3}\" FileSize=\"{0}\" CRC32=\"{1}\" FileName=\"{2}\"/></ZIPIndex>", zip.Length, Crc(zip), zipName, ResVersion);
             }
             else if (page == "ZIP/ZIPFilesIndex.xml" || page == "index.xml")
             {

@@ -190,7 +190,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StartBehindTheReleasesVersionUpdatesTheDataFolderAndTheNextStartUpdatesNothing()
+        public void StartBehindTheReleasesOrTheServersVersionUpdatesTheDataFolderAndTheNextStartUpdatesNothing()
         {
             using (GameSession s = new GameSession())
             {
@@ -208,6 +208,18 @@ namespace Game.Tests
                 Assert.Equal(1, Context.ResVersion);
                 Assert.False(LogicResDownload.IsFenBao);
                 Assert.Equal(CkeckZipUpdateState.Nothing, UpdateZipManager.Instance.GetCheckZipUpdateState());
+
+                // the servers bring a newer version than the data folder's (and the release's): its update comes too
+                s.StopClient();
+                s.Servers.World.ResVersion = 2;
+                s.StartClient();
+                Assert.True(LogicResDownload.IsFenBao);
+                Assert.True(s.RunUntil(() => UpdateZipManager.Instance.GetCheckZipUpdateState() == CkeckZipUpdateState.UpdateFinish));
+                Assert.Contains("VerCode=\"2\"", File.ReadAllText(version));
+                s.StopClient();
+                s.StartClient();
+                Assert.Equal(2, Context.ResVersion);
+                Assert.False(LogicResDownload.IsFenBao);
             }
         }
 

@@ -122,6 +122,18 @@ namespace AldaRix.GameEngine
             //初始化其他参数
             InitParams();
 
+            // 服务器上有更新的资源版本时也更新: 它的更新包清单(ZIP/ZIPIndex.xml)里每个包的ID是这个包带来的版本
+            WWW zipIndex = new WWW(string.Format(UpdateZipManager.PRE_HTTP_URL, LogicResDownload.ReadXmlConfigStr(LogicResDownload.NetVersionXML, string.Empty, "URL"), "ZIPIndex.xml", Context.ResVersion));
+            yield return zipIndex;
+            if (string.IsNullOrEmpty(zipIndex.error))
+            {
+                List<XElement> files = XmlManager.GetXElementList(XElement.Parse(Global.GetUTF8StringFromBytes(zipIndex.bytes)), "File");
+                for (int i = 0; i < files.Count; i++)
+                {
+                    LogicResDownload.IsFenBao |= Global.SafeConvertToInt32(new UpdateIndexVo(files[i]).FileID) > Context.ResVersion;
+                }
+            }
+
             // Each package download logs its error and goes on, so a failed package is simply
             // absent from AssetBundleManager rather than stopping startup.
             string url = PathUtils.WebPath(StringUtil.substitute("GameSite/{0}/{1}", Global.Data.GamePingTaiID, "GameRes_VO.unity3d"));

@@ -166,6 +166,7 @@ namespace GameServer
             RegisterYongZheShiLian();
             RegisterBaBieTa();
             RegisterMiscQueries();
+            RegisterGeRenBoss();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -1,0 +1,52 @@
+// 游戏服务器的替身(stand-in for the game's servers): 个人首领. 首领表(Config/GeRenBoss.xml)里每个首领的副本(FuBenID)
+// 同别的副本一样进入(254, World.Activity.cs: 等级不够 -5, 今天的次数用完 -6). 没有战斗: 控制台 "end 角色名 win" 结束,
+// 发1938 FuBenTongGuanDataForTeam(通关), 客户端在首领的地图(组队祭坛类)上显示结算, 离开(415)回到进来前的地图;
+// lose 时直接送回(同副本).
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
+using Server.Data;
+
+namespace GameServer
+{
+    public partial class Tables
+    {
+        /// <summary>
+        /// 个人首领的副本
+        /// </summary>
+        public HashSet<int> GeRenBossFuBens = new HashSet<int>();
+
+        public void LoadGeRenBoss()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "GeRenBoss.xml")))
+            {
+                GeRenBossFuBens.Add(Int(x, "FuBenID"));
+            }
+        }
+    }
+
+    public partial class World
+    {
+        private void RegisterGeRenBoss()
+        {
+            Tables.LoadGeRenBoss();
+            // 在副本的结束(EndCopy)之前
+            _Enders.Insert(0, EndGeRenBoss);
+        }
+
+        private bool EndGeRenBoss(RoleState role, bool win)
+        {
+            if (null == role.CopyFuBen || !Tables.GeRenBossFuBens.Contains(role.CopyFuBen.ID))
+            {
+                return false;
+            }
+            if (!win)
+            {
+                LeaveCopy(role);
+                return true;
+            }
+            role.Conn.SendProto(1938, new FuBenTongGuanDataForTeam());
+            return true;
+        }
+    }
+}

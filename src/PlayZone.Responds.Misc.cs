@@ -245,13 +245,18 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 推荐的悬赏任务列表
+    /// 悬赏任务列表(任务栏也按它显示)
     /// </summary>
     private void XUANSHANGTASKGETTUIJIANLISTRespond(MUSocketConnectEventArgs e)
     {
         List<RewardTaskData> list = DataHelperEx.BytesToObject<List<RewardTaskData>>(e.bytesData, 0, e.bytesData.Length);
+        if (null == list)
+        {
+            return;
+        }
+        TaskManager.SetXuanShangTaskList(list);
         AldaRix.GameEngine.XuanShangTaskUILogic logic = GetOpenUI<AldaRix.GameEngine.XuanShangTaskUILogic>(E_UIWindows_Type.E_UIWindows_XuanShangTask);
-        if (null != list && null != logic)
+        if (null != logic)
         {
             logic.InitUI(list);
         }

@@ -3700,6 +3700,7 @@ using UnityEngine;
             }
 
             InitZhiXianTask();
+            InitXuanShangTask();
             if (aTmUIPanel != null && aTmUIPanel.gameObject.activeInHierarchy)
             {
                 StartCoroutine(SetReposition(), "TaskBoxMiniUILogic.SetReposition");

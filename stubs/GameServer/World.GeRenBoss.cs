@@ -1,7 +1,7 @@
 // 游戏服务器的替身(stand-in for the game's servers): 个人首领. 首领表(Config/GeRenBoss.xml)里每个首领的副本(FuBenID)
 // 同别的副本一样进入(254, World.Activity.cs: 等级不够 -5, 今天的次数用完 -6). 没有战斗: 控制台 "end 角色名 win" 结束,
-// 发1938 FuBenTongGuanDataForTeam(通关), 客户端在首领的地图(组队祭坛类)上显示结算, 离开(415)回到进来前的地图;
-// lose 时直接送回(同副本).
+// 发1938 FuBenTongGuanDataForTeam(通关, 首领算被击败: 悬赏任务计数, World.BountyTask.cs), 客户端在首领的地图(组队祭坛类)上
+// 显示结算, 离开(415)回到进来前的地图; lose 时直接送回(同副本).
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
@@ -12,15 +12,15 @@ namespace GameServer
     public partial class Tables
     {
         /// <summary>
-        /// 个人首领的副本
+        /// 个人首领的副本 -> 它的首领
         /// </summary>
-        public HashSet<int> GeRenBossFuBens = new HashSet<int>();
+        public Dictionary<int, int> GeRenBossFuBens = new Dictionary<int, int>();
 
         public void LoadGeRenBoss()
         {
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "GeRenBoss.xml")))
             {
-                GeRenBossFuBens.Add(Int(x, "FuBenID"));
+                GeRenBossFuBens[Int(x, "FuBenID")] = Int(x, "BossID");
             }
         }
     }
@@ -36,7 +36,7 @@ namespace GameServer
 
         private bool EndGeRenBoss(RoleState role, bool win)
         {
-            if (null == role.CopyFuBen || !Tables.GeRenBossFuBens.Contains(role.CopyFuBen.ID))
+            if (null == role.CopyFuBen || !Tables.GeRenBossFuBens.ContainsKey(role.CopyFuBen.ID))
             {
                 return false;
             }
@@ -46,6 +46,7 @@ namespace GameServer
                 return true;
             }
             role.Conn.SendProto(1938, new FuBenTongGuanDataForTeam());
+            XuanShangBossKilled(role, Tables.GeRenBossFuBens[role.CopyFuBen.ID]);
             return true;
         }
     }

@@ -10,13 +10,23 @@ using UnityEngine;
 namespace AldaRix.GameEngine
 {
     /// <summary>
-    /// 悬赏任务
+    /// 悬赏任务: 今天还能免费接的次数, 每个任务一行(描述和进度; 没接的可接取, 做完的可领奖)
     /// </summary>
     public class XuanShangTaskUILogic : TMUIBase
     {
         private const string n_CloseBtn = "CloseBtn";
+        private const string n_TaskGrid = "TaskGrid";
+        private const string n_TaskItem = "TaskItem";
+        private const string n_FreeCount = "FreeCount";
+
+        // 悬赏任务的接取(JIEQUXUANSHANGTASK), 领奖(XUANSHANGTASKLINGQUREWARD)
+        private const int CMD_JIEQU_XUANSHANG_TASK = 1636;
+        private const int CMD_LINGQU_XUANSHANG_AWARD = 1634;
 
         private TMButton m_CloseBtn;
+        private UIGrid m_TaskGrid;
+        private GameObject m_TaskItem;
+        private UILabel m_FreeCount;
 
         public XuanShangTaskUILogic()
         {
@@ -52,6 +62,15 @@ namespace AldaRix.GameEngine
             {
                 m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
             }
+            m_TaskGrid = GetGrid(n_TaskGrid);
+            m_TaskItem = GetGameObject(n_TaskItem);
+            m_FreeCount = GetLabel(n_FreeCount);
+        }
+
+        protected override void OnUILoadFinish(bool bSuccess)
+        {
+            // 次数和任务列表
+            GameInstance.Game.XuanShangTaskPanelInfo();
         }
 
         private void OnCloseBtnClick(GameObject go)
@@ -117,7 +136,7 @@ namespace AldaRix.GameEngine
             {
                 TaskList.AddRange(list);
             }
-            RefreshTaskLabel();
+            RefreshTaskList();
         }
 
         /// <summary>
@@ -132,7 +151,7 @@ namespace AldaRix.GameEngine
                     TaskList[i].IsAccess = 1;
                 }
             }
-            RefreshTaskLabel();
+            RefreshTaskList();
         }
 
         /// <summary>
@@ -197,13 +216,44 @@ namespace AldaRix.GameEngine
             RefreshInviteLabel();
         }
 
-        private void RefreshTaskLabel()
+        /// <summary>
+        /// 每个任务一行(行名是任务ID): 描述和进度, 没接的显示接取, 接了做完没交的显示领奖
+        /// </summary>
+        private void RefreshTaskList()
         {
-            UILabel lbl = GetLabel("TaskCount_Lbl");
-            if (lbl != null)
+            if (TaskManager.XuanShangTaskData != null)
             {
-                lbl.text = TaskList.Count.ToString();
+                m_FreeCount.text = TaskManager.XuanShangTaskData.FreeCount.ToString();
             }
+            for (int i = 0; i < TaskList.Count; i++)
+            {
+                XuanShangTaskVO vo = XuanShangTaskVO.GetXSTaskVO(TaskList[i].TaskId);
+                if (vo == null)
+                {
+                    continue;
+                }
+                int taskID = TaskList[i].TaskId;
+                Transform row = m_TaskGrid.transform.Find(taskID.ToString());
+                GameObject go = row != null ? row.gameObject : NGUITools.AddChild(m_TaskGrid.gameObject, m_TaskItem);
+                go.SetActive(true);
+                go.name = taskID.ToString();
+                new XuanShangTaskItem().InitItemData(TaskList[i], go);
+                GetLabel("DesLabel", go).text = string.Format(vo.TaskDis, TaskList[i].DoingTaskVal1);
+                bool done = TaskList[i].DoingTaskVal1 >= int.Parse(vo.SelfTarget.Split(',')[1]);
+                TMButton jieQu = GetTMButton("JieQuBtn", go);
+                jieQu.gameObject.SetActive(TaskList[i].IsAccess == 0);
+                jieQu.MouseLeftButtonUp = (GameObject s) =>
+                {
+                    GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, taskID), CMD_JIEQU_XUANSHANG_TASK);
+                };
+                TMButton lingQu = GetTMButton("LingQuBtn", go);
+                lingQu.gameObject.SetActive(TaskList[i].IsAccess == 1 && TaskList[i].TaskStatus == 0 && done);
+                lingQu.MouseLeftButtonUp = (GameObject s) =>
+                {
+                    GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, taskID), CMD_LINGQU_XUANSHANG_AWARD);
+                };
+            }
+            m_TaskGrid.Reposition();
         }
 
         private void RefreshInviteLabel()

@@ -343,6 +343,19 @@ namespace AldaRix.GameEngine.Logic
         }
 
         /// <summary>
+        /// 悬赏任务的列表(服务器给的全部; 任务栏显示接了没做完的)
+        /// </summary>
+        public static void SetXuanShangTaskList(List<RewardTaskData> list)
+        {
+            if (XuanShangTaskData == null)
+            {
+                XuanShangTaskData = new XuanShangData();
+            }
+            XuanShangTaskData.RewardTaskDataList = list;
+            RefreshTaskBox();
+        }
+
+        /// <summary>
         /// 接取了悬赏任务 taskID
         /// </summary>
         public static void SetXuanShangTaskState(int taskID)

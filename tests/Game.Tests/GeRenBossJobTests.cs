@@ -14,6 +14,17 @@ namespace Game.Tests
     {
         private const string Boss = "UI Root/GUI_GERENBOSS/";
 
+        /// <summary>The chosen boss (the first) entered from the screen, defeated by the stand-in's console command; its result leaves to the city.</summary>
+        internal static void DefeatBoss(GameSession s, RoleState role)
+        {
+            s.Click(Boss + "EnterBtn");
+            Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2030 && role.InMap));
+            Assert.Equal("ended", s.Servers.World.Command("end " + role.Data.RoleName + " win"));
+            Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
+            s.Click("UI Root/GUI_COPYJIESUAN/CenterBtn");
+            Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
+        }
+
         [Fact]
         public void TheOpenPersonalBossIsFoughtOnceADayWithItsResult()
         {
@@ -33,12 +44,7 @@ namespace Game.Tests
                 Assert.Contains(TMLocalization.Get("STR_DENGJIBUZUWUFA5268"), s.Hints());
 
                 // entered, ended: its result leaves to the city
-                s.Click(Boss + "EnterBtn");
-                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2030 && role.InMap));
-                Assert.Equal("ended", s.Servers.World.Command("end Slayer win"));
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
-                s.Click("UI Root/GUI_COPYJIESUAN/CenterBtn");
-                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
+                DefeatBoss(s, role);
 
                 // today's entry used
                 s.ClickBranchTask(6);

@@ -37,12 +37,7 @@ namespace Game.Tests
 
                 // done: its boss defeated in the personal boss's dungeon; the task box no longer lists it
                 s.ClickBranchTask(6);
-                s.Click("UI Root/GUI_GERENBOSS/EnterBtn");
-                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2030 && role.InMap));
-                Assert.Equal("ended", s.Servers.World.Command("end Hunter win"));
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
-                s.Click("UI Root/GUI_COPYJIESUAN/CenterBtn");
-                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
+                GeRenBossJobTests.DefeatBoss(s, role);
                 Assert.True(s.RunUntil(() => null == GameObject.Find(TaskBoxRow)));
 
                 // handed in for its award (two potions)

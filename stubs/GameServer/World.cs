@@ -165,6 +165,8 @@ namespace GameServer
             RegisterHuanYingSiYuan();
             RegisterYongZheShiLian();
             RegisterBaBieTa();
+            RegisterMiscQueries();
+            RegisterGeRenBoss();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -26,7 +26,6 @@ namespace GameServer
         {
             On(502, (conn, req) => conn.SendProto(502, new JiQingHuiKuiData()));
             On(678, NewPlayerNotice);
-            On(705, (conn, req) => conn.SendProto(705, new LuoLanChengZhanLongTaOwnerData()));
             On(733, QingGongYanOpen);
             On(1194, KingOfBattlePage);
             On(TCPGameServerCmds.CMD_DAIMON_RANKLIST, DaimonRankList);

@@ -160,6 +160,14 @@ public static class Program
                     }
                     return 1;
                 }
+            case "press":
+            case "release":
+                {
+                    // the touch held on the object (press) or lifted (release), as for a hold-to-talk button
+                    GameObject go = rest.Length > 0 ? Find(rest) : null;
+                    UICamera.Notify(go, "OnPress", parts[0] == "press");
+                    return 1;
+                }
             case "type":
                 {
                     // "type PATH = TEXT": the path ends at the first '='
@@ -196,7 +204,7 @@ public static class Program
                     return 1;
                 }
             default:
-                Console.WriteLine("commands: show [PATH] | click PATH | type PATH = TEXT | key NAME | wait N | quit");
+                Console.WriteLine("commands: show [PATH] | click PATH | press PATH | release PATH | type PATH = TEXT | key NAME | wait N | quit");
                 return 0;
         }
     }

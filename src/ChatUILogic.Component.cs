@@ -157,6 +157,28 @@ public partial class ChatUILogic : TMUIBase
         };
         UIEventListener.Get(m_Suo_Button.gameObject).onClick = OnClicktLockBtn;
 
+        // 语音: 语音按钮换成按住说话, 键盘按钮换回文字; 按住说话、语音输入和喇叭的语音按钮按下录音, 抬起发送, 上滑取消
+        m_Voice_Button.MouseLeftButtonUp = delegate(GameObject go)
+        {
+            SwitchTextOrVoice(false);
+        };
+        m_KeyBoard_Button.MouseLeftButtonUp = delegate(GameObject go)
+        {
+            SwitchTextOrVoice(true);
+        };
+        TMButton[] recordButtons = new TMButton[] { m_Speaker_Button, m_VoiceInput_Button, m_VoiceBtn };
+        for (int i = 0; i < recordButtons.Length; i++)
+        {
+            recordButtons[i].OnPress = delegate(GameObject go, bool state)
+            {
+                OnPressBtn(state, go);
+            };
+            UIEventListener.Get(recordButtons[i].gameObject).onDrag = delegate(GameObject go, Vector2 delta)
+            {
+                OnDragBtn();
+            };
+        }
+
         // 喇叭面板: 打开界面时收起, 喇叭按钮打开, 关闭按钮收起
         mLoudSpeakObj.SetActive(false);
         m_LaBa.MouseLeftButtonUp = delegate(GameObject go)

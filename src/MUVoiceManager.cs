@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using gcloud_voice;
 using Server.Data;
+using UnityEngine;
 
 /// <summary>
 /// 语音: 聊天的语音消息 (录音、上传、播放) 和实时语音房间 (卖王、抢麦)。
@@ -22,6 +26,22 @@ public class MUVoiceManager
     public static int VoiceAPP_Key = 0;
 
     private static MUVoiceManager m_Instance;
+
+    /// <summary>
+    /// 上传和下载语音文件的超时 (毫秒)
+    /// </summary>
+    private const int FileTimeout = 60000;
+
+    /// <summary>
+    /// 语音引擎 (第一次录音或播放时初始化)
+    /// </summary>
+    private IGCloudVoice m_Engine;
+
+    /// <summary>
+    /// 正在上传的录音的秒数和是否用喇叭发
+    /// </summary>
+    private float m_UploadLength = 0f;
+    private bool m_UploadLoudSpeaker = false;
 
     public static MUVoiceManager GetInstance()
     {
@@ -105,30 +125,109 @@ public class MUVoiceManager
     }
 
     /// <summary>
+    /// 语音文件的目录: 录音和下载的语音消息
+    /// </summary>
+    private static string VoiceFolder
+    {
+        get { return Path.Combine(Application.persistentDataPath, "Voice"); }
+    }
+
+    /// <summary>
+    /// 用服务器给的编号和密钥初始化语音引擎; 没有编号时失败
+    /// </summary>
+    private bool InitEngine()
+    {
+        if (VoiceAPP_ID <= 0)
+        {
+            return false;
+        }
+        IGCloudVoice engine = GCloudVoice.GetEngine();
+        if (engine.SetAppInfo(VoiceAPP_ID.ToString(), VoiceAPP_Key.ToString(), GameInstance.Game.CurrentSession.UserID) != (int)GCloudVoiceErr.GCLOUD_VOICE_SUCC
+            || engine.Init() != (int)GCloudVoiceErr.GCLOUD_VOICE_SUCC)
+        {
+            MUDebug.LogError("语音引擎初始化失败 appid=" + VoiceAPP_ID);
+            return false;
+        }
+        if (null == m_Engine)
+        {
+            m_Engine = engine;
+            m_Engine.OnUploadReccordFileComplete += OnUploadReccordFileComplete;
+            m_Engine.OnDownloadRecordFileComplete += OnDownloadRecordFileComplete;
+        }
+        return true;
+    }
+
+    /// <summary>
     /// 开始录音; 没有语音引擎时失败
     /// </summary>
     public bool StartRecord()
     {
-        if (VoiceAPP_ID <= 0)
-        {
-            IsRecording = false;
-            return false;
-        }
-        IsRecording = true;
-        return true;
-    }
-
-    public void CancelRecord()
-    {
-        IsRecording = false;
+        IsRecording = InitEngine()
+            && m_Engine.SetMode(ChangeMode) == (int)GCloudVoiceErr.GCLOUD_VOICE_SUCC
+            && m_Engine.StartRecording(Path.Combine(VoiceFolder, "record.wav")) == (int)GCloudVoiceErr.GCLOUD_VOICE_SUCC;
+        return IsRecording;
     }
 
     /// <summary>
-    /// 停止录音并上传 (type 为语音消息或语音输入, length 为秒数, isLoudSpeaker 为喇叭)
+    /// 取消录音: 录下的不上传
+    /// </summary>
+    public void CancelRecord()
+    {
+        IsRecording = false;
+        if (null != m_Engine)
+        {
+            m_Engine.StopRecording();
+        }
+    }
+
+    /// <summary>
+    /// 停止录音并上传 (type 为语音消息或语音输入, length 为秒数, isLoudSpeaker 为喇叭); 上传完发到聊天频道
     /// </summary>
     public void StopAndUploadRecord(VoiceType type, float length, bool isLoudSpeaker)
     {
         IsRecording = false;
+        if (null == m_Engine || m_Engine.StopRecording() != (int)GCloudVoiceErr.GCLOUD_VOICE_SUCC)
+        {
+            return;
+        }
+        m_UploadLength = length;
+        m_UploadLoudSpeaker = isLoudSpeaker;
+        m_Engine.UploadRecordedFile(Path.Combine(VoiceFolder, "record.wav"), FileTimeout);
+    }
+
+    /// <summary>
+    /// 上传完: 语音消息发到录音时的频道 (文件ID@识别的文字, 附加参数为秒数); 没有语音识别, 文字为翻译失败
+    /// </summary>
+    private void OnUploadReccordFileComplete(GCloudVoiceCompleteCode code, string filepath, string fileid)
+    {
+        if (code != GCloudVoiceCompleteCode.GV_ON_UPLOAD_RECORD_DONE)
+        {
+            MUDebug.LogError("语音上传失败 " + code);
+            return;
+        }
+        GameInstance.Game.SpriteSendChat(ChatChanel,
+            Global.FormatRoleName(Global.Data.roleData),
+            ChatChanel == (int)ENUM_ChatChannel.Private ? SpeechToSomeoneName : string.Empty,
+            TMTools.GetString(fileid, "@", TMLocalization.Get("STR_FANYISHIBAI5572")),
+            ChatType.Voice,
+            m_UploadLoudSpeaker ? ChatMsgState.Announce : default(ChatMsgState),
+            m_UploadLength.ToString("0.0"));
+    }
+
+    /// <summary>
+    /// 下载完: 播放正要播放的那条
+    /// </summary>
+    private void OnDownloadRecordFileComplete(GCloudVoiceCompleteCode code, string filepath, string fileid)
+    {
+        if (code != GCloudVoiceCompleteCode.GV_ON_DOWNLOAD_RECORD_DONE)
+        {
+            MUDebug.LogError("语音下载失败 " + fileid);
+            return;
+        }
+        if (fileid == m_PlayingFileID)
+        {
+            m_Engine.PlayRecordedFile(filepath);
+        }
     }
 
     /// <summary>
@@ -144,17 +243,21 @@ public class MUVoiceManager
     /// </summary>
     public bool PlayOffLineSound(string fileID)
     {
-        if (VoiceAPP_ID <= 0 || string.IsNullOrEmpty(fileID))
+        if (string.IsNullOrEmpty(fileID) || !InitEngine())
         {
             return false;
         }
         m_PlayingFileID = fileID;
-        return true;
+        return m_Engine.DownloadRecordedFile(fileID, Path.Combine(VoiceFolder, Path.GetFileName(fileID)), FileTimeout) == (int)GCloudVoiceErr.GCLOUD_VOICE_SUCC;
     }
 
     public void StopPlayingOffLineSound()
     {
         m_PlayingFileID = string.Empty;
+        if (null != m_Engine)
+        {
+            m_Engine.StopPlayFile();
+        }
     }
 
     /// <summary>

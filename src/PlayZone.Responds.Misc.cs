@@ -31,6 +31,15 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         msg.eChatType = (ENUM_ChatChannel)Global.SafeConvertToInt32(e.fields[3]);
         msg.msgState = (ChatMsgState)Global.SafeConvertToInt32(e.fields[5]);
         msg.Content = string.Join(":", e.fields, 8, e.fields.Length - 8);
+        // 语音消息: 内容为"文件ID@识别的文字", 附加参数为秒数(MUVoiceManager)
+        msg.bIsVoice = (ChatType)Global.SafeConvertToInt32(e.fields[4]) == ChatType.Voice;
+        if (msg.bIsVoice)
+        {
+            int at = msg.Content.IndexOf('@');
+            msg.strVoiceFileID = at >= 0 ? msg.Content.Substring(0, at) : msg.Content;
+            msg.Content = at >= 0 ? msg.Content.Substring(at + 1) : string.Empty;
+            msg.fVoiceLength = Global.SafeConvertToFloat(e.fields[7]);
+        }
         msg.sTime = Global.GetCorrectLocalTime();
         ChatUILogic.AddChatMsg(msg);
     }

@@ -133,6 +133,14 @@ public class MUVoiceManager
     }
 
     /// <summary>
+    /// 录音的文件
+    /// </summary>
+    private static string RecordFile
+    {
+        get { return Path.Combine(VoiceFolder, "record.wav"); }
+    }
+
+    /// <summary>
     /// 用服务器给的编号和密钥初始化语音引擎; 没有编号时失败
     /// </summary>
     private bool InitEngine()
@@ -164,7 +172,7 @@ public class MUVoiceManager
     {
         IsRecording = InitEngine()
             && m_Engine.SetMode(ChangeMode) == (int)GCloudVoiceErr.GCLOUD_VOICE_SUCC
-            && m_Engine.StartRecording(Path.Combine(VoiceFolder, "record.wav")) == (int)GCloudVoiceErr.GCLOUD_VOICE_SUCC;
+            && m_Engine.StartRecording(RecordFile) == (int)GCloudVoiceErr.GCLOUD_VOICE_SUCC;
         return IsRecording;
     }
 
@@ -192,7 +200,7 @@ public class MUVoiceManager
         }
         m_UploadLength = length;
         m_UploadLoudSpeaker = isLoudSpeaker;
-        m_Engine.UploadRecordedFile(Path.Combine(VoiceFolder, "record.wav"), FileTimeout);
+        m_Engine.UploadRecordedFile(RecordFile, FileTimeout);
     }
 
     /// <summary>

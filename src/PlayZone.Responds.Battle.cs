@@ -1087,14 +1087,17 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 当前场景的语音房间: 房间名
+    /// 语音引擎的编号和密钥 (GVoiceSceneData, 同进入游戏前角色管理界面收到的)
     /// </summary>
     private void GVOICE_SCENE_DATARespond(MUSocketConnectEventArgs e)
     {
-        if (null != e.fields && e.fields.Length >= 1)
+        GVoiceSceneData data = DataHelperEx.BytesToObject<GVoiceSceneData>(e.bytesData, 0, e.bytesData.Length);
+        if (null == data)
         {
-            MUDebug.Log("GVoice scene room: " + e.fields[0]);
+            return;
         }
+        MUVoiceManager.VoiceAPP_ID = data.SDKGameID;
+        MUVoiceManager.VoiceAPP_Key = data.SDKKey;
     }
 
     #endregion

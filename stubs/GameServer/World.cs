@@ -167,6 +167,7 @@ namespace GameServer
             RegisterBaBieTa();
             RegisterMiscQueries();
             RegisterGeRenBoss();
+            RegisterVoice();
         }
 
         private void On(int cmdID, RequestHandler handler)

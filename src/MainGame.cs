@@ -112,6 +112,8 @@ public class MainGame : TTMonoBehaviour
         GameObject uiRoot = new GameObject("UI Root");
         uiRoot.AddComponent<UIRoot>();
         DontDestroyOnLoad(uiRoot);
+        // 界面相机: UI根节点下的相机
+        Global.UICamera = UIManage.GetInstance().UICamera;
 
         Stage = CreateStage("Stage");
         NewStage = CreateStage("NewStage");

@@ -1,6 +1,7 @@
 using UnityEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 
@@ -155,6 +156,14 @@ public partial class MainUILogic : TMUIBase
     #endregion
 
     #region 左侧 聊天
+
+    /// <summary>
+    /// 攻击模式: 服务器改了模式后回复149 (CHGPKMODERespond)
+    /// </summary>
+    private void OnLeftAttackModelClick(int pkMode)
+    {
+        GameInstance.Game.ChangePKMode(pkMode);
+    }
 
     private void OnRolePhotoClick(GameObject go)
     {

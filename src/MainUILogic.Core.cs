@@ -374,6 +374,12 @@ public partial class MainUILogic : TMUIBase
 
         UIEventListener.Get(m_RolePhoto.gameObject).onClick = OnRolePhotoClick;
         UIEventListener.Get(m_TightBotBtnGuajiIcon).onClick = OnTightBotBtnGuajiIconClick;
+        UIEventListener.Get(m_LeftAttackModelHePing).onClick = (go) => OnLeftAttackModelClick(GPKModes.Peace);
+        UIEventListener.Get(m_LeftAttackModelZuDui).onClick = (go) => OnLeftAttackModelClick(GPKModes.Team);
+        UIEventListener.Get(m_LeftAttackModelZhanMeng).onClick = (go) => OnLeftAttackModelClick(GPKModes.Faction);
+        UIEventListener.Get(m_LeftAttackModelQuanTi).onClick = (go) => OnLeftAttackModelClick(GPKModes.All);
+        UIEventListener.Get(m_LeftAttackModelShanE).onClick = (go) => OnLeftAttackModelClick(GPKModes.GoodEvil);
+        UIEventListener.Get(m_LeftAttackModelChouRen).onClick = (go) => OnLeftAttackModelClick(GPKModes.Enemy);
         UIEventListener.Get(GetGameObject("ChatBox")).onClick = OnChatBoxClick;
         m_DuiWuChatBtn.MouseLeftButtonUp = OnDuiWuChatBtnClick;
     }
@@ -393,6 +399,7 @@ public partial class MainUILogic : TMUIBase
         SetZhuanZhi();
         CheckRealTimeState();
         InitPreActivity();
+        RefreshSchemeBtnsPart();
     }
 
     #endregion

@@ -535,6 +535,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         if (e.fields.Length >= 2 && !string.IsNullOrEmpty(e.fields[1]))
         {
             Global.Data.roleData.RoleName = e.fields[1];
+            if (null != scene && null != scene.Leader)
+            {
+                // 地图上主角头顶的名字
+                scene.Leader.VSName = e.fields[1];
+            }
         }
         DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ChangeNameUI, false, false);
     }
@@ -562,6 +567,10 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         roleData.PKMode = pkMode;
         if (roleData == Global.Data.roleData && null != scene)
         {
+            if (null != scene.Leader)
+            {
+                scene.Leader.PKMode = pkMode;
+            }
             scene.OnChangePKMode();
         }
     }

@@ -945,6 +945,14 @@ namespace AldaRix.GameEngine.Network
         #region 角色
 
         /// <summary>
+        /// 改PK模式(CHGPKMODE): GPKModes
+        /// </summary>
+        public void ChangePKMode(int pkMode)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, pkMode), 149);
+        }
+
+        /// <summary>
         /// 查看其他角色属性(GETOTHERATTRIB)
         /// </summary>
         public void SpriteGetOtherAttrib(int otherRoleID, bool showUI = true)

@@ -167,6 +167,11 @@ public partial class ChatUILogic : TMUIBase
         {
             mLoudSpeakObj.SetActive(false);
         };
+        // 喇叭面板的发送: 发送喇叭输入框里的话
+        m_SendBtn.MouseLeftButtonUp = delegate(GameObject go)
+        {
+            SendMessage();
+        };
 
         // 页签: 每个频道(ENUM_ChatUI)一个, 预设体没有带页签时按名字"Tab" + 频道找按钮
         if (null == aTmUIPanel.tabs)

@@ -110,6 +110,16 @@ public partial class ChatUILogic : TMUIBase
         {
             Instance.GetNewMsg(msg.eChatType);
         }
+        if (msg.msgState == ChatMsgState.Announce)
+        {
+            // 喇叭: 排队在主界面的喇叭框里显示
+            ChatManager.GetInstance().LaBaQueue.Enqueue(msg);
+            MainUILogic mainUI = GameUIFrameLogic.GetInstance().m_MainUILogic;
+            if (null != mainUI && mainUI.isOpen())
+            {
+                mainUI.ShowLabaTalk();
+            }
+        }
     }
 
     /// <summary>

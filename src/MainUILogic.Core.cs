@@ -400,6 +400,7 @@ public partial class MainUILogic : TMUIBase
         CheckRealTimeState();
         InitPreActivity();
         RefreshSchemeBtnsPart();
+        InitChangeMapBtn();
     }
 
     #endregion

@@ -113,6 +113,7 @@ namespace GameServer
             }
             StartActivityScene(role);
             ArrivedInMap(role);
+            SendLines(role);
         }
 
         private void LeaveMap(RoleState role)
@@ -169,7 +170,7 @@ namespace GameServer
             MoveToMap(role, map, req.Int(3), req.Int(4), req.Int(5));
             ret.State = 0;
             ret.NewMapCode = map.ID;
-            ret.NewMapInstID = map.ID;
+            ret.NewMapInstID = role.Data.MapInstID;
             ret.ToNewMapX = role.Data.PosX;
             ret.ToNewMapY = role.Data.PosY;
             ret.ToNewDiection = role.Data.RoleDirection;
@@ -183,7 +184,7 @@ namespace GameServer
         {
             LeaveMap(role);
             role.Data.MapCode = map.ID;
-            role.Data.MapInstID = map.ID;
+            role.Data.MapInstID = 1;
             role.Data.PosX = x > 0 ? x : map.BornX;
             role.Data.PosY = y > 0 ? y : map.BornY;
             role.Data.RoleDirection = direction;
@@ -198,7 +199,7 @@ namespace GameServer
             SCMapChange mc = new SCMapChange();
             mc.RoleID = role.RoleID;
             mc.NewMapCode = map.ID;
-            mc.NewMapInstID = map.ID;
+            mc.NewMapInstID = role.Data.MapInstID;
             mc.ToNewMapX = role.Data.PosX;
             mc.ToNewMapY = role.Data.PosY;
             mc.ToNewDiection = role.Data.RoleDirection;

@@ -166,6 +166,7 @@ namespace GameServer
             d.Level = 1;
             d.ZoneID = ZoneID;
             d.MapCode = FirstMapCode();
+            d.MapInstID = 1;
             MapInfo map;
             if (Tables.Maps.TryGetValue(d.MapCode, out map))
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using AldaRix.GameEngine;
+using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -46,6 +47,115 @@ namespace Game.Tests
                 OpenSettings(s);
                 s.Click(SettingUI + "BtnLieBiao");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_LoginUI)));
+            }
+        }
+        /// <summary>Whether a part of the main screen is shown.</summary>
+        private static bool Shown(string part)
+        {
+            return GameUIFrameLogic.GetInstance().m_MainUILogic.GetGameObject(part).activeSelf;
+        }
+
+        /// <summary>Where the role stands made a safe region of the map loaded, as a map's terrain marks one.</summary>
+        private static void StandInSafeRegion(GameSession s)
+        {
+            LeaderSprite leader = PlayZone.GetInstance().scene.Leader;
+            Global.SetPartialSafeRegion(Global.CurrentMapData.CentiMeter2Grid(leader.Coordinate), 1);
+            Assert.True(s.RunUntil(() => Global.IsInSafeRegion));
+        }
+
+        [Fact]
+        public void TheMapsLinesShowAndOneChosenMovesTheRoleThereAFullOneRefused()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("liner"));
+                Assert.True(s.CreateRole("Liner", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Liner");
+                Assert.True(s.RunUntil(() => Shown("RTopChangeLineBtn")));
+                Assert.Equal("线路1", s.Text(Main + "RTopChangeLineBtn/RTopChangeLineBtnLabel"));
+
+                // outside a safe region the client refuses (the stand-in's maps have no terrain data: none is safe)
+                s.Click(Main + "RTopChangeLineBtn");
+                s.Click(Main + "ChangeLineGrid/2");
+                Assert.Contains("非安全区不允许切换线路", s.Hints());
+                Assert.Equal(1, role.Data.MapInstID);
+                StandInSafeRegion(s);
+
+                // two others come onto line 1 (two fill a line)
+                using (SocialJobTests.Peer a = SocialJobTests.Peer.Enter(s, "linera", "LinerA"))
+                using (SocialJobTests.Peer b = SocialJobTests.Peer.Enter(s, "linerb", "LinerB"))
+                {
+                    s.Click(Main + "RTopChangeLineBtn");
+                    Assert.Equal("线路2", s.Text(Main + "ChangeLineGrid/2/LineName"));
+                    s.Click(Main + "ChangeLineGrid/2");
+                    Assert.True(s.RunUntil(() => role.InMap && 2 == role.Data.MapInstID && Shown("RTopChangeLineBtn")));
+                    Assert.Equal(2, Global.Data.roleData.MapInstID);
+                    Assert.Equal("线路2", s.Text(Main + "RTopChangeLineBtn/RTopChangeLineBtnLabel"));
+
+                    // line 1 is full: refused before asking
+                    StandInSafeRegion(s);
+                    s.Click(Main + "RTopChangeLineBtn");
+                    Assert.Equal("爆满", s.Text(Main + "ChangeLineGrid/1/LineStateLabel"));
+                    s.Click(Main + "ChangeLineGrid/1");
+                    Assert.Contains("您当前选择的线路已满，请选择其他线路", s.Hints());
+                    Assert.False(s.RunUntil(() => 2 != role.Data.MapInstID, 30));
+                }
+            }
+        }
+
+        [Fact]
+        public void AnAttackModeClickedChangesTheRolesPKMode()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("pker"));
+                Assert.True(s.CreateRole("Pker", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Pker");
+
+                s.Click(Main + "LeftAttackModelQuanTi");
+                Assert.True(s.RunUntil(() => GPKModes.All == Global.Data.roleData.PKMode));
+                Assert.Equal(GPKModes.All, role.Data.PKMode);
+                Assert.Equal(GPKModes.All, PlayZone.GetInstance().scene.Leader.PKMode);
+                s.Click(Main + "LeftAttackModelHePing");
+                Assert.True(s.RunUntil(() => GPKModes.Peace == Global.Data.roleData.PKMode));
+            }
+        }
+
+        [Fact]
+        public void TheSchemeButtonsPressedBeforeTheSwitchHaveTheirSchemes()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("schemer1"));
+                Assert.True(s.CreateRole("SchemerA", 0));
+                s.Click(Main + "RightBot_BtnScheme1");
+                s.Click(Main + "RightBot_BtnScheme2");
+                Assert.Equal(new List<string> { "战魂页2未解锁" }, s.Hints());
+            }
+        }
+
+        [Fact]
+        public void AMessageByLoudspeakerShowsOnTheMainScreenAndWorldChatIsRefusedBelowItsLevel()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("crier"));
+                Assert.True(s.CreateRole("Crier", 0));
+
+                // world chat below level 10
+                s.Click(Main + "ChatBox");
+                s.Click("UI Root/GUI_CHATUI/TabWorld");
+                s.Type("UI Root/GUI_CHATUI/Input", "too early");
+                Assert.Contains("到10级才能发送世界消息", s.Hints());
+
+                // the loudspeaker: the message comes back to all and stands on the main screen
+                s.Click("UI Root/GUI_CHATUI/TabChat_comprehensive");
+                s.Click("UI Root/GUI_CHATUI/LaBa");
+                s.Find("UI Root/GUI_CHATUI/TextInPut").GetComponent<UIInput>().value = "hear ye";
+                s.Click("UI Root/GUI_CHATUI/SendBtn");
+                NGUIHTML laba = s.Find(Main + "LabaTalkContent").GetComponent<NGUIHTML>();
+                Assert.True(s.RunUntil(() => Shown("LaBaTalk") && null != laba.html && laba.html.Contains("hear ye")));
+                Assert.Contains("Crier", laba.html);
             }
         }
     }

@@ -142,7 +142,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// </summary>
     private void DELETEUSERMAILRespond(MUSocketConnectEventArgs e)
     {
-        ParseGoodsResult(e);
+        GameMailUILogic mailUI = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_MailUI) as GameMailUILogic;
+        if (ParseGoodsResult(e) && null != mailUI && mailUI.isOpen())
+        {
+            mailUI.OnMailDeleted();
+        }
     }
 
     /// <summary>

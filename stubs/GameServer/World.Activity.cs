@@ -68,6 +68,10 @@ namespace GameServer
                 role.WelcomeMailSent = true;
                 SendMail(role, "系统", "欢迎来到" + ZoneName, "送你一些药水和金币", 1001, 5, 1000);
             }
+            else
+            {
+                SendWaitingMailHint(role);
+            }
             NotifyFriendsOfState(role);
             SendSecurity(role);
             SendXiuXing(role);

@@ -1,7 +1,7 @@
 // 游戏服务器的替身(stand-in for the game's servers): 邮件. 信存在RoleState.Mails(MailItem)里.
 // 364 列表 "RoleID" -> List<MailData>(不带正文); 365 读信 "RoleID:MailID" -> MailData(记为已读);
 // 366 领取附件 "RoleID:MailID" -> "结果:MailID", 成功时接着发背包, 金币和这封信的365; 673 一键领取
-// "RoleID" -> "结果:领取的封数"; 367 删除 "RoleID:MailID" -> "结果"; 新邮件时发370 "RoleID:MailID".
+// "RoleID" -> "结果:领取的封数"; 367 删除 "RoleID:MailID" -> "结果"; 新邮件时, 和上线时还有没读或附件没领的信时, 发370 "RoleID:MailID".
 using System;
 using System.Collections.Generic;
 using Server.Data;
@@ -27,6 +27,22 @@ namespace GameServer
             if (role.Online)
             {
                 role.Conn.SendFields(370, role.RoleID, mail.MailID);
+            }
+        }
+
+        /// <summary>
+        /// 上线时还有没读或附件没领的信: 发最新那封的新邮件提示(370)
+        /// </summary>
+        private void SendWaitingMailHint(RoleState role)
+        {
+            for (int i = role.Mails.Count - 1; i >= 0; i--)
+            {
+                MailItem m = role.Mails[i];
+                if (!m.Read || (!m.Fetched && (m.GoodsID > 0 || m.Money > 0)))
+                {
+                    role.Conn.SendFields(370, role.RoleID, m.MailID);
+                    return;
+                }
             }
         }
 

@@ -158,5 +158,46 @@ namespace Game.Tests
                 Assert.Contains("Crier", laba.html);
             }
         }
+        [Fact]
+        public void WaitingMailHintsAgainOnTheNextEntryAndIsDeletedOnceItsAwardIsTaken()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string MailUI = "UI Root/GUI_GAMEMAIL/";
+                Assert.True(s.Login("mailman"));
+                Assert.True(s.CreateRole("Mailman", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Mailman");
+                int mailID = Assert.Single(role.Mails).MailID;
+
+                // the welcome mail is left unread: the next entry hints it again
+                s.StopClient();
+                s.StartClient();
+                Assert.True(s.Login("mailman"));
+                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+                Assert.True(s.RunUntil(() =>
+                {
+                    if (null != GameObject.Find("UI Root/GUI_HINTQUEUE/BotActivityBtn_1"))
+                    {
+                        s.Click("UI Root/GUI_HINTQUEUE/BotActivityBtn_1");
+                    }
+                    return s.IsOpen(E_UIWindows_Type.E_UIWindows_MailUI);
+                }));
+                Assert.True(s.RunUntil(() => null != GameObject.Find(MailUI + "MailGrid/" + mailID)));
+                s.Click(MailUI + "MailGrid/" + mailID);
+                Assert.True(s.RunUntil(() => s.Find(MailUI).transform.Find("MailInfo").gameObject.activeSelf));
+
+                // not deleted while its award waits
+                s.Click(MailUI + "MailInfo/DeleteBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_CAOZUOSHIBAI4589") + "(-4)")));
+                Assert.Single(role.Mails);
+
+                s.Click(MailUI + "MailInfo/FetchBtn");
+                Assert.True(s.RunUntil(() => role.Mails[0].Fetched));
+                s.Click(MailUI + "MailInfo/DeleteBtn");
+                Assert.True(s.RunUntil(() => null == GameObject.Find(MailUI + "MailGrid/" + mailID)));
+                Assert.Empty(role.Mails);
+                Assert.False(s.Find(MailUI).transform.Find("MailInfo").gameObject.activeSelf);
+            }
+        }
     }
 }

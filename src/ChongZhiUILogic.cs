@@ -47,6 +47,13 @@ public class ChongZhiUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        // VIP特权: 与充值同属充值界面 (STR_CHONGZHI463)
+        GetTMButton("VipBtn").MouseLeftButtonUp = OnVipBtnClick;
+    }
+
+    private void OnVipBtnClick(GameObject go)
+    {
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_VipUI, true, true, true, true);
     }
 
     private void OnCloseBtnClick(GameObject go)

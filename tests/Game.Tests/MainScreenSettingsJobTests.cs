@@ -199,5 +199,37 @@ namespace Game.Tests
                 Assert.False(s.Find(MailUI).transform.Find("MailInfo").gameObject.activeSelf);
             }
         }
+        [Fact]
+        public void TheVipScreenFromRechargeShowsTheLevelAndWhatTheNextNeedsNoneAtTheTop()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string VipUI = "UI Root/GUI_VIP/";
+                Assert.True(s.Login("vipper"));
+                Assert.True(s.CreateRole("Vipper", 0));
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnShangCheng");
+                s.Click("UI Root/GUI_GameStore/ChongZhiBtn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ChongZhi)));
+                s.Click("UI Root/GUI_CHONGZHI/VipBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_VipUI));
+                Assert.Equal("0", s.Text(VipUI + "VipLevel"));
+                Assert.Equal("1", s.Text(VipUI + "NextPart/NextVipLevel"));
+                Assert.Equal("60", s.Text(VipUI + "NextPart/NeedExp"));
+
+                // at the top level there is no next
+                s.Servers.World.FindRoleByName("Vipper").Data.VIPLevel = 3;
+                s.StopClient();
+                s.StartClient();
+                Assert.True(s.Login("vipper"));
+                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+                Assert.True(s.RunUntil(() => null != GameUIFrameLogic.GetInstance().m_MainUILogic && GameUIFrameLogic.GetInstance().m_MainUILogic.isOpen() && Global.Data.PlayGame));
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnShangCheng");
+                s.Click("UI Root/GUI_GameStore/ChongZhiBtn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ChongZhi)));
+                s.Click("UI Root/GUI_CHONGZHI/VipBtn");
+                Assert.Equal("3", s.Text(VipUI + "VipLevel"));
+                Assert.Null(GameObject.Find(VipUI + "NextPart"));
+            }
+        }
     }
 }

@@ -84,9 +84,17 @@ public partial class MainUILogic : TMUIBase
         Global.Data.GameScene.UpdateOtherRoleVisible();
     }
 
+    /// <summary>
+    /// 战力提升: 横幅显示主角的战力 (从0升到现在的战力)
+    /// </summary>
     private void OnRTopBtn_TiShengClick(GameObject go)
     {
         DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ZhanLiTiSheng, true, false, true, true, null);
+        ZhanDouLiUpLogic zhanLi = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ZhanLiTiSheng) as ZhanDouLiUpLogic;
+        if (null != zhanLi && zhanLi.isOpen())
+        {
+            zhanLi.ZhanLiChangeTo(Global.Data.roleData.CombatForce, 0);
+        }
     }
 
     private void OnRTopBtnJoinClick(GameObject go)

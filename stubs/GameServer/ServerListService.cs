@@ -1,7 +1,8 @@
 // 游戏服务器的替身(stand-in for the game's servers): 服务器列表网页服务.
 // 客户端(LoginLogic)向 Global.ServerListURL + "getuserserverlist.php" / "getserverlist.aspx|php",
 // Global.ServerListURLSecond + "getuserserverid.aspx|php" POST一个protobuf的ClientServerListData(或JSON),
-// 这里回答本替身所开的区服; 还有账号验证(Global.VerifyAccountServerURL + "VerifySID.aspx")和资源更新的下载(/update/).
+// 这里回答本替身所开的区服; 还有账号验证(Global.VerifyAccountServerURL + "VerifySID.aspx")和资源更新的下载(/update/),
+// 以及主界面"微社区"按钮打开的网页(SystemParams.xml 的 WeiSheQuURL: weishequ.html?partition=区&roleid=角色ID&area=平台).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +18,7 @@ namespace GameServer
     public class ServerListService
     {
         private const string UpdatePath = "/update/";
+        private const string WeiSheQuPage = "weishequ.html";
         private World _World;
         private int _Port;
         private HttpListener _Listener;
@@ -102,6 +104,12 @@ namespace GameServer
             else if (page == "verifysid.aspx")
             {
                 answer = VerifySID(body);
+            }
+            else if (page == WeiSheQuPage)
+            {
+                // 微社区: 带着区和角色来的网页
+                answer = Encoding.UTF8.GetBytes(string.Format("<html><head><meta charset=\"utf-8\"><title>微社区</title></head><body><p>区 {0} 角色 {1}</p></body></html>",
+                    WebUtility.HtmlEncode(context.Request.QueryString["partition"]), WebUtility.HtmlEncode(context.Request.QueryString["roleid"])));
             }
             else
             {

@@ -231,5 +231,52 @@ namespace Game.Tests
                 Assert.Null(GameObject.Find(VipUI + "NextPart"));
             }
         }
+        [Fact]
+        public void TheCommunityButtonOpensTheStandInsPageForTheRole()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("social"));
+                Assert.True(s.CreateRole("Social", 0));
+                s.Click(Main + "BtnGroupSheQu/WXMiniWeb");
+                KeyValuePair<string, object[]> call = Msdk.WGPlatform.Instance.Calls[Msdk.WGPlatform.Instance.Calls.Count - 1];
+                Assert.Equal("WGOpenUrl", call.Key);
+                Uri url = new Uri((string)call.Value[0]);
+                Assert.Equal("http://127.0.0.1:8080/weishequ.html", url.GetLeftPart(UriPartial.Path));
+                Assert.Contains("roleid=" + Global.Data.RoleID, url.Query);
+
+                // the page, on this run's web port
+                Uri web = new Uri(Global.ServerListURL);
+                using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient())
+                {
+                    string page = http.GetStringAsync(new Uri(web, "/weishequ.html" + url.Query)).Result;
+                    Assert.Contains("角色 " + Global.Data.RoleID, page);
+                }
+            }
+        }
+
+        [Fact]
+        public void PowerRiseShowsTheRolesFightingPowerNothingWithoutOne()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Banner = "UI Root/GUI_ZHANLIUP/";
+                Assert.True(s.Login("riser"));
+                Assert.True(s.CreateRole("Riser", 0));
+                // a new role has no fighting power: the banner shows nothing
+                s.Click(Main + "RTopBtn_TiSheng");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_ZhanLiTiSheng));
+                Assert.Equal(string.Empty, s.Text(Banner + "Lbl_ZhanDouLiUp"));
+
+                s.Servers.World.FindRoleByName("Riser").Data.CombatForce = 1234;
+                s.StopClient();
+                s.StartClient();
+                Assert.True(s.Login("riser"));
+                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+                Assert.True(s.RunUntil(() => null != GameUIFrameLogic.GetInstance().m_MainUILogic && GameUIFrameLogic.GetInstance().m_MainUILogic.isOpen() && Global.Data.PlayGame));
+                s.Click(Main + "RTopBtn_TiSheng");
+                Assert.Equal("+1234", s.Text(Banner + "Lbl_ZhanDouLiUp"));
+            }
+        }
     }
 }

@@ -202,6 +202,8 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => Global.Data.roleData.RoleName == "Neo"));
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_ChangeNameUI));
                 Assert.Equal(480, role.Data.UserMoney);
+                // the name over the role on the map too
+                Assert.NotNull(GameObject.Find("SceneObjects/Role" + role.RoleID + "/Name:Neo"));
 
                 // one try in three seconds: a name in use (his own) is refused by the server, none by the screen
                 s.Click("UI Root/GUI_NEWROLEUI/ChangeNameBtn");

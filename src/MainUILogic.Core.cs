@@ -842,11 +842,11 @@ public partial class MainUILogic : TMUIBase
     #region 内部
 
     /// <summary>
-    /// 秘密商店的信息
+    /// 秘密商店的信息: 进入游戏时问的新神秘商店(3293), 没有时旧的(1301)
     /// </summary>
     private SecreStoreInfo GetSecretStoreInfo()
     {
-        return Global.Data.secreStoreInfo;
+        return null != Global.Data.newSecreStoreInfo ? Global.Data.newSecreStoreInfo : Global.Data.secreStoreInfo;
     }
 
     /// <summary>

@@ -1,5 +1,8 @@
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
+using Server.Data;
 using UnityEngine;
 
 /// <summary>
@@ -45,6 +48,42 @@ public class NewSecretStoreUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        GetTMButton("BuyBtn").MouseLeftButtonUp = OnBuyBtnClick;
+        GetTMButton("GetBtn").MouseLeftButtonUp = OnGetBtnClick;
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        InitController();
+    }
+
+    /// <summary>
+    /// 商人这一期卖的直购项 (SecreStoreInfo.currStage)
+    /// </summary>
+    private ZhiGouItemVO CurItem()
+    {
+        SecreStoreInfo info = Global.Data.newSecreStoreInfo;
+        return null != info ? ZhiGouVO.GetZhiGouItemVOByID(info.currStage) : null;
+    }
+
+    /// <summary>
+    /// 买: 直购下单 (CANBUYZHIGOU), 服务器回复后平台支付
+    /// </summary>
+    private void OnBuyBtnClick(GameObject go)
+    {
+        ZhiGouItemVO item = CurItem();
+        if (null != item)
+        {
+            GameInstance.Game.SendZhiGouStateRequest(item.ProductID, item.Value, item.StraightBuyID);
+        }
+    }
+
+    /// <summary>
+    /// 领取买下的物品
+    /// </summary>
+    private void OnGetBtnClick(GameObject go)
+    {
+        GameInstance.Game.CMD_SPR_NEWSECRESTORE_AWARD_Request();
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -60,6 +99,17 @@ public class NewSecretStoreUILogic : TMUIBase
     public void InitController()
     {
         m_IsInited = true;
+        ZhiGouItemVO item = CurItem();
+        if (null == item)
+        {
+            return;
+        }
+        GetLabel("ItemName").text = item.Name;
+        GetLabel("ItemDes").text = item.Des;
+        GetLabel("Price").text = item.jiage;
+        int goodsID = 0;
+        int.TryParse(item.Goods, out goodsID);
+        GetLabel("Goods").text = goodsID > 0 ? GoodsManager.GetGoodsNameByID(goodsID) : string.Empty;
     }
 
     /// <summary>

@@ -2,7 +2,7 @@
 // 心跳(29) "RoleID:令牌:时间" -> SCClientHeart(新的令牌); 冥想(601) "RoleID:状态" -> 状态变了时 "RoleID:状态";
 // 盾牌(890) "RoleID" -> ShieldData; 神格觉醒保留灵力(3008)
 // "RoleID" -> "0"; 卖王的上一任(3105) "RoleID" -> 没有(空); 禁用功能(3114)
-// "RoleID" -> ForbidFunInfoList(空, 都可用); 神秘商店(3293) "RoleID" -> SecreStoreInfo(未开); 爆竹(14996) "RoleID" ->
+// "RoleID" -> ForbidFunInfoList(空, 都可用); 神秘商店(3293) 见 World.SecretStore.cs; 爆竹(14996) "RoleID" ->
 // "总数:是否进行中"(0:0); 抢麦的主播(3109) -> QiangMaiRoleData(没有主播, roleID 0).
 using System;
 using System.Collections.Generic;
@@ -32,7 +32,6 @@ namespace GameServer
             On(3008, (conn, req) => conn.SendFields(3008, 0));
             On(3105, (conn, req) => conn.Send(3105, string.Empty));
             On(3114, (conn, req) => conn.SendProto(3114, new ForbidFunInfoList { funList = new List<ForbidFunInfo>() }));
-            On(3293, (conn, req) => conn.SendProto(3293, new SecreStoreInfo()));
             On(14996, (conn, req) => conn.SendFields(14996, 0, 0));
             On(3109, (conn, req) => conn.SendProto(3109, new QiangMaiRoleData()));
         }

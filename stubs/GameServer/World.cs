@@ -166,6 +166,7 @@ namespace GameServer
             RegisterYongZheShiLian();
             RegisterBaBieTa();
             RegisterLines();
+            RegisterSecretStore();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -278,5 +278,34 @@ namespace Game.Tests
                 Assert.Equal("+1234", s.Text(Banner + "Lbl_ZhanDouLiUp"));
             }
         }
+        [Fact]
+        public void TheSecretStoreShowsOpensListsSellsUnpaidAndRefusesAClaimUnbought()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Store = "UI Root/GUI_NEWSECRETSTORE/";
+                Assert.True(s.Login("shopper"));
+                Assert.True(s.CreateRole("Shopper", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Shopper");
+                Assert.True(s.RunUntil(() => Shown("RTopBtnSecretStore")));
+                s.Click(Main + "RTopBtnSecretStore");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_NewSecretStore));
+                Assert.Equal("神秘商人礼包", s.Text(Store + "ItemName"));
+                Assert.Equal("18", s.Text(Store + "Price"));
+                Assert.Equal(GoodsManager.GetGoodsNameByID(1401), s.Text(Store + "Goods"));
+
+                // bought: the order is made, the payment stand-in leaves it unpaid and the client drops it
+                int orders = MidasMPplugin.orders.Count;
+                s.Click(Store + "BuyBtn");
+                Assert.True(s.RunUntil(() => MidasMPplugin.orders.Count == orders + 1));
+                Assert.Equal("7", MidasMPplugin.orders[orders]);
+                Assert.True(s.RunUntil(() => 0 == role.PayOrders.Count));
+
+                // nothing bought: nothing to claim
+                s.Click(Store + "GetBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("没有购买不能领取")));
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_NewSecretStore));
+            }
+        }
     }
 }

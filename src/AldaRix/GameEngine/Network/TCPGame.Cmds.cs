@@ -940,6 +940,14 @@ namespace AldaRix.GameEngine.Network
             SendData(string.Format("{0}", RoleID), 3293);
         }
 
+        /// <summary>
+        /// 神秘商店领取买下的物品(NEWSECRESTORE_AWARD)
+        /// </summary>
+        public void CMD_SPR_NEWSECRESTORE_AWARD_Request()
+        {
+            SendData(string.Format("{0}", RoleID), 3294);
+        }
+
         #endregion 物品
 
         #region 角色

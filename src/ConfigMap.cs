@@ -4,7 +4,7 @@ using Mellalia.Xml;
 
 /// <summary>
 /// 各地图自己的配置（资源目录 MapSettings/地图编号/ 下）：
-/// MapConfig.xml 的根元素带 MapType、MinLevel、MinZhuanSheng；npcs.xml、Monsters.xml 里 NPC、怪物的 Code、X、Y。
+/// MapConfig.xml 的根元素带 MapType、MinLevel、MinZhuanSheng (和安全区 SafeX、SafeY、SafeGrids)；npcs.xml、Monsters.xml 里 NPC、怪物的 Code、X、Y。
 /// 找不到的坐标为 (-1, -1)。
 /// </summary>
 public static class ConfigMap
@@ -41,6 +41,21 @@ public static class ConfigMap
             minLevel = xml.GetAttributeInt("MinLevel", 0);
             minZhuanSheng = xml.GetAttributeInt("MinZhuanSheng", 0);
         }
+    }
+
+    /// <summary>
+    /// 地图的安全区: MapConfig.xml 的 SafeX、SafeY (中心的厘米坐标) 和 SafeGrids (从中心向外的格数); 没有配置时格数为 0
+    /// </summary>
+    public static Point GetSafeRegion(int mapCode, out int gridNum)
+    {
+        gridNum = 0;
+        XElement xml = GetGameMapSettingsXml(mapCode, "MapConfig.xml");
+        if (xml == null)
+        {
+            return new Point(-1, -1);
+        }
+        gridNum = xml.GetAttributeInt("SafeGrids", 0);
+        return new Point(xml.GetAttributeInt("SafeX", 0), xml.GetAttributeInt("SafeY", 0));
     }
 
     /// <summary>

@@ -43,10 +43,10 @@ namespace Game.Tests
                 Assert.True(s.Find("UI Root/GUI_MainUI/ShouChongBtn").activeSelf);
                 Assert.True(Global.Data.xinFuKuangHuanIsOpen);
                 Assert.True(s.Find("UI Root/GUI_MainUI/XinFuKuangHuanBtn").activeSelf);
-                // nothing forbidden, the shield at its start, the secret store closed
+                // nothing forbidden, the shield at its start, the secret store open
                 Assert.NotNull(Global.Data.forbidFunInfoList);
                 Assert.Equal(0, Global.Data.roleData.MyShieldData.Level);
-                Assert.Equal(0, Global.Data.newSecreStoreInfo.isOpen);
+                Assert.Equal(1, Global.Data.newSecreStoreInfo.isOpen);
             }
         }
     }

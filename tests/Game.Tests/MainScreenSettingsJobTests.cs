@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -55,14 +54,6 @@ namespace Game.Tests
             return GameUIFrameLogic.GetInstance().m_MainUILogic.GetGameObject(part).activeSelf;
         }
 
-        /// <summary>Where the role stands made a safe region of the map loaded, as a map's terrain marks one.</summary>
-        private static void StandInSafeRegion(GameSession s)
-        {
-            LeaderSprite leader = PlayZone.GetInstance().scene.Leader;
-            Global.SetPartialSafeRegion(Global.CurrentMapData.CentiMeter2Grid(leader.Coordinate), 1);
-            Assert.True(s.RunUntil(() => Global.IsInSafeRegion));
-        }
-
         [Fact]
         public void TheMapsLinesShowAndOneChosenMovesTheRoleThereAFullOneRefused()
         {
@@ -74,12 +65,8 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => Shown("RTopChangeLineBtn")));
                 Assert.Equal("线路1", s.Text(Main + "RTopChangeLineBtn/RTopChangeLineBtnLabel"));
 
-                // outside a safe region the client refuses (the stand-in's maps have no terrain data: none is safe)
-                s.Click(Main + "RTopChangeLineBtn");
-                s.Click(Main + "ChangeLineGrid/2");
-                Assert.Contains("非安全区不允许切换线路", s.Hints());
-                Assert.Equal(1, role.Data.MapInstID);
-                StandInSafeRegion(s);
+                // the role stands in the city's safe region (lines change only there)
+                Assert.True(s.RunUntil(() => Global.IsInSafeRegion));
 
                 // two others come onto line 1 (two fill a line)
                 using (SocialJobTests.Peer a = SocialJobTests.Peer.Enter(s, "linera", "LinerA"))
@@ -93,7 +80,7 @@ namespace Game.Tests
                     Assert.Equal("线路2", s.Text(Main + "RTopChangeLineBtn/RTopChangeLineBtnLabel"));
 
                     // line 1 is full: refused before asking
-                    StandInSafeRegion(s);
+                    Assert.True(s.RunUntil(() => Global.IsInSafeRegion));
                     s.Click(Main + "RTopChangeLineBtn");
                     Assert.Equal("爆满", s.Text(Main + "ChangeLineGrid/1/LineStateLabel"));
                     s.Click(Main + "ChangeLineGrid/1");

@@ -173,6 +173,13 @@ namespace AldaRix.GameEngine.Scene
         public void LoadScene(int mapCode, int leaderX, int leaderY, double direction, bool newLifeDeco = false)
         {
             Global.CurrentMapData = new GMapData(mapCode, DefaultMapSize, DefaultMapSize);
+            // 地图配置的安全区 (换线等只能在安全区做)
+            int safeGrids;
+            Point safeCenter = ConfigMap.GetSafeRegion(mapCode, out safeGrids);
+            if (safeGrids > 0)
+            {
+                Global.SetPartialSafeRegion(Global.CurrentMapData.CentiMeter2Grid(safeCenter), safeGrids);
+            }
             RoleData roleData = Global.Data.roleData;
             roleData.MapCode = mapCode;
             roleData.PosX = leaderX;

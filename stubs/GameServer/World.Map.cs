@@ -1,6 +1,6 @@
 // 游戏服务器的替身(stand-in for the game's servers): 地图上的角色和怪物, 移动和换地图.
 // 进入地图时把同地图的其他角色(114 RoleDataMini), NPC(407 NPCRole)和怪物(107 MonsterData)发给自己, 把自己发给别人;
-// 离开时通知同地图的人(112 "RoleID:MapCode").
+// 离开时通知同地图的人(112 "RoleID:MapCode"). 进入时还发这张地图各线的饱和度(206, World.Lines.cs); 换了地图的角色在1线.
 using System;
 using System.Collections.Generic;
 using Server.Data;

@@ -19,7 +19,7 @@ namespace Game.Tests
         private const string Main = "UI Root/GUI_MainUI/";
 
         /// <summary>Whether a part of the main screen is shown (hidden ones are not found by path).</summary>
-        private static bool Shown(string part)
+        internal static bool Shown(string part)
         {
             return GameUIFrameLogic.GetInstance().m_MainUILogic.GetGameObject(part).activeSelf;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
@@ -48,10 +47,14 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_LoginUI)));
             }
         }
-        /// <summary>Whether a part of the main screen is shown.</summary>
-        private static bool Shown(string part)
+        /// <summary>The client quit and started again, the account's role entered from the role list.</summary>
+        private static void Reenter(GameSession s, string account)
         {
-            return GameUIFrameLogic.GetInstance().m_MainUILogic.GetGameObject(part).activeSelf;
+            s.StopClient();
+            s.StartClient();
+            Assert.True(s.Login(account));
+            s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+            Assert.True(s.RunUntil(() => null != GameUIFrameLogic.GetInstance().m_MainUILogic && GameUIFrameLogic.GetInstance().m_MainUILogic.isOpen() && Global.Data.PlayGame));
         }
 
         [Fact]
@@ -62,7 +65,7 @@ namespace Game.Tests
                 Assert.True(s.Login("liner"));
                 Assert.True(s.CreateRole("Liner", 0));
                 RoleState role = s.Servers.World.FindRoleByName("Liner");
-                Assert.True(s.RunUntil(() => Shown("RTopChangeLineBtn")));
+                Assert.True(s.RunUntil(() => MainScreenJobTests.Shown("RTopChangeLineBtn")));
                 Assert.Equal("线路1", s.Text(Main + "RTopChangeLineBtn/RTopChangeLineBtnLabel"));
 
                 // the role stands in the city's safe region (lines change only there)
@@ -75,7 +78,7 @@ namespace Game.Tests
                     s.Click(Main + "RTopChangeLineBtn");
                     Assert.Equal("线路2", s.Text(Main + "ChangeLineGrid/2/LineName"));
                     s.Click(Main + "ChangeLineGrid/2");
-                    Assert.True(s.RunUntil(() => role.InMap && 2 == role.Data.MapInstID && Shown("RTopChangeLineBtn")));
+                    Assert.True(s.RunUntil(() => role.InMap && 2 == role.Data.MapInstID && MainScreenJobTests.Shown("RTopChangeLineBtn")));
                     Assert.Equal(2, Global.Data.roleData.MapInstID);
                     Assert.Equal("线路2", s.Text(Main + "RTopChangeLineBtn/RTopChangeLineBtnLabel"));
 
@@ -141,7 +144,7 @@ namespace Game.Tests
                 s.Find("UI Root/GUI_CHATUI/TextInPut").GetComponent<UIInput>().value = "hear ye";
                 s.Click("UI Root/GUI_CHATUI/SendBtn");
                 NGUIHTML laba = s.Find(Main + "LabaTalkContent").GetComponent<NGUIHTML>();
-                Assert.True(s.RunUntil(() => Shown("LaBaTalk") && null != laba.html && laba.html.Contains("hear ye")));
+                Assert.True(s.RunUntil(() => MainScreenJobTests.Shown("LaBaTalk") && null != laba.html && laba.html.Contains("hear ye")));
                 Assert.Contains("Crier", laba.html);
             }
         }
@@ -157,21 +160,8 @@ namespace Game.Tests
                 int mailID = Assert.Single(role.Mails).MailID;
 
                 // the welcome mail is left unread: the next entry hints it again
-                s.StopClient();
-                s.StartClient();
-                Assert.True(s.Login("mailman"));
-                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
-                Assert.True(s.RunUntil(() =>
-                {
-                    if (null != GameObject.Find("UI Root/GUI_HINTQUEUE/BotActivityBtn_1"))
-                    {
-                        s.Click("UI Root/GUI_HINTQUEUE/BotActivityBtn_1");
-                    }
-                    return s.IsOpen(E_UIWindows_Type.E_UIWindows_MailUI);
-                }));
-                Assert.True(s.RunUntil(() => null != GameObject.Find(MailUI + "MailGrid/" + mailID)));
-                s.Click(MailUI + "MailGrid/" + mailID);
-                Assert.True(s.RunUntil(() => s.Find(MailUI).transform.Find("MailInfo").gameObject.activeSelf));
+                Reenter(s, "mailman");
+                RankMailJobTests.ReadMail(s, mailID);
 
                 // not deleted while its award waits
                 s.Click(MailUI + "MailInfo/DeleteBtn");
@@ -205,11 +195,7 @@ namespace Game.Tests
 
                 // at the top level there is no next
                 s.Servers.World.FindRoleByName("Vipper").Data.VIPLevel = 3;
-                s.StopClient();
-                s.StartClient();
-                Assert.True(s.Login("vipper"));
-                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
-                Assert.True(s.RunUntil(() => null != GameUIFrameLogic.GetInstance().m_MainUILogic && GameUIFrameLogic.GetInstance().m_MainUILogic.isOpen() && Global.Data.PlayGame));
+                Reenter(s, "vipper");
                 s.Click(GameSession.FunctionButtons + "RightBot_BtnShangCheng");
                 s.Click("UI Root/GUI_GameStore/ChongZhiBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ChongZhi)));
@@ -256,11 +242,7 @@ namespace Game.Tests
                 Assert.Equal(string.Empty, s.Text(Banner + "Lbl_ZhanDouLiUp"));
 
                 s.Servers.World.FindRoleByName("Riser").Data.CombatForce = 1234;
-                s.StopClient();
-                s.StartClient();
-                Assert.True(s.Login("riser"));
-                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
-                Assert.True(s.RunUntil(() => null != GameUIFrameLogic.GetInstance().m_MainUILogic && GameUIFrameLogic.GetInstance().m_MainUILogic.isOpen() && Global.Data.PlayGame));
+                Reenter(s, "riser");
                 s.Click(Main + "RTopBtn_TiSheng");
                 Assert.Equal("+1234", s.Text(Banner + "Lbl_ZhanDouLiUp"));
             }
@@ -274,7 +256,7 @@ namespace Game.Tests
                 Assert.True(s.Login("shopper"));
                 Assert.True(s.CreateRole("Shopper", 0));
                 RoleState role = s.Servers.World.FindRoleByName("Shopper");
-                Assert.True(s.RunUntil(() => Shown("RTopBtnSecretStore")));
+                Assert.True(s.RunUntil(() => MainScreenJobTests.Shown("RTopBtnSecretStore")));
                 s.Click(Main + "RTopBtnSecretStore");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_NewSecretStore));
                 Assert.Equal("神秘商人礼包", s.Text(Store + "ItemName"));

@@ -52,7 +52,7 @@ namespace Game.Tests
         }
 
         /// <summary>Opens the mail screen from the new mail hint and reads the mail in the row mailID.</summary>
-        private static void ReadMail(GameSession s, int mailID)
+        internal static void ReadMail(GameSession s, int mailID)
         {
             // the player clicks the new mail hint once it shows (the hint queue fills it over frames)
             Assert.True(s.RunUntil(() =>

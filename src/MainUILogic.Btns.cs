@@ -1,6 +1,7 @@
 using UnityEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 
@@ -83,9 +84,17 @@ public partial class MainUILogic : TMUIBase
         Global.Data.GameScene.UpdateOtherRoleVisible();
     }
 
+    /// <summary>
+    /// 战力提升: 横幅显示主角的战力 (从0升到现在的战力)
+    /// </summary>
     private void OnRTopBtn_TiShengClick(GameObject go)
     {
         DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ZhanLiTiSheng, true, false, true, true, null);
+        ZhanDouLiUpLogic zhanLi = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ZhanLiTiSheng) as ZhanDouLiUpLogic;
+        if (null != zhanLi && zhanLi.isOpen())
+        {
+            zhanLi.ZhanLiChangeTo(Global.Data.roleData.CombatForce, 0);
+        }
     }
 
     private void OnRTopBtnJoinClick(GameObject go)
@@ -155,6 +164,14 @@ public partial class MainUILogic : TMUIBase
     #endregion
 
     #region 左侧 聊天
+
+    /// <summary>
+    /// 攻击模式: 服务器改了模式后回复149 (CHGPKMODERespond)
+    /// </summary>
+    private void OnLeftAttackModelClick(int pkMode)
+    {
+        GameInstance.Game.ChangePKMode(pkMode);
+    }
 
     private void OnRolePhotoClick(GameObject go)
     {

@@ -1,6 +1,6 @@
 // 游戏服务器的替身(stand-in for the game's servers): 地图上的角色和怪物, 移动和换地图.
 // 进入地图时把同地图的其他角色(114 RoleDataMini), NPC(407 NPCRole)和怪物(107 MonsterData)发给自己, 把自己发给别人;
-// 离开时通知同地图的人(112 "RoleID:MapCode").
+// 离开时通知同地图的人(112 "RoleID:MapCode"). 进入时还发这张地图各线的饱和度(206, World.Lines.cs); 换了地图的角色在1线.
 using System;
 using System.Collections.Generic;
 using Server.Data;
@@ -113,6 +113,7 @@ namespace GameServer
             }
             StartActivityScene(role);
             ArrivedInMap(role);
+            SendLines(role);
         }
 
         private void LeaveMap(RoleState role)
@@ -169,7 +170,7 @@ namespace GameServer
             MoveToMap(role, map, req.Int(3), req.Int(4), req.Int(5));
             ret.State = 0;
             ret.NewMapCode = map.ID;
-            ret.NewMapInstID = map.ID;
+            ret.NewMapInstID = role.Data.MapInstID;
             ret.ToNewMapX = role.Data.PosX;
             ret.ToNewMapY = role.Data.PosY;
             ret.ToNewDiection = role.Data.RoleDirection;
@@ -183,7 +184,7 @@ namespace GameServer
         {
             LeaveMap(role);
             role.Data.MapCode = map.ID;
-            role.Data.MapInstID = map.ID;
+            role.Data.MapInstID = 1;
             role.Data.PosX = x > 0 ? x : map.BornX;
             role.Data.PosY = y > 0 ? y : map.BornY;
             role.Data.RoleDirection = direction;
@@ -198,7 +199,7 @@ namespace GameServer
             SCMapChange mc = new SCMapChange();
             mc.RoleID = role.RoleID;
             mc.NewMapCode = map.ID;
-            mc.NewMapInstID = map.ID;
+            mc.NewMapInstID = role.Data.MapInstID;
             mc.ToNewMapX = role.Data.PosX;
             mc.ToNewMapY = role.Data.PosY;
             mc.ToNewDiection = role.Data.RoleDirection;

@@ -168,6 +168,8 @@ namespace GameServer
             RegisterMiscQueries();
             RegisterGeRenBoss();
             RegisterVoice();
+            RegisterLines();
+            RegisterSecretStore();
         }
 
         private void On(int cmdID, RequestHandler handler)

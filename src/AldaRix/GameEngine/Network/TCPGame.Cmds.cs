@@ -940,9 +940,25 @@ namespace AldaRix.GameEngine.Network
             SendData(string.Format("{0}", RoleID), 3293);
         }
 
+        /// <summary>
+        /// 神秘商店领取买下的物品(NEWSECRESTORE_AWARD)
+        /// </summary>
+        public void CMD_SPR_NEWSECRESTORE_AWARD_Request()
+        {
+            SendData(string.Format("{0}", RoleID), 3294);
+        }
+
         #endregion 物品
 
         #region 角色
+
+        /// <summary>
+        /// 改PK模式(CHGPKMODE): GPKModes
+        /// </summary>
+        public void ChangePKMode(int pkMode)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, pkMode), 149);
+        }
 
         /// <summary>
         /// 查看其他角色属性(GETOTHERATTRIB)

@@ -334,6 +334,11 @@ public partial class MainUILogic : TMUIBase
 
         GameObject skillRoot = GetGameObject("SkillIcons");
         SkillIcons = skillRoot.GetComponentsInChildren<GSkillIcon>(true);
+        for (int i = 0; i < SkillIcons.Length; i++)
+        {
+            GSkillIcon icon = SkillIcons[i];
+            UIEventListener.Get(icon.gameObject).onClick = go => PressSkillIcon(icon);
+        }
 
         m_RankingBtn.MouseLeftButtonUp = OnRankBtnClick;
         GetTMButton("RightBot_BtnSwitch").MouseLeftButtonUp = OnRightBot_BtnSwitchClick;
@@ -393,6 +398,7 @@ public partial class MainUILogic : TMUIBase
         SetZhuanZhi();
         CheckRealTimeState();
         InitPreActivity();
+        ResetSkillBar();
     }
 
     #endregion

@@ -93,11 +93,12 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 建立游戏界面: 主界面, 头像, 提示, 经验条和界面定时器
+    /// 建立游戏界面: 主界面(和它上面挂机中的标志), 头像, 提示, 经验条和界面定时器
     /// </summary>
     protected void InitializeGameInterface()
     {
         InitMainUI();
+        autoFightSprite = GameUIFrameLogic.GetInstance().m_MainUILogic.GetSprite("AutoFightSprite");
         InitializeObjectRoleFace();
         InitializeMonsterFace();
         InitSystemHintWindow();

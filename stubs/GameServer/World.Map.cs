@@ -1,5 +1,5 @@
 // 游戏服务器的替身(stand-in for the game's servers): 地图上的角色和怪物, 移动和换地图.
-// 进入地图时把同地图的其他角色(114 RoleDataMini), NPC(407 NPCRole)和怪物(107 MonsterData)发给自己, 把自己发给别人;
+// 进入地图时把同地图的其他角色(114 RoleDataMini), NPC(407 NPCRole)和活着的怪物(107 MonsterData, 见 World.Fight.cs)发给自己, 把自己发给别人;
 // 离开时通知同地图的人(112 "RoleID:MapCode").
 using System;
 using System.Collections.Generic;
@@ -94,21 +94,12 @@ namespace GameServer
             if (Tables.Maps.TryGetValue(role.Data.MapCode, out map))
             {
                 SendMapNpcs(conn, map);
-                for (int i = 0; i < map.Monsters.Count; i++)
+                foreach (MonsterData md in MapMonsters(map, role))
                 {
-                    int[] m = map.Monsters[i];
-                    MonsterData md = new MonsterData();
-                    md.RoleID = MonsterIDBase + map.ID * 1000 + i;
-                    md.ExtensionID = m[0];
-                    md.PosX = m[1];
-                    md.PosY = m[2];
-                    md.MaxLifeV = 500;
-                    md.LifeV = 500;
-                    md.Level = 1;
-                    md.MonsterLevel = 1;
-                    string name;
-                    md.RoleName = Tables.MonsterNames.TryGetValue(m[0], out name) ? name : string.Empty;
-                    conn.SendProto(107, md);
+                    if (md.LifeV > 0)
+                    {
+                        conn.SendProto(107, md);
+                    }
                 }
             }
             StartActivityScene(role);

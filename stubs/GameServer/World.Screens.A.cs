@@ -77,7 +77,16 @@ namespace GameServer
             data.Constitution = role.Constitution;
             data.CombatForce = role.Data.CombatForce;
             SetPropPoints(role, data);
-            data.DicProperty = new Dictionary<int, double>();
+            data.DicProperty = RoleProps(role);
+            role.Conn.SendProto(111, data);
+        }
+
+        /// <summary>
+        /// 主角的二级属性: 一级属性按表换算, 加上身上的装备
+        /// </summary>
+        private Dictionary<int, double> RoleProps(RoleState role)
+        {
+            Dictionary<int, double> props = new Dictionary<int, double>();
             Dictionary<string, float>[] row;
             if (Tables.PointToShuXings.TryGetValue(role.Data.Occupation, out row))
             {
@@ -90,14 +99,14 @@ namespace GameServer
                         if (ErJiProps.TryGetValue(kv.Key, out prop))
                         {
                             double value;
-                            data.DicProperty.TryGetValue((int)prop, out value);
-                            data.DicProperty[(int)prop] = value + points[i] * kv.Value;
+                            props.TryGetValue((int)prop, out value);
+                            props[(int)prop] = value + points[i] * kv.Value;
                         }
                     }
                 }
             }
-            AddEquipProps(role, data.DicProperty);
-            role.Conn.SendProto(111, data);
+            AddEquipProps(role, props);
+            return props;
         }
 
         private void OranmentInfo(ClientConnection conn, Request req)

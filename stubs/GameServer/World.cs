@@ -165,6 +165,7 @@ namespace GameServer
             RegisterHuanYingSiYuan();
             RegisterYongZheShiLian();
             RegisterBaBieTa();
+            RegisterFight();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -1,5 +1,6 @@
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
 using UnityEngine;
@@ -34,6 +35,32 @@ public class FightTeamManagerItem : MonoBehaviour
     /// 点击这一行 (打开成员菜单)
     /// </summary>
     public DPSelectedItemEventHandler DPSelectedItem;
+
+    void Start()
+    {
+        if (ChuanGong != null)
+        {
+            ChuanGong.MouseLeftButtonUp = OnChuanGongClick;
+        }
+    }
+
+    /// <summary>
+    /// 传功按钮: 请求向这个成员传功 (ReqChuanGongData, Operation 0), 对方同意后开始
+    /// </summary>
+    private void OnChuanGongClick(GameObject go)
+    {
+        if (data == null || !FightTeamManagerLogic.CheckCanChuanGong(data, true))
+        {
+            return;
+        }
+        ReqChuanGongData req = new ReqChuanGongData();
+        req.Operation = 0;
+        req.FromRoleID = Global.Data.RoleID;
+        req.FromRoleName = Global.Data.roleData.RoleName;
+        req.ToRoleID = RoleId;
+        req.ToRoleName = data.RoleName;
+        GameInstance.Game.SpriteReqChuanGong(req);
+    }
 
     void OnClick()
     {

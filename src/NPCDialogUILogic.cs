@@ -12,7 +12,8 @@ using UnityEngine;
 ///   IDType 0 = 正在做、在这个 NPC 交的任务(ID 为任务ID)
 ///   IDType 1 = 这个 NPC 给的、可以接的任务(ID 为任务ID)
 ///   IDType 2 = 这个 NPC 的功能(ID 为功能ID，NPCInfo.xml 的 Operations)
-/// 只显示一个任务时(ShowTaskID，PlayZone.ShowNPCDoingTaskWindow)选中它就接(NEWTASK)或交(COMPTASK)这个任务。
+/// 只显示一个任务时(ShowTaskID，PlayZone.ShowNPCDoingTaskWindow)选中它就接(NEWTASK)或交(COMPTASK)这个任务；
+/// 物资采集的任务选中就接。
 /// 预设：Name_Lbl、Talk_Lbl、Grid(列表)、Item(列表项模板，子节点 Title_Lbl)、CloseBtn。
 /// </summary>
 public class NPCDialogUILogic : TMUIBase
@@ -195,6 +196,19 @@ public class NPCDialogUILogic : TMUIBase
             Options.Add(new DialogOption { ID = next.ID, IDType = 1, Title = next.Title });
         }
 
+        // 这个 NPC 给的物资采集(每天一次): 服务器说今天还能接时
+        if (Global.CanGetWuZiCaiJiTask)
+        {
+            ListView<TaskVO> tasks = ConfigVO<TaskVO>.Instance.GetDataList();
+            for (int i = 0; i < tasks.Count; i++)
+            {
+                if (tasks[i].TaskClass == (int)TaskClasses.WuZiCaiJi && tasks[i].SourceNPC == npcID && level >= tasks[i].LimitLevel)
+                {
+                    Options.Add(new DialogOption { ID = tasks[i].ID, IDType = 1, Title = tasks[i].Title });
+                }
+            }
+        }
+
         // 这个 NPC 的功能(仓库、出售……)
         NPCInfoVO npcVO = ConfigVO<NPCInfoVO>.Instance.GetData(npcID);
         if (npcVO != null && !string.IsNullOrEmpty(npcVO.Operations))
@@ -286,6 +300,13 @@ public class NPCDialogUILogic : TMUIBase
                     GameInstance.Game.SpriteCompleteTask(NpcID, option.ID, taskData.DbID);
                 }
             }
+            OnCloseBtnClick(null);
+            return;
+        }
+        // 物资采集: 选中就接(NEWTASK)
+        if (option.IDType == 1 && TaskVOLogic.GetTaskClassByID(option.ID) == (int)TaskClasses.WuZiCaiJi)
+        {
+            GameInstance.Game.SpriteNewTask(NpcID, option.ID);
             OnCloseBtnClick(null);
             return;
         }

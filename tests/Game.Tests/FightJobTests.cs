@@ -138,12 +138,8 @@ namespace Game.Tests
                     bob.WaitFor(s, 108);
                     bob.Game.StartPlayGame();
                     RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
-                    s.StopClient();
-                    alice.Data.MapCode = 2;
-                    s.StartClient();
-                    Assert.True(s.Login("alice"));
-                    s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
-                    Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame && null != LiveBoar()));
+                    MarryRedBagJobTests.Reenter(s, alice, a => a.Data.MapCode = 2);
+                    Assert.True(s.RunUntil(() => null != LiveBoar()));
                     MonsterData boar = LiveBoar();
                     Action hit = () => GameInstance.Game.SendData(DataHelper.ObjectToBytes(new SpriteMagicCodeData()
                     {

@@ -1,5 +1,6 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
@@ -75,6 +76,35 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void ATransferOfSkillAskedFromTheGuildsMemberListStartsForBothWhenTheOtherAccepts()
+        {
+            using (GameSession s = new GameSession())
+            using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => { }))
+            {
+                // Bob, the founder, is the levels apart (ChuanDaoJiBieCha) that a transfer asks
+                s.Servers.World.GetRole(bob.RoleID).Data.Level = Global.Data.roleData.Level + s.Servers.World.Tables.GetParamInt("ChuanDaoJiBieCha", 0);
+                MarryRedBagJobTests.OpenGuildHall(s);
+                s.Click("UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindows_FightTeamManager);
+                Transform row = null;
+                Assert.True(s.RunUntil(() => null != (row = SocialJobTests.Rows(s, "UI Root/FightTeamRolesUI/ScrollView/RolesGrid").Find(r => r.Find("Lbl_PlayerName").GetComponent<UILabel>().text == "Bobo"))));
+                // its button is hooked in its first frame
+                EngineLoop.Tick();
+                Assert.True(row.Find("ChuangGongBtn").gameObject.activeInHierarchy);
+                Assert.True(HostSettings.Click(row.Find("ChuangGongBtn").gameObject));
+
+                // he is asked (her name on his hint) and accepts: both get the transfer's end, her tip shows it
+                ReqChuanGongData ask = Peer.Proto<ReqChuanGongData>(bob.WaitFor(s, 1413));
+                Assert.Equal("Alice", ask.FromRoleName);
+                Assert.Equal(bob.RoleID, ask.ToRoleID);
+                ask.Operation = 1;
+                bob.Game.SpriteReqChuanGong(ask);
+                bob.WaitFor(s, 1414);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_ChuanGong)));
+                Assert.NotNull(Global.Data.roleData.ChuanGongData);
+            }
+        }
+
+        [Fact]
         public void TheMinimapOpensTheAreaMapWhoseTabsOpenTheWorldAndTheDeepMaps()
         {
             using (GameSession s = new GameSession())
@@ -102,7 +132,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void TheDailyGatheringFromTheActivityListShowsTodaysTryAndRunsToTheGuildKeeper()
+        public void TheDailyGatheringFromTheActivityListShowsTodaysTryAndRunsToTheGuildKeeperWhoGivesIt()
         {
             using (GameSession s = new GameSession())
             {
@@ -133,6 +163,12 @@ namespace Game.Tests
                 Assert.Equal(33, Global.Data.TargetNpcID);
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NPCDialogUI)));
                 Assert.Equal("战盟管理员", s.Text("UI Root/GUI_NPCDIALOG/Name_Lbl"));
+
+                // he offers today's gathering (物资采集, 2001); its line takes it
+                Assert.Equal("物资采集", s.Text("UI Root/GUI_NPCDIALOG/Grid/0/Title_Lbl"));
+                s.Click("UI Root/GUI_NPCDIALOG/Grid/0");
+                Assert.True(s.RunUntil(() => null != Super.GetTaskDataByTaskID(2001)));
+                Assert.Contains(2001, s.Servers.World.FindRoleByName("Supplier").Data.TaskDataList.ConvertAll(t => t.DoingTaskID));
             }
         }
     }

@@ -24,7 +24,7 @@ namespace Game.Tests
         /// <summary>
         /// Quits Alice's client, changes her record on the server and enters the game with her again.
         /// </summary>
-        private static void Reenter(GameSession s, RoleState alice, Action<RoleState> change)
+        internal static void Reenter(GameSession s, RoleState alice, Action<RoleState> change)
         {
             s.StopClient();
             change(alice);

@@ -202,7 +202,7 @@ public class NPCDialogUILogic : TMUIBase
             ListView<TaskVO> tasks = ConfigVO<TaskVO>.Instance.GetDataList();
             for (int i = 0; i < tasks.Count; i++)
             {
-                if (tasks[i].TaskClass == (int)TaskClasses.WuZiCaiJi && tasks[i].SourceNPC == npcID && level >= tasks[i].LimitLevel)
+                if (tasks[i].TaskClass == (int)TaskClasses.WuZiCaiJi && tasks[i].SourceNPC == npcID && level >= tasks[i].LimitLevel && !doingIDs.Contains(tasks[i].ID))
                 {
                     Options.Add(new DialogOption { ID = tasks[i].ID, IDType = 1, Title = tasks[i].Title });
                 }

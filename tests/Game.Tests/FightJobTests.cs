@@ -30,8 +30,7 @@ namespace Game.Tests
         private static void HandIn(GameSession s, string npc)
         {
             s.Click(MainTask);
-            Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NPCDialogUI), 3000));
-            Assert.Equal(npc, s.Text("UI Root/GUI_NPCDIALOG/Name_Lbl"));
+            Assert.True(s.RunUntil(() => npc == s.Text("UI Root/GUI_NPCDIALOG/Name_Lbl"), 3000));
             s.Click("UI Root/GUI_NPCDIALOG/Grid/0");
             s.Click("UI Root/GUI_NPCDIALOG/Grid/0");
         }

@@ -170,6 +170,7 @@ namespace GameServer
             RegisterVoice();
             RegisterLines();
             RegisterSecretStore();
+            RegisterFight();
         }
 
         private void On(int cmdID, RequestHandler handler)

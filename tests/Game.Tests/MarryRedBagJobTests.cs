@@ -220,7 +220,8 @@ namespace Game.Tests
             {
                 for (int i = 1; i <= 5 && !s.IsOpen(E_UIWindows_Type.E_UIWindows_GetRequestMarryListUI); i++)
                 {
-                    if (null != GameObject.Find("UI Root/GUI_HINTQUEUE/BotActivityBtn_" + i))
+                    GameObject hint = GameObject.Find("UI Root/GUI_HINTQUEUE/BotActivityBtn_" + i);
+                    if (null != hint && hint.GetComponent<TMButton>().Label.text == TMLocalization.Get("STR_QIUHUNLIEBIAO158"))
                     {
                         s.Click("UI Root/GUI_HINTQUEUE/BotActivityBtn_" + i);
                     }
@@ -238,6 +239,9 @@ namespace Game.Tests
                 int aliceID = Global.Data.roleData.RoleID;
                 s.Servers.World.GetRole(bob.RoleID).Data.GoodsDataList.Add(Goods(902, 2301, 1));
                 s.Click(Chat + "Close_Button");
+                // the new-mail hint shows before the proposals' in their slot: the welcome mail read, the hint goes
+                RankMailJobTests.ReadMail(s, s.Servers.World.GetRole(aliceID).Mails[0].MailID);
+                s.Click("UI Root/GUI_GAMEMAIL/CloseBtn");
                 for (int round = 0; round < 2; round++)
                 {
                     // he proposes (as his proposal screen does): the hint, the list with him in it

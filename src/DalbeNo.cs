@@ -570,7 +570,8 @@ public class DalbeNo
         // Each stored value must hold a comma. The part before the first comma is a function id,
         // or "-1" for always shown, and the part after it is the label. With "-1,Bag" the tab
         // always appears as "Bag". With "12,Skills" it appears as "Skills" only while
-        // GongnengYugaoMgr reports function 12 as opened.
+        // GongnengYugaoMgr reports function 12 as opened; a locked tab is only left out, with no
+        // hint of its opening condition.
         Dictionary<int, string> dict = null;
         int eType = (int)systemType;
         _mlSytemAndUIDic.TryGetValue(eType, out dict);
@@ -635,7 +636,7 @@ public class DalbeNo
                         else
                         {
                             int id = Global.SafeConvertToInt32(item.Value.Substring(0, item.Value.IndexOf(',')));
-                            if (GongnengYugaoMgr.IsGongNengOpened((GongNengIDs)id))
+                            if (GongnengYugaoMgr.IsGongNengOpened((GongNengIDs)id, false))
                             {
                                 UIDic.Add(item.Key, str);
                             }
@@ -651,7 +652,7 @@ public class DalbeNo
                     else
                     {
                         int id = Global.SafeConvertToInt32(item.Value.Substring(0, item.Value.IndexOf(',')));
-                        if (GongnengYugaoMgr.IsGongNengOpened((GongNengIDs)id))
+                        if (GongnengYugaoMgr.IsGongNengOpened((GongNengIDs)id, false))
                         {
                             UIDic.Add(item.Key, item.Value.Substring(item.Value.IndexOf(',') + 1));
                         }
@@ -677,7 +678,7 @@ public class DalbeNo
                     else
                     {
                         int id = Global.SafeConvertToInt32(item.Value.Substring(0, item.Value.IndexOf(',')));
-                        if (GongnengYugaoMgr.IsGongNengOpened((GongNengIDs)id))
+                        if (GongnengYugaoMgr.IsGongNengOpened((GongNengIDs)id, false))
                         {
                             UIDic.Add(item.Key, item.Value.Substring(item.Value.IndexOf(',') + 1));
                         }
@@ -695,7 +696,7 @@ public class DalbeNo
                 else
                 {
                     int id = Global.SafeConvertToInt32(item.Value.Substring(0, item.Value.IndexOf(',')));
-                    if (GongnengYugaoMgr.IsGongNengOpened((GongNengIDs)id))
+                    if (GongnengYugaoMgr.IsGongNengOpened((GongNengIDs)id, false))
                     {
                         UIDic.Add(item.Key, item.Value.Substring(item.Value.IndexOf(',') + 1));
                     }

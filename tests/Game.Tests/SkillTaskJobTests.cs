@@ -69,7 +69,8 @@ namespace Game.Tests
                 RoleState role = Warrior(s, "Skiller", r => { r.Data.Level = 3; r.Data.Money1 = 250; });
                 OpenSkillScreen(s);
 
-                // the warrior's skill 110 (旋风斩) at level 1; its cost from SkillLevelUp.xml: NeedJinBi 100
+                // the warrior's skill 110 (旋风斩) at level 1 on the upgrade tab; its cost from SkillLevelUp.xml: NeedJinBi 100
+                s.Click(Skill + "UpgradeTab/ButtonWidget2");
                 s.Click(Skill + "Pos0/110/110");
                 Assert.Equal("旋风斩", s.Text(Skill + "SkillName"));
                 Assert.Equal("1", s.Text(Skill + "LevelAdd/0"));

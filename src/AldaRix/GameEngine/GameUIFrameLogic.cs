@@ -733,6 +733,19 @@ namespace AldaRix.GameEngine
 
                 Add(new TWGongGaoUI_Logic(), TMLocalization.Get("STR_Common_GongGao"));
                 Add(new SelectLanguageLogic(), "选择语言");
+
+                //角色系统的页签 属性、背包 (DalbeNo.InitUIDic) 打开角色界面和背包
+                AddAs(E_UIWindows_Type.E_UIWindows_ROLE, E_UIWindows_Type.E_UIWindows_RoleUI);
+                AddAs(E_UIWindows_Type.E_UIWindows_BEIBAO, E_UIWindows_Type.E_UIWindows_NewBackPack);
+        }
+
+        /// <summary>
+        /// 页签的窗口 windowType 打开已注册的 type 界面
+        /// </summary>
+        private void AddAs(E_UIWindows_Type windowType, E_UIWindows_Type type)
+        {
+            UIDic[(int)windowType] = UIDic[(int)type];
+            UINameDic[(int)windowType] = UINameDic[(int)type];
         }
 
         #region 注册常驻UI

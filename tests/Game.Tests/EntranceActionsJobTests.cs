@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using Server.Data;
+using UnityEngine;
+using Xunit;
+using RoleState = GameServer.RoleState;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The entrance's screens and their main actions (the titles' tabs, outfits, skills …), clicked as a player
+    /// does from the main screen against the servers' stand-in.
+    /// </summary>
+    public class EntranceActionsJobTests
+    {
+        private const string Entrance = "UI Root/GUI_UIENTRANCENEW/";
+        private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/";
+        private const string Skill = "UI Root/GUI_SKILL/";
+
+        private static void ClickEntrance(GameSession s, string button, E_UIWindows_Type screen)
+        {
+            s.OpenEntrance();
+            s.Click(Entrance + button);
+            Assert.True(s.RunUntil(() => s.IsOpen(screen)), button);
+        }
+
+        private static int ActiveChildren(GameSession s, string path)
+        {
+            int n = 0;
+            foreach (Transform t in s.Find(path).transform)
+            {
+                n += t.gameObject.activeSelf ? 1 : 0;
+            }
+            return n;
+        }
+
+        [Fact]
+        public void TheTitlesTabsOpenTheBagAndTheRole()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = EntranceScreensBTests.Warrior(s, "Titled", r => r.Data.Level = 30);
+                TextWriter stderr = Console.Error;
+                StringWriter errors = new StringWriter();
+                Console.SetError(errors);
+                try
+                {
+                    // 称号 with the role system's tabs; 背包 opens the bag with the role's goods in place of the titles
+                    ClickEntrance(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
+                    Assert.Equal("背包", s.Text(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_BEIBAO + "/BtnLabel"));
+                    s.Click(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_BEIBAO);
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack)));
+                    Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_ChengHao));
+                    int bagGoods = role.Data.GoodsDataList.FindAll(g => g.Using <= 0).Count;
+                    Assert.True(s.RunUntil(() => ActiveChildren(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid") == bagGoods));
+
+                    // 属性: the role screen with his name and level, the bag closed
+                    s.Click(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_ROLE);
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI)));
+                    Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack));
+                    Assert.Equal("Titled     30级", s.Text("UI Root/GUI_NEWROLEUI/Name_Label"));
+                }
+                finally
+                {
+                    Console.SetError(stderr);
+                }
+                Assert.DoesNotContain("没有添加到字典中", errors.ToString());
+            }
+        }
+
+        [Fact]
+        public void OutfitsOpenWithoutTheLockedWingTabsCondition()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // the outfits' wing tab opens at level 40 (SystemOpen.xml): at 30 it is left out, and said nowhere
+                EntranceScreensBTests.Warrior(s, "Dresser", r => r.Data.Level = 30);
+                ClickEntrance(s, "CenterBtn_WaiGuan", E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+                Assert.Null(GameObject.Find(Tabs + "BtnItem" + ((int)E_UIWindows_Type.E_UIWindows_OneGodForm + 2)));
+                Assert.Equal("武器", s.Text(Tabs + "BtnItem" + ((int)E_UIWindows_Type.E_UIWindows_OneGodForm + 1) + "/BtnLabel"));
+                Assert.Empty(s.Hints());
+            }
+        }
+
+        [Fact]
+        public void TheSkillsUpgradeTabLevelsTheBasicAttackUp()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = EntranceScreensBTests.Warrior(s, "Fighter", r => { r.Data.Level = 5; r.Data.Money1 = 1000; });
+                ClickEntrance(s, "CenterBtn_JiNeng", E_UIWindows_Type.E_UIWindows_SkillUI);
+
+                // the upgrade tab opens on the basic attack (100 gold to level 2, SkillLevelUp.xml)
+                s.Click(Skill + "UpgradeTab/ButtonWidget2");
+                Assert.Equal("普通攻击", s.Text(Skill + "SkillName"));
+                Assert.Equal("100", s.Text(Skill + "UpgradePanel/CostBox/CostMoney"));
+                s.Click(Skill + "UpgradePanel/Upgrade");
+                Assert.True(s.RunUntil(() => SkillManager.GetSkillDataByID(100).SkillLevel == 2));
+                Assert.Equal(2, role.Data.SkillDataList.Find(k => k.SkillID == 100).SkillLevel);
+                Assert.Equal(900, role.Data.Money1);
+            }
+        }
+    }
+}

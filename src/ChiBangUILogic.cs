@@ -1,4 +1,5 @@
 using Server.Data;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -46,11 +47,24 @@ public class ChiBangUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        TMButton peiDai = GetTMButton(n_PeiDaiBtn);
+        if (peiDai != null)
+        {
+            peiDai.MouseLeftButtonUp = OnPeiDaiBtnClick;
+        }
     }
 
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 佩戴翅膀: 回复 611 (WINGOFFONRespond) "0:翅膀ID" 时翅膀戴上
+    /// </summary>
+    private void OnPeiDaiBtnClick(GameObject go)
+    {
+        GameInstance.Game.SendData(string.Format("{0}", Global.Data.RoleID), CMD_SPR_WINGOFFON);
     }
 
     /// <summary>
@@ -65,6 +79,11 @@ public class ChiBangUILogic : TMUIBase
     private const string n_LevelLabel = "LevelLabel";
     private const string n_StarLabel = "StarLabel";
     private const string n_PeiDaiBtn = "PeiDaiBtn";
+
+    /// <summary>
+    /// 佩戴/卸下翅膀
+    /// </summary>
+    private const int CMD_SPR_WINGOFFON = 611;
 
     private bool m_AutoJingJie = false;
     private bool m_AutoTiSheng = false;

@@ -2,6 +2,7 @@ using AldaRix.GameFramework.Logic;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
+using AldaRix.GameEngine.Network;
 using System;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -49,6 +50,11 @@ public class NewMountUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        TMButton upBtn = GetTMButton("UpBtn");
+        if (upBtn != null)
+        {
+            upBtn.MouseLeftButtonUp = OnUpBtnClick;
+        }
         RefreshUI();
     }
 
@@ -56,6 +62,16 @@ public class NewMountUILogic : TMUIBase
     {
         CloseByPublicUI(null, false);
     }
+
+    /// <summary>
+    /// 坐骑升级: 回复 1989 (CMD_SPR_MOUNTSV2_NEWLEVELUP_Respond) 带新的等级
+    /// </summary>
+    private void OnUpBtnClick(GameObject go)
+    {
+        GameInstance.Game.SendData(string.Format("{0}", Global.Data.RoleID), CMD_SPR_MOUNTSV2_NEWLEVELUP);
+    }
+
+    private const int CMD_SPR_MOUNTSV2_NEWLEVELUP = 1989;
 
     /// <summary>
     /// 一键升级 / 一键升阶进行中
@@ -75,18 +91,18 @@ public class NewMountUILogic : TMUIBase
     public bool m_IsSelectSkin = false;
 
     /// <summary>
-    /// 升级消耗 (系统参数 MountLevelUpGoods "物品ID,数量") 和等级上限 (MountMaxLevel)
+    /// 升级消耗 (系统参数 MountsExpGoods "物品ID,数量", 取第一项) 和等级上限 (MountMaxLevel)
     /// </summary>
     private static bool GetLevelUpCost(out int goodsID, out int count)
     {
         goodsID = 0;
         count = 0;
-        string cost = ConfigSystemParam.GetSystemParamByName("MountLevelUpGoods", true);
+        string cost = ConfigSystemParam.GetSystemParamByName("MountsExpGoods", true);
         if (string.IsNullOrEmpty(cost))
         {
             return false;
         }
-        string[] fields = cost.Split(',');
+        string[] fields = cost.Split('|')[0].Split(',');
         if (fields.Length < 2)
         {
             return false;

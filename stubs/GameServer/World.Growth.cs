@@ -7,6 +7,10 @@
 // 回复"DbID:物品ID:种类"; 没穿着的回复 CAN_NOT_FIND_UNLOAD_SETTING.
 // 修行: 上线时推送修行时间(1027 "RoleID:秒数"); 领取(1028 "RoleID:倍数类型")每秒一点经验, 回复"1:经验",
 // 没有修行时间的回复"0:0".
+// 翅膀: 佩戴/卸下(611 "RoleID") 把角色的翅膀换成戴上或卸下, 回复"0:翅膀ID"; 没有翅膀的回复"-3:0".
+// 坐骑: 升级(1989 "RoleID") 用系统参数 MountsExpGoods 第一项"物品ID,数量"的材料升一级(到 MountMaxLevel 为止),
+// 材料逐堆发新数量, 回复 SCMountNewLevelUp (MountsNotSetZero 没有坐骑, MountsLevelNotAllow 已满级, MountsUpFailGoods
+// 材料不足). 新角色有第一匹坐骑(1级).
 // 炼制(战盟的炼金): 查询今日次数(670 "RoleID")和炼制(669 "RoleID")都回复 QueryLianZhiData(错误码, 已炼制次数);
 // 没有加入战盟的炼制回复错误码 -1000.
 // 神格觉醒: 升级(GODHOODOPT 3006 "RoleID:1") 的花费读自 src/Res/Config/JueXingLevelCost.xml (JieShu 阶数, Level 等级,
@@ -106,6 +110,8 @@ namespace GameServer
             On(15095, SurfaceLoad);
             On(15096, SurfaceUnload);
             On(1028, XiuXingAward);
+            On(611, WingOffOn);
+            On(1989, MountLevelUp);
             On(669, ExecLianZhi);
             On(670, QueryLianZhiCount);
             On(3006, GodHoodLevelUp);
@@ -295,6 +301,69 @@ namespace GameServer
             role.XiuXingSecs = 0;
             AddExperience(role, exp);
             conn.SendFields(1028, 1, exp);
+        }
+
+        private void WingOffOn(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            WingData wing = role.Data.MyWingData;
+            if (null == wing || wing.WingID <= 0)
+            {
+                conn.SendFields(611, -3, 0);
+                return;
+            }
+            wing.Using = 0 == wing.Using ? 1 : 0;
+            conn.SendFields(611, 0, wing.WingID);
+        }
+
+        private void MountLevelUp(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            MountsDataV2 mount = role.Data.mountsDataV2;
+            string value;
+            Tables.SystemParams.TryGetValue("MountsExpGoods", out value);
+            string[] cost = (value ?? string.Empty).Split('|')[0].Split(',');
+            int goodsID = cost.Length > 1 ? int.Parse(cost[0]) : 0;
+            int count = cost.Length > 1 ? int.Parse(cost[1]) : 0;
+            int maxLevel = Tables.GetParamInt("MountMaxLevel", 0);
+            SCMountNewLevelUp ret = new SCMountNewLevelUp();
+            if (null == mount || mount.MountID <= 0)
+            {
+                ret.Result = (int)MountsUpResult.MountsNotSetZero;
+            }
+            else if (maxLevel > 0 && mount.Level >= maxLevel)
+            {
+                ret.Result = (int)MountsUpResult.MountsLevelNotAllow;
+            }
+            else if (goodsID <= 0 || BagCount(role, goodsID) < count)
+            {
+                ret.Result = (int)MountsUpResult.MountsUpFailGoods;
+            }
+            else
+            {
+                List<GoodsData> stacks = role.Data.GoodsDataList.FindAll(g => g.GoodsID == goodsID);
+                TakeGoods(role, goodsID, count);
+                foreach (GoodsData g in stacks)
+                {
+                    conn.SendProto(126, ModGoodsReply(g, 0));
+                }
+                mount.Level++;
+                mount.LevelExp = 0;
+            }
+            if (null != mount)
+            {
+                ret.Level = mount.Level;
+                ret.LevelExp = mount.LevelExp;
+            }
+            conn.SendProto(1989, ret);
         }
 
         private void ExecLianZhi(ClientConnection conn, Request req)

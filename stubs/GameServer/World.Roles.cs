@@ -198,6 +198,7 @@ namespace GameServer
             d.GoodsDataList = new List<GoodsData>();
             d.TaskDataList = new List<TaskData>();
             d.SkillDataList = new List<SkillData>();
+            d.mountsDataV2 = new MountsDataV2 { MountID = 1, Level = 1 };
             d.BuffDataList = new List<BuffData>();
             d.BufferDataList = new List<BufferData>();
             // 通用参数: 成就(0)等计数, 客户端(角色界面)总是读到这张表; 贵族特权体验(23)还没有领

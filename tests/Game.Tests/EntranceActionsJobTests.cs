@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
@@ -83,6 +84,50 @@ namespace Game.Tests
                 Assert.Null(GameObject.Find(Tabs + "BtnItem" + ((int)E_UIWindows_Type.E_UIWindows_OneGodForm + 2)));
                 Assert.Equal("武器", s.Text(Tabs + "BtnItem" + ((int)E_UIWindows_Type.E_UIWindows_OneGodForm + 1) + "/BtnLabel"));
                 Assert.Empty(s.Hints());
+            }
+        }
+
+        [Fact]
+        public void TheWingIsPutOnFromTheWingsScreen()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = EntranceScreensBTests.Warrior(s, "Winged", r => r.Data.MyWingData = new WingData { WingID = 2, ForgeLevel = 1, Using = 0 });
+                ClickEntrance(s, "CenterBtn_TuJian", E_UIWindows_Type.E_UIWindows_ChiBangUI);
+                Assert.Equal("2", s.Text("UI Root/GUI_CHIBANG/LevelLabel"));
+                Assert.True(s.Find("UI Root/GUI_CHIBANG/PeiDaiBtn").GetComponent<TMButton>().isEnabled);
+
+                s.Click("UI Root/GUI_CHIBANG/PeiDaiBtn");
+                Assert.True(s.RunUntil(() => 1 == Global.Data.roleData.MyWingData.Using));
+                Assert.Equal(1, role.Data.MyWingData.Using);
+                Assert.False(s.Find("UI Root/GUI_CHIBANG/PeiDaiBtn").GetComponent<TMButton>().isEnabled);
+            }
+        }
+
+        [Fact]
+        public void TheMountLevelsUpWithItsMaterialUntilNoneIsLeft()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string mount = "UI Root/GUI_NEWMOUNT/";
+                // a new role's first mount at level 1; a level takes one 坐骑经验丹 (MountsExpGoods "1402,1")
+                RoleState role = EntranceScreensBTests.Warrior(s, "Rider", r =>
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 900, GoodsID = 1402, GCount = 2, BagIndex = 50 }));
+                ClickEntrance(s, "CenterBtn_ZuoQi", E_UIWindows_Type.E_UIWindows_NewMountMain);
+                Assert.Equal("1", s.Text(mount + "MountLevel_Lbl"));
+
+                s.Click(mount + "UpBtn");
+                Assert.True(s.RunUntil(() => s.Text(mount + "MountLevel_Lbl") == "2"));
+                s.Click(mount + "UpBtn");
+                Assert.True(s.RunUntil(() => s.Text(mount + "MountLevel_Lbl") == "3"));
+                Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(1402));
+                Assert.Equal(3, role.Data.mountsDataV2.Level);
+
+                // no material left: the button is off, and the server refuses the level too
+                Assert.False(s.Find(mount + "UpBtn").GetComponent<TMButton>().isEnabled);
+                GameInstance.Game.SendData(string.Format("{0}", role.RoleID), 1989);
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_WUPINBUZU3472"))));
+                Assert.Equal(3, role.Data.mountsDataV2.Level);
             }
         }
 

@@ -6,7 +6,8 @@
 // "种类:DbID:种类:1:0"; 没有这件或已过期的回复一个字段 CAN_NOT_FIND_OWNER_GOODS. 脱下(15096) "RoleID:DbID:种类",
 // 回复"DbID:物品ID:种类"; 没穿着的回复 CAN_NOT_FIND_UNLOAD_SETTING.
 // 修行: 上线时推送修行时间(1027 "RoleID:秒数"); 领取(1028 "RoleID:倍数类型")每秒一点经验, 回复"1:经验",
-// 没有修行时间的回复"0:0".
+// 没有修行时间的回复"0:0". 冥想: 两次心跳(29)之间没有走动(120)的角色开始冥想(推送601 "RoleID:1"), 冥想中每次心跳
+// 把冥想的秒数加进修行时间并推送; 走动了的在下一次心跳停止冥想(推送601 "RoleID:0").
 // 翅膀: 佩戴/卸下(611 "RoleID") 把角色的翅膀换成戴上或卸下, 回复"0:翅膀ID"; 没有翅膀的回复"-3:0".
 // 坐骑: 升级(1989 "RoleID") 用系统参数 MountsExpGoods 第一项"物品ID,数量"的材料升一级(到 MountMaxLevel 为止),
 // 材料逐堆发新数量, 回复 SCMountNewLevelUp (MountsNotSetZero 没有坐骑, MountsLevelNotAllow 已满级, MountsUpFailGoods
@@ -47,6 +48,12 @@ namespace GameServer
         /// </summary>
         public int XiuXingSecs;
         public int LianZhiCount;
+
+        /// <summary>
+        /// 上一次心跳以来走动过; 上一次心跳的时间
+        /// </summary>
+        public bool Moved;
+        public DateTime LastHeart = DateTime.MinValue;
 
         /// <summary>
         /// 神格觉醒的阶数和等级
@@ -283,6 +290,34 @@ namespace GameServer
         private void SendXiuXing(RoleState role)
         {
             role.Conn.SendFields(1027, role.RoleID, role.XiuXingSecs);
+        }
+
+        /// <summary>
+        /// 心跳: 冥想开始, 记时或停止
+        /// </summary>
+        private void Meditate(RoleState role)
+        {
+            DateTime now = DateTime.Now;
+            if (role.Moved)
+            {
+                role.Moved = false;
+                if (role.MeditateState > 0)
+                {
+                    role.MeditateState = 0;
+                    role.Conn.SendFields(601, role.RoleID, 0);
+                }
+            }
+            else if (role.MeditateState > 0)
+            {
+                role.XiuXingSecs += (int)(now - role.LastHeart).TotalSeconds;
+                SendXiuXing(role);
+            }
+            else if (role.LastHeart != DateTime.MinValue)
+            {
+                role.MeditateState = 1;
+                role.Conn.SendFields(601, role.RoleID, 1);
+            }
+            role.LastHeart = now;
         }
 
         private void XiuXingAward(ClientConnection conn, Request req)

@@ -1,5 +1,5 @@
 // 游戏服务器的替身(stand-in for the game's servers): 进入游戏和主界面上客户端问的杂项, 各回客户端处理时读的样子.
-// 心跳(29) "RoleID:令牌:时间" -> SCClientHeart(新的令牌); 冥想(601) "RoleID:状态" -> 状态变了时 "RoleID:状态";
+// 心跳(29) "RoleID:令牌:时间" -> SCClientHeart(新的令牌), 心跳时的冥想见 World.Growth.cs; 冥想(601) "RoleID:状态" -> 状态变了时 "RoleID:状态";
 // 盾牌(890) "RoleID" -> ShieldData; 神格觉醒保留灵力(3008)
 // "RoleID" -> "0"; 卖王的上一任(3105) "RoleID" -> 没有(空); 禁用功能(3114)
 // "RoleID" -> ForbidFunInfoList(空, 都可用); 神秘商店(3293) "RoleID" -> SecreStoreInfo(未开); 爆竹(14996) "RoleID" ->
@@ -47,6 +47,7 @@ namespace GameServer
                 heart.RandToken = _Random.Next(1, int.MaxValue);
                 heart.Ticks = req.Int(2);
                 conn.SendProto(29, heart);
+                Meditate(role);
             }
         }
 

@@ -141,6 +141,7 @@ namespace GameServer
             role.Data.PosX = data.toX;
             role.Data.PosY = data.toY;
             role.Data.RoleDirection = data.direction;
+            role.Moved = true;
             foreach (RoleState other in RolesInMap(role.Data.MapCode, role))
             {
                 other.Conn.SendProto(120, data);

@@ -131,6 +131,42 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The client's heartbeat, as its scene sends it every half minute.</summary>
+        private static void Heartbeat(GameSession s, RoleState role)
+        {
+            GameInstance.Game.SendData(string.Format("{0}:0:0", role.RoleID), 29);
+        }
+
+        [Fact]
+        public void MeditationAddsItsTimeToTheTrainingUntilTheRoleWalks()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = EntranceScreensBTests.Warrior(s, "Hermit", r => { });
+                // the first heartbeat after entering counts from then; a heartbeat later without a step, the role meditates
+                Assert.True(s.RunUntil(() => role.LastHeart != DateTime.MinValue));
+                Heartbeat(s, role);
+                Assert.True(s.RunUntil(() => 1 == Global.Data.MeditateState));
+
+                // ten minutes of it up to the next heartbeat: the meditation screen shows them to take
+                role.LastHeart = role.LastHeart.AddSeconds(-600);
+                Heartbeat(s, role);
+                Assert.True(s.RunUntil(() => Global.Data.XiuXingSecs >= 600));
+                ClickEntrance(s, "CenterBtn_MingXiang", E_UIWindows_Type.E_UIWindows_MinXiangUI);
+                Assert.Equal(Global.GetTimeStrBySecEx(role.XiuXingSecs), s.Text("UI Root/GUI_XIUXING/XiuXingTime_Lbl"));
+                Assert.True(s.Find("UI Root/GUI_XIUXING/LingQuBtn").activeSelf);
+                s.Click("UI Root/GUI_XIUXING/CloseBtn");
+
+                // a walk to the village head ends it at the next heartbeat, the time kept
+                int secs = role.XiuXingSecs;
+                s.Click("SceneObjects/NPC" + (GameServer.World.NPCRoleIDBase + 1));
+                Assert.True(s.RunUntil(() => role.Moved));
+                Heartbeat(s, role);
+                Assert.True(s.RunUntil(() => 0 == Global.Data.MeditateState));
+                Assert.Equal(secs, role.XiuXingSecs);
+            }
+        }
+
         [Fact]
         public void TheSkillsUpgradeTabLevelsTheBasicAttackUp()
         {

@@ -243,16 +243,9 @@ namespace GameServer
             {
                 return;
             }
-            double force = 0;
-            List<string> props = new List<string>();
-            foreach (KeyValuePair<int, int> kv in role.GodHeadProps)
-            {
-                double points;
-                Tables.DivinityPoints.TryGetValue(kv.Key, out points);
-                force += kv.Value * points;
-                props.Add(kv.Key + "," + kv.Value);
-            }
-            conn.SendFields(15152, role.GodHeadMain, force.ToString(CultureInfo.InvariantCulture), string.Join("|", props), string.Empty);
+            string props;
+            string force = GodHeadForce(role, out props);
+            conn.SendFields(15152, role.GodHeadMain, force, props, string.Empty);
         }
     }
 }

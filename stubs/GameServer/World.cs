@@ -165,6 +165,7 @@ namespace GameServer
             RegisterHuanYingSiYuan();
             RegisterYongZheShiLian();
             RegisterBaBieTa();
+            RegisterGodHead();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -131,6 +131,51 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void GodHeadRefiningChangesThePointsAndSavingKeepsThem()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string godHead = "UI Root/GUI_GodHead/";
+                // stage 1 of GodHeadRefining.xml: a refine with gold costs 10 spirit and 1000 gold
+                RoleState role = EntranceScreensBTests.Warrior(s, "Refiner", r =>
+                {
+                    r.Data.GodHeadLevel = 1;
+                    r.Data.LingLi = 15;
+                    r.GodHeadProps[1] = 5;
+                });
+                ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
+                Assert.True(s.RunUntil(() => s.Text(godHead + "GodHeadCount_Lbl") == "神格总数：5"));
+
+                // the refine's changes, one for each of the stage's six god heads, wait to be saved
+                s.Click(godHead + "ManuallyUpgrade_Btn");
+                Assert.True(s.RunUntil(() => 6 == GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps.Count));
+                Assert.Equal(5, role.Data.LingLi);
+                Assert.Equal(9000, role.Data.Money1);
+                Assert.True(s.RunUntil(() => 5 == Global.Data.roleData.LingLi && 9000 == Global.Data.roleData.Money1));
+                int total = 5;
+                foreach (int change in GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps.Values)
+                {
+                    total += change;
+                }
+
+                // saved: the count and the server's points take the changes
+                s.Click(godHead + "SaveResult_Btn");
+                Assert.True(s.RunUntil(() => s.Text(godHead + "GodHeadCount_Lbl") == "神格总数：" + total));
+                int saved = 0;
+                foreach (int points in role.GodHeadProps.Values)
+                {
+                    saved += points;
+                }
+                Assert.Equal(total, saved);
+
+                // 5 spirit left of the 10 a refine takes: the screen sends nothing and shows where spirit is got
+                s.Click(godHead + "ManuallyUpgrade_Btn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
+                Assert.Equal(5, role.Data.LingLi);
+            }
+        }
+
         /// <summary>The client's heartbeat, as its scene sends it every half minute.</summary>
         private static void Heartbeat(GameSession s, RoleState role)
         {

@@ -1,0 +1,165 @@
+// 游戏服务器的替身(stand-in for the game's servers): 神格的精炼. 本阶(角色的 GodHeadLevel)的花费和各神格的精炼上限读自
+// src/Res/Config/GodHeadRefining.xml (ID 阶数, JinBi, LingLi, ZuanShi, RefiningLimit "神格ID,上限;...").
+// 精炼(15146 "RoleID:方式", 1 金币, 2 和 3 钻石)扣灵力和金币或钻石(推送 15157 "RoleID:灵力"和货币), 每个神格的
+// 精炼值随机变 -1 到 +2 (不低于 0, 不超过上限), 记为未保存, 回复"0:方式:战力:已保存表:未保存表"(表为"神格ID,值|...");
+// 失败回复"结果:方式" (-1 没有本阶, -2 灵力不足, -3 金币不足, -4 钻石不足). 保存(15147 "RoleID") 把未保存的加到已保存上,
+// 回复"0:战力:已保存表" (-1 没有未保存的).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Xml.Linq;
+
+namespace GameServer
+{
+    public class GodHeadRefiningRow
+    {
+        public long JinBi;
+        public int LingLi;
+        public int ZuanShi;
+        public Dictionary<int, int> Limits = new Dictionary<int, int>();
+    }
+
+    public partial class RoleState
+    {
+        /// <summary>
+        /// 神格精炼未保存的变化: 神格ID -> 变化量
+        /// </summary>
+        public Dictionary<int, int> GodHeadNoSave = new Dictionary<int, int>();
+    }
+
+    public partial class Tables
+    {
+        /// <summary>
+        /// 阶数 -> 精炼的花费和上限
+        /// </summary>
+        public Dictionary<int, GodHeadRefiningRow> GodHeadRefinings = new Dictionary<int, GodHeadRefiningRow>();
+
+        public void LoadGodHeadRefining()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "GodHeadRefining.xml")))
+            {
+                GodHeadRefiningRow r = new GodHeadRefiningRow();
+                r.JinBi = Int(x, "JinBi");
+                r.LingLi = Int(x, "LingLi");
+                r.ZuanShi = Int(x, "ZuanShi");
+                foreach (string item in Str(x, "RefiningLimit").Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] f = item.Split(',');
+                    r.Limits[int.Parse(f[0])] = int.Parse(f[1]);
+                }
+                GodHeadRefinings[Int(x, "ID")] = r;
+            }
+        }
+    }
+
+    public partial class World
+    {
+        private void RegisterGodHead()
+        {
+            Tables.LoadGodHeadRefining();
+            On(15146, GodHeadRefine);
+            On(15147, GodHeadRefineSave);
+        }
+
+        /// <summary>
+        /// 神格的战力(各神格已保存的精炼值乘每点的属性值之和)和属性表"神格ID,值|..."
+        /// </summary>
+        private string GodHeadForce(RoleState role, out string props)
+        {
+            double force = 0;
+            List<string> list = new List<string>();
+            foreach (KeyValuePair<int, int> kv in role.GodHeadProps)
+            {
+                double points;
+                Tables.DivinityPoints.TryGetValue(kv.Key, out points);
+                force += kv.Value * points;
+                list.Add(kv.Key + "," + kv.Value);
+            }
+            props = string.Join("|", list);
+            return force.ToString(CultureInfo.InvariantCulture);
+        }
+
+        private void GodHeadRefine(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int type = req.Int(1);
+            GodHeadRefiningRow row;
+            int ret = 0;
+            if (!Tables.GodHeadRefinings.TryGetValue(role.Data.GodHeadLevel, out row))
+            {
+                ret = -1;
+            }
+            else if (role.Data.LingLi < row.LingLi)
+            {
+                ret = -2;
+            }
+            else if (1 == type && role.Data.Money1 < row.JinBi)
+            {
+                ret = -3;
+            }
+            else if (1 != type && role.Data.UserMoney < row.ZuanShi)
+            {
+                ret = -4;
+            }
+            if (0 != ret)
+            {
+                conn.SendFields(15146, ret, type);
+                return;
+            }
+            role.Data.LingLi -= row.LingLi;
+            conn.SendFields(15157, role.RoleID, role.Data.LingLi);
+            if (1 == type)
+            {
+                role.Data.Money1 -= row.JinBi;
+                SendMoney(role);
+            }
+            else
+            {
+                role.Data.UserMoney -= row.ZuanShi;
+                SendUserMoney(role);
+            }
+            role.GodHeadNoSave.Clear();
+            List<string> noSave = new List<string>();
+            foreach (KeyValuePair<int, int> kv in row.Limits)
+            {
+                int have;
+                role.GodHeadProps.TryGetValue(kv.Key, out have);
+                int change = Math.Max(-have, Math.Min(kv.Value - have, _Random.Next(-1, 3)));
+                role.GodHeadNoSave[kv.Key] = change;
+                noSave.Add(kv.Key + "," + change);
+            }
+            string props;
+            string force = GodHeadForce(role, out props);
+            conn.SendFields(15146, 0, type, force, props, string.Join("|", noSave));
+        }
+
+        private void GodHeadRefineSave(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            if (0 == role.GodHeadNoSave.Count)
+            {
+                conn.SendFields(15147, -1);
+                return;
+            }
+            foreach (KeyValuePair<int, int> kv in role.GodHeadNoSave)
+            {
+                int have;
+                role.GodHeadProps.TryGetValue(kv.Key, out have);
+                role.GodHeadProps[kv.Key] = have + kv.Value;
+            }
+            role.GodHeadNoSave.Clear();
+            string props;
+            string force = GodHeadForce(role, out props);
+            conn.SendFields(15147, 0, force, props);
+        }
+    }
+}

@@ -1,4 +1,5 @@
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -12,6 +13,9 @@ public class HolyShieldUILogic : TMUIBase
     private const string n_ShieldLevel_Lbl = "ShieldLevel_Lbl";
     private const string n_ShieldHP_Lbl = "ShieldHP_Lbl";
     private const string n_ShieldExp_Lbl = "ShieldExp_Lbl";
+    private const string n_UpgradeBtn = "UpgradeBtn";
+
+    private const int CMD_SPR_HOLYSHIELD_UPGRADE = 737;
 
     private TMButton m_CloseBtn;
     private UILabel m_ShieldLevel_Lbl;
@@ -55,7 +59,25 @@ public class HolyShieldUILogic : TMUIBase
         m_ShieldLevel_Lbl = GetLabel(n_ShieldLevel_Lbl);
         m_ShieldHP_Lbl = GetLabel(n_ShieldHP_Lbl);
         m_ShieldExp_Lbl = GetLabel(n_ShieldExp_Lbl);
+        TMButton upgrade = GetTMButton(n_UpgradeBtn);
+        if (upgrade != null)
+        {
+            upgrade.MouseLeftButtonUp = OnUpgradeBtnClick;
+        }
         ShowShield();
+    }
+
+    /// <summary>
+    /// 升级圣盾: 回复 737 (QUERY_HolyShieldUpgradeRespond) 带新的圣盾和经验
+    /// </summary>
+    private void OnUpgradeBtnClick(GameObject go)
+    {
+        if (m_IsLock)
+        {
+            return;
+        }
+        SetLock(true);
+        GameInstance.Game.SendData(string.Format("{0}", Global.Data.RoleID), CMD_SPR_HOLYSHIELD_UPGRADE);
     }
 
     /// <summary>
@@ -106,6 +128,7 @@ public class HolyShieldUILogic : TMUIBase
     /// </summary>
     public void RefreshUI(int increaseExp, int oldHolyShieldID)
     {
+        SetLock(false);
         ShowShield();
     }
 

@@ -12,6 +12,8 @@
 // 坐骑: 升级(1989 "RoleID") 用系统参数 MountsExpGoods 第一项"物品ID,数量"的材料升一级(到 MountMaxLevel 为止),
 // 材料逐堆发新数量, 回复 SCMountNewLevelUp (MountsNotSetZero 没有坐骑, MountsLevelNotAllow 已满级, MountsUpFailGoods
 // 材料不足). 新角色有第一匹坐骑(1级).
+// 圣盾: 升级(737 "RoleID") 按圣盾表 src/Res/Config/HolyShield.xml (ID 等级, ShieldHP, NeedJinBi 一次的金币, AddExp 一次的经验)
+// 扣金币加经验, 经验到下一级的 ShieldHP 时升级, 回复 HolyShieldResult (IsNotOpen 没有圣盾, IsMaxLv 已满级, NoHaveBind 金币不足).
 // 炼制(战盟的炼金): 查询今日次数(670 "RoleID")和炼制(669 "RoleID")都回复 QueryLianZhiData(错误码, 已炼制次数);
 // 没有加入战盟的炼制回复错误码 -1000.
 // 神格觉醒: 升级(GODHOODOPT 3006 "RoleID:1") 的花费读自 src/Res/Config/JueXingLevelCost.xml (JieShu 阶数, Level 等级,
@@ -79,6 +81,19 @@ namespace GameServer
         /// </summary>
         public Dictionary<string, long[]> JueXingLevelCosts = new Dictionary<string, long[]>();
 
+        /// <summary>
+        /// 圣盾等级 -> ShieldHP, NeedJinBi, AddExp
+        /// </summary>
+        public Dictionary<int, long[]> HolyShields = new Dictionary<int, long[]>();
+
+        public void LoadHolyShield()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "HolyShield.xml")))
+            {
+                HolyShields[Int(x, "ID")] = new long[] { Int(x, "ShieldHP"), Int(x, "NeedJinBi"), Int(x, "AddExp") };
+            }
+        }
+
         public void LoadJueXingLevelCost()
         {
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "JueXingLevelCost.xml")))
@@ -113,12 +128,14 @@ namespace GameServer
         {
             Tables.LoadZhuanSheng();
             Tables.LoadJueXingLevelCost();
+            Tables.LoadHolyShield();
             On(510, ChangeLife);
             On(15095, SurfaceLoad);
             On(15096, SurfaceUnload);
             On(1028, XiuXingAward);
             On(611, WingOffOn);
             On(1989, MountLevelUp);
+            On(737, HolyShieldUpgrade);
             On(669, ExecLianZhi);
             On(670, QueryLianZhiCount);
             On(3006, GodHoodLevelUp);
@@ -399,6 +416,44 @@ namespace GameServer
                 ret.LevelExp = mount.LevelExp;
             }
             conn.SendProto(1989, ret);
+        }
+
+        private void HolyShieldUpgrade(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            HolyShieldResult ret = new HolyShieldResult();
+            long[] row;
+            if (!Tables.HolyShields.TryGetValue(role.Data.HolyShieldID, out row))
+            {
+                ret.ErrorCode = (int)HolyShieldErr.IsNotOpen;
+            }
+            else if (!Tables.HolyShields.ContainsKey(role.Data.HolyShieldID + 1))
+            {
+                ret.ErrorCode = (int)HolyShieldErr.IsMaxLv;
+            }
+            else if (role.Data.Money1 < row[1])
+            {
+                ret.ErrorCode = (int)HolyShieldErr.NoHaveBind;
+            }
+            else
+            {
+                role.Data.Money1 -= row[1];
+                SendMoney(role);
+                role.Data.HolyShieldExp += (int)row[2];
+                ret.IncreaseExp = (int)row[2];
+                long[] next;
+                while (Tables.HolyShields.TryGetValue(role.Data.HolyShieldID + 1, out next) && role.Data.HolyShieldExp >= next[0])
+                {
+                    role.Data.HolyShieldID++;
+                }
+            }
+            ret.ID = role.Data.HolyShieldID;
+            ret.Exp = role.Data.HolyShieldExp;
+            conn.SendProto(737, ret);
         }
 
         private void ExecLianZhi(ClientConnection conn, Request req)

@@ -132,6 +132,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheHolyShieldGainsExperienceForGoldUpToItsNextLevel()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string shield = "UI Root/GUI_HOLYSHIELD/";
+                // HolyShield.xml: at level 1 an upgrade costs 1000 gold for 250 experience; level 2 at 1000
+                RoleState role = EntranceScreensBTests.Warrior(s, "Shielded", r =>
+                {
+                    r.Data.Level = 60;
+                    r.Data.Money1 = 2500;
+                    r.Data.HolyShieldID = 1;
+                    r.Data.HolyShieldHP = 300;
+                    r.Data.HolyShieldExp = 500;
+                });
+                ClickEntrance(s, "CenterBtn_HolyShield", E_UIWindows_Type.E_UIWindows_HolyShield);
+                Assert.Equal("500", s.Text(shield + "ShieldExp_Lbl"));
+
+                s.Click(shield + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.Text(shield + "ShieldExp_Lbl") == "750"));
+                s.Click(shield + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.Text(shield + "ShieldLevel_Lbl") == "2"));
+                Assert.Equal("300/1000", s.Text(shield + "ShieldHP_Lbl"));
+                Assert.Equal(2, role.Data.HolyShieldID);
+                Assert.Equal(500, role.Data.Money1);
+
+                // level 2's upgrade wants 2000 gold of the 500 left: the server refuses, the guide to gold opens
+                s.Click(shield + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
+                Assert.Equal(1000, role.Data.HolyShieldExp);
+                Assert.Equal(500, role.Data.Money1);
+            }
+        }
+
+        [Fact]
         public void GodHeadRefiningChangesThePointsAndSavingKeepsThem()
         {
             using (GameSession s = new GameSession())

@@ -70,6 +70,59 @@ public class ShiPinZhuangPeiUILogic : TMUIBase
     public void RefreshEquipShiPin(SOrnamentSys_OranmentInfoPlayer info)
     {
         EquipInfo = info;
+        ShowHoles();
+    }
+
+    private const string n_HoleGrid = "HoleGrid";
+    private const string n_HoleItem = "HoleItem";
+    private const string n_Hole = "Hole";
+
+    /// <summary>
+    /// 各栏位: 饰品的名字, 未解锁的显示锁
+    /// </summary>
+    private void ShowHoles()
+    {
+        UIGrid grid = GetGrid(n_HoleGrid);
+        GameObject item = GetGameObject(n_HoleItem);
+        if (grid == null || item == null || EquipInfo == null || EquipInfo.listHoleInfo == null)
+        {
+            return;
+        }
+        for (int i = 0; i < EquipInfo.listHoleInfo.Count; i++)
+        {
+            SOrnamentSys_HoleInfo hole = EquipInfo.listHoleInfo[i];
+            Transform t = grid.transform.Find(n_Hole + hole.nIndex);
+            GameObject go = t != null ? t.gameObject : NGUITools.AddChild(grid.gameObject, item);
+            go.name = n_Hole + hole.nIndex;
+            go.SetActive(true);
+            GoodVO vo = hole.ItemInfo != null ? ConfigVO<GoodVO>.Instance.GetData(hole.ItemInfo.nGoodsID) : null;
+            GetLabel("Name_Lbl", go).text = vo != null ? vo.Title : string.Empty;
+            GetGameObject("Lock", go).SetActive(hole.nIsUnLocked == 0);
+            UIEventListener.Get(go).onClick = OnHoleClick;
+        }
+        grid.Reposition();
+    }
+
+    /// <summary>
+    /// 点栏位: 有饰品的卸下, 解锁了的空栏位装上背包里的第一件饰品
+    /// </summary>
+    private void OnHoleClick(GameObject go)
+    {
+        SOrnamentSys_HoleInfo hole = ShiPinManager.GetHoleInfoByIdx(EquipInfo.listHoleInfo, Global.SafeConvertToInt32(go.name.Substring(n_Hole.Length)));
+        if (hole == null || hole.nIsUnLocked == 0)
+        {
+            return;
+        }
+        if (hole.ItemInfo != null)
+        {
+            ShiPinManager.RequestOrnamentTakeOff(Global.Data.roleData.RoleID, hole.nIndex);
+            return;
+        }
+        AldaRix.Common.ListView<GoodsData> bag = ShiPinManager.GetAllShiPin();
+        if (bag.Count > 0)
+        {
+            ShiPinManager.RequestOrnamentInlay(Global.Data.roleData.RoleID, hole.nIndex, bag[0].Id);
+        }
     }
 
     /// <summary>

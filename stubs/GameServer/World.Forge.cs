@@ -9,12 +9,18 @@
 // 回复"0:货币"; 15125 "RoleID:货币(1金币 2钻石 3混沌):DbID:绑定" 扣花费, 把每个属性的增量(不超过上限)记为未保存,
 // 材料逐堆发新数量(MOD_GOODS), 回复 RefiningResult (-4 没有装备, -6 不能精炼, -8 都到上限, -9 货币不足,
 // -10 材料不足); 15126 "RoleID:DbID" 把未保存的加到已保存上, 回复"0:DbID" (-13 没有可保存的).
-// 饰品: 角色的饰品栏位在第一次用到时开出 OrnamentHoleCount 个(编号从1起), 第一个已解锁.
+// 饰品: 角色的饰品栏位在第一次用到时开出 OrnamentHoleCount 个(编号从1起), 第一个已解锁. 镶嵌(30088 SOrnamentSys_Inlay)
+// 把背包里的饰品(种类 Ornament)放进解锁了的空栏位, 卸下(30089 SOrnamentSys_TakeOff)放回背包, 都重发背包, 回复各栏位
+// (3270 / 3274; 错误码 InlayNo3 没有这个栏位, HoleNoFound 未解锁, InlayNo4 已有饰品, InlayNo1 背包里没有这件饰品,
+// TakeOffNo3 栏位是空的).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using Mellalia.Contract.Data;
 using Server.Data;
 
 namespace GameServer
@@ -27,6 +33,14 @@ namespace GameServer
         public int NeedGoodsCount;
         public long NeedJinBi;
         public int NeedZuanShi;
+    }
+
+    public partial class RoleState
+    {
+        /// <summary>
+        /// 镶嵌在饰品栏位里的饰品: DbID -> 物品
+        /// </summary>
+        public Dictionary<long, GoodsData> Ornaments = new Dictionary<long, GoodsData>();
     }
 
     public partial class Tables
@@ -91,6 +105,8 @@ namespace GameServer
             On(15124, JingLianBind);
             On(15125, DoJingLian);
             On(15126, JingLianSave);
+            On(TCPGameServerCmds.CMD_CTOS_OrnamentSys_Inlay, OrnamentInlay);
+            On(TCPGameServerCmds.CMD_CTOS_OrnamentSys_TakeOff, OrnamentTakeOff);
         }
 
         private void EquipInherit(ClientConnection conn, Request req)
@@ -176,6 +192,105 @@ namespace GameServer
                 }
             }
             return role.Data.OrnamentHoleInfoList;
+        }
+
+        /// <summary>
+        /// 各栏位发给客户端的样子
+        /// </summary>
+        private List<SOrnamentSys_HoleInfo> OrnamentHoleInfos(RoleState role)
+        {
+            List<SOrnamentSys_HoleInfo> list = new List<SOrnamentSys_HoleInfo>();
+            foreach (Ornament_HoleMiniInfo mi in OrnamentHoles(role))
+            {
+                SOrnamentSys_HoleInfo hole = new SOrnamentSys_HoleInfo();
+                hole.nIndex = mi.nHoleIndex;
+                hole.nIsUnLocked = mi.nOpenState;
+                if (mi.nGoodsDBID > 0)
+                {
+                    hole.ItemInfo = new SOrnamentSys_OranmentInfo();
+                    hole.ItemInfo.nDBID = (int)mi.nGoodsDBID;
+                    hole.ItemInfo.nGoodsID = mi.nGoodsID;
+                }
+                list.Add(hole);
+            }
+            return list;
+        }
+
+        private void OrnamentInlay(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            SOrnamentSys_Inlay inlay = req.Proto<SOrnamentSys_Inlay>();
+            if (null == role || null == inlay)
+            {
+                return;
+            }
+            Ornament_HoleMiniInfo hole = OrnamentHoles(role).Find(h => h.nHoleIndex == inlay.nHoleIndex);
+            GoodsData goods = FindGoods(role.Data.GoodsDataList, inlay.nOrnmentDBID);
+            GoodsInfo info = null != goods ? Tables.GetGoods(goods.GoodsID) : null;
+            SOrnamentSys_Inlay_Ret ret = new SOrnamentSys_Inlay_Ret();
+            if (null == hole)
+            {
+                ret.nErrCode = (int)ErrCode_OrnamentSys.eErrCode_InlayNo3;
+            }
+            else if (0 == hole.nOpenState)
+            {
+                ret.nErrCode = (int)ErrCode_OrnamentSys.eErrCode_HoleNoFound;
+            }
+            else if (hole.nGoodsDBID > 0)
+            {
+                ret.nErrCode = (int)ErrCode_OrnamentSys.eErrCode_InlayNo4;
+            }
+            else if (null == info || info.Categoriy != (int)ItemCategories.Ornament || goods.Using > 0 || goods.Site != SiteBag)
+            {
+                ret.nErrCode = (int)ErrCode_OrnamentSys.eErrCode_InlayNo1;
+            }
+            else
+            {
+                role.Data.GoodsDataList.Remove(goods);
+                role.Ornaments[goods.Id] = goods;
+                hole.nGoodsID = goods.GoodsID;
+                hole.nGoodsDBID = goods.Id;
+                SendBag(role);
+            }
+            ret.listHoleInfo = OrnamentHoleInfos(role);
+            conn.SendProto(3270, ret);
+        }
+
+        private void OrnamentTakeOff(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            SOrnamentSys_TakeOff takeOff = req.Proto<SOrnamentSys_TakeOff>();
+            if (null == role || null == takeOff)
+            {
+                return;
+            }
+            Ornament_HoleMiniInfo hole = OrnamentHoles(role).Find(h => h.nHoleIndex == takeOff.nHoleIndex);
+            SOrnamentSys_TakeOff_Ret ret = new SOrnamentSys_TakeOff_Ret();
+            if (null == hole)
+            {
+                ret.nErrCode = (int)ErrCode_OrnamentSys.eErrCode_InlayNo3;
+            }
+            else if (hole.nGoodsDBID <= 0)
+            {
+                ret.nErrCode = (int)ErrCode_OrnamentSys.eErrCode_TakeOffNo3;
+            }
+            else
+            {
+                GoodsData goods;
+                if (!role.Ornaments.TryGetValue(hole.nGoodsDBID, out goods))
+                {
+                    goods = new GoodsData { Id = hole.nGoodsDBID, GoodsID = hole.nGoodsID, GCount = 1 };
+                }
+                role.Ornaments.Remove(hole.nGoodsDBID);
+                goods.Site = SiteBag;
+                goods.BagIndex = FreeBagIndex(role);
+                role.Data.GoodsDataList.Add(goods);
+                hole.nGoodsID = 0;
+                hole.nGoodsDBID = 0;
+                SendBag(role);
+            }
+            ret.listHoleInfo = OrnamentHoleInfos(role);
+            conn.SendProto(3274, ret);
         }
 
         private void JingLianBind(ClientConnection conn, Request req)

@@ -108,24 +108,7 @@ namespace GameServer
                 return;
             }
             SOrnamentSys_OranmentInfoPlayer ret = new SOrnamentSys_OranmentInfoPlayer();
-            ret.listHoleInfo = new List<SOrnamentSys_HoleInfo>();
-            OrnamentHoles(role);
-            if (null != role.Data.OrnamentHoleInfoList)
-            {
-                foreach (Ornament_HoleMiniInfo mi in role.Data.OrnamentHoleInfoList)
-                {
-                    SOrnamentSys_HoleInfo hole = new SOrnamentSys_HoleInfo();
-                    hole.nIndex = mi.nHoleIndex;
-                    hole.nIsUnLocked = mi.nOpenState;
-                    if (mi.nGoodsDBID > 0)
-                    {
-                        hole.ItemInfo = new SOrnamentSys_OranmentInfo();
-                        hole.ItemInfo.nDBID = (int)mi.nGoodsDBID;
-                        hole.ItemInfo.nGoodsID = mi.nGoodsID;
-                    }
-                    ret.listHoleInfo.Add(hole);
-                }
-            }
+            ret.listHoleInfo = OrnamentHoleInfos(role);
             conn.SendProto(3264, ret);
         }
     }

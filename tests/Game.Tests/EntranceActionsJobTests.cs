@@ -132,6 +132,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnOrnamentGoesIntoAnOpenHoleAndBackToTheBag()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string holes = "UI Root/GUI_SHIPINZHUANGPEI/HoleGrid/";
+                // the four holes of a new role, the first one open; a 守护项链 in the bag
+                RoleState role = EntranceScreensBTests.Warrior(s, "Jeweller", r =>
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 600, GoodsID = 7001, GCount = 1, BagIndex = 50 }));
+                ClickEntrance(s, "CenterBtn_ShiPin", E_UIWindows_Type.E_UIWindows_ShiPin_ZhuangPei);
+                Assert.True(s.RunUntil(() => null != GameObject.Find(holes + "Hole4")));
+                Assert.False(s.Find(holes + "Hole1").transform.Find("Lock").gameObject.activeSelf);
+                Assert.True(s.Find(holes + "Hole2").transform.Find("Lock").gameObject.activeSelf);
+
+                // the open hole takes the ornament out of the bag
+                s.Click(holes + "Hole1");
+                Assert.True(s.RunUntil(() => s.Text(holes + "Hole1/Name_Lbl") == "守护项链"));
+                Assert.True(s.RunUntil(() => 0 == GoodsManager.GetTotalGoodsCountByID(7001)));
+                Assert.Equal(7001, role.Data.OrnamentHoleInfoList.Find(h => h.nHoleIndex == 1).nGoodsID);
+
+                // taken off, it goes back to the bag; a locked hole takes nothing, the server refuses it
+                s.Click(holes + "Hole1");
+                Assert.True(s.RunUntil(() => s.Text(holes + "Hole1/Name_Lbl") == string.Empty));
+                Assert.True(s.RunUntil(() => 1 == GoodsManager.GetTotalGoodsCountByID(7001)));
+                ShiPinManager.RequestOrnamentInlay(role.RoleID, 2, 600);
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_CAOWEISHANGWEIJIESUO475"))));
+                Assert.Equal(0, role.Data.OrnamentHoleInfoList.Find(h => h.nHoleIndex == 2).nGoodsID);
+                Assert.NotNull(role.Data.GoodsDataList.Find(g => g.Id == 600));
+            }
+        }
+
+        [Fact]
         public void TheHolyShieldGainsExperienceForGoldUpToItsNextLevel()
         {
             using (GameSession s = new GameSession())

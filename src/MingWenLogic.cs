@@ -74,6 +74,16 @@ public class MingWenLogic : TMUIBase
         {
             m_QiangHua.MouseLeftButtonUp = QiangHua_Click;
         }
+        TMButton xiLianDo = GetTMButton(n_XiLianDoBtn);
+        if (xiLianDo != null)
+        {
+            xiLianDo.MouseLeftButtonUp = XiLianDoBtn_Click;
+        }
+        TMButton baoCun = GetTMButton(n_BaoCunBtn);
+        if (baoCun != null)
+        {
+            baoCun.MouseLeftButtonUp = BaoCunBtn_Click;
+        }
     }
 
     protected override void OnUILoadFinish(bool bSuccess)
@@ -92,6 +102,10 @@ public class MingWenLogic : TMUIBase
     // 装配铭文
     private const int CMD_ZHUANGPEI = 15058;
 
+    // 洗练铭文, 保存洗练结果
+    private const int CMD_XILIAN = 15060;
+    private const int CMD_XILIAN_BAOCUN = 15061;
+
     /// <summary>
     /// 子界面: 铭文 0, 洗练 1, 回收 2, 强化 3
     /// </summary>
@@ -106,6 +120,8 @@ public class MingWenLogic : TMUIBase
     private const string n_QiangHua = "QiangHua";
     private const string n_MingWeiEffectGroup = "MingWeiEffectGroup";
     private const string n_InfoLabel = "InfoLabel";
+    private const string n_XiLianDoBtn = "XiLianDoBtn";
+    private const string n_BaoCunBtn = "BaoCunBtn";
 
     public TMButton m_MingWen;
     public TMButton m_XiLian;
@@ -178,9 +194,52 @@ public class MingWenLogic : TMUIBase
         ShowChild(CHILD_QIANGHUA);
     }
 
+    /// <summary>
+    /// 洗练: 回复 15060 (CMD_SPR_XiLianMingWen_Reapond) 带洗出的属性
+    /// </summary>
+    public void XiLianDoBtn_Click(GameObject go)
+    {
+        if (m_XiLianGoods != null)
+        {
+            GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, m_XiLianGoods.Id), CMD_XILIAN);
+        }
+    }
+
+    /// <summary>
+    /// 保存洗练结果: 回复 15061 (CMD_SPR_XiLianCaoZuoMingWen_Reapond)
+    /// </summary>
+    public void BaoCunBtn_Click(GameObject go)
+    {
+        if (m_XiLianGoods != null && m_XiLianResult != null)
+        {
+            GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, m_XiLianGoods.Id), CMD_XILIAN_BAOCUN);
+        }
+    }
+
+    /// <summary>
+    /// 洗练的铭文: 角色的第一件铭文
+    /// </summary>
+    private GoodsData GetXiLianGoods()
+    {
+        List<GoodsData> goodsList = Global.Data.roleData.GoodsDataList;
+        for (int i = 0; goodsList != null && i < goodsList.Count; i++)
+        {
+            GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(goodsList[i].GoodsID);
+            if (vo != null && vo.Categoriy == (int)ItemCategories.MingWen)
+            {
+                return goodsList[i];
+            }
+        }
+        return null;
+    }
+
     private void ShowChild(int child)
     {
         NowChildUI = child;
+        if (child == CHILD_XILIAN && m_XiLianGoods == null)
+        {
+            m_XiLianGoods = GetXiLianGoods();
+        }
         if (child != CHILD_HUISHOU)
         {
             m_HuiShouList.Clear();
@@ -206,10 +265,36 @@ public class MingWenLogic : TMUIBase
             case CHILD_QIANGHUA:
                 m_InfoLabel.text = IsLvMax ? TMLocalization.Get("STR_DANGQIANQIANGHUADENGJI296") : string.Format("+{0}", m_VirtualLevel);
                 break;
+            case CHILD_XILIAN:
+                m_InfoLabel.text = GetXiLianText();
+                break;
             default:
                 m_InfoLabel.text = string.Empty;
                 break;
         }
+    }
+
+    /// <summary>
+    /// 洗练的铭文的随机属性, 有洗练结果时后面跟洗出的值: "名字 值 -> 新值" 一行一个
+    /// </summary>
+    private string GetXiLianText()
+    {
+        if (m_XiLianGoods == null || m_XiLianGoods.Epigraph_RandomProps == null)
+        {
+            return string.Empty;
+        }
+        List<string> lines = new List<string>();
+        foreach (KeyValuePair<long, double> prop in m_XiLianGoods.Epigraph_RandomProps)
+        {
+            string line = string.Format("{0} {1}", GetPropertyName((int)prop.Key), prop.Value);
+            double newValue;
+            if (m_XiLianResult != null && m_XiLianResult.RandomProps != null && m_XiLianResult.RandomProps.TryGetValue(prop.Key, out newValue))
+            {
+                line = string.Format("{0} -> {1}", line, newValue);
+            }
+            lines.Add(line);
+        }
+        return string.Join("\n", lines.ToArray());
     }
 
     #region 装配 / 卸下

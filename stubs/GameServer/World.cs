@@ -166,6 +166,7 @@ namespace GameServer
             RegisterYongZheShiLian();
             RegisterBaBieTa();
             RegisterGodHead();
+            RegisterMingWen();
         }
 
         private void On(int cmdID, RequestHandler handler)

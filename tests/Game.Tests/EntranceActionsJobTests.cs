@@ -163,6 +163,42 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWashedInscriptionShowsItsNewAttributesAndKeepsThemOnceSaved()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string mingWen = "UI Root/GUI_MINGWEN/";
+                // a 力量铭文 with two random attributes: minimum attack 10, life 100
+                RoleState role = EntranceScreensBTests.Warrior(s, "Scribe", r => r.Data.GoodsDataList.Add(new GoodsData
+                {
+                    Id = 700, GoodsID = 8001, GCount = 1, BagIndex = 50,
+                    Epigraph_RandomProps = new Dictionary<long, double> { { 7, 10 }, { 13, 100 } },
+                }));
+                ClickEntrance(s, "CenterBtn_MingWen", E_UIWindows_Type.E_UIWindows_MingWenUI);
+                s.Click(mingWen + "XiLian");
+                Assert.Equal("最小物理攻击 10\n生命上限 100", s.Text(mingWen + "InfoLabel"));
+
+                // washed: each attribute beside its new value, within half and one and a half of the old
+                s.Click(mingWen + "XiLianDoBtn");
+                Assert.True(s.RunUntil(() => s.Text(mingWen + "InfoLabel").Contains("->")));
+                Dictionary<long, double> washed = role.EpigraphWashes[700];
+                Assert.Equal("最小物理攻击 10 -> " + washed[7] + "\n生命上限 100 -> " + washed[13], s.Text(mingWen + "InfoLabel"));
+                Assert.InRange(washed[13], 50, 150);
+                Assert.Equal(100, role.Data.GoodsDataList.Find(g => g.Id == 700).Epigraph_RandomProps[13]);
+
+                // saved: the inscription carries them
+                s.Click(mingWen + "BaoCunBtn");
+                Assert.True(s.RunUntil(() => s.Text(mingWen + "InfoLabel") == "最小物理攻击 " + washed[7] + "\n生命上限 " + washed[13]));
+                Assert.Equal(washed[13], role.Data.GoodsDataList.Find(g => g.Id == 700).Epigraph_RandomProps[13]);
+                Assert.Equal(washed[13], GoodsManager.GetGoodsDataByDbID(700).Epigraph_RandomProps[13]);
+
+                // nothing left to save: the server refuses a second save
+                GameInstance.Game.SendData(string.Format("{0}:700", role.RoleID), 15061);
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_WEIZHAODAOKEBAOCUN4710"))));
+            }
+        }
+
+        [Fact]
         public void TheHolyShieldGainsExperienceForGoldUpToItsNextLevel()
         {
             using (GameSession s = new GameSession())

@@ -18,7 +18,7 @@ namespace Game.Tests
         private const string Fashion = "UI Root/GUI_FASHION/";
         private const string RoleTabs = "UI Root/GUI_NEWROLEUI/RightAnchor/";
 
-        private static void ClickEntrance(GameSession s, string button, E_UIWindows_Type screen)
+        internal static void ClickEntrance(GameSession s, string button, E_UIWindows_Type screen)
         {
             s.OpenEntrance();
             s.Click(Entrance + button);

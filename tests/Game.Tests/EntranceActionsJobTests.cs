@@ -13,31 +13,14 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// The entrance's screens and their main actions (the titles' tabs, outfits, skills …), clicked as a player
-    /// does from the main screen against the servers' stand-in.
+    /// The entrance's screens and their main actions (the titles' tabs, outfits, wings, mount, jewellery,
+    /// inscriptions, holy shield, god head, meditation, skills), clicked as a player does from the main screen
+    /// against the servers' stand-in.
     /// </summary>
     public class EntranceActionsJobTests
     {
-        private const string Entrance = "UI Root/GUI_UIENTRANCENEW/";
         private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/";
         private const string Skill = "UI Root/GUI_SKILL/";
-
-        private static void ClickEntrance(GameSession s, string button, E_UIWindows_Type screen)
-        {
-            s.OpenEntrance();
-            s.Click(Entrance + button);
-            Assert.True(s.RunUntil(() => s.IsOpen(screen)), button);
-        }
-
-        private static int ActiveChildren(GameSession s, string path)
-        {
-            int n = 0;
-            foreach (Transform t in s.Find(path).transform)
-            {
-                n += t.gameObject.activeSelf ? 1 : 0;
-            }
-            return n;
-        }
 
         [Fact]
         public void TheTitlesTabsOpenTheBagAndTheRole()
@@ -51,13 +34,13 @@ namespace Game.Tests
                 try
                 {
                     // 称号 with the role system's tabs; 背包 opens the bag with the role's goods in place of the titles
-                    ClickEntrance(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
+                    CharacterJobTests.ClickEntrance(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
                     Assert.Equal("背包", s.Text(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_BEIBAO + "/BtnLabel"));
                     s.Click(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_BEIBAO);
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack)));
                     Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_ChengHao));
                     int bagGoods = role.Data.GoodsDataList.FindAll(g => g.Using <= 0).Count;
-                    Assert.True(s.RunUntil(() => ActiveChildren(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid") == bagGoods));
+                    Assert.True(s.RunUntil(() => EntranceScreensDTests.Rows(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid") == bagGoods));
 
                     // 属性: the role screen with his name and level, the bag closed
                     s.Click(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_ROLE);
@@ -80,7 +63,7 @@ namespace Game.Tests
             {
                 // the outfits' wing tab opens at level 40 (SystemOpen.xml): at 30 it is left out, and said nowhere
                 EntranceScreensBTests.Warrior(s, "Dresser", r => r.Data.Level = 30);
-                ClickEntrance(s, "CenterBtn_WaiGuan", E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_WaiGuan", E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
                 Assert.Null(GameObject.Find(Tabs + "BtnItem" + ((int)E_UIWindows_Type.E_UIWindows_OneGodForm + 2)));
                 Assert.Equal("武器", s.Text(Tabs + "BtnItem" + ((int)E_UIWindows_Type.E_UIWindows_OneGodForm + 1) + "/BtnLabel"));
                 Assert.Empty(s.Hints());
@@ -93,7 +76,7 @@ namespace Game.Tests
             using (GameSession s = new GameSession())
             {
                 RoleState role = EntranceScreensBTests.Warrior(s, "Winged", r => r.Data.MyWingData = new WingData { WingID = 2, ForgeLevel = 1, Using = 0 });
-                ClickEntrance(s, "CenterBtn_TuJian", E_UIWindows_Type.E_UIWindows_ChiBangUI);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_TuJian", E_UIWindows_Type.E_UIWindows_ChiBangUI);
                 Assert.Equal("2", s.Text("UI Root/GUI_CHIBANG/LevelLabel"));
                 Assert.True(s.Find("UI Root/GUI_CHIBANG/PeiDaiBtn").GetComponent<TMButton>().isEnabled);
 
@@ -113,7 +96,7 @@ namespace Game.Tests
                 // a new role's first mount at level 1; a level takes one 坐骑经验丹 (MountsExpGoods "1402,1")
                 RoleState role = EntranceScreensBTests.Warrior(s, "Rider", r =>
                     r.Data.GoodsDataList.Add(new GoodsData { Id = 900, GoodsID = 1402, GCount = 2, BagIndex = 50 }));
-                ClickEntrance(s, "CenterBtn_ZuoQi", E_UIWindows_Type.E_UIWindows_NewMountMain);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_ZuoQi", E_UIWindows_Type.E_UIWindows_NewMountMain);
                 Assert.Equal("1", s.Text(mount + "MountLevel_Lbl"));
 
                 s.Click(mount + "UpBtn");
@@ -140,7 +123,7 @@ namespace Game.Tests
                 // the four holes of a new role, the first one open; a 守护项链 in the bag
                 RoleState role = EntranceScreensBTests.Warrior(s, "Jeweller", r =>
                     r.Data.GoodsDataList.Add(new GoodsData { Id = 600, GoodsID = 7001, GCount = 1, BagIndex = 50 }));
-                ClickEntrance(s, "CenterBtn_ShiPin", E_UIWindows_Type.E_UIWindows_ShiPin_ZhuangPei);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_ShiPin", E_UIWindows_Type.E_UIWindows_ShiPin_ZhuangPei);
                 Assert.True(s.RunUntil(() => null != GameObject.Find(holes + "Hole4")));
                 Assert.False(s.Find(holes + "Hole1").transform.Find("Lock").gameObject.activeSelf);
                 Assert.True(s.Find(holes + "Hole2").transform.Find("Lock").gameObject.activeSelf);
@@ -174,7 +157,7 @@ namespace Game.Tests
                     Id = 700, GoodsID = 8001, GCount = 1, BagIndex = 50,
                     Epigraph_RandomProps = new Dictionary<long, double> { { 7, 10 }, { 13, 100 } },
                 }));
-                ClickEntrance(s, "CenterBtn_MingWen", E_UIWindows_Type.E_UIWindows_MingWenUI);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_MingWen", E_UIWindows_Type.E_UIWindows_MingWenUI);
                 s.Click(mingWen + "XiLian");
                 Assert.Equal("最小物理攻击 10\n生命上限 100", s.Text(mingWen + "InfoLabel"));
 
@@ -213,7 +196,7 @@ namespace Game.Tests
                     r.Data.HolyShieldHP = 300;
                     r.Data.HolyShieldExp = 500;
                 });
-                ClickEntrance(s, "CenterBtn_HolyShield", E_UIWindows_Type.E_UIWindows_HolyShield);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_HolyShield", E_UIWindows_Type.E_UIWindows_HolyShield);
                 Assert.Equal("500", s.Text(shield + "ShieldExp_Lbl"));
 
                 s.Click(shield + "UpgradeBtn");
@@ -245,7 +228,7 @@ namespace Game.Tests
                     r.Data.LingLi = 15;
                     r.GodHeadProps[1] = 5;
                 });
-                ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
                 Assert.True(s.RunUntil(() => s.Text(godHead + "GodHeadCount_Lbl") == "神格总数：5"));
 
                 // the refine's changes, one for each of the stage's six god heads, wait to be saved
@@ -298,7 +281,7 @@ namespace Game.Tests
                 role.LastHeart = role.LastHeart.AddSeconds(-600);
                 Heartbeat(s, role);
                 Assert.True(s.RunUntil(() => Global.Data.XiuXingSecs >= 600));
-                ClickEntrance(s, "CenterBtn_MingXiang", E_UIWindows_Type.E_UIWindows_MinXiangUI);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_MingXiang", E_UIWindows_Type.E_UIWindows_MinXiangUI);
                 Assert.Equal(Global.GetTimeStrBySecEx(role.XiuXingSecs), s.Text("UI Root/GUI_XIUXING/XiuXingTime_Lbl"));
                 Assert.True(s.Find("UI Root/GUI_XIUXING/LingQuBtn").activeSelf);
                 s.Click("UI Root/GUI_XIUXING/CloseBtn");
@@ -319,7 +302,7 @@ namespace Game.Tests
             using (GameSession s = new GameSession())
             {
                 RoleState role = EntranceScreensBTests.Warrior(s, "Fighter", r => { r.Data.Level = 5; r.Data.Money1 = 1000; });
-                ClickEntrance(s, "CenterBtn_JiNeng", E_UIWindows_Type.E_UIWindows_SkillUI);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_JiNeng", E_UIWindows_Type.E_UIWindows_SkillUI);
 
                 // the upgrade tab opens on the basic attack (100 gold to level 2, SkillLevelUp.xml)
                 s.Click(Skill + "UpgradeTab/ButtonWidget2");

@@ -26,7 +26,7 @@ namespace Game.Tests
             return s.Find(path).transform.GetChild(1).GetComponent<UILabel>().text;
         }
 
-        private static int Rows(GameSession s, string path)
+        internal static int Rows(GameSession s, string path)
         {
             int n = 0;
             foreach (Transform t in s.Find(path).transform)

@@ -740,12 +740,23 @@ namespace AldaRix.GameEngine
         }
 
         /// <summary>
-        /// 页签的窗口 windowType 打开已注册的 type 界面
+        /// 页签的窗口 -> 它打开的已注册界面
+        /// </summary>
+        private Dictionary<int, int> TabWindowDic = new Dictionary<int, int>();
+
+        /// <summary>
+        /// 页签的窗口 windowType 打开已注册的 type 界面(取界面和开关都按 type)
         /// </summary>
         private void AddAs(E_UIWindows_Type windowType, E_UIWindows_Type type)
         {
-            UIDic[(int)windowType] = UIDic[(int)type];
+            TabWindowDic[(int)windowType] = (int)type;
             UINameDic[(int)windowType] = UINameDic[(int)type];
+        }
+
+        private int GetTabWindowType(int windowType)
+        {
+            int type;
+            return TabWindowDic.TryGetValue(windowType, out type) ? type : windowType;
         }
 
         #region 注册常驻UI
@@ -947,6 +958,7 @@ namespace AldaRix.GameEngine
         /// <param name="isStartShowTween">true表示打开窗口时的特效有弹簧弹出</param>
         public void OpenUI(int windowType, bool isOpen, bool isCloseOther, bool isStartShowTween = true, object param = null)
         {
+            windowType = GetTabWindowType(windowType);
             // Unregistered types are silently ignored. Opening records the window as current and
             // last opened, and closing clears the current type only when it matches.
             if (UIDic.ContainsKey(windowType))
@@ -1328,6 +1340,7 @@ namespace AldaRix.GameEngine
         /// <param name="_type">指定的UI枚举</param>
         public TMUIBase GetUIInstanceByType(int _type)
         {
+            _type = GetTabWindowType(_type);
             if (UIDic.ContainsKey(_type))
             {
                 return UIDic[_type];

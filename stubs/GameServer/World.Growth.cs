@@ -6,7 +6,14 @@
 // "种类:DbID:种类:1:0"; 没有这件或已过期的回复一个字段 CAN_NOT_FIND_OWNER_GOODS. 脱下(15096) "RoleID:DbID:种类",
 // 回复"DbID:物品ID:种类"; 没穿着的回复 CAN_NOT_FIND_UNLOAD_SETTING.
 // 修行: 上线时推送修行时间(1027 "RoleID:秒数"); 领取(1028 "RoleID:倍数类型")每秒一点经验, 回复"1:经验",
-// 没有修行时间的回复"0:0".
+// 没有修行时间的回复"0:0". 冥想: 两次心跳(29)之间没有走动(120)的角色开始冥想(推送601 "RoleID:1"), 冥想中每次心跳
+// 把冥想的秒数加进修行时间并推送; 走动了的在下一次心跳停止冥想(推送601 "RoleID:0").
+// 翅膀: 佩戴/卸下(611 "RoleID") 把角色的翅膀换成戴上或卸下, 回复"0:翅膀ID"; 没有翅膀的回复"-3:0".
+// 坐骑: 升级(1989 "RoleID") 用系统参数 MountsExpGoods 第一项"物品ID,数量"的材料升一级(到 MountMaxLevel 为止),
+// 材料逐堆发新数量, 回复 SCMountNewLevelUp (MountsNotSetZero 没有坐骑, MountsLevelNotAllow 已满级, MountsUpFailGoods
+// 材料不足). 新角色有第一匹坐骑(1级).
+// 圣盾: 升级(737 "RoleID") 按圣盾表 src/Res/Config/HolyShield.xml (ID 等级, ShieldHP, NeedJinBi 一次的金币, AddExp 一次的经验)
+// 扣金币加经验, 经验到下一级的 ShieldHP 时升级, 回复 HolyShieldResult (IsNotOpen 没有圣盾, IsMaxLv 已满级, NoHaveBind 金币不足).
 // 炼制(战盟的炼金): 查询今日次数(670 "RoleID")和炼制(669 "RoleID")都回复 QueryLianZhiData(错误码, 已炼制次数);
 // 没有加入战盟的炼制回复错误码 -1000.
 // 神格觉醒: 升级(GODHOODOPT 3006 "RoleID:1") 的花费读自 src/Res/Config/JueXingLevelCost.xml (JieShu 阶数, Level 等级,
@@ -45,6 +52,12 @@ namespace GameServer
         public int LianZhiCount;
 
         /// <summary>
+        /// 上一次心跳以来走动过; 上一次心跳的时间
+        /// </summary>
+        public bool Moved;
+        public DateTime LastHeart = DateTime.MinValue;
+
+        /// <summary>
         /// 神格觉醒的阶数和等级
         /// </summary>
         public int JueXingJieShu = 1;
@@ -67,6 +80,19 @@ namespace GameServer
         /// "阶数:等级" -> 升到这一级的金币和灵力
         /// </summary>
         public Dictionary<string, long[]> JueXingLevelCosts = new Dictionary<string, long[]>();
+
+        /// <summary>
+        /// 圣盾等级 -> ShieldHP, NeedJinBi, AddExp
+        /// </summary>
+        public Dictionary<int, long[]> HolyShields = new Dictionary<int, long[]>();
+
+        public void LoadHolyShield()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "HolyShield.xml")))
+            {
+                HolyShields[Int(x, "ID")] = new long[] { Int(x, "ShieldHP"), Int(x, "NeedJinBi"), Int(x, "AddExp") };
+            }
+        }
 
         public void LoadJueXingLevelCost()
         {
@@ -102,10 +128,14 @@ namespace GameServer
         {
             Tables.LoadZhuanSheng();
             Tables.LoadJueXingLevelCost();
+            Tables.LoadHolyShield();
             On(510, ChangeLife);
             On(15095, SurfaceLoad);
             On(15096, SurfaceUnload);
             On(1028, XiuXingAward);
+            On(611, WingOffOn);
+            On(1989, MountLevelUp);
+            On(737, HolyShieldUpgrade);
             On(669, ExecLianZhi);
             On(670, QueryLianZhiCount);
             On(3006, GodHoodLevelUp);
@@ -279,6 +309,34 @@ namespace GameServer
             role.Conn.SendFields(1027, role.RoleID, role.XiuXingSecs);
         }
 
+        /// <summary>
+        /// 心跳: 冥想开始, 记时或停止
+        /// </summary>
+        private void Meditate(RoleState role)
+        {
+            DateTime now = DateTime.Now;
+            if (role.Moved)
+            {
+                role.Moved = false;
+                if (role.MeditateState > 0)
+                {
+                    role.MeditateState = 0;
+                    role.Conn.SendFields(601, role.RoleID, 0);
+                }
+            }
+            else if (role.MeditateState > 0)
+            {
+                role.XiuXingSecs += (int)(now - role.LastHeart).TotalSeconds;
+                SendXiuXing(role);
+            }
+            else if (role.LastHeart != DateTime.MinValue)
+            {
+                role.MeditateState = 1;
+                role.Conn.SendFields(601, role.RoleID, 1);
+            }
+            role.LastHeart = now;
+        }
+
         private void XiuXingAward(ClientConnection conn, Request req)
         {
             RoleState role = Self(conn, req);
@@ -295,6 +353,107 @@ namespace GameServer
             role.XiuXingSecs = 0;
             AddExperience(role, exp);
             conn.SendFields(1028, 1, exp);
+        }
+
+        private void WingOffOn(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            WingData wing = role.Data.MyWingData;
+            if (null == wing || wing.WingID <= 0)
+            {
+                conn.SendFields(611, -3, 0);
+                return;
+            }
+            wing.Using = 0 == wing.Using ? 1 : 0;
+            conn.SendFields(611, 0, wing.WingID);
+        }
+
+        private void MountLevelUp(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            MountsDataV2 mount = role.Data.mountsDataV2;
+            string value;
+            Tables.SystemParams.TryGetValue("MountsExpGoods", out value);
+            string[] cost = (value ?? string.Empty).Split('|')[0].Split(',');
+            int goodsID = cost.Length > 1 ? int.Parse(cost[0]) : 0;
+            int count = cost.Length > 1 ? int.Parse(cost[1]) : 0;
+            int maxLevel = Tables.GetParamInt("MountMaxLevel", 0);
+            SCMountNewLevelUp ret = new SCMountNewLevelUp();
+            if (null == mount || mount.MountID <= 0)
+            {
+                ret.Result = (int)MountsUpResult.MountsNotSetZero;
+            }
+            else if (maxLevel > 0 && mount.Level >= maxLevel)
+            {
+                ret.Result = (int)MountsUpResult.MountsLevelNotAllow;
+            }
+            else if (goodsID <= 0 || BagCount(role, goodsID) < count)
+            {
+                ret.Result = (int)MountsUpResult.MountsUpFailGoods;
+            }
+            else
+            {
+                List<GoodsData> stacks = role.Data.GoodsDataList.FindAll(g => g.GoodsID == goodsID);
+                TakeGoods(role, goodsID, count);
+                foreach (GoodsData g in stacks)
+                {
+                    conn.SendProto(126, ModGoodsReply(g, 0));
+                }
+                mount.Level++;
+                mount.LevelExp = 0;
+            }
+            if (null != mount)
+            {
+                ret.Level = mount.Level;
+                ret.LevelExp = mount.LevelExp;
+            }
+            conn.SendProto(1989, ret);
+        }
+
+        private void HolyShieldUpgrade(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            HolyShieldResult ret = new HolyShieldResult();
+            long[] row;
+            if (!Tables.HolyShields.TryGetValue(role.Data.HolyShieldID, out row))
+            {
+                ret.ErrorCode = (int)HolyShieldErr.IsNotOpen;
+            }
+            else if (!Tables.HolyShields.ContainsKey(role.Data.HolyShieldID + 1))
+            {
+                ret.ErrorCode = (int)HolyShieldErr.IsMaxLv;
+            }
+            else if (role.Data.Money1 < row[1])
+            {
+                ret.ErrorCode = (int)HolyShieldErr.NoHaveBind;
+            }
+            else
+            {
+                role.Data.Money1 -= row[1];
+                SendMoney(role);
+                role.Data.HolyShieldExp += (int)row[2];
+                ret.IncreaseExp = (int)row[2];
+                long[] next;
+                while (Tables.HolyShields.TryGetValue(role.Data.HolyShieldID + 1, out next) && role.Data.HolyShieldExp >= next[0])
+                {
+                    role.Data.HolyShieldID++;
+                }
+            }
+            ret.ID = role.Data.HolyShieldID;
+            ret.Exp = role.Data.HolyShieldExp;
+            conn.SendProto(737, ret);
         }
 
         private void ExecLianZhi(ClientConnection conn, Request req)

@@ -171,6 +171,8 @@ namespace GameServer
             RegisterLines();
             RegisterSecretStore();
             RegisterFight();
+            RegisterGodHead();
+            RegisterMingWen();
         }
 
         private void On(int cmdID, RequestHandler handler)

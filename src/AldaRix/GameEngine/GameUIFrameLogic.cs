@@ -733,6 +733,30 @@ namespace AldaRix.GameEngine
 
                 Add(new TWGongGaoUI_Logic(), TMLocalization.Get("STR_Common_GongGao"));
                 Add(new SelectLanguageLogic(), "选择语言");
+
+                //角色系统的页签 属性、背包 (DalbeNo.InitUIDic) 打开角色界面和背包
+                AddAs(E_UIWindows_Type.E_UIWindows_ROLE, E_UIWindows_Type.E_UIWindows_RoleUI);
+                AddAs(E_UIWindows_Type.E_UIWindows_BEIBAO, E_UIWindows_Type.E_UIWindows_NewBackPack);
+        }
+
+        /// <summary>
+        /// 页签的窗口 -> 它打开的已注册界面
+        /// </summary>
+        private Dictionary<int, int> TabWindowDic = new Dictionary<int, int>();
+
+        /// <summary>
+        /// 页签的窗口 windowType 打开已注册的 type 界面(取界面和开关都按 type)
+        /// </summary>
+        private void AddAs(E_UIWindows_Type windowType, E_UIWindows_Type type)
+        {
+            TabWindowDic[(int)windowType] = (int)type;
+            UINameDic[(int)windowType] = UINameDic[(int)type];
+        }
+
+        private int GetTabWindowType(int windowType)
+        {
+            int type;
+            return TabWindowDic.TryGetValue(windowType, out type) ? type : windowType;
         }
 
         #region 注册常驻UI
@@ -934,6 +958,7 @@ namespace AldaRix.GameEngine
         /// <param name="isStartShowTween">true表示打开窗口时的特效有弹簧弹出</param>
         public void OpenUI(int windowType, bool isOpen, bool isCloseOther, bool isStartShowTween = true, object param = null)
         {
+            windowType = GetTabWindowType(windowType);
             // Unregistered types are silently ignored. Opening records the window as current and
             // last opened, and closing clears the current type only when it matches.
             if (UIDic.ContainsKey(windowType))
@@ -1315,6 +1340,7 @@ namespace AldaRix.GameEngine
         /// <param name="_type">指定的UI枚举</param>
         public TMUIBase GetUIInstanceByType(int _type)
         {
+            _type = GetTabWindowType(_type);
             if (UIDic.ContainsKey(_type))
             {
                 return UIDic[_type];

@@ -1,0 +1,318 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.UIEngine;
+using Server.Data;
+using UnityEngine;
+using Xunit;
+using RoleState = GameServer.RoleState;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The entrance's screens and their main actions (the titles' tabs, outfits, wings, mount, jewellery,
+    /// inscriptions, holy shield, god head, meditation, skills), clicked as a player does from the main screen
+    /// against the servers' stand-in.
+    /// </summary>
+    public class EntranceActionsJobTests
+    {
+        private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/";
+        private const string Skill = "UI Root/GUI_SKILL/";
+
+        [Fact]
+        public void TheTitlesTabsOpenTheBagAndTheRole()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = EntranceScreensBTests.Warrior(s, "Titled", r => r.Data.Level = 30);
+                TextWriter stderr = Console.Error;
+                StringWriter errors = new StringWriter();
+                Console.SetError(errors);
+                try
+                {
+                    // 称号 with the role system's tabs; 背包 opens the bag with the role's goods in place of the titles
+                    CharacterJobTests.ClickEntrance(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
+                    Assert.Equal("背包", s.Text(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_BEIBAO + "/BtnLabel"));
+                    s.Click(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_BEIBAO);
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack)));
+                    Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_ChengHao));
+                    int bagGoods = role.Data.GoodsDataList.FindAll(g => g.Using <= 0).Count;
+                    Assert.True(s.RunUntil(() => EntranceScreensDTests.Rows(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid") == bagGoods));
+
+                    // 属性: the role screen with his name and level, the bag closed
+                    s.Click(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_ROLE);
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI)));
+                    Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack));
+                    Assert.Equal("Titled     30级", s.Text("UI Root/GUI_NEWROLEUI/Name_Label"));
+                }
+                finally
+                {
+                    Console.SetError(stderr);
+                }
+                Assert.DoesNotContain("没有添加到字典中", errors.ToString());
+            }
+        }
+
+        [Fact]
+        public void OutfitsOpenWithoutTheLockedWingTabsCondition()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // the outfits' wing tab opens at level 40 (SystemOpen.xml): at 30 it is left out, and said nowhere
+                EntranceScreensBTests.Warrior(s, "Dresser", r => r.Data.Level = 30);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_WaiGuan", E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+                Assert.Null(GameObject.Find(Tabs + "BtnItem" + ((int)E_UIWindows_Type.E_UIWindows_OneGodForm + 2)));
+                Assert.Equal("武器", s.Text(Tabs + "BtnItem" + ((int)E_UIWindows_Type.E_UIWindows_OneGodForm + 1) + "/BtnLabel"));
+                Assert.Empty(s.Hints());
+            }
+        }
+
+        [Fact]
+        public void TheWingIsPutOnFromTheWingsScreen()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = EntranceScreensBTests.Warrior(s, "Winged", r => r.Data.MyWingData = new WingData { WingID = 2, ForgeLevel = 1, Using = 0 });
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_TuJian", E_UIWindows_Type.E_UIWindows_ChiBangUI);
+                Assert.Equal("2", s.Text("UI Root/GUI_CHIBANG/LevelLabel"));
+                Assert.True(s.Find("UI Root/GUI_CHIBANG/PeiDaiBtn").GetComponent<TMButton>().isEnabled);
+
+                s.Click("UI Root/GUI_CHIBANG/PeiDaiBtn");
+                Assert.True(s.RunUntil(() => 1 == Global.Data.roleData.MyWingData.Using));
+                Assert.Equal(1, role.Data.MyWingData.Using);
+                Assert.False(s.Find("UI Root/GUI_CHIBANG/PeiDaiBtn").GetComponent<TMButton>().isEnabled);
+            }
+        }
+
+        [Fact]
+        public void TheMountLevelsUpWithItsMaterialUntilNoneIsLeft()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string mount = "UI Root/GUI_NEWMOUNT/";
+                // a new role's first mount at level 1; a level takes one 坐骑经验丹 (MountsExpGoods "1402,1")
+                RoleState role = EntranceScreensBTests.Warrior(s, "Rider", r =>
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 900, GoodsID = 1402, GCount = 2, BagIndex = 50 }));
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_ZuoQi", E_UIWindows_Type.E_UIWindows_NewMountMain);
+                Assert.Equal("1", s.Text(mount + "MountLevel_Lbl"));
+
+                s.Click(mount + "UpBtn");
+                Assert.True(s.RunUntil(() => s.Text(mount + "MountLevel_Lbl") == "2"));
+                s.Click(mount + "UpBtn");
+                Assert.True(s.RunUntil(() => s.Text(mount + "MountLevel_Lbl") == "3"));
+                Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(1402));
+                Assert.Equal(3, role.Data.mountsDataV2.Level);
+
+                // no material left: the button is off, and the server refuses the level too
+                Assert.False(s.Find(mount + "UpBtn").GetComponent<TMButton>().isEnabled);
+                GameInstance.Game.SendData(string.Format("{0}", role.RoleID), 1989);
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_WUPINBUZU3472"))));
+                Assert.Equal(3, role.Data.mountsDataV2.Level);
+            }
+        }
+
+        [Fact]
+        public void AnOrnamentGoesIntoAnOpenHoleAndBackToTheBag()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string holes = "UI Root/GUI_SHIPINZHUANGPEI/HoleGrid/";
+                // the four holes of a new role, the first one open; a 守护项链 in the bag
+                RoleState role = EntranceScreensBTests.Warrior(s, "Jeweller", r =>
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 600, GoodsID = 7001, GCount = 1, BagIndex = 50 }));
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_ShiPin", E_UIWindows_Type.E_UIWindows_ShiPin_ZhuangPei);
+                Assert.True(s.RunUntil(() => null != GameObject.Find(holes + "Hole4")));
+                Assert.False(s.Find(holes + "Hole1").transform.Find("Lock").gameObject.activeSelf);
+                Assert.True(s.Find(holes + "Hole2").transform.Find("Lock").gameObject.activeSelf);
+
+                // the open hole takes the ornament out of the bag
+                s.Click(holes + "Hole1");
+                Assert.True(s.RunUntil(() => s.Text(holes + "Hole1/Name_Lbl") == "守护项链"));
+                Assert.True(s.RunUntil(() => 0 == GoodsManager.GetTotalGoodsCountByID(7001)));
+                Assert.Equal(7001, role.Data.OrnamentHoleInfoList.Find(h => h.nHoleIndex == 1).nGoodsID);
+
+                // taken off, it goes back to the bag; a locked hole takes nothing, the server refuses it
+                s.Click(holes + "Hole1");
+                Assert.True(s.RunUntil(() => s.Text(holes + "Hole1/Name_Lbl") == string.Empty));
+                Assert.True(s.RunUntil(() => 1 == GoodsManager.GetTotalGoodsCountByID(7001)));
+                ShiPinManager.RequestOrnamentInlay(role.RoleID, 2, 600);
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_CAOWEISHANGWEIJIESUO475"))));
+                Assert.Equal(0, role.Data.OrnamentHoleInfoList.Find(h => h.nHoleIndex == 2).nGoodsID);
+                Assert.NotNull(role.Data.GoodsDataList.Find(g => g.Id == 600));
+            }
+        }
+
+        [Fact]
+        public void AWashedInscriptionShowsItsNewAttributesAndKeepsThemOnceSaved()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string mingWen = "UI Root/GUI_MINGWEN/";
+                // a 力量铭文 with two random attributes: minimum attack 10, life 100
+                RoleState role = EntranceScreensBTests.Warrior(s, "Scribe", r => r.Data.GoodsDataList.Add(new GoodsData
+                {
+                    Id = 700, GoodsID = 8001, GCount = 1, BagIndex = 50,
+                    Epigraph_RandomProps = new Dictionary<long, double> { { 7, 10 }, { 13, 100 } },
+                }));
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_MingWen", E_UIWindows_Type.E_UIWindows_MingWenUI);
+                s.Click(mingWen + "XiLian");
+                Assert.Equal("最小物理攻击 10\n生命上限 100", s.Text(mingWen + "InfoLabel"));
+
+                // washed: each attribute beside its new value, within half and one and a half of the old
+                s.Click(mingWen + "XiLianDoBtn");
+                Assert.True(s.RunUntil(() => s.Text(mingWen + "InfoLabel").Contains("->")));
+                Dictionary<long, double> washed = role.EpigraphWashes[700];
+                Assert.Equal("最小物理攻击 10 -> " + washed[7] + "\n生命上限 100 -> " + washed[13], s.Text(mingWen + "InfoLabel"));
+                Assert.InRange(washed[13], 50, 150);
+                Assert.Equal(100, role.Data.GoodsDataList.Find(g => g.Id == 700).Epigraph_RandomProps[13]);
+
+                // saved: the inscription carries them
+                s.Click(mingWen + "BaoCunBtn");
+                Assert.True(s.RunUntil(() => s.Text(mingWen + "InfoLabel") == "最小物理攻击 " + washed[7] + "\n生命上限 " + washed[13]));
+                Assert.Equal(washed[13], role.Data.GoodsDataList.Find(g => g.Id == 700).Epigraph_RandomProps[13]);
+                Assert.Equal(washed[13], GoodsManager.GetGoodsDataByDbID(700).Epigraph_RandomProps[13]);
+
+                // nothing left to save: the server refuses a second save
+                GameInstance.Game.SendData(string.Format("{0}:700", role.RoleID), 15061);
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_WEIZHAODAOKEBAOCUN4710"))));
+            }
+        }
+
+        [Fact]
+        public void TheHolyShieldGainsExperienceForGoldUpToItsNextLevel()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string shield = "UI Root/GUI_HOLYSHIELD/";
+                // HolyShield.xml: at level 1 an upgrade costs 1000 gold for 250 experience; level 2 at 1000
+                RoleState role = EntranceScreensBTests.Warrior(s, "Shielded", r =>
+                {
+                    r.Data.Level = 60;
+                    r.Data.Money1 = 2500;
+                    r.Data.HolyShieldID = 1;
+                    r.Data.HolyShieldHP = 300;
+                    r.Data.HolyShieldExp = 500;
+                });
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_HolyShield", E_UIWindows_Type.E_UIWindows_HolyShield);
+                Assert.Equal("500", s.Text(shield + "ShieldExp_Lbl"));
+
+                s.Click(shield + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.Text(shield + "ShieldExp_Lbl") == "750"));
+                s.Click(shield + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.Text(shield + "ShieldLevel_Lbl") == "2"));
+                Assert.Equal("300/1000", s.Text(shield + "ShieldHP_Lbl"));
+                Assert.Equal(2, role.Data.HolyShieldID);
+                Assert.Equal(500, role.Data.Money1);
+
+                // level 2's upgrade wants 2000 gold of the 500 left: the server refuses, the guide to gold opens
+                s.Click(shield + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
+                Assert.Equal(1000, role.Data.HolyShieldExp);
+                Assert.Equal(500, role.Data.Money1);
+            }
+        }
+
+        [Fact]
+        public void GodHeadRefiningChangesThePointsAndSavingKeepsThem()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string godHead = "UI Root/GUI_GodHead/";
+                // stage 1 of GodHeadRefining.xml: a refine with gold costs 10 spirit and 1000 gold
+                RoleState role = EntranceScreensBTests.Warrior(s, "Refiner", r =>
+                {
+                    r.Data.GodHeadLevel = 1;
+                    r.Data.LingLi = 15;
+                    r.GodHeadProps[1] = 5;
+                });
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
+                Assert.True(s.RunUntil(() => s.Text(godHead + "GodHeadCount_Lbl") == "神格总数：5"));
+
+                // the refine's changes, one for each of the stage's six god heads, wait to be saved
+                s.Click(godHead + "ManuallyUpgrade_Btn");
+                Assert.True(s.RunUntil(() => 6 == GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps.Count));
+                Assert.Equal(5, role.Data.LingLi);
+                Assert.Equal(9000, role.Data.Money1);
+                Assert.True(s.RunUntil(() => 5 == Global.Data.roleData.LingLi && 9000 == Global.Data.roleData.Money1));
+                int total = 5;
+                foreach (int change in GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps.Values)
+                {
+                    total += change;
+                }
+
+                // saved: the count and the server's points take the changes
+                s.Click(godHead + "SaveResult_Btn");
+                Assert.True(s.RunUntil(() => s.Text(godHead + "GodHeadCount_Lbl") == "神格总数：" + total));
+                int saved = 0;
+                foreach (int points in role.GodHeadProps.Values)
+                {
+                    saved += points;
+                }
+                Assert.Equal(total, saved);
+
+                // 5 spirit left of the 10 a refine takes: the screen sends nothing and shows where spirit is got
+                s.Click(godHead + "ManuallyUpgrade_Btn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
+                Assert.Equal(5, role.Data.LingLi);
+            }
+        }
+
+        /// <summary>The client's heartbeat, as its scene sends it every half minute.</summary>
+        private static void Heartbeat(GameSession s, RoleState role)
+        {
+            GameInstance.Game.SendData(string.Format("{0}:0:0", role.RoleID), 29);
+        }
+
+        [Fact]
+        public void MeditationAddsItsTimeToTheTrainingUntilTheRoleWalks()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = EntranceScreensBTests.Warrior(s, "Hermit", r => { });
+                // the first heartbeat after entering counts from then; a heartbeat later without a step, the role meditates
+                Assert.True(s.RunUntil(() => role.LastHeart != DateTime.MinValue));
+                Heartbeat(s, role);
+                Assert.True(s.RunUntil(() => 1 == Global.Data.MeditateState));
+
+                // ten minutes of it up to the next heartbeat: the meditation screen shows them to take
+                role.LastHeart = role.LastHeart.AddSeconds(-600);
+                Heartbeat(s, role);
+                Assert.True(s.RunUntil(() => Global.Data.XiuXingSecs >= 600));
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_MingXiang", E_UIWindows_Type.E_UIWindows_MinXiangUI);
+                Assert.Equal(Global.GetTimeStrBySecEx(role.XiuXingSecs), s.Text("UI Root/GUI_XIUXING/XiuXingTime_Lbl"));
+                Assert.True(s.Find("UI Root/GUI_XIUXING/LingQuBtn").activeSelf);
+                s.Click("UI Root/GUI_XIUXING/CloseBtn");
+
+                // a walk to the village head ends it at the next heartbeat, the time kept
+                int secs = role.XiuXingSecs;
+                s.Click("SceneObjects/NPC" + (GameServer.World.NPCRoleIDBase + 1));
+                Assert.True(s.RunUntil(() => role.Moved));
+                Heartbeat(s, role);
+                Assert.True(s.RunUntil(() => 0 == Global.Data.MeditateState));
+                Assert.Equal(secs, role.XiuXingSecs);
+            }
+        }
+
+        [Fact]
+        public void TheSkillsUpgradeTabLevelsTheBasicAttackUp()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = EntranceScreensBTests.Warrior(s, "Fighter", r => { r.Data.Level = 5; r.Data.Money1 = 1000; });
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_JiNeng", E_UIWindows_Type.E_UIWindows_SkillUI);
+
+                // the upgrade tab opens on the basic attack (100 gold to level 2, SkillLevelUp.xml)
+                s.Click(Skill + "UpgradeTab/ButtonWidget2");
+                Assert.Equal("普通攻击", s.Text(Skill + "SkillName"));
+                Assert.Equal("100", s.Text(Skill + "UpgradePanel/CostBox/CostMoney"));
+                s.Click(Skill + "UpgradePanel/Upgrade");
+                Assert.True(s.RunUntil(() => SkillManager.GetSkillDataByID(100).SkillLevel == 2));
+                Assert.Equal(2, role.Data.SkillDataList.Find(k => k.SkillID == 100).SkillLevel);
+                Assert.Equal(900, role.Data.Money1);
+            }
+        }
+    }
+}

@@ -143,9 +143,14 @@ public partial class GEquipTips : MonoBehaviour
                 m_StarListBack[i] = Child<UISprite>(null, "QianghuaProgressBar/StarBack" + i);
             }
         }
-        if (ChangeValues == null)
+        // 基础属性比较的升降标记: m_Changes下的各项 (箭头, 数值)
+        if (ChangeValues == null || ChangeValues.Length == 0)
         {
-            ChangeValues = new GameObject[0];
+            ChangeValues = new GameObject[m_Changes != null ? m_Changes.transform.childCount : 0];
+            for (int i = 0; i < ChangeValues.Length; i++)
+            {
+                ChangeValues[i] = m_Changes.transform.GetChild(i).gameObject;
+            }
         }
     }
 

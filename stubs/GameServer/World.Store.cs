@@ -69,6 +69,7 @@ namespace GameServer
                 r.Info.GouMaiNum = Int(x, "GouMaiNum", -1);
                 r.Info.Discount = Int(x, "Discount");
                 r.Info.BangDing = Int(x, "BangDing");
+                r.Info.ServerBuyMaxNum = Int(x, "ServerBuyMaxNum");
                 // 按职业的商品(战士, 弓箭手, 法师, 圣导师), 没有时都是这个物品
                 r.JSMall = OrGoods(Str(x, "JSMall"), r.Info.GoodsID);
                 r.GSMall = OrGoods(Str(x, "GSMall"), r.Info.GoodsID);

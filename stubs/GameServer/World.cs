@@ -165,6 +165,7 @@ namespace GameServer
             RegisterHuanYingSiYuan();
             RegisterYongZheShiLian();
             RegisterBaBieTa();
+            RegisterKuaFuStore();
         }
 
         private void On(int cmdID, RequestHandler handler)

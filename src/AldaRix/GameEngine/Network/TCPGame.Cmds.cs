@@ -845,11 +845,11 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 跨服商店购买(BUYGOODSBACK, 商店类型1)
+        /// 跨服商店购买(BUY_SECRETSTORE_ITEM, 回复RespondKFSecretStoreBuy)
         /// </summary>
         public void BuyKuaFuStoreGoods(int mallID, int num, int salesID)
         {
-            BuyStoreGoods(mallID, num, salesID, 1);
+            SendData(string.Format("{0}:{1}:{2}:{3}", RoleID, mallID, num, salesID), 1966);
         }
 
         /// <summary>

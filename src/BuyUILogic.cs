@@ -1,18 +1,34 @@
+using System.Collections.Generic;
 using Server.Data;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 交易行购买
+/// 交易行购买: 在卖的物品(MARKETGOODSLIST2)的名字, 钻石售价和卖家; 点物品图标在它的提示里购买(MARKETBUYGOODS2)
 /// </summary>
 public class BuyUILogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_GoodsGrid = "GoodsGrid";
+    private const string n_GoodsItem = "GoodsItem";
+    private const string n_IconParent = "IconParent";
+    private const string n_Name = "Name";
+    private const string n_Price = "Price";
+    private const string n_Seller = "Seller";
+
+    /// <summary>
+    /// 一次列出的物品数
+    /// </summary>
+    private const int PAGE_COUNT = 50;
 
     private TMButton m_CloseBtn;
+    private GameObject m_GoodsGrid;
+    private GameObject m_GoodsItem;
+    private List<GameObject> m_Items = new List<GameObject>();
 
     public BuyUILogic()
     {
@@ -48,17 +64,24 @@ public class BuyUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        m_GoodsGrid = GetGameObject(n_GoodsGrid);
+        m_GoodsItem = GetGameObject(n_GoodsItem);
+        if (m_GoodsItem != null)
+        {
+            m_GoodsItem.SetActive(false);
+        }
+    }
+
+    public override void Close()
+    {
+        m_Items.Clear();
+        base.Close();
     }
 
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
     }
-
-    /// <summary>
-    /// 交易行物品列表 (the reply is MARKETGOODSLIST2, 659)
-    /// </summary>
-    private const int CMD_SPR_MARKETGOODSLIST2 = 659;
 
     /// <summary>
     /// 新交易行 (the new trade layouts)
@@ -88,15 +111,48 @@ public class BuyUILogic : TMUIBase
     /// </summary>
     public void SendGoodsListRequest()
     {
-        GameInstance.Game.SendMessage((TCPGameServerCmds)CMD_SPR_MARKETGOODSLIST2, string.Format("{0}:{1}:{2}", Global.Data.roleData.RoleID, selectIndex, selectGoodsName));
+        GameInstance.Game.SpriteMarketGoodsList2(selectIndex, selectGoodsName, 0, PAGE_COUNT);
     }
 
     /// <summary>
-    /// 物品列表
+    /// 物品列表: 每项以物品的DbID为名
     /// </summary>
     public void InitGoodItemList(SaleGoodsSearchResultData data)
     {
         m_SearchResult = data;
         selectGoodsName = string.Empty;
+        for (int i = 0; i < m_Items.Count; i++)
+        {
+            ReleaseGoodIcons(m_Items[i].GetComponentInChildren<GoodsIcon>());
+            Object.Destroy(m_Items[i]);
+        }
+        m_Items.Clear();
+        if (data == null || data.saleGoodsDataList == null || m_GoodsGrid == null || m_GoodsItem == null)
+        {
+            return;
+        }
+        for (int i = 0; i < data.saleGoodsDataList.Count; i++)
+        {
+            SaleGoodsData sale = data.saleGoodsDataList[i];
+            GoodsData goods = sale.SalingGoodsData;
+            GameObject item = NGUITools.AddChild(m_GoodsGrid, m_GoodsItem);
+            item.SetActive(true);
+            item.name = goods.Id.ToString();
+            GetLabel(n_Name, item).text = GoodVOLogic.GetGoodsNameByID(goods.GoodsID, true);
+            GetLabel(n_Price, item).text = goods.SaleYuanBao.ToString();
+            GetLabel(n_Seller, item).text = sale.RoleName;
+            GoodsIcon icon = GetGoodsIcon(goods);
+            icon.SetIconParent(GetGameObject(n_IconParent, item).transform);
+            icon.OnMouseButtonUp = delegate (GameObject go)
+            {
+                TMTools.ShowTip(icon, TipTypes.GoodsText, GoodsOwnerTypes.JiaoYiShuo, GoodsPriceUnitTypes.Zhuanshi, goods.SaleYuanBao, goods);
+            };
+            m_Items.Add(item);
+        }
+        UIGrid grid = m_GoodsGrid.GetComponent<UIGrid>();
+        if (grid != null)
+        {
+            grid.repositionNow = true;
+        }
     }
 }

@@ -166,6 +166,7 @@ namespace GameServer
             RegisterYongZheShiLian();
             RegisterBaBieTa();
             RegisterKuaFuStore();
+            RegisterMarket();
         }
 
         private void On(int cmdID, RequestHandler handler)

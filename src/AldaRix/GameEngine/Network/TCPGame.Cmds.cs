@@ -789,6 +789,22 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 交易行上架(SALEGOODS2): site -1 上架, 售价为钻石(saleYuanBao)
+        /// </summary>
+        public void SpriteSaleGoods2(long dbID, int site, int saleMoney1, int saleYuanBao, int saleYinPiao)
+        {
+            SendData(string.Format("{0}:{1}:{2}:{3}:{4}:{5}", RoleID, dbID, site, saleMoney1, saleYuanBao, saleYinPiao), 655);
+        }
+
+        /// <summary>
+        /// 自己在交易行卖的物品(SELFSALEGOODSLIST2)
+        /// </summary>
+        public void SpriteGetSelfSaleGoodsList2()
+        {
+            SendData(string.Format("{0}", RoleID), 656);
+        }
+
+        /// <summary>
         /// 交易行物品列表(MARKETGOODSLIST2)
         /// </summary>
         public void SpriteMarketGoodsList2(int searchType, string searchArgs, int startIndex, int count)

@@ -188,8 +188,8 @@ public class CommonBackPackUILogic : TMUIBase
         icon.SetPartent(m_GoodsGrid.transform);
         icon.OnMouseButtonUp = (GameObject s) =>
         {
-            // 仓库开着时提示上可以放入仓库
-            TMTools.ShowTip(icon, TipTypes.GoodsText, GoodsOwnerTypes.SelfBag, icon.goodsData, true, null, null == BeiBaoLogic.Instance);
+            // 仓库开着或交易时提示上可以放入
+            TMTools.ShowTip(icon, TipTypes.GoodsText, GoodsOwnerTypes.SelfBag, icon.goodsData, true, null, null == BeiBaoLogic.Instance && iBaoGuoMode != BaoGuoMode.JiaoYi);
         };
         icon.DPSelectedItem = (object sender, DPSelectedItemEventArgs e) =>
         {
@@ -199,7 +199,7 @@ public class CommonBackPackUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 物品提示上点的按钮: 使用, 出售, 放入仓库
+    /// 物品提示上点的按钮: 使用, 出售, 放入仓库(交易时放入交易)
     /// </summary>
     private void OnGoodsTipsOperation(GoodsData gd, TipsOperationTypes type)
     {
@@ -216,7 +216,14 @@ public class CommonBackPackUILogic : TMUIBase
                 GameInstance.Game.SpriteSaleGoods(gd.Id, 0, 0, 0, 0, gd.GCount);
                 break;
             case TipsOperationTypes.Fangru:
-                if (BeiBaoLogic.CurIndex == 0)
+                if (iBaoGuoMode == BaoGuoMode.JiaoYi)
+                {
+                    if (P2PTradeUILogic.Instance != null)
+                    {
+                        P2PTradeUILogic.Instance.PutInGoods(gd);
+                    }
+                }
+                else if (BeiBaoLogic.CurIndex == 0)
                 {
                     Global.MoveGoodsToParcel(gd, -1000);
                 }

@@ -167,6 +167,7 @@ namespace GameServer
             RegisterBaBieTa();
             RegisterKuaFuStore();
             RegisterMarket();
+            RegisterExchange();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -773,11 +773,11 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 交易(GOODSEXCHANGE)
+        /// 交易(GOODSEXCHANGE): 1请求 2拒绝 3同意 4撤销 5放入物品 6取回物品 7放入金币 9确认; param为物品的DbID或金币数
         /// </summary>
-        public void SpriteGoodsExchange(int otherRoleID, int exchangeType, int exchangeID)
+        public void SpriteGoodsExchange(int otherRoleID, int exchangeType, int exchangeID, long param = 0)
         {
-            SendData(string.Format("{0}:{1}:{2}:{3}", RoleID, otherRoleID, exchangeType, exchangeID), 171);
+            SendData(string.Format("{0}:{1}:{2}:{3}:{4}", RoleID, otherRoleID, exchangeType, exchangeID, param), 171);
         }
 
         /// <summary>

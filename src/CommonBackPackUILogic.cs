@@ -199,7 +199,7 @@ public class CommonBackPackUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 物品提示上点的按钮: 使用, 出售, 放入仓库(交易时放入交易)
+    /// 物品提示上点的按钮: 使用, 出售, 精灵装备, 放入仓库(交易时放入交易)
     /// </summary>
     private void OnGoodsTipsOperation(GoodsData gd, TipsOperationTypes type)
     {
@@ -214,6 +214,10 @@ public class CommonBackPackUILogic : TMUIBase
                 break;
             case TipsOperationTypes.Chushou:
                 GameInstance.Game.SpriteSaleGoods(gd.Id, 0, 0, 0, 0, gd.GCount);
+                break;
+            case TipsOperationTypes.UsePet:
+                // 精灵装备进精灵背包(Site 4000)
+                Global.MoveGoodsToParcel(gd, 4000);
                 break;
             case TipsOperationTypes.Fangru:
                 if (iBaoGuoMode == BaoGuoMode.JiaoYi)

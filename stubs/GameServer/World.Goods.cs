@@ -372,7 +372,7 @@ namespace GameServer
         private void ModGoods(ClientConnection conn, Request req)
         {
             RoleState role = Self(conn, req);
-            if (null == role)
+            if (null == role || ModPetGoods(conn, role, req))
             {
                 return;
             }

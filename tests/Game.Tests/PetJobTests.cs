@@ -4,15 +4,110 @@ using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
 using Xunit;
+using RoleState = GameServer.RoleState;
 
 namespace Game.Tests
 {
     /// <summary>
     /// The pets' screens from the entrance's pet button: the pet system's 羁绊 tab (PetGroupProperty.xml's
-    /// combinations) against the pets the role has sent to fight, which the client asks of the server on entry.
+    /// combinations) against the pets the role has sent to fight, which the client asks of the server on entry;
+    /// pets got as goods in the bag, put into the pet bag from their tip and sent out or taken back on 出战.
     /// </summary>
     public class PetJobTests
     {
+        private const string Fight = "UI Root/GUI_PETFIGHT/";
+        private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem";
+
+        /// <summary>A click on the goods icon under the object at path.</summary>
+        private static void ClickIcon(GameSession s, string path)
+        {
+            UICamera.Notify(s.Find(path).GetComponentInChildren<GoodsIcon>().gameObject, "OnClick", null);
+            EngineLoop.Tick();
+        }
+
+        /// <summary>The combinations the bond tab shows, with whether each is active.</summary>
+        private static Dictionary<int, bool> Bonds(GameSession s)
+        {
+            s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindow_JingLin_ZuHe);
+            Transform grid = s.Find("UI Root/GUI_JINGLINGPETZUHE/Grid").transform;
+            Assert.True(s.RunUntil(() => 2 == grid.childCount));
+            Dictionary<int, bool> shown = new Dictionary<int, bool>();
+            for (int i = 0; i < grid.childCount; i++)
+            {
+                PetShowItem item = grid.GetChild(i).GetComponent<PetShowItem>();
+                shown[item.groupProperty.ID] = item.zhuZhanEffect.activeSelf && !item.inactiveMask.activeSelf;
+            }
+            return shown;
+        }
+
+        [Fact]
+        public void PetsFromTheBagAreSentOutOneOfAKindAndTakenBackAndTheBondFollows()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // three pets in the bag: two 火焰精灵 (3001), a 寒冰精灵 (3002)
+                RoleState role = EntranceScreensBTests.Warrior(s, "Tamer", r =>
+                {
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 9101, GoodsID = 3001, GCount = 1, BagIndex = 20, nIdentified = 1, Props = string.Empty, Jewellist = string.Empty });
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 9102, GoodsID = 3001, GCount = 1, BagIndex = 21, nIdentified = 1, Props = string.Empty, Jewellist = string.Empty });
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 9103, GoodsID = 3002, GCount = 1, BagIndex = 22, nIdentified = 1, Props = string.Empty, Jewellist = string.Empty });
+                });
+
+                // each into the pet bag from its tip (装备)
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
+                string bag = "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid";
+                string use = "UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/Menus/ShiYongIcon";
+                foreach (int goodsID in new int[] { 3001, 3001, 3002 })
+                {
+                    UICamera.Notify(EquipJobTests.Icon(s, bag, goodsID).gameObject, "OnClick", null);
+                    Assert.True(s.RunUntil(() => null != GameObject.Find(use)));
+                    int pets = Global.Data.JingLingGoodsDataList.Count;
+                    s.Click(use);
+                    Assert.True(s.RunUntil(() => pets + 1 == Global.Data.JingLingGoodsDataList.Count));
+                }
+                Assert.Null(EquipJobTests.Icon(s, bag, 3001));
+                Assert.Equal(3, role.PetGoods.Count);
+                s.Click("UI Root/GUI_NEWBACKPACK/CloseBtn");
+
+                // 出战: the three listed; a 火焰精灵 sent out on the fighting place
+                s.OpenEntrance();
+                s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JingLing");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_JingLin_Main)));
+                Assert.True(s.RunUntil(() => null != GameObject.Find(Fight + "PetGrid/9103")));
+                ClickIcon(s, Fight + "PetGrid/9101");
+                s.Click(Fight + "Slot0");
+                Assert.True(s.RunUntil(() => null != PetDataController.IsEquipPet(9101)));
+                Assert.Contains(TMLocalization.Get("STR_ZHUANGBEIJINGLINGCHENGGONG4183"), s.Hints());
+                Assert.True(s.RunUntil(() => null == GameObject.Find(Fight + "PetGrid/9101")));
+                Assert.Equal(3001, s.Find(Fight + "Slot0").GetComponentInChildren<GoodsIcon>().goodsData.GoodsID);
+
+                // the other 火焰精灵 refused beside it, the 寒冰精灵 sent out: both combinations active
+                ClickIcon(s, Fight + "PetGrid/9102");
+                s.Click(Fight + "Slot1");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_BUNENGTONGSHISHANGZHEN4191"))));
+                Assert.Null(PetDataController.IsEquipPet(9102));
+                ClickIcon(s, Fight + "PetGrid/9103");
+                s.Click(Fight + "Slot1");
+                Assert.True(s.RunUntil(() => null != PetDataController.IsEquipPet(9103)));
+                Assert.Equal(2, role.EquipPets.Count);
+                Dictionary<int, bool> bonds = Bonds(s);
+                Assert.True(bonds[1]);
+                Assert.True(bonds[2]);
+
+                // the 寒冰精灵 taken back: the pair's combination no longer active
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_JingLin_Main);
+                Assert.True(s.RunUntil(() => null != s.Find(Fight + "Slot1").GetComponentInChildren<GoodsIcon>()));
+                ClickIcon(s, Fight + "Slot1");
+                Assert.True(s.RunUntil(() => null == PetDataController.IsEquipPet(9103)));
+                Assert.Contains(TMLocalization.Get("STR_XIEXIAJINGLINGCHENGGONG4184"), s.Hints());
+                Assert.True(s.RunUntil(() => null != GameObject.Find(Fight + "PetGrid/9103")));
+                Assert.Single(role.EquipPets);
+                bonds = Bonds(s);
+                Assert.False(bonds[1]);
+                Assert.True(bonds[2]);
+            }
+        }
+
         [Fact]
         public void BondTabShowsTheCombinationsActiveWhoseEveryPetIsOut()
         {

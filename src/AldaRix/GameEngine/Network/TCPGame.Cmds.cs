@@ -674,11 +674,11 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 精灵背包物品(GETGOODSLISTBYSITE)
+        /// 精灵背包物品(GET_PET_LIST, 回复设 Global.Data.JingLingGoodsDataList)
         /// </summary>
         public void SpriteGetJingLingGoodsDataList()
         {
-            SendData(string.Format("{0}:{1}", RoleID, 4000), 205);
+            SendData(string.Format("{0}", RoleID), 750);
         }
 
         /// <summary>

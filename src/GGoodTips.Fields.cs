@@ -250,6 +250,21 @@ public partial class GGoodTips : MonoBehaviour
         {
             TipsCallBack(TipsOperationTypes.Quhui);
         };
+        // 上架: 同装备提示, 深渊里不能上架; 交易行的出售打开着, 物品交给上架
+        m_BtnShangJia.MouseLeftButtonUp = delegate(GameObject go)
+        {
+            if (Global.isKuaFuMap(-1))
+            {
+                Super.HintMainText(TMLocalization.Get("STR_CHUYUSHENYUANSHIJIE2626"), 0, MainHintLogic.HintIconType.Goods);
+                return;
+            }
+            SellUILogic sellLogic = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_Trade_Sell) as SellUILogic;
+            if (sellLogic != null && !sellLogic.isOpen())
+            {
+                DalbeNo.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_Trade_Sell, true, false);
+            }
+            TipsCallBack(TipsOperationTypes.ShangJia);
+        };
         // 购买: 买得起的数量(MaxBuyNum)之内交给图标, 多了打开缺的那种钱的获取指引
         BuyNumIcon.MouseLeftButtonUp = delegate(GameObject go)
         {
@@ -266,7 +281,8 @@ public partial class GGoodTips : MonoBehaviour
             }
             else if (BuyNum > 0)
             {
-                TipsCallBack(TipsOperationTypes.Goumai, BuyNum);
+                // 交易行的物品按钮标记为交易行购买
+                TipsCallBack(BuyNumIcon.BtnTag == TipsOperationTypes.JiaoYiShuoGouMai.ToString() ? TipsOperationTypes.JiaoYiShuoGouMai : TipsOperationTypes.Goumai, BuyNum);
             }
         };
         UIEventListener.Get(AddIcon.gameObject).onClick = delegate(GameObject go)

@@ -268,6 +268,14 @@ public class PetDataController
         }
     }
 
+    /// <summary>
+    /// 图鉴里已收集了精灵 petID
+    /// </summary>
+    public static bool IsInTuJian(int petID)
+    {
+        return m_TuJian.Contains(petID);
+    }
+
     public static void ClearTuJian()
     {
         m_TuJian.Clear();

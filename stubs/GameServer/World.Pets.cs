@@ -2,9 +2,12 @@
 // RoleState.PetGoods), 出战(上阵)的在 Site 5000 (RoleState.EquipPets, BagIndex 为位置: 0 出战位, 其余辅助位, 共 PetSlots 个).
 // 上阵的精灵(740 GETDAMONGOODSLIST) "RoleID" -> List<GoodsData>; 精灵背包(750 GET_PET_LIST) "RoleID" -> List<GoodsData>.
 // 精灵换位置走 MOD_GOODS(126, 见 World.Goods.cs) "RoleID:ModType:DbID:GoodsID:IsUsing:Site:GCount:BagIndex:Extra", 回复SCModGoods:
-//   背包 -> 4000 (只收精灵); 4000 -> 5000 (BagIndex 为位置, 位置上原来的精灵回精灵背包; 同一种精灵不能同时上阵: 1831 "9",
+//   背包 -> 4000 (只收精灵, 收入图鉴 RoleData.FairyQualityTuJian 并发 1830); 4000 -> 5000 (BagIndex 为位置, 位置上原来的精灵回精灵背包; 同一种精灵不能同时上阵: 1831 "9",
 //   位置超出: 1831 "7"); 5000 -> 4000 (卸下); 4000/5000 -> 背包 (背包满: 1831 "12"). 精灵组合(PetGroupProperty.xml)由客户端按
-// 上阵精灵判断是否激活.
+// 上阵精灵判断是否激活. 回收(1954 RECOVER_SPRITE_FRAGEMENT) "RoleID:DbID": 背包里或精灵背包里(没有出战)的精灵换成灵晶(每只
+// PetRecycleLingJing, RoleData.FairyLingJingMoney, 发 2008 "RoleID:灵晶"), 先发背包(236)或精灵背包(750), 回复
+// FairyRecycleReturnGoods(ErrCode 0, totalReturnLingJing); 没有这只精灵(或已出战)时 ErrCode 3.
+using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
@@ -35,6 +38,7 @@ namespace GameServer
         private void RegisterPets()
         {
             On(740, EquipPetList);
+            On(1954, RecoverPet);
             On(750, (conn, req) =>
             {
                 RoleState role = Self(conn, req);
@@ -43,6 +47,46 @@ namespace GameServer
                     conn.SendProto(750, role.PetGoods);
                 }
             });
+        }
+
+        /// <summary>
+        /// 回收一只精灵得到的灵晶
+        /// </summary>
+        public const int PetRecycleLingJing = 10;
+
+        private void RecoverPet(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            FairyRecycleReturnGoods ret = new FairyRecycleReturnGoods();
+            GoodsData pet = FindGoods(role.PetGoods, req.Long(1));
+            bool fromBag = null == pet;
+            if (fromBag)
+            {
+                pet = FindGoods(role.Data.GoodsDataList, req.Long(1));
+                GoodsInfo info = null != pet ? Tables.GetGoods(pet.GoodsID) : null;
+                if (null == info || info.Categoriy != (int)ItemCategory.PET || pet.Using > 0)
+                {
+                    ret.ErrCode = (int)FairyErrorCode.NoHaveFairy;
+                    conn.SendProto(1954, ret);
+                    return;
+                }
+                role.Data.GoodsDataList.Remove(pet);
+                SendBag(role);
+            }
+            else
+            {
+                role.PetGoods.Remove(pet);
+                conn.SendProto(750, role.PetGoods);
+            }
+            role.Data.FairyLingJingMoney += PetRecycleLingJing;
+            conn.SendFields(2008, role.RoleID, role.Data.FairyLingJingMoney);
+            ret.ErrCode = 0;
+            ret.totalReturnLingJing = PetRecycleLingJing;
+            conn.SendProto(1954, ret);
         }
 
         private void EquipPetList(ClientConnection conn, Request req)
@@ -88,6 +132,7 @@ namespace GameServer
                 }
                 role.Data.GoodsDataList.Remove(goods);
                 MovePet(role, goods, SitePetBag, role.PetGoods.Count);
+                AddPetTuJian(role, goods.GoodsID);
                 conn.SendProto(126, ModGoodsReply(goods, modType));
                 return true;
             }
@@ -144,6 +189,20 @@ namespace GameServer
             }
             conn.SendProto(126, ModGoodsReply(pet, modType));
             return true;
+        }
+
+        /// <summary>
+        /// 精灵收入图鉴(RoleData.FairyQualityTuJian "精灵ID,精灵ID", 精灵ID即物品ID), 告诉客户端(1830)
+        /// </summary>
+        private static void AddPetTuJian(RoleState role, int petID)
+        {
+            string tuJian = role.Data.FairyQualityTuJian ?? string.Empty;
+            if (Array.IndexOf(tuJian.Split(','), petID.ToString()) >= 0)
+            {
+                return;
+            }
+            role.Data.FairyQualityTuJian = string.IsNullOrEmpty(tuJian) ? petID.ToString() : tuJian + "," + petID;
+            role.Conn.SendFields(1830, role.Data.FairyQualityTuJian);
         }
 
         /// <summary>

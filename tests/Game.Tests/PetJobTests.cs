@@ -109,6 +109,59 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheCatalogueMarksThePetsGotAndTheRecoveryTurnsAPetIntoLingJing()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // two pets in the bag; the 火焰精灵 put into the pet bag from its tip
+                RoleState role = EntranceScreensBTests.Warrior(s, "Keeper", r =>
+                {
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 9201, GoodsID = 3001, GCount = 1, BagIndex = 20, nIdentified = 1, Props = string.Empty, Jewellist = string.Empty });
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 9202, GoodsID = 3002, GCount = 1, BagIndex = 21, nIdentified = 1, Props = string.Empty, Jewellist = string.Empty });
+                });
+                // the client's catalogue as on a new start (an earlier test's pets are not this role's)
+                PetDataController.ClearTuJian();
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
+                UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 3001).gameObject, "OnClick", null);
+                string use = "UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/Menus/ShiYongIcon";
+                Assert.True(s.RunUntil(() => null != GameObject.Find(use)));
+                s.Click(use);
+                Assert.True(s.RunUntil(() => null != PetDataController.GetPetDataByListAndDBID(Global.Data.JingLingGoodsDataList, 9201)));
+                s.Click("UI Root/GUI_NEWBACKPACK/CloseBtn");
+
+                // 图鉴: the 火焰精灵 got, the 寒冰精灵 not yet
+                s.OpenEntrance();
+                s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JingLing");
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UiWindows_TuJianBody);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UiWindows_TuJianBody)));
+                string catalogue = "UI Root/GUI_PETTUJIAN/";
+                Assert.True(s.RunUntil(() => null != GameObject.Find(catalogue + "PetGrid/3002")));
+                Assert.Equal("火焰精灵", s.Text(catalogue + "PetGrid/3001/Name"));
+                Assert.True(s.Find(catalogue + "PetGrid/3001/GotMark").activeSelf);
+                Assert.Null(GameObject.Find(catalogue + "PetGrid/3002/GotMark"));
+                Assert.Equal("1/2", s.Text(catalogue + "TuJianNum"));
+                Assert.Equal("3001", role.Data.FairyQualityTuJian);
+
+                // 回收: nothing chosen refused; the 寒冰精灵 from the bag turned into 10 LingJing
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_PetRecover);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_PetRecover)));
+                string recover = "UI Root/GUI_PETRECOVER/";
+                Assert.True(s.RunUntil(() => null != GameObject.Find(recover + "PetGrid/9201") && null != GameObject.Find(recover + "PetGrid/9202")));
+                s.Click(recover + "RecoverBtn");
+                Assert.Contains(TMLocalization.Get("STR_WEIXUANZHONGJINGLINGWU6230"), s.Hints());
+                ClickIcon(s, recover + "PetGrid/9202");
+                Assert.True(s.Find(recover + "PetGrid/9202/SelectMark").activeSelf);
+                s.Click(recover + "RecoverBtn");
+                Assert.True(s.RunUntil(() => "10" == s.Text(recover + "LingJing")));
+                Assert.Null(GameObject.Find(recover + "PetGrid/9202"));
+                Assert.NotNull(GameObject.Find(recover + "PetGrid/9201"));
+                Assert.Null(GoodsManager.GetGoodsDataByDbID(9202));
+                Assert.Equal(10, role.Data.FairyLingJingMoney);
+                Assert.Null(role.Data.GoodsDataList.Find(g => g.Id == 9202));
+            }
+        }
+
+        [Fact]
         public void BondTabShowsTheCombinationsActiveWhoseEveryPetIsOut()
         {
             using (GameSession s = new GameSession())

@@ -121,12 +121,7 @@ public class BuyUILogic : TMUIBase
     {
         m_SearchResult = data;
         selectGoodsName = string.Empty;
-        for (int i = 0; i < m_Items.Count; i++)
-        {
-            ReleaseGoodIcons(m_Items[i].GetComponentInChildren<GoodsIcon>());
-            Object.Destroy(m_Items[i]);
-        }
-        m_Items.Clear();
+        ClearGoodsItems(m_Items);
         if (data == null || data.saleGoodsDataList == null || m_GoodsGrid == null || m_GoodsItem == null)
         {
             return;

@@ -98,12 +98,7 @@ public class PetRecoverUI : TMUIBase
     /// </summary>
     private void ShowPets()
     {
-        for (int i = 0; i < m_Items.Count; i++)
-        {
-            ReleaseGoodIcons(m_Items[i].GetComponentInChildren<GoodsIcon>());
-            Object.Destroy(m_Items[i]);
-        }
-        m_Items.Clear();
+        ClearGoodsItems(m_Items);
         if (m_LingJing != null)
         {
             m_LingJing.text = Global.Data.roleData.FairyLingJingMoney.ToString();

@@ -86,12 +86,7 @@ public class PetTuJianUI : TMUIBase
     /// </summary>
     private void ShowPets()
     {
-        for (int i = 0; i < m_Items.Count; i++)
-        {
-            ReleaseGoodIcons(m_Items[i].GetComponentInChildren<GoodsIcon>());
-            Object.Destroy(m_Items[i]);
-        }
-        m_Items.Clear();
+        ClearGoodsItems(m_Items);
         if (m_PetGrid == null || m_PetItem == null)
         {
             return;

@@ -134,12 +134,7 @@ public class SellUILogic : TMUIBase
     /// </summary>
     private void ShowGoods(GameObject grid, List<GameObject> items, List<GoodsData> goodsList, System.Action<GoodsIcon, GoodsData> onClick)
     {
-        for (int i = 0; i < items.Count; i++)
-        {
-            ReleaseGoodIcons(items[i].GetComponentInChildren<GoodsIcon>());
-            Object.Destroy(items[i]);
-        }
-        items.Clear();
+        ClearGoodsItems(items);
         if (grid == null || m_GoodsItem == null)
         {
             return;

@@ -43,8 +43,16 @@ public class WorldNavigationUILogic : TMUIBase
             Close();
         }
         base.Open();
-        LoadUIByPath(UIConst.UI_WORLDNAVIGATION_PATH);
+        LoadUIByPath(LayoutPath);
         OpenForm();
+    }
+
+    /// <summary>
+    /// 界面的预设
+    /// </summary>
+    protected virtual string LayoutPath
+    {
+        get { return UIConst.UI_WORLDNAVIGATION_PATH; }
     }
 
     protected override void InitializeComponent(bool bSuccess)
@@ -74,7 +82,15 @@ public class WorldNavigationUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 普通地图的名字和要求的等级
+    /// 列出的地图: 普通地图
+    /// </summary>
+    protected virtual bool ShowsMap(SettingMapVO map)
+    {
+        return (SceneUIClasses)map.MapType == SceneUIClasses.Normal;
+    }
+
+    /// <summary>
+    /// 列出的地图的名字和要求的等级
     /// </summary>
     private void ShowMaps()
     {
@@ -86,7 +102,7 @@ public class WorldNavigationUILogic : TMUIBase
         for (int i = 0; i < maps.Count; i++)
         {
             SettingMapVO map = maps[i];
-            if ((SceneUIClasses)map.MapType != SceneUIClasses.Normal)
+            if (!ShowsMap(map))
             {
                 continue;
             }
@@ -112,7 +128,7 @@ public class WorldNavigationUILogic : TMUIBase
         }
     }
 
-    private void GoToMap(int mapCode)
+    protected virtual void GoToMap(int mapCode)
     {
         if (!Super.CanTransport(mapCode))
         {

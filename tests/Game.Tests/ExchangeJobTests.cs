@@ -73,8 +73,8 @@ namespace Game.Tests
                     string putIn = "UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/Menus/FangruIcon";
                     Assert.True(s.RunUntil(() => null != GameObject.Find(putIn)));
                     s.Click(putIn);
-                    Assert.True(s.RunUntil(() => null != s.Find(Trade + "MyGoodsGrid").GetComponentInChildren<GoodsIcon>()));
-                    Assert.Equal(1105, s.Find(Trade + "MyGoodsGrid").GetComponentInChildren<GoodsIcon>().goodsData.GoodsID);
+                    Assert.True(s.RunUntil(() => null != PetJobTests.IconUnder(s, Trade + "MyGoodsGrid")));
+                    Assert.Equal(1105, PetJobTests.IconUnder(s, Trade + "MyGoodsGrid").goodsData.GoodsID);
                     Assert.Null(GoodsManager.GetGoodsDataByDbID(9002));
                     bob.Game.SpriteGoodsExchange(alice.RoleID, 7, id, 500);
                     Assert.True(s.RunUntil(() => "500" == s.Text(Trade + "OtherMoney")));

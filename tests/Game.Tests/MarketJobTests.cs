@@ -28,7 +28,7 @@ namespace Game.Tests
         /// <summary>A click on the goods icon under the object at path.</summary>
         private static void ClickIcon(GameSession s, string path)
         {
-            UICamera.Notify(s.Find(path).GetComponentInChildren<GoodsIcon>().gameObject, "OnClick", null);
+            UICamera.Notify(PetJobTests.IconUnder(s, path).gameObject, "OnClick", null);
             s.RunUntil(() => null != GameObject.Find(EquipTip + "Menus"));
         }
 

@@ -18,10 +18,26 @@ namespace Game.Tests
         private const string Fight = "UI Root/GUI_PETFIGHT/";
         private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem";
 
+        /// <summary>
+        /// The goods icon showing goods under the object at path, null while there is none (not the blank one a
+        /// placeholder makes up when asked for a component it lacks).
+        /// </summary>
+        internal static GoodsIcon IconUnder(GameSession s, string path)
+        {
+            foreach (GoodsIcon icon in s.Find(path).GetComponentsInChildren<GoodsIcon>())
+            {
+                if (null != icon.goodsData)
+                {
+                    return icon;
+                }
+            }
+            return null;
+        }
+
         /// <summary>A click on the goods icon under the object at path.</summary>
         private static void ClickIcon(GameSession s, string path)
         {
-            UICamera.Notify(s.Find(path).GetComponentInChildren<GoodsIcon>().gameObject, "OnClick", null);
+            UICamera.Notify(IconUnder(s, path).gameObject, "OnClick", null);
             EngineLoop.Tick();
         }
 
@@ -79,7 +95,7 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => null != PetDataController.IsEquipPet(9101)));
                 Assert.Contains(TMLocalization.Get("STR_ZHUANGBEIJINGLINGCHENGGONG4183"), s.Hints());
                 Assert.True(s.RunUntil(() => null == GameObject.Find(Fight + "PetGrid/9101")));
-                Assert.Equal(3001, s.Find(Fight + "Slot0").GetComponentInChildren<GoodsIcon>().goodsData.GoodsID);
+                Assert.Equal(3001, IconUnder(s, Fight + "Slot0").goodsData.GoodsID);
 
                 // the other 火焰精灵 refused beside it, the 寒冰精灵 sent out: both combinations active
                 ClickIcon(s, Fight + "PetGrid/9102");
@@ -96,7 +112,7 @@ namespace Game.Tests
 
                 // the 寒冰精灵 taken back: the pair's combination no longer active
                 s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_JingLin_Main);
-                Assert.True(s.RunUntil(() => null != s.Find(Fight + "Slot1").GetComponentInChildren<GoodsIcon>()));
+                Assert.True(s.RunUntil(() => null != IconUnder(s, Fight + "Slot1")));
                 ClickIcon(s, Fight + "Slot1");
                 Assert.True(s.RunUntil(() => null == PetDataController.IsEquipPet(9103)));
                 Assert.Contains(TMLocalization.Get("STR_XIEXIAJINGLINGCHENGGONG4184"), s.Hints());

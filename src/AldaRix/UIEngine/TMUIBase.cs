@@ -644,6 +644,19 @@ namespace AldaRix.UIEngine
             ManagerIcons.Remove(icon);
             GoodIconManager.ReleaseGoodsIcon(icon);
         }
+
+        /// <summary>
+        /// 去掉列表里生成的项: 还回各项的物品图标, 销毁各项
+        /// </summary>
+        protected void ClearGoodsItems(List<GameObject> items)
+        {
+            for (int i = 0; i < items.Count; i++)
+            {
+                ReleaseGoodIcons(items[i].GetComponentInChildren<GoodsIcon>());
+                Object.Destroy(items[i]);
+            }
+            items.Clear();
+        }
         #endregion
 
         #region 工具

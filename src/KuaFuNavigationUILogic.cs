@@ -1,15 +1,13 @@
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
-using UnityEngine;
 
 /// <summary>
-/// 跨服(深渊位面)地图: 地图界面的深渊位面页, 跨服主界面也打开它
+/// 跨服(深渊位面)地图: 地图界面的深渊位面页, 跨服主界面也打开它. 同世界地图, 列出的是跨服地图, 点一张且满足进入深渊的
+/// 条件(Global.KuaFuEnter)时去那里(RUNTOMAP)
 /// </summary>
-public class KuaFuNavigationUILogic : TMUIBase
+public class KuaFuNavigationUILogic : WorldNavigationUILogic
 {
-    private const string n_CloseBtn = "CloseBtn";
-
-    private TMButton m_CloseBtn;
-
     public KuaFuNavigationUILogic()
     {
     }
@@ -19,35 +17,23 @@ public class KuaFuNavigationUILogic : TMUIBase
         return E_UIWindows_Type.E_UIWindow_DeepMineMap;
     }
 
-    public override E_UIWindow_Level UIWindowLevel()
+    protected override string LayoutPath
     {
-        return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
+        get { return UIConst.UI_KUAFUNAVIGATION_PATH; }
     }
 
-    public override void Open()
+    protected override bool ShowsMap(SettingMapVO map)
     {
-        m_bIsFullScreenUI = true;
-        if (isOpen())
+        return Global.isKuaFuMap(map.ID, false);
+    }
+
+    protected override void GoToMap(int mapCode)
+    {
+        if (!Global.KuaFuEnter(mapCode))
         {
-            Close();
+            return;
         }
-        base.Open();
-        LoadUIByPath(UIConst.UI_KUAFUNAVIGATION_PATH);
-        OpenForm();
-    }
-
-    protected override void InitializeComponent(bool bSuccess)
-    {
-        base.InitializeComponent(bSuccess);
-        m_CloseBtn = GetTMButton(n_CloseBtn);
-        if (m_CloseBtn != null)
-        {
-            m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
-        }
-    }
-
-    private void OnCloseBtnClick(GameObject go)
-    {
+        GameInstance.Game.SpriteGotToMap(mapCode);
         CloseByPublicUI(null, false);
     }
 }

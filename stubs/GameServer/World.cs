@@ -173,6 +173,9 @@ namespace GameServer
             RegisterFight();
             RegisterGodHead();
             RegisterMingWen();
+            RegisterKuaFuStore();
+            RegisterMarket();
+            RegisterExchange();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -674,11 +674,11 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 精灵背包物品(GETGOODSLISTBYSITE)
+        /// 精灵背包物品(GET_PET_LIST, 回复设 Global.Data.JingLingGoodsDataList)
         /// </summary>
         public void SpriteGetJingLingGoodsDataList()
         {
-            SendData(string.Format("{0}:{1}", RoleID, 4000), 205);
+            SendData(string.Format("{0}", RoleID), 750);
         }
 
         /// <summary>
@@ -773,11 +773,11 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 交易(GOODSEXCHANGE)
+        /// 交易(GOODSEXCHANGE): 1请求 2拒绝 3同意 4撤销 5放入物品 6取回物品 7放入金币 9确认; param为物品的DbID或金币数
         /// </summary>
-        public void SpriteGoodsExchange(int otherRoleID, int exchangeType, int exchangeID)
+        public void SpriteGoodsExchange(int otherRoleID, int exchangeType, int exchangeID, long param = 0)
         {
-            SendData(string.Format("{0}:{1}:{2}:{3}", RoleID, otherRoleID, exchangeType, exchangeID), 171);
+            SendData(string.Format("{0}:{1}:{2}:{3}:{4}", RoleID, otherRoleID, exchangeType, exchangeID, param), 171);
         }
 
         /// <summary>
@@ -786,6 +786,22 @@ namespace AldaRix.GameEngine.Network
         public void SpriteOpenMarketCmd(string marketName, int offlineMarket)
         {
             SendData(string.Format("{0}:{1}:{2}", RoleID, marketName, offlineMarket), 592);
+        }
+
+        /// <summary>
+        /// 交易行上架(SALEGOODS2): site -1 上架, 售价为钻石(saleYuanBao)
+        /// </summary>
+        public void SpriteSaleGoods2(long dbID, int site, int saleMoney1, int saleYuanBao, int saleYinPiao)
+        {
+            SendData(string.Format("{0}:{1}:{2}:{3}:{4}:{5}", RoleID, dbID, site, saleMoney1, saleYuanBao, saleYinPiao), 655);
+        }
+
+        /// <summary>
+        /// 自己在交易行卖的物品(SELFSALEGOODSLIST2)
+        /// </summary>
+        public void SpriteGetSelfSaleGoodsList2()
+        {
+            SendData(string.Format("{0}", RoleID), 656);
         }
 
         /// <summary>
@@ -845,11 +861,11 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 跨服商店购买(BUYGOODSBACK, 商店类型1)
+        /// 跨服商店购买(BUY_SECRETSTORE_ITEM, 回复RespondKFSecretStoreBuy)
         /// </summary>
         public void BuyKuaFuStoreGoods(int mallID, int num, int salesID)
         {
-            BuyStoreGoods(mallID, num, salesID, 1);
+            SendData(string.Format("{0}:{1}:{2}:{3}", RoleID, mallID, num, salesID), 1966);
         }
 
         /// <summary>

@@ -49,12 +49,24 @@ public class SystemHelpPart : MonoBehaviour
     private float m_CountdownLeft = 0f;
     private EventHandler m_OnCountdownEnd;
 
+    /// <summary>
+    /// 显示着的帮助 (NewerGuideVO 的 ID), 没有时为 0
+    /// </summary>
+    private int m_HelpID = 0;
+
     void Awake()
     {
         // 预制体上的面板: 显示时按它排层级
         if (GetComponent<UIPanelContain>() == null)
         {
             gameObject.AddComponent<UIPanelContain>();
+        }
+        // 没有预制体时 (U3DUtils.NEW 新建的对象) 自己建提示的文字
+        if (hintLabel == null && GetComponentInChildren<UILabel>() == null)
+        {
+            GameObject label = new GameObject("HintLabel");
+            label.transform.parent = transform;
+            hintLabel = label.AddComponent<UILabel>();
         }
     }
 
@@ -186,6 +198,7 @@ public class SystemHelpPart : MonoBehaviour
         {
             HintText = vo.GuideText;
         }
+        m_HelpID = helpID;
         SetHint(HintText, vo.TimeDelay);
         return true;
     }
@@ -231,6 +244,14 @@ public class SystemHelpPart : MonoBehaviour
     void Update()
     {
         float dt = Time.deltaTime;
+        // 帮助已结束 (玩家按提示操作了, 或超时): 不再显示
+        if (m_HelpID > 0 && m_HelpID != SystemHelpMgr.ActiveHelpID)
+        {
+            m_HelpID = 0;
+            m_HintLeftTime = 0f;
+            SetHint(string.Empty, 0f);
+            CloseIfIdle();
+        }
         if (m_HintLeftTime > 0f)
         {
             m_HintLeftTime -= dt;

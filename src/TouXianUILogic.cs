@@ -54,7 +54,7 @@ public class TouXianUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 可以转职：等级已到本转的上限，且还有下一转
+    /// 可以转职：还有下一转，且等级已到下一转要的等级（本转的上限）
     /// </summary>
     public static bool CheckCanZhuanZhi()
     {
@@ -68,7 +68,7 @@ public class TouXianUILogic : TMUIBase
         {
             return false;
         }
-        int maxLevel = ZhuanZhiVO.GetMaxLvByZhuanZhiLv(occ, zhuanZhiLv);
+        int maxLevel = ZhuanZhiVO.GetMaxLvByZhuanZhiLv(occ, zhuanZhiLv + 1);
         return maxLevel > 0 && Global.Data.roleData.Level >= maxLevel;
     }
 

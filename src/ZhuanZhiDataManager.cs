@@ -119,6 +119,11 @@ public class ZhuanZhiDataManager
         {
             touxian.RefreshUI();
         }
+        ZhuanZhi_FuWenUILogic fuWen = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ZhuanZhiFuWen) as ZhuanZhi_FuWenUILogic;
+        if (fuWen != null)
+        {
+            fuWen.RefreshUI();
+        }
     }
 
     public static void RecieveRuneData(MUSocketConnectEventArgs e)

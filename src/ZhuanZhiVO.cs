@@ -4,7 +4,8 @@ using AldaRix.Common;
 using Mellalia.Xml;
 
 /// <summary>
-/// 转职表：每行是职业 Occupation 的第 ZhuanZhiLv 次转职；MaxLevel 为这一转能升到的等级，
+/// 转职表：每行是职业 Occupation 的第 ZhuanZhiLv 次转职（没转过职为 0，没有这一行）；MaxLevel 为做这一转要的等级
+/// （转前能升到的等级），
 /// ExtProp 为转职加的属性 "字段,数值|字段,数值"
 /// </summary>
 public class ZhuanZhiVO : TableVO
@@ -63,7 +64,7 @@ public class ZhuanZhiVO : TableVO
     }
 
     /// <summary>
-    /// 职业 occupation 第 zhuanZhiLv 转能升到的等级，没有这一转时为 0
+    /// 职业 occupation 做第 zhuanZhiLv 转要的等级，没有这一转时为 0
     /// </summary>
     public static int GetMaxLvByZhuanZhiLv(int occupation, int zhuanZhiLv)
     {

@@ -165,6 +165,7 @@ namespace GameServer
             RegisterHuanYingSiYuan();
             RegisterYongZheShiLian();
             RegisterBaBieTa();
+            RegisterZhuanZhi();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -2,6 +2,7 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using GameServer;
 using RoleState = GameServer.RoleState;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -14,6 +15,7 @@ namespace Game.Tests
     public class ServerMessageJobTests
     {
         private const string Sms = "UI Root/GUI_SensitiveOperation/";
+        private const string Help = "MainGame/SpecialStage/SystemHelpPart/HintLabel";
 
         /// <summary>A new warrior named name, in the game with the main screen open.</summary>
         private static RoleState NewRole(GameSession s, string name)
@@ -83,6 +85,12 @@ namespace Game.Tests
                 NewRole(s, "Novice");
                 Assert.True(s.RunUntil(() => SystemHelpMgr.ActiveHelpID == 1));
                 Assert.Equal(1, UserHelpManager.Instance.CurFunctionID);
+                Assert.True(s.RunUntil(() => s.Text(Help) == "点击任务, 开始你的冒险"));
+
+                // the task clicked as the guide says: the guide is done, its text gone
+                s.Click("MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo");
+                Assert.Equal(0, SystemHelpMgr.ActiveHelpID);
+                Assert.True(s.RunUntil(() => null == GameObject.Find(Help)));
             }
         }
     }

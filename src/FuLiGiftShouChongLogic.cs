@@ -1,12 +1,28 @@
+using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 首充
+/// 首充: 首充 (充值活动1) 和累计充值各档 (充值活动38) 的状态 (0 未达到, 1 可领, 2 已领), 可领的领取 (637);
+/// 充值按钮打开充值界面
 /// </summary>
 public class FuLiGiftShouChongLogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_ChongZhiBtn = "ChongZhiBtn";
+    private const string n_FirstGet = "FirstBtnGet";
+    private const string n_FirstDone = "FirstYiLingQu";
+    private const string n_TierGrid = "TierGrid";
+    private const string n_TierItem = "TierItem";
+    private const string n_BtnGet = "BtnGet";
+    private const string n_Done = "yiwancheng";
+
+    /// <summary>
+    /// 充值活动: 首充, 累计充值
+    /// </summary>
+    private const int FirstActivity = 1;
+    private const int LeiJiActivity = 38;
 
     private TMButton m_CloseBtn;
 
@@ -44,11 +60,37 @@ public class FuLiGiftShouChongLogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        GetTMButton(n_ChongZhiBtn).MouseLeftButtonUp = OnChongZhiBtnClick;
+        GetTMButton(n_FirstGet).MouseLeftButtonUp = delegate(GameObject go)
+        {
+            GameInstance.Game.GetPayActiveAward(FirstActivity, 0);
+        };
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        ReSetUIByCommd(Global.Data.leijiState, true);
+        ReSetFistUIByCommd(Global.Data.firstState);
     }
 
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    private void OnChongZhiBtnClick(GameObject go)
+    {
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ChongZhi, true, true, true, true);
+    }
+
+    /// <summary>
+    /// 领取按钮 (只在可领时能点) 和已领的标记
+    /// </summary>
+    private void SetState(TMButton btnGet, GameObject done, int state)
+    {
+        btnGet.gameObject.SetActive(state != 2);
+        btnGet.isEnabled = state == 1;
+        done.SetActive(state == 2);
     }
 
     /// <summary>
@@ -60,10 +102,40 @@ public class FuLiGiftShouChongLogic : TMUIBase
     public void ReSetUIByCommd(string[] fields, bool isInit)
     {
         m_Fields = fields;
+        GameObject grid = GetGameObject(n_TierGrid);
+        GameObject template = GetGameObject(n_TierItem);
+        template.SetActive(false);
+        for (int i = grid.transform.childCount - 1; i >= 0; i--)
+        {
+            Object.Destroy(grid.transform.GetChild(i).gameObject);
+        }
+        if (fields == null)
+        {
+            return;
+        }
+        string[] states = fields[0].Split(',');
+        for (int i = 0; i < states.Length; i++)
+        {
+            int index = i;
+            GameObject item = NGUITools.AddChild(grid, template);
+            item.name = index.ToString();
+            item.SetActive(true);
+            TMButton btnGet = GetTMButton(n_BtnGet, item);
+            SetState(btnGet, GetGameObject(n_Done, item), Global.SafeConvertToInt32(states[i]));
+            btnGet.MouseLeftButtonUp = delegate(GameObject go)
+            {
+                GameInstance.Game.GetPayActiveAward(LeiJiActivity, index);
+            };
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 
     public void ReSetFistUIByCommd(string[] fields)
     {
         m_FirstFields = fields;
+        if (fields != null)
+        {
+            SetState(GetTMButton(n_FirstGet), GetGameObject(n_FirstDone), Global.SafeConvertToInt32(fields[0]));
+        }
     }
 }

@@ -1,15 +1,25 @@
 using Server.Data;
+using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 新服狂欢
+/// 新服狂欢: 活动的时间, 各目标 (XinFuKuangHuanGoal.xml) 的进度和奖励, 可领的在前; 达到的领取 (1681)
 /// </summary>
 public class XinFuKuangHuanLogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_Time_Lbl = "Time_Lbl";
+    private const string n_GoalGrid = "GoalGrid";
+    private const string n_GoalItem = "GoalItem";
+    private const string n_Name_Lbl = "Name_Lbl";
+    private const string n_Progress_Lbl = "Progress_Lbl";
+    private const string n_Award_Lbl = "Award_Lbl";
+    private const string n_BtnGet = "BtnGet";
+    private const string n_Done = "yiwancheng";
 
     private TMButton m_CloseBtn;
 
@@ -49,6 +59,13 @@ public class XinFuKuangHuanLogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetLabel(n_Time_Lbl).text = Global.Data.xinfuKuangHuanStartTime + " - " + Global.Data.xinfuKuangHuanEndTime;
+        GetGameObject(n_GoalItem).SetActive(false);
+        GameInstance.Game.SpriteSevenDaysInfoCmd();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
@@ -75,6 +92,62 @@ public class XinFuKuangHuanLogic : TMUIBase
     public void NotifyServerInitData(Dictionary<int, List<SevenDaysActivityData2Client>> data)
     {
         ActivityData = data ?? new Dictionary<int, List<SevenDaysActivityData2Client>>();
+        List<XinFuKuangHuanItemData> items = new List<XinFuKuangHuanItemData>();
+        Dictionary<int, int> progress = new Dictionary<int, int>();
+        foreach (KeyValuePair<int, List<SevenDaysActivityData2Client>> pair in ActivityData)
+        {
+            for (int i = 0; i < pair.Value.Count; i++)
+            {
+                XinFuKuangHuanItemData item = new XinFuKuangHuanItemData();
+                item.tabId = pair.Key;
+                item.itemId = pair.Value[i].ID;
+                item.BtnState = pair.Value[i].State;
+                progress[item.itemId] = pair.Value[i].Param;
+                items.Add(item);
+            }
+        }
+        items.Sort();
+
+        GameObject grid = GetGameObject(n_GoalGrid);
+        GameObject template = GetGameObject(n_GoalItem);
+        for (int i = grid.transform.childCount - 1; i >= 0; i--)
+        {
+            Object.Destroy(grid.transform.GetChild(i).gameObject);
+        }
+        for (int i = 0; i < items.Count; i++)
+        {
+            XinFuKuangHuanGoalVO vo = items[i].GetStaticData();
+            if (vo == null)
+            {
+                continue;
+            }
+            int id = vo.ID;
+            GameObject go = NGUITools.AddChild(grid, template);
+            go.name = id.ToString();
+            go.SetActive(true);
+            GetLabel(n_Name_Lbl, go).text = vo.Name;
+            GetLabel(n_Progress_Lbl, go).text = string.Format("{0}/{1}", progress[id], vo.NeedNum);
+            string award = string.Empty;
+            string[] goods = vo.Goods.Split('|');
+            for (int j = 0; j < goods.Length; j++)
+            {
+                string[] fields = goods[j].Split(',');
+                if (fields.Length >= 2)
+                {
+                    award += (j > 0 ? " " : string.Empty) + GoodsManager.GetGoodsNameByID(Global.SafeConvertToInt32(fields[0])) + "x" + fields[1];
+                }
+            }
+            GetLabel(n_Award_Lbl, go).text = award;
+            TMButton btnGet = GetTMButton(n_BtnGet, go);
+            btnGet.gameObject.SetActive(items[i].BtnState != 2);
+            btnGet.isEnabled = items[i].BtnState == 1;
+            btnGet.MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                GameInstance.Game.SpriteSevenDaysAwardCmd(id);
+            };
+            GetGameObject(n_Done, go).SetActive(items[i].BtnState == 2);
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 
     /// <summary>
@@ -88,6 +161,7 @@ public class XinFuKuangHuanLogic : TMUIBase
             return;
         }
         Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
+        GameInstance.Game.SpriteSevenDaysInfoCmd();
     }
 
     /// <summary>

@@ -7,8 +7,14 @@
 // 花掉的钻石记在ConsumedZuanShi; 3220 "RoleID:73" -> ResNYActivityTotalConsumData(各档 0未达到, 1可领, 2已领);
 // 3221 "RoleID:73:档" -> ResNYActivityAwardData(1成功, -3背包满, -5领过了, -9消费不够, -10没有这一档), 物品放入背包.
 // 首充(充值活动的状态, 支付替身总是未支付, 所以没有充过值): 636 "RoleID:活动" -> "各档状态:0:窗口"(活动38为首充
-// FuLiWindowID.ShouChong2, 活动1为FuLiWindowID.ChongZhi; 一档, 状态0未达到).
+// FuLiWindowID.ShouChong2, 活动1为FuLiWindowID.ChongZhi; 一档, 状态0未达到); 637 领取 "RoleID:活动:档" -> "-30:窗口:各档状态"
+// (条件不满足: 没有充值就没有可领的档).
+// 每日充值(活动类型5): 17225 "RoleID:类型" -> MsgMActivityRsp(今天充的钻石/60, 奖励5个小瓶红药水, 状态); 17226 领取
+// "RoleID:类型" -> 17226 MsgMActivityRsp(m_ret 2: 没充够; 支付替身总是未支付, 今天充的总是0); 别的类型 m_ret 4(没有这个活动).
 // 新服狂欢(七日活动): 1803 "RoleID" -> "1:开始:结束"(开着, 开服起7天, 时间里的':'写作'&').
+// 它的目标(表 Config/XinFuKuangHuanGoal.xml: ID, Type 1累计登录天数 2等级, NeedNum, Goods "物品,数量|..."):
+// 1680 "RoleID" -> Dictionary<类型, List<SevenDaysActivityData2Client>>(进度, 0未达到 1可领 2已领);
+// 1681 领取 "RoleID:ID" -> "结果:ID:ID:0:NeedNum:类型:0"(0成功, -1没有这个目标, -2没达到, -3领过了, -4背包满), 物品放入背包.
 // 缤纷回馈(积分来自充值, 记在BinFenPoint): 3305 "RoleID:1" -> NotifyConfigInfo(各职业的领奖: 积分100给5个小瓶红药水),
 // 3305 "RoleID:4" -> NotifyConfigInfo(活动: 昨天到6天后, 四档积分100/200/400/800); 3068 "RoleID" -> BinFenHuiKuiData;
 // 3069 领奖 "RoleID" -> "结果"(0成功, -14积分不够, -16背包满, -17领过了).
@@ -40,6 +46,13 @@ namespace GameServer
         public bool BinFenAwardTaken = false;
     }
 
+    public class SevenDayGoal
+    {
+        public int Type;
+        public int NeedNum;
+        public WelfareAward Award = new WelfareAward();
+    }
+
     public partial class Tables
     {
         /// <summary>
@@ -50,6 +63,10 @@ namespace GameServer
         /// 新春累计消费的各档(活动73): 档的ID -> 奖励(Level 为要花的钻石)
         /// </summary>
         public Dictionary<int, WelfareAward> ConsumeAwards = new Dictionary<int, WelfareAward>();
+        /// <summary>
+        /// 新服狂欢的目标
+        /// </summary>
+        public Dictionary<int, SevenDayGoal> SevenDayGoals = new Dictionary<int, SevenDayGoal>();
 
         public void LoadRewards()
         {
@@ -68,6 +85,15 @@ namespace GameServer
                     ConsumeAwards[a.ID] = a;
                 }
             }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "XinFuKuangHuanGoal.xml")))
+            {
+                SevenDayGoal goal = new SevenDayGoal();
+                goal.Type = Int(x, "Type");
+                goal.NeedNum = Int(x, "NeedNum");
+                goal.Award.ID = Int(x, "ID");
+                goal.Award.Goods = GoodsOf(Str(x, "Goods"));
+                SevenDayGoals[goal.Award.ID] = goal;
+            }
         }
     }
 
@@ -82,7 +108,12 @@ namespace GameServer
             On(3220, ConsumeInfo);
             On(3221, TakeConsumeAward);
             On(636, PayActiveInfo);
+            On(637, TakePayActiveAward);
+            On(17225, (conn, req) => DailyCharge(conn, req, 17225));
+            On(17226, (conn, req) => DailyCharge(conn, req, 17226));
             On(1803, SevenDaysOpen);
+            On(1680, SevenDaysInfo);
+            On(1681, TakeSevenDaysAward);
             On(3305, NotifyConfig);
             On(3068, BinFenInfo);
             On(3069, TakeBinFenAward);
@@ -245,9 +276,58 @@ namespace GameServer
         {
             if (null != Self(conn, req))
             {
-                FuLiWindowID window = req.Int(1) == 38 ? FuLiWindowID.ShouChong2 : FuLiWindowID.ChongZhi;
-                conn.SendFields(636, 0, 0, (int)window);
+                conn.SendFields(636, 0, 0, (int)PayActiveWindow(req.Int(1)));
             }
+        }
+
+        private static FuLiWindowID PayActiveWindow(int activity)
+        {
+            return activity == 38 ? FuLiWindowID.ShouChong2 : FuLiWindowID.ChongZhi;
+        }
+
+        private void TakePayActiveAward(ClientConnection conn, Request req)
+        {
+            if (null != Self(conn, req))
+            {
+                conn.SendFields(637, -30, (int)PayActiveWindow(req.Int(1)), 0);
+            }
+        }
+
+        /// <summary>
+        /// 每日充值: 活动类型, 要充的钻石, 奖励
+        /// </summary>
+        private const int DailyChargeType = 5;
+        private const int DailyChargeTarget = 60;
+        private static readonly WelfareAward DailyChargeAward = new WelfareAward() { Goods = new List<int[]>() { new int[] { 1001, 5 } } };
+
+        /// <summary>
+        /// 每日充值的数据(17225), 领取(17226): 今天没有充值, 领取时未完成
+        /// </summary>
+        private void DailyCharge(ClientConnection conn, Request req, int cmdID)
+        {
+            if (null == Self(conn, req))
+            {
+                return;
+            }
+            MsgMActivityRsp rsp = new MsgMActivityRsp();
+            rsp.m_activity = new MsgMActivity();
+            rsp.m_activity.m_type = req.Int(1);
+            if (rsp.m_activity.m_type != DailyChargeType)
+            {
+                rsp.m_ret = 4;
+                conn.SendProto(cmdID, rsp);
+                return;
+            }
+            rsp.m_activity.m_value = 0;
+            rsp.m_activity.m_target = DailyChargeTarget;
+            rsp.m_activity.m_state = 0;
+            rsp.m_activity.m_goods = new List<GoodsData>();
+            foreach (int[] g in DailyChargeAward.Goods)
+            {
+                rsp.m_activity.m_goods.Add(new GoodsData() { GoodsID = g[0], GCount = g[1] });
+            }
+            rsp.m_ret = cmdID == 17226 ? 2 : 0;
+            conn.SendProto(cmdID, rsp);
         }
 
         private void SevenDaysOpen(ClientConnection conn, Request req)
@@ -259,6 +339,84 @@ namespace GameServer
                 conn.SendFields(1803, 1, start.ToString("yyyy-MM-dd HH&mm&ss"), start.AddDays(7).ToString("yyyy-MM-dd HH&mm&ss"));
             }
         }
+        /// <summary>
+        /// 新服狂欢已领的目标在FetchedAwards里的键: 330000 + ID
+        /// </summary>
+        private const int SevenDayKey = 330000;
+
+        private static int SevenDayProgress(RoleState role, SevenDayGoal goal)
+        {
+            return goal.Type == 1 ? role.LoginDays : role.Data.Level;
+        }
+
+        private static int SevenDayState(RoleState role, SevenDayGoal goal)
+        {
+            if (role.FetchedAwards.Contains(SevenDayKey + goal.Award.ID))
+            {
+                return 2;
+            }
+            return SevenDayProgress(role, goal) >= goal.NeedNum ? 1 : 0;
+        }
+
+        private void SevenDaysInfo(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            Dictionary<int, List<SevenDaysActivityData2Client>> data = new Dictionary<int, List<SevenDaysActivityData2Client>>();
+            foreach (SevenDayGoal goal in Tables.SevenDayGoals.Values)
+            {
+                if (!data.ContainsKey(goal.Type))
+                {
+                    data[goal.Type] = new List<SevenDaysActivityData2Client>();
+                }
+                SevenDaysActivityData2Client item = new SevenDaysActivityData2Client();
+                item.ID = goal.Award.ID;
+                item.Param = SevenDayProgress(role, goal);
+                item.State = SevenDayState(role, goal);
+                data[goal.Type].Add(item);
+            }
+            conn.SendProto(1680, data);
+        }
+
+        private void TakeSevenDaysAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int id = req.Int(1);
+            SevenDayGoal goal;
+            int result = 0;
+            if (!Tables.SevenDayGoals.TryGetValue(id, out goal))
+            {
+                conn.SendFields(1681, -1, id, id, 0, 0, 0, 0);
+                return;
+            }
+            int state = SevenDayState(role, goal);
+            if (state == 0)
+            {
+                result = -2;
+            }
+            else if (state == 2)
+            {
+                result = -3;
+            }
+            else if (!CanAddAward(role, goal.Award))
+            {
+                result = -4;
+            }
+            else
+            {
+                role.FetchedAwards.Add(SevenDayKey + id);
+                GiveAward(role, goal.Award);
+            }
+            conn.SendFields(1681, result, id, id, 0, goal.NeedNum, goal.Type, 0);
+        }
+
         private void NotifyConfig(ClientConnection conn, Request req)
         {
             if (null == Self(conn, req))

@@ -8,7 +8,7 @@ namespace AldaRix.GameEngine.Logic
         Type_FirstCharacter,
         Type_FirstFlower,
         Type_FirstCharacterRank,
-        Type_AdvancedGift,
+        Type_AdvancedGift = 4,
         Type_DailyCharge
     }
 }

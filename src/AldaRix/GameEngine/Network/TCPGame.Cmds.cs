@@ -1582,6 +1582,30 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 领取充值活动的奖励(GET_REPAYACTIVEAWARD): 活动, 第几档
+        /// </summary>
+        public void GetPayActiveAward(int activityType, int index)
+        {
+            SendData(string.Format("{0}:{1}:{2}", RoleID, activityType, index), 637);
+        }
+
+        /// <summary>
+        /// 活动的数据(ACTIVITY_GET_INFO): 活动类型(Activity_Type)
+        /// </summary>
+        public void SpriteActivityGetInfo(int type)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, type), 17225);
+        }
+
+        /// <summary>
+        /// 领取活动的奖励(ACTIVITY_AWARD): 活动类型(Activity_Type)
+        /// </summary>
+        public void SpriteActivityAward(int type)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, type), 17226);
+        }
+
+        /// <summary>
         /// 直购状态(CANBUYZHIGOU)
         /// </summary>
         public void SendZhiGouStateRequest(string productID, int value, int zhiGouID)
@@ -1627,6 +1651,22 @@ namespace AldaRix.GameEngine.Network
         public void SpriteSevenDaysActOpenCmd()
         {
             SendData(string.Format("{0}", RoleID), 1803);
+        }
+
+        /// <summary>
+        /// 七日活动的各项(QUERY_7DAY_INFO)
+        /// </summary>
+        public void SpriteSevenDaysInfoCmd()
+        {
+            SendData(string.Format("{0}", RoleID), 1680);
+        }
+
+        /// <summary>
+        /// 领七日活动的奖励(FEACH_7DAY_AWARD): 目标ID
+        /// </summary>
+        public void SpriteSevenDaysAwardCmd(int id)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, id), 1681);
         }
 
         /// <summary>

@@ -1,16 +1,18 @@
 using AldaRix.GameEngine.Logic;
 using System;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
-using UnityEngine;
+using Server.Data;
 
 /// <summary>
-/// 新春活动
+/// 新春活动: 服务器的活动表 (ActivityTabData) 里新春的一组 (Group 2) 开着的活动, 每个一个页签 (活动ID 即页的窗口类型)
 /// </summary>
-public class XinChunActivityLogic : TMUIBase
+public class XinChunActivityLogic : FuLiBaseLogic
 {
-    private const string n_CloseBtn = "CloseBtn";
-
-    private TMButton m_CloseBtn;
+    /// <summary>
+    /// 活动表里新春活动的组
+    /// </summary>
+    private const int NewYearGroup = 2;
 
     public XinChunActivityLogic()
     {
@@ -38,19 +40,22 @@ public class XinChunActivityLogic : TMUIBase
         OpenForm();
     }
 
-    protected override void InitializeComponent(bool bSuccess)
+    public override void InitBtnType()
     {
-        base.InitializeComponent(bSuccess);
-        m_CloseBtn = GetTMButton(n_CloseBtn);
-        if (m_CloseBtn != null)
+        base.InitBtnType();
+        foreach (KeyValuePair<int, MActivityTabItem> pair in ActivityTabData.m_ActivityTab)
         {
-            m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
+            if (pair.Value.Group == NewYearGroup && pair.Value.Switch)
+            {
+                BtnType.Add(pair.Key);
+            }
         }
     }
 
-    private void OnCloseBtnClick(GameObject go)
+    public override string GetUINameByIndex(int index)
     {
-        CloseByPublicUI(null, false);
+        MActivityTabItem item = ActivityTabData.GetDataByID(index);
+        return item != null ? TMLocalization.Get(item.Name) : string.Empty;
     }
 
     /// <summary>

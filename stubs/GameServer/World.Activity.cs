@@ -79,6 +79,7 @@ namespace GameServer
             }
             AddOfflineGains(role);
             SendMarriage(role);
+            SendActivityList(role);
         }
 
         private void OnRoleOffline(RoleState role)

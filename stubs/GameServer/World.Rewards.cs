@@ -11,6 +11,7 @@
 // (条件不满足: 没有充值就没有可领的档).
 // 每日充值(活动类型5): 17225 "RoleID:类型" -> MsgMActivityRsp(今天充的钻石/60, 奖励5个小瓶红药水, 状态); 17226 领取
 // "RoleID:类型" -> 17226 MsgMActivityRsp(m_ret 2: 没充够; 支付替身总是未支付, 今天充的总是0); 别的类型 m_ret 4(没有这个活动).
+// 活动表: 上线时发17227 MsgMActivityListRsp, 新春的一组(Group 2)有新春消费返利(ActID 即它的窗口类型, 不限日期).
 // 新服狂欢(七日活动): 1803 "RoleID" -> "1:开始:结束"(开着, 开服起7天, 时间里的':'写作'&').
 // 它的目标(表 Config/XinFuKuangHuanGoal.xml: ID, Type 1累计登录天数 2等级, NeedNum, Goods "物品,数量|..."):
 // 1680 "RoleID" -> Dictionary<类型, List<SevenDaysActivityData2Client>>(进度, 0未达到 1可领 2已领);
@@ -24,6 +25,7 @@ using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
+using AldaRix.UIEngine;
 using Server.Data;
 
 namespace GameServer
@@ -328,6 +330,27 @@ namespace GameServer
             }
             rsp.m_ret = cmdID == 17226 ? 2 : 0;
             conn.SendProto(cmdID, rsp);
+        }
+
+        /// <summary>
+        /// 上线: 本服的活动表
+        /// </summary>
+        private void SendActivityList(RoleState role)
+        {
+            MActivityTabItem item = new MActivityTabItem();
+            item.Name = "新春消费返利";
+            item.Background = string.Empty;
+            item.Image = string.Empty;
+            item.Param = string.Empty;
+            item.StringParam = string.Empty;
+            item.Group = 2;
+            item.ActID = (int)E_UIWindows_Type.E_UIWindow_XinChunXiaoFei;
+            item.RedPoint = -1;
+            item.UIID = item.ActID;
+            item.Switch = true;
+            MsgMActivityListRsp list = new MsgMActivityListRsp();
+            list.m_list = new List<MActivityTabItem>() { item };
+            role.Conn.SendProto(17227, list);
         }
 
         private void SevenDaysOpen(ClientConnection conn, Request req)

@@ -8,12 +8,15 @@ namespace Game.Tests
 {
     /// <summary>
     /// Screens of the main screen's buttons beside the rewards: the transfer (ZhuanZhiBtn → ZhuanZhi_FuWenUILogic,
-    /// Config/ZhuanZhi.xml): the role's transfer, the next one and its level, the transfer done by the server.
+    /// Config/ZhuanZhi.xml): the role's transfer, the next one and its level, the transfer done by the server;
+    /// the new year's activities (BotBtnXinChun → XinChunActivityLogic): a tab for each of the server's
+    /// new-year activities (its activity list, group 2), each opening its page.
     /// </summary>
     public class MainScreenScreensJobTests
     {
         private const string Main = "UI Root/GUI_MainUI/";
         private const string FuWen = "UI Root/GUI_ZHUANZHI_FUWEN/";
+        private const string XinChun = "UI Root/GUI_XINCHUNACTIVITY/";
 
         [Fact]
         public void TheTransferScreenShowsTheNextTransferAndTransfersTheRoleAtItsLevel()
@@ -43,6 +46,24 @@ namespace Game.Tests
                 ZhuanZhiDataManager.SubmitZhuanZhi();
                 Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败-2")));
                 Assert.Equal(1, role.Data.ZhuanZhiLv);
+            }
+        }
+
+        [Fact]
+        public void TheNewYearButtonListsTheServersNewYearActivitiesAndOpensTheirPages()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // 600 diamonds spent: the spending page shows the tiers it reaches
+                WelfareJobTests.Warrior(s, "Festive", r => r.ConsumedZuanShi = 600);
+                s.Click(Main + "BotBtnXinChun");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_XinChunMainUI));
+                int page = (int)E_UIWindows_Type.E_UIWindow_XinChunXiaoFei;
+                Assert.Equal(1, s.Find(XinChun + "BtnGrid").transform.childCount);
+                Assert.Equal("新春消费返利", s.Text(XinChun + "BtnGrid/BtnItem" + page + "/BtnLabel"));
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_XinChunXiaoFei));
+                Assert.True(s.RunUntil(() => s.Text("UI Root/GUI_XinChunXiaoFei/Award/3/ChongZhiNumLable") == "600/2000"));
+                Assert.True(s.Find("UI Root/GUI_XinChunXiaoFei/Award/1/1").GetComponent<TMButton>().isEnabled);
             }
         }
     }

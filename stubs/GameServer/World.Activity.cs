@@ -79,7 +79,7 @@ namespace GameServer
             }
             AddOfflineGains(role);
             SendMarriage(role);
-            SendActivityList(role);
+            SendRewardsOnline(role);
         }
 
         private void OnRoleOffline(RoleState role)
@@ -103,8 +103,8 @@ namespace GameServer
             data.LoginNum = role.LoginDays;
             data.SeriesLoginGetAwardStep = role.SignDays;
             data.LoginGiftState = role.LastSignDay.Date == DateTime.Now.Date ? 1 : 0;
-            data.EveryDayOnLineAwardStep = 0;
-            data.EveryDayOnLineAwardGoodsID = string.Empty;
+            data.EveryDayOnLineAwardStep = role.OnlineAwardStep;
+            data.EveryDayOnLineAwardGoodsID = string.Join(",", role.OnlineAwardGoods);
             data.OnlineGiftState = 0;
             data.CurMTime = (int)(DateTime.Now - role.LastLoginDay).TotalMinutes;
             return data;
@@ -116,6 +116,7 @@ namespace GameServer
             if (null != role)
             {
                 conn.SendProto(req.CmdID, MakeHuoDongData(role));
+                SendOnlineAward(role);
             }
         }
 

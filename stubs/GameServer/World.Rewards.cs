@@ -333,10 +333,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 上线: 本服的活动表
+        /// 上线: 本服的活动表; 在线奖励的在线时间从现在记起
         /// </summary>
-        private void SendActivityList(RoleState role)
+        private void SendRewardsOnline(RoleState role)
         {
+            StartCountOnline(role);
             MActivityTabItem item = new MActivityTabItem();
             item.Name = "新春消费返利";
             item.Background = string.Empty;

@@ -13,6 +13,9 @@
 // 资源找回: 每个角色一项昨天没做完的日常(RecallInfo), 找回一次; 643 "RoleID" -> List<ResourceGetInfo>(找回过就是空的);
 // 644 "RoleID:类型:方式(0金币, 1钻石)" -> "结果:类型:花费"(0成功, -1金币不够, -2钻石不够, -3没有这项, -4找回过了),
 // 钻石先扣绑钻再扣钻石, 物品放入背包.
+// 每日在线奖励: 今天在线满5, 15, 30分钟各抽一次(小瓶红药水, 小瓶蓝药水, 回城卷轴各一个); 在线秒数记在RoleData.DayOnlineSecond
+// (上线起算, 换日清零). HuodongData带今天抽了几次和抽到的物品; 其后发540 "RoleID:在线秒数:抽了几次:抽到的物品ID,...".
+// 541 抽奖 "RoleID" -> "RoleID:结果:抽了几次:在线秒数:物品ID"(0成功, -1今天抽完了, -3在线时间还不够), 成功后再发540.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,6 +43,12 @@ namespace GameServer
         /// 用过的礼包码
         /// </summary>
         public HashSet<string> GiftCodes = new HashSet<string>();
+        /// <summary>
+        /// 每日在线奖励: 在线时间记到的时刻, 今天抽了几次, 抽到的物品
+        /// </summary>
+        public DateTime OnlineCountedTo = DateTime.MinValue;
+        public int OnlineAwardStep = 0;
+        public List<int> OnlineAwardGoods = new List<int>();
     }
 
     public partial class Tables
@@ -126,6 +135,75 @@ namespace GameServer
             On(880, TakeGiftCode);
             On(643, RecallInfo);
             On(644, Recall);
+            On(541, TakeOnlineAward);
+        }
+
+        /// <summary>
+        /// 每日在线奖励: 要在线的分钟, 抽到的物品
+        /// </summary>
+        private static readonly int[] OnlineAwardMinutes = new int[] { 5, 15, 30 };
+        private static readonly int[] OnlineAwardGoods = new int[] { 1001, 1002, 1003 };
+
+        /// <summary>
+        /// 今天的在线秒数记到现在(换日从0起)
+        /// </summary>
+        private static void CountOnline(RoleState role)
+        {
+            DateTime now = DateTime.Now;
+            if (role.OnlineCountedTo.Date != now.Date)
+            {
+                role.Data.DayOnlineSecond = 0;
+                role.OnlineAwardStep = 0;
+                role.OnlineAwardGoods.Clear();
+                role.OnlineCountedTo = now;
+            }
+            role.Data.DayOnlineSecond += (int)(now - role.OnlineCountedTo).TotalSeconds;
+            role.OnlineCountedTo = now;
+        }
+
+        /// <summary>
+        /// 上线: 在线时间从现在记起(下线的时间不算)
+        /// </summary>
+        private static void StartCountOnline(RoleState role)
+        {
+            if (role.OnlineCountedTo.Date == DateTime.Now.Date)
+            {
+                role.OnlineCountedTo = DateTime.Now;
+            }
+            CountOnline(role);
+        }
+
+        private void SendOnlineAward(RoleState role)
+        {
+            CountOnline(role);
+            role.Conn.SendFields(540, role.RoleID, role.Data.DayOnlineSecond, role.OnlineAwardStep, string.Join(",", role.OnlineAwardGoods));
+        }
+
+        private void TakeOnlineAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            CountOnline(role);
+            int step = role.OnlineAwardStep;
+            if (step >= OnlineAwardMinutes.Length)
+            {
+                conn.SendFields(541, role.RoleID, -1, step, 0, 0);
+                return;
+            }
+            if (role.Data.DayOnlineSecond < OnlineAwardMinutes[step] * 60)
+            {
+                conn.SendFields(541, role.RoleID, -3, step, 0, 0);
+                return;
+            }
+            int goodsID = OnlineAwardGoods[step];
+            role.OnlineAwardStep++;
+            role.OnlineAwardGoods.Add(goodsID);
+            AddGoods(role, goodsID, 1, true);
+            conn.SendFields(541, role.RoleID, 0, role.OnlineAwardStep, role.Data.DayOnlineSecond, goodsID);
+            SendOnlineAward(role);
         }
 
         private static int SignKey(DateTime day)

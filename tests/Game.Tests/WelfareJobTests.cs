@@ -28,6 +28,7 @@ namespace Game.Tests
         private const string JiHuoMa = "UI Root/GUI_FULIItemJiHuoMa/";
         private const string ZiYuan = "UI Root/GUI_FULIItemZiYuan/";
         private const string XiaoFei = "UI Root/GUI_XinChunXiaoFei/";
+        private const string ZaiXian = "UI Root/GUI_FULIPARTONLINE/";
 
         internal static int ServerCount(RoleState role, int goodsID)
         {
@@ -362,6 +363,33 @@ namespace Game.Tests
                 GameInstance.Game.RequestGetNYInfo(73, 3);
                 Assert.True(s.RunUntil(() => s.Hints().Contains("不满足领取条件")));
                 Assert.Equal(potions + 5, ServerCount(role, 1001));
+            }
+        }
+
+        [Fact]
+        public void TheOnlinePageDrawsOnceTheRoleHasBeenOnlineLongEnough()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // six minutes online today already (counted on the server)
+                RoleState role = Warrior(s, "Onliner", r => r.Data.DayOnlineSecond = 360);
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiZaiXian);
+                Assert.Equal("在线奖励", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiZaiXian + "/BtnLabel"));
+                Assert.Equal("6", s.Text(ZaiXian + "OnlineTime_Lbl"));
+                Assert.Equal("0", s.Text(ZaiXian + "ChouJiangNum_Lbl"));
+
+                // the first draw is due after five minutes
+                int potions = ServerCount(role, 1001);
+                s.Click(ZaiXian + "BtnChouJiang");
+                Assert.True(s.RunUntil(() => s.Text(ZaiXian + "Goods_Lbl") == "小瓶红药水"));
+                Assert.Equal("1", s.Text(ZaiXian + "ChouJiangNum_Lbl"));
+                Assert.Equal(potions + 1, ServerCount(role, 1001));
+
+                // the second after fifteen: refused
+                s.Click(ZaiXian + "BtnChouJiang");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("还没到领取下一次的时间")));
+                Assert.Equal(1, role.OnlineAwardStep);
+                Assert.Equal(potions + 1, ServerCount(role, 1001));
             }
         }
     }

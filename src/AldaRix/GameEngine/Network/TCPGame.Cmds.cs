@@ -1550,6 +1550,14 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 每日在线抽奖(GETEVERYDAYONLINEAWARDGIFT)
+        /// </summary>
+        public void SpriteGetEveryDayOnLineAwardGift()
+        {
+            SendData(string.Format("{0}", RoleID), 541);
+        }
+
+        /// <summary>
         /// 月卡奖励(GET_YUEKA_AWARD)
         /// </summary>
         public void SpriteGetMonthCardAwardCard()

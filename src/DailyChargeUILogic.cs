@@ -84,15 +84,7 @@ public class DailyChargeUILogic : TMUIBase
         m_ActivityData = data;
         MsgMActivity activity = data.m_activity;
         GetLabel(n_ChargeNum_Lbl).text = string.Format("{0}/{1}", activity.m_value, activity.m_target);
-        string award = string.Empty;
-        if (activity.m_goods != null)
-        {
-            for (int i = 0; i < activity.m_goods.Count; i++)
-            {
-                award += (i > 0 ? " " : string.Empty) + GoodsManager.GetGoodsNameByID(activity.m_goods[i].GoodsID) + "x" + activity.m_goods[i].GCount;
-            }
-        }
-        GetLabel(n_Award_Lbl).text = award;
+        GetLabel(n_Award_Lbl).text = GoodsManager.GetGoodsListText(activity.m_goods);
         m_BtnGet.gameObject.SetActive(activity.m_state != 2);
         m_BtnGet.isEnabled = activity.m_state == 1;
         GetGameObject(n_Done).SetActive(activity.m_state == 2);

@@ -123,6 +123,22 @@ public partial class GoodsManager
     }
 
     /// <summary>
+    /// 奖励物品的文字: "名字x数量", 空格分隔; 没有时为空串
+    /// </summary>
+    public static string GetGoodsListText(List<GoodsData> goodsList)
+    {
+        StringBuilder text = new StringBuilder();
+        for (int i = 0; goodsList != null && i < goodsList.Count; i++)
+        {
+            if (goodsList[i] != null)
+            {
+                text.Append(text.Length > 0 ? " " : string.Empty).Append(GetGoodsNameByID(goodsList[i].GoodsID)).Append("x").Append(goodsList[i].GCount);
+            }
+        }
+        return text.ToString();
+    }
+
+    /// <summary>
     /// 背包里这种物品的数量(不算已经过期的)
     /// </summary>
     public static int GetTotalGoodsCountByID(int goodsID)

@@ -679,9 +679,30 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void QUERY_ALLREPAYACTIVEINFORespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
 
-    private void QUERYZHANLIGIFTINFORespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
+    /// <summary>
+    /// 战力奖励已领的档: 档的ID, 逗号分隔
+    /// </summary>
+    private void QUERYZHANLIGIFTINFORespond(MUSocketConnectEventArgs e)
+    {
+        FuLiPartZhanLiLogic logic = GetOpenUI<FuLiPartZhanLiLogic>(E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi);
+        if (null != logic && e.fields.Length >= 1)
+        {
+            logic.RefreshGainStates(e.fields[0]);
+        }
+    }
 
-    private void QUERYZHANLIGETGIFTINFORespond(MUSocketConnectEventArgs e) { ProcessGetAwardResult(e); }
+    /// <summary>
+    /// 领取战力奖励: 结果:档的ID; 成功时战力奖励页标为已领
+    /// </summary>
+    private void QUERYZHANLIGETGIFTINFORespond(MUSocketConnectEventArgs e)
+    {
+        ProcessGetAwardResult(e);
+        FuLiPartZhanLiLogic logic = GetOpenUI<FuLiPartZhanLiLogic>(E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi);
+        if (null != logic && e.fields.Length >= 2 && Global.SafeConvertToInt32(e.fields[0]) >= 0)
+        {
+            logic.UpdateAwardGainState(Global.SafeConvertToInt32(e.fields[1]));
+        }
+    }
 
     private void QUERY_MEIRIchongzhiINFORespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
 

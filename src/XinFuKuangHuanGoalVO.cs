@@ -1,7 +1,7 @@
 using Mellalia.Xml;
 
 /// <summary>
-/// 新服狂欢的目标（按 ID 查）：Name 目标，NeedNum 要达到的数，Goods 奖励 "物品ID,数量|物品ID,数量"
+/// 新服狂欢的目标（按 ID 查）：Name 目标，NeedNum 要达到的数，Goods 奖励 "物品ID,数量,绑定,强化,追加,幸运,卓越|…"
 /// </summary>
 public class XinFuKuangHuanGoalVO : TableVO
 {

@@ -127,17 +127,7 @@ public class XinFuKuangHuanLogic : TMUIBase
             go.SetActive(true);
             GetLabel(n_Name_Lbl, go).text = vo.Name;
             GetLabel(n_Progress_Lbl, go).text = string.Format("{0}/{1}", progress[id], vo.NeedNum);
-            string award = string.Empty;
-            string[] goods = vo.Goods.Split('|');
-            for (int j = 0; j < goods.Length; j++)
-            {
-                string[] fields = goods[j].Split(',');
-                if (fields.Length >= 2)
-                {
-                    award += (j > 0 ? " " : string.Empty) + GoodsManager.GetGoodsNameByID(Global.SafeConvertToInt32(fields[0])) + "x" + fields[1];
-                }
-            }
-            GetLabel(n_Award_Lbl, go).text = award;
+            GetLabel(n_Award_Lbl, go).text = GoodsManager.GetGoodsListText(GoodsManager.GetDummyGoodsDataList(vo.Goods));
             TMButton btnGet = GetTMButton(n_BtnGet, go);
             btnGet.gameObject.SetActive(items[i].BtnState != 2);
             btnGet.isEnabled = items[i].BtnState == 1;

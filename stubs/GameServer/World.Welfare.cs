@@ -13,6 +13,8 @@
 // 资源找回: 每个角色一项昨天没做完的日常(RecallInfo), 找回一次; 643 "RoleID" -> List<ResourceGetInfo>(找回过就是空的);
 // 644 "RoleID:类型:方式(0金币, 1钻石)" -> "结果:类型:花费"(0成功, -1金币不够, -2钻石不够, -3没有这项, -4找回过了),
 // 钻石先扣绑钻再扣钻石, 物品放入背包.
+// 战力奖励(表 Config/FuLiZhanLi.xml: ID, needZhanli, AwardGoods): 1945 "RoleID" -> "已领的ID,..."; 1946 领取 "RoleID:ID" ->
+// "结果:ID"(0成功, -1没有这一档, -2战力不够, -3领过了, -4背包满), 物品放入背包.
 // 每日在线奖励: 今天在线满5, 15, 30分钟各抽一次(小瓶红药水, 小瓶蓝药水, 回城卷轴各一个); 在线秒数记在RoleData.DayOnlineSecond
 // (上线起算, 换日清零). HuodongData带今天抽了几次和抽到的物品; 其后发540 "RoleID:在线秒数:抽了几次:抽到的物品ID,...".
 // 541 抽奖 "RoleID" -> "RoleID:结果:抽了几次:在线秒数:物品ID"(0成功, -1今天抽完了, -3在线时间还不够), 成功后再发540.
@@ -59,6 +61,10 @@ namespace GameServer
         public Dictionary<int, int> MonthCardAwards = new Dictionary<int, int>();
         public Dictionary<int, WelfareAward> SignAwards = new Dictionary<int, WelfareAward>();
         public Dictionary<int, WelfareAward> LevelAwards = new Dictionary<int, WelfareAward>();
+        /// <summary>
+        /// 战力奖励(Level 为要的战力)
+        /// </summary>
+        public Dictionary<int, WelfareAward> ZhanLiAwards = new Dictionary<int, WelfareAward>();
 
         public void LoadWelfare()
         {
@@ -74,6 +80,12 @@ namespace GameServer
                 a.Occupation = Int(x, "occupation");
                 a.ShenGe = Int(x, "shenge");
                 LevelAwards[a.ID] = a;
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "FuLiZhanLi.xml")))
+            {
+                WelfareAward a = WelfareAwardOf(x);
+                a.Level = Int(x, "needZhanli");
+                ZhanLiAwards[a.ID] = a;
             }
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "MonthCard.xml")))
             {
@@ -136,6 +148,65 @@ namespace GameServer
             On(643, RecallInfo);
             On(644, Recall);
             On(541, TakeOnlineAward);
+            On(1945, ZhanLiAwardInfo);
+            On(1946, TakeZhanLiAward);
+        }
+
+        /// <summary>
+        /// 领过的战力奖励在FetchedAwards里的键: 340000 + ID
+        /// </summary>
+        private const int ZhanLiAwardKey = 340000;
+
+        private void ZhanLiAwardInfo(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            List<string> gained = new List<string>();
+            foreach (int id in Tables.ZhanLiAwards.Keys)
+            {
+                if (role.FetchedAwards.Contains(ZhanLiAwardKey + id))
+                {
+                    gained.Add(id.ToString());
+                }
+            }
+            conn.SendFields(1945, string.Join(",", gained));
+        }
+
+        private void TakeZhanLiAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int id = req.Int(1);
+            WelfareAward award;
+            int result = 0;
+            if (!Tables.ZhanLiAwards.TryGetValue(id, out award))
+            {
+                result = -1;
+            }
+            else if (role.Data.CombatForce < award.Level)
+            {
+                result = -2;
+            }
+            else if (role.FetchedAwards.Contains(ZhanLiAwardKey + id))
+            {
+                result = -3;
+            }
+            else if (!CanAddAward(role, award))
+            {
+                result = -4;
+            }
+            if (result == 0)
+            {
+                role.FetchedAwards.Add(ZhanLiAwardKey + id);
+                GiveAward(role, award);
+            }
+            conn.SendFields(1946, result, id);
         }
 
         /// <summary>

@@ -29,6 +29,7 @@ namespace Game.Tests
         private const string ZiYuan = "UI Root/GUI_FULIItemZiYuan/";
         private const string XiaoFei = "UI Root/GUI_XinChunXiaoFei/";
         private const string ZaiXian = "UI Root/GUI_FULIPARTONLINE/";
+        private const string ZhanLi = "UI Root/GUI_FULIPARTZHANLI/";
 
         internal static int ServerCount(RoleState role, int goodsID)
         {
@@ -390,6 +391,37 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => s.Hints().Contains("还没到领取下一次的时间")));
                 Assert.Equal(1, role.OnlineAwardStep);
                 Assert.Equal(potions + 1, ServerCount(role, 1001));
+            }
+        }
+
+        [Fact]
+        public void TheCombatPowerPageGivesTheAwardsThePowerReachesOnce()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = Warrior(s, "Mighty", r => r.Data.CombatForce = 500);
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi);
+                Assert.Equal("战力奖励", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi + "/BtnLabel"));
+                Assert.Equal("500", s.Text(ZhanLi + "ZhanLi_Lbl"));
+                // the tiers of FuLiZhanLi.xml: 100 reached, 1000 not
+                Assert.True(s.RunUntil(() => s.Find(ZhanLi + "Award").transform.childCount == 2));
+                Assert.Equal("100", s.Text(ZhanLi + "Award/1/NeedZhanLi_Lbl"));
+                Assert.Equal("小瓶红药水x5", s.Text(ZhanLi + "Award/1/Award_Lbl"));
+                Assert.True(s.Find(ZhanLi + "Award/1/BtnGet").GetComponent<TMButton>().isEnabled);
+                Assert.False(s.Find(ZhanLi + "Award/2/BtnGet").GetComponent<TMButton>().isEnabled);
+
+                int potions = ServerCount(role, 1001);
+                s.Click(ZhanLi + "Award/1/BtnGet");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(ZhanLi + "Award/1/yiwancheng")));
+                Assert.Contains("领取成功", s.Hints());
+                Assert.Equal(potions + 5, ServerCount(role, 1001));
+                // taken: below the other; refused again, and the tier above the power too
+                Assert.Equal("1", s.Find(ZhanLi + "Award").transform.GetChild(1).name);
+                GameInstance.Game.SpriteGetZhanLiGift(1);
+                Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败(-3)")));
+                GameInstance.Game.SpriteGetZhanLiGift(2);
+                Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败(-2)")));
+                Assert.Equal(potions + 5, ServerCount(role, 1001));
             }
         }
     }

@@ -1550,6 +1550,22 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 战力奖励已领的档(QUERYZHANLIGIFTINFO)
+        /// </summary>
+        public void SpriteQueryZhanLiGiftInfo()
+        {
+            SendData(string.Format("{0}", RoleID), 1945);
+        }
+
+        /// <summary>
+        /// 领取战力奖励(QUERYZHANLIGETGIFTINFO): 档的ID
+        /// </summary>
+        public void SpriteGetZhanLiGift(int id)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, id), 1946);
+        }
+
+        /// <summary>
         /// 每日在线抽奖(GETEVERYDAYONLINEAWARDGIFT)
         /// </summary>
         public void SpriteGetEveryDayOnLineAwardGift()

@@ -15,6 +15,9 @@
 // 钻石先扣绑钻再扣钻石, 物品放入背包.
 // 战力奖励(表 Config/FuLiZhanLi.xml: ID, needZhanli, AwardGoods): 1945 "RoleID" -> "已领的ID,..."; 1946 领取 "RoleID:ID" ->
 // "结果:ID"(0成功, -1没有这一档, -2战力不够, -3领过了, -4背包满), 物品放入背包.
+// 奇迹之旅(表 Config/QiJiZhiLv.xml: ID, NeedGoods, AwardGoods, MaxNum): 3004 "RoleID" -> HaiFanTianTakeGoods2Data
+// (exchangeInfo "ID,已换次数|..."); 3005 兑换 "RoleID:ID" -> "结果:ID:已换次数"(0成功, -1没有这一项, -2次数用完, -3物品不够,
+// -4背包满; 失败时只有结果), 拿走要的物品, 换得的放入背包.
 // 每日在线奖励: 今天在线满5, 15, 30分钟各抽一次(小瓶红药水, 小瓶蓝药水, 回城卷轴各一个); 在线秒数记在RoleData.DayOnlineSecond
 // (上线起算, 换日清零). HuodongData带今天抽了几次和抽到的物品; 其后发540 "RoleID:在线秒数:抽了几次:抽到的物品ID,...".
 // 541 抽奖 "RoleID" -> "RoleID:结果:抽了几次:在线秒数:物品ID"(0成功, -1今天抽完了, -3在线时间还不够), 成功后再发540.
@@ -51,6 +54,17 @@ namespace GameServer
         public DateTime OnlineCountedTo = DateTime.MinValue;
         public int OnlineAwardStep = 0;
         public List<int> OnlineAwardGoods = new List<int>();
+        /// <summary>
+        /// 奇迹之旅各项已换的次数
+        /// </summary>
+        public Dictionary<int, int> QiJiZhiLvNums = new Dictionary<int, int>();
+    }
+
+    public class QiJiZhiLvRow
+    {
+        public List<int[]> NeedGoods;
+        public WelfareAward Award;
+        public int MaxNum;
     }
 
     public partial class Tables
@@ -65,6 +79,7 @@ namespace GameServer
         /// 战力奖励(Level 为要的战力)
         /// </summary>
         public Dictionary<int, WelfareAward> ZhanLiAwards = new Dictionary<int, WelfareAward>();
+        public Dictionary<int, QiJiZhiLvRow> QiJiZhiLv = new Dictionary<int, QiJiZhiLvRow>();
 
         public void LoadWelfare()
         {
@@ -86,6 +101,16 @@ namespace GameServer
                 WelfareAward a = WelfareAwardOf(x);
                 a.Level = Int(x, "needZhanli");
                 ZhanLiAwards[a.ID] = a;
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "QiJiZhiLv.xml")))
+            {
+                QiJiZhiLvRow r = new QiJiZhiLvRow();
+                r.NeedGoods = GoodsOf(Str(x, "NeedGoods"));
+                r.Award = new WelfareAward();
+                r.Award.ID = Int(x, "ID");
+                r.Award.Goods = GoodsOf(Str(x, "AwardGoods"));
+                r.MaxNum = Int(x, "MaxNum");
+                QiJiZhiLv[r.Award.ID] = r;
             }
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "MonthCard.xml")))
             {
@@ -150,6 +175,84 @@ namespace GameServer
             On(541, TakeOnlineAward);
             On(1945, ZhanLiAwardInfo);
             On(1946, TakeZhanLiAward);
+            On(3004, QiJiZhiLvInfo);
+            On(3005, QiJiZhiLvExchange);
+        }
+
+        /// <summary>
+        /// 背包里有这些物品(物品ID, 数量)
+        /// </summary>
+        private bool HasGoods(RoleState role, List<int[]> goods)
+        {
+            foreach (int[] g in goods)
+            {
+                if (BagCount(role, g[0]) < g[1])
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        private void QiJiZhiLvInfo(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            List<string> nums = new List<string>();
+            foreach (int id in Tables.QiJiZhiLv.Keys)
+            {
+                int num;
+                role.QiJiZhiLvNums.TryGetValue(id, out num);
+                nums.Add(id + "," + num);
+            }
+            HaiFanTianTakeGoods2Data data = new HaiFanTianTakeGoods2Data();
+            data.exchangeInfo = string.Join("|", nums);
+            conn.SendProto(3004, data);
+        }
+
+        private void QiJiZhiLvExchange(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int id = req.Int(1);
+            QiJiZhiLvRow row;
+            int num;
+            role.QiJiZhiLvNums.TryGetValue(id, out num);
+            int result = 0;
+            if (!Tables.QiJiZhiLv.TryGetValue(id, out row))
+            {
+                result = -1;
+            }
+            else if (num >= row.MaxNum)
+            {
+                result = -2;
+            }
+            else if (!HasGoods(role, row.NeedGoods))
+            {
+                result = -3;
+            }
+            else if (!CanAddAward(role, row.Award))
+            {
+                result = -4;
+            }
+            if (result != 0)
+            {
+                conn.SendFields(3005, result);
+                return;
+            }
+            foreach (int[] g in row.NeedGoods)
+            {
+                TakeGoods(role, g[0], g[1]);
+            }
+            role.QiJiZhiLvNums[id] = num + 1;
+            GiveAward(role, row.Award);
+            conn.SendFields(3005, 0, id, num + 1);
         }
 
         /// <summary>

@@ -30,6 +30,7 @@ namespace Game.Tests
         private const string XiaoFei = "UI Root/GUI_XinChunXiaoFei/";
         private const string ZaiXian = "UI Root/GUI_FULIPARTONLINE/";
         private const string ZhanLi = "UI Root/GUI_FULIPARTZHANLI/";
+        private const string Travel = "UI Root/GUI_FULIPARTTRAVEL/";
 
         internal static int ServerCount(RoleState role, int goodsID)
         {
@@ -422,6 +423,38 @@ namespace Game.Tests
                 GameInstance.Game.SpriteGetZhanLiGift(2);
                 Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败(-2)")));
                 Assert.Equal(potions + 5, ServerCount(role, 1001));
+            }
+        }
+
+        [Fact]
+        public void TheJourneyPageExchangesGoodsForItsAwardWhileTheBagHoldsThem()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // three red potions in the bag: one exchange of two for a scroll (QiJiZhiLv.xml), not a second
+                RoleState role = Warrior(s, "Traveller", r =>
+                {
+                    r.Data.GoodsDataList.RemoveAll(g => g.GoodsID == 1001);
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 801, GoodsID = 1001, GCount = 3, BagIndex = 40 });
+                });
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiTravel);
+                Assert.Equal("奇迹之旅", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiTravel + "/BtnLabel"));
+                Assert.True(s.RunUntil(() => s.Text(Travel + "Award/1/Num_Lbl") == "0/3"));
+                Assert.Equal("小瓶红药水x2", s.Text(Travel + "Award/1/Need_Lbl"));
+                Assert.Equal("回城卷轴x1", s.Text(Travel + "Award/1/Award_Lbl"));
+
+                int scrolls = ServerCount(role, 1003);
+                s.Click(Travel + "Award/1/BtnGet");
+                Assert.True(s.RunUntil(() => s.Text(Travel + "Award/1/Num_Lbl") == "1/3"));
+                Assert.Equal(1, ServerCount(role, 1001));
+                Assert.Equal(scrolls + 1, ServerCount(role, 1003));
+                Assert.True(s.RunUntil(() => Count(Global.Data.roleData.GoodsDataList, 1003) == scrolls + 1));
+
+                // one potion left: refused
+                s.Click(Travel + "Award/1/BtnGet");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("没有足够的消耗物品")));
+                Assert.Equal(1, ServerCount(role, 1001));
+                Assert.Equal(1, role.QiJiZhiLvNums[1]);
             }
         }
     }

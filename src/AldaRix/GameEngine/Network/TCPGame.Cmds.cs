@@ -1566,6 +1566,22 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 奇迹之旅已兑换的次数(QJZL_QUERY)
+        /// </summary>
+        public void SpriteQueryQiJiZhiLv()
+        {
+            SendData(string.Format("{0}", RoleID), 3004);
+        }
+
+        /// <summary>
+        /// 奇迹之旅兑换一次(QJZL_ITEM): 兑换项的ID
+        /// </summary>
+        public void SpriteQiJiZhiLvExchange(int id)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, id), 3005);
+        }
+
+        /// <summary>
         /// 每日在线抽奖(GETEVERYDAYONLINEAWARDGIFT)
         /// </summary>
         public void SpriteGetEveryDayOnLineAwardGift()

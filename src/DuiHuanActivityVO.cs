@@ -45,6 +45,14 @@ public class DuiHuanActivityVO : TableVO
     }
 
     /// <summary>
+    /// 当前活动的各项兑换
+    /// </summary>
+    public static ListView<DuiHuanActivityVO> GetDataList()
+    {
+        return m_Datas;
+    }
+
+    /// <summary>
     /// 需要的各物品：物品ID → 数量
     /// </summary>
     private Dictionary<int, int> GetNeedGoods()

@@ -1,13 +1,20 @@
 using Server.Data;
+using AldaRix.Common;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 欢乐日
+/// 欢乐日: 活动的时间和各项兑换 (服务器的兑换表, NOTIFY_CONFIG 5): 要的物品, 换得的物品
 /// </summary>
 public class FuLiPartHappyDayLogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_Time_Lbl = "Time_Lbl";
+    private const string n_Grid = "Grid";
+    private const string n_Item = "FuLiPartHappyDayItem";
+    private const string n_Need_Lbl = "Need_Lbl";
+    private const string n_NewGoods_Lbl = "NewGoods_Lbl";
 
     private TMButton m_CloseBtn;
 
@@ -47,6 +54,12 @@ public class FuLiPartHappyDayLogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetGameObject(n_Item).SetActive(false);
+        GameInstance.Game.CMD_SPR_NOTIFY_CONFIG(5);
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
@@ -60,5 +73,25 @@ public class FuLiPartHappyDayLogic : TMUIBase
     public void InitItemList(ClientConfigExchange config)
     {
         m_Config = config;
+        // 时间: "2,开始,结束" (或 "1,开服第几天,到第几天")
+        string[] time = config.Time.Split(',');
+        GetLabel(n_Time_Lbl).text = time.Length == 3 ? time[1] + " - " + time[2] : string.Empty;
+        DuiHuanActivityVO.AddData(config.config);
+        GameObject grid = GetGameObject(n_Grid);
+        GameObject template = GetGameObject(n_Item);
+        for (int i = grid.transform.childCount - 1; i >= 0; i--)
+        {
+            Object.Destroy(grid.transform.GetChild(i).gameObject);
+        }
+        ListView<DuiHuanActivityVO> list = DuiHuanActivityVO.GetDataList();
+        for (int i = 0; i < list.Count; i++)
+        {
+            GameObject go = NGUITools.AddChild(grid, template);
+            go.name = list[i].ID.ToString();
+            go.SetActive(true);
+            GetLabel(n_Need_Lbl, go).text = GoodsManager.GetGoodsListText(GoodsManager.GetDummyGoodsDataList(list[i].NeedGoods));
+            GetLabel(n_NewGoods_Lbl, go).text = GoodsManager.GetGoodsListText(GoodsManager.GetDummyGoodsDataList(list[i].NewGoods));
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 }

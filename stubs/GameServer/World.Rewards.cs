@@ -18,6 +18,7 @@
 // 1681 领取 "RoleID:ID" -> "结果:ID:ID:0:NeedNum:类型:0"(0成功, -1没有这个目标, -2没达到, -3领过了, -4背包满), 物品放入背包.
 // 缤纷回馈(积分来自充值, 记在BinFenPoint): 3305 "RoleID:1" -> NotifyConfigInfo(各职业的领奖: 积分100给5个小瓶红药水),
 // 3305 "RoleID:4" -> NotifyConfigInfo(活动: 昨天到6天后, 四档积分100/200/400/800); 3068 "RoleID" -> BinFenHuiKuiData;
+// 3305 "RoleID:5" -> NotifyConfigInfo(欢乐日 ClientConfigExchange: 昨天到6天后, 兑换表 HappyDayExchanges);
 // 3069 领奖 "RoleID" -> "结果"(0成功, -14积分不够, -16背包满, -17领过了).
 using System;
 using System.Collections.Generic;
@@ -473,12 +474,24 @@ namespace GameServer
                 activity.HuoDongTips = new List<string>() { "特权", "领取奖励", "激活兑换", "激活商城" };
                 info.Data = DataHelperEx.ObjectToBytes(activity);
             }
+            else if (info.ConfigType == 5)
+            {
+                ClientConfigExchange exchange = new ClientConfigExchange();
+                exchange.Time = string.Format("2,{0:yyyy-MM-dd HH:mm:ss},{1:yyyy-MM-dd HH:mm:ss}", DateTime.Now.Date.AddDays(-1), DateTime.Now.Date.AddDays(6));
+                exchange.config = HappyDayExchanges;
+                info.Data = DataHelperEx.ObjectToBytes(exchange);
+            }
             else
             {
                 return;
             }
             conn.SendProto(3305, info);
         }
+
+        /// <summary>
+        /// 欢乐日的兑换表: 5个小瓶红药水换一个回城卷轴
+        /// </summary>
+        private const string HappyDayExchanges = "<DuiHuan><Item ID=\"1\" NeedGoods=\"1001,5,1,0,0,0,0\" NewGoods=\"1003,1,1,0,0,0,0\" /></DuiHuan>";
 
         private BinFenHuiKuiData BinFenData(RoleState role)
         {

@@ -31,6 +31,7 @@ namespace Game.Tests
         private const string ZaiXian = "UI Root/GUI_FULIPARTONLINE/";
         private const string ZhanLi = "UI Root/GUI_FULIPARTZHANLI/";
         private const string Travel = "UI Root/GUI_FULIPARTTRAVEL/";
+        private const string HappyDay = "UI Root/GUI_FULIPARTHAPPYDAY/";
 
         internal static int ServerCount(RoleState role, int goodsID)
         {
@@ -455,6 +456,21 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => s.Hints().Contains("没有足够的消耗物品")));
                 Assert.Equal(1, ServerCount(role, 1001));
                 Assert.Equal(1, role.QiJiZhiLvNums[1]);
+            }
+        }
+
+        [Fact]
+        public void TheHappyDayPageShowsTheServersExchangesAndTheirTime()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Warrior(s, "Merry");
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemHappyDay);
+                Assert.Equal("欢乐日", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiItemHappyDay + "/BtnLabel"));
+                Assert.True(s.RunUntil(() => s.Text(HappyDay + "Grid/1/Need_Lbl") == "小瓶红药水x5"));
+                Assert.Equal("回城卷轴x1", s.Text(HappyDay + "Grid/1/NewGoods_Lbl"));
+                string format = "yyyy-MM-dd HH:mm:ss";
+                Assert.Equal(DateTime.Now.Date.AddDays(-1).ToString(format) + " - " + DateTime.Now.Date.AddDays(6).ToString(format), s.Text(HappyDay + "Time_Lbl"));
             }
         }
     }

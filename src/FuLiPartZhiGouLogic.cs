@@ -1,14 +1,21 @@
 using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 直购
+/// 每日直购: 今天的礼包 (直购项) 的名字和价格, 买了几次; 免费的领取 (1307), 别的向服务器下单由平台支付
 /// </summary>
 public class FuLiPartZhiGouLogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_Grid = "Grid";
+    private const string n_Item = "FuLiPartZhiGouItem";
+    private const string n_Name_Lbl = "Name_Lbl";
+    private const string n_Price_Lbl = "Price_Lbl";
+    private const string n_BtnBuy = "BtnBuy";
+    private const string n_Done = "yiwancheng";
 
     private TMButton m_CloseBtn;
 
@@ -48,6 +55,12 @@ public class FuLiPartZhiGouLogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetGameObject(n_Item).SetActive(false);
+        GameInstance.Game.SpriteQueryDailyZhiGouInfo();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
@@ -72,11 +85,52 @@ public class FuLiPartZhiGouLogic : TMUIBase
     {
         m_GiftList = list;
         IsZhiGouOpen = list != null;
+        GameObject grid = GetGameObject(n_Grid);
+        GameObject template = GetGameObject(n_Item);
+        for (int i = grid.transform.childCount - 1; i >= 0; i--)
+        {
+            Object.Destroy(grid.transform.GetChild(i).gameObject);
+        }
+        for (int i = 0; list.giftList != null && i < list.giftList.Count; i++)
+        {
+            DailyZhiGouGiftInfo gift = list.giftList[i];
+            ZhiGouItemVO item = ZhiGouVO.GetZhiGouItemVOByID(gift.GiftID);
+            if (item == null)
+            {
+                continue;
+            }
+            GameObject go = NGUITools.AddChild(grid, template);
+            go.name = item.ID.ToString();
+            go.SetActive(true);
+            GetLabel(n_Name_Lbl, go).text = item.Name;
+            GetLabel(n_Price_Lbl, go).text = string.Format(TMLocalization.Get("STR_YUAN10"), item.jiage);
+            bool taken = gift.IsFree > 0 && gift.BuyTimes > 0;
+            TMButton btnBuy = GetTMButton(n_BtnBuy, go);
+            btnBuy.gameObject.SetActive(!taken);
+            btnBuy.MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                if (gift.IsFree > 0)
+                {
+                    GameInstance.Game.SpriteGetDailyZhiGouFreeGift();
+                }
+                else
+                {
+                    // 服务器回复订单(TENCENT_PAYTRY)后由平台支付
+                    GameInstance.Game.SendZhiGouStateRequest(item.ProductID, item.Value, item.StraightBuyID);
+                }
+            };
+            GetGameObject(n_Done, go).SetActive(taken);
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 
+    /// <summary>
+    /// 领到了免费礼包: 重新取今天的礼包
+    /// </summary>
     public void NotifyGiftFree(bool isFree)
     {
         m_IsGiftFree = isFree;
+        GameInstance.Game.SpriteQueryDailyZhiGouInfo();
     }
 
     /// <summary>

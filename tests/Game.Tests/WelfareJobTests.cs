@@ -32,6 +32,7 @@ namespace Game.Tests
         private const string ZhanLi = "UI Root/GUI_FULIPARTZHANLI/";
         private const string Travel = "UI Root/GUI_FULIPARTTRAVEL/";
         private const string HappyDay = "UI Root/GUI_FULIPARTHAPPYDAY/";
+        private const string ZhiGou = "UI Root/GUI_FULIPARTZHIGOU/";
 
         internal static int ServerCount(RoleState role, int goodsID)
         {
@@ -471,6 +472,41 @@ namespace Game.Tests
                 Assert.Equal("回城卷轴x1", s.Text(HappyDay + "Grid/1/NewGoods_Lbl"));
                 string format = "yyyy-MM-dd HH:mm:ss";
                 Assert.Equal(DateTime.Now.Date.AddDays(-1).ToString(format) + " - " + DateTime.Now.Date.AddDays(6).ToString(format), s.Text(HappyDay + "Time_Lbl"));
+            }
+        }
+
+        [Fact]
+        public void TheDailyPurchasePageGivesTodaysFreeGiftOnceAndLeavesThePaidOneUnpaid()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = Warrior(s, "Bargainer");
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemZhiGou);
+                Assert.Equal("每日直购", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiItemZhiGou + "/BtnLabel"));
+                // today's gifts (ZhiGou.xml): the free one and one to pay for
+                Assert.True(s.RunUntil(() => s.Find(ZhiGou + "Grid").transform.childCount == 2));
+                Assert.Equal("每日免费礼包", s.Text(ZhiGou + "Grid/7/Name_Lbl"));
+                Assert.Equal("0元", s.Text(ZhiGou + "Grid/7/Price_Lbl"));
+                Assert.Equal("每日强化石礼包", s.Text(ZhiGou + "Grid/8/Name_Lbl"));
+                Assert.Equal("6元", s.Text(ZhiGou + "Grid/8/Price_Lbl"));
+
+                int packs = ServerCount(role, 1301);
+                s.Click(ZhiGou + "Grid/7/BtnBuy");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(ZhiGou + "Grid/7/yiwancheng")));
+                Assert.Equal(packs + 1, ServerCount(role, 1301));
+
+                // the paid one: ordered, left unpaid, nothing given
+                int stones = ServerCount(role, 1401);
+                int orders = MidasMPplugin.orders.Count;
+                s.Click(ZhiGou + "Grid/8/BtnBuy");
+                Assert.True(s.RunUntil(() => MidasMPplugin.orders.Count == orders + 1));
+                Assert.True(s.RunUntil(() => 0 == role.PayOrders.Count));
+                Assert.Equal(stones, ServerCount(role, 1401));
+
+                // the free one again today: refused
+                GameInstance.Game.SpriteGetDailyZhiGouFreeGift();
+                Assert.True(s.RunUntil(() => s.Hints().Contains("已领取过奖励")));
+                Assert.Equal(packs + 1, ServerCount(role, 1301));
             }
         }
     }

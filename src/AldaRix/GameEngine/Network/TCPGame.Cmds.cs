@@ -1646,6 +1646,22 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 今天的每日直购礼包(QUERYDAILYZHIGOUINFO)
+        /// </summary>
+        public void SpriteQueryDailyZhiGouInfo()
+        {
+            SendData(string.Format("{0}", RoleID), 1306);
+        }
+
+        /// <summary>
+        /// 领每日直购的免费礼包(QUERYDAILYZHIGOUGIFT)
+        /// </summary>
+        public void SpriteGetDailyZhiGouFreeGift()
+        {
+            SendData(string.Format("{0}", RoleID), 1307);
+        }
+
+        /// <summary>
         /// 直购状态(CANBUYZHIGOU)
         /// </summary>
         public void SendZhiGouStateRequest(string productID, int value, int zhiGouID)

@@ -86,7 +86,7 @@ public class FuLiGiftShouChongLogic : TMUIBase
     /// <summary>
     /// 领取按钮 (只在可领时能点) 和已领的标记
     /// </summary>
-    private void SetState(TMButton btnGet, GameObject done, int state)
+    private static void SetState(TMButton btnGet, GameObject done, int state)
     {
         btnGet.gameObject.SetActive(state != 2);
         btnGet.isEnabled = state == 1;
@@ -102,8 +102,19 @@ public class FuLiGiftShouChongLogic : TMUIBase
     public void ReSetUIByCommd(string[] fields, bool isInit)
     {
         m_Fields = fields;
-        GameObject grid = GetGameObject(n_TierGrid);
-        GameObject template = GetGameObject(n_TierItem);
+        ShowTiers(this, fields, delegate(int index)
+        {
+            GameInstance.Game.GetPayActiveAward(LeiJiActivity, index);
+        });
+    }
+
+    /// <summary>
+    /// 充值活动各档 (fields[0]: 各档的状态, 逗号分隔) 列在 ui 的 TierGrid 里; 点一档的领取按钮调用 onGet (档)
+    /// </summary>
+    public static void ShowTiers(TMUIBase ui, string[] fields, System.Action<int> onGet)
+    {
+        GameObject grid = ui.GetGameObject(n_TierGrid);
+        GameObject template = ui.GetGameObject(n_TierItem);
         template.SetActive(false);
         for (int i = grid.transform.childCount - 1; i >= 0; i--)
         {
@@ -120,11 +131,11 @@ public class FuLiGiftShouChongLogic : TMUIBase
             GameObject item = NGUITools.AddChild(grid, template);
             item.name = index.ToString();
             item.SetActive(true);
-            TMButton btnGet = GetTMButton(n_BtnGet, item);
-            SetState(btnGet, GetGameObject(n_Done, item), Global.SafeConvertToInt32(states[i]));
+            TMButton btnGet = ui.GetTMButton(n_BtnGet, item);
+            SetState(btnGet, ui.GetGameObject(n_Done, item), Global.SafeConvertToInt32(states[i]));
             btnGet.MouseLeftButtonUp = delegate(GameObject go)
             {
-                GameInstance.Game.GetPayActiveAward(LeiJiActivity, index);
+                onGet(index);
             };
         }
         grid.GetComponent<UIGrid>().Reposition();

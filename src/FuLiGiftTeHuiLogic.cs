@@ -1,12 +1,19 @@
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 特惠礼包
+/// 特惠礼包: 充值返利 (充值活动39) 各档的状态, 可领的领取 (637, 等回复时不能再点)
 /// </summary>
 public class FuLiGiftTeHuiLogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+
+    /// <summary>
+    /// 充值活动: 充值返利
+    /// </summary>
+    private const int TeHuiActivity = 39;
 
     private TMButton m_CloseBtn;
 
@@ -46,6 +53,12 @@ public class FuLiGiftTeHuiLogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        FuLiGiftShouChongLogic.ShowTiers(this, null, null);
+        GameInstance.Game.QueryPayActiveInfo(Global.Data.roleData.RoleID, TeHuiActivity);
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
@@ -65,5 +78,13 @@ public class FuLiGiftTeHuiLogic : TMUIBase
     {
         m_FanLiFields = fields;
         isLock = false;
+        FuLiGiftShouChongLogic.ShowTiers(this, fields, delegate(int index)
+        {
+            if (!isLock)
+            {
+                isLock = true;
+                GameInstance.Game.GetPayActiveAward(TeHuiActivity, index);
+            }
+        });
     }
 }

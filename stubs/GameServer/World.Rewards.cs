@@ -7,7 +7,7 @@
 // 花掉的钻石记在ConsumedZuanShi; 3220 "RoleID:73" -> ResNYActivityTotalConsumData(各档 0未达到, 1可领, 2已领);
 // 3221 "RoleID:73:档" -> ResNYActivityAwardData(1成功, -3背包满, -5领过了, -9消费不够, -10没有这一档), 物品放入背包.
 // 首充(充值活动的状态, 支付替身总是未支付, 所以没有充过值): 636 "RoleID:活动" -> "各档状态:0:窗口"(活动38为首充
-// FuLiWindowID.ShouChong2, 活动1为FuLiWindowID.ChongZhi; 一档, 状态0未达到); 637 领取 "RoleID:活动:档" -> "-30:窗口:各档状态"
+// FuLiWindowID.ShouChong2, 活动39(充值返利)为FuLiWindowID.TeHui, 活动1为FuLiWindowID.ChongZhi; 一档, 状态0未达到); 637 领取 "RoleID:活动:档" -> "-30:窗口:各档状态"
 // (条件不满足: 没有充值就没有可领的档).
 // 每日充值(活动类型5): 17225 "RoleID:类型" -> MsgMActivityRsp(今天充的钻石/60, 奖励5个小瓶红药水, 状态); 17226 领取
 // "RoleID:类型" -> 17226 MsgMActivityRsp(m_ret 2: 没充够; 支付替身总是未支付, 今天充的总是0); 别的类型 m_ret 4(没有这个活动).
@@ -285,6 +285,10 @@ namespace GameServer
 
         private static FuLiWindowID PayActiveWindow(int activity)
         {
+            if (activity == 39)
+            {
+                return FuLiWindowID.TeHui;
+            }
             return activity == 38 ? FuLiWindowID.ShouChong2 : FuLiWindowID.ChongZhi;
         }
 

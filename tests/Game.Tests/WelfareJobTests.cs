@@ -33,6 +33,7 @@ namespace Game.Tests
         private const string Travel = "UI Root/GUI_FULIPARTTRAVEL/";
         private const string HappyDay = "UI Root/GUI_FULIPARTHAPPYDAY/";
         private const string ZhiGou = "UI Root/GUI_FULIPARTZHIGOU/";
+        private const string TeHui = "UI Root/GUI_FULIGIFTTEHUI/";
 
         internal static int ServerCount(RoleState role, int goodsID)
         {
@@ -507,6 +508,22 @@ namespace Game.Tests
                 GameInstance.Game.SpriteGetDailyZhiGouFreeGift();
                 Assert.True(s.RunUntil(() => s.Hints().Contains("已领取过奖励")));
                 Assert.Equal(packs + 1, ServerCount(role, 1301));
+            }
+        }
+
+        [Fact]
+        public void TheSpecialOfferPageShowsItsRebateTierNotReachedAndTheServerRefusesItUnpaid()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Warrior(s, "Offered");
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiGiftTeHui);
+                Assert.Equal("特惠礼包", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiGiftTeHui + "/BtnLabel"));
+                // nothing recharged: its tier not reached
+                Assert.True(s.RunUntil(() => s.Find(TeHui + "TierGrid").transform.childCount == 1));
+                Assert.False(s.Find(TeHui + "TierGrid/0/BtnGet").GetComponent<TMButton>().isEnabled);
+                GameInstance.Game.GetPayActiveAward(39, 0);
+                Assert.True(s.RunUntil(() => s.Hints().Contains("条件不满足")));
             }
         }
     }

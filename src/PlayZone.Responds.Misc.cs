@@ -706,9 +706,33 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void QUERY_MEIRIchongzhiINFORespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
 
-    private void QUERYINVESTINFORespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
+    /// <summary>
+    /// 投资的信息: 投资了(1)没有(0):投资的人数:已领的位, 交给投资礼包页
+    /// </summary>
+    private void QUERYINVESTINFORespond(MUSocketConnectEventArgs e)
+    {
+        FuLiGiftTouZiLogic logic = GetOpenUI<FuLiGiftTouZiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi);
+        if (null != logic && e.fields.Length >= 3)
+        {
+            logic.OnGetInvestInfo(Global.SafeConvertToInt32(e.fields[0]) > 0, Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]));
+        }
+    }
 
-    private void QUERYBUYINVESTRespond(MUSocketConnectEventArgs e) { ProcessGetAwardResult(e); }
+    /// <summary>
+    /// 投资: 结果
+    /// </summary>
+    private void QUERYBUYINVESTRespond(MUSocketConnectEventArgs e)
+    {
+        int result = Global.SafeConvertToInt32(e.fields[0]);
+        if (result >= 0)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_GOUMAICHENGGONG4755"), 0, MainHintLogic.HintIconType.Goods);
+        }
+        else
+        {
+            ShowResultError(result);
+        }
+    }
 
     private void CHAXUNMEIRIHUOYUERespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
 

@@ -18,6 +18,9 @@
 // 奇迹之旅(表 Config/QiJiZhiLv.xml: ID, NeedGoods, AwardGoods, MaxNum): 3004 "RoleID" -> HaiFanTianTakeGoods2Data
 // (exchangeInfo "ID,已换次数|..."); 3005 兑换 "RoleID:ID" -> "结果:ID:已换次数"(0成功, -1没有这一项, -2次数用完, -3物品不够,
 // -4背包满; 失败时只有结果), 拿走要的物品, 换得的放入背包.
+// 投资礼包(表 Config/FuLiTouZi.xml: ID, Level, AwardGoods): 1675 "RoleID" -> "投资了(1/0):投资的人数:已领的位(1<<ID)";
+// 1676 投资 "RoleID" -> "结果"(0成功, -1投资过了, -2钻石不够), 扣100钻石, 再发1675; 1677 领取 "RoleID:ID" ->
+// "结果:投资的人数:已领的位"(0成功, -5没有投资, -1没有这一档, -2等级不够, -4领过了, -3背包满), 物品放入背包.
 // 每日在线奖励: 今天在线满5, 15, 30分钟各抽一次(小瓶红药水, 小瓶蓝药水, 回城卷轴各一个); 在线秒数记在RoleData.DayOnlineSecond
 // (上线起算, 换日清零). HuodongData带今天抽了几次和抽到的物品; 其后发540 "RoleID:在线秒数:抽了几次:抽到的物品ID,...".
 // 541 抽奖 "RoleID" -> "RoleID:结果:抽了几次:在线秒数:物品ID"(0成功, -1今天抽完了, -3在线时间还不够), 成功后再发540.
@@ -58,6 +61,11 @@ namespace GameServer
         /// 奇迹之旅各项已换的次数
         /// </summary>
         public Dictionary<int, int> QiJiZhiLvNums = new Dictionary<int, int>();
+        /// <summary>
+        /// 投资了, 领过的投资奖励(位)
+        /// </summary>
+        public bool Invested = false;
+        public int InvestAwardMask = 0;
     }
 
     public class QiJiZhiLvRow
@@ -80,6 +88,10 @@ namespace GameServer
         /// </summary>
         public Dictionary<int, WelfareAward> ZhanLiAwards = new Dictionary<int, WelfareAward>();
         public Dictionary<int, QiJiZhiLvRow> QiJiZhiLv = new Dictionary<int, QiJiZhiLvRow>();
+        /// <summary>
+        /// 投资礼包各档(Level 为要的等级)
+        /// </summary>
+        public Dictionary<int, WelfareAward> TouZiAwards = new Dictionary<int, WelfareAward>();
 
         public void LoadWelfare()
         {
@@ -111,6 +123,12 @@ namespace GameServer
                 r.Award.Goods = GoodsOf(Str(x, "AwardGoods"));
                 r.MaxNum = Int(x, "MaxNum");
                 QiJiZhiLv[r.Award.ID] = r;
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "FuLiTouZi.xml")))
+            {
+                WelfareAward a = WelfareAwardOf(x);
+                a.Level = Int(x, "Level");
+                TouZiAwards[a.ID] = a;
             }
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "MonthCard.xml")))
             {
@@ -177,6 +195,97 @@ namespace GameServer
             On(1946, TakeZhanLiAward);
             On(3004, QiJiZhiLvInfo);
             On(3005, QiJiZhiLvExchange);
+            On(1675, (conn, req) => InvestInfo(Self(conn, req)));
+            On(1676, BuyInvest);
+            On(1677, TakeInvestAward);
+        }
+
+        /// <summary>
+        /// 投资要的钻石
+        /// </summary>
+        private const int InvestCost = 100;
+
+        private int InvestorCount()
+        {
+            int count = 0;
+            foreach (RoleState r in _Roles.Values)
+            {
+                if (r.Invested)
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        private void InvestInfo(RoleState role)
+        {
+            if (null != role)
+            {
+                role.Conn.SendFields(1675, role.Invested ? 1 : 0, InvestorCount(), role.InvestAwardMask);
+            }
+        }
+
+        private void BuyInvest(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            if (role.Invested)
+            {
+                conn.SendFields(1676, -1);
+                return;
+            }
+            if (role.Data.UserMoney < InvestCost)
+            {
+                conn.SendFields(1676, -2);
+                return;
+            }
+            role.Data.UserMoney -= InvestCost;
+            SendUserMoney(role);
+            role.Invested = true;
+            conn.SendFields(1676, 0);
+            InvestInfo(role);
+        }
+
+        private void TakeInvestAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int id = req.Int(1);
+            WelfareAward award;
+            int result = 0;
+            if (!role.Invested)
+            {
+                result = -5;
+            }
+            else if (!Tables.TouZiAwards.TryGetValue(id, out award))
+            {
+                result = -1;
+            }
+            else if (role.Data.Level < award.Level)
+            {
+                result = -2;
+            }
+            else if ((role.InvestAwardMask & (1 << id)) != 0)
+            {
+                result = -4;
+            }
+            else if (!CanAddAward(role, award))
+            {
+                result = -3;
+            }
+            else
+            {
+                role.InvestAwardMask |= 1 << id;
+                GiveAward(role, award);
+            }
+            conn.SendFields(1677, result, InvestorCount(), role.InvestAwardMask);
         }
 
         /// <summary>

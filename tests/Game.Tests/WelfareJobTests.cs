@@ -17,7 +17,10 @@ namespace Game.Tests
     /// signs in once a day with the goods arriving; the level-award page (FuLiLevel.xml) gives an award the
     /// role's level reaches and refuses one above it; each tab opens its page; the month card (MonthCard.xml),
     /// the gift code, resource recall and the new-year spending tiers (NewYearTotalConsume.xml, a group-3 tab
-    /// while XinChunActivityTime holds) give their awards once.
+    /// while XinChunActivityTime holds) give their awards once; the online draws, the combat-power tiers
+    /// (FuLiZhanLi.xml), the journey's exchanges (QiJiZhiLv.xml), the happy day's exchanges, the daily
+    /// purchase's free gift (its paid one unpaid), the special offer's rebate tier and the investment
+    /// (FuLiTouZi.xml) each show the role's data and do their action or meet the server's refusal.
     /// </summary>
     public class WelfareJobTests
     {
@@ -34,6 +37,7 @@ namespace Game.Tests
         private const string HappyDay = "UI Root/GUI_FULIPARTHAPPYDAY/";
         private const string ZhiGou = "UI Root/GUI_FULIPARTZHIGOU/";
         private const string TeHui = "UI Root/GUI_FULIGIFTTEHUI/";
+        private const string TouZi = "UI Root/GUI_FULIGIFTTOUZI/";
 
         internal static int ServerCount(RoleState role, int goodsID)
         {
@@ -524,6 +528,38 @@ namespace Game.Tests
                 Assert.False(s.Find(TeHui + "TierGrid/0/BtnGet").GetComponent<TMButton>().isEnabled);
                 GameInstance.Game.GetPayActiveAward(39, 0);
                 Assert.True(s.RunUntil(() => s.Hints().Contains("条件不满足")));
+            }
+        }
+
+        [Fact]
+        public void TheInvestmentPageTakesTheDiamondsOnceAndThenGivesTheAwardOfTheLevelReached()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // level 10: the first tier's level (FuLiTouZi.xml), not the second's
+                RoleState role = Warrior(s, "Investor", r => r.Data.Level = 10);
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi);
+                Assert.Equal("投资礼包", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi + "/BtnLabel"));
+                Assert.True(s.RunUntil(() => s.Text(TouZi + "TotalInvest_Lbl") == "0"));
+                Assert.Equal("10", s.Text(TouZi + "Award/1/Level_Lbl"));
+                Assert.Equal("小瓶红药水x10", s.Text(TouZi + "Award/1/Award_Lbl"));
+                Assert.False(s.Find(TouZi + "Award/2/BtnGet").GetComponent<TMButton>().isEnabled);
+
+                // an award before investing: refused
+                s.Click(TouZi + "Award/1/BtnGet");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("请先购买才能领取")));
+
+                s.Click(TouZi + "BtnBuy");
+                Assert.True(s.RunUntil(() => s.Text(TouZi + "TotalInvest_Lbl") == "1"));
+                Assert.Contains("购买成功", s.Hints());
+                Assert.Equal(400, role.Data.UserMoney);
+                Assert.True(s.RunUntil(() => Global.Data.roleData.UserMoney == 400));
+                Assert.Null(GameObject.Find(TouZi + "BtnBuy"));
+
+                int potions = ServerCount(role, 1001);
+                s.Click(TouZi + "Award/1/BtnGet");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(TouZi + "Award/1/yiwancheng")));
+                Assert.Equal(potions + 10, ServerCount(role, 1001));
             }
         }
     }

@@ -1582,6 +1582,30 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 投资的信息(QUERYINVESTINFO)
+        /// </summary>
+        public void SpriteQueryInvestInfo()
+        {
+            SendData(string.Format("{0}", RoleID), 1675);
+        }
+
+        /// <summary>
+        /// 投资(QUERYBUYINVEST)
+        /// </summary>
+        public void SpriteBuyInvest()
+        {
+            SendData(string.Format("{0}", RoleID), 1676);
+        }
+
+        /// <summary>
+        /// 领投资的一档奖励(QUERYAWARDINVEST): 档的ID
+        /// </summary>
+        public void SpriteGetInvestAward(int id)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, id), 1677);
+        }
+
+        /// <summary>
         /// 每日在线抽奖(GETEVERYDAYONLINEAWARDGIFT)
         /// </summary>
         public void SpriteGetEveryDayOnLineAwardGift()

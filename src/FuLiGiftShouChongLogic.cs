@@ -116,10 +116,7 @@ public class FuLiGiftShouChongLogic : TMUIBase
         GameObject grid = ui.GetGameObject(n_TierGrid);
         GameObject template = ui.GetGameObject(n_TierItem);
         template.SetActive(false);
-        for (int i = grid.transform.childCount - 1; i >= 0; i--)
-        {
-            Object.Destroy(grid.transform.GetChild(i).gameObject);
-        }
+        TMTools.ClearAllChild(grid.transform);
         if (fields == null)
         {
             return;

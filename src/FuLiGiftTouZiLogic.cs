@@ -100,10 +100,7 @@ public class FuLiGiftTouZiLogic : TMUIBase
         GetTMButton(n_BtnBuy).gameObject.SetActive(!m_Invested);
         GameObject grid = GetGameObject(n_Award);
         GameObject template = GetGameObject(n_Item);
-        for (int i = grid.transform.childCount - 1; i >= 0; i--)
-        {
-            Object.Destroy(grid.transform.GetChild(i).gameObject);
-        }
+        TMTools.ClearAllChild(grid.transform);
         ListView<FuLiTouZiVO> list = ConfigVO<FuLiTouZiVO>.Instance.GetDataList();
         for (int i = 0; i < list.Count; i++)
         {

@@ -79,10 +79,7 @@ public class FuLiPartHappyDayLogic : TMUIBase
         DuiHuanActivityVO.AddData(config.config);
         GameObject grid = GetGameObject(n_Grid);
         GameObject template = GetGameObject(n_Item);
-        for (int i = grid.transform.childCount - 1; i >= 0; i--)
-        {
-            Object.Destroy(grid.transform.GetChild(i).gameObject);
-        }
+        TMTools.ClearAllChild(grid.transform);
         ListView<DuiHuanActivityVO> list = DuiHuanActivityVO.GetDataList();
         for (int i = 0; i < list.Count; i++)
         {

@@ -92,10 +92,7 @@ public class FuLiPartTravelLogic : TMUIBase
     {
         GameObject grid = GetGameObject(n_Award);
         GameObject template = GetGameObject(n_Item);
-        for (int i = grid.transform.childCount - 1; i >= 0; i--)
-        {
-            Object.Destroy(grid.transform.GetChild(i).gameObject);
-        }
+        TMTools.ClearAllChild(grid.transform);
         ListView<QiJiZhiLvVO> list = ConfigVO<QiJiZhiLvVO>.Instance.GetDataList();
         for (int i = 0; i < list.Count; i++)
         {

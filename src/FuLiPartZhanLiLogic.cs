@@ -120,10 +120,7 @@ public class FuLiPartZhanLiLogic : TMUIBase
         m_Items.Sort();
         GameObject grid = GetGameObject(n_Award);
         GameObject template = GetGameObject(n_Item);
-        for (int i = grid.transform.childCount - 1; i >= 0; i--)
-        {
-            Object.Destroy(grid.transform.GetChild(i).gameObject);
-        }
+        TMTools.ClearAllChild(grid.transform);
         for (int i = 0; i < m_Items.Count; i++)
         {
             FuLiZhanLiVO vo = m_Items[i].GetStaticData();

@@ -87,10 +87,7 @@ public class FuLiPartZhiGouLogic : TMUIBase
         IsZhiGouOpen = list != null;
         GameObject grid = GetGameObject(n_Grid);
         GameObject template = GetGameObject(n_Item);
-        for (int i = grid.transform.childCount - 1; i >= 0; i--)
-        {
-            Object.Destroy(grid.transform.GetChild(i).gameObject);
-        }
+        TMTools.ClearAllChild(grid.transform);
         for (int i = 0; list.giftList != null && i < list.giftList.Count; i++)
         {
             DailyZhiGouGiftInfo gift = list.giftList[i];

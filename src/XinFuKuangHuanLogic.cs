@@ -110,10 +110,7 @@ public class XinFuKuangHuanLogic : TMUIBase
 
         GameObject grid = GetGameObject(n_GoalGrid);
         GameObject template = GetGameObject(n_GoalItem);
-        for (int i = grid.transform.childCount - 1; i >= 0; i--)
-        {
-            Object.Destroy(grid.transform.GetChild(i).gameObject);
-        }
+        TMTools.ClearAllChild(grid.transform);
         for (int i = 0; i < items.Count; i++)
         {
             XinFuKuangHuanGoalVO vo = items[i].GetStaticData();

@@ -390,35 +390,11 @@ namespace GameServer
         private void TakeZhanLiAward(ClientConnection conn, Request req)
         {
             RoleState role = Self(conn, req);
-            if (null == role)
+            if (null != role)
             {
-                return;
+                int id = req.Int(1);
+                conn.SendFields(1946, TakeAward(role, Tables.ZhanLiAwards, id, ZhanLiAwardKey, a => role.Data.CombatForce >= a.Level), id);
             }
-            int id = req.Int(1);
-            WelfareAward award;
-            int result = 0;
-            if (!Tables.ZhanLiAwards.TryGetValue(id, out award))
-            {
-                result = -1;
-            }
-            else if (role.Data.CombatForce < award.Level)
-            {
-                result = -2;
-            }
-            else if (role.FetchedAwards.Contains(ZhanLiAwardKey + id))
-            {
-                result = -3;
-            }
-            else if (!CanAddAward(role, award))
-            {
-                result = -4;
-            }
-            if (result == 0)
-            {
-                role.FetchedAwards.Add(ZhanLiAwardKey + id);
-                GiveAward(role, award);
-            }
-            conn.SendFields(1946, result, id);
         }
 
         /// <summary>
@@ -602,36 +578,41 @@ namespace GameServer
         private void TakeLevelAward(ClientConnection conn, Request req)
         {
             RoleState role = Self(conn, req);
-            if (null == role)
+            if (null != role)
             {
-                return;
+                int id = req.Int(1);
+                // 同客户端的条件: 转生次数*180 + 等级 不低于 神格*10000 + 等级
+                conn.SendFields(634, TakeAward(role, Tables.LevelAwards, id, LevelAwardKey,
+                    a => role.Data.ChangeLifeCount * 180 + role.Data.Level >= a.ShenGe * 10000 + a.Level), id);
             }
-            int id = req.Int(1);
+        }
+
+        /// <summary>
+        /// 领awards里的一档id(领过的记在FetchedAwards里, 键为key + id), 达到了(reached)才给:
+        /// 0成功, -1没有这一档, -2没达到, -3领过了, -4背包满
+        /// </summary>
+        private int TakeAward(RoleState role, Dictionary<int, WelfareAward> awards, int id, int key, Func<WelfareAward, bool> reached)
+        {
             WelfareAward award;
-            int result = 0;
-            if (!Tables.LevelAwards.TryGetValue(id, out award))
+            if (!awards.TryGetValue(id, out award))
             {
-                result = -1;
+                return -1;
             }
-            // 同客户端的条件: 转生次数*180 + 等级 不低于 神格*10000 + 等级
-            else if (role.Data.ChangeLifeCount * 180 + role.Data.Level < award.ShenGe * 10000 + award.Level)
+            if (!reached(award))
             {
-                result = -2;
+                return -2;
             }
-            else if (role.FetchedAwards.Contains(LevelAwardKey + id))
+            if (role.FetchedAwards.Contains(key + id))
             {
-                result = -3;
+                return -3;
             }
-            else if (!CanAddAward(role, award))
+            if (!CanAddAward(role, award))
             {
-                result = -4;
+                return -4;
             }
-            if (result == 0)
-            {
-                role.FetchedAwards.Add(LevelAwardKey + id);
-                GiveAward(role, award);
-            }
-            conn.SendFields(634, result, id);
+            role.FetchedAwards.Add(key + id);
+            GiveAward(role, award);
+            return 0;
         }
 
         private void TakeMonthCardAward(ClientConnection conn, Request req)

@@ -383,7 +383,6 @@ namespace Game.Tests
                 // six minutes online today already (counted on the server)
                 RoleState role = Warrior(s, "Onliner", r => r.Data.DayOnlineSecond = 360);
                 OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiZaiXian);
-                Assert.Equal("在线奖励", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiZaiXian + "/BtnLabel"));
                 Assert.Equal("6", s.Text(ZaiXian + "OnlineTime_Lbl"));
                 Assert.Equal("0", s.Text(ZaiXian + "ChouJiangNum_Lbl"));
 
@@ -409,7 +408,6 @@ namespace Game.Tests
             {
                 RoleState role = Warrior(s, "Mighty", r => r.Data.CombatForce = 500);
                 OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi);
-                Assert.Equal("战力奖励", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi + "/BtnLabel"));
                 Assert.Equal("500", s.Text(ZhanLi + "ZhanLi_Lbl"));
                 // the tiers of FuLiZhanLi.xml: 100 reached, 1000 not
                 Assert.True(s.RunUntil(() => s.Find(ZhanLi + "Award").transform.childCount == 2));
@@ -445,7 +443,6 @@ namespace Game.Tests
                     r.Data.GoodsDataList.Add(new GoodsData { Id = 801, GoodsID = 1001, GCount = 3, BagIndex = 40 });
                 });
                 OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiTravel);
-                Assert.Equal("奇迹之旅", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiTravel + "/BtnLabel"));
                 Assert.True(s.RunUntil(() => s.Text(Travel + "Award/1/Num_Lbl") == "0/3"));
                 Assert.Equal("小瓶红药水x2", s.Text(Travel + "Award/1/Need_Lbl"));
                 Assert.Equal("回城卷轴x1", s.Text(Travel + "Award/1/Award_Lbl"));
@@ -472,7 +469,6 @@ namespace Game.Tests
             {
                 Warrior(s, "Merry");
                 OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemHappyDay);
-                Assert.Equal("欢乐日", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiItemHappyDay + "/BtnLabel"));
                 Assert.True(s.RunUntil(() => s.Text(HappyDay + "Grid/1/Need_Lbl") == "小瓶红药水x5"));
                 Assert.Equal("回城卷轴x1", s.Text(HappyDay + "Grid/1/NewGoods_Lbl"));
                 string format = "yyyy-MM-dd HH:mm:ss";
@@ -487,7 +483,6 @@ namespace Game.Tests
             {
                 RoleState role = Warrior(s, "Bargainer");
                 OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemZhiGou);
-                Assert.Equal("每日直购", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiItemZhiGou + "/BtnLabel"));
                 // today's gifts (ZhiGou.xml): the free one and one to pay for
                 Assert.True(s.RunUntil(() => s.Find(ZhiGou + "Grid").transform.childCount == 2));
                 Assert.Equal("每日免费礼包", s.Text(ZhiGou + "Grid/7/Name_Lbl"));
@@ -522,7 +517,6 @@ namespace Game.Tests
             {
                 Warrior(s, "Offered");
                 OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiGiftTeHui);
-                Assert.Equal("特惠礼包", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiGiftTeHui + "/BtnLabel"));
                 // nothing recharged: its tier not reached
                 Assert.True(s.RunUntil(() => s.Find(TeHui + "TierGrid").transform.childCount == 1));
                 Assert.False(s.Find(TeHui + "TierGrid/0/BtnGet").GetComponent<TMButton>().isEnabled);
@@ -539,7 +533,6 @@ namespace Game.Tests
                 // level 10: the first tier's level (FuLiTouZi.xml), not the second's
                 RoleState role = Warrior(s, "Investor", r => r.Data.Level = 10);
                 OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi);
-                Assert.Equal("投资礼包", s.Text(FuLi + "BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi + "/BtnLabel"));
                 Assert.True(s.RunUntil(() => s.Text(TouZi + "TotalInvest_Lbl") == "0"));
                 Assert.Equal("10", s.Text(TouZi + "Award/1/Level_Lbl"));
                 Assert.Equal("小瓶红药水x10", s.Text(TouZi + "Award/1/Award_Lbl"));

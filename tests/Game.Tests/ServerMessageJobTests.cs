@@ -16,6 +16,7 @@ namespace Game.Tests
     {
         private const string Sms = "UI Root/GUI_SensitiveOperation/";
         private const string Help = "MainGame/SpecialStage/SystemHelpPart/HintLabel";
+        private const string Task = "MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo";
 
         /// <summary>A new warrior named name, in the game with the main screen open.</summary>
         private static RoleState NewRole(GameSession s, string name)
@@ -88,7 +89,8 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => s.Text(Help) == "点击任务, 开始你的冒险"));
 
                 // the task clicked as the guide says: the guide is done, its text gone
-                s.Click("MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo");
+                Assert.True(s.RunUntil(() => s.Text(Task).Length > 0));
+                s.Click(Task);
                 Assert.Equal(0, SystemHelpMgr.ActiveHelpID);
                 Assert.True(s.RunUntil(() => null == GameObject.Find(Help)));
             }

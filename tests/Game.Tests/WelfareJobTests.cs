@@ -485,20 +485,20 @@ namespace Game.Tests
                 OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemZhiGou);
                 // today's gifts (ZhiGou.xml): the free one and one to pay for
                 Assert.True(s.RunUntil(() => s.Find(ZhiGou + "Grid").transform.childCount == 2));
-                Assert.Equal("每日免费礼包", s.Text(ZhiGou + "Grid/7/Name_Lbl"));
-                Assert.Equal("0元", s.Text(ZhiGou + "Grid/7/Price_Lbl"));
-                Assert.Equal("每日强化石礼包", s.Text(ZhiGou + "Grid/8/Name_Lbl"));
-                Assert.Equal("6元", s.Text(ZhiGou + "Grid/8/Price_Lbl"));
+                Assert.Equal("每日免费礼包", s.Text(ZhiGou + "Grid/8/Name_Lbl"));
+                Assert.Equal("0元", s.Text(ZhiGou + "Grid/8/Price_Lbl"));
+                Assert.Equal("每日强化石礼包", s.Text(ZhiGou + "Grid/9/Name_Lbl"));
+                Assert.Equal("6元", s.Text(ZhiGou + "Grid/9/Price_Lbl"));
 
                 int packs = ServerCount(role, 1301);
-                s.Click(ZhiGou + "Grid/7/BtnBuy");
-                Assert.True(s.RunUntil(() => null != GameObject.Find(ZhiGou + "Grid/7/yiwancheng")));
+                s.Click(ZhiGou + "Grid/8/BtnBuy");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(ZhiGou + "Grid/8/yiwancheng")));
                 Assert.Equal(packs + 1, ServerCount(role, 1301));
 
                 // the paid one: ordered, left unpaid, nothing given
                 int stones = ServerCount(role, 1401);
                 int orders = MidasMPplugin.orders.Count;
-                s.Click(ZhiGou + "Grid/8/BtnBuy");
+                s.Click(ZhiGou + "Grid/9/BtnBuy");
                 Assert.True(s.RunUntil(() => MidasMPplugin.orders.Count == orders + 1));
                 Assert.True(s.RunUntil(() => 0 == role.PayOrders.Count));
                 Assert.Equal(stones, ServerCount(role, 1401));

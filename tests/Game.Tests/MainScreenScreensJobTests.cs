@@ -23,14 +23,14 @@ namespace Game.Tests
         {
             using (GameSession s = new GameSession())
             {
-                // level 50: the first transfer's level; the hint of the transfer shows
-                RoleState role = WelfareJobTests.Warrior(s, "Changer", r => r.Data.Level = 50);
+                // level 150: the first transfer's level; the hint of the transfer shows
+                RoleState role = WelfareJobTests.Warrior(s, "Changer", r => r.Data.Level = 150);
                 Assert.True(s.RunUntil(() => s.Find("UI Root/GUI_HINTQUEUE/BotActivityBtn_5").activeSelf));
                 s.Click(Main + "ZhuanZhiBtn");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_ZhuanZhiFuWen));
                 Assert.Equal(string.Empty, s.Text(FuWen + "ZhuanZhiName_Lbl"));
                 Assert.Equal("一转", s.Text(FuWen + "NextName_Lbl"));
-                Assert.Equal("50", s.Text(FuWen + "NeedLevel_Lbl"));
+                Assert.Equal("150", s.Text(FuWen + "NeedLevel_Lbl"));
 
                 s.Click(FuWen + "ZhuanZhiBtn");
                 Assert.True(s.RunUntil(() => s.Text(FuWen + "ZhuanZhiName_Lbl") == "一转"));
@@ -38,7 +38,7 @@ namespace Game.Tests
                 Assert.Equal(1, Global.Data.roleData.ZhuanZhiLv);
                 Assert.Contains("操作成功", s.Hints());
                 Assert.Equal("二转", s.Text(FuWen + "NextName_Lbl"));
-                Assert.Equal("100", s.Text(FuWen + "NeedLevel_Lbl"));
+                Assert.Equal("200", s.Text(FuWen + "NeedLevel_Lbl"));
                 Assert.False(s.Find(FuWen + "ZhuanZhiBtn").GetComponent<TMButton>().isEnabled);
                 Assert.Null(GameObject.Find("UI Root/GUI_HINTQUEUE/BotActivityBtn_5"));
 

@@ -83,6 +83,7 @@ namespace GameServer
             }
             AddOfflineGains(role);
             SendMarriage(role);
+            SendRewardsOnline(role);
         }
 
         private void OnRoleOffline(RoleState role)
@@ -106,8 +107,8 @@ namespace GameServer
             data.LoginNum = role.LoginDays;
             data.SeriesLoginGetAwardStep = role.SignDays;
             data.LoginGiftState = role.LastSignDay.Date == DateTime.Now.Date ? 1 : 0;
-            data.EveryDayOnLineAwardStep = 0;
-            data.EveryDayOnLineAwardGoodsID = string.Empty;
+            data.EveryDayOnLineAwardStep = role.OnlineAwardStep;
+            data.EveryDayOnLineAwardGoodsID = string.Join(",", role.OnlineAwardGoods);
             data.OnlineGiftState = 0;
             data.CurMTime = (int)(DateTime.Now - role.LastLoginDay).TotalMinutes;
             return data;
@@ -119,6 +120,7 @@ namespace GameServer
             if (null != role)
             {
                 conn.SendProto(req.CmdID, MakeHuoDongData(role));
+                SendOnlineAward(role);
             }
         }
 

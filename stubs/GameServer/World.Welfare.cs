@@ -13,6 +13,17 @@
 // 资源找回: 每个角色一项昨天没做完的日常(RecallInfo), 找回一次; 643 "RoleID" -> List<ResourceGetInfo>(找回过就是空的);
 // 644 "RoleID:类型:方式(0金币, 1钻石)" -> "结果:类型:花费"(0成功, -1金币不够, -2钻石不够, -3没有这项, -4找回过了),
 // 钻石先扣绑钻再扣钻石, 物品放入背包.
+// 战力奖励(表 Config/FuLiZhanLi.xml: ID, needZhanli, AwardGoods): 1945 "RoleID" -> "已领的ID,..."; 1946 领取 "RoleID:ID" ->
+// "结果:ID"(0成功, -1没有这一档, -2战力不够, -3领过了, -4背包满), 物品放入背包.
+// 奇迹之旅(表 Config/QiJiZhiLv.xml: ID, NeedGoods, AwardGoods, MaxNum): 3004 "RoleID" -> HaiFanTianTakeGoods2Data
+// (exchangeInfo "ID,已换次数|..."); 3005 兑换 "RoleID:ID" -> "结果:ID:已换次数"(0成功, -1没有这一项, -2次数用完, -3物品不够,
+// -4背包满; 失败时只有结果), 拿走要的物品, 换得的放入背包.
+// 投资礼包(表 Config/FuLiTouZi.xml: ID, Level, AwardGoods): 1675 "RoleID" -> "投资了(1/0):投资的人数:已领的位(1<<ID)";
+// 1676 投资 "RoleID" -> "结果"(0成功, -1投资过了, -2钻石不够), 扣100钻石, 再发1675; 1677 领取 "RoleID:ID" ->
+// "结果:投资的人数:已领的位"(0成功, -5没有投资, -1没有这一档, -2等级不够, -4领过了, -3背包满), 物品放入背包.
+// 每日在线奖励: 今天在线满5, 15, 30分钟各抽一次(小瓶红药水, 小瓶蓝药水, 回城卷轴各一个); 在线秒数记在RoleData.DayOnlineSecond
+// (上线起算, 换日清零). HuodongData带今天抽了几次和抽到的物品; 其后发540 "RoleID:在线秒数:抽了几次:抽到的物品ID,...".
+// 541 抽奖 "RoleID" -> "RoleID:结果:抽了几次:在线秒数:物品ID"(0成功, -1今天抽完了, -3在线时间还不够), 成功后再发540.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,6 +51,28 @@ namespace GameServer
         /// 用过的礼包码
         /// </summary>
         public HashSet<string> GiftCodes = new HashSet<string>();
+        /// <summary>
+        /// 每日在线奖励: 在线时间记到的时刻, 今天抽了几次, 抽到的物品
+        /// </summary>
+        public DateTime OnlineCountedTo = DateTime.MinValue;
+        public int OnlineAwardStep = 0;
+        public List<int> OnlineAwardGoods = new List<int>();
+        /// <summary>
+        /// 奇迹之旅各项已换的次数
+        /// </summary>
+        public Dictionary<int, int> QiJiZhiLvNums = new Dictionary<int, int>();
+        /// <summary>
+        /// 投资了, 领过的投资奖励(位)
+        /// </summary>
+        public bool Invested = false;
+        public int InvestAwardMask = 0;
+    }
+
+    public class QiJiZhiLvRow
+    {
+        public List<int[]> NeedGoods;
+        public WelfareAward Award;
+        public int MaxNum;
     }
 
     public partial class Tables
@@ -50,6 +83,15 @@ namespace GameServer
         public Dictionary<int, int> MonthCardAwards = new Dictionary<int, int>();
         public Dictionary<int, WelfareAward> SignAwards = new Dictionary<int, WelfareAward>();
         public Dictionary<int, WelfareAward> LevelAwards = new Dictionary<int, WelfareAward>();
+        /// <summary>
+        /// 战力奖励(Level 为要的战力)
+        /// </summary>
+        public Dictionary<int, WelfareAward> ZhanLiAwards = new Dictionary<int, WelfareAward>();
+        public Dictionary<int, QiJiZhiLvRow> QiJiZhiLv = new Dictionary<int, QiJiZhiLvRow>();
+        /// <summary>
+        /// 投资礼包各档(Level 为要的等级)
+        /// </summary>
+        public Dictionary<int, WelfareAward> TouZiAwards = new Dictionary<int, WelfareAward>();
 
         public void LoadWelfare()
         {
@@ -65,6 +107,28 @@ namespace GameServer
                 a.Occupation = Int(x, "occupation");
                 a.ShenGe = Int(x, "shenge");
                 LevelAwards[a.ID] = a;
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "FuLiZhanLi.xml")))
+            {
+                WelfareAward a = WelfareAwardOf(x);
+                a.Level = Int(x, "needZhanli");
+                ZhanLiAwards[a.ID] = a;
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "QiJiZhiLv.xml")))
+            {
+                QiJiZhiLvRow r = new QiJiZhiLvRow();
+                r.NeedGoods = GoodsOf(Str(x, "NeedGoods"));
+                r.Award = new WelfareAward();
+                r.Award.ID = Int(x, "ID");
+                r.Award.Goods = GoodsOf(Str(x, "AwardGoods"));
+                r.MaxNum = Int(x, "MaxNum");
+                QiJiZhiLv[r.Award.ID] = r;
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "FuLiTouZi.xml")))
+            {
+                WelfareAward a = WelfareAwardOf(x);
+                a.Level = Int(x, "Level");
+                TouZiAwards[a.ID] = a;
             }
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "MonthCard.xml")))
             {
@@ -126,6 +190,279 @@ namespace GameServer
             On(880, TakeGiftCode);
             On(643, RecallInfo);
             On(644, Recall);
+            On(541, TakeOnlineAward);
+            On(1945, ZhanLiAwardInfo);
+            On(1946, TakeZhanLiAward);
+            On(3004, QiJiZhiLvInfo);
+            On(3005, QiJiZhiLvExchange);
+            On(1675, (conn, req) => InvestInfo(Self(conn, req)));
+            On(1676, BuyInvest);
+            On(1677, TakeInvestAward);
+        }
+
+        /// <summary>
+        /// 投资要的钻石
+        /// </summary>
+        private const int InvestCost = 100;
+
+        private int InvestorCount()
+        {
+            int count = 0;
+            foreach (RoleState r in _Roles.Values)
+            {
+                if (r.Invested)
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        private void InvestInfo(RoleState role)
+        {
+            if (null != role)
+            {
+                role.Conn.SendFields(1675, role.Invested ? 1 : 0, InvestorCount(), role.InvestAwardMask);
+            }
+        }
+
+        private void BuyInvest(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            if (role.Invested)
+            {
+                conn.SendFields(1676, -1);
+                return;
+            }
+            if (role.Data.UserMoney < InvestCost)
+            {
+                conn.SendFields(1676, -2);
+                return;
+            }
+            role.Data.UserMoney -= InvestCost;
+            SendUserMoney(role);
+            role.Invested = true;
+            conn.SendFields(1676, 0);
+            InvestInfo(role);
+        }
+
+        private void TakeInvestAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int id = req.Int(1);
+            WelfareAward award;
+            int result = 0;
+            if (!role.Invested)
+            {
+                result = -5;
+            }
+            else if (!Tables.TouZiAwards.TryGetValue(id, out award))
+            {
+                result = -1;
+            }
+            else if (role.Data.Level < award.Level)
+            {
+                result = -2;
+            }
+            else if ((role.InvestAwardMask & (1 << id)) != 0)
+            {
+                result = -4;
+            }
+            else if (!CanAddAward(role, award))
+            {
+                result = -3;
+            }
+            else
+            {
+                role.InvestAwardMask |= 1 << id;
+                GiveAward(role, award);
+            }
+            conn.SendFields(1677, result, InvestorCount(), role.InvestAwardMask);
+        }
+
+        /// <summary>
+        /// 背包里有这些物品(物品ID, 数量)
+        /// </summary>
+        private bool HasGoods(RoleState role, List<int[]> goods)
+        {
+            foreach (int[] g in goods)
+            {
+                if (BagCount(role, g[0]) < g[1])
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        private void QiJiZhiLvInfo(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            List<string> nums = new List<string>();
+            foreach (int id in Tables.QiJiZhiLv.Keys)
+            {
+                int num;
+                role.QiJiZhiLvNums.TryGetValue(id, out num);
+                nums.Add(id + "," + num);
+            }
+            HaiFanTianTakeGoods2Data data = new HaiFanTianTakeGoods2Data();
+            data.exchangeInfo = string.Join("|", nums);
+            conn.SendProto(3004, data);
+        }
+
+        private void QiJiZhiLvExchange(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int id = req.Int(1);
+            QiJiZhiLvRow row;
+            int num;
+            role.QiJiZhiLvNums.TryGetValue(id, out num);
+            int result = 0;
+            if (!Tables.QiJiZhiLv.TryGetValue(id, out row))
+            {
+                result = -1;
+            }
+            else if (num >= row.MaxNum)
+            {
+                result = -2;
+            }
+            else if (!HasGoods(role, row.NeedGoods))
+            {
+                result = -3;
+            }
+            else if (!CanAddAward(role, row.Award))
+            {
+                result = -4;
+            }
+            if (result != 0)
+            {
+                conn.SendFields(3005, result);
+                return;
+            }
+            foreach (int[] g in row.NeedGoods)
+            {
+                TakeGoods(role, g[0], g[1]);
+            }
+            role.QiJiZhiLvNums[id] = num + 1;
+            GiveAward(role, row.Award);
+            conn.SendFields(3005, 0, id, num + 1);
+        }
+
+        /// <summary>
+        /// 领过的战力奖励在FetchedAwards里的键: 340000 + ID
+        /// </summary>
+        private const int ZhanLiAwardKey = 340000;
+
+        private void ZhanLiAwardInfo(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            List<string> gained = new List<string>();
+            foreach (int id in Tables.ZhanLiAwards.Keys)
+            {
+                if (role.FetchedAwards.Contains(ZhanLiAwardKey + id))
+                {
+                    gained.Add(id.ToString());
+                }
+            }
+            conn.SendFields(1945, string.Join(",", gained));
+        }
+
+        private void TakeZhanLiAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role)
+            {
+                int id = req.Int(1);
+                conn.SendFields(1946, TakeAward(role, Tables.ZhanLiAwards, id, ZhanLiAwardKey, a => role.Data.CombatForce >= a.Level), id);
+            }
+        }
+
+        /// <summary>
+        /// 每日在线奖励: 要在线的分钟, 抽到的物品
+        /// </summary>
+        private static readonly int[] OnlineAwardMinutes = new int[] { 5, 15, 30 };
+        private static readonly int[] OnlineAwardGoods = new int[] { 1001, 1002, 1003 };
+
+        /// <summary>
+        /// 今天的在线秒数记到现在(换日从0起)
+        /// </summary>
+        private static void CountOnline(RoleState role)
+        {
+            DateTime now = DateTime.Now;
+            if (role.OnlineCountedTo.Date != now.Date)
+            {
+                role.Data.DayOnlineSecond = 0;
+                role.OnlineAwardStep = 0;
+                role.OnlineAwardGoods.Clear();
+                role.OnlineCountedTo = now;
+            }
+            role.Data.DayOnlineSecond += (int)(now - role.OnlineCountedTo).TotalSeconds;
+            role.OnlineCountedTo = now;
+        }
+
+        /// <summary>
+        /// 上线: 在线时间从现在记起(下线的时间不算)
+        /// </summary>
+        private static void StartCountOnline(RoleState role)
+        {
+            if (role.OnlineCountedTo.Date == DateTime.Now.Date)
+            {
+                role.OnlineCountedTo = DateTime.Now;
+            }
+            CountOnline(role);
+        }
+
+        private void SendOnlineAward(RoleState role)
+        {
+            CountOnline(role);
+            role.Conn.SendFields(540, role.RoleID, role.Data.DayOnlineSecond, role.OnlineAwardStep, string.Join(",", role.OnlineAwardGoods));
+        }
+
+        private void TakeOnlineAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            CountOnline(role);
+            int step = role.OnlineAwardStep;
+            if (step >= OnlineAwardMinutes.Length)
+            {
+                conn.SendFields(541, role.RoleID, -1, step, 0, 0);
+                return;
+            }
+            if (role.Data.DayOnlineSecond < OnlineAwardMinutes[step] * 60)
+            {
+                conn.SendFields(541, role.RoleID, -3, step, 0, 0);
+                return;
+            }
+            int goodsID = OnlineAwardGoods[step];
+            role.OnlineAwardStep++;
+            role.OnlineAwardGoods.Add(goodsID);
+            AddGoods(role, goodsID, 1, true);
+            conn.SendFields(541, role.RoleID, 0, role.OnlineAwardStep, role.Data.DayOnlineSecond, goodsID);
+            SendOnlineAward(role);
         }
 
         private static int SignKey(DateTime day)
@@ -241,36 +578,41 @@ namespace GameServer
         private void TakeLevelAward(ClientConnection conn, Request req)
         {
             RoleState role = Self(conn, req);
-            if (null == role)
+            if (null != role)
             {
-                return;
+                int id = req.Int(1);
+                // 同客户端的条件: 转生次数*180 + 等级 不低于 神格*10000 + 等级
+                conn.SendFields(634, TakeAward(role, Tables.LevelAwards, id, LevelAwardKey,
+                    a => role.Data.ChangeLifeCount * 180 + role.Data.Level >= a.ShenGe * 10000 + a.Level), id);
             }
-            int id = req.Int(1);
+        }
+
+        /// <summary>
+        /// 领awards里的一档id(领过的记在FetchedAwards里, 键为key + id), 达到了(reached)才给:
+        /// 0成功, -1没有这一档, -2没达到, -3领过了, -4背包满
+        /// </summary>
+        private int TakeAward(RoleState role, Dictionary<int, WelfareAward> awards, int id, int key, Func<WelfareAward, bool> reached)
+        {
             WelfareAward award;
-            int result = 0;
-            if (!Tables.LevelAwards.TryGetValue(id, out award))
+            if (!awards.TryGetValue(id, out award))
             {
-                result = -1;
+                return -1;
             }
-            // 同客户端的条件: 转生次数*180 + 等级 不低于 神格*10000 + 等级
-            else if (role.Data.ChangeLifeCount * 180 + role.Data.Level < award.ShenGe * 10000 + award.Level)
+            if (!reached(award))
             {
-                result = -2;
+                return -2;
             }
-            else if (role.FetchedAwards.Contains(LevelAwardKey + id))
+            if (role.FetchedAwards.Contains(key + id))
             {
-                result = -3;
+                return -3;
             }
-            else if (!CanAddAward(role, award))
+            if (!CanAddAward(role, award))
             {
-                result = -4;
+                return -4;
             }
-            if (result == 0)
-            {
-                role.FetchedAwards.Add(LevelAwardKey + id);
-                GiveAward(role, award);
-            }
-            conn.SendFields(634, result, id);
+            role.FetchedAwards.Add(key + id);
+            GiveAward(role, award);
+            return 0;
         }
 
         private void TakeMonthCardAward(ClientConnection conn, Request req)

@@ -176,6 +176,7 @@ namespace GameServer
             RegisterKuaFuStore();
             RegisterMarket();
             RegisterExchange();
+            RegisterZhuanZhi();
         }
 
         private void On(int cmdID, RequestHandler handler)

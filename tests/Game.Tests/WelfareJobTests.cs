@@ -17,7 +17,10 @@ namespace Game.Tests
     /// signs in once a day with the goods arriving; the level-award page (FuLiLevel.xml) gives an award the
     /// role's level reaches and refuses one above it; each tab opens its page; the month card (MonthCard.xml),
     /// the gift code, resource recall and the new-year spending tiers (NewYearTotalConsume.xml, a group-3 tab
-    /// while XinChunActivityTime holds) give their awards once.
+    /// while XinChunActivityTime holds) give their awards once; the online draws, the combat-power tiers
+    /// (FuLiZhanLi.xml), the journey's exchanges (QiJiZhiLv.xml), the happy day's exchanges, the daily
+    /// purchase's free gift (its paid one unpaid), the special offer's rebate tier and the investment
+    /// (FuLiTouZi.xml) each show the role's data and do their action or meet the server's refusal.
     /// </summary>
     public class WelfareJobTests
     {
@@ -28,6 +31,13 @@ namespace Game.Tests
         private const string JiHuoMa = "UI Root/GUI_FULIItemJiHuoMa/";
         private const string ZiYuan = "UI Root/GUI_FULIItemZiYuan/";
         private const string XiaoFei = "UI Root/GUI_XinChunXiaoFei/";
+        private const string ZaiXian = "UI Root/GUI_FULIPARTONLINE/";
+        private const string ZhanLi = "UI Root/GUI_FULIPARTZHANLI/";
+        private const string Travel = "UI Root/GUI_FULIPARTTRAVEL/";
+        private const string HappyDay = "UI Root/GUI_FULIPARTHAPPYDAY/";
+        private const string ZhiGou = "UI Root/GUI_FULIPARTZHIGOU/";
+        private const string TeHui = "UI Root/GUI_FULIGIFTTEHUI/";
+        private const string TouZi = "UI Root/GUI_FULIGIFTTOUZI/";
 
         internal static int ServerCount(RoleState role, int goodsID)
         {
@@ -362,6 +372,187 @@ namespace Game.Tests
                 GameInstance.Game.RequestGetNYInfo(73, 3);
                 Assert.True(s.RunUntil(() => s.Hints().Contains("不满足领取条件")));
                 Assert.Equal(potions + 5, ServerCount(role, 1001));
+            }
+        }
+
+        [Fact]
+        public void TheOnlinePageDrawsOnceTheRoleHasBeenOnlineLongEnough()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // six minutes online today already (counted on the server)
+                RoleState role = Warrior(s, "Onliner", r => r.Data.DayOnlineSecond = 360);
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiZaiXian);
+                Assert.Equal("6", s.Text(ZaiXian + "OnlineTime_Lbl"));
+                Assert.Equal("0", s.Text(ZaiXian + "ChouJiangNum_Lbl"));
+
+                // the first draw is due after five minutes
+                int potions = ServerCount(role, 1001);
+                s.Click(ZaiXian + "BtnChouJiang");
+                Assert.True(s.RunUntil(() => s.Text(ZaiXian + "Goods_Lbl") == "小瓶红药水"));
+                Assert.Equal("1", s.Text(ZaiXian + "ChouJiangNum_Lbl"));
+                Assert.Equal(potions + 1, ServerCount(role, 1001));
+
+                // the second after fifteen: refused
+                s.Click(ZaiXian + "BtnChouJiang");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("还没到领取下一次的时间")));
+                Assert.Equal(1, role.OnlineAwardStep);
+                Assert.Equal(potions + 1, ServerCount(role, 1001));
+            }
+        }
+
+        [Fact]
+        public void TheCombatPowerPageGivesTheAwardsThePowerReachesOnce()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = Warrior(s, "Mighty", r => r.Data.CombatForce = 500);
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi);
+                Assert.Equal("500", s.Text(ZhanLi + "ZhanLi_Lbl"));
+                // the tiers of FuLiZhanLi.xml: 100 reached, 1000 not
+                Assert.True(s.RunUntil(() => s.Find(ZhanLi + "Award").transform.childCount == 2));
+                Assert.Equal("100", s.Text(ZhanLi + "Award/1/NeedZhanLi_Lbl"));
+                Assert.Equal("小瓶红药水x5", s.Text(ZhanLi + "Award/1/Award_Lbl"));
+                Assert.True(s.Find(ZhanLi + "Award/1/BtnGet").GetComponent<TMButton>().isEnabled);
+                Assert.False(s.Find(ZhanLi + "Award/2/BtnGet").GetComponent<TMButton>().isEnabled);
+
+                int potions = ServerCount(role, 1001);
+                s.Click(ZhanLi + "Award/1/BtnGet");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(ZhanLi + "Award/1/yiwancheng")));
+                Assert.Contains("领取成功", s.Hints());
+                Assert.Equal(potions + 5, ServerCount(role, 1001));
+                // taken: below the other; refused again, and the tier above the power too
+                Assert.Equal("1", s.Find(ZhanLi + "Award").transform.GetChild(1).name);
+                GameInstance.Game.SpriteGetZhanLiGift(1);
+                Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败(-3)")));
+                GameInstance.Game.SpriteGetZhanLiGift(2);
+                Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败(-2)")));
+                Assert.Equal(potions + 5, ServerCount(role, 1001));
+            }
+        }
+
+        [Fact]
+        public void TheJourneyPageExchangesGoodsForItsAwardWhileTheBagHoldsThem()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // three red potions in the bag: one exchange of two for a scroll (QiJiZhiLv.xml), not a second
+                RoleState role = Warrior(s, "Traveller", r =>
+                {
+                    r.Data.GoodsDataList.RemoveAll(g => g.GoodsID == 1001);
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 801, GoodsID = 1001, GCount = 3, BagIndex = 40 });
+                });
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiTravel);
+                Assert.True(s.RunUntil(() => s.Text(Travel + "Award/1/Num_Lbl") == "0/3"));
+                Assert.Equal("小瓶红药水x2", s.Text(Travel + "Award/1/Need_Lbl"));
+                Assert.Equal("回城卷轴x1", s.Text(Travel + "Award/1/Award_Lbl"));
+
+                int scrolls = ServerCount(role, 1003);
+                s.Click(Travel + "Award/1/BtnGet");
+                Assert.True(s.RunUntil(() => s.Text(Travel + "Award/1/Num_Lbl") == "1/3"));
+                Assert.Equal(1, ServerCount(role, 1001));
+                Assert.Equal(scrolls + 1, ServerCount(role, 1003));
+                Assert.True(s.RunUntil(() => Count(Global.Data.roleData.GoodsDataList, 1003) == scrolls + 1));
+
+                // one potion left: refused
+                s.Click(Travel + "Award/1/BtnGet");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("没有足够的消耗物品")));
+                Assert.Equal(1, ServerCount(role, 1001));
+                Assert.Equal(1, role.QiJiZhiLvNums[1]);
+            }
+        }
+
+        [Fact]
+        public void TheHappyDayPageShowsTheServersExchangesAndTheirTime()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Warrior(s, "Merry");
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemHappyDay);
+                Assert.True(s.RunUntil(() => s.Text(HappyDay + "Grid/1/Need_Lbl") == "小瓶红药水x5"));
+                Assert.Equal("回城卷轴x1", s.Text(HappyDay + "Grid/1/NewGoods_Lbl"));
+                string format = "yyyy-MM-dd HH:mm:ss";
+                Assert.Equal(DateTime.Now.Date.AddDays(-1).ToString(format) + " - " + DateTime.Now.Date.AddDays(6).ToString(format), s.Text(HappyDay + "Time_Lbl"));
+            }
+        }
+
+        [Fact]
+        public void TheDailyPurchasePageGivesTodaysFreeGiftOnceAndLeavesThePaidOneUnpaid()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = Warrior(s, "Bargainer");
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemZhiGou);
+                // today's gifts (ZhiGou.xml): the free one and one to pay for
+                Assert.True(s.RunUntil(() => s.Find(ZhiGou + "Grid").transform.childCount == 2));
+                Assert.Equal("每日免费礼包", s.Text(ZhiGou + "Grid/8/Name_Lbl"));
+                Assert.Equal("0元", s.Text(ZhiGou + "Grid/8/Price_Lbl"));
+                Assert.Equal("每日强化石礼包", s.Text(ZhiGou + "Grid/9/Name_Lbl"));
+                Assert.Equal("6元", s.Text(ZhiGou + "Grid/9/Price_Lbl"));
+
+                int packs = ServerCount(role, 1301);
+                s.Click(ZhiGou + "Grid/8/BtnBuy");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(ZhiGou + "Grid/8/yiwancheng")));
+                Assert.Equal(packs + 1, ServerCount(role, 1301));
+
+                // the paid one: ordered, left unpaid, nothing given
+                int stones = ServerCount(role, 1401);
+                int orders = MidasMPplugin.orders.Count;
+                s.Click(ZhiGou + "Grid/9/BtnBuy");
+                Assert.True(s.RunUntil(() => MidasMPplugin.orders.Count == orders + 1));
+                Assert.True(s.RunUntil(() => 0 == role.PayOrders.Count));
+                Assert.Equal(stones, ServerCount(role, 1401));
+
+                // the free one again today: refused
+                GameInstance.Game.SpriteGetDailyZhiGouFreeGift();
+                Assert.True(s.RunUntil(() => s.Hints().Contains("已领取过奖励")));
+                Assert.Equal(packs + 1, ServerCount(role, 1301));
+            }
+        }
+
+        [Fact]
+        public void TheSpecialOfferPageShowsItsRebateTierNotReachedAndTheServerRefusesItUnpaid()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Warrior(s, "Offered");
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiGiftTeHui);
+                // nothing recharged: its tier not reached
+                Assert.True(s.RunUntil(() => s.Find(TeHui + "TierGrid").transform.childCount == 1));
+                Assert.False(s.Find(TeHui + "TierGrid/0/BtnGet").GetComponent<TMButton>().isEnabled);
+                GameInstance.Game.GetPayActiveAward(39, 0);
+                Assert.True(s.RunUntil(() => s.Hints().Contains("条件不满足")));
+            }
+        }
+
+        [Fact]
+        public void TheInvestmentPageTakesTheDiamondsOnceAndThenGivesTheAwardOfTheLevelReached()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // level 10: the first tier's level (FuLiTouZi.xml), not the second's
+                RoleState role = Warrior(s, "Investor", r => r.Data.Level = 10);
+                OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi);
+                Assert.True(s.RunUntil(() => s.Text(TouZi + "TotalInvest_Lbl") == "0"));
+                Assert.Equal("10", s.Text(TouZi + "Award/1/Level_Lbl"));
+                Assert.Equal("小瓶红药水x10", s.Text(TouZi + "Award/1/Award_Lbl"));
+                Assert.False(s.Find(TouZi + "Award/2/BtnGet").GetComponent<TMButton>().isEnabled);
+
+                // an award before investing: refused
+                s.Click(TouZi + "Award/1/BtnGet");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("请先购买才能领取")));
+
+                s.Click(TouZi + "BtnBuy");
+                Assert.True(s.RunUntil(() => s.Text(TouZi + "TotalInvest_Lbl") == "1"));
+                Assert.Contains("购买成功", s.Hints());
+                Assert.Equal(400, role.Data.UserMoney);
+                Assert.True(s.RunUntil(() => Global.Data.roleData.UserMoney == 400));
+                Assert.Null(GameObject.Find(TouZi + "BtnBuy"));
+
+                int potions = ServerCount(role, 1001);
+                s.Click(TouZi + "Award/1/BtnGet");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(TouZi + "Award/1/yiwancheng")));
+                Assert.Equal(potions + 10, ServerCount(role, 1001));
             }
         }
     }

@@ -1582,6 +1582,70 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 战力奖励已领的档(QUERYZHANLIGIFTINFO)
+        /// </summary>
+        public void SpriteQueryZhanLiGiftInfo()
+        {
+            SendData(string.Format("{0}", RoleID), 1945);
+        }
+
+        /// <summary>
+        /// 领取战力奖励(QUERYZHANLIGETGIFTINFO): 档的ID
+        /// </summary>
+        public void SpriteGetZhanLiGift(int id)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, id), 1946);
+        }
+
+        /// <summary>
+        /// 奇迹之旅已兑换的次数(QJZL_QUERY)
+        /// </summary>
+        public void SpriteQueryQiJiZhiLv()
+        {
+            SendData(string.Format("{0}", RoleID), 3004);
+        }
+
+        /// <summary>
+        /// 奇迹之旅兑换一次(QJZL_ITEM): 兑换项的ID
+        /// </summary>
+        public void SpriteQiJiZhiLvExchange(int id)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, id), 3005);
+        }
+
+        /// <summary>
+        /// 投资的信息(QUERYINVESTINFO)
+        /// </summary>
+        public void SpriteQueryInvestInfo()
+        {
+            SendData(string.Format("{0}", RoleID), 1675);
+        }
+
+        /// <summary>
+        /// 投资(QUERYBUYINVEST)
+        /// </summary>
+        public void SpriteBuyInvest()
+        {
+            SendData(string.Format("{0}", RoleID), 1676);
+        }
+
+        /// <summary>
+        /// 领投资的一档奖励(QUERYAWARDINVEST): 档的ID
+        /// </summary>
+        public void SpriteGetInvestAward(int id)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, id), 1677);
+        }
+
+        /// <summary>
+        /// 每日在线抽奖(GETEVERYDAYONLINEAWARDGIFT)
+        /// </summary>
+        public void SpriteGetEveryDayOnLineAwardGift()
+        {
+            SendData(string.Format("{0}", RoleID), 541);
+        }
+
+        /// <summary>
         /// 月卡奖励(GET_YUEKA_AWARD)
         /// </summary>
         public void SpriteGetMonthCardAwardCard()
@@ -1611,6 +1675,46 @@ namespace AldaRix.GameEngine.Network
         public void QueryPayActiveInfo(int roleID, int activityType)
         {
             SendData(string.Format("{0}:{1}", roleID, activityType), 636);
+        }
+
+        /// <summary>
+        /// 领取充值活动的奖励(GET_REPAYACTIVEAWARD): 活动, 第几档
+        /// </summary>
+        public void GetPayActiveAward(int activityType, int index)
+        {
+            SendData(string.Format("{0}:{1}:{2}", RoleID, activityType, index), 637);
+        }
+
+        /// <summary>
+        /// 活动的数据(ACTIVITY_GET_INFO): 活动类型(Activity_Type)
+        /// </summary>
+        public void SpriteActivityGetInfo(int type)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, type), 17225);
+        }
+
+        /// <summary>
+        /// 领取活动的奖励(ACTIVITY_AWARD): 活动类型(Activity_Type)
+        /// </summary>
+        public void SpriteActivityAward(int type)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, type), 17226);
+        }
+
+        /// <summary>
+        /// 今天的每日直购礼包(QUERYDAILYZHIGOUINFO)
+        /// </summary>
+        public void SpriteQueryDailyZhiGouInfo()
+        {
+            SendData(string.Format("{0}", RoleID), 1306);
+        }
+
+        /// <summary>
+        /// 领每日直购的免费礼包(QUERYDAILYZHIGOUGIFT)
+        /// </summary>
+        public void SpriteGetDailyZhiGouFreeGift()
+        {
+            SendData(string.Format("{0}", RoleID), 1307);
         }
 
         /// <summary>
@@ -1659,6 +1763,22 @@ namespace AldaRix.GameEngine.Network
         public void SpriteSevenDaysActOpenCmd()
         {
             SendData(string.Format("{0}", RoleID), 1803);
+        }
+
+        /// <summary>
+        /// 七日活动的各项(QUERY_7DAY_INFO)
+        /// </summary>
+        public void SpriteSevenDaysInfoCmd()
+        {
+            SendData(string.Format("{0}", RoleID), 1680);
+        }
+
+        /// <summary>
+        /// 领七日活动的奖励(FEACH_7DAY_AWARD): 目标ID
+        /// </summary>
+        public void SpriteSevenDaysAwardCmd(int id)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, id), 1681);
         }
 
         /// <summary>

@@ -213,7 +213,7 @@ public class CommonBackPackUILogic : TMUIBase
                 GoodsManager.ToUseGoods(gd);
                 break;
             case TipsOperationTypes.Chushou:
-                GameInstance.Game.SpriteSaleGoods(gd.Id, 0, 0, 0, 0, gd.GCount);
+                GameInstance.Game.SpriteNpcSaleOut(gd.Id, 0, 0, 0, 0, gd.GCount);
                 break;
             case TipsOperationTypes.UsePet:
                 // 精灵装备进精灵背包(Site 4000)

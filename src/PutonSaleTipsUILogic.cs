@@ -116,7 +116,7 @@ public class PutonSaleTipsUILogic : TMUIBase
             Super.HintMainText(TMLocalization.Get("STR_QINGSHURUSHOUJIA"), 0, MainHintLogic.HintIconType.Goods);
             return;
         }
-        GameInstance.Game.SpriteSaleGoods2(m_SaleGoods.Id, SALE_SITE, 0, price, 0);
+        GameInstance.Game.SpriteSaleGoods(m_SaleGoods.Id, SALE_SITE, 0, price, 0, m_SaleGoods.GCount);
         Close();
     }
 

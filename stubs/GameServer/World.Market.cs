@@ -1,8 +1,9 @@
 // 游戏服务器的替身(stand-in for the game's servers): 交易行. 上架的物品离开卖家的背包(Site -1, SaleYuanBao为钻石售价),
 // 放在全服的在卖列表里, 直到有人买走.
 // 参考价(1400 JishouCankaoPrice): "RoleID:GoodsID" -> List<int>: 别人在卖的同样物品的售价, 从低到高.
-// 上架(655 SALEGOODS2): "RoleID:DbID:Site:SaleMoney1:SaleYuanBao:SaleYinPiao", 只收Site -1(上架, 钻石售价):
-//     回复"结果:旧位置:DbID:新位置:格子:SaleMoney1:SaleYuanBao:SaleYinPiao"; 背包里没有(或穿着)-1, 绑定的-2, 售价不大于0 -3.
+// 上架(655 SALEGOODS2): "RoleID:DbID:Site:SaleMoney1:SaleYuanBao:SaleYinPiao:Count", Site -1 上架(钻石售价), 0 下架:
+//     回复"结果:旧位置:DbID:新位置:格子:SaleMoney1:SaleYuanBao:SaleYinPiao"; 背包里没有(或穿着)-1, 绑定的-2, 售价不大于0 -3;
+//     下架时不是自己在卖的-1, 背包满-201, 物品回到背包的空格子.
 // 自己在卖的(656 SELFSALEGOODSLIST2): "RoleID" -> List<GoodsData>.
 // 搜索(659 MARKETGOODSLIST2): "RoleID:类型:名字:开始:数量" -> SaleGoodsSearchResultData: 在卖的物品, 类型大于0时只要这个物品ID,
 //     名字不空时只要名字里有它的.
@@ -89,6 +90,11 @@ namespace GameServer
             long dbID = req.Long(1);
             int site = req.Int(2);
             int price = req.Int(4);
+            if (SiteBag == site)
+            {
+                MarketTakeOffSale(conn, role, dbID);
+                return;
+            }
             GoodsData goods = FindGoods(role.Data.GoodsDataList, dbID);
             int result = 0;
             if (null == goods || goods.Using > 0 || site != SiteMarket)
@@ -115,6 +121,44 @@ namespace GameServer
             goods.SaleYinPiao = 0;
             Market.Add(new MarketItem() { Seller = role, Goods = goods });
             conn.SendFields(655, 0, SiteBag, dbID, SiteMarket, goods.BagIndex, 0, price, 0);
+        }
+
+        /// <summary>
+        /// 在卖的物品离开交易行, 放进角色背包的空格子
+        /// </summary>
+        private GoodsData MarketItemToBag(RoleState role, MarketItem item)
+        {
+            Market.Remove(item);
+            GoodsData goods = item.Goods;
+            goods.Site = SiteBag;
+            goods.SaleYuanBao = 0;
+            goods.BagIndex = FreeBagIndex(role);
+            role.Data.GoodsDataList.Add(goods);
+            return goods;
+        }
+
+        /// <summary>
+        /// 下架: 自己在卖的物品回到背包的空格子
+        /// </summary>
+        private void MarketTakeOffSale(ClientConnection conn, RoleState role, long dbID)
+        {
+            MarketItem item = FindMarketItem(dbID);
+            int result = 0;
+            if (null == item || item.Seller != role)
+            {
+                result = -1;
+            }
+            else if (BagUsed(role) >= role.Data.BagNum)
+            {
+                result = -201;
+            }
+            if (result < 0)
+            {
+                conn.SendFields(655, result, 0, dbID, 0, -1, 0, 0, 0);
+                return;
+            }
+            GoodsData goods = MarketItemToBag(role, item);
+            conn.SendFields(655, 0, SiteMarket, dbID, SiteBag, goods.BagIndex, 0, 0, 0);
         }
 
         private void MarketSelfSaleList(ClientConnection conn, Request req)
@@ -203,12 +247,7 @@ namespace GameServer
                 return;
             }
 
-            Market.Remove(item);
-            GoodsData goods = item.Goods;
-            goods.Site = SiteBag;
-            goods.SaleYuanBao = 0;
-            goods.BagIndex = FreeBagIndex(role);
-            role.Data.GoodsDataList.Add(goods);
+            GoodsData goods = MarketItemToBag(role, item);
             role.Data.UserMoney -= price;
             SendBag(role);
             SendUserMoney(role);

@@ -46,7 +46,7 @@ namespace Game.Tests
                     RoleState b = s.Servers.World.GetRole(bob.RoleID);
                     b.Data.GoodsDataList.Add(Sword(9003));
                     b.Data.UserMoney = 200;
-                    bob.Game.SpriteSaleGoods2(9003, -1, 0, 100, 0);
+                    bob.Game.SpriteSaleGoods(9003, -1, 0, 100, 0, 1);
                     Assert.Equal("0", bob.WaitFor(s, 655).fields[0]);
                     s.StopClient();
                     alice.Data.GoodsDataList.Add(Sword(9002));
@@ -110,6 +110,39 @@ namespace Game.Tests
                     Assert.Equal(90, b.Data.MarketProfitMoney);
                     Assert.Empty(s.Servers.World.Market);
                 }
+            }
+        }
+
+        [Fact]
+        public void ASwordOnSaleIsTakenOffSaleFromItsTipBackIntoTheBag()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("alice"));
+                Assert.True(s.CreateRole("Alice", 0));
+                RoleState alice = s.Servers.World.FindRoleByName("Alice");
+                s.StopClient();
+                alice.Data.GoodsDataList.Add(Sword(9002));
+                SocialJobTests.Reenter(s, "alice", alice.RoleID);
+
+                // 上架 at 120 from the sword's tip in the bag
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
+                UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 1105).gameObject, "OnClick", null);
+                Assert.True(s.RunUntil(() => null != GameObject.Find(EquipTip + "Menus/m_BtnShangJia")));
+                s.Click(EquipTip + "Menus/m_BtnShangJia");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_PutOnSale)));
+                s.Type(PutOnSale + "PriceInput", "120");
+                s.Click(PutOnSale + "SureBtn");
+                Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_SELL/SellingGrid/9002")));
+
+                // 下架 from the tip of the sword on sale: back in the bag, off the market
+                ClickIcon(s, "UI Root/GUI_SELL/SellingGrid/9002");
+                s.Click(EquipTip + "Menus/btnXiaJia");
+                Assert.True(s.RunUntil(() => null != GoodsManager.GetGoodsDataByDbID(9002)));
+                Assert.True(s.RunUntil(() => null == GameObject.Find("UI Root/GUI_SELL/SellingGrid/9002")));
+                Assert.Empty(Global.Data.SaleGoodsDataList);
+                Assert.Empty(s.Servers.World.Market);
+                Assert.Equal(0, alice.Data.GoodsDataList.Find(g => g.Id == 9002).Site);
             }
         }
     }

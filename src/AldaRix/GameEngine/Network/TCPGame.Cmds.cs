@@ -644,7 +644,7 @@ namespace AldaRix.GameEngine.Network
         /// <summary>
         /// 出售给NPC(NPC_SALEOUT)
         /// </summary>
-        public void SpriteSaleGoods(long dbID, int npcID, int site, int param1, int param2, int count)
+        public void SpriteNpcSaleOut(long dbID, int npcID, int site, int param1, int param2, int count)
         {
             SendData(string.Format("{0}:{1}:{2}:{3}:{4}:{5}:{6}", RoleID, dbID, npcID, site, param1, param2, count), 124);
         }
@@ -789,11 +789,11 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 交易行上架(SALEGOODS2): site -1 上架, 售价为钻石(saleYuanBao)
+        /// 交易行上架, 下架(SALEGOODS2): site -1 上架, 售价为钻石(saleYuanBao); site 0 下架回背包
         /// </summary>
-        public void SpriteSaleGoods2(long dbID, int site, int saleMoney1, int saleYuanBao, int saleYinPiao)
+        public void SpriteSaleGoods(long dbID, int site, int saleMoney1, int saleYuanBao, int saleYinPiao, int count)
         {
-            SendData(string.Format("{0}:{1}:{2}:{3}:{4}:{5}", RoleID, dbID, site, saleMoney1, saleYuanBao, saleYinPiao), 655);
+            SendData(string.Format("{0}:{1}:{2}:{3}:{4}:{5}:{6}", RoleID, dbID, site, saleMoney1, saleYuanBao, saleYinPiao, count), 655);
         }
 
         /// <summary>

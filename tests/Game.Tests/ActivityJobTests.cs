@@ -71,9 +71,10 @@ namespace Game.Tests
                         (Func<bool>)(() => onScreen("RightGrid", 701, E_UIWindows_Type.E_UIWindows_WorldBoss, "GUI_WORLDBOSS/ActivityPanel/Grid/0/die")), null },
                     { "LeftTopGrid", 2601, E_UIWindows_Type.E_UIWindows_ActivityLieMoHunter, "GUI_HUNTERRARITY/BtnEnter", 2017,
                         (Func<bool>)(() => !onScreen("LeftTopGrid", 2601, E_UIWindows_Type.E_UIWindows_ActivityLieMoHunter, "GUI_HUNTERRARITY/ActivityPanel/Grid/0/tip")), null },
-                    // the fortress's own window, open on its map, gives the result its way out (to the hunt's map it came from)
+                    // the fortress's own window, open on its map, gives the result (won) its way out (to the hunt's map it came from)
                     { "LeftBottomGrid", 1401, E_UIWindows_Type.E_UIWindows_ChiSeYaoSai, "GUI_CHISEYAOSAIACTIVITY/BtnEnter", 2010,
-                        (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)), "GUI_COPYJIESUAN/RightBtn" },
+                        (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic) && null != GameObject.Find("UI Root/GUI_COPYJIESUAN/WinObj")
+                            && null == GameObject.Find("UI Root/GUI_COPYJIESUAN/LoseObj")), "GUI_COPYJIESUAN/RightBtn" },
                 };
                 for (int i = 0; i < activities.GetLength(0); i++)
                 {

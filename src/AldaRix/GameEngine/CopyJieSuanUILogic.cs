@@ -126,8 +126,12 @@ namespace AldaRix.GameEngine
             ShowJieSuan(data, 10);
         }
 
+        /// <summary>
+        /// 赤色要塞结算: 胜负在活动结算数据的IMyAwardParam4(1为胜)
+        /// </summary>
         public void ShowChiSeYaoSai(JieSuanData data)
         {
+            data.IsWin = data.ActivityData != null && data.ActivityData.IMyAwardParam4 == 1;
             ShowJieSuan(data, 11);
         }
 

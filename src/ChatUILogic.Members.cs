@@ -136,7 +136,7 @@ public partial class ChatUILogic : TMUIBase
         msg.eChatType = channel;
         msg.sSpeakerName = ChatManager.GetInstance().GetNameStrByChatChannel(channel);
         msg.Content = text;
-        msg.sTime = Global.GetCorrectLocalTime();
+        msg.sTime = Global.GetCorrectLocalTime() / 1000;
         AddChatMsg(msg);
     }
 

@@ -40,7 +40,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             msg.Content = at >= 0 ? msg.Content.Substring(at + 1) : string.Empty;
             msg.fVoiceLength = Global.SafeConvertToFloat(e.fields[7]);
         }
-        msg.sTime = Global.GetCorrectLocalTime();
+        msg.sTime = Global.GetCorrectLocalTime() / 1000;
         ChatUILogic.AddChatMsg(msg);
     }
 

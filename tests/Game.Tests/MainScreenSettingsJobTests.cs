@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
+using Server.Data;
 using UnityEngine;
 using Xunit;
 using RoleState = GameServer.RoleState;
@@ -148,6 +150,43 @@ namespace Game.Tests
                 Assert.Contains("Crier", laba.html);
             }
         }
+
+        [Fact]
+        public void ALoudspeakerMessageLeftWaitingPastItsShowTimeGivesWayToTheNext()
+        {
+            float showTime = LaBaPanelControl.ShowTime;
+            LaBaPanelControl.ShowTime = 1f;
+            try
+            {
+                using (GameSession s = new GameSession())
+                {
+                    Assert.True(s.Login("listener"));
+                    Assert.True(s.CreateRole("Listener", 0));
+                    using (SocialJobTests.Peer bob = SocialJobTests.Peer.Enter(s, "crier2", "Crier2"))
+                    {
+                        NGUIHTML laba = s.Find(Main + "LabaTalkContent").GetComponent<NGUIHTML>();
+                        Action<string> cry = (text) => bob.Game.SpriteSendChat((int)ENUM_ChatChannel.World, "Crier2", string.Empty, text, ChatType.TextOrSymbol, ChatMsgState.Announce);
+
+                        // the first shows, the second waits behind it past its time, the third is shown in its place
+                        cry("first");
+                        Assert.True(s.RunUntil(() => null != laba.html && laba.html.Contains("first")));
+                        cry("second");
+                        Assert.True(s.RunUntil(() => 1 == ChatManager.GetInstance().LaBaQueue.Count));
+                        // the clock in whole seconds: two of them past
+                        Thread.Sleep(2100);
+                        s.RunUntil(() => false, 40);
+                        cry("third");
+                        Assert.True(s.RunUntil(() => laba.html.Contains("third")));
+                        Assert.DoesNotContain("second", laba.html);
+                    }
+                }
+            }
+            finally
+            {
+                LaBaPanelControl.ShowTime = showTime;
+            }
+        }
+
         [Fact]
         public void WaitingMailHintsAgainOnTheNextEntryAndIsDeletedOnceItsAwardIsTaken()
         {

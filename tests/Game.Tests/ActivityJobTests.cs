@@ -53,8 +53,10 @@ namespace Game.Tests
                         (Func<bool>)(() => shows("GUI_ACTIVITYEMOINFO/Lbl_Info4", "100[-]")), "GUI_ACTIVITYEMOINFO/Btn_Leave" },
                     { "RightGrid", 2501, E_UIWindows_Type.E_UIWindows_EMoGuangChang, "GUI_ACTIVITYEMOGUANGCHANG/BtnEnter", 2002,
                         (Func<bool>)(() => shows("GUI_ACTIVITYEMOINFO/Lbl_Info4", "100[-]")), "GUI_ACTIVITYEMOINFO/Btn_Leave" },
+                    // the lost tower's result hides the joystick
                     { "RightGrid", 1601, E_UIWindows_Type.E_UIWindows_LostTower, "GUI_ACTIVITYLOSTTOWER/ActivityPanel/SingleEnter", 2003,
-                        (Func<bool>)(() => shows("GUI_ACTIVITYLOSTTOWERRESULT/MyExp", "1000")), "GUI_ACTIVITYLOSTTOWERRESULT/CopyButton1" },
+                        (Func<bool>)(() => shows("GUI_ACTIVITYLOSTTOWERRESULT/MyExp", "1000") && null == GameObject.Find("UI Root/GUI_JOYSTICK")),
+                        "GUI_ACTIVITYLOSTTOWERRESULT/CopyButton1" },
                     { "RightGrid", 5001, E_UIWindows_Type.E_UIWindows_AngelPalaceUI, "GUI_AngelPalace/BtnEnter", 2005,
                         (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)), "GUI_COPYJIESUAN/CenterBtn" },
                     { "RightGrid", 1701, E_UIWindows_Type.E_UIWindow_LostCity, "GUI_ACTIVITYLOSTCITY/ActivityPanel/SingleEnter", 2004,

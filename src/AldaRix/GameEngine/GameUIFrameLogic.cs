@@ -107,6 +107,7 @@ namespace AldaRix.GameEngine
 
             m_HintQueueUILogic = new HintQueueUILogic();
             m_JoystickLogic = new JoystickLogic();
+            Add(m_JoystickLogic);
             m_MainHintLogic = new MainHintLogic();
             m_MainHintLogic.Open();
 

@@ -53,8 +53,10 @@ namespace Game.Tests
                         (Func<bool>)(() => shows("GUI_ACTIVITYEMOINFO/Lbl_Info4", "100[-]")), "GUI_ACTIVITYEMOINFO/Btn_Leave" },
                     { "RightGrid", 2501, E_UIWindows_Type.E_UIWindows_EMoGuangChang, "GUI_ACTIVITYEMOGUANGCHANG/BtnEnter", 2002,
                         (Func<bool>)(() => shows("GUI_ACTIVITYEMOINFO/Lbl_Info4", "100[-]")), "GUI_ACTIVITYEMOINFO/Btn_Leave" },
+                    // the lost tower's result hides the joystick
                     { "RightGrid", 1601, E_UIWindows_Type.E_UIWindows_LostTower, "GUI_ACTIVITYLOSTTOWER/ActivityPanel/SingleEnter", 2003,
-                        (Func<bool>)(() => shows("GUI_ACTIVITYLOSTTOWERRESULT/MyExp", "1000")), "GUI_ACTIVITYLOSTTOWERRESULT/CopyButton1" },
+                        (Func<bool>)(() => shows("GUI_ACTIVITYLOSTTOWERRESULT/MyExp", "1000") && null == GameObject.Find("UI Root/GUI_JOYSTICK")),
+                        "GUI_ACTIVITYLOSTTOWERRESULT/CopyButton1" },
                     { "RightGrid", 5001, E_UIWindows_Type.E_UIWindows_AngelPalaceUI, "GUI_AngelPalace/BtnEnter", 2005,
                         (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)), "GUI_COPYJIESUAN/CenterBtn" },
                     { "RightGrid", 1701, E_UIWindows_Type.E_UIWindow_LostCity, "GUI_ACTIVITYLOSTCITY/ActivityPanel/SingleEnter", 2004,
@@ -71,9 +73,10 @@ namespace Game.Tests
                         (Func<bool>)(() => onScreen("RightGrid", 701, E_UIWindows_Type.E_UIWindows_WorldBoss, "GUI_WORLDBOSS/ActivityPanel/Grid/0/die")), null },
                     { "LeftTopGrid", 2601, E_UIWindows_Type.E_UIWindows_ActivityLieMoHunter, "GUI_HUNTERRARITY/BtnEnter", 2017,
                         (Func<bool>)(() => !onScreen("LeftTopGrid", 2601, E_UIWindows_Type.E_UIWindows_ActivityLieMoHunter, "GUI_HUNTERRARITY/ActivityPanel/Grid/0/tip")), null },
-                    // the fortress's own window, open on its map, gives the result its way out (to the hunt's map it came from)
+                    // the fortress's own window, open on its map, gives the result (won) its way out (to the hunt's map it came from)
                     { "LeftBottomGrid", 1401, E_UIWindows_Type.E_UIWindows_ChiSeYaoSai, "GUI_CHISEYAOSAIACTIVITY/BtnEnter", 2010,
-                        (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)), "GUI_COPYJIESUAN/RightBtn" },
+                        (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic) && null != GameObject.Find("UI Root/GUI_COPYJIESUAN/WinObj")
+                            && null == GameObject.Find("UI Root/GUI_COPYJIESUAN/LoseObj")), "GUI_COPYJIESUAN/RightBtn" },
                 };
                 for (int i = 0; i < activities.GetLength(0); i++)
                 {

@@ -299,9 +299,6 @@ namespace Game.Tests
         [Fact]
         public void TheSkillsUpgradeTabLevelsTheBasicAttackUp()
         {
-            // a client's start has none of the skill lists that the skill screen keeps for the role's occupation
-            // (an earlier test's magician left his: the upgrade tab opened on 火球)
-            SkillUILogic.ResetSkillData();
             using (GameSession s = new GameSession())
             {
                 RoleState role = EntranceScreensBTests.Warrior(s, "Fighter", r => { r.Data.Level = 5; r.Data.Money1 = 1000; });

@@ -99,6 +99,8 @@ namespace Game.Tests
             ChatManager.GetInstance().Clear();
             GodHeadManager.Instance.ClearData();
             ITopListUI.Destroy();
+            // nor the skill lists it kept for its role's occupation
+            SkillUILogic.ResetSkillData();
             new GameObject("MainGame").AddComponent<MainGame>();
             EngineLoop.Tick();
             Assert.True(RunUntil(() => IsOpen(E_UIWindows_Type.E_UIWindows_LoginUI)), "login screen not open");

@@ -1,14 +1,17 @@
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 奇迹豪礼
+/// 奇迹豪礼: 进阶礼包 (ACTIVITY_GET_INFO 类型4) 的进度和目标, 奖励; 达到时领取 (ACTIVITY_AWARD), 一天一次
 /// </summary>
 public class AdvanceGiftActivityUILogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_BtnGet = "BtnGet";
 
     private TMButton m_CloseBtn;
 
@@ -46,6 +49,15 @@ public class AdvanceGiftActivityUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        GetTMButton(n_BtnGet).MouseLeftButtonUp = delegate(GameObject go)
+        {
+            GameInstance.Game.SpriteActivityAward((int)Activity_Type.Type_AdvancedGift);
+        };
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GameInstance.Game.SpriteActivityGetInfo((int)Activity_Type.Type_AdvancedGift);
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -67,6 +79,7 @@ public class AdvanceGiftActivityUILogic : TMUIBase
     {
         m_ActivityData = data;
         m_IsActivityLimit = false;
+        FuLiPartCharmUILogic.ShowActivity(this, data.m_activity);
     }
 
     public void SetActivityLimit(bool isLimit)
@@ -74,6 +87,7 @@ public class AdvanceGiftActivityUILogic : TMUIBase
         m_IsActivityLimit = isLimit;
         if (isLimit)
         {
+            GetTMButton(n_BtnGet).isEnabled = false;
             Super.HintMainText(TMLocalization.Get("STR_BENRICISHUYIYONG5221"));
         }
     }

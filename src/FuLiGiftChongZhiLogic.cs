@@ -1,12 +1,19 @@
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 充值有礼
+/// 充值有礼: 充值活动40 各档要充的钻石, 奖励和状态 (636), 可领的领取 (637)
 /// </summary>
 public class FuLiGiftChongZhiLogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+
+    /// <summary>
+    /// 充值活动: 充值有礼
+    /// </summary>
+    private const int ChongActivity = 40;
 
     private TMButton m_CloseBtn;
 
@@ -46,6 +53,12 @@ public class FuLiGiftChongZhiLogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        FuLiGiftShouChongLogic.ShowTiers(this, ChongActivity, null, null);
+        GameInstance.Game.QueryPayActiveInfo(Global.Data.roleData.RoleID, ChongActivity);
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
@@ -59,5 +72,9 @@ public class FuLiGiftChongZhiLogic : TMUIBase
     public void ReSetUIByCommd(string[] fields, bool isInit)
     {
         m_Fields = fields;
+        FuLiGiftShouChongLogic.ShowTiers(this, ChongActivity, fields, delegate(int index)
+        {
+            GameInstance.Game.GetPayActiveAward(ChongActivity, index);
+        });
     }
 }

@@ -4,7 +4,7 @@ using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 特惠礼包: 充值返利 (充值活动39) 各档的状态, 可领的领取 (637, 等回复时不能再点)
+/// 特惠礼包: 充值返利 (充值活动39) 各档要充的钻石, 奖励和状态, 可领的领取 (637, 等回复时不能再点)
 /// </summary>
 public class FuLiGiftTeHuiLogic : TMUIBase
 {
@@ -55,7 +55,7 @@ public class FuLiGiftTeHuiLogic : TMUIBase
 
     protected override void OnUILoadFinish(bool bSuccess)
     {
-        FuLiGiftShouChongLogic.ShowTiers(this, null, null);
+        FuLiGiftShouChongLogic.ShowTiers(this, TeHuiActivity, null, null);
         GameInstance.Game.QueryPayActiveInfo(Global.Data.roleData.RoleID, TeHuiActivity);
     }
 
@@ -78,7 +78,7 @@ public class FuLiGiftTeHuiLogic : TMUIBase
     {
         m_FanLiFields = fields;
         isLock = false;
-        FuLiGiftShouChongLogic.ShowTiers(this, fields, delegate(int index)
+        FuLiGiftShouChongLogic.ShowTiers(this, TeHuiActivity, fields, delegate(int index)
         {
             if (!isLock)
             {

@@ -1,13 +1,16 @@
 using Server.Data;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 鲜花
+/// 鲜花: 送出的花和活动的目标, 奖励 (ACTIVITY_GET_INFO 类型1); 达到时领取 (ACTIVITY_AWARD)
 /// </summary>
 public class FuLiPartFlowerUILogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_BtnGet = "BtnGet";
 
     private TMButton m_CloseBtn;
 
@@ -45,6 +48,15 @@ public class FuLiPartFlowerUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        GetTMButton(n_BtnGet).MouseLeftButtonUp = delegate(GameObject go)
+        {
+            GameInstance.Game.SpriteActivityAward((int)Activity_Type.Type_FirstFlower);
+        };
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GameInstance.Game.SpriteActivityGetInfo((int)Activity_Type.Type_FirstFlower);
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -57,5 +69,6 @@ public class FuLiPartFlowerUILogic : TMUIBase
     public void RefreshItem(MsgMActivityRsp data)
     {
         m_ActivityData = data;
+        FuLiPartCharmUILogic.ShowActivity(this, data.m_activity);
     }
 }

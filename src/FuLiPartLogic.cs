@@ -130,7 +130,7 @@ public class FuLiPartLogic : FuLiBaseLogic
 									continue;
 								}
 							}
-							else if (num == 502)
+							else if (num == (short)E_UIWindows_Type.E_UIWindow_FuLiTravel)
 							{
 								string text2 = ConfigSystemParam.GetSystemParamByName("QiJiZhiLvTime", true);
 								if (!IsHappyDaybtn(text2))
@@ -147,7 +147,7 @@ public class FuLiPartLogic : FuLiBaseLogic
 									continue;
 								}
 							}
-							else if (num == 270)
+							else if (num == (short)E_UIWindows_Type.E_UIWindow_FuLiTotalLogin)
 							{
 								if (FuLiTotalLoginLogic.IsActivityEnd)
 								{

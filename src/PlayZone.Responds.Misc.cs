@@ -621,7 +621,17 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void GETFIRSTCHONGZHIDALIRespond(MUSocketConnectEventArgs e) { ProcessGetAwardResult(e); }
 
-    private void GETTOTALLOGINAWARDRespond(MUSocketConnectEventArgs e) { ProcessGetAwardResult(e); }
+    /// <summary>
+    /// 领取累计登录奖励: 结果:天数; 成功时再查累计登录的信息
+    /// </summary>
+    private void GETTOTALLOGINAWARDRespond(MUSocketConnectEventArgs e)
+    {
+        ProcessGetAwardResult(e);
+        if (Global.SafeConvertToInt32(e.fields[0]) >= 0)
+        {
+            GameInstance.Game.SpriteQueryTotalLoginInfoCmd();
+        }
+    }
 
     /// <summary>
     /// 领取等级礼包: 结果:礼包ID; 成功时等级礼包页标为已领
@@ -670,7 +680,17 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
     private void QUERYCHONGZHIMONEYRespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
 
-    private void QUERYTOTALLOGININFORespond(MUSocketConnectEventArgs e) { ProcessHuoDongQuery(e); }
+    /// <summary>
+    /// 累计登录的信息(HuodongData): 交给累计登录页
+    /// </summary>
+    private void QUERYTOTALLOGININFORespond(MUSocketConnectEventArgs e)
+    {
+        ProcessHuoDongQuery(e);
+        if (null != Global.Data.MyHuoDongData)
+        {
+            FuLiTotalLoginLogic.OnTotalLoginInfo(Global.Data.MyHuoDongData);
+        }
+    }
 
     /// <summary>
     /// 等级礼包的领取信息: List&lt;int&gt; 已领的位, 交给等级礼包页

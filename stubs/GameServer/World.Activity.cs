@@ -3,7 +3,7 @@
 // 排行(263)见 World.Ranking.cs.
 // 邮件(364 列表 "RoleID" -> List<MailData>; 366 领取附件 "RoleID:MailID" -> "结果:MailID"; 673 一键领取
 // "RoleID" -> "结果:领取的封数"; 367 删除 "RoleID:MailID" -> "结果"); 新邮件时发370 "RoleID:MailID".
-// 活动(246 "RoleID" / 552 "RoleID" -> HuodongData; 553 累计登录奖励 "RoleID:天数" -> "结果:ID", 领一次;
+// 活动(246 "RoleID" / 552 "RoleID" -> HuodongData; 累计登录奖励(553)见 World.FuLiC.cs;
 // 签到和等级礼包见 World.Welfare.cs).
 // 副本(读自 Config/FuBen.xml: ID, MapCode, MinLevel, EnterNumber 每天可进次数(负数不限), TimesID 共用次数):
 // 进入(254) "RoleID:副本ID:是否组队" -> "结果:地图号"(没有这个副本-1, 等级不够-5, 今天的次数用完-6),
@@ -37,7 +37,6 @@ namespace GameServer
         {
             On(246, HuoDongData);
             On(552, HuoDongData);
-            On(553, TotalLoginAward);
             Tables.LoadFuBen();
             On(254, EnterFuBen);
             On(875, QueryFuBenInfo);
@@ -106,7 +105,7 @@ namespace GameServer
             HuodongData data = new HuodongData();
             data.LoginNum = role.LoginDays;
             data.SeriesLoginGetAwardStep = role.SignDays;
-            data.LoginGiftState = role.LastSignDay.Date == DateTime.Now.Date ? 1 : 0;
+            data.LoginGiftState = TotalLoginMask(role);
             data.EveryDayOnLineAwardStep = role.OnlineAwardStep;
             data.EveryDayOnLineAwardGoodsID = string.Join(",", role.OnlineAwardGoods);
             data.OnlineGiftState = 0;
@@ -121,38 +120,6 @@ namespace GameServer
             {
                 conn.SendProto(req.CmdID, MakeHuoDongData(role));
                 SendOnlineAward(role);
-            }
-        }
-
-        /// <summary>
-        /// 一次性奖励(按键只领一次): key区分种类和ID
-        /// </summary>
-        private void OnceAward(ClientConnection conn, Request req, int key, bool allowed)
-        {
-            RoleState role = conn.Role;
-            int id = req.Int(1);
-            if (!allowed)
-            {
-                conn.SendFields(req.CmdID, -1, id);
-                return;
-            }
-            if (!role.FetchedAwards.Add(key))
-            {
-                conn.SendFields(req.CmdID, -2, id);
-                return;
-            }
-            role.Data.Money1 += 2000;
-            conn.SendFields(req.CmdID, 0, id);
-            SendMoney(role);
-        }
-
-        private void TotalLoginAward(ClientConnection conn, Request req)
-        {
-            RoleState role = Self(conn, req);
-            if (null != role)
-            {
-                int day = req.Int(1);
-                OnceAward(conn, req, 100000 + day, day > 0 && role.LoginDays >= day);
             }
         }
 

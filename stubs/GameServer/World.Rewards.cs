@@ -6,11 +6,9 @@
 // 新春累计消费(活动73, 表 Config/NewYearTotalConsume.xml: ID, ActivityID, MinZuanShi, Goods "物品,数量,...|..."):
 // 花掉的钻石记在ConsumedZuanShi; 3220 "RoleID:73" -> ResNYActivityTotalConsumData(各档 0未达到, 1可领, 2已领);
 // 3221 "RoleID:73:档" -> ResNYActivityAwardData(1成功, -3背包满, -5领过了, -9消费不够, -10没有这一档), 物品放入背包.
-// 首充(充值活动的状态, 支付替身总是未支付, 所以没有充过值): 636 "RoleID:活动" -> "各档状态:0:窗口"(活动38为首充
-// FuLiWindowID.ShouChong2, 活动39(充值返利)为FuLiWindowID.TeHui, 活动1为FuLiWindowID.ChongZhi; 一档, 状态0未达到); 637 领取 "RoleID:活动:档" -> "-30:窗口:各档状态"
-// (条件不满足: 没有充值就没有可领的档).
+// 首充等充值活动的状态(636/637)见 World.FuLiC.cs.
 // 每日充值(活动类型5): 17225 "RoleID:类型" -> MsgMActivityRsp(今天充的钻石/60, 奖励5个小瓶红药水, 状态); 17226 领取
-// "RoleID:类型" -> 17226 MsgMActivityRsp(m_ret 2: 没充够; 支付替身总是未支付, 今天充的总是0); 别的类型 m_ret 4(没有这个活动).
+// "RoleID:类型" -> 17226 MsgMActivityRsp(m_ret 2: 没充够; 支付替身总是未支付, 今天充的总是0); 别的类型见 World.FuLiC.cs.
 // 活动表: 上线时发17227 MsgMActivityListRsp, 新春的一组(Group 2)有新春消费返利(ActID 即它的窗口类型, 不限日期).
 // 新服狂欢(七日活动): 1803 "RoleID" -> "1:开始:结束"(开着, 开服起7天, 时间里的':'写作'&').
 // 它的目标(表 Config/XinFuKuangHuanGoal.xml: ID, Type 1累计登录天数 2等级, NeedNum, Goods "物品,数量|..."):
@@ -110,8 +108,6 @@ namespace GameServer
             On(550, TakeMeditate);
             On(3220, ConsumeInfo);
             On(3221, TakeConsumeAward);
-            On(636, PayActiveInfo);
-            On(637, TakePayActiveAward);
             On(17225, (conn, req) => DailyCharge(conn, req, 17225));
             On(17226, (conn, req) => DailyCharge(conn, req, 17226));
             On(1803, SevenDaysOpen);
@@ -275,31 +271,6 @@ namespace GameServer
             }
             conn.SendProto(3221, data);
         }
-        private void PayActiveInfo(ClientConnection conn, Request req)
-        {
-            if (null != Self(conn, req))
-            {
-                conn.SendFields(636, 0, 0, (int)PayActiveWindow(req.Int(1)));
-            }
-        }
-
-        private static FuLiWindowID PayActiveWindow(int activity)
-        {
-            if (activity == 39)
-            {
-                return FuLiWindowID.TeHui;
-            }
-            return activity == 38 ? FuLiWindowID.ShouChong2 : FuLiWindowID.ChongZhi;
-        }
-
-        private void TakePayActiveAward(ClientConnection conn, Request req)
-        {
-            if (null != Self(conn, req))
-            {
-                conn.SendFields(637, -30, (int)PayActiveWindow(req.Int(1)), 0);
-            }
-        }
-
         /// <summary>
         /// 每日充值: 活动类型, 要充的钻石, 奖励
         /// </summary>
@@ -312,7 +283,8 @@ namespace GameServer
         /// </summary>
         private void DailyCharge(ClientConnection conn, Request req, int cmdID)
         {
-            if (null == Self(conn, req))
+            RoleState role = Self(conn, req);
+            if (null == role)
             {
                 return;
             }
@@ -321,8 +293,7 @@ namespace GameServer
             rsp.m_activity.m_type = req.Int(1);
             if (rsp.m_activity.m_type != DailyChargeType)
             {
-                rsp.m_ret = 4;
-                conn.SendProto(cmdID, rsp);
+                FuLiActivity(conn, role, rsp, cmdID);
                 return;
             }
             rsp.m_activity.m_value = 0;

@@ -193,7 +193,7 @@ namespace Game.Tests
         }
 
         /// <summary>The welfare screen, then its tab of the page's window type.</summary>
-        private static void OpenPage(GameSession s, E_UIWindows_Type page)
+        internal static void OpenPage(GameSession s, E_UIWindows_Type page)
         {
             OpenWelfare(s);
             s.Click(FuLi + "BtnGrid/BtnItem" + (int)page);
@@ -221,7 +221,7 @@ namespace Game.Tests
                 // back to the sign-in page: it opens again with the month's state
                 s.Click(FuLi + "BtnGrid/BtnItem45");
                 Assert.True(s.RunUntil(() => s.Text(MeiRi + "leijiqiandao") == "累计签到0次"));
-                Assert.Equal("每日签到 等级礼包 月卡 在线奖励 战力奖励 奇迹之旅 欢乐日 每日直购 特惠礼包 投资礼包 回归奖励 资源找回 礼包兑换 消费返利",
+                Assert.Equal("每日签到 等级礼包 月卡 在线奖励 战力奖励 奇迹之旅 欢乐日 每日直购 特惠礼包 投资礼包 回归奖励 资源找回 礼包兑换 累计登录 充值有礼 消费有礼 奇迹豪礼 魅力 鲜花 充值排行 消费返利",
                     string.Join(" ", names));
             }
         }

@@ -1566,6 +1566,30 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 领取累计登录奖励(GETTOTALLOGINAWARD): 档的天数
+        /// </summary>
+        public void SpriteGetTotalLoginAward(int day)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, day), 553);
+        }
+
+        /// <summary>
+        /// 消费返利的信息(QUERY_CONSUME_FANLI)
+        /// </summary>
+        public void SpriteQueryConsumeFanLi()
+        {
+            SendData(string.Format("{0}", RoleID), 1670);
+        }
+
+        /// <summary>
+        /// 领取消费返利(GET_CONSUME_FANLI)
+        /// </summary>
+        public void SpriteGetConsumeFanLi()
+        {
+            SendData(string.Format("{0}", RoleID), 1671);
+        }
+
+        /// <summary>
         /// 等级礼包领取信息(QUERYUPLEVELGIFTINFO)
         /// </summary>
         public void SpriteQueryUpLevelGiftFlagList()

@@ -369,7 +369,7 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => !BookingShown(s)));
                 Assert.Equal(100, Global.Data.roleData.Gold);
                 Assert.Equal((int)WeddingPartyType.RICH, MarrySystemUIManager.mMarriageData.HunYanStartDay % 10);
-                Assert.Equal(MarrySystemUIManager.mMarriageData.HunYanStartDay, Peer.Proto<MarriageData>(bob.WaitFor(s, 1065)).HunYanStartDay);
+                Assert.Equal(MarrySystemUIManager.mMarriageData.HunYanStartDay, Peer.Proto<MarriageData>(bob.WaitFor(s, 1065, e => 0 != Peer.Proto<MarriageData>(e).HunYanStartDay)).HunYanStartDay);
 
                 // another one is refused before anything is sent
                 ClickPartyTab(s, "STR_WeddingParty_PuTongWeddingPartyTabName");

@@ -22,7 +22,8 @@ public partial class GEquipTips : MonoBehaviour
         chaiJieIcon = Child(chaiJieIcon, "Menus/chaiJieIcon");
         EmptyBox = ChildObject(EmptyBox, "EmptyBox");
         FangruIcon = Child(FangruIcon, "Menus/FangruIcon");
-        fuMoBtn = Child(fuMoBtn, "Menus/fuMoBtn");
+        // 附魔不在Menus下: SetMenus先藏起Menus下的全部按钮, 附魔只在交易时藏起
+        fuMoBtn = Child(fuMoBtn, "fuMoBtn");
         IconScrollBar = Child(IconScrollBar, "IconScrollBar");
         JingLian = Child(JingLian, "Menus/JingLian");
         JinJie = Child(JinJie, "Menus/JinJie");

@@ -228,7 +228,7 @@ public partial class GoodsManager
     }
 
     /// <summary>
-    /// 装备上镶嵌的宝石: 孔位到宝石物品ID (Jewellist是"孔位,宝石ID|...")
+    /// 装备的孔: 孔位到孔的值 (Jewellist是"值|值|...", 小于10为空孔的颜色, 否则为镶着的宝石的DbID)
     /// </summary>
     public static Dictionary<int, long> GetBaoShiInfo(GoodsData goodsData)
     {
@@ -240,16 +240,10 @@ public partial class GoodsManager
         string[] items = goodsData.Jewellist.Split('|');
         for (int i = 0; i < items.Length; i++)
         {
-            string[] pair = items[i].Split(',');
-            if (pair.Length < 2)
+            long value;
+            if (long.TryParse(items[i], out value))
             {
-                continue;
-            }
-            int hole;
-            long gemID;
-            if (int.TryParse(pair[0], out hole) && long.TryParse(pair[1], out gemID))
-            {
-                result[hole] = gemID;
+                result[i] = value;
             }
         }
         return result;

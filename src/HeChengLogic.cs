@@ -114,7 +114,7 @@ public class HeChengLogic : TMUIBase
     }
 
     /// <summary>
-    /// 合成的种类 (元素饰品 / 装备 / 道具 / 宝石)
+    /// 合成的种类 (元素饰品 / 装备 / 道具 / 宝石 / 宝石精琢 / 果实)
     /// </summary>
     public enum RongHeLogic
     {
@@ -123,6 +123,7 @@ public class HeChengLogic : TMUIBase
         RongHe_DAOJU,
         RongHe_BAOSHIBAOSHI,
         RongHe_BAOSHISIJI,
+        RongHe_GUOSHI,
     }
 
     /// <summary>

@@ -32,14 +32,14 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 装备的新数据(强化, 镶嵌等之后服务器发回), 替换背包里的那件
+    /// 装备的新数据(强化, 镶嵌等之后服务器发回), 替换背包里的那件; 返回新数据
     /// </summary>
-    private void UpdateGoodsFromBytes(MUSocketConnectEventArgs e)
+    private GoodsData UpdateGoodsFromBytes(MUSocketConnectEventArgs e)
     {
         GoodsData goodsData = DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length);
         if (null == goodsData)
         {
-            return;
+            return null;
         }
         GoodsData old = GoodsManager.GetGoodsDataByDbID(goodsData.Id);
         if (null != old)
@@ -51,6 +51,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             NewBackpackUILogic.Instance.LoadRoleEquip(true);
         }
+        return goodsData;
     }
 
     #region 强化 镶嵌 传承
@@ -84,7 +85,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// </summary>
     private void GEMINSERTTOEQUIP(MUSocketConnectEventArgs e)
     {
-        UpdateGoodsFromBytes(e);
+        BaoShiEquipUILogic.OnGemChanged(UpdateGoodsFromBytes(e));
     }
 
     /// <summary>
@@ -92,7 +93,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// </summary>
     private void GEMREMOVEFROMEQUIP(MUSocketConnectEventArgs e)
     {
-        UpdateGoodsFromBytes(e);
+        BaoShiEquipUILogic.OnGemChanged(UpdateGoodsFromBytes(e));
     }
 
     /// <summary>

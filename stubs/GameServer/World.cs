@@ -177,6 +177,10 @@ namespace GameServer
             RegisterMarket();
             RegisterExchange();
             RegisterZhuanZhi();
+            RegisterHeCheng();
+            RegisterBaoShi();
+            RegisterFuMo();
+            RegisterZhuLing();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -282,5 +282,80 @@ namespace Game.Tests
                 Assert.Equal(7000, role.Data.Money1);
             }
         }
+
+        /// <summary>A 合成 tab, the goods put in from its list, its button; the refusal's hint.</summary>
+        private static void Refused(GameSession s, E_UIWindows_Type tab, string screen, long dbID, string hint)
+        {
+            OpenHeChengTab(s, tab);
+            s.Click("UI Root/" + screen + "/EquipGrid/" + dbID + "/FangRuBtn");
+            s.Click("UI Root/" + screen + "/JinJieBtn");
+            Assert.True(s.RunUntil(() => s.Hints().Contains(hint)), hint);
+        }
+
+        [Fact]
+        public void ComposingAndAdvancingAreRefusedShortOfMaterialOrGold()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // one stone and 300 gold
+                RoleState role = EntranceScreensBTests.Warrior(s, "Pauper", r =>
+                {
+                    r.Data.Money1 = 300;
+                    Add(r, 901, 1106, 1);
+                    Add(r, 902, 1108, 1);
+                    Add(r, 903, 8002, 1);
+                    Add(r, 904, 1401, 1);
+                    Add(r, 905, 9001, 2);
+                });
+                // 宝石合成: three gems wanted
+                OpenHeChengTab(s, E_UIWindows_Type.E_UIWindows_HeCheng_BaoShi);
+                s.Click("UI Root/GUI_HECHENGBAOSHI/HeChengGrid/5/HeChengBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败-2")));
+                // 装备进阶 and 大天使: two and three stones wanted; 铭文进阶: its stone is there, 500 gold wanted
+                Refused(s, E_UIWindows_Type.E_UIWindows_HeCheng_Equip, "GUI_HECHENGEQUIP", 901, "材料不足");
+                Refused(s, E_UIWindows_Type.E_UIWindows_DaTianShi, "GUI_DATIANSHI", 902, "操作失败-3");
+                Refused(s, E_UIWindows_Type.E_UIWindows_HeCheng_Epigraph, "GUI_HECHENGEPIGRAPH", 903, "货币不足");
+                Assert.Equal(1, Count(role, 1106));
+                Assert.Equal(1108, role.Data.GoodsDataList.Find(g => g.Id == 902).GoodsID);
+                Assert.Equal(1, Count(role, 8002));
+                Assert.Equal(1, Count(role, 1401));
+                Assert.Equal(2, Count(role, 9001));
+                Assert.Equal(300, role.Data.Money1);
+            }
+        }
+
+        [Fact]
+        public void TheForgeRefusesAGemWithoutAnEmptyHoleAndAnEnchantWithoutBoundGold()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = EntranceScreensBTests.Warrior(s, "Tinker", r =>
+                {
+                    r.Data.GoodsDataList.Find(g => g.Using > 0 && g.GoodsID == 1101).Jewellist = "1";
+                    r.Data.YinLiang = 0;
+                    Add(r, 901, 9001, 2);
+                    Add(r, 902, 1401, 1);
+                });
+                // the forge's 镶嵌 tab on the sword with its one hole: the second gem has none left
+                const string Screen = "UI Root/GUI_BAOSHIEQUIP/";
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_LianLu", E_UIWindows_Type.E_UIWindows_LianLuQiangHua);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_EquipBaoShi);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_EquipBaoShi)));
+                Assert.Equal("新手之剑", s.Text(Screen + "EquipName_Lbl"));
+                s.Click(Screen + "GemGrid/901/XiangQianBtn");
+                Assert.True(s.RunUntil(() => s.Text(Screen + "HoleGrid/0/Name_Lbl") == "1级红宝石"));
+                s.Click(Screen + "GemGrid/901/XiangQianBtn");
+                Assert.Contains("无法重复镶嵌", s.Hints());
+                Assert.False(s.RunUntil(() => Count(role, 9001) == 0, 30));
+
+                // 附魔 of the sword with its stone but no bound gold: the guide to gold, nothing sent
+                ClickTip(s, EquipGrid, 1101, "fuMoBtn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_FuMO)));
+                s.Click("UI Root/GUI_EQUIPFUMO/JinBiFuMoBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
+                Assert.False(s.RunUntil(() => Count(role, 1401) == 0, 30));
+                Assert.Equal(0, role.Data.GoodsDataList.Find(g => g.Using > 0 && g.GoodsID == 1101).FuMoType);
+            }
+        }
     }
 }

@@ -156,7 +156,7 @@ public class BaoShiEquipUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 是不是选中的装备: 点过的那件; 没点过时打开时给的装备位上的, 没有给时第一件有孔的
+    /// 是不是选中的装备: 点过的那件; 没点过时打开时给的装备位上的, 没有给时第一件有孔的 (都没有时选第一件)
     /// </summary>
     private bool IsChosen(GoodsData equip)
     {
@@ -202,6 +202,10 @@ public class BaoShiEquipUILogic : TMUIBase
                 m_CurEquip = equip;
                 RefreshUI();
             };
+        }
+        if (cur == null && equips.Count > 0)
+        {
+            cur = equips[0];
         }
         m_CurEquip = cur;
         m_EquipName_Lbl.text = cur != null ? GoodsManager.GetGoodsNameByID(cur.GoodsID) : string.Empty;

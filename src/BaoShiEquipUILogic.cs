@@ -110,7 +110,8 @@ public class BaoShiEquipUILogic : TMUIBase
         base.SetParam(param);
         m_BodyTag = 0;
         m_Pos = -1;
-        string[] args = param as string != null ? ((string)param).Split(',') : new string[0];
+        string text = param as string;
+        string[] args = text != null ? text.Split(',') : new string[0];
         if (args.Length == 2)
         {
             m_BodyTag = Global.SafeConvertToInt32(args[0]);

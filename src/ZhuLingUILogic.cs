@@ -79,7 +79,10 @@ public class ZhuLingUILogic : TMUIBase
         GetTMButton(n_AutoBtn).MouseLeftButtonUp = delegate (GameObject s)
         {
             SetIsAuto(!IsAuto);
-            SendZhuLing();
+            if (IsAuto)
+            {
+                SendZhuLing();
+            }
         };
     }
 

@@ -178,6 +178,10 @@ namespace GameServer
             RegisterExchange();
             RegisterZhuanZhi();
             RegisterFuLiC();
+            RegisterHeCheng();
+            RegisterBaoShi();
+            RegisterFuMo();
+            RegisterZhuLing();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -52,6 +52,16 @@ public class ChiBangUILogic : TMUIBase
         {
             peiDai.MouseLeftButtonUp = OnPeiDaiBtnClick;
         }
+        TMButton shengXing = GetTMButton(n_ShengXingBtn);
+        if (shengXing != null)
+        {
+            shengXing.MouseLeftButtonUp = OnShengXingBtnClick;
+        }
+        TMButton jinJie = GetTMButton(n_JinJieBtn);
+        if (jinJie != null)
+        {
+            jinJie.MouseLeftButtonUp = OnJinJieBtnClick;
+        }
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -68,6 +78,22 @@ public class ChiBangUILogic : TMUIBase
     }
 
     /// <summary>
+    /// 升星: 回复 609 (WINGUPSTARRespond) 带新的星数; 金币不足时打开金币的获取指引
+    /// </summary>
+    private void OnShengXingBtnClick(GameObject go)
+    {
+        GameInstance.Game.SendData(string.Format("{0}", Global.Data.RoleID), CMD_SPR_WINGUPSTAR);
+    }
+
+    /// <summary>
+    /// 进阶: 回复 610 (WINGUPGRADERespond) 带新的翅膀ID; 材料不足时提示
+    /// </summary>
+    private void OnJinJieBtnClick(GameObject go)
+    {
+        GameInstance.Game.SendData(string.Format("{0}", Global.Data.RoleID), CMD_SPR_WINGUPGRADE);
+    }
+
+    /// <summary>
     /// 翅膀变化的类型 (SetChiBang)
     /// </summary>
     public enum ChangeType
@@ -79,11 +105,22 @@ public class ChiBangUILogic : TMUIBase
     private const string n_LevelLabel = "LevelLabel";
     private const string n_StarLabel = "StarLabel";
     private const string n_PeiDaiBtn = "PeiDaiBtn";
+    private const string n_NameLabel = "NameLabel";
+    private const string n_StarCostLabel = "StarCostLabel";
+    private const string n_JinJieCostLabel = "JinJieCostLabel";
+    private const string n_ShengXingBtn = "ShengXingBtn";
+    private const string n_JinJieBtn = "JinJieBtn";
 
     /// <summary>
     /// 佩戴/卸下翅膀
     /// </summary>
     private const int CMD_SPR_WINGOFFON = 611;
+
+    /// <summary>
+    /// 升星, 进阶
+    /// </summary>
+    private const int CMD_SPR_WINGUPSTAR = 609;
+    private const int CMD_SPR_WINGUPGRADE = 610;
 
     private bool m_AutoJingJie = false;
     private bool m_AutoTiSheng = false;
@@ -94,7 +131,7 @@ public class ChiBangUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 刷新翅膀数据 (stage and star)
+    /// 刷新翅膀数据: 阶数, 星数, 名字(wing_职业 表), 升星的金币(满星时空), 进阶的材料"名字 有的/要的"(最高阶时空)
     /// </summary>
     public void InitPartData()
     {
@@ -109,7 +146,27 @@ public class ChiBangUILogic : TMUIBase
         {
             star.text = wing != null ? wing.ForgeLevel.ToString() : "0";
         }
+        WingVO vo = wing != null ? ConfigVO<WingVO>.GetInstance(string.Format("wing_{0}", Global.Data.roleData.Occupation)).GetData(wing.WingID) : null;
+        SetLabelText(n_NameLabel, vo != null ? vo.Name : string.Empty);
+        SetLabelText(n_StarCostLabel, vo != null && wing.ForgeLevel < vo.StarNum ? vo.StarJinBi.ToString() : string.Empty);
+        string jinJieCost = string.Empty;
+        string[] goods = vo != null ? vo.JinJieGoods.Split(',') : new string[0];
+        if (goods.Length > 1)
+        {
+            int goodsID = Global.SafeConvertToInt32(goods[0]);
+            jinJieCost = string.Format("{0} {1}/{2}", GoodVOLogic.GetGoodsNameByID(goodsID), GoodsManager.GetTotalGoodsCountByID(goodsID), goods[1]);
+        }
+        SetLabelText(n_JinJieCostLabel, jinJieCost);
         SetPeiDaiBtn(wing != null && wing.Using > 0);
+    }
+
+    private void SetLabelText(string name, string text)
+    {
+        UILabel label = GetLabel(name);
+        if (label != null)
+        {
+            label.text = text;
+        }
     }
 
     /// <summary>

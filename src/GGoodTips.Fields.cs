@@ -285,6 +285,12 @@ public partial class GGoodTips : MonoBehaviour
                 TipsCallBack(BuyNumIcon.BtnTag == TipsOperationTypes.JiaoYiShuoGouMai.ToString() ? TipsOperationTypes.JiaoYiShuoGouMai : TipsOperationTypes.Goumai, BuyNum);
             }
         };
+        // 炼灵: 器灵物品炼成灵力
+        m_LianLing.MouseLeftButtonUp = delegate(GameObject go)
+        {
+            GodHeadLianLingManager.RequestGoodLianLing(_goodsData.Id);
+            TipsCallBack(TipsOperationTypes.Close);
+        };
         UIEventListener.Get(AddIcon.gameObject).onClick = delegate(GameObject go)
         {
             if (AddIcon.isEnabled) AddNum();

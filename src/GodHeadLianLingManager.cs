@@ -19,6 +19,14 @@ public class GodHeadLianLingManager
     public static bool IsShowRedPoint = false;
 
     /// <summary>
+    /// 用物品炼灵: 背包里的一个器灵物品炼成灵力 (15154 "RoleID:DbID")
+    /// </summary>
+    public static void RequestGoodLianLing(long dbID)
+    {
+        GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, dbID), 15154);
+    }
+
+    /// <summary>
     /// 用物品炼灵的结果 (15154): "结果:灵力"
     /// </summary>
     public static void RespondGoodLianLing(MUSocketConnectEventArgs e)

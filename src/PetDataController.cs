@@ -36,6 +36,23 @@ public class PetDataController
     private static HashSet<int> m_TuJian = new HashSet<int>();
 
     /// <summary>
+    /// 图鉴已从角色数据读过; 清空后 (重新进入游戏) 第一次用到时再读
+    /// </summary>
+    private static bool m_TuJianRead = false;
+
+    private static HashSet<int> TuJian
+    {
+        get
+        {
+            if (!m_TuJianRead)
+            {
+                SetTuJian();
+            }
+            return m_TuJian;
+        }
+    }
+
+    /// <summary>
     /// 本次登录得到的橙色精灵 (DbID)
     /// </summary>
     private static List<long> m_OrangePets = new List<long>();
@@ -130,7 +147,7 @@ public class PetDataController
         int petID = PetStarVO.GetPetIDByGoodID(goodsID);
         if (petID >= 0)
         {
-            m_TuJian.Add(petID);
+            TuJian.Add(petID);
         }
     }
 
@@ -252,6 +269,7 @@ public class PetDataController
     public static void SetTuJian()
     {
         m_TuJian.Clear();
+        m_TuJianRead = Global.Data.roleData != null;
         string tuJian = Global.Data.roleData != null ? Global.Data.roleData.FairyQualityTuJian : null;
         if (string.IsNullOrEmpty(tuJian))
         {
@@ -273,12 +291,13 @@ public class PetDataController
     /// </summary>
     public static bool IsInTuJian(int petID)
     {
-        return m_TuJian.Contains(petID);
+        return TuJian.Contains(petID);
     }
 
     public static void ClearTuJian()
     {
         m_TuJian.Clear();
+        m_TuJianRead = false;
         ActivatedGroups.Clear();
     }
 
@@ -327,7 +346,7 @@ public class PetDataController
         }
         for (int i = 0; i < need.Count; i++)
         {
-            if (need[i] != exceptPetID && !m_TuJian.Contains(need[i]) && !IsAvivate(Global.Data.allPet, need[i]))
+            if (need[i] != exceptPetID && !TuJian.Contains(need[i]) && !IsAvivate(Global.Data.allPet, need[i]))
             {
                 return false;
             }

@@ -1,20 +1,65 @@
 // 游戏服务器的替身(stand-in for the game's servers): 背包和物品: 按位置列出, 使用, 出售, 穿脱,
-// 放入/取出仓库, 整理. 物品的数据就是角色RoleData.GoodsDataList(背包, Site 0)和仓库(Site -1000).
+// 放入/取出仓库, 整理, 鉴定. 物品的数据就是角色RoleData.GoodsDataList(背包, Site 0)和仓库(Site -1000).
+// 新物品没有期限(Endtime 为客户端的 ConstGoodsEndTime); Good.xml 给了鉴定价(LieShaPrice)的物品未鉴定, 铭文带上
+// Epigraph.xml 里它那一行的随机属性(RandomProps "属性ID,值|…").
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
 {
+    public partial class Tables
+    {
+        /// <summary>
+        /// 物品ID -> 鉴定要的金币(Good.xml LieShaPrice, 有的才要鉴定)
+        /// </summary>
+        public Dictionary<int, int> LieShaPrices = new Dictionary<int, int>();
+
+        /// <summary>
+        /// 铭文的物品ID -> 随机属性(Epigraph.xml RandomProps)
+        /// </summary>
+        public Dictionary<int, Dictionary<long, double>> EpigraphRandomProps = new Dictionary<int, Dictionary<long, double>>();
+
+        public void LoadGoodsMarks()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "Good.xml")))
+            {
+                if (Int(x, "LieShaPrice") > 0)
+                {
+                    LieShaPrices[Int(x, "ID")] = Int(x, "LieShaPrice");
+                }
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "Epigraph.xml")))
+            {
+                Dictionary<long, double> props = new Dictionary<long, double>();
+                foreach (string item in Str(x, "RandomProps").Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] f = item.Split(',');
+                    props[long.Parse(f[0])] = double.Parse(f[1], CultureInfo.InvariantCulture);
+                }
+                EpigraphRandomProps[Int(x, "GoodsID")] = props;
+            }
+        }
+    }
+
     public partial class World
     {
         public const int SiteBag = 0;
         public const int SiteWarehouse = -1000;
 
+        /// <summary>
+        /// 没有期限的物品的开始和结束时间(客户端的 GoodsManager.ConstGoodsEndTime)
+        /// </summary>
+        public const string NoEndTime = "1900-01-01 12:00:00";
+
         private void RegisterGoods()
         {
+            Tables.LoadGoodsMarks();
             // GETGOODSLISTBYSITE: "RoleID:Site", 回复该位置的List<GoodsData>
             On(TCPGameServerCmds.CMD_GETGOODSLISTBYSITE, GoodsListBySite);
             // USEGOODS: "RoleID:DbID:GoodsID:Count"(DbID为-1时按GoodsID), 回复SC_SprUseGoods
@@ -32,6 +77,8 @@ namespace GameServer
             // EXTBAGNUMBYYUANBAO: "RoleID:格子数:是否用钻石", 回复"RoleID:背包格子数:结果"
             // (钻石每格10个, 不够时-1; 免费开要在线满 格子数*10 分钟, 不到时-2; 最多200格, 超过-3)
             On(411, ExtendBag);
+            // IDENTIFIED: "RoleID:DbID", 扣鉴定价的金币, 回复"DbID:0"; 没有这件未鉴定的物品或金币不够回复"DbID:-1"
+            On(1926, IdentifyGoods);
         }
 
         #region 物品的增减
@@ -91,12 +138,17 @@ namespace GameServer
                 g.GCount = Math.Min(count, gridNum);
                 g.Site = SiteBag;
                 g.BagIndex = FreeBagIndex(role);
-                g.Starttime = "1900-01-01 12:00:00";
-                g.Endtime = "1900-01-01 12:00:00";
+                g.Starttime = NoEndTime;
+                g.Endtime = NoEndTime;
                 g.GainTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 g.Props = string.Empty;
                 g.Jewellist = string.Empty;
-                g.nIdentified = 1;
+                g.nIdentified = Tables.LieShaPrices.ContainsKey(goodsID) ? 0 : 1;
+                Dictionary<long, double> randomProps;
+                if (Tables.EpigraphRandomProps.TryGetValue(goodsID, out randomProps))
+                {
+                    g.Epigraph_RandomProps = new Dictionary<long, double>(randomProps);
+                }
                 role.Data.GoodsDataList.Add(g);
                 count -= g.GCount;
                 last = g;
@@ -536,6 +588,27 @@ namespace GameServer
             {
                 conn.SendProto(356, g);
             }
+        }
+
+        private void IdentifyGoods(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            long dbID = req.Long(1);
+            GoodsData goods = FindGoods(role.Data.GoodsDataList, dbID);
+            int price;
+            if (null == goods || goods.nIdentified != 0 || !Tables.LieShaPrices.TryGetValue(goods.GoodsID, out price) || role.Data.Money1 < price)
+            {
+                conn.SendFields(1926, dbID, -1);
+                return;
+            }
+            role.Data.Money1 -= price;
+            goods.nIdentified = 1;
+            SendMoney(role);
+            conn.SendFields(1926, dbID, 0);
         }
 
         public const int MaxBagNum = 200;

@@ -3,15 +3,20 @@
 // NeedJinBi 要的金币, 先扣绑定金币), 转生次数到系统参数 ChangeLifeMaxValue 为止. 回复"结果:RoleID:转生次数"
 // (1 成功, -1 等级不够或已满, -2 金币不足).
 // 外观: 穿上(15095) "RoleID:DbID:种类", 同种类只能穿一件(先脱下穿着的, 回复15096), 回复
-// "种类:DbID:种类:1:0"; 没有这件或已过期的回复一个字段 CAN_NOT_FIND_OWNER_GOODS. 脱下(15096) "RoleID:DbID:种类",
+// "种类:DbID:种类:1:0"; 没有这件或已过期的(结束时间不是 NoEndTime 且已过)回复一个字段 CAN_NOT_FIND_OWNER_GOODS. 脱下(15096) "RoleID:DbID:种类",
 // 回复"DbID:物品ID:种类"; 没穿着的回复 CAN_NOT_FIND_UNLOAD_SETTING.
 // 修行: 上线时推送修行时间(1027 "RoleID:秒数"); 领取(1028 "RoleID:倍数类型")每秒一点经验, 回复"1:经验",
 // 没有修行时间的回复"0:0". 冥想: 两次心跳(29)之间没有走动(120)的角色开始冥想(推送601 "RoleID:1"), 冥想中每次心跳
 // 把冥想的秒数加进修行时间并推送; 走动了的在下一次心跳停止冥想(推送601 "RoleID:0").
-// 翅膀: 佩戴/卸下(611 "RoleID") 把角色的翅膀换成戴上或卸下, 回复"0:翅膀ID"; 没有翅膀的回复"-3:0".
+// 翅膀: 角色到了外观的翅膀页开启的等级(SystemOpen.xml 的 19, 客户端 DalbeNo 的"19翅膀")时得到 1阶0星的翅膀(推送 679
+// WingData). 佩戴/卸下(611 "RoleID") 把角色的翅膀换成戴上或卸下, 回复"0:翅膀ID"; 没有翅膀的回复"-3:0".
+// 翅膀表 src/Res/Config/wing_<职业>.xml (ID 阶数, Name, StarNum 星数上限, StarJinBi 升一星的金币, JinJieGoods 进阶的材料
+// "物品ID,数量"). 升星(609 "RoleID") 扣金币加一星, 回复 SCWingStarUp (-3 没有翅膀或已满星, -9 金币不足); 进阶(610 "RoleID")
+// 扣材料(逐堆发新数量)升一阶, 星数从0起, 回复"结果:星数:翅膀ID:失败次数:0" (-3 没有翅膀, -4 材料不足, -8 已是最高阶).
 // 坐骑: 升级(1989 "RoleID") 用系统参数 MountsExpGoods 第一项"物品ID,数量"的材料升一级(到 MountMaxLevel 为止),
 // 材料逐堆发新数量, 回复 SCMountNewLevelUp (MountsNotSetZero 没有坐骑, MountsLevelNotAllow 已满级, MountsUpFailGoods
 // 材料不足). 新角色有第一匹坐骑(1级).
+// 进入游戏时圣盾和神格开启(两者的功能没有开启等级): 圣盾为圣盾表的第一级(护盾满), 神格为 GodHeadRefining.xml 的第一阶.
 // 圣盾: 升级(737 "RoleID") 按圣盾表 src/Res/Config/HolyShield.xml (ID 等级, ShieldHP, NeedJinBi 一次的金币, AddExp 一次的经验)
 // 扣金币加经验, 经验到下一级的 ShieldHP 时升级, 回复 HolyShieldResult (IsNotOpen 没有圣盾, IsMaxLv 已满级, NoHaveBind 金币不足).
 // 炼制(战盟的炼金): 查询今日次数(670 "RoleID")和炼制(669 "RoleID")都回复 QueryLianZhiData(错误码, 已炼制次数);
@@ -69,8 +74,55 @@ namespace GameServer
         public int[] GuoShiPoints = new int[4];
     }
 
+    public class WingRow
+    {
+        public int StarNum;
+        public long StarJinBi;
+        public int JinJieGoodsID;
+        public int JinJieGoodsNum;
+    }
+
     public partial class Tables
     {
+        /// <summary>
+        /// 职业 -> 翅膀的阶数 -> 升星和进阶
+        /// </summary>
+        public Dictionary<int, Dictionary<int, WingRow>> Wings = new Dictionary<int, Dictionary<int, WingRow>>();
+
+        /// <summary>
+        /// 功能ID -> 开启的等级(SystemOpen.xml 中按等级开启的行)
+        /// </summary>
+        public Dictionary<int, int> GongNengOpenLevels = new Dictionary<int, int>();
+
+        public void LoadWing()
+        {
+            for (int occupation = 0; occupation < 4; occupation++)
+            {
+                Dictionary<int, WingRow> rows = new Dictionary<int, WingRow>();
+                foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "wing_" + occupation + ".xml")))
+                {
+                    WingRow r = new WingRow();
+                    r.StarNum = Int(x, "StarNum");
+                    r.StarJinBi = Int(x, "StarJinBi");
+                    string[] goods = Str(x, "JinJieGoods").Split(',');
+                    if (goods.Length > 1)
+                    {
+                        r.JinJieGoodsID = int.Parse(goods[0]);
+                        r.JinJieGoodsNum = int.Parse(goods[1]);
+                    }
+                    rows[Int(x, "ID")] = r;
+                }
+                Wings[occupation] = rows;
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "SystemOpen.xml")))
+            {
+                if (1 == Int(x, "TriggerCondition"))
+                {
+                    GongNengOpenLevels[Int(x, "ID")] = Int(x, "TimeParameters");
+                }
+            }
+        }
+
         /// <summary>
         /// 职业 -> 第几次转生 -> 条件
         /// </summary>
@@ -124,11 +176,19 @@ namespace GameServer
         public const int BasePoint = 20;
         public const int PointsPerLevel = 5;
 
+        /// <summary>
+        /// 外观的翅膀页的功能ID (客户端 DalbeNo 的 "19翅膀")
+        /// </summary>
+        public const int WingGongNengID = 19;
+
         private void RegisterGrowth()
         {
             Tables.LoadZhuanSheng();
             Tables.LoadJueXingLevelCost();
             Tables.LoadHolyShield();
+            Tables.LoadWing();
+            On(609, WingUpStar);
+            On(610, WingUpGrade);
             On(510, ChangeLife);
             On(15095, SurfaceLoad);
             On(15096, SurfaceUnload);
@@ -269,7 +329,7 @@ namespace GameServer
             GoodsData goods = FindGoods(role.Data.GoodsDataList, req.Long(1));
             GoodsInfo info = null != goods ? Tables.GetGoods(goods.GoodsID) : null;
             DateTime end;
-            if (null == info || info.Categoriy != category || (DateTime.TryParse(goods.Endtime, out end) && end < DateTime.Now))
+            if (null == info || info.Categoriy != category || (goods.Endtime != NoEndTime && DateTime.TryParse(goods.Endtime, out end) && end < DateTime.Now))
             {
                 conn.SendFields(15095, (int)Surface_Error.CAN_NOT_FIND_OWNER_GOODS);
                 return;
@@ -370,6 +430,122 @@ namespace GameServer
             }
             wing.Using = 0 == wing.Using ? 1 : 0;
             conn.SendFields(611, 0, wing.WingID);
+        }
+
+        /// <summary>
+        /// 功能开启了的成长: 进入游戏时(tell 为 false)的圣盾和神格, 到了开启等级的翅膀(tell 时推送 679)
+        /// </summary>
+        private void OpenGrowths(RoleState role, bool tell)
+        {
+            if (!tell && role.Data.HolyShieldID <= 0 && Tables.HolyShields.Count > 0)
+            {
+                int first = int.MaxValue;
+                foreach (int id in Tables.HolyShields.Keys)
+                {
+                    first = Math.Min(first, id);
+                }
+                role.Data.HolyShieldID = first;
+                role.Data.HolyShieldHP = (int)Tables.HolyShields[first][0];
+            }
+            if (!tell && role.Data.GodHeadLevel <= 0 && Tables.GodHeadRefinings.Count > 0)
+            {
+                int first = int.MaxValue;
+                foreach (int id in Tables.GodHeadRefinings.Keys)
+                {
+                    first = Math.Min(first, id);
+                }
+                role.Data.GodHeadLevel = first;
+            }
+            int wingLevel;
+            Dictionary<int, WingRow> wings;
+            if ((null == role.Data.MyWingData || role.Data.MyWingData.WingID <= 0) && Tables.Wings.TryGetValue(role.Data.Occupation, out wings) && wings.ContainsKey(1)
+                && (!Tables.GongNengOpenLevels.TryGetValue(WingGongNengID, out wingLevel) || role.Data.Level >= wingLevel))
+            {
+                role.Data.MyWingData = new WingData { WingID = 1 };
+                if (tell && role.Online)
+                {
+                    role.Conn.SendProto(679, role.Data.MyWingData);
+                }
+            }
+        }
+
+        private WingRow WingRowOf(RoleState role)
+        {
+            Dictionary<int, WingRow> wings;
+            WingRow row = null;
+            WingData wing = role.Data.MyWingData;
+            if (null != wing && Tables.Wings.TryGetValue(role.Data.Occupation, out wings))
+            {
+                wings.TryGetValue(wing.WingID, out row);
+            }
+            return row;
+        }
+
+        private void WingUpStar(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            WingRow row = WingRowOf(role);
+            SCWingStarUp ret = new SCWingStarUp();
+            ret.RoleID = role.RoleID;
+            if (null == row || role.Data.MyWingData.ForgeLevel >= row.StarNum)
+            {
+                ret.State = -3;
+            }
+            else if (role.Data.Money1 < row.StarJinBi)
+            {
+                ret.State = -9;
+            }
+            else
+            {
+                role.Data.Money1 -= row.StarJinBi;
+                SendMoney(role);
+                role.Data.MyWingData.ForgeLevel++;
+                role.Data.MyWingData.StarExp = 0;
+                ret.NextStarLevel = role.Data.MyWingData.ForgeLevel;
+            }
+            conn.SendProto(609, ret);
+        }
+
+        private void WingUpGrade(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            WingRow row = WingRowOf(role);
+            WingData wing = role.Data.MyWingData;
+            int ret = 0;
+            if (null == row)
+            {
+                ret = -3;
+            }
+            else if (!Tables.Wings[role.Data.Occupation].ContainsKey(wing.WingID + 1))
+            {
+                ret = -8;
+            }
+            else if (row.JinJieGoodsID <= 0 || BagCount(role, row.JinJieGoodsID) < row.JinJieGoodsNum)
+            {
+                ret = -4;
+            }
+            else
+            {
+                List<GoodsData> stacks = role.Data.GoodsDataList.FindAll(g => g.GoodsID == row.JinJieGoodsID);
+                TakeGoods(role, row.JinJieGoodsID, row.JinJieGoodsNum);
+                foreach (GoodsData g in stacks)
+                {
+                    conn.SendProto(126, ModGoodsReply(g, 0));
+                }
+                wing.WingID++;
+                wing.ForgeLevel = 0;
+                wing.StarExp = 0;
+                wing.JinJieFailedNum = 0;
+            }
+            conn.SendFields(610, ret, null != wing ? wing.ForgeLevel : 0, null != wing ? wing.WingID : 0, null != wing ? wing.JinJieFailedNum : 0, 0);
         }
 
         private void MountLevelUp(ClientConnection conn, Request req)

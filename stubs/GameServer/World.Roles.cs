@@ -401,6 +401,7 @@ namespace GameServer
             Console.WriteLine("GameServer: role {0} {1} enters the game on map {2}", role.RoleID, role.Data.RoleName, role.Data.MapCode);
             // 界面上的等级(没有转生时: N级)
             role.Data.UiLevel = string.Format("{0}级", role.Data.Level);
+            OpenGrowths(role, false);
             SendVoiceSceneData(conn);
             conn.SendProto(86, role.Data);
         }

@@ -236,6 +236,10 @@ namespace GameServer
                 return;
             }
             role.Conn.SendFields(141, role.RoleID, role.Data.Level, (long)role.Data.Experience);
+            if (levelChanged)
+            {
+                OpenGrowths(role, true);
+            }
             if (levelChanged && role.InMap)
             {
                 foreach (RoleState other in RolesInMap(role.Data.MapCode, role))

@@ -8,8 +8,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// The guide to where a currency is got (BaodianUILogic), opened where a job finds it short: the novice
-    /// tip of an unidentified sword (精钢剑 1105) in the bag, identifying it (20000 gold, Good.xml's LieShaPrice) with
-    /// the new role's 10000.
+    /// tip of an unidentified sword (精钢剑 1105, from the test panel's 刷物品) in the bag, identifying it (20000 gold,
+    /// Good.xml's LieShaPrice) with the new role's 10000.
     /// </summary>
     public class BaodianJobTests
     {
@@ -23,12 +23,8 @@ namespace Game.Tests
                 Assert.True(s.Login("guided"));
                 Assert.True(s.CreateRole("Guided", 0));
                 GameServer.RoleState role = s.Servers.World.FindRoleByName("Guided");
-                s.StopClient();
-                role.Data.GoodsDataList.Add(new GoodsData() { Id = 9001, GoodsID = 1105, GCount = 1, BagIndex = 10, Props = string.Empty, Jewellist = string.Empty });
-                s.StartClient();
-                Assert.True(s.Login("guided"));
-                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
-                Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame));
+                GrowthStatesJobTests.GiveGoods(s, 1105, 1);
+                long sword = role.Data.GoodsDataList.Find(g => g.GoodsID == 1105).Id;
 
                 s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
                 UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 1105).gameObject, "OnClick", null);
@@ -41,7 +37,7 @@ namespace Game.Tests
                 Assert.Equal("击杀怪物", s.Text(Guide + "Grid/0/Label"));
                 s.RunUntil(() => false, 20);
                 Assert.Equal(10000, Global.Data.roleData.Money1);
-                Assert.Equal(0, role.Data.GoodsDataList.Find(g => g.Id == 9001).nIdentified);
+                Assert.Equal(0, role.Data.GoodsDataList.Find(g => g.Id == sword).nIdentified);
             }
         }
     }

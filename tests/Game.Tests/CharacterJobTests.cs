@@ -9,13 +9,13 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// The character's growth screens (outfits, meditation, alchemy, the role's points and fruits …), reached
-    /// from the main screen's entrance as a player does, against the servers' stand-in.
+    /// The character's growth screens (meditation, alchemy, the role's points and fruits …), reached from the main
+    /// screen's entrance as a player does, against the servers' stand-in; outfits and awakening are in
+    /// GrowthStatesJobTests.
     /// </summary>
     public class CharacterJobTests
     {
         private const string Entrance = "UI Root/GUI_UIENTRANCENEW/";
-        private const string Fashion = "UI Root/GUI_FASHION/";
         private const string RoleTabs = "UI Root/GUI_NEWROLEUI/RightAnchor/";
 
         internal static void ClickEntrance(GameSession s, string button, E_UIWindows_Type screen)
@@ -23,73 +23,6 @@ namespace Game.Tests
             s.OpenEntrance();
             s.Click(Entrance + button);
             Assert.True(s.RunUntil(() => s.IsOpen(screen)), button);
-        }
-
-        /// <summary>The icon of the goods in a grid (the icons share one name).</summary>
-        private static GoodsIcon Icon(GameSession s, string grid, long dbID)
-        {
-            foreach (Transform t in s.Find(grid).transform)
-            {
-                GoodsIcon icon = t.GetComponent<GoodsIcon>();
-                if (t.gameObject.activeSelf && null != icon && null != icon.goodsData && icon.goodsData.Id == dbID)
-                {
-                    return icon;
-                }
-            }
-            return null;
-        }
-
-        private static bool Worn(GameSession s, long dbID)
-        {
-            return Icon(s, Fashion + "FashionGrid", dbID).SelectSprite.gameObject.activeSelf;
-        }
-
-        private static void ClickIcon(GameSession s, long dbID)
-        {
-            UICamera.Notify(Icon(s, Fashion + "FashionGrid", dbID).gameObject, "OnClick", null);
-            EngineLoop.Tick();
-        }
-
-        [Fact]
-        public void OutfitsShowTheRolesFashionsAndPutOnOneOfAKind()
-        {
-            using (GameSession s = new GameSession())
-            {
-                RoleState role = EntranceScreensBTests.Warrior(s, "Dandy", r =>
-                {
-                    r.Data.GoodsDataList.Add(new GoodsData { Id = 801, GoodsID = 1501, GCount = 1, BagIndex = 40 });
-                    r.Data.GoodsDataList.Add(new GoodsData { Id = 802, GoodsID = 1502, GCount = 1, BagIndex = 41 });
-                    r.Data.GoodsDataList.Add(new GoodsData { Id = 803, GoodsID = 1501, GCount = 1, BagIndex = 42, Endtime = "2000-01-01 00:00:00" });
-                });
-                const int cloth = (int)ItemCategories.Fashion_Head;
-
-                // 外观: the role's three clothes, none worn
-                ClickEntrance(s, "CenterBtn_WaiGuan", E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
-                Assert.False(Worn(s, 801) || Worn(s, 802) || Worn(s, 803));
-
-                // one put on, with its attribute (Good.xml EquipProps: 100 life)
-                ClickIcon(s, 801);
-                Assert.True(s.RunUntil(() => Worn(s, 801)));
-                Assert.Equal("生命上限 +100\n", s.Text(Fashion + "AttrLabel"));
-                Assert.Equal(801, role.Surfaces[cloth]);
-
-                // the other of the kind takes its place
-                ClickIcon(s, 802);
-                Assert.True(s.RunUntil(() => Worn(s, 802) && !Worn(s, 801)));
-                Assert.Equal(802, role.Surfaces[cloth]);
-
-                // clicked again, taken off
-                ClickIcon(s, 802);
-                Assert.True(s.RunUntil(() => !Worn(s, 802)));
-                Assert.False(role.Surfaces.ContainsKey(cloth));
-
-                // the expired one is refused
-                ClickIcon(s, 803);
-                string refused = DalbeNo.GetStringByLocalization("STR_ERROR_SURFACE_GOODERROR");
-                Assert.True(s.RunUntil(() => s.Hints().Contains(refused)));
-                Assert.False(Worn(s, 803));
-                Assert.False(role.Surfaces.ContainsKey(cloth));
-            }
         }
 
         [Fact]
@@ -141,44 +74,6 @@ namespace Game.Tests
                 s.Click("UI Root/GUI_ALCHEMY/LianZhiBtn");
                 Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_MEIYOUJIARUZHANMENG4640"))));
                 Assert.Equal(2, role.LianZhiCount);
-            }
-        }
-
-        [Fact]
-        public void AwakeningLevelsUpForGoldAndSpiritUntilTheSpiritRunsShort()
-        {
-            using (GameSession s = new GameSession())
-            {
-                const string awake = "UI Root/GUI_SHENGEJUEXING/";
-                RoleState role = EntranceScreensBTests.Warrior(s, "Awake", r =>
-                {
-                    r.Data.Level = 60;
-                    r.Data.GodHeadLevel = 1;
-                    r.Data.LingLi = 40;
-                });
-
-                // 神格, its 觉醒 tab: level 1 costs 1000 gold and 10 spirit (JueXingLevelCost.xml)
-                ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
-                s.Click("UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UiWindow_EquipForm);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UiWindow_EquipForm)));
-                Assert.Equal("[ffffff]1000[-]", s.Text(awake + "goldValue"));
-                Assert.Equal("[ffffff]10[-]", s.Text(awake + "zuanShiValue"));
-
-                s.Click(awake + "LevelUpBtn");
-                Assert.True(s.RunUntil(() => s.Text(awake + "goldValue") == "[ffffff]2000[-]"));
-                Assert.Equal("[ffffff]20[-]", s.Text(awake + "zuanShiValue"));
-                s.Click(awake + "LevelUpBtn");
-                Assert.True(s.RunUntil(() => s.Text(awake + "goldValue") == "[ffffff]3000[-]"));
-                Assert.Equal(2, role.JueXingLevel);
-                Assert.Equal(7000, role.Data.Money1);
-                Assert.True(s.RunUntil(() => Global.Data.roleData.LingLi == 10));
-
-                // level 3 wants 30 spirit of the 10 left
-                Assert.Equal("[f94f4f]30[-]", s.Text(awake + "zuanShiValue"));
-                s.Click(awake + "LevelUpBtn");
-                Assert.Contains(TMLocalization.Get("STR_LINGLIBUZU463"), s.Hints());
-                Assert.Equal(2, role.JueXingLevel);
-                Assert.Equal(10, role.Data.LingLi);
             }
         }
 

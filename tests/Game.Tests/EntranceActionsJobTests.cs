@@ -13,9 +13,9 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// The entrance's screens and their main actions (the titles' tabs, outfits, wings, mount, jewellery,
-    /// inscriptions, holy shield, god head, meditation, skills), clicked as a player does from the main screen
-    /// against the servers' stand-in.
+    /// The entrance's screens and their main actions (the titles' tabs, outfits, mount, jewellery, meditation,
+    /// skills), clicked as a player does from the main screen against the servers' stand-in; the wing, inscriptions,
+    /// holy shield and god head are in GrowthStatesJobTests.
     /// </summary>
     public class EntranceActionsJobTests
     {
@@ -67,23 +67,6 @@ namespace Game.Tests
                 Assert.Null(GameObject.Find(Tabs + "BtnItem" + ((int)E_UIWindows_Type.E_UIWindows_OneGodForm + 2)));
                 Assert.Equal("武器", s.Text(Tabs + "BtnItem" + ((int)E_UIWindows_Type.E_UIWindows_OneGodForm + 1) + "/BtnLabel"));
                 Assert.Empty(s.Hints());
-            }
-        }
-
-        [Fact]
-        public void TheWingIsPutOnFromTheWingsScreen()
-        {
-            using (GameSession s = new GameSession())
-            {
-                RoleState role = EntranceScreensBTests.Warrior(s, "Winged", r => r.Data.MyWingData = new WingData { WingID = 2, ForgeLevel = 1, Using = 0 });
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_TuJian", E_UIWindows_Type.E_UIWindows_ChiBangUI);
-                Assert.Equal("2", s.Text("UI Root/GUI_CHIBANG/LevelLabel"));
-                Assert.True(s.Find("UI Root/GUI_CHIBANG/PeiDaiBtn").GetComponent<TMButton>().isEnabled);
-
-                s.Click("UI Root/GUI_CHIBANG/PeiDaiBtn");
-                Assert.True(s.RunUntil(() => 1 == Global.Data.roleData.MyWingData.Using));
-                Assert.Equal(1, role.Data.MyWingData.Using);
-                Assert.False(s.Find("UI Root/GUI_CHIBANG/PeiDaiBtn").GetComponent<TMButton>().isEnabled);
             }
         }
 
@@ -142,121 +125,6 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_CAOWEISHANGWEIJIESUO475"))));
                 Assert.Equal(0, role.Data.OrnamentHoleInfoList.Find(h => h.nHoleIndex == 2).nGoodsID);
                 Assert.NotNull(role.Data.GoodsDataList.Find(g => g.Id == 600));
-            }
-        }
-
-        [Fact]
-        public void AWashedInscriptionShowsItsNewAttributesAndKeepsThemOnceSaved()
-        {
-            using (GameSession s = new GameSession())
-            {
-                const string mingWen = "UI Root/GUI_MINGWEN/";
-                // a 力量铭文 with two random attributes: minimum attack 10, life 100
-                RoleState role = EntranceScreensBTests.Warrior(s, "Scribe", r => r.Data.GoodsDataList.Add(new GoodsData
-                {
-                    Id = 700, GoodsID = 8001, GCount = 1, BagIndex = 50,
-                    Epigraph_RandomProps = new Dictionary<long, double> { { 7, 10 }, { 13, 100 } },
-                }));
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_MingWen", E_UIWindows_Type.E_UIWindows_MingWenUI);
-                s.Click(mingWen + "XiLian");
-                Assert.Equal("最小物理攻击 10\n生命上限 100", s.Text(mingWen + "InfoLabel"));
-
-                // washed: each attribute beside its new value, within half and one and a half of the old
-                s.Click(mingWen + "XiLianDoBtn");
-                Assert.True(s.RunUntil(() => s.Text(mingWen + "InfoLabel").Contains("->")));
-                Dictionary<long, double> washed = role.EpigraphWashes[700];
-                Assert.Equal("最小物理攻击 10 -> " + washed[7] + "\n生命上限 100 -> " + washed[13], s.Text(mingWen + "InfoLabel"));
-                Assert.InRange(washed[13], 50, 150);
-                Assert.Equal(100, role.Data.GoodsDataList.Find(g => g.Id == 700).Epigraph_RandomProps[13]);
-
-                // saved: the inscription carries them
-                s.Click(mingWen + "BaoCunBtn");
-                Assert.True(s.RunUntil(() => s.Text(mingWen + "InfoLabel") == "最小物理攻击 " + washed[7] + "\n生命上限 " + washed[13]));
-                Assert.Equal(washed[13], role.Data.GoodsDataList.Find(g => g.Id == 700).Epigraph_RandomProps[13]);
-                Assert.Equal(washed[13], GoodsManager.GetGoodsDataByDbID(700).Epigraph_RandomProps[13]);
-
-                // nothing left to save: the server refuses a second save
-                GameInstance.Game.SendData(string.Format("{0}:700", role.RoleID), 15061);
-                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_WEIZHAODAOKEBAOCUN4710"))));
-            }
-        }
-
-        [Fact]
-        public void TheHolyShieldGainsExperienceForGoldUpToItsNextLevel()
-        {
-            using (GameSession s = new GameSession())
-            {
-                const string shield = "UI Root/GUI_HOLYSHIELD/";
-                // HolyShield.xml: at level 1 an upgrade costs 1000 gold for 250 experience; level 2 at 1000
-                RoleState role = EntranceScreensBTests.Warrior(s, "Shielded", r =>
-                {
-                    r.Data.Level = 60;
-                    r.Data.Money1 = 2500;
-                    r.Data.HolyShieldID = 1;
-                    r.Data.HolyShieldHP = 300;
-                    r.Data.HolyShieldExp = 500;
-                });
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_HolyShield", E_UIWindows_Type.E_UIWindows_HolyShield);
-                Assert.Equal("500", s.Text(shield + "ShieldExp_Lbl"));
-
-                s.Click(shield + "UpgradeBtn");
-                Assert.True(s.RunUntil(() => s.Text(shield + "ShieldExp_Lbl") == "750"));
-                s.Click(shield + "UpgradeBtn");
-                Assert.True(s.RunUntil(() => s.Text(shield + "ShieldLevel_Lbl") == "2"));
-                Assert.Equal("300/1000", s.Text(shield + "ShieldHP_Lbl"));
-                Assert.Equal(2, role.Data.HolyShieldID);
-                Assert.Equal(500, role.Data.Money1);
-
-                // level 2's upgrade wants 2000 gold of the 500 left: the server refuses, the guide to gold opens
-                s.Click(shield + "UpgradeBtn");
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
-                Assert.Equal(1000, role.Data.HolyShieldExp);
-                Assert.Equal(500, role.Data.Money1);
-            }
-        }
-
-        [Fact]
-        public void GodHeadRefiningChangesThePointsAndSavingKeepsThem()
-        {
-            using (GameSession s = new GameSession())
-            {
-                const string godHead = "UI Root/GUI_GodHead/";
-                // stage 1 of GodHeadRefining.xml: a refine with gold costs 10 spirit and 1000 gold
-                RoleState role = EntranceScreensBTests.Warrior(s, "Refiner", r =>
-                {
-                    r.Data.GodHeadLevel = 1;
-                    r.Data.LingLi = 15;
-                    r.GodHeadProps[1] = 5;
-                });
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
-                Assert.True(s.RunUntil(() => s.Text(godHead + "GodHeadCount_Lbl") == "神格总数：5"));
-
-                // the refine's changes, one for each of the stage's six god heads, wait to be saved
-                s.Click(godHead + "ManuallyUpgrade_Btn");
-                Assert.True(s.RunUntil(() => 6 == GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps.Count));
-                Assert.Equal(5, role.Data.LingLi);
-                Assert.Equal(9000, role.Data.Money1);
-                Assert.True(s.RunUntil(() => 5 == Global.Data.roleData.LingLi && 9000 == Global.Data.roleData.Money1));
-                int total = 5;
-                foreach (int change in GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps.Values)
-                {
-                    total += change;
-                }
-
-                // saved: the count and the server's points take the changes
-                s.Click(godHead + "SaveResult_Btn");
-                Assert.True(s.RunUntil(() => s.Text(godHead + "GodHeadCount_Lbl") == "神格总数：" + total));
-                int saved = 0;
-                foreach (int points in role.GodHeadProps.Values)
-                {
-                    saved += points;
-                }
-                Assert.Equal(total, saved);
-
-                // 5 spirit left of the 10 a refine takes: the screen sends nothing and shows where spirit is got
-                s.Click(godHead + "ManuallyUpgrade_Btn");
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
-                Assert.Equal(5, role.Data.LingLi);
             }
         }
 

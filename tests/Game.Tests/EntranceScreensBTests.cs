@@ -72,10 +72,6 @@ namespace Game.Tests
                 {
                     Stones(r, 3);
                     r.Data.Level = 60;
-                    r.Data.HolyShieldID = 1;
-                    r.Data.HolyShieldHP = 300;
-                    r.Data.HolyShieldExp = 40;
-                    r.Data.GodHeadLevel = 1;
                     r.GodHeadProps[1] = 5;
                     r.GodHeadProps[2] = 3;
                 });
@@ -107,13 +103,13 @@ namespace Game.Tests
                 Assert.Equal(3, role.Data.GoodsDataList.FindAll(g => g.GoodsID == 1401).Sum(g => g.GCount));
                 Assert.Equal(8900, role.Data.Money1);
 
-                // 圣盾: the role's shield 1 with its life of the table's 500
+                // 圣盾: the role's shield 1, opened on entering, its life full at the table's 500
                 ClickEntrance(s, "CenterBtn_HolyShield", E_UIWindows_Type.E_UIWindows_HolyShield);
                 Assert.Equal("1", s.Text("UI Root/GUI_HOLYSHIELD/ShieldLevel_Lbl"));
-                Assert.Equal("300/500", s.Text("UI Root/GUI_HOLYSHIELD/ShieldHP_Lbl"));
-                Assert.Equal("40", s.Text("UI Root/GUI_HOLYSHIELD/ShieldExp_Lbl"));
+                Assert.Equal("500/500", s.Text("UI Root/GUI_HOLYSHIELD/ShieldHP_Lbl"));
+                Assert.Equal("0", s.Text("UI Root/GUI_HOLYSHIELD/ShieldExp_Lbl"));
 
-                // 神格: stage 1 of GodHeadRefining.xml, the role's 5 + 3 refined points from the server, each
+                // 神格: stage 1 of GodHeadRefining.xml (opened on entering), the role's 5 + 3 refined points from the server, each
                 // point worth 4 in Divinity.xml
                 ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
                 Assert.True(s.RunUntil(() => s.Text(GodHead + "FightingValue_Lbl") == "32"));

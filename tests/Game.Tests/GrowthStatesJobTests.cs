@@ -1,5 +1,6 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
@@ -25,7 +26,7 @@ namespace Game.Tests
             return s.Servers.World.FindRoleByName(name);
         }
 
-        /// <summary>The test panel's 刷物品: count goods of goodsID into the bag.</summary>
+        /// <summary>The test panel's 刷物品: count goods of goodsID into the bag; the panel, left open by the row, closed.</summary>
         internal static void GiveGoods(GameSession s, int goodsID, int count)
         {
             int have = GoodsManager.GetTotalGoodsCountByID(goodsID);
@@ -34,6 +35,8 @@ namespace Game.Tests
             s.Type(TestPanelJobTests.GoodsRow + "刷物品/Input[2]", count.ToString());
             s.Click(TestPanelJobTests.GoodsRow + "刷物品/btn");
             Assert.True(s.RunUntil(() => have + count == GoodsManager.GetTotalGoodsCountByID(goodsID)));
+            s.Click("UI Root/GUI_F1TESTCODE/closeBtn");
+            Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindow_F1_TestCode));
         }
 
         [Fact]
@@ -78,6 +81,308 @@ namespace Game.Tests
                 Assert.Equal("翅膀羽毛 0/2", s.Text(Wing + "JinJieCostLabel"));
                 Assert.Equal(2, role.Data.MyWingData.WingID);
                 Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(1403));
+            }
+        }
+
+        /// <summary>
+        /// Spirit stones (灵石 1404, 50 spirit each: GoodsSpirit.xml) from the test panel, each refined into spirit
+        /// by its tip's 炼灵 in the bag.
+        /// </summary>
+        internal static void SpiritFromStones(GameSession s, int stones)
+        {
+            GiveGoods(s, 1404, stones);
+            s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
+            string lianLing = "UI Root/GUI_GOODICONTIPNEW/GGoodTipsPart(Clone)/Menus/m_LianLing";
+            for (int i = 0; i < stones; i++)
+            {
+                int lingLi = Global.Data.roleData.LingLi;
+                UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 1404).gameObject, "OnClick", null);
+                Assert.True(s.RunUntil(() => null != GameObject.Find(lianLing)));
+                s.Click(lianLing);
+                Assert.True(s.RunUntil(() => lingLi + 50 == Global.Data.roleData.LingLi));
+            }
+            s.Click("UI Root/GUI_NEWBACKPACK/CloseBtn");
+        }
+
+        [Fact]
+        public void SpiritFromStonesRefinesTheGodHeadOfANewRoleAndAdvancesItsStage()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string godHead = "UI Root/GUI_GodHead/";
+                RoleState role = NewRole(s, "Refiner");
+
+                // a new role's god head at the first stage of GodHeadRefining.xml, no spirit: a refine shows where it is got
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
+                Assert.True(s.RunUntil(() => s.Text(godHead + "GodHeadCount_Lbl") == "神格总数：0"));
+                Assert.Equal(1, Global.Data.roleData.GodHeadLevel);
+                s.Click(godHead + "ManuallyUpgrade_Btn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
+                s.Click("UI Root/GUI_BAODIANGUIDE/closeBtn");
+                s.Click("UI Root/GUI_PUBLICTOP/CloseBtn");
+                Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_GodHeadUI)));
+
+                // two stones refined into 100 spirit
+                SpiritFromStones(s, 2);
+                Assert.Equal(100, role.Data.LingLi);
+                Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(1404));
+
+                // refined (10 spirit, 1000 gold) and saved until the six god heads hold more than GodHeadAdvanced.xml's 6
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
+                int refines = 0;
+                while (GodHeadManager.Instance.GodHeadData.PersonalityCount <= 6)
+                {
+                    s.Click(godHead + "ManuallyUpgrade_Btn");
+                    Assert.True(s.RunUntil(() => 6 == GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps.Count));
+                    s.Click(godHead + "SaveResult_Btn");
+                    Assert.True(s.RunUntil(() => 0 == GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps.Count));
+                    refines++;
+                }
+                int saved = 0;
+                foreach (int points in role.GodHeadProps.Values)
+                {
+                    saved += points;
+                }
+                Assert.Equal("神格总数：" + saved, s.Text(godHead + "GodHeadCount_Lbl"));
+                Assert.Equal(100 - 10 * refines, role.Data.LingLi);
+                Assert.Equal(10000 - 1000 * refines, role.Data.Money1);
+
+                // 进阶: the stage up for 20 spirit
+                s.Click(godHead + "JinJie_Toggle");
+                Assert.True(s.Find(godHead + "UpStageObj").activeSelf);
+                s.Click(godHead + "UpStage_Btn");
+                Assert.True(s.RunUntil(() => 2 == Global.Data.roleData.GodHeadLevel));
+                Assert.Equal(2, role.Data.GodHeadLevel);
+                Assert.Equal(80 - 10 * refines, role.Data.LingLi);
+                Assert.True(s.RunUntil(() => role.Data.LingLi == Global.Data.roleData.LingLi));
+            }
+        }
+
+        [Fact]
+        public void AwakeningLevelsUpWithSpiritFromStonesUntilItRunsShort()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string awake = "UI Root/GUI_SHENGEJUEXING/";
+                RoleState role = NewRole(s, "Awake");
+                SpiritFromStones(s, 1);
+
+                // 神格, its 觉醒 tab: level 1 costs 1000 gold and 10 spirit, level 2 2000 and 20 (JueXingLevelCost.xml)
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
+                s.Click("UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UiWindow_EquipForm);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UiWindow_EquipForm)));
+                Assert.Equal("[ffffff]10[-]", s.Text(awake + "zuanShiValue"));
+                s.Click(awake + "LevelUpBtn");
+                Assert.True(s.RunUntil(() => s.Text(awake + "goldValue") == "[ffffff]2000[-]"));
+                s.Click(awake + "LevelUpBtn");
+                Assert.True(s.RunUntil(() => s.Text(awake + "goldValue") == "[ffffff]3000[-]"));
+                Assert.Equal(2, role.JueXingLevel);
+                Assert.True(s.RunUntil(() => 20 == Global.Data.roleData.LingLi));
+
+                // level 3 wants 30 spirit of the 20 left
+                Assert.Equal("[f94f4f]30[-]", s.Text(awake + "zuanShiValue"));
+                s.Click(awake + "LevelUpBtn");
+                Assert.Contains(TMLocalization.Get("STR_LINGLIBUZU463"), s.Hints());
+                Assert.Equal(2, role.JueXingLevel);
+                Assert.Equal(20, role.Data.LingLi);
+            }
+        }
+
+        private const string Fashion = "UI Root/GUI_FASHION/";
+
+        /// <summary>The icon of the goods in a grid (the icons share one name).</summary>
+        private static GoodsIcon Icon(GameSession s, string grid, long dbID)
+        {
+            foreach (Transform t in s.Find(grid).transform)
+            {
+                GoodsIcon icon = t.GetComponent<GoodsIcon>();
+                if (t.gameObject.activeSelf && null != icon && null != icon.goodsData && icon.goodsData.Id == dbID)
+                {
+                    return icon;
+                }
+            }
+            return null;
+        }
+
+        private static bool Worn(GameSession s, long dbID)
+        {
+            return Icon(s, Fashion + "FashionGrid", dbID).SelectSprite.gameObject.activeSelf;
+        }
+
+        private static void ClickOutfit(GameSession s, long dbID)
+        {
+            UICamera.Notify(Icon(s, Fashion + "FashionGrid", dbID).gameObject, "OnClick", null);
+            EngineLoop.Tick();
+        }
+
+        [Fact]
+        public void OutfitsFromTheTestPanelArePutOnOneOfAKindAndTheExpiredRefused()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // an outfit that ran out in 2000 (a time-limited one, which no row gives new)
+                RoleState role = EntranceScreensBTests.Warrior(s, "Dandy", r =>
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 803, GoodsID = 1501, GCount = 1, BagIndex = 42, Endtime = "2000-01-01 00:00:00" }));
+                GiveGoods(s, 1502, 1);
+                GiveGoods(s, 1501, 1);
+                long jinXiu = role.Data.GoodsDataList.Find(g => g.GoodsID == 1501 && g.Id != 803).Id;
+                long xiaKe = role.Data.GoodsDataList.Find(g => g.GoodsID == 1502).Id;
+                const int cloth = (int)ItemCategories.Fashion_Head;
+
+                // 外观: the role's three clothes, none worn
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_WaiGuan", E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+                Assert.False(Worn(s, jinXiu) || Worn(s, xiaKe) || Worn(s, 803));
+
+                // one put on, with its attribute (Good.xml EquipProps: 100 life)
+                ClickOutfit(s, jinXiu);
+                Assert.True(s.RunUntil(() => Worn(s, jinXiu)));
+                Assert.Equal("生命上限 +100\n", s.Text(Fashion + "AttrLabel"));
+                Assert.Equal(jinXiu, role.Surfaces[cloth]);
+
+                // the other of the kind takes its place; clicked again, taken off
+                ClickOutfit(s, xiaKe);
+                Assert.True(s.RunUntil(() => Worn(s, xiaKe) && !Worn(s, jinXiu)));
+                Assert.Equal(xiaKe, role.Surfaces[cloth]);
+                ClickOutfit(s, xiaKe);
+                Assert.True(s.RunUntil(() => !Worn(s, xiaKe)));
+                Assert.False(role.Surfaces.ContainsKey(cloth));
+
+                // the expired one is refused
+                ClickOutfit(s, 803);
+                Assert.True(s.RunUntil(() => s.Hints().Contains(DalbeNo.GetStringByLocalization("STR_ERROR_SURFACE_GOODERROR"))));
+                Assert.False(Worn(s, 803));
+                Assert.False(role.Surfaces.ContainsKey(cloth));
+            }
+        }
+
+        [Fact]
+        public void AnInscriptionFromTheTestPanelIsWashedAndItsNewAttributesKept()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string mingWen = "UI Root/GUI_MINGWEN/";
+                // a 力量铭文 with Epigraph.xml's random attributes: minimum attack 10, life 100
+                RoleState role = NewRole(s, "Scribe");
+                GiveGoods(s, 8001, 1);
+                GoodsData inscription = role.Data.GoodsDataList.Find(g => g.GoodsID == 8001);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_MingWen", E_UIWindows_Type.E_UIWindows_MingWenUI);
+                s.Click(mingWen + "XiLian");
+                Assert.Equal("最小物理攻击 10\n生命上限 100", s.Text(mingWen + "InfoLabel"));
+
+                // washed: each attribute beside its new value, within half and one and a half of the old
+                s.Click(mingWen + "XiLianDoBtn");
+                Assert.True(s.RunUntil(() => s.Text(mingWen + "InfoLabel").Contains("->")));
+                System.Collections.Generic.Dictionary<long, double> washed = role.EpigraphWashes[inscription.Id];
+                Assert.Equal("最小物理攻击 10 -> " + washed[7] + "\n生命上限 100 -> " + washed[13], s.Text(mingWen + "InfoLabel"));
+                Assert.InRange(washed[13], 50, 150);
+                Assert.Equal(100, inscription.Epigraph_RandomProps[13]);
+
+                // saved: the inscription carries them
+                s.Click(mingWen + "BaoCunBtn");
+                Assert.True(s.RunUntil(() => s.Text(mingWen + "InfoLabel") == "最小物理攻击 " + washed[7] + "\n生命上限 " + washed[13]));
+                Assert.Equal(washed[13], inscription.Epigraph_RandomProps[13]);
+                Assert.Equal(washed[13], GoodsManager.GetGoodsDataByDbID(inscription.Id).Epigraph_RandomProps[13]);
+
+                // nothing left to save: the server refuses a second save
+                GameInstance.Game.SendData(string.Format("{0}:{1}", role.RoleID, inscription.Id), 15061);
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_WEIZHAODAOKEBAOCUN4710"))));
+            }
+        }
+
+        [Fact]
+        public void TheHolyShieldOfANewRoleGainsExperienceForGoldUpToItsNextLevel()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string shield = "UI Root/GUI_HOLYSHIELD/";
+                // the first of HolyShield.xml, its life full: an upgrade costs 1000 gold for 500 experience; level 2 at 1000
+                RoleState role = NewRole(s, "Shielded");
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_HolyShield", E_UIWindows_Type.E_UIWindows_HolyShield);
+                Assert.Equal("1", s.Text(shield + "ShieldLevel_Lbl"));
+                Assert.Equal("500/500", s.Text(shield + "ShieldHP_Lbl"));
+                Assert.Equal("0", s.Text(shield + "ShieldExp_Lbl"));
+
+                s.Click(shield + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.Text(shield + "ShieldExp_Lbl") == "500"));
+                s.Click(shield + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.Text(shield + "ShieldLevel_Lbl") == "2"));
+                Assert.Equal("500/1000", s.Text(shield + "ShieldHP_Lbl"));
+                s.Click(shield + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.Text(shield + "ShieldExp_Lbl") == "1500"));
+                Assert.Equal(2, role.Data.HolyShieldID);
+                Assert.Equal(3000, role.Data.Money1);
+
+                // level 2's upgrade wants 5000 gold of the 3000 left: the server refuses, the guide to gold opens
+                s.Click(shield + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
+                Assert.Equal(1500, role.Data.HolyShieldExp);
+                Assert.Equal(3000, role.Data.Money1);
+            }
+        }
+
+        [Fact]
+        public void ThePetsCatalogueKeepsItsMarksWhenTheRoleEntersAgain()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string catalogue = "UI Root/GUI_PETTUJIAN/";
+                const string tuJianTab = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem";
+                RoleState role = NewRole(s, "Collector");
+
+                // a 火焰精灵 from the test panel, put into the pet bag from its tip: the catalogue marks it
+                GiveGoods(s, 3001, 1);
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
+                UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 3001).gameObject, "OnClick", null);
+                string use = "UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/Menus/ShiYongIcon";
+                Assert.True(s.RunUntil(() => null != GameObject.Find(use)));
+                s.Click(use);
+                Assert.True(s.RunUntil(() => "3001" == role.Data.FairyQualityTuJian));
+                s.Click("UI Root/GUI_NEWBACKPACK/CloseBtn");
+
+                // out to the role list (settings' 角色) and in again: the catalogue still marks it, 1 of 2
+                s.OpenEntrance();
+                s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_SheZhi");
+                s.Click("UI Root/GUI_SYSTEMSETTING/BtnJueSe");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_SelectRoleUI)));
+                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+                Assert.True(s.RunUntil(() => null != GameUIFrameLogic.GetInstance().m_MainUILogic && GameUIFrameLogic.GetInstance().m_MainUILogic.isOpen() && Global.Data.PlayGame));
+                s.OpenEntrance();
+                s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JingLing");
+                s.Click(tuJianTab + (int)E_UIWindows_Type.E_UiWindows_TuJianBody);
+                Assert.True(s.RunUntil(() => null != GameObject.Find(catalogue + "PetGrid/3002")));
+                Assert.True(s.Find(catalogue + "PetGrid/3001/GotMark").activeSelf);
+                Assert.Null(GameObject.Find(catalogue + "PetGrid/3002/GotMark"));
+                Assert.Equal("1/2", s.Text(catalogue + "TuJianNum"));
+            }
+        }
+
+        [Fact]
+        public void AnUnidentifiedSwordFromTheTestPanelIsIdentifiedFromItsTipForGold()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // 精钢剑 (1105) has an identifying price (Good.xml LieShaPrice 20000): it comes unidentified
+                RoleState role = NewRole(s, "Appraiser");
+                GiveGoods(s, 1105, 1);
+                GoodsData sword = role.Data.GoodsDataList.Find(g => g.GoodsID == 1105);
+                Assert.Equal(0, sword.nIdentified);
+                Assert.Equal(0, GoodsManager.GetGoodsDataByDbID(sword.Id).nIdentified);
+
+                // with 30000 gold (the test panel's 金币), 鉴定 in its tip: identified, 20000 spent
+                TestPanelJobTests.OpenPageTwo(s);
+                s.Type(TestPanelJobTests.GoodsRow + "金币[2]/Input", "20000");
+                s.Click(TestPanelJobTests.GoodsRow + "金币[2]/btn");
+                Assert.True(s.RunUntil(() => 30000 == Global.Data.roleData.Money1));
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
+                UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 1105).gameObject, "OnClick", null);
+                string identify = "UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/Menus/JianDingIcon";
+                Assert.True(s.RunUntil(() => null != GameObject.Find(identify)));
+                s.Click(identify);
+                Assert.True(s.RunUntil(() => 1 == GoodsManager.GetGoodsDataByDbID(sword.Id).nIdentified));
+                Assert.Contains(TMLocalization.Get("STR_JIANDINGCHENGGONGKOUCHU4395") + 20000, s.Hints());
+                Assert.Equal(1, sword.nIdentified);
+                Assert.Equal(10000, role.Data.Money1);
+                Assert.True(s.RunUntil(() => 10000 == Global.Data.roleData.Money1));
             }
         }
     }

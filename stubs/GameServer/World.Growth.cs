@@ -16,7 +16,8 @@
 // 坐骑: 升级(1989 "RoleID") 用系统参数 MountsExpGoods 第一项"物品ID,数量"的材料升一级(到 MountMaxLevel 为止),
 // 材料逐堆发新数量, 回复 SCMountNewLevelUp (MountsNotSetZero 没有坐骑, MountsLevelNotAllow 已满级, MountsUpFailGoods
 // 材料不足). 新角色有第一匹坐骑(1级).
-// 进入游戏时圣盾和神格开启(两者的功能没有开启等级): 圣盾为圣盾表的第一级(护盾满), 神格为 GodHeadRefining.xml 的第一阶.
+// 圣盾和神格随它们的功能开启(SystemOpen.xml 中 GongNengIDs 的 HolyShield 53, GodHead 30 的等级; 没有行的进入游戏时就开启):
+// 圣盾为圣盾表的第一级(护盾满, 升级时推送 737), 神格为 GodHeadRefining.xml 的第一阶(升级时推送 15153 "0:阶数").
 // 圣盾: 升级(737 "RoleID") 按圣盾表 src/Res/Config/HolyShield.xml (ID 等级, ShieldHP, NeedJinBi 一次的金币, AddExp 一次的经验)
 // 扣金币加经验, 经验到下一级的 ShieldHP 时升级, 回复 HolyShieldResult (IsNotOpen 没有圣盾, IsMaxLv 已满级, NoHaveBind 金币不足).
 // 炼制(战盟的炼金): 查询今日次数(670 "RoleID")和炼制(669 "RoleID")都回复 QueryLianZhiData(错误码, 已炼制次数);
@@ -177,9 +178,11 @@ namespace GameServer
         public const int PointsPerLevel = 5;
 
         /// <summary>
-        /// 外观的翅膀页的功能ID (客户端 DalbeNo 的 "19翅膀")
+        /// 外观的翅膀页的功能ID (客户端 DalbeNo 的 "19翅膀"), 神格和圣盾的功能ID (客户端 GongNengIDs.GodHead, HolyShield)
         /// </summary>
         public const int WingGongNengID = 19;
+        public const int GodHeadGongNengID = 30;
+        public const int HolyShieldGongNengID = 53;
 
         private void RegisterGrowth()
         {
@@ -433,11 +436,21 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 功能开启了的成长: 进入游戏时(tell 为 false)的圣盾和神格, 到了开启等级的翅膀(tell 时推送 679)
+        /// 功能 id 开启了: SystemOpen.xml 没有按等级开启它的行, 或角色到了那一行的等级
+        /// </summary>
+        private bool GongNengOpen(RoleState role, int id)
+        {
+            int level;
+            return !Tables.GongNengOpenLevels.TryGetValue(id, out level) || role.Data.Level >= level;
+        }
+
+        /// <summary>
+        /// 功能开启了的成长: 圣盾为圣盾表的第一级(护盾满), 神格为 GodHeadRefining.xml 的第一阶, 翅膀为 1阶0星;
+        /// 进入游戏时(tell 为 false)随角色数据发出, 升级时(tell)推送 737, 15153 "0:阶数", 679
         /// </summary>
         private void OpenGrowths(RoleState role, bool tell)
         {
-            if (!tell && role.Data.HolyShieldID <= 0 && Tables.HolyShields.Count > 0)
+            if (role.Data.HolyShieldID <= 0 && Tables.HolyShields.Count > 0 && GongNengOpen(role, HolyShieldGongNengID))
             {
                 int first = int.MaxValue;
                 foreach (int id in Tables.HolyShields.Keys)
@@ -446,8 +459,12 @@ namespace GameServer
                 }
                 role.Data.HolyShieldID = first;
                 role.Data.HolyShieldHP = (int)Tables.HolyShields[first][0];
+                if (tell && role.Online)
+                {
+                    role.Conn.SendProto(737, new HolyShieldResult { ID = role.Data.HolyShieldID, Exp = role.Data.HolyShieldExp });
+                }
             }
-            if (!tell && role.Data.GodHeadLevel <= 0 && Tables.GodHeadRefinings.Count > 0)
+            if (role.Data.GodHeadLevel <= 0 && Tables.GodHeadRefinings.Count > 0 && GongNengOpen(role, GodHeadGongNengID))
             {
                 int first = int.MaxValue;
                 foreach (int id in Tables.GodHeadRefinings.Keys)
@@ -455,11 +472,14 @@ namespace GameServer
                     first = Math.Min(first, id);
                 }
                 role.Data.GodHeadLevel = first;
+                if (tell && role.Online)
+                {
+                    role.Conn.SendFields(15153, 0, role.Data.GodHeadLevel);
+                }
             }
-            int wingLevel;
             Dictionary<int, WingRow> wings;
             if ((null == role.Data.MyWingData || role.Data.MyWingData.WingID <= 0) && Tables.Wings.TryGetValue(role.Data.Occupation, out wings) && wings.ContainsKey(1)
-                && (!Tables.GongNengOpenLevels.TryGetValue(WingGongNengID, out wingLevel) || role.Data.Level >= wingLevel))
+                && GongNengOpen(role, WingGongNengID))
             {
                 role.Data.MyWingData = new WingData { WingID = 1 };
                 if (tell && role.Online)

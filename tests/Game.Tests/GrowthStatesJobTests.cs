@@ -26,6 +26,15 @@ namespace Game.Tests
             return s.Servers.World.FindRoleByName(name);
         }
 
+        /// <summary>The test panel's 设置等级: the role set at level.</summary>
+        private static void SetLevel(GameSession s, int level)
+        {
+            TestPanelJobTests.OpenPageTwo(s);
+            s.Type(LevelRow + "设置等级/Input", level.ToString());
+            s.Click(LevelRow + "设置等级/btn");
+            Assert.True(s.RunUntil(() => level == Global.Data.roleData.Level));
+        }
+
         /// <summary>The test panel's 刷物品: count goods of goodsID into the bag; the panel, left open by the row, closed.</summary>
         internal static void GiveGoods(GameSession s, int goodsID, int count)
         {
@@ -48,9 +57,7 @@ namespace Game.Tests
                 Assert.Null(role.Data.MyWingData);
 
                 // the outfits' wing tab opens at level 40 (SystemOpen.xml's 19): the role set there is given its first wing
-                TestPanelJobTests.OpenPageTwo(s);
-                s.Type(LevelRow + "设置等级/Input", "40");
-                s.Click(LevelRow + "设置等级/btn");
+                SetLevel(s, 40);
                 Assert.True(s.RunUntil(() => null != Global.Data.roleData.MyWingData && 1 == Global.Data.roleData.MyWingData.WingID));
                 CharacterJobTests.ClickEntrance(s, "CenterBtn_TuJian", E_UIWindows_Type.E_UIWindows_ChiBangUI);
                 Assert.Equal("初阶之翼", s.Text(Wing + "NameLabel"));
@@ -86,7 +93,7 @@ namespace Game.Tests
 
         /// <summary>
         /// Spirit stones (灵石 1404, 50 spirit each: GoodsSpirit.xml) from the test panel, each refined into spirit
-        /// by its tip's 炼灵 in the bag.
+        /// by its tip's 炼灵 in the bag (offered once the god head is open).
         /// </summary>
         internal static void SpiritFromStones(GameSession s, int stones)
         {
@@ -111,11 +118,14 @@ namespace Game.Tests
             {
                 const string godHead = "UI Root/GUI_GodHead/";
                 RoleState role = NewRole(s, "Refiner");
+                Assert.Equal(0, role.Data.GodHeadLevel);
 
-                // a new role's god head at the first stage of GodHeadRefining.xml, no spirit: a refine shows where it is got
+                // the god head opens at level 50 (SystemOpen.xml's 30) at the first stage of GodHeadRefining.xml;
+                // no spirit: a refine shows where it is got
+                SetLevel(s, 50);
+                Assert.True(s.RunUntil(() => 1 == Global.Data.roleData.GodHeadLevel));
                 CharacterJobTests.ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
                 Assert.True(s.RunUntil(() => s.Text(godHead + "GodHeadCount_Lbl") == "神格总数：0"));
-                Assert.Equal(1, Global.Data.roleData.GodHeadLevel);
                 s.Click(godHead + "ManuallyUpgrade_Btn");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
                 s.Click("UI Root/GUI_BAODIANGUIDE/closeBtn");
@@ -165,6 +175,7 @@ namespace Game.Tests
             {
                 const string awake = "UI Root/GUI_SHENGEJUEXING/";
                 RoleState role = NewRole(s, "Awake");
+                SetLevel(s, 50);
                 SpiritFromStones(s, 1);
 
                 // 神格, its 觉醒 tab: level 1 costs 1000 gold and 10 spirit, level 2 2000 and 20 (JueXingLevelCost.xml)

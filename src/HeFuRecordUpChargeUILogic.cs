@@ -1,16 +1,11 @@
-using Server.Data;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using UnityEngine;
 
 /// <summary>
-/// 合服活动-累计充值
+/// 合服活动-累计充值: the tiers of MergeAccumulatedCharge.xml
 /// </summary>
-public class HeFuRecordUpChargeUILogic : TMUIBase
+public class HeFuRecordUpChargeUILogic : HeFuRecordUpBaseUILogic
 {
-    private const string n_CloseBtn = "CloseBtn";
-
-    private TMButton m_CloseBtn;
-
     public HeFuRecordUpChargeUILogic()
     {
     }
@@ -37,31 +32,21 @@ public class HeFuRecordUpChargeUILogic : TMUIBase
         OpenForm();
     }
 
-    protected override void InitializeComponent(bool bSuccess)
+    protected override HeFuHuoDongType GetHeFuHuoDongType()
     {
-        base.InitializeComponent(bSuccess);
-        m_CloseBtn = GetTMButton(n_CloseBtn);
-        if (m_CloseBtn != null)
+        return HeFuHuoDongType.TotalCharge;
+    }
+
+    protected override HeFuActivitiesType GetActivitiesType()
+    {
+        return HeFuActivitiesType.ETotalCharge;
+    }
+
+    protected override void AddRows()
+    {
+        foreach (var kv in HeFuRecordUpManager.Instance.ChargeLocalDic)
         {
-            m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
+            AddRow(kv.Key, kv.Value.MinZuanShi, kv.Value.Goods);
         }
-    }
-
-    private void OnCloseBtnClick(GameObject go)
-    {
-        CloseByPublicUI(null, false);
-    }
-
-    public ResHFActivityData m_ActivityData;
-    public ResHFActivityAwardData m_AwardData;
-
-    public void RefreshActivityInfo(ResHFActivityData data)
-    {
-        m_ActivityData = data;
-    }
-
-    public void RefreshAwardResult(ResHFActivityAwardData data)
-    {
-        m_AwardData = data;
     }
 }

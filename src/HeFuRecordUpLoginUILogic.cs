@@ -1,16 +1,11 @@
-using Server.Data;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using UnityEngine;
 
 /// <summary>
-/// 合服活动-累计登录
+/// 合服活动-累计登录: the tiers of MergeAccumulatedLogin.xml
 /// </summary>
-public class HeFuRecordUpLoginUILogic : TMUIBase
+public class HeFuRecordUpLoginUILogic : HeFuRecordUpBaseUILogic
 {
-    private const string n_CloseBtn = "CloseBtn";
-
-    private TMButton m_CloseBtn;
-
     public HeFuRecordUpLoginUILogic()
     {
     }
@@ -37,31 +32,21 @@ public class HeFuRecordUpLoginUILogic : TMUIBase
         OpenForm();
     }
 
-    protected override void InitializeComponent(bool bSuccess)
+    protected override HeFuHuoDongType GetHeFuHuoDongType()
     {
-        base.InitializeComponent(bSuccess);
-        m_CloseBtn = GetTMButton(n_CloseBtn);
-        if (m_CloseBtn != null)
+        return HeFuHuoDongType.TotalLogin;
+    }
+
+    protected override HeFuActivitiesType GetActivitiesType()
+    {
+        return HeFuActivitiesType.ETotalLogin;
+    }
+
+    protected override void AddRows()
+    {
+        foreach (var kv in HeFuRecordUpManager.Instance.LoginLocalDic)
         {
-            m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
+            AddRow(kv.Key, kv.Value.LoginDays, kv.Value.Goods);
         }
-    }
-
-    private void OnCloseBtnClick(GameObject go)
-    {
-        CloseByPublicUI(null, false);
-    }
-
-    public ResHFActivityData m_ActivityData;
-    public ResHFActivityAwardData m_AwardData;
-
-    public void RefreshActivityInfo(ResHFActivityData data)
-    {
-        m_ActivityData = data;
-    }
-
-    public void RefreshAwardResult(ResHFActivityAwardData data)
-    {
-        m_AwardData = data;
     }
 }

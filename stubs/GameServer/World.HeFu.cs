@@ -6,6 +6,12 @@
 // 领奖(3298 ReqHFActivityAwardData{类型, 值}) -> ResHFActivityAwardData{回复的类型, 值, 结果}: 登录礼包的值是第几天,
 // 罗兰争霸给身份那一档(Config/MergeRoland.xml)的物品. 结果1成功; -5 不在活动时间, -4 已领过, -7 条件未达.
 // 开放时间(3299 "[RoleID:]活动类型") -> "活动类型:合服的日子:结束的日子"(yyyy-MM-dd).
+// 累计登录/充值/消费(TotalLogin/TotalCharge/TotalCost, 表 Config/MergeAccumulatedLogin.xml, MergeAccumulatedCharge.xml,
+// MergeAccumulatedExpenditure.xml): 信息回 EHFHD_TotalLogin/Recharge/Cost 和 ResNYActivityTotalConsumData{合服后登录的天数,
+// 充的钻石(支付替身总是未支付, 总是0)或花掉的钻石(ConsumedZuanShi); 各档 0未达到 1可领 2已领}, 没合服时为0; 领奖的值是档ID,
+// 结果1成功, -5 不在活动时间, -4 已领过, -6 未达到, -14 背包满.
+// 合服商店(表 Config/HeFuHuoDongStore.xml): 已买的次数(3301 "RoleID") -> ColorfulGiftShopLimitRes; 买(3300 "RoleID:ID") ->
+// ColorfulGiftBGRes(0成功, -5 不在活动时间, -11 没有这件, -12 次数用完, -15 钱不够, -14 背包满), 扣钱给物品.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +24,19 @@ namespace GameServer
     {
         public int HeFuLoginTaken = 0;
         public bool HeFuLuoLanTaken = false;
+        /// <summary>
+        /// 领过的累计档(活动类型 * 1000 + 档ID), 合服商店各物品买过的次数
+        /// </summary>
+        public HashSet<int> HeFuRecordTaken = new HashSet<int>();
+        public Dictionary<int, int> HeFuStoreBought = new Dictionary<int, int>();
+    }
+
+    public class HeFuStoreRow
+    {
+        public int[] Goods;
+        public int Limit;
+        public int MoneyType;
+        public int Price;
     }
 
     public partial class Tables
@@ -27,8 +46,40 @@ namespace GameServer
         /// </summary>
         public Dictionary<int, int[]> MergeRolands = new Dictionary<int, int[]>();
 
+        /// <summary>
+        /// 合服累计登录/充值/消费的各档: 活动类型 -> 档ID -> 要的天数或钻石(Level), 物品
+        /// </summary>
+        public Dictionary<HeFuHuoDongType, Dictionary<int, WelfareAward>> MergeRecords = new Dictionary<HeFuHuoDongType, Dictionary<int, WelfareAward>>();
+        public Dictionary<int, HeFuStoreRow> HeFuStore = new Dictionary<int, HeFuStoreRow>();
+
+        private void LoadMergeRecord(HeFuHuoDongType type, string table, string need)
+        {
+            Dictionary<int, WelfareAward> rows = new Dictionary<int, WelfareAward>();
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", table)))
+            {
+                WelfareAward a = new WelfareAward();
+                a.ID = Int(x, "ID");
+                a.Level = Int(x, need);
+                a.Goods = GoodsOf(Str(x, "Goods"));
+                rows[a.ID] = a;
+            }
+            MergeRecords[type] = rows;
+        }
+
         public void LoadMergeRoland()
         {
+            LoadMergeRecord(HeFuHuoDongType.TotalLogin, "MergeAccumulatedLogin.xml", "LoginDays");
+            LoadMergeRecord(HeFuHuoDongType.TotalCharge, "MergeAccumulatedCharge.xml", "MinZuanShi");
+            LoadMergeRecord(HeFuHuoDongType.TotalCost, "MergeAccumulatedExpenditure.xml", "MinZuanShi");
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "HeFuHuoDongStore.xml")))
+            {
+                HeFuStoreRow r = new HeFuStoreRow();
+                r.Goods = GoodsOf(Str(x, "jiangli"))[0];
+                r.Limit = Int(x, "goumaicishu");
+                r.MoneyType = Int(x, "useMoneyType");
+                r.Price = Int(x, "useMoneyNum");
+                HeFuStore[Int(x, "ID")] = r;
+            }
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "MergeRoland.xml")))
             {
                 string[] goods = Str(x, "AwardGoods").Split(',');
@@ -52,6 +103,126 @@ namespace GameServer
             On(3297, HeFuInfo);
             On(3298, HeFuAward);
             On(3299, HeFuOpenTime);
+            On(3300, HeFuStoreBuy);
+            On(3301, HeFuStoreInfo);
+        }
+
+        /// <summary>
+        /// 累计活动的回复类型
+        /// </summary>
+        private static readonly Dictionary<HeFuHuoDongType, HeFuHuoDongType> HeFuRecordReplies = new Dictionary<HeFuHuoDongType, HeFuHuoDongType>()
+        {
+            { HeFuHuoDongType.TotalLogin, HeFuHuoDongType.EHFHD_TotalLogin },
+            { HeFuHuoDongType.TotalCharge, HeFuHuoDongType.EHFHD_TotalRecharge },
+            { HeFuHuoDongType.TotalCost, HeFuHuoDongType.EHFHD_TotalCost },
+        };
+
+        /// <summary>
+        /// 合服后累计的值: 登录的天数, 充的钻石(总是0), 花掉的钻石; 没合服时为0
+        /// </summary>
+        private int HeFuRecordValue(RoleState role, HeFuHuoDongType type)
+        {
+            if (!HeFuOpen() || type == HeFuHuoDongType.TotalCharge)
+            {
+                return 0;
+            }
+            return type == HeFuHuoDongType.TotalLogin ? HeFuLoginDays() : role.ConsumedZuanShi;
+        }
+
+        private ResNYActivityTotalConsumData HeFuRecordInfo(RoleState role, HeFuHuoDongType type)
+        {
+            ResNYActivityTotalConsumData data = new ResNYActivityTotalConsumData();
+            data.nTotalConsum = HeFuRecordValue(role, type);
+            data.consumList = new List<ResNYActivityTotalConsumInfo>();
+            foreach (WelfareAward a in Tables.MergeRecords[type].Values)
+            {
+                ResNYActivityTotalConsumInfo info = new ResNYActivityTotalConsumInfo();
+                info.id = a.ID;
+                info.state = role.HeFuRecordTaken.Contains((int)type * 1000 + a.ID) ? 2 : (data.nTotalConsum >= a.Level ? 1 : 0);
+                data.consumList.Add(info);
+            }
+            return data;
+        }
+
+        private int TakeHeFuRecord(RoleState role, HeFuHuoDongType type, int id)
+        {
+            WelfareAward a;
+            if (!HeFuOpen())
+            {
+                return -5;
+            }
+            if (!Tables.MergeRecords[type].TryGetValue(id, out a) || HeFuRecordValue(role, type) < a.Level)
+            {
+                return -6;
+            }
+            if (role.HeFuRecordTaken.Contains((int)type * 1000 + id))
+            {
+                return -4;
+            }
+            if (!CanAddAward(role, a))
+            {
+                return -14;
+            }
+            role.HeFuRecordTaken.Add((int)type * 1000 + id);
+            GiveAward(role, a);
+            return 1;
+        }
+
+        private void HeFuStoreInfo(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            ColorfulGiftShopLimitRes res = new ColorfulGiftShopLimitRes();
+            res.Limits = new List<ColorfulGiftShopLimitResData>();
+            foreach (KeyValuePair<int, int> kv in role.HeFuStoreBought)
+            {
+                res.Limits.Add(new ColorfulGiftShopLimitResData() { ID = kv.Key, Num = kv.Value });
+            }
+            conn.SendProto(3301, res);
+        }
+
+        private void HeFuStoreBuy(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int id = req.Int(1);
+            HeFuStoreRow row;
+            int bought;
+            role.HeFuStoreBought.TryGetValue(id, out bought);
+            ColorfulGiftBGRes res = new ColorfulGiftBGRes();
+            if (!HeFuOpen())
+            {
+                res.Res = -5;
+            }
+            else if (!Tables.HeFuStore.TryGetValue(id, out row))
+            {
+                res.Res = -11;
+            }
+            else if (bought >= row.Limit)
+            {
+                res.Res = -12;
+            }
+            else if (MoneyOf(role, row.MoneyType) < row.Price)
+            {
+                res.Res = -15;
+            }
+            else if (!CanAddGoods(role, row.Goods[0], row.Goods[1]))
+            {
+                res.Res = -14;
+            }
+            else
+            {
+                TakeMoney(role, row.MoneyType, row.Price);
+                AddGoods(role, row.Goods[0], row.Goods[1], true);
+                role.HeFuStoreBought[id] = bought + 1;
+            }
+            conn.SendProto(3300, res);
         }
 
         private bool HeFuOpen()
@@ -103,6 +274,11 @@ namespace GameServer
                 luoLan.nIdentityFlags = LuoLanIdentity(role);
                 luoLan.nAwardTakeFlags = role.HeFuLuoLanTaken ? 2 : (luoLan.nIdentityFlags > 0 ? 1 : 0);
                 data.objArray = DataHelperEx.ObjectToBytes(luoLan);
+            }
+            else if (HeFuRecordReplies.ContainsKey(type))
+            {
+                data.type = (int)HeFuRecordReplies[type];
+                data.objArray = DataHelperEx.ObjectToBytes(HeFuRecordInfo(role, type));
             }
             else
             {
@@ -177,6 +353,11 @@ namespace GameServer
                     AddGoods(role, award[0], award[1], true);
                     data.resCode = 1;
                 }
+            }
+            else if (HeFuRecordReplies.ContainsKey(type))
+            {
+                data.type = (int)HeFuRecordReplies[type];
+                data.resCode = TakeHeFuRecord(role, type, ask.value);
             }
             else
             {

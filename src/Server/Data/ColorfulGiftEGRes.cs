@@ -9,5 +9,11 @@ namespace Server.Data
     {
         [ProtoMember(1)]
         public int Res;
+
+        /// <summary>
+        /// 各兑换项已换的次数
+        /// </summary>
+        [ProtoMember(2)]
+        public List<ColorfulGiftShopLimitResData> Limits;
     }
 }

@@ -1,0 +1,99 @@
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using UnityEngine;
+using Xunit;
+using RoleState = GameServer.RoleState;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Events, stores and draws (issue 39 D): the merged servers' records and store (their tabs once the stand-in's
+    /// console has merged), clicked through the client against the servers' stand-in.
+    /// </summary>
+    public class EventStoresJobTests
+    {
+        private const string HeFuTab = "UI Root/GUI_HeFuHuoDongMainUI/BtnGrid/BtnItem";
+
+        /// <summary>The merged servers' events' window, merged today, on the tab of the window type.</summary>
+        private static void HeFuTabOpen(GameSession s, E_UIWindows_Type tab)
+        {
+            if (!s.IsOpen(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_MainUI))
+            {
+                Assert.Equal("merged", s.Servers.World.Command("merge"));
+                s.ClickBranchTask(2);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_MainUI)));
+            }
+            s.Click(HeFuTab + (int)tab);
+            Assert.True(s.IsOpen(tab));
+        }
+
+        private static bool Enabled(GameSession s, string path)
+        {
+            return s.Find(path).GetComponent<TMButton>().isEnabled;
+        }
+
+        [Fact]
+        public void TheMergedLoginsTiersShowAndTheDayReachedIsTakenTheChargeUnpaidReachesNone()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Page = "UI Root/GUI_HEFURECORDUPLOGIN/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "Recorder", r => { });
+                HeFuTabOpen(s, E_UIWindows_Type.E_UIWindows_HeFuHuoDong_TotalLogin);
+                Assert.True(s.RunUntil(() => "1" == s.Text(Page + "TotalLabel")));
+                Assert.Equal("3", s.Text(Page + "ItemGrid/2/NeedLabel"));
+                Assert.Equal("小瓶红药水x5", s.Text(Page + "ItemGrid/2/GoodsLabel"));
+                Assert.False(Enabled(s, Page + "ItemGrid/2/GetBtn"));
+                Assert.True(Enabled(s, Page + "ItemGrid/1/GetBtn"));
+
+                int potions = GoodsManager.GetTotalGoodsCountByID(1001);
+                s.Click(Page + "ItemGrid/1/GetBtn");
+                Assert.True(s.RunUntil(() => GoodsManager.GetTotalGoodsCountByID(1001) == potions + 2 && s.Find(Page + "ItemGrid/1/HaveGetObj").activeSelf));
+                Assert.Contains(6001, role.HeFuRecordTaken);
+
+                // nothing was charged: no tier of the charge is reached
+                HeFuTabOpen(s, E_UIWindows_Type.E_UIWindows_HeFuHuoDong_TotalCharge);
+                Assert.True(s.RunUntil(() => "0" == s.Text("UI Root/GUI_HEFURECORDUPCHARGE/TotalLabel")));
+                Assert.Equal("小瓶红药水x10 小瓶蓝药水x5", s.Text("UI Root/GUI_HEFURECORDUPCHARGE/ItemGrid/2/GoodsLabel"));
+                Assert.False(Enabled(s, "UI Root/GUI_HEFURECORDUPCHARGE/ItemGrid/1/GetBtn"));
+            }
+        }
+
+        [Fact]
+        public void TheMergedStoreSellsWithinItsLimitTheGoldShortRefusedAndTheSpendingCountsForTheCost()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Store = "UI Root/GUI_HEFUHUODONGSTORE/ItemGrid/";
+                const string Box = "UI Root/GUI_BOXAWARDUI/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "Bargainer", r => r.Data.UserMoney = 100);
+                HeFuTabOpen(s, E_UIWindows_Type.E_UIWindows_HeFuHuoDong_Store);
+                Assert.True(s.RunUntil(() => "0/2" == s.Text(Store + "1/NumLabel")));
+                Assert.Equal("强化石x1", s.Text(Store + "1/GoodsLabel"));
+                Assert.Equal("10", s.Text(Store + "1/PriceLabel"));
+                Assert.Equal("20", s.Text(Store + "1/OldPriceLabel"));
+
+                // bought from its box for 10 diamonds
+                s.Click(Store + "1/BuyBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BoxAwardUI));
+                Assert.Equal("10", s.Text(Box + "zuanshiLAb"));
+                s.Click(Box + "BtnBuy");
+                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                Assert.True(s.RunUntil(() => "1/2" == s.Text(Store + "1/NumLabel") && GoodsManager.GetTotalGoodsCountByID(1401) == 1));
+                Assert.Equal(90, role.Data.UserMoney);
+
+                // the pack costs 20000 gold, more than the role has: the guide to gold, nothing bought
+                s.Click(Store + "2/BuyBtn");
+                s.Click(Box + "BtnBuy");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
+                Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(1301));
+
+                // the 10 diamonds spent reach the cost's first tier
+                HeFuTabOpen(s, E_UIWindows_Type.E_UIWindows_HeFuHuoDong_TotalCost);
+                Assert.True(s.RunUntil(() => "10" == s.Text("UI Root/GUI_HEFURECORDUPCOST/TotalLabel")));
+                Assert.True(Enabled(s, "UI Root/GUI_HEFURECORDUPCOST/ItemGrid/1/GetBtn"));
+                Assert.False(Enabled(s, "UI Root/GUI_HEFURECORDUPCOST/ItemGrid/2/GetBtn"));
+            }
+        }
+    }
+}

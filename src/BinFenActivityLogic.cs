@@ -4,17 +4,27 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using System;
+using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 缤纷活动
+/// 缤纷活动: the colourful event's window, a column of tabs whose pages are its parts in the order of its
+/// tiers (回馈, then 特权, 领取奖励, 激活兑换, 激活商城)
 /// </summary>
-public class BinFenActivityLogic : TMUIBase
+public class BinFenActivityLogic : FuLiBaseLogic
 {
-    private const string n_CloseBtn = "CloseBtn";
-
-    private TMButton m_CloseBtn;
+    /// <summary>
+    /// 页签: 窗口类型 -> 名字
+    /// </summary>
+    private static readonly Dictionary<int, string> TabNames = new Dictionary<int, string>()
+    {
+        { (int)E_UIWindows_Type.E_UIWindows_BinFen_HuiKui, "STR_BINFENHUIKUI271" },
+        { (int)E_UIWindows_Type.E_UIWindows_BinFen_TeQuanBoss, "STR_TEQUAN270" },
+        { (int)E_UIWindows_Type.E_UIWindows_BinFen_GetGift, "STR_LINGQUJIANGLI2395" },
+        { (int)E_UIWindows_Type.E_UIWindows_BinFen_ActiveAward, "STR_JIHUODUIHUAN330" },
+        { (int)E_UIWindows_Type.E_UIWindows_BinFen_ActiveShop, "STR_JIHUOSHANGCHENG269" },
+    };
 
     public BinFenActivityLogic()
     {
@@ -43,19 +53,19 @@ public class BinFenActivityLogic : TMUIBase
         OpenForm();
     }
 
-    protected override void InitializeComponent(bool bSuccess)
+    public override void InitBtnType()
     {
-        base.InitializeComponent(bSuccess);
-        m_CloseBtn = GetTMButton(n_CloseBtn);
-        if (m_CloseBtn != null)
+        base.InitBtnType();
+        foreach (int type in TabNames.Keys)
         {
-            m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
+            BtnType.Add(type);
         }
     }
 
-    private void OnCloseBtnClick(GameObject go)
+    public override string GetUINameByIndex(int index)
     {
-        CloseByPublicUI(null, false);
+        string name;
+        return TabNames.TryGetValue(index, out name) ? TMLocalization.Get(name) : string.Empty;
     }
 
     private static BinFenActivityLogic s_Instance = null;

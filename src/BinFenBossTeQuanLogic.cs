@@ -1,9 +1,12 @@
 using Server.Data;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 特权
+/// 特权: the colourful event's boss (BossLabel, its map MapLabel), the points it needs against the role's
+/// (PointLabel "积分/要的积分"), and whether the privilege is reached (ActiveObj)
 /// </summary>
 public class BinFenBossTeQuanLogic : TMUIBase
 {
@@ -47,6 +50,13 @@ public class BinFenBossTeQuanLogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        // 个人的积分, 然后特权首领的配置
+        GameInstance.Game.GetBinFenMainData();
+        GameInstance.Game.CMD_SPR_NOTIFY_CONFIG(3);
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
@@ -67,5 +77,16 @@ public class BinFenBossTeQuanLogic : TMUIBase
         {
             label.gameObject.SetActive(bossData != null);
         }
+        if (bossData == null)
+        {
+            return;
+        }
+        MonsterVO monster = ConfigVO<MonsterVO>.Instance.GetData(bossData.MonsterID);
+        label.text = monster != null ? monster.SName : string.Empty;
+        GetLabel("MapLabel").text = SettingMapVOLogic.GetMapNameByCode(bossData.MapCode);
+        BinFenHuiKuiData data = BinFenActivityLogic.Instance.CurrentBinFenData;
+        int point = data != null ? data.Point : 0;
+        GetLabel("PointLabel").text = string.Format("{0}/{1}", point, bossData.LimitValue);
+        GetGameObject("ActiveObj").SetActive(point >= bossData.LimitValue);
     }
 }

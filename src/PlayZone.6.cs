@@ -172,7 +172,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// Result codes 0 to -12 for the gift exchange and shop; 0 returns true, negative codes show
     /// their hint, and unknown codes return false with no hint.
     /// </summary>
-    private static bool ShowError(int error)
+    internal static bool ShowError(int error)
     {
         bool result = false;
         switch (error)

@@ -20,6 +20,7 @@
 // 3305 "RoleID:4" -> NotifyConfigInfo(活动: 昨天到6天后, 四档积分100/200/400/800); 3068 "RoleID" -> BinFenHuiKuiData;
 // 3305 "RoleID:5" -> NotifyConfigInfo(欢乐日 ClientConfigExchange: 昨天到6天后, 兑换表 HappyDayExchanges);
 // 3069 领奖 "RoleID" -> "结果"(0成功, -14积分不够, -16背包满, -17领过了).
+// 3305 的类型2(商城)、0(兑换)、3(特权首领) 见 World.BinFen.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -485,7 +486,7 @@ namespace GameServer
                 exchange.config = HappyDayExchanges;
                 info.Data = DataHelperEx.ObjectToBytes(exchange);
             }
-            else
+            else if (!BinFenConfig(info))
             {
                 return;
             }

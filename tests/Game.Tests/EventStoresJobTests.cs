@@ -8,7 +8,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// Events, stores and draws (issue 39 D): the merged servers' records and store (their tabs once the stand-in's
-    /// console has merged), clicked through the client against the servers' stand-in.
+    /// console has merged), the colourful event's shop, exchange and boss privilege (its tabs, from the task box),
+    /// clicked through the client against the servers' stand-in.
     /// </summary>
     public class EventStoresJobTests
     {
@@ -24,6 +25,17 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_MainUI)));
             }
             s.Click(HeFuTab + (int)tab);
+            Assert.True(s.IsOpen(tab));
+        }
+
+        private const string BinFenTab = "UI Root/GUI_BINFENACTIVITY/BtnGrid/BtnItem";
+
+        /// <summary>The colourful event's window from the task box, on the tab of the window type.</summary>
+        private static void BinFenTabOpen(GameSession s, E_UIWindows_Type tab)
+        {
+            s.ClickBranchTask(8);
+            Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_Gift));
+            s.Click(BinFenTab + (int)tab);
             Assert.True(s.IsOpen(tab));
         }
 
@@ -93,6 +105,67 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => "10" == s.Text("UI Root/GUI_HEFURECORDUPCOST/TotalLabel")));
                 Assert.True(Enabled(s, "UI Root/GUI_HEFURECORDUPCOST/ItemGrid/1/GetBtn"));
                 Assert.False(Enabled(s, "UI Root/GUI_HEFURECORDUPCOST/ItemGrid/2/GetBtn"));
+            }
+        }
+    
+        [Fact]
+        public void TheColourfulShopSellsItsGoodsFromTheirBoxCountingTheBuys()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Shop = "UI Root/GUI_BINFENACTIVESHOP/ItemGrid/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "Shopper2", r => r.Data.UserMoney = 20);
+                BinFenTabOpen(s, E_UIWindows_Type.E_UIWindows_BinFen_ActiveShop);
+                Assert.True(s.RunUntil(() => "0/3" == s.Text(Shop + "1/NumLabel")));
+                Assert.Equal("强化石x1", s.Text(Shop + "1/GoodsLabel"));
+                Assert.Equal("5", s.Text(Shop + "1/PriceLabel"));
+                Assert.Equal("10", s.Text(Shop + "1/OldPriceLabel"));
+                Assert.Equal("回城卷轴x2", s.Text(Shop + "2/GoodsLabel"));
+
+                s.Click(Shop + "1/BuyBtn");
+                s.Click("UI Root/GUI_BOXAWARDUI/BtnBuy");
+                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                Assert.True(s.RunUntil(() => "1/3" == s.Text(Shop + "1/NumLabel") && GoodsManager.GetTotalGoodsCountByID(1401) == 1));
+                Assert.Equal(15, role.Data.UserMoney);
+            }
+        }
+
+        [Fact]
+        public void TheColourfulExchangeGivesItsGoodsForTheNeededOnesRefusedWhenTooFewAreLeft()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Row = "UI Root/GUI_BINFENACTIVEAWARD/ItemGrid/1/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "Trader2", r => { });
+                BinFenTabOpen(s, E_UIWindows_Type.E_UIWindows_BinFen_ActiveAward);
+                Assert.True(s.RunUntil(() => "0/2" == s.Text(Row + "NumLabel")));
+                Assert.Equal("小瓶红药水x6", s.Text(Row + "NeedLabel"));
+                Assert.Equal("强化石x1", s.Text(Row + "GoodsLabel"));
+
+                // ten potions: one exchange, then four are too few
+                s.Click(Row + "DuiHuanBtn");
+                Assert.True(s.RunUntil(() => "1/2" == s.Text(Row + "NumLabel") && GoodsManager.GetTotalGoodsCountByID(1401) == 1));
+                Assert.Equal(4, GoodsManager.GetTotalGoodsCountByID(1001));
+                s.Click(Row + "DuiHuanBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_DUIHUANSUOXUXIAOHAO207"))));
+                Assert.Equal("1/2", s.Text(Row + "NumLabel"));
+                Assert.Equal(1, role.BinFenExchanged[1]);
+            }
+        }
+
+        [Fact]
+        public void TheColourfulBossPrivilegeShowsItsBossAndThePointsItNeedsUnreachedWithoutCharge()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Page = "UI Root/GUI_BINFENBOSSTEQUAN";
+                Assert.True(s.Login("privileged"));
+                Assert.True(s.CreateRole("Privileged", 0));
+                BinFenTabOpen(s, E_UIWindows_Type.E_UIWindows_BinFen_TeQuanBoss);
+                Assert.True(s.RunUntil(() => "骷髅王" == s.Text(Page + "/BossLabel")));
+                Assert.Equal("个人首领", s.Text(Page + "/MapLabel"));
+                Assert.Equal("0/200", s.Text(Page + "/PointLabel"));
+                Assert.False(s.Find(Page).transform.Find("ActiveObj").gameObject.activeSelf);
             }
         }
     }

@@ -893,11 +893,11 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 兑换信息(EXCHANGE_QUERY)
+        /// 缤纷活动个人的兑换次数(CG_GET_EXCHANGE_LIMITS)
         /// </summary>
         public void GetDuiHuanDataInfo()
         {
-            SendData(string.Format("{0}", RoleID), 1808);
+            SendData(string.Format("{0}", RoleID), 3070);
         }
 
         /// <summary>

@@ -1,13 +1,20 @@
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
+using Server.Data;
 using UnityEngine;
 
 /// <summary>
-/// 神秘商人
+/// 神秘商人(旧的, 直购项 type 0): what the merchant sells this time (SecreStoreInfo.currStage → ZhiGouVO),
+/// bought as a direct purchase and claimed once paid
 /// </summary>
 public class SecretStoreUILogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+
+    // 领取买下的物品(SECRESTORE_AWARD), 回复 SecreStoreInfo
+    private const int CMD_SPR_SECRESTORE_AWARD = 1302;
 
     private TMButton m_CloseBtn;
 
@@ -45,6 +52,42 @@ public class SecretStoreUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        GetTMButton("BuyBtn").MouseLeftButtonUp = OnBuyBtnClick;
+        GetTMButton("GetBtn").MouseLeftButtonUp = OnGetBtnClick;
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        InitController();
+    }
+
+    /// <summary>
+    /// 商人这一期卖的直购项 (SecreStoreInfo.currStage)
+    /// </summary>
+    private ZhiGouItemVO CurItem()
+    {
+        SecreStoreInfo info = Global.Data.secreStoreInfo;
+        return null != info ? ZhiGouVO.GetZhiGouItemVOByID(info.currStage) : null;
+    }
+
+    /// <summary>
+    /// 买: 直购下单 (CANBUYZHIGOU), 服务器回复后平台支付
+    /// </summary>
+    private void OnBuyBtnClick(GameObject go)
+    {
+        ZhiGouItemVO item = CurItem();
+        if (null != item)
+        {
+            GameInstance.Game.SendZhiGouStateRequest(item.ProductID, item.Value, item.StraightBuyID);
+        }
+    }
+
+    /// <summary>
+    /// 领取买下的物品
+    /// </summary>
+    private void OnGetBtnClick(GameObject go)
+    {
+        GameInstance.Game.SendData(Global.Data.RoleID.ToString(), CMD_SPR_SECRESTORE_AWARD);
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -54,9 +97,23 @@ public class SecretStoreUILogic : TMUIBase
 
     public bool m_IsInited = false;
 
+    /// <summary>
+    /// 商店的控件已就绪 (打开后服务器数据到达): the item, its price and goods
+    /// </summary>
     public void InitController()
     {
         m_IsInited = true;
+        ZhiGouItemVO item = CurItem();
+        if (null == item)
+        {
+            return;
+        }
+        GetLabel("ItemName").text = item.Name;
+        GetLabel("ItemDes").text = item.Des;
+        GetLabel("Price").text = item.jiage;
+        int goodsID = 0;
+        int.TryParse(item.Goods, out goodsID);
+        GetLabel("Goods").text = goodsID > 0 ? GoodsManager.GetGoodsNameByID(goodsID) : string.Empty;
     }
 
     /// <summary>

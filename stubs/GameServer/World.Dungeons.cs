@@ -145,7 +145,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 替身的控制台命令: "end 角色名 win|lose" 结束角色所在的副本或活动; "merge" 本服今天合服(合服活动开始); 回复一行结果
+        /// 替身的控制台命令: "end 角色名 win|lose" 结束角色所在的副本或活动; "merge" 本服今天合服(合服活动开始); "secretstore old|new" 换成旧的或新的神秘商店(World.SecretStore.cs); 回复一行结果
         /// </summary>
         public string Command(string line)
         {
@@ -158,9 +158,16 @@ namespace GameServer
                 }
                 return "merged";
             }
+            if (words.Length == 2 && words[0] == "secretstore")
+            {
+                lock (_Lock)
+                {
+                    return SecretStoreCommand(words[1]);
+                }
+            }
             if (words.Length < 2 || words.Length > 3 || words[0] != "end" || (words.Length == 3 && words[2] != "win" && words[2] != "lose"))
             {
-                return "commands: end ROLENAME [win|lose], merge, quit";
+                return "commands: end ROLENAME [win|lose], merge, secretstore old|new, quit";
             }
             lock (_Lock)
             {

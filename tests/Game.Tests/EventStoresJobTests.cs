@@ -9,7 +9,8 @@ namespace Game.Tests
     /// <summary>
     /// Events, stores and draws (issue 39 D): the merged servers' records and store (their tabs once the stand-in's
     /// console has merged), the colourful event's shop, exchange and boss privilege (its tabs, from the task box),
-    /// clicked through the client against the servers' stand-in.
+    /// the old secret store (the stand-in's console switched to it), clicked through the client against the
+    /// servers' stand-in.
     /// </summary>
     public class EventStoresJobTests
     {
@@ -166,6 +167,36 @@ namespace Game.Tests
                 Assert.Equal("个人首领", s.Text(Page + "/MapLabel"));
                 Assert.Equal("0/200", s.Text(Page + "/PointLabel"));
                 Assert.False(s.Find(Page).transform.Find("ActiveObj").gameObject.activeSelf);
+            }
+        }
+    
+        [Fact]
+        public void TheOldSecretStoreShowsItsItemSellsUnpaidAndRefusesAClaimUnbought()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Store = "UI Root/GUI_SECRETSTORE/";
+                Assert.Equal("old secret store", s.Servers.World.Command("secretstore old"));
+                Assert.True(s.Login("oldshopper"));
+                Assert.True(s.CreateRole("OldShopper", 0));
+                RoleState role = s.Servers.World.FindRoleByName("OldShopper");
+                Assert.True(s.RunUntil(() => MainScreenJobTests.Shown("RTopBtnSecretStore")));
+                s.Click("UI Root/GUI_MainUI/RTopBtnSecretStore");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_SecretStore));
+                Assert.Equal("神秘商人宝箱", s.Text(Store + "ItemName"));
+                Assert.Equal("12", s.Text(Store + "Price"));
+                Assert.Equal("药水礼包", s.Text(Store + "Goods"));
+
+                // the order is made and left unpaid
+                int orders = MidasMPplugin.orders.Count;
+                s.Click(Store + "BuyBtn");
+                Assert.True(s.RunUntil(() => MidasMPplugin.orders.Count == orders + 1));
+                Assert.Equal("10", MidasMPplugin.orders[orders]);
+                Assert.True(s.RunUntil(() => 0 == role.PayOrders.Count));
+
+                s.Click(Store + "GetBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_MEIYOUGOUMAIBUNENG3453"))));
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_SecretStore));
             }
         }
     }

@@ -1,14 +1,22 @@
 using Server.Data;
 using System.Collections.Generic;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 神殿
+/// 神殿: the god treasure's shop, goods exchanged for the elite the draws give (EliteLabel); one row per goods
+/// (ItemGrid, rows cloned from ItemPrefab, named by the goods' shop ID): the goods, its elite price,
+/// exchanged/limit (BuyTimes), and ExchangeBtn exchanging (10230)
 /// </summary>
 public class ShenDianUILogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+
+    // 神装商店数据(GODTREASURE_SHOP_INFO) "RoleID", 兑换(GODTREASURE_EXCHANGE_ITEM) "RoleID:ID": 请求与回复同一命令号
+    private const int CMD_GODTREASURE_SHOP_INFO = 10234;
+    private const int CMD_GODTREASURE_EXCHANGE_ITEM = 10230;
 
     private TMButton m_CloseBtn;
 
@@ -46,6 +54,13 @@ public class ShenDianUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        GetGameObject("ItemPrefab").SetActive(false);
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetLabel("EliteLabel").text = Global.Data.roleData.ThearchyElite.ToString();
+        GameInstance.Game.SendData(Global.Data.RoleID.ToString(), CMD_GODTREASURE_SHOP_INFO);
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -80,6 +95,23 @@ public class ShenDianUILogic : TMUIBase
     public void InitData(MsgGodTreasureShopRsp data)
     {
         ShopData = data;
+        UIGrid grid = GetGrid("ItemGrid");
+        for (int i = 0; data != null && data.m_items != null && i < data.m_items.Count; i++)
+        {
+            MsgGodTreasureShopItem item = data.m_items[i];
+            Transform old = grid.transform.Find(item.m_id.ToString());
+            GameObject row = old != null ? old.gameObject : NGUITools.AddChild(grid.gameObject, GetGameObject("ItemPrefab"));
+            row.name = item.m_id.ToString();
+            row.SetActive(true);
+            GetLabel("GoodsLabel", row).text = GoodsManager.GetGoodsNameByID(item.m_goodsId);
+            GetLabel("PriceLabel", row).text = item.m_price.ToString();
+            GetTMButton("ExchangeBtn", row).MouseLeftButtonUp = (GameObject go) =>
+            {
+                GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, item.m_id), CMD_GODTREASURE_EXCHANGE_ITEM);
+            };
+            AddItemBuyTimes(item.m_id, item.m_buyTimes, item.m_maxBuyTimes, item.m_goodsId);
+        }
+        grid.Reposition();
     }
 
     /// <summary>
@@ -97,10 +129,11 @@ public class ShenDianUILogic : TMUIBase
         item.BuyTimes = buyTimes;
         item.MaxBuyTimes = maxBuyTimes;
         item.GoodsID = goodsID;
-        UILabel lbl = GetLabel("BuyTimes_" + id);
-        if (lbl != null)
+        Transform row = GetGrid("ItemGrid").transform.Find(id.ToString());
+        if (row != null)
         {
-            lbl.text = string.Format("{0}/{1}", buyTimes, maxBuyTimes);
+            GetLabel("BuyTimes", row.gameObject).text = string.Format("{0}/{1}", buyTimes, maxBuyTimes);
         }
+        GetLabel("EliteLabel").text = Global.Data.roleData.ThearchyElite.ToString();
     }
 }

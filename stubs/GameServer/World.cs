@@ -178,6 +178,7 @@ namespace GameServer
             RegisterExchange();
             RegisterZhuanZhi();
             RegisterBinFen();
+            RegisterGodTreasure();
         }
 
         private void On(int cmdID, RequestHandler handler)

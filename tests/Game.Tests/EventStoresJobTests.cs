@@ -9,8 +9,8 @@ namespace Game.Tests
     /// <summary>
     /// Events, stores and draws (issue 39 D): the merged servers' records and store (their tabs once the stand-in's
     /// console has merged), the colourful event's shop, exchange and boss privilege (its tabs, from the task box),
-    /// the old secret store (the stand-in's console switched to it), clicked through the client against the
-    /// servers' stand-in.
+    /// the old secret store (the stand-in's console switched to it), the god treasure's draw and its temple's shop
+    /// (from the task box), clicked through the client against the servers' stand-in.
     /// </summary>
     public class EventStoresJobTests
     {
@@ -197,6 +197,66 @@ namespace Game.Tests
                 s.Click(Store + "GetBtn");
                 Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_MEIYOUGOUMAIBUNENG3453"))));
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_SecretStore));
+            }
+        }
+    
+        private const string Thearchy = "UI Root/GUI_THEARCHY/";
+
+        [Fact]
+        public void TheGodTreasureDrawsForAKeyShowingThePoolTheRecordAndTheRankRefusedWithoutKeys()
+        {
+            using (GameSession s = new GameSession())
+            {
+                RoleState role = EntranceScreensBTests.Warrior(s, "Drawer", r => r.Data.ThearchyKey = 2);
+                s.ClickBranchTask(9);
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_Thearchy));
+                Assert.True(s.RunUntil(() => "回城卷轴x1" == s.Text(Thearchy + "PoolGrid/2/GoodsLabel")));
+                Assert.Equal("小瓶红药水x5", s.Text(Thearchy + "PoolGrid/1/GoodsLabel"));
+                Assert.Equal("2", s.Text(Thearchy + "Money_334"));
+
+                // one key: the pool's first goods, ten elite, in the record and the rank
+                s.Click(Thearchy + "DrawOneBtn");
+                Assert.True(s.RunUntil(() => "强化石x1" == s.Text(Thearchy + "ResultLabel") && null != GameObject.Find(Thearchy + "RankGrid/1")));
+                Assert.Equal("1", s.Text(Thearchy + "Money_334"));
+                Assert.Equal("10", s.Text(Thearchy + "Money_333"));
+                Assert.Equal("Drawer: 强化石", s.Text(Thearchy + "RecordGrid/0/RecordLabel"));
+                Assert.Equal("Drawer", s.Text(Thearchy + "RankGrid/1/NameLabel"));
+                Assert.Equal("1", s.Text(Thearchy + "RankGrid/1/TimesLabel"));
+                Assert.Equal("强化石x5", s.Text(Thearchy + "RankGrid/1/AwardLabel"));
+                Assert.True(s.RunUntil(() => GoodsManager.GetTotalGoodsCountByID(1401) == 1));
+
+                // ten draws with one key left: asked to buy keys, nothing drawn
+                s.Click(Thearchy + "DrawTenBtn");
+                Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_CommonMessageTMNew")));
+                Assert.Equal(1, role.Data.ThearchyKey);
+                Assert.Equal(1, role.ThearchyDraws);
+            }
+        }
+
+        [Fact]
+        public void TheTempleExchangesItsGoodsForEliteTheShortRefusedWithTheGuide()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Row = "UI Root/GUI_SHENDIAN/ItemGrid/1/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "Templar", r => r.Data.ThearchyElite = 30);
+                s.ClickBranchTask(9);
+                s.Click(Thearchy + "ShenDianBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_ShenDian));
+                Assert.True(s.RunUntil(() => "0/2" == s.Text(Row + "BuyTimes")));
+                Assert.Equal("强化石", s.Text(Row + "GoodsLabel"));
+                Assert.Equal("20", s.Text(Row + "PriceLabel"));
+                Assert.Equal("30", s.Text("UI Root/GUI_SHENDIAN/EliteLabel"));
+
+                s.Click(Row + "ExchangeBtn");
+                Assert.True(s.RunUntil(() => "1/2" == s.Text(Row + "BuyTimes") && GoodsManager.GetTotalGoodsCountByID(1401) == 1));
+                Assert.Equal("10", s.Text("UI Root/GUI_SHENDIAN/EliteLabel"));
+
+                // 10 elite left for 20: the guide, nothing exchanged
+                s.Click(Row + "ExchangeBtn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
+                Assert.Equal(10, role.Data.ThearchyElite);
+                Assert.Equal(1, role.ShenDianBought[1]);
             }
         }
     }

@@ -9,5 +9,11 @@ namespace Server.Data
     {
         [ProtoMember(1)]
         public int m_retCode;
+
+        /// <summary>
+        /// 抽到的物品
+        /// </summary>
+        [ProtoMember(2)]
+        public List<GoodsData> m_goodsList;
     }
 }

@@ -1,10 +1,13 @@
 using Server.Data;
 using System.Collections.Generic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 巨龙宝藏右侧
+/// 巨龙宝藏右侧: the last draw's goods, one row each (AwardGrid, rows cloned from the hidden AwardItem);
+/// RetryBtn draws the same again (EXECUTEIMPETRATE), CloseBtn puts the panel away. The dragon's window borrows
+/// this window's panel and shows it on its right side.
 /// </summary>
 public class DragonRightLogic : TMUIBase
 {
@@ -46,11 +49,24 @@ public class DragonRightLogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        GetTMButton("RetryBtn").MouseLeftButtonUp = OnRetryBtnClick;
+        GetGameObject("AwardItem").SetActive(false);
     }
 
+    /// <summary>
+    /// 收起结果面板(它在巨龙宝藏里, 下次抽到时再显示)
+    /// </summary>
     private void OnCloseBtnClick(GameObject go)
     {
-        Close();
+        aTmUIPanel.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// 再抽一次: 同样的次数和货币
+    /// </summary>
+    private void OnRetryBtnClick(GameObject go)
+    {
+        GameInstance.Game.SpriteExecuteImpetrateCmd(m_CurIndex, m_BaoType, (int)NewDragonUILogic.baoZangType);
     }
 
     /// <summary>
@@ -73,5 +89,19 @@ public class DragonRightLogic : TMUIBase
         m_ChouType = chouType;
         m_DragRet = dragRet;
         m_AwardDatas = awardDatas ?? new List<GoodsData>();
+        Transform grid = GetGameObject("AwardGrid").transform;
+        for (int i = 0; i < grid.childCount; i++)
+        {
+            grid.GetChild(i).gameObject.SetActive(false);
+        }
+        for (int i = 0; i < m_AwardDatas.Count; i++)
+        {
+            Transform old = grid.Find(i.ToString());
+            GameObject row = old != null ? old.gameObject : NGUITools.AddChild(grid.gameObject, GetGameObject("AwardItem"));
+            row.name = i.ToString();
+            row.SetActive(true);
+            GetLabel("GoodsLabel", row).text = GoodsManager.GetGoodsListText(new List<GoodsData>() { m_AwardDatas[i] });
+        }
+        GetGrid("AwardGrid").Reposition();
     }
 }

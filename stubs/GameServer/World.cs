@@ -179,6 +179,7 @@ namespace GameServer
             RegisterZhuanZhi();
             RegisterBinFen();
             RegisterGodTreasure();
+            RegisterDragon();
         }
 
         private void On(int cmdID, RequestHandler handler)

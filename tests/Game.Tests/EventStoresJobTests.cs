@@ -9,8 +9,9 @@ namespace Game.Tests
     /// <summary>
     /// Events, stores and draws (issue 39 D): the merged servers' records and store (their tabs once the stand-in's
     /// console has merged), the colourful event's shop, exchange and boss privilege (its tabs, from the task box),
-    /// the old secret store (the stand-in's console switched to it), the god treasure's draw and its temple's shop
-    /// (from the task box), clicked through the client against the servers' stand-in.
+    /// the old secret store (the stand-in's console switched to it), the god treasure's draw and its temple's shop,
+    /// the dragon's treasure's draw result and probability page (from the task box), clicked through the client
+    /// against the servers' stand-in.
     /// </summary>
     public class EventStoresJobTests
     {
@@ -257,6 +258,59 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
                 Assert.Equal(10, role.Data.ThearchyElite);
                 Assert.Equal(1, role.ShenDianBought[1]);
+            }
+        }
+    
+        private const string Dragon = "UI Root/GUI_DRAGONBAONEW/";
+
+        [Fact]
+        public void TheDragonsDrawShowsItsGoodsOnTheRightAndDrawsAgainTheBoundDiamondsShortRefused()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Right = Dragon + "Right/GUI_DRAGONRIGHT/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "Digger", r => r.Data.Gold = 25);
+                s.ClickBranchTask(10);
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_NewDragonUI));
+                s.Click(Dragon + "NormalOneBtnBang");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(Right + "AwardGrid/0") && "强化石x1" == s.Text(Right + "AwardGrid/0/GoodsLabel")));
+                Assert.Equal(15, role.Data.Gold);
+                Assert.True(s.RunUntil(() => GoodsManager.GetTotalGoodsCountByID(1401) == 1));
+
+                // once more from the right side: the pool's next goods
+                s.Click(Right + "RetryBtn");
+                Assert.True(s.RunUntil(() => "小瓶红药水x5" == s.Text(Right + "AwardGrid/0/GoodsLabel")));
+                Assert.Equal(5, role.Data.Gold);
+
+                // 5 bound diamonds for 10: the guide, nothing drawn
+                s.Click(Right + "RetryBtn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
+                Assert.Equal(2, role.DigDraws);
+            }
+        }
+
+        [Fact]
+        public void TheProbabilityPageShowsThePoolOfTheTreasureItIsOpenedFor()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Page = "UI Root/GUI_PROBABILITY/ItemGrid/";
+                Assert.True(s.Login("prober"));
+                Assert.True(s.CreateRole("Prober", 0));
+                s.ClickBranchTask(10);
+                s.Click(Dragon + "probabilityBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_PROBABILITY));
+                Assert.Equal("强化石x1", s.Text(Page + "0/GoodsLabel"));
+                Assert.Equal("小瓶蓝药水x5", s.Text(Page + "3/GoodsLabel"));
+                Assert.Equal("25%", s.Text(Page + "3/RateLabel"));
+                s.Click("UI Root/GUI_PROBABILITY/CloseBtn");
+
+                // the ornaments' treasure: its one goods
+                s.Click(Dragon + "shiPinDelong");
+                s.Click(Dragon + "probabilityBtn");
+                Assert.Equal("药水礼包x1", s.Text(Page + "0/GoodsLabel"));
+                Assert.Equal("100%", s.Text(Page + "0/RateLabel"));
+                Assert.Null(GameObject.Find(Page + "1"));
             }
         }
     }

@@ -182,6 +182,9 @@ namespace GameServer
             RegisterBaoShi();
             RegisterFuMo();
             RegisterZhuLing();
+            RegisterBinFen();
+            RegisterGodTreasure();
+            RegisterDragon();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
 using AldaRix.UIEngine;
@@ -71,6 +72,38 @@ public class GradeUpSuccessLogic : TMUIBase
         {
             titleLabel.text = m_Title;
         }
+        ShowRows();
+    }
+
+    private const string n_Grid = "Grid";
+    private const string n_Item = "Item";
+
+    /// <summary>
+    /// 每项提升一行(以序号为名): 属性名, 之前和之后的值
+    /// </summary>
+    private void ShowRows()
+    {
+        UIGrid grid = GetGrid(n_Grid);
+        GameObject item = GetGameObject(n_Item);
+        if (grid == null || item == null)
+        {
+            return;
+        }
+        NGUITools.DestroyGameObjectChild(grid.gameObject);
+        if (m_Datas == null)
+        {
+            return;
+        }
+        foreach (KeyValuePair<int, GradeUpData> pair in m_Datas)
+        {
+            GameObject go = NGUITools.AddChild(grid.gameObject, item);
+            go.name = pair.Key.ToString();
+            go.SetActive(true);
+            GetLabel("Name_Lbl", go).text = pair.Value.AttName;
+            GetLabel("Before_Lbl", go).text = pair.Value.BeforeVal;
+            GetLabel("After_Lbl", go).text = pair.Value.AffterVal;
+        }
+        grid.repositionNow = true;
     }
 
     public void SetHintTxt(string text)

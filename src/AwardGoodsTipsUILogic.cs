@@ -78,6 +78,44 @@ public class AwardGoodsTipsUILogic : TMUIBase
         {
             okBtn.MouseLeftButtonUp = OnOkBtnClick;
         }
+        UILabel label = GetLabel(n_TextLabel);
+        if (label != null)
+        {
+            label.gameObject.SetActive(true);
+            label.text = data != null && data.param1 != null ? data.param1 : string.Empty;
+        }
+        ShowGoods();
+    }
+
+    private const string n_Grid = "Grid";
+    private const string n_Item = "Item";
+
+    /// <summary>
+    /// 每件获得的物品一行(以序号为名): 名字和数量
+    /// </summary>
+    private void ShowGoods()
+    {
+        UIGrid grid = GetGrid(n_Grid);
+        GameObject item = GetGameObject(n_Item);
+        if (grid == null || item == null)
+        {
+            return;
+        }
+        NGUITools.DestroyGameObjectChild(grid.gameObject);
+        if (m_Data == null || m_Data.goodsDataList == null)
+        {
+            return;
+        }
+        for (int i = 0; i < m_Data.goodsDataList.Count; i++)
+        {
+            GoodsData goods = m_Data.goodsDataList[i];
+            GameObject go = NGUITools.AddChild(grid.gameObject, item);
+            go.name = i.ToString();
+            go.SetActive(true);
+            GetLabel("Name_Lbl", go).text = GoodsManager.GetGoodsNameByID(goods.GoodsID);
+            GetLabel("Num_Lbl", go).text = goods.GCount.ToString();
+        }
+        grid.repositionNow = true;
     }
 
     private void OnOkBtnClick(GameObject go)

@@ -177,6 +177,7 @@ namespace GameServer
             RegisterMarket();
             RegisterExchange();
             RegisterZhuanZhi();
+            RegisterShiPin();
         }
 
         private void On(int cmdID, RequestHandler handler)

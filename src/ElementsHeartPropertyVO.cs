@@ -2,7 +2,7 @@ using AldaRix.Common;
 using Mellalia.Xml;
 
 /// <summary>
-/// 元素之心属性表：每行是一种元素之心 (GoodsID) 在一个等级 (Level) 的属性和战力
+/// 元素之心属性表：每行是一种元素之心 (GoodsID) 在一个等级 (Level) 的属性和战力, 以及升到下一级要的元素粉末
 /// </summary>
 public class ElementsHeartPropertyVO : TableVO
 {
@@ -11,6 +11,10 @@ public class ElementsHeartPropertyVO : TableVO
     public string Property;
     public string PropertyID;
     public int ZhanLi;
+    /// <summary>
+    /// 从这一级升到下一级要的元素粉末
+    /// </summary>
+    public int NeedPowder;
 
     public override void CopyFrom(XElement xml)
     {
@@ -20,6 +24,7 @@ public class ElementsHeartPropertyVO : TableVO
         xml.ParseStr("Property", ref Property);
         xml.ParseStr("PropertyID", ref PropertyID);
         xml.ParseInt("ZhanLi", ref ZhanLi);
+        xml.ParseInt("NeedPowder", ref NeedPowder);
     }
 
     /// <summary>

@@ -575,6 +575,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 Global.SetGoodsDataYuansuProps(goodsData, power, e.fields[5].SafeConvertToInt32());
             }
 
+            ElementHeartLvUpLogic ehu = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ElementHeartLvUp) as ElementHeartLvUpLogic;
+            if (ehu != null && ehu.isOpen())
+            {
+                ehu.OnLevelUp(retCode);
+            }
         }
 
         private void RESET_EHRTSBAGRespond(MUSocketConnectEventArgs e)

@@ -178,6 +178,7 @@ namespace GameServer
             RegisterExchange();
             RegisterZhuanZhi();
             RegisterShiPin();
+            RegisterElementHeart();
         }
 
         private void On(int cmdID, RequestHandler handler)

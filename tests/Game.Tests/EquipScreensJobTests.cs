@@ -70,5 +70,53 @@ namespace Game.Tests
                 Assert.Null(role.Data.GoodsDataList.Find(g => g.Id == 600));
             }
         }
+
+        private const string BagGrid = "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid";
+        private const string EquipTip = "UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/Menus/";
+
+        /// <summary>Opens the bag and the tip of the goods, then clicks the tip's button.</summary>
+        private static void ClickTip(GameSession s, int goodsID, string button)
+        {
+            s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
+            UICamera.Notify(EquipJobTests.Icon(s, BagGrid, goodsID).gameObject, "OnClick", null);
+            Assert.True(s.RunUntil(() => null != GameObject.Find(EquipTip + button)), button);
+            s.Click(EquipTip + button);
+        }
+
+        [Fact]
+        public void AnElementHeartLevelledUpFromItsTipTakesElementPowderAndShowsTheNextLevel()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string lvUp = "UI Root/GUI_ELEMENTHEARTLVUP/";
+                // a 火焰之心 at level 1 and 150 element powder (ElementsHeartProperty.xml: 100 to level 2, 200 to 3)
+                RoleState role = EntranceScreensBTests.Warrior(s, "Hearty", r =>
+                {
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 900, GoodsID = 3101, GCount = 1, BagIndex = 50, Jewellist = string.Empty, Props = string.Empty });
+                    r.Data.ElementPowderMoney = 150;
+                });
+                ClickTip(s, 3101, "QuhuiIcon");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ElementHeartLvUp)));
+                Assert.Equal("火焰之心", s.Text(lvUp + "Name_Lbl"));
+                Assert.Equal("1", s.Text(lvUp + "Level_Lbl"));
+                Assert.Equal("50", s.Text(lvUp + "ZhanLi_Lbl"));
+                Assert.Equal("100", s.Text(lvUp + "NextZhanLi_Lbl"));
+                Assert.Equal("100", s.Text(lvUp + "Cost_Lbl"));
+                Assert.Equal("150", s.Text(lvUp + "Have_Lbl"));
+
+                s.Click(lvUp + "UpBtn");
+                Assert.True(s.RunUntil(() => s.Text(lvUp + "Level_Lbl") == "2"));
+                Assert.Equal("150", s.Text(lvUp + "NextZhanLi_Lbl"));
+                Assert.Equal("200", s.Text(lvUp + "Cost_Lbl"));
+                Assert.Equal("50", s.Text(lvUp + "Have_Lbl"));
+                Assert.Equal(2, role.Data.GoodsDataList.Find(g => g.Id == 900).Forge_level);
+
+                // 50 powder left for the 200 the next level takes: the server's refusal shows, the level stays
+                s.Click(lvUp + "UpBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败-3")));
+                Assert.Equal("2", s.Text(lvUp + "Level_Lbl"));
+                Assert.Equal(50, role.Data.ElementPowderMoney);
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
@@ -74,6 +75,11 @@ public class LianLuZhuiJiaLogic : TMUIBase
         {
             m_ZhuiJia_effect.SetActive(false);
         }
+        TMButton zhuiJiaBtn = GetTMButton(n_ZhuiJiaBtn);
+        if (zhuiJiaBtn != null)
+        {
+            zhuiJiaBtn.MouseLeftButtonUp = ZhuiJiaBtn_Click;
+        }
     }
 
     protected override void OnUILoadFinish(bool bSuccess)
@@ -96,6 +102,13 @@ public class LianLuZhuiJiaLogic : TMUIBase
     private const string n_ItemPrefab = "ItemPrefab";
     private const string n_ZhuiJia_effect = "ZhuiJia_effect";
     private const string n_LeftNameLabel = "LeftNameLabel";
+    private const string n_ZhuiJiaBtn = "ZhuiJiaBtn";
+
+    /// <summary>
+    /// 追加 (回复 CMD_SPR_ZhuangBeiZhuiJia) 和 下一级追加的消耗 (回复 ZhuangBeiZhuiJiaReQureNextCMD): "角色ID:装备DbID"
+    /// </summary>
+    private const int CMD_SPR_ZHUIJIA = 867;
+    private const int CMD_SPR_ZHUIJIA_NEXT = 888;
 
     private TMButton m_ChuanDaiBtn;
     private TMButton m_BeiBaoBtn;
@@ -195,6 +208,7 @@ public class LianLuZhuiJiaLogic : TMUIBase
                 GameObject key = new GameObject(goods.Id.ToString());
                 key.transform.parent = item.transform;
                 key.transform.SetAsFirstSibling();
+                GetLabel("Name_Lbl", item).text = UIHelper.FormatGoodsName(goods, false);
                 UIEventListener.Get(item).onClick = ItemPrefabClick;
                 if (goods.Id == selectID || (selectID < 0 && m_SelectGoods == null))
                 {
@@ -241,14 +255,36 @@ public class LianLuZhuiJiaLogic : TMUIBase
         {
             m_LeftNameLabel.text = m_SelectGoods != null ? UIHelper.FormatGoodsName(m_SelectGoods, false) : string.Empty;
         }
+        GetLabel("Level_Lbl").text = m_SelectGoods != null ? m_SelectGoods.AppendPropLev.ToString() : string.Empty;
+        SeverData(null);
+        if (m_SelectGoods != null)
+        {
+            GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, m_SelectGoods.Id), CMD_SPR_ZHUIJIA_NEXT);
+        }
     }
 
     /// <summary>
-    /// 下一级追加的属性和消耗
+    /// 下一级追加的属性和消耗: 等级, 金币, 材料(拥有的/要的)
     /// </summary>
     public void SeverData(EquipZhuiJiaNextLvProps props)
     {
         m_NextLvProps = props;
+        bool show = props != null && props.NextLevel > 0;
+        GetLabel("NextLevel_Lbl").text = show ? props.NextLevel.ToString() : string.Empty;
+        GetLabel("NeedJinBi_Lbl").text = show ? props.NeedJinBi.ToString() : string.Empty;
+        GetLabel("NeedGoods_Lbl").text = show ? GoodsManager.GetGoodsNameByID(props.NeedGoodsID) : string.Empty;
+        GetLabel("NeedGoodsNum_Lbl").text = show ? string.Format("{0}/{1}", GoodsManager.GetTotalGoodsCountByID(props.NeedGoodsID), props.NeedGoodsNum) : string.Empty;
+    }
+
+    /// <summary>
+    /// 追加选中的装备
+    /// </summary>
+    public void ZhuiJiaBtn_Click(GameObject go)
+    {
+        if (m_SelectGoods != null)
+        {
+            GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, m_SelectGoods.Id), CMD_SPR_ZHUIJIA);
+        }
     }
 
     /// <summary>

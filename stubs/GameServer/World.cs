@@ -179,6 +179,7 @@ namespace GameServer
             RegisterZhuanZhi();
             RegisterShiPin();
             RegisterElementHeart();
+            RegisterZhuiJia();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -118,5 +118,60 @@ namespace Game.Tests
                 Assert.Equal(50, role.Data.ElementPowderMoney);
             }
         }
+
+        /// <summary>Clicks the row of a list whose first child is named after the goods' DbID.</summary>
+        private static void ClickRow(GameSession s, string grid, long dbID)
+        {
+            foreach (Transform row in s.Find(grid).transform)
+            {
+                if (row.gameObject.activeSelf && row.childCount > 0 && row.GetChild(0).name == dbID.ToString())
+                {
+                    UICamera.Notify(row.gameObject, "OnClick", null);
+                    EngineLoop.Tick();
+                    return;
+                }
+            }
+            Assert.Fail("no row " + dbID);
+        }
+
+        [Fact]
+        public void TheForgesAppendTabAppendsTheWornSwordForGoldAndAHammer()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string zhuiJia = "UI Root/GUI_LIANLUZHUIJIA/";
+                // 250 gold and one 追加锤; SystemParams: 100 gold and a hammer to level 1, 200 and a hammer to level 2
+                RoleState role = EntranceScreensBTests.Warrior(s, "Appender", r =>
+                {
+                    r.Data.Money1 = 250;
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 910, GoodsID = 1403, GCount = 1, BagIndex = 50 });
+                });
+                GoodsData sword = role.Data.GoodsDataList.Find(g => g.GoodsID == 1101);
+                s.OpenEntrance();
+                s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_LianLu");
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_LianLuZhuiJia);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_LianLuZhuiJia)));
+                ClickRow(s, zhuiJia + "ItemPrefabGrid", sword.Id);
+                Assert.True(s.RunUntil(() => s.Text(zhuiJia + "NextLevel_Lbl") == "1"));
+                Assert.Equal("新手之剑", s.Text(zhuiJia + "LeftNameLabel"));
+                Assert.Equal("0", s.Text(zhuiJia + "Level_Lbl"));
+                Assert.Equal("100", s.Text(zhuiJia + "NeedJinBi_Lbl"));
+                Assert.Equal("追加锤", s.Text(zhuiJia + "NeedGoods_Lbl"));
+                Assert.Equal("1/1", s.Text(zhuiJia + "NeedGoodsNum_Lbl"));
+
+                s.Click(zhuiJia + "ZhuiJiaBtn");
+                Assert.True(s.RunUntil(() => s.Text(zhuiJia + "NextLevel_Lbl") == "2"));
+                Assert.Equal("1", s.Text(zhuiJia + "Level_Lbl"));
+                Assert.Equal("200", s.Text(zhuiJia + "NeedJinBi_Lbl"));
+                Assert.Equal("0/1", s.Text(zhuiJia + "NeedGoodsNum_Lbl"));
+                Assert.Equal(1, sword.AppendPropLev);
+                Assert.Equal(150, role.Data.Money1);
+
+                // no hammer left: refused
+                s.Click(zhuiJia + "ZhuiJiaBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("追加材料不足")));
+                Assert.Equal(1, sword.AppendPropLev);
+            }
+        }
     }
 }

@@ -674,7 +674,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     private void GETOTHERATTRIBRespond(MUSocketConnectEventArgs e)
     {
         // The single field is a status code: -1 means the target is offline, -2 means viewing is
-        // refused; other values do nothing here.
+        // refused; other values show the other role (its data came before, in OTHER_ROLE_DATA).
         if (!AssertNetworkException(e.fields.Length == 1, e.fields.Length, (TCPGameServerCmds)e.CmdID))
         {
             return;
@@ -691,6 +691,10 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             Super.HideNetWaiting();
             GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, StringUtil.substitute(TMLocalization.Get("STR_DUIFANGJINZHINICHA4178")), 0, -1, -1);
+        }
+        else
+        {
+            ShowOtherAttributeWindow(e.fields);
         }
     }
 

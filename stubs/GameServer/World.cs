@@ -180,6 +180,7 @@ namespace GameServer
             RegisterShiPin();
             RegisterElementHeart();
             RegisterZhuiJia();
+            RegisterOtherRole();
         }
 
         private void On(int cmdID, RequestHandler handler)

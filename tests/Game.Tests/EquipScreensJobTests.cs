@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
@@ -171,6 +172,36 @@ namespace Game.Tests
                 s.Click(zhuiJia + "ZhuiJiaBtn");
                 Assert.True(s.RunUntil(() => s.Hints().Contains("追加材料不足")));
                 Assert.Equal(1, sword.AppendPropLev);
+            }
+        }
+
+        [Fact]
+        public void AnotherRolesMenuInTheChatShowsHisNameLevelAndWornEquipment()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string chat = "UI Root/GUI_CHATUI/";
+                const string other = "UI Root/GUI_OTHERROLE/";
+                Assert.True(s.Login("viewer"));
+                Assert.True(s.CreateRole("Viewer", 0));
+                using (SocialJobTests.Peer bob = SocialJobTests.Peer.Enter(s, "viewed", "Viewed"))
+                {
+                    RoleState b = s.Servers.World.GetRole(bob.RoleID);
+                    GoodsData sword = b.Data.GoodsDataList.Find(g => g.GoodsID == 1101);
+                    Assert.True(s.RunUntil(() => Global.Data.OtherRoles.ContainsKey(bob.RoleID)));
+                    s.Click("UI Root/GUI_MainUI/ChatBox");
+                    bob.Game.SpriteSendChat((int)ENUM_ChatChannel.Map, "Viewed", string.Empty, "hello");
+                    Assert.True(s.RunUntil(() => null != GameObject.Find(chat + "TextList/" + bob.RoleID)));
+
+                    // his head, then 查看 in the role menu
+                    s.Click(chat + "TextList/" + bob.RoleID + "/Icon");
+                    s.Click(chat + "ShowRoleAttributeBtn");
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_OtherRole)));
+                    Assert.Equal("Viewed", s.Text(other + "RoleName_Lbl"));
+                    Assert.Equal(b.Data.Level.ToString(), s.Text(other + "Level_Lbl"));
+                    Assert.Equal("新手之剑", s.Text(other + "EquipGrid/" + sword.Id + "/Name_Lbl"));
+                    Assert.Equal("布衣", s.Text(other + "EquipGrid/" + b.Data.GoodsDataList.Find(g => g.GoodsID == 1201).Id + "/Name_Lbl"));
+                }
             }
         }
     }

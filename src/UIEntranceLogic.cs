@@ -36,6 +36,7 @@ public class UIEntranceLogic : TMUIBase
     private const string CenterBtn_MeiLan = "CenterBtn_MeiLan";
     private const string CenterBtn_JingJi = "CenterBtn_JingJi";
     private const string CenterBtn_ShiPin = "CenterBtn_ShiPin";
+    private const string CenterBtn_ShenQi = "CenterBtn_ShenQi";
     private const string CenterBtn_JueSeTiShi = "CenterBtn_JueSeTiShi";
     private const string CenterBtn_JiNengTiShi = "CenterBtn_JiNengTiShi";
     private const string CenterBtn_ChengJiuTiShi = "CenterBtn_ChengJiuTiShi";
@@ -91,6 +92,7 @@ public class UIEntranceLogic : TMUIBase
     private TMButton m_CenterBtn_JingJi;
     private TMButton m_CenterBtn_WaiGuan;
     private TMButton m_CenterBtn_ShiPin;
+    private TMButton m_CenterBtn_ShenQi;
     private TMButton m_CenterBtn_GodHead;
     private TMButton m_CenterBtn_YuanFen;
     private GameObject m_CenterBtn_JueSeTiShi;
@@ -271,6 +273,7 @@ public class UIEntranceLogic : TMUIBase
         m_CenterBtn_MeiLan = GetTMButton(CenterBtn_MeiLan);
         m_CenterBtn_JingJi = GetTMButton(CenterBtn_JingJi);
         m_CenterBtn_ShiPin = GetTMButton(CenterBtn_ShiPin);
+        m_CenterBtn_ShenQi = GetTMButton(CenterBtn_ShenQi);
         m_CenterBtn_GodHead = GetTMButton(n_CenterBtn_GodHead);
         m_CenterBtn_YuanFen = GetTMButton(n_CenterBtn_YuanFen);
         
@@ -693,6 +696,13 @@ public class UIEntranceLogic : TMUIBase
                 return;
             }
             DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ShiPin_ZhuangPei, true, true, true, true);
+            CloseForm();
+        };
+
+        // 神器: 注册了的神器界面没有别的入口
+        m_CenterBtn_ShenQi.MouseLeftButtonUp = delegate(GameObject s)
+        {
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ShenQiUI, true, true, true, true);
             CloseForm();
         };
 

@@ -181,6 +181,7 @@ namespace GameServer
             RegisterElementHeart();
             RegisterZhuiJia();
             RegisterOtherRole();
+            RegisterShenQi();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -204,5 +204,34 @@ namespace Game.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheArtifactFromTheEntranceLevelsUpWithItsShardsAndRefusesWhenTheyRunShort()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string shenQi = "UI Root/GUI_SHENQI/";
+                // one 神器碎片; ShenQi/DaTianShiLevelUp.xml: a warrior's artifact takes 1 shard to level 1, 2 to level 2
+                RoleState role = EntranceScreensBTests.Warrior(s, "Artifex", r =>
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 920, GoodsID = 1404, GCount = 1, BagIndex = 50 }));
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_ShenQi", E_UIWindows_Type.E_UIWindows_ShenQiUI);
+                Assert.Equal("0", s.Text(shenQi + "Level_Lbl"));
+                Assert.Equal("新手之剑", s.Text(shenQi + "Goods_Lbl"));
+                Assert.Equal("神器碎片", s.Text(shenQi + "NeedGoods_Lbl"));
+                Assert.Equal("1/1", s.Text(shenQi + "NeedGoodsNum_Lbl"));
+
+                s.Click(shenQi + "UpBtn");
+                Assert.True(s.RunUntil(() => s.Text(shenQi + "Level_Lbl") == "1"));
+                Assert.Equal("精钢剑", s.Text(shenQi + "Goods_Lbl"));
+                Assert.Equal("0/2", s.Text(shenQi + "NeedGoodsNum_Lbl"));
+                Assert.Equal(1, role.Data.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.ShenQiDengJI]);
+
+                // no shard left: the server refuses, the code's box says so
+                s.Click(shenQi + "UpBtn");
+                Assert.True(s.RunUntil(() => null != MsgBoxUILogic.Current && MsgBoxUILogic.Current.isOpen()));
+                Assert.Equal("道具不足", MsgBoxUILogic.Current.Message);
+                Assert.Equal("1", s.Text(shenQi + "Level_Lbl"));
+            }
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
@@ -231,6 +232,33 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => null != MsgBoxUILogic.Current && MsgBoxUILogic.Current.isOpen()));
                 Assert.Equal("道具不足", MsgBoxUILogic.Current.Message);
                 Assert.Equal("1", s.Text(shenQi + "Level_Lbl"));
+            }
+        }
+
+        [Fact]
+        public void TheStandInRefusesRecyclingWhatIsNoOrnamentAndAnAppendShortOfGold()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // 50 gold and a hammer: the append takes 100; a potion is no ornament
+                RoleState role = EntranceScreensBTests.Warrior(s, "Refused", r =>
+                {
+                    r.Data.Money1 = 50;
+                    r.Data.GoodsDataList.Add(new GoodsData { Id = 930, GoodsID = 1403, GCount = 1, BagIndex = 50 });
+                });
+                GoodsData potion = role.Data.GoodsDataList.Find(g => g.GoodsID == 1001);
+                GoodsData sword = role.Data.GoodsDataList.Find(g => g.GoodsID == 1101);
+
+                ShiPinManager.RequestHuiShou(role.RoleID, new List<long> { potion.Id }, ShiPinManager.HuiShouType.BeiBao);
+                Assert.True(s.RunUntil(() => s.Hints().Contains("只能回收饰品")));
+                Assert.Contains(potion, role.Data.GoodsDataList);
+                Assert.Equal(0, role.Data.LingWenOfOrnament);
+
+                GameInstance.Game.SendData(string.Format("{0}:{1}", role.RoleID, sword.Id), 867);
+                Assert.True(s.RunUntil(() => s.Hints().Contains("金币不足")));
+                Assert.Equal(0, sword.AppendPropLev);
+                Assert.Equal(50, role.Data.Money1);
+                Assert.Equal(1, WelfareJobTests.ServerCount(role, 1403));
             }
         }
     }

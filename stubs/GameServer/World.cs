@@ -185,6 +185,11 @@ namespace GameServer
             RegisterBinFen();
             RegisterGodTreasure();
             RegisterDragon();
+            RegisterShiPin();
+            RegisterElementHeart();
+            RegisterZhuiJia();
+            RegisterOtherRole();
+            RegisterShenQi();
         }
 
         private void On(int cmdID, RequestHandler handler)

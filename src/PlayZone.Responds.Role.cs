@@ -299,7 +299,17 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         int oldLevel = Global.Data.roleData.Level;
         Global.Data.roleData.Level = level;
         Global.Data.roleData.Experience = experience;
+        if (level != oldLevel)
+        {
+            // 界面上的等级(角色界面, 设置)
+            Global.Data.roleData.UiLevel = Global.SetLevel(level);
+        }
         RefreshLeaderExprienceBar();
+        RoleUILogic roleUI = GetOpenUI<RoleUILogic>(E_UIWindows_Type.E_UIWindows_RoleUI);
+        if (null != roleUI)
+        {
+            roleUI.RefreshUI();
+        }
         if (level > oldLevel)
         {
             GongnengYugaoMgr.UpdateIcons(false);
@@ -312,7 +322,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 主角的二级属性
+    /// 主角的二级属性和战斗力; 战斗力变了时显示它的升降
     /// </summary>
     private void GETATTRIB2Respond(MUSocketConnectEventArgs e)
     {
@@ -322,6 +332,20 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             return;
         }
         Global.Data.CurrentPropData = data;
+        int oldZhanLi = Global.Data.roleData.CombatForce;
+        Global.Data.roleData.CombatForce = data.CombatForce;
+        if (oldZhanLi != data.CombatForce)
+        {
+            ZhanDouLiUpLogic zhanLi = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ZhanLiTiSheng) as ZhanDouLiUpLogic;
+            if (null != zhanLi && !zhanLi.isOpen())
+            {
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ZhanLiTiSheng, true, false, true, true, null);
+            }
+            if (null != zhanLi && zhanLi.isOpen())
+            {
+                zhanLi.ZhanLiChangeTo(data.CombatForce, oldZhanLi);
+            }
+        }
         RoleUILogic roleUI = GetOpenUI<RoleUILogic>(E_UIWindows_Type.E_UIWindows_RoleUI);
         if (null != roleUI)
         {
@@ -539,6 +563,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             {
                 // 地图上主角头顶的名字
                 scene.Leader.VSName = e.fields[1];
+            }
+            RoleUILogic roleUI = GetOpenUI<RoleUILogic>(E_UIWindows_Type.E_UIWindows_RoleUI);
+            if (null != roleUI)
+            {
+                roleUI.RefreshRoleNameLabel();
             }
         }
         DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ChangeNameUI, false, false);

@@ -3,7 +3,8 @@ using AldaRix.GameEngine.Logic;
 using UnityEngine;
 
 /// <summary>
-/// 主角经验条：当前经验占本级升级经验的比例(按转生次数的系数放大)；RefreshTime 每次定时器到时重读
+/// 主角经验条：当前经验占本级升级经验的比例(按转生次数的系数放大)；RefreshTime 每次定时器到时重读；
+/// 进度条和"经验/升级经验"的文字是它的子对象 Slider, ExpLabel
 /// </summary>
 public class RoleExpProgressBar : MonoBehaviour
 {
@@ -25,6 +26,31 @@ public class RoleExpProgressBar : MonoBehaviour
     public double Experience;
 
     public double MaxExperience;
+
+    /// <summary>
+    /// 没有预设连上进度条和文字时(代码里新建的经验条), 自己建出这两个子对象
+    /// </summary>
+    private void Awake()
+    {
+        if (slider == null)
+        {
+            slider = NewChild("Slider").AddComponent<UISlider>();
+        }
+        if (expLabel == null)
+        {
+            expLabel = NewChild("ExpLabel").AddComponent<UILabel>();
+        }
+    }
+
+    private GameObject NewChild(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.layer = gameObject.layer;
+        go.transform.parent = transform;
+        go.transform.localPosition = Vector3.zero;
+        go.transform.localScale = Vector3.one;
+        return go;
+    }
 
     /// <summary>
     /// 重读主角经验并刷新显示

@@ -202,6 +202,12 @@ namespace GameServer
             d.mountsDataV2 = new MountsDataV2 { MountID = 1, Level = 1 };
             d.BuffDataList = new List<BuffData>();
             d.BufferDataList = new List<BufferData>();
+            // 每个装备栏位的数据(强化, 注灵, 附魔), 客户端算装备的战力时按栏位读
+            d.RoleEquipPartDataDic = new Dictionary<int, RoleEquipData>();
+            for (int pos = (int)AldaRix.GameEngine.Logic.EquipGridIndex.TouKui; pos <= (int)AldaRix.GameEngine.Logic.EquipGridIndex.WuQi; pos++)
+            {
+                d.RoleEquipPartDataDic[pos] = new RoleEquipData() { enchant_props = new Dictionary<int, double>() };
+            }
             // 通用参数: 成就(0)等计数, 客户端(角色界面)总是读到这张表; 贵族特权体验(23)还没有领
             d.RoleCommonUseIntPamams = new Dictionary<int, int>() { { (int)AldaRix.GameEngine.Logic.RoleCommonUseIntParamsIndexs.ChengJiu, 0 }, { (int)AldaRix.GameEngine.Logic.CommonUseIntPamamsEnum.VIPTryHint, 0 } };
 
@@ -401,6 +407,7 @@ namespace GameServer
             Console.WriteLine("GameServer: role {0} {1} enters the game on map {2}", role.RoleID, role.Data.RoleName, role.Data.MapCode);
             // 界面上的等级(没有转生时: N级)
             role.Data.UiLevel = string.Format("{0}级", role.Data.Level);
+            role.Data.CombatForce = CombatForceOf(RoleProps(role));
             SendVoiceSceneData(conn);
             conn.SendProto(86, role.Data);
         }

@@ -1,9 +1,13 @@
 // 游戏服务器的替身(stand-in for the game's servers): 入口界面的角色界面和饰品界面要的数据.
 // GETATTRIB2(111): 进入游戏时推送主角的属性(EquipPropsData: 力量, 智力, 敏捷, 体力, 战斗力, 以及
 // 按 src/Res/Config/PointToShuXing.xml (每职业一行: 每点一级属性加多少二级属性, 与客户端同读) 算出的二级属性).
+// 战斗力: 每项二级属性(含身上装备的)除以 src/Res/Config/CombatForceInfo.xml 里这一项的系数(ID 为属性下标,
+// 与客户端算物品战力的 GoodsManager.GetGoodsDataZhanLiByWear 同读), 加起来取整; 进入游戏和属性每次变化时重算.
 // CMD_CTOS_OrnamentSys_GetOranmentInfoInPlayer(30086): 饰品界面打开时, 回复3264
 // (SOrnamentSys_OranmentInfoPlayer: 角色的饰品栏位).
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
@@ -30,6 +34,11 @@ namespace GameServer
         /// </summary>
         public Dictionary<int, Dictionary<string, float>[]> PointToShuXings = new Dictionary<int, Dictionary<string, float>[]>();
 
+        /// <summary>
+        /// 属性下标 -> 战力系数
+        /// </summary>
+        public Dictionary<int, double> CombatForceInfos = new Dictionary<int, double>();
+
         public void LoadPointToShuXing()
         {
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "PointToShuXing.xml")))
@@ -41,6 +50,10 @@ namespace GameServer
                     row[i] = UIHelper.GetSplitDicStr(Str(x, columns[i]), '|', ',');
                 }
                 PointToShuXings[Int(x, "Occupation")] = row;
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "CombatForceInfo.xml")))
+            {
+                CombatForceInfos[Int(x, "ID")] = double.Parse(Str(x, "Value"), CultureInfo.InvariantCulture);
             }
         }
     }
@@ -75,10 +88,28 @@ namespace GameServer
             data.Intelligence = role.Intelligence;
             data.Dexterity = role.Dexterity;
             data.Constitution = role.Constitution;
-            data.CombatForce = role.Data.CombatForce;
             SetPropPoints(role, data);
             data.DicProperty = RoleProps(role);
+            role.Data.CombatForce = CombatForceOf(data.DicProperty);
+            data.CombatForce = role.Data.CombatForce;
             role.Conn.SendProto(111, data);
+        }
+
+        /// <summary>
+        /// 战斗力: 每项二级属性除以它的系数, 加起来取整
+        /// </summary>
+        private int CombatForceOf(Dictionary<int, double> props)
+        {
+            double sum = 0;
+            foreach (KeyValuePair<int, double> kv in props)
+            {
+                double weight;
+                if (Tables.CombatForceInfos.TryGetValue(kv.Key, out weight) && weight != 0)
+                {
+                    sum += kv.Value / weight;
+                }
+            }
+            return (int)Math.Round(sum);
         }
 
         /// <summary>

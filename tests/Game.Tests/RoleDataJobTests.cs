@@ -1,0 +1,118 @@
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using UnityEngine;
+using Xunit;
+using RoleState = GameServer.RoleState;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The role's data as it changes (issue 42): the fighting power that the servers' stand-in computes from the
+    /// attributes (CombatForceInfo.xml), rising with a better sword (the banner, the welfare's first 战力 tier);
+    /// a new level on the role screen, the settings and the main screen's experience bar; a new name on the open
+    /// role screen.
+    /// </summary>
+    public class RoleDataJobTests
+    {
+        private const string Role = "UI Root/GUI_NEWROLEUI/";
+        private const string ShuXing = Role + "RightAnchor/ShuXingPanel/";
+        private const string Levels = "UI Root/GUI_F1TESTCODE/Panel2/list2_1/";
+
+        private static void OpenRoleScreen(GameSession s)
+        {
+            s.OpenEntrance();
+            s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JueSe");
+            Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI)));
+        }
+
+        [Fact]
+        public void ABetterSwordRaisesThePowerWithTheBannerAndTheWelfaresFirstTierIsTaken()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string ZhanLi = "UI Root/GUI_FULIPARTZHANLI/";
+                Assert.True(s.Login("mighty"));
+                Assert.True(s.CreateRole("Mighty", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Mighty");
+                // attack 32-48 at 1, defence 18-32, magic defence 10-20, dodge and hit 20 at 10
+                Assert.True(s.RunUntil(() => null != Global.Data.CurrentPropData));
+                Assert.Equal(92, Global.Data.roleData.CombatForce);
+
+                // level 10 and a 精钢剑 (1105, attack 30-45) from the test panel, worn from its tip in the bag
+                TestPanelJobTests.OpenPageTwo(s);
+                s.Type(Levels + "升级到等级/Input", "10");
+                s.Click(Levels + "升级到等级/btn");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.Level == 10));
+                TestPanelJobTests.OpenPageTwo(s);
+                s.Type(TestPanelJobTests.GoodsRow + "刷物品/Input", "1105");
+                s.Click(TestPanelJobTests.GoodsRow + "刷物品/btn");
+                Assert.True(s.RunUntil(() => 1 == GoodsManager.GetTotalGoodsCountByID(1105)));
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
+                UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 1105).gameObject, "OnClick", null);
+                s.Click("UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/Menus/BtnPeiDai");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ZhanLiTiSheng)));
+                Assert.Equal("+45", s.Text("UI Root/GUI_ZHANLIUP/Lbl_ZhanDouLiUp"));
+                Assert.Equal(137, role.Data.CombatForce);
+                s.Click("UI Root/GUI_NEWBACKPACK/CloseBtn");
+
+                // the welfare's 战力 page: 100 reached, taken
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnFuLi");
+                s.Click("UI Root/GUI_FULI/BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi);
+                Assert.Equal("137", s.Text(ZhanLi + "ZhanLi_Lbl"));
+                Assert.True(s.RunUntil(() => s.Find(ZhanLi + "Award/1/BtnGet").GetComponent<TMButton>().isEnabled));
+                s.Click(ZhanLi + "Award/1/BtnGet");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(ZhanLi + "Award/1/yiwancheng")));
+                Assert.Contains("领取成功", s.Hints());
+            }
+        }
+
+        [Fact]
+        public void ANewLevelShowsOnTheRoleScreenTheSettingsAndTheExperienceBar()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("climber"));
+                Assert.True(s.CreateRole("Climber", 0));
+                Assert.Equal("0/120", s.Text("PlayZone/RoleExpProgressBar/ExpLabel"));
+
+                TestPanelJobTests.OpenPageTwo(s);
+                s.Type(Levels + "升级到等级/Input", "30");
+                s.Click(Levels + "升级到等级/btn");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.Level == 30));
+                // level 30 asks 354300 (Experience.xml)
+                string exp = Global.Data.roleData.Experience + "/354300";
+                Assert.Equal(exp, s.Text("PlayZone/RoleExpProgressBar/ExpLabel"));
+
+                s.OpenEntrance();
+                s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_SheZhi");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_SystemSettingUI));
+                Assert.Equal("30级", s.Text("UI Root/GUI_SYSTEMSETTING/lblLevel"));
+                s.Click("UI Root/GUI_SYSTEMSETTING/BtnClose");
+
+                OpenRoleScreen(s);
+                Assert.Equal("Climber     30级", s.Text(Role + "Name_Label"));
+                Assert.Equal("30级", s.Text(ShuXing + "LevelValue"));
+                Assert.Equal(exp, s.Text(ShuXing + "Exp"));
+            }
+        }
+
+        [Fact]
+        public void TheRenamedRolesOpenScreenShowsTheNewName()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Rename = "UI Root/GUI_CHANGENAME/";
+                Assert.True(s.Login("renamer"));
+                Assert.True(s.CreateRole("Renamer", 0));
+                OpenRoleScreen(s);
+                Assert.Equal("Renamer     1级", s.Text(Role + "Name_Label"));
+                s.Click(Role + "ChangeNameBtn");
+                s.Find(Rename + "Input").GetComponent<UIInput>().value = "Neo";
+                s.Click(Rename + "SubmitBtn");
+                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                Assert.True(s.RunUntil(() => s.Text(Role + "Name_Label") == "Neo     1级"));
+            }
+        }
+    }
+}

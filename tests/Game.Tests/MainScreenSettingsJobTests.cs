@@ -268,22 +268,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PowerRiseShowsTheRolesFightingPowerNothingWithoutOne()
+        public void PowerRiseShowsTheRolesFightingPower()
         {
             using (GameSession s = new GameSession())
             {
                 const string Banner = "UI Root/GUI_ZHANLIUP/";
                 Assert.True(s.Login("riser"));
                 Assert.True(s.CreateRole("Riser", 0));
-                // a new role has no fighting power: the banner shows nothing
+                // a new warrior's fighting power, from its attributes
                 s.Click(Main + "RTopBtn_TiSheng");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_ZhanLiTiSheng));
-                Assert.Equal(string.Empty, s.Text(Banner + "Lbl_ZhanDouLiUp"));
+                Assert.Equal("+92", s.Text(Banner + "Lbl_ZhanDouLiUp"));
 
-                s.Servers.World.FindRoleByName("Riser").Data.CombatForce = 1234;
+                s.Servers.World.FindRoleByName("Riser").Strength = 40;
                 Reenter(s, "riser");
                 s.Click(Main + "RTopBtn_TiSheng");
-                Assert.Equal("+1234", s.Text(Banner + "Lbl_ZhanDouLiUp"));
+                Assert.Equal("+142", s.Text(Banner + "Lbl_ZhanDouLiUp"));
             }
         }
         [Fact]

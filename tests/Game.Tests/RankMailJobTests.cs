@@ -81,8 +81,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Two roles: Alpha (level 50, fighting power 100) offline, and the player's Beta (level 20, where the
-        /// ranking opens, fighting power 5000), whose entrance's 排行榜 opens the ranking on fighting power.
+        /// Two roles: Alpha (level 50, fighting power 50) offline, and the player's Beta (level 20, where the
+        /// ranking opens, fighting power 88 from its attributes), whose entrance's 排行榜 opens the ranking on fighting power.
         /// </summary>
         private static GameServer.RoleState OpenRanking(GameSession s, string prefix)
         {
@@ -91,12 +91,11 @@ namespace Game.Tests
             s.StopClient();
             GameServer.RoleState alpha = s.Servers.World.FindRoleByName("Alpha");
             alpha.Data.Level = 50;
-            alpha.Data.CombatForce = 100;
+            alpha.Data.CombatForce = 50;
             s.StartClient();
             Assert.True(s.Login(prefix + "2"));
             Assert.True(s.CreateRole("Beta", 1));
             GameServer.RoleState beta = s.Servers.World.FindRoleByName("Beta");
-            beta.Data.CombatForce = 5000;
             beta.Data.Level = 20;
             SocialJobTests.Reenter(s, prefix + "2", beta.RoleID);
             s.OpenEntrance();
@@ -112,7 +111,7 @@ namespace Game.Tests
             {
                 // the ranking opens on fighting power: Beta first, the player's own rank 1
                 OpenRanking(s, "r");
-                Assert.Equal("PaiHang_MingCi_01 Beta 战力 5000 战盟：无 me | PaiHang_MingCi_02 Alpha 战力 100 战盟：无 -", RankRows(s));
+                Assert.Equal("PaiHang_MingCi_01 Beta 战力 88 战盟：无 me | PaiHang_MingCi_02 Alpha 战力 50 战盟：无 -", RankRows(s));
                 Assert.Equal("1", s.Find(RankUI + "/myrank").GetComponent<UILabel>().text);
 
                 // the level tab: Alpha (level 50) before Beta (level 20), the player's own rank 2

@@ -406,9 +406,10 @@ namespace Game.Tests
         {
             using (GameSession s = new GameSession())
             {
-                RoleState role = Warrior(s, "Mighty", r => r.Data.CombatForce = 500);
+                // 40 strength: the power its attributes give is 142
+                RoleState role = Warrior(s, "Mighty", r => r.Strength = 40);
                 OpenPage(s, E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi);
-                Assert.Equal("500", s.Text(ZhanLi + "ZhanLi_Lbl"));
+                Assert.Equal("142", s.Text(ZhanLi + "ZhanLi_Lbl"));
                 // the tiers of FuLiZhanLi.xml: 100 reached, 1000 not
                 Assert.True(s.RunUntil(() => s.Find(ZhanLi + "Award").transform.childCount == 2));
                 Assert.Equal("100", s.Text(ZhanLi + "Award/1/NeedZhanLi_Lbl"));

@@ -137,11 +137,10 @@ public partial class GoodsManager
         }
 
         //附魔属性
-        if (gd.FuMoType == 1 && CombatForceInfoArr.ContainsKey(gd.FuMoTypeID))
+        if (gd.FuMoType == 1)
         {
             // The enchant adds its value divided by the table entry at FuMoTypeID. This happens
-            // only when FuMoType is 1 and the table has that entry, and it is added even when the
-            // base stats were skipped.
+            // only when FuMoType is 1, and it is added even when the base stats were skipped.
             fTempEquipZhanli += gd.FuMoTypeValue / CombatForceInfoArr[gd.FuMoTypeID];
         }
 

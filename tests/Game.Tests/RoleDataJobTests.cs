@@ -39,17 +39,17 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => null != Global.Data.CurrentPropData));
                 Assert.Equal(92, Global.Data.roleData.CombatForce);
 
-                // level 10 and a 精钢剑 (1105, attack 30-45) from the test panel, worn from its tip in the bag
+                // level 10 and a 青铜剑 (1106, attack 30-45; the 精钢剑 comes unidentified) from the test panel, worn from its tip in the bag
                 TestPanelJobTests.OpenPageTwo(s);
                 s.Type(Levels + "升级到等级/Input", "10");
                 s.Click(Levels + "升级到等级/btn");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.Level == 10));
                 TestPanelJobTests.OpenPageTwo(s);
-                s.Type(TestPanelJobTests.GoodsRow + "刷物品/Input", "1105");
+                s.Type(TestPanelJobTests.GoodsRow + "刷物品/Input", "1106");
                 s.Click(TestPanelJobTests.GoodsRow + "刷物品/btn");
-                Assert.True(s.RunUntil(() => 1 == GoodsManager.GetTotalGoodsCountByID(1105)));
+                Assert.True(s.RunUntil(() => 1 == GoodsManager.GetTotalGoodsCountByID(1106)));
                 s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
-                UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 1105).gameObject, "OnClick", null);
+                UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 1106).gameObject, "OnClick", null);
                 s.Click("UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/Menus/BtnPeiDai");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ZhanLiTiSheng)));
                 Assert.Equal("+45", s.Text("UI Root/GUI_ZHANLIUP/Lbl_ZhanDouLiUp"));

@@ -143,6 +143,16 @@ namespace GameServer
         private Dictionary<int, Guild> _Guilds = new Dictionary<int, Guild>();
         private int _NextGuildID = 1;
 
+        /// <summary>
+        /// 战盟 bhid, 没有时为null
+        /// </summary>
+        public Guild GetGuild(int bhid)
+        {
+            Guild g;
+            _Guilds.TryGetValue(bhid, out g);
+            return g;
+        }
+
         private void RegisterGuild()
         {
             Tables.LoadGuild();

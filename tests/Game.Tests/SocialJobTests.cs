@@ -5,6 +5,7 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Network.Protocol;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 using Share.Protocol;
@@ -415,61 +416,89 @@ namespace Game.Tests
             }
         }
 
+        private const string ApplyListUI = "UI Root/FightTeamRolesUI/FightTeamApplyListUI/";
+
+        /// <summary>The rows of the leader's application list (申请名单), once there are count of them.</summary>
+        private static List<FightTeamEventItem> Applications(GameSession s, int count)
+        {
+            List<FightTeamEventItem> rows = new List<FightTeamEventItem>();
+            Assert.True(s.RunUntil(() =>
+            {
+                rows.Clear();
+                foreach (Transform row in Rows(s, ApplyListUI + "HaveApplyRequest/ScrollView/ApplyGrid"))
+                {
+                    rows.Add(row.GetComponent<FightTeamEventItem>());
+                }
+                return rows.Count == count;
+            }), "applications: " + rows.Count);
+            return rows;
+        }
+
         [Fact]
-        public void APlayerAppliesToTheGuildIsTakenByItsLeaderLeavesAndTheLeaderDismissesIt()
+        public void TheLeaderTakesOneApplicationAndRefusesAnotherByClicksAndOnceSheLeftAppliesFromTheList()
         {
             using (GameSession s = new GameSession())
             {
                 Assert.True(s.Login("h1"));
                 Assert.True(s.CreateRole("Alice", 0));
                 int aliceID = Global.Data.roleData.RoleID;
-                s.Servers.World.GetRole(aliceID).Data.Level = Global.JoinBangHuiNeedLevel;
+                GameServer.RoleState alice = s.Servers.World.GetRole(aliceID);
+                alice.Data.Level = Math.Max(s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0), Global.JoinBangHuiNeedLevel);
+                alice.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
                 Reenter(s, "h1", aliceID);
                 using (Peer bob = Peer.Enter(s, "h2", "Bobo"))
+                using (Peer carol = Peer.Enter(s, "h3", "Carol"))
                 {
-                    // he founds Knights and has applications checked
-                    GameServer.RoleState b = s.Servers.World.GetRole(bob.RoleID);
-                    b.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
-                    b.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
-                    bob.Game.SpriteCreateBangHui("Knights", string.Empty);
-                    int bhid = int.Parse(bob.WaitFor(s, 296).fields[1]);
-                    bob.Game.SpriteUpdateBHVerify(bhid, 1);
-                    bob.Game.SpriteGetBangHuiListData(0, 0, 10);
-                    MUSocketConnectEventArgs first = bob.WaitFor(s, 295);
-                    Assert.Equal("Knights", Peer.Proto<BangHuiListData>(first).BangHuiItemDataList[0].BHName);
-
-                    // her guild list: the row, selected; she applies: he gets her application, her row is marked
+                    // she founds Knights and, in her application list, turns the automatic taking off
                     OpenGuild(s, E_UIWindows_Type.E_UIWindows_FightTeamCreate);
-                    Assert.True(s.RunUntil(() => s.Text(GuildCreateUI + "/ScrollView/Grid/0/Lbl_TeamName") == "Knights"));
-                    s.Click(GuildCreateUI + "/ScrollView/Grid/0");
-                    s.Click(GuildCreateUI + "/Btn_Apply");
-                    MUSocketConnectEventArgs applied = bob.WaitFor(s, 30021);
-                    Assert.Equal("Alice", Peer.Proto<List<BangHuiApplyerData>>(applied)[0].Rolename);
-                    Assert.True(s.RunUntil(() => s.Find(GuildCreateUI + "/ScrollView/Grid/0/Applyed").activeSelf));
+                    s.Click(GuildCreateUI + "/Btn_OpenCreatePanel");
+                    s.Find(GuildCreateUI + "/Input").GetComponent<UIInput>().value = "Knights";
+                    s.Click(GuildCreateUI + "/Btn_Create");
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamManager) && Rows(s, GuildRolesUI).Count == 1));
+                    int bhid = Global.Data.roleData.Faction;
+                    s.Click("UI Root/FightTeamRolesUI/Btn_ApplayList");
+                    s.Click(ApplyListUI + "toggleAutoApply");
+                    Assert.True(s.RunUntil(() => s.Servers.World.GetGuild(bhid).IsVerify == 1));
 
-                    // again: refused by her client; he refuses, her one-key application comes anew
-                    s.Click(GuildCreateUI + "/Btn_Apply");
-                    Assert.Contains(TMLocalization.Get("STR_YISHENQINGJIARU5771"), s.Hints());
-                    bob.Game.SpriteRefuseApplyToBHMember(bhid, aliceID);
-                    MUSocketConnectEventArgs refused = bob.WaitFor(s, 30021, e => e != applied && 0 == e.bytesData.Length);
-                    s.Click(GuildCreateUI + "/Btn_OneKey");
-                    applied = bob.WaitFor(s, 30021, e => e != applied && e != refused);
-                    Assert.Equal(aliceID, Peer.Proto<List<BangHuiApplyerData>>(applied)[0].RoleId);
-                    Assert.Equal(0, Global.Data.roleData.Faction);
+                    // the two apply; her list's refresh shows them
+                    bob.Game.SpriteApplyToBHMember(bhid, "Knights");
+                    carol.Game.SpriteApplyToBHMember(bhid, "Knights");
+                    Assert.True(s.RunUntil(() => Super.GData.BangHuiUIItemQueue.Count == 2));
+                    s.Click(ApplyListUI + "BtnRefresh");
+                    List<FightTeamEventItem> rows = Applications(s, 2);
+                    FightTeamEventItem bobsRow = rows.Find(r => r.Lbl_MemberName.text == "Bobo");
+                    FightTeamEventItem carolsRow = rows.Find(r => r.Lbl_MemberName.text == "Carol");
 
-                    // he takes her: she is in, her guild's members are both
-                    bob.Game.AddBHMember(bhid, aliceID, "Alice");
-                    Assert.True(s.RunUntil(() => Global.Data.roleData.Faction == bhid && s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamManager)
-                        && Rows(s, GuildRolesUI).Count == 2));
+                    // she takes him and refuses her
+                    Assert.True(HostSettings.Click(bobsRow.Btn_Agree.gameObject));
+                    Assert.True(HostSettings.Click(carolsRow.Btn_Refuse.gameObject));
+                    Applications(s, 0);
+                    Assert.True(s.RunUntil(() => s.Servers.World.GetRole(bob.RoleID).Data.Faction == bhid));
+                    Assert.Equal(0, s.Servers.World.GetRole(carol.RoleID).Data.Faction);
+                    Assert.Empty(s.Servers.World.GetGuild(bhid).Applies);
 
-                    // she leaves (the members' screen's quit, confirmed); he, the last one, dismisses it: no guild is listed
+                    // her one-key application comes anew: 清空 refuses it too
+                    carol.Game.SpriteApplyToBHMember(-1, string.Empty);
+                    Assert.True(s.RunUntil(() => Super.GData.BangHuiUIItemQueue.Count == 1));
+                    s.Click(ApplyListUI + "BtnRefresh");
+                    Applications(s, 1);
+                    s.Click(ApplyListUI + "BtnClear");
+                    Applications(s, 0);
+                    Assert.True(s.RunUntil(() => s.Servers.World.GetGuild(bhid).Applies.Count == 0));
+
+                    // she leaves (the members' screen's quit, confirmed): he leads; from her guild list, the row selected,
+                    // she applies (one-key): he gets her application, her row is marked; again: refused by her client
                     s.Click("UI Root/FightTeamRolesUI/Btn_Quit");
                     s.Click("UI Root/GUI_CommonMessageTMNew/OK");
                     Assert.True(s.RunUntil(() => Global.Data.roleData.Faction == 0));
-                    bob.Game.SpriteQuitFromBangHui(bhid);
-                    Assert.Equal("0", bob.WaitFor(s, 305).fields[0]);
-                    bob.Game.SpriteGetBangHuiListData(0, 0, 10);
-                    Assert.Null(Peer.Proto<BangHuiListData>(bob.WaitFor(s, 295, e => e != first)).BangHuiItemDataList);
+                    OpenGuild(s, E_UIWindows_Type.E_UIWindows_FightTeamCreate);
+                    Assert.True(s.RunUntil(() => s.Text(GuildCreateUI + "/ScrollView/Grid/0/Lbl_TeamName") == "Knights"));
+                    s.Click(GuildCreateUI + "/ScrollView/Grid/0");
+                    s.Click(GuildCreateUI + "/Btn_OneKey");
+                    Assert.Equal("Alice", Peer.Proto<List<BangHuiApplyerData>>(bob.WaitFor(s, 30021)).Find(a => a.RoleId == aliceID).Rolename);
+                    Assert.True(s.RunUntil(() => s.Find(GuildCreateUI + "/ScrollView/Grid/0/Applyed").activeSelf));
+                    s.Click(GuildCreateUI + "/Btn_Apply");
+                    Assert.Contains(TMLocalization.Get("STR_YISHENQINGJIARU5771"), s.Hints());
                 }
             }
         }

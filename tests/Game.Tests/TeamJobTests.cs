@@ -82,6 +82,7 @@ namespace Game.Tests
                     // the leader starts; the other one refuses: his place is marked, no one moves
                     s.Click("UI Root/GUI_TEAMSHOW/StartFightBtn");
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewReady)));
+                    Assert.False(s.Find(ReadyUI + "GridObj/Member1").transform.Find("refuseGo").gameObject.activeSelf);
                     bob.Game.SendData(bob.RoleID + ":0", 1572);
                     Assert.True(s.RunUntil(() => s.Find(ReadyUI + "GridObj/Member1/refuseGo").activeSelf));
                     Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewReady), 200));

@@ -307,6 +307,12 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         // ShowNPCMoBaiWindow return as soon as this hook returns true.
         if (npcExenstionID == 1000002)
             return true;
+        // 婚宴的NPC: 打开今天的婚宴列表
+        if (null != WeddingPartyManager.GetWeddingReceptionVO_NpcId(npcExenstionID))
+        {
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_WeddingPartyList, true, false, true, true);
+            return true;
+        }
         return false;
 
 

@@ -1,12 +1,22 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
+using Server.Tools;
 using UnityEngine;
 
 /// <summary>
-/// 婚宴列表
+/// 婚宴列表: 今天的婚宴 (新郎和新娘, 婚宴的种类, 自己在这场吃过几次, 这场的人数), 参加一场; 今天已参加的次数
 /// </summary>
 public class WeddingPartyListUILogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_PartyGrid = "PartyGrid";
+    private const string n_PartyItem = "PartyItem";
+    private const string n_ManName_Lbl = "ManName_Lbl";
+    private const string n_WoManName_Lbl = "WoManName_Lbl";
+    private const string n_Type_Lbl = "Type_Lbl";
+    private const string n_MyJoin_Lbl = "MyJoin_Lbl";
+    private const string n_PartyJoin_Lbl = "PartyJoin_Lbl";
+    private const string n_JoinBtn = "JoinBtn";
 
     private TMButton m_CloseBtn;
 
@@ -46,6 +56,12 @@ public class WeddingPartyListUILogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetGameObject(n_PartyItem).SetActive(false);
+        WeddingPartyManager.SEND_CMD_SPR_MARRY_PARTY_QUERY();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
@@ -72,5 +88,28 @@ public class WeddingPartyListUILogic : TMUIBase
         {
             empty.gameObject.SetActive(data == null || data.partyDataList == null || data.partyDataList.Count == 0);
         }
+
+        GameObject grid = GetGameObject(n_PartyGrid);
+        TMTools.ClearAllChild(grid.transform);
+        for (int i = 0; data != null && data.partyDataList != null && i < data.partyDataList.Count; i++)
+        {
+            MarryPartyDataEX ex = data.partyDataList[i];
+            MarryPartyData party = ex.partyData;
+            WeddingReceptionVO vo = WeddingPartyManager.GetWeddingPartyVO(party.PartyType);
+            GameObject go = NGUITools.AddChild(grid, GetGameObject(n_PartyItem));
+            go.name = party.RoleID.ToString();
+            go.SetActive(true);
+            GetLabel(n_ManName_Lbl, go).text = party.ManName;
+            GetLabel(n_WoManName_Lbl, go).text = party.WoManName;
+            GetLabel(n_Type_Lbl, go).text = WeddingPartyManager.GetWeddingTypeName(party.PartyType);
+            GetLabel(n_MyJoin_Lbl, go).text = string.Format("{0}/{1}", ex.playerPerPartyJoinCount, WeddingPartyManager.GetEveryOneEveryCanJoinMaxNum);
+            GetLabel(n_PartyJoin_Lbl, go).text = string.Format("{0}/{1}", party.JoinCount, null != vo ? vo.TotalParticipation : 0);
+            int roleID = party.RoleID;
+            GetTMButton(n_JoinBtn, go).MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                WeddingPartyManager.SEND_CMD_SPR_MARRY_PARTY_JOIN(roleID);
+            };
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 }

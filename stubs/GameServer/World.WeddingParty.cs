@@ -5,12 +5,17 @@
 // DiamondNotEnoughMoney钱不够); 成功时扣钱, 夫妻两人的结婚数据(1065)的HunYanStartDay为 天*10+类型
 // (天从2011-11-11起算, 同 Global.GetOffsetDay), 先发1065再回1055.
 // 今天的豪华婚宴(1056) "类型" -> "1:丈夫ID:妻子ID"(没有时为0:0).
-// 今天参加婚宴的次数(1058) "" -> "次数": 客户端不发参加婚宴(1057), 次数总是0.
+// 今天的婚宴(1054) "RoleID" -> MarryPartyDataToClient(今天订了婚宴的夫妻: 新郎的ID, 种类, 名字, 已参加的人次;
+// 自己在每场参加的次数, 今天参加的次数). 参加(1057) "RoleID:新郎ID" -> "结果:新郎ID"(1成功; InvalidParam没有这场,
+// NotJoinMySelfParty自己的婚宴, ZeroPlayerJoinCount今天已参加 SystemParams HunYanUseMaxNum 次,
+// ZeroPartyJoinCount这场已参加 HunYanUseMaxNumEachField 次或这场的人次到了表的TotalParticipation), 成功后再发1054.
+// 今天参加婚宴的次数(1058) "" -> "次数".
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
+using Server.Tools;
 
 namespace GameServer
 {
@@ -19,6 +24,17 @@ namespace GameServer
         public int ID;
         public int CostType;
         public int CostNum;
+        public int TotalParticipation;
+    }
+
+    public partial class RoleState
+    {
+        /// <summary>
+        /// 参加婚宴的那天(WeddingPartyToday), 那天参加的次数; 各场(新郎ID)参加的次数
+        /// </summary>
+        public int WeddingPartyJoinDay;
+        public int WeddingPartyJoinsToday;
+        public Dictionary<int, int> WeddingPartyJoins = new Dictionary<int, int>();
     }
 
     public partial class Tables
@@ -33,6 +49,7 @@ namespace GameServer
                 r.ID = Int(x, "ID");
                 r.CostType = Int(x, "CostType");
                 r.CostNum = Int(x, "CostNum");
+                r.TotalParticipation = Int(x, "TotalParticipation");
                 WeddingReceptions[r.ID] = r;
             }
         }
@@ -42,12 +59,19 @@ namespace GameServer
     {
         private const int LuxuryWeddingParty = 3;
 
+        /// <summary>
+        /// 各场婚宴(新郎ID)已参加的人次
+        /// </summary>
+        private Dictionary<int, int> _WeddingPartyJoins = new Dictionary<int, int>();
+
         private void RegisterWeddingParty()
         {
             Tables.LoadWeddingReceptions();
             On(1055, CreateWeddingParty);
             On(1056, LuxuryWeddingPartyOfToday);
             On(1058, WeddingPartyJoinNum);
+            On(1054, WeddingPartyList);
+            On(1057, JoinWeddingParty);
         }
 
         private static int WeddingPartyToday()
@@ -134,10 +158,115 @@ namespace GameServer
 
         private void WeddingPartyJoinNum(ClientConnection conn, Request req)
         {
-            if (null != Self(conn, req))
+            RoleState role = Self(conn, req);
+            if (null != role)
             {
-                conn.SendFields(1058, 0);
+                conn.SendFields(1058, WeddingPartyJoinsToday(role));
             }
+        }
+
+        private int WeddingPartyJoinsToday(RoleState role)
+        {
+            return role.WeddingPartyJoinDay == WeddingPartyToday() ? role.WeddingPartyJoinsToday : 0;
+        }
+
+        /// <summary>
+        /// 今天办婚宴的新郎(ID为husbandID的, 或者全部)
+        /// </summary>
+        private List<RoleState> WeddingPartyHusbands(int husbandID)
+        {
+            List<RoleState> list = new List<RoleState>();
+            foreach (RoleState r in _Roles.Values)
+            {
+                if (IsMarried(r) && r.Marriage.byMarrytype == 1 && r.Marriage.HunYanStartDay / 10 == WeddingPartyToday() && (husbandID <= 0 || r.RoleID == husbandID))
+                {
+                    list.Add(r);
+                }
+            }
+            return list;
+        }
+
+        private void WeddingPartyList(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            MarryPartyDataToClient data = new MarryPartyDataToClient();
+            data.playerTodayJoinCount = WeddingPartyJoinsToday(role);
+            foreach (RoleState husband in WeddingPartyHusbands(0))
+            {
+                RoleState wife = GetRole(husband.SpouseID);
+                MarryPartyDataEX ex = new MarryPartyDataEX();
+                ex.partyData = new MarryPartyData();
+                ex.partyData.RoleID = husband.RoleID;
+                ex.partyData.PartyType = husband.Marriage.HunYanStartDay % 10;
+                ex.partyData.ManName = husband.Data.RoleName;
+                ex.partyData.WoManName = null != wife ? wife.Data.RoleName : string.Empty;
+                _WeddingPartyJoins.TryGetValue(husband.RoleID, out ex.partyData.JoinCount);
+                if (data.playerTodayJoinCount > 0)
+                {
+                    role.WeddingPartyJoins.TryGetValue(husband.RoleID, out ex.playerPerPartyJoinCount);
+                }
+                data.partyDataList.Add(ex);
+            }
+            conn.SendProto(1054, data);
+        }
+
+        private void JoinWeddingParty(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            List<RoleState> found = WeddingPartyHusbands(req.Int(1));
+            RoleState husband = found.Count > 0 ? found[0] : null;
+            WeddingReception r = null;
+            int partyJoins = 0;
+            int myJoins = 0;
+            if (null != husband)
+            {
+                Tables.WeddingReceptions.TryGetValue(husband.Marriage.HunYanStartDay % 10, out r);
+                _WeddingPartyJoins.TryGetValue(husband.RoleID, out partyJoins);
+                if (WeddingPartyJoinsToday(role) > 0)
+                {
+                    role.WeddingPartyJoins.TryGetValue(husband.RoleID, out myJoins);
+                }
+            }
+            WeddingPartyErrorCode error = WeddingPartyErrorCode.Failed;
+            if (null == husband || null == r)
+            {
+                error = WeddingPartyErrorCode.InvalidParam;
+            }
+            else if (husband == role || husband.SpouseID == role.RoleID)
+            {
+                error = WeddingPartyErrorCode.NotJoinMySelfParty;
+            }
+            else if (WeddingPartyJoinsToday(role) >= Tables.GetParamInt("HunYanUseMaxNum", 0))
+            {
+                error = WeddingPartyErrorCode.ZeroPlayerJoinCount;
+            }
+            else if (myJoins >= Tables.GetParamInt("HunYanUseMaxNumEachField", 0) || partyJoins >= r.TotalParticipation)
+            {
+                error = WeddingPartyErrorCode.ZeroPartyJoinCount;
+            }
+            else
+            {
+                if (WeddingPartyJoinsToday(role) == 0)
+                {
+                    role.WeddingPartyJoins.Clear();
+                }
+                role.WeddingPartyJoinsToday = WeddingPartyJoinsToday(role) + 1;
+                role.WeddingPartyJoinDay = WeddingPartyToday();
+                role.WeddingPartyJoins[husband.RoleID] = myJoins + 1;
+                _WeddingPartyJoins[husband.RoleID] = partyJoins + 1;
+                conn.SendFields(1057, 1, husband.RoleID);
+                WeddingPartyList(conn, req);
+                return;
+            }
+            conn.SendFields(1057, (int)error, req.Int(1));
         }
     }
 }

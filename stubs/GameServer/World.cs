@@ -177,6 +177,7 @@ namespace GameServer
             RegisterMarket();
             RegisterExchange();
             RegisterZhuanZhi();
+            RegisterQieCuo();
         }
 
         private void On(int cmdID, RequestHandler handler)

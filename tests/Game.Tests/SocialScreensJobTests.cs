@@ -68,5 +68,41 @@ namespace Game.Tests
                 }
             }
         }
+
+        private const string QieCuo = "UI Root/GUI_QIECUO/InviteGrid/";
+
+        [Fact]
+        public void TwoDuelInvitesAreListedOneRefusedOneTakenAndTheRefusedOneCannotAskAgainAtOnce()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("q1"));
+                Assert.True(s.CreateRole("Alice", 0));
+                int aliceID = Global.Data.roleData.RoleID;
+                using (Peer bob = Peer.Enter(s, "q2", "Bobo"))
+                using (Peer carol = Peer.Enter(s, "q3", "Carol"))
+                {
+                    // both invite her (as their role info's 切磋 does): the invites' screen lists them
+                    bob.Game.SendQieCuoRequest(aliceID, false, -1, -1);
+                    carol.Game.SendQieCuoRequest(aliceID, false, -1, -1);
+                    Assert.Equal("0", bob.WaitFor(s, 1822).fields[0]);
+                    Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, QieCuo).Count == 2));
+                    Assert.Equal("Bobo", s.Text(QieCuo + bob.RoleID + "/Name_Lbl"));
+                    Assert.Equal("Carol", s.Text(QieCuo + carol.RoleID + "/Name_Lbl"));
+                    Assert.InRange(int.Parse(s.Text(QieCuo + bob.RoleID + "/Time_Lbl")), 1, QieCuoVO.GetCDTime(1) + 1);
+
+                    // she refuses him and takes her: each is told, the screen closes
+                    s.Click(QieCuo + bob.RoleID + "/RefuseBtn");
+                    Assert.Equal(new string[] { "0", "0" }, bob.WaitFor(s, 1825).fields);
+                    s.Click(QieCuo + carol.RoleID + "/AgreeBtn");
+                    Assert.Equal(new string[] { "0", "1" }, carol.WaitFor(s, 1825).fields);
+                    Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_QieCuoUI)));
+
+                    // he asks again at once: too soon
+                    bob.Game.SendQieCuoRequest(aliceID, false, -1, -1);
+                    Assert.Equal("-9", bob.WaitFor(s, 1822, e => e.fields[0] != "0").fields[0]);
+                }
+            }
+        }
     }
 }

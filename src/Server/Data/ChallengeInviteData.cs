@@ -9,5 +9,11 @@ namespace Server.Data
     {
         [ProtoMember(1)]
         public int roleId;
+
+        /// <summary>
+        /// 邀请人的名字
+        /// </summary>
+        [ProtoMember(2)]
+        public string roleName;
     }
 }

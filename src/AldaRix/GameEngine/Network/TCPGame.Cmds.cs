@@ -542,6 +542,14 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 回答切磋邀请(CHALLENGE_RESPONSE): 邀请人, 1同意 0拒绝
+        /// </summary>
+        public void SpriteQieCuoResponse(int inviterID, int act)
+        {
+            SendData(string.Format("{0}:{1}:{2}", RoleID, inviterID, act), 1824);
+        }
+
+        /// <summary>
         /// 新手公告页(NOTIFYSHOWGONGGAO)
         /// </summary>
         public void SpriteShowGonggaoPage()

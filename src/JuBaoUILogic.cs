@@ -1,15 +1,24 @@
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
+using Server.Data;
 using UnityEngine;
 
 /// <summary>
-/// 我要举报
+/// 我要举报: 被举报的角色, 举报的内容; 提交 (15138)
 /// </summary>
 public class JuBaoUILogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_Name_Lbl = "Name_Lbl";
+    private const string n_ContentInput = "ContentInput";
+    private const string n_SubmitBtn = "SubmitBtn";
+
+    private const int CMD_JUBAO = 15138;
 
     private TMButton m_CloseBtn;
+    private UIInput m_ContentInput;
 
     public JuBaoUILogic()
     {
@@ -45,6 +54,8 @@ public class JuBaoUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        m_ContentInput = GetUIInput(n_ContentInput);
+        GetTMButton(n_SubmitBtn).MouseLeftButtonUp = OnSubmitBtnClick;
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -62,6 +73,16 @@ public class JuBaoUILogic : TMUIBase
     {
         m_WinType = winType;
         m_RoleID = roleID;
+        RoleData roleData = Global.FindRoleDataByID(roleID);
+        GetLabel(n_Name_Lbl).text = null != roleData ? roleData.RoleName : roleID.ToString();
+    }
+
+    /// <summary>
+    /// 提交: "角色ID:场合:被举报的角色ID:内容"
+    /// </summary>
+    private void OnSubmitBtnClick(GameObject go)
+    {
+        GameInstance.Game.SendData(string.Format("{0}:{1}:{2}:{3}", Global.Data.RoleID, m_WinType, m_RoleID, m_ContentInput.value), CMD_JUBAO);
     }
 
     /// <summary>

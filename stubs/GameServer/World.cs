@@ -178,6 +178,7 @@ namespace GameServer
             RegisterExchange();
             RegisterZhuanZhi();
             RegisterQieCuo();
+            RegisterJuBao();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -104,5 +104,45 @@ namespace Game.Tests
                 }
             }
         }
+
+        private const string Chat = "UI Root/GUI_CHATUI/";
+        private const string JuBao = "UI Root/GUI_JUBAO/";
+
+        [Fact]
+        public void ARoleReportedFromTheChatsRoleMenuIsRecordedButNotASecondReportBeforeTheCooldown()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("j1"));
+                Assert.True(s.CreateRole("Alice", 0));
+                using (Peer bob = Peer.Enter(s, "j2", "Bobo"))
+                {
+                    // he says hello on the map; her chat's menu on his head: 举报
+                    s.Click("UI Root/GUI_MainUI/ChatBox");
+                    bob.Game.SpriteSendChat((int)ENUM_ChatChannel.Map, "Bobo", string.Empty, "hello");
+                    Assert.True(s.RunUntil(() => null != GameObject.Find(Chat + "TextList/" + bob.RoleID)));
+                    s.Click(Chat + "TextList/" + bob.RoleID + "/Icon");
+                    s.Click(Chat + "TipOff");
+                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_JuBaoUI));
+                    Assert.Equal("Bobo", s.Text(JuBao + "Name_Lbl"));
+
+                    // the report: recorded, the screen closes
+                    s.Type(JuBao + "ContentInput", "spam");
+                    s.Click(JuBao + "SubmitBtn");
+                    Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_JuBaoUI)));
+                    Assert.Contains(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"), s.Hints());
+                    Assert.Equal(bob.RoleID, s.Servers.World.JuBaoReports[0].TargetID);
+                    Assert.Equal("spam", s.Servers.World.JuBaoReports[0].Content);
+
+                    // a second one at once waits the rest of the cooldown
+                    s.Click(Chat + "TextList/" + bob.RoleID + "/Icon");
+                    s.Click(Chat + "TipOff");
+                    s.Click(JuBao + "SubmitBtn");
+                    Assert.True(s.RunUntil(() => s.Hints().Exists(h => h == UIHelper.FormatSecs(World.JuBaoCD) || h == UIHelper.FormatSecs(World.JuBaoCD - 1))));
+                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_JuBaoUI));
+                    Assert.Single(s.Servers.World.JuBaoReports);
+                }
+            }
+        }
     }
 }

@@ -6,6 +6,7 @@
 // 列表(1421) "RoleID:类型" -> QueryRedPacketList(世界的全部, 战盟的同战盟, 个人的自己发的和发给自己的; 抢过的ID).
 // 抢(1422) "RoleID:红包ID:1看 2拆": 看 -> RedPacketLookUpData(ErrorCode -20没有这个红包, -12不能抢);
 // 拆 -> 货币记给自己; 看或拆一个已抢过、已抢光或自己发的个人红包时回记录(1423 RedPacketPickData).
+// 自己的记录(1424) "RoleID:类型" -> RedPacketMyRecordData(这种红包自己发了几个、花的钻石, 抢到的: 发的人和抢到多少).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -70,6 +71,7 @@ namespace GameServer
             On(1420, SendRedPacket);
             On(1421, RedPacketList);
             On(1422, PickRedPacket);
+            On(1424, RedPacketMyRecord);
         }
 
         private static RolePacketBaseData PacketRole(RoleState role)
@@ -259,6 +261,39 @@ namespace GameServer
             data.RoleMyData = PickOf(p, role);
             data.RoleDataList = p.Picks;
             conn.SendProto(1423, data);
+        }
+
+        private void RedPacketMyRecord(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            RedPacketMyRecordData data = new RedPacketMyRecordData();
+            data.PickList = new List<RedPacketPickBaseData>();
+            foreach (RedPacket p in _RedPackets)
+            {
+                if (p.Req.RedPacketType != req.Int(1))
+                {
+                    continue;
+                }
+                if (p.Sender.RoleID == role.RoleID)
+                {
+                    data.SendCount++;
+                    data.SendZuanShi += p.Req.TotalMoneyCount;
+                }
+                RedPacketPickBaseData mine = PickOf(p, role);
+                if (null != mine)
+                {
+                    RedPacketPickBaseData pick = new RedPacketPickBaseData();
+                    pick.RoleData = PacketRole(p.Sender);
+                    pick.IsBest = mine.IsBest;
+                    pick.PickMoneyCount = mine.PickMoneyCount;
+                    data.PickList.Add(pick);
+                }
+            }
+            conn.SendProto(1424, data);
         }
 
         private void AddRedPacketMoney(RoleState role, int moneyType, int money)

@@ -144,5 +144,45 @@ namespace Game.Tests
                 }
             }
         }
+
+        private const string RedBags = "UI Root/GUI_REDBAGLIST/";
+        private const string RedBagRecord = "UI Root/GUI_REDBAGRECORD/";
+
+        [Fact]
+        public void TheRedPacketsRecordCountsHerGuildPacketAndTheOthersSheGrabbed()
+        {
+            using (GameSession s = new GameSession())
+            using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => a.Data.UserMoney = 10))
+            {
+                // her packet of ten diamonds from the hall's red packets; his, grabbed by her
+                MarryRedBagJobTests.OpenGuildHall(s);
+                s.Click("UI Root/GUI_FightTeamHouseNew/RedBagIconBtn");
+                s.Click(RedBags + "BtnSend");
+                s.Click("UI Root/GUI_REDBAGSEND/BtnSend");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(RedBags + "RedBagGrid/1")));
+                bob.Game.SpriteChaXunJiLuCmd(new SendRedPacket() { RedPacketType = 2, MoneyType = 1, TotalMoneyCount = 20, PacketCount = 1, LuckyTxt = "Bobo" });
+                Assert.Equal("0", bob.WaitFor(s, 1420).fields[0]);
+                s.Click(RedBags + "BtnRefresh");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(RedBags + "RedBagGrid/2")));
+                s.Click(RedBags + "RedBagGrid/2/BtnRob");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_RedBagItemUI)));
+                s.Click("UI Root/GUI_REDBAGITEM/ClosePanel/BtnRob");
+                Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_REDBAGITEM/OpenPanel")));
+                s.Click("UI Root/GUI_REDBAGITEM/OnClickClose");
+
+                // the record of the guild's packets
+                s.Click(RedBags + "BtnHistory");
+                Assert.True(s.RunUntil(() => s.Text(RedBagRecord + "PickCount_Lbl") == "1"));
+                Assert.Equal("1", s.Text(RedBagRecord + "SendCount_Lbl"));
+                Assert.Equal("10", s.Text(RedBagRecord + "SendZuanShi_Lbl"));
+                Assert.Equal("Bobo", s.Text(RedBagRecord + "PickGrid/0/Name_Lbl"));
+                Assert.Equal("20000", s.Text(RedBagRecord + "PickMoney_Lbl"));
+
+                // the world's: none
+                s.Click(RedBagRecord + "Tab1");
+                Assert.True(s.RunUntil(() => s.Text(RedBagRecord + "PickCount_Lbl") == "0"));
+                Assert.Equal("0", s.Text(RedBagRecord + "SendCount_Lbl"));
+            }
+        }
     }
 }

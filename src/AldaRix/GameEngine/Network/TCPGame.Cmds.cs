@@ -1842,6 +1842,14 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 自己的红包记录(RED_PACKET_GET_MY_RECORD)
+        /// </summary>
+        public void SpriteRedPacketMyRecordCmd(int packetType)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, packetType), 1424);
+        }
+
+        /// <summary>
         /// 抢红包(RED_PACKET_PICK)
         /// </summary>
         public void SpriteOpenHongBaoCmd(long packetID, int pickType)

@@ -1,16 +1,27 @@
 using Server.Data;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 战盟列表
+/// 战盟列表: 各战盟 (名字, 等级, 人数, 首领, 战力); 按名字搜索 (CMD_SPR_SEARCH_BANGHUI_LIST, 空的名字是全部)
 /// </summary>
 public class FightTeamListUILogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_SearchInput = "SearchInput";
+    private const string n_SearchBtn = "SearchBtn";
+    private const string n_TeamGrid = "TeamGrid";
+    private const string n_TeamItem = "TeamItem";
+    private const string n_Name_Lbl = "Name_Lbl";
+    private const string n_Level_Lbl = "Level_Lbl";
+    private const string n_Member_Lbl = "Member_Lbl";
+    private const string n_Leader_Lbl = "Leader_Lbl";
+    private const string n_ZhanLi_Lbl = "ZhanLi_Lbl";
 
     private TMButton m_CloseBtn;
+    private UIInput m_SearchInput;
 
     public FightTeamListUILogic()
     {
@@ -47,6 +58,22 @@ public class FightTeamListUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        m_SearchInput = GetUIInput(n_SearchInput);
+        GetTMButton(n_SearchBtn).MouseLeftButtonUp = delegate(GameObject go)
+        {
+            Search(m_SearchInput.value.Trim());
+        };
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetGameObject(n_TeamItem).SetActive(false);
+        Search(string.Empty);
+    }
+
+    private void Search(string name)
+    {
+        SendMessage(TCPGameServerCmds.CMD_SPR_SEARCH_BANGHUI_LIST, Global.Data.roleData.RoleID + ":" + name);
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -80,6 +107,21 @@ public class FightTeamListUILogic : TMUIBase
     public void DisplayZhanMengList(BangHuiListData data)
     {
         m_ListData = data;
+        GameObject grid = GetGameObject(n_TeamGrid);
+        TMTools.ClearAllChild(grid.transform);
+        for (int i = 0; null != data && null != data.BangHuiItemDataList && i < data.BangHuiItemDataList.Count; i++)
+        {
+            BangHuiItemData item = data.BangHuiItemDataList[i];
+            GameObject go = NGUITools.AddChild(grid, GetGameObject(n_TeamItem));
+            go.name = item.BHID.ToString();
+            go.SetActive(true);
+            GetLabel(n_Name_Lbl, go).text = item.BHName;
+            GetLabel(n_Level_Lbl, go).text = item.QiLevel.ToString();
+            GetLabel(n_Member_Lbl, go).text = item.TotalNum.ToString();
+            GetLabel(n_Leader_Lbl, go).text = item.BZRoleName;
+            GetLabel(n_ZhanLi_Lbl, go).text = item.TotalCombatForce.ToString();
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 
     public override void Close()

@@ -1,5 +1,6 @@
 // 游戏服务器的替身(stand-in for the game's servers): 战盟.
-// 列表(295) "RoleID:IsVerify:Start:End" -> BangHuiListData; 创建(296) "RoleID:名字$平台:公告" -> "结果:战盟ID:战盟名"
+// 列表(295) "RoleID:IsVerify:Start:End" -> BangHuiListData; 按名字搜索(1402) "RoleID:名字" -> 名字里有它的战盟(空的是全部);
+// 创建(296) "RoleID:名字$平台:公告" -> "结果:战盟ID:战盟名"
 // (花SystemParams的CreateBangHuiNeedTongQian绑钻(Gold); -1已在战盟中, -2名字已有, -12绑钻不够);
 // 详情(298) "RoleID:BHID" -> BangHuiDetailData;
 // 公告(299) "RoleID:BHID:公告" -> "结果"; 成员(300) "RoleID:BHID:类型" -> List<BangHuiMemberData>;
@@ -157,6 +158,7 @@ namespace GameServer
         {
             Tables.LoadGuild();
             On(295, GuildList);
+            On(1402, SearchGuilds);
             On(296, CreateGuild);
             On(298, GuildDetail);
             On(299, GuildBulletin);
@@ -240,27 +242,56 @@ namespace GameServer
             ids.Sort();
             for (int i = start; i < ids.Count && i <= end; i++)
             {
-                Guild g = _Guilds[ids[i]];
-                RoleState leader = GetRole(g.LeaderRoleID);
-                BangHuiItemData item = new BangHuiItemData();
-                item.BHID = g.BHID;
-                item.BHName = g.Name;
-                item.ZoneID = ZoneID;
-                item.BZRoleID = g.LeaderRoleID;
-                item.BZRoleName = null != leader ? leader.Data.RoleName : string.Empty;
-                item.BZLevel = null != leader ? leader.Data.Level : 0;
-                item.BZOccupation = null != leader ? leader.Data.Occupation : 0;
-                item.QiLevel = g.Level;
-                item.TotalNum = g.Members.Count;
-                item.TotalCombatForce = GuildCombatForce(g);
-                item.Bulletin = g.Bulletin;
-                data.BangHuiItemDataList.Add(item);
-                if (g.Applies.Contains(role.RoleID))
-                {
-                    data.AppliedBHList.Add(g.BHID);
-                }
+                AddGuildItem(data, _Guilds[ids[i]], role);
             }
             conn.SendProto(295, data);
+        }
+
+        /// <summary>
+        /// 列表里加一个战盟(role申请了它时也在AppliedBHList里)
+        /// </summary>
+        private void AddGuildItem(BangHuiListData data, Guild g, RoleState role)
+        {
+            RoleState leader = GetRole(g.LeaderRoleID);
+            BangHuiItemData item = new BangHuiItemData();
+            item.BHID = g.BHID;
+            item.BHName = g.Name;
+            item.ZoneID = ZoneID;
+            item.BZRoleID = g.LeaderRoleID;
+            item.BZRoleName = null != leader ? leader.Data.RoleName : string.Empty;
+            item.BZLevel = null != leader ? leader.Data.Level : 0;
+            item.BZOccupation = null != leader ? leader.Data.Occupation : 0;
+            item.QiLevel = g.Level;
+            item.TotalNum = g.Members.Count;
+            item.TotalCombatForce = GuildCombatForce(g);
+            item.Bulletin = g.Bulletin;
+            data.BangHuiItemDataList.Add(item);
+            if (g.Applies.Contains(role.RoleID))
+            {
+                data.AppliedBHList.Add(g.BHID);
+            }
+        }
+
+        private void SearchGuilds(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            BangHuiListData data = new BangHuiListData();
+            data.BangHuiItemDataList = new List<BangHuiItemData>();
+            data.AppliedBHList = new List<int>();
+            List<int> ids = new List<int>(_Guilds.Keys);
+            ids.Sort();
+            foreach (int id in ids)
+            {
+                if (_Guilds[id].Name.Contains(req.Rest(1)))
+                {
+                    AddGuildItem(data, _Guilds[id], role);
+                }
+            }
+            conn.SendProto(1402, data);
         }
 
         private void CreateGuild(ClientConnection conn, Request req)

@@ -184,5 +184,48 @@ namespace Game.Tests
                 Assert.Equal("0", s.Text(RedBagRecord + "SendCount_Lbl"));
             }
         }
+
+        private const string GuildTabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem";
+        private const string GuildList = "UI Root/GUI_FIGHTTEAMLIST/";
+
+        /// <summary>The other founds a guild of that name.</summary>
+        private static int FoundGuild(GameSession s, Peer founder, string name)
+        {
+            RoleState r = s.Servers.World.GetRole(founder.RoleID);
+            r.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
+            r.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
+            founder.Game.SpriteCreateBangHui(name, string.Empty);
+            return int.Parse(founder.WaitFor(s, 296).fields[1]);
+        }
+
+        [Fact]
+        public void TheGuildListFromTheMembersScreenShowsTheGuildsAndFindsThemByName()
+        {
+            using (GameSession s = new GameSession())
+            using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => { }))
+            using (Peer carol = Peer.Enter(s, "carol", "Carol"))
+            {
+                int knights = Global.Data.roleData.Faction;
+                int lions = FoundGuild(s, carol, "Lions");
+                MarryRedBagJobTests.OpenGuildHall(s);
+                s.Click(GuildTabs + (int)E_UIWindows_Type.E_UIWindows_FightTeamManager);
+                s.Click("UI Root/FightTeamRolesUI/Btn_TeamList");
+                Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, GuildList + "TeamGrid").Count == 2));
+                Assert.Equal("Knights", s.Text(GuildList + "TeamGrid/" + knights + "/Name_Lbl"));
+                Assert.Equal("2", s.Text(GuildList + "TeamGrid/" + knights + "/Member_Lbl"));
+                Assert.Equal("Bobo", s.Text(GuildList + "TeamGrid/" + knights + "/Leader_Lbl"));
+                Assert.Equal("Carol", s.Text(GuildList + "TeamGrid/" + lions + "/Leader_Lbl"));
+
+                // by name
+                s.Type(GuildList + "SearchInput", "Lio");
+                s.Click(GuildList + "SearchBtn");
+                Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, GuildList + "TeamGrid").Count == 1));
+                Assert.Equal("Lions", s.Text(GuildList + "TeamGrid/" + lions + "/Name_Lbl"));
+                s.Type(GuildList + "SearchInput", "Wolves");
+                s.Click(GuildList + "SearchBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_WEIZHAODAOGAIZHANMENG4605"))));
+                Assert.Empty(SocialJobTests.Rows(s, GuildList + "TeamGrid"));
+            }
+        }
     }
 }

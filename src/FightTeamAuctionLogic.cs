@@ -7,11 +7,21 @@ using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 战盟拍卖
+/// 战盟拍卖: 这一页的拍品 (物品, 现价, 出价最高的人, 竞价, 一口价), 竞拍 (1470), 一口价买 (1471); 可领的分红, 领取 (1473)
 /// </summary>
 public class FightTeamAuctionLogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_ItemGrid = "ItemGrid";
+    private const string n_AuctionItem = "AuctionItem";
+    private const string n_Name_Lbl = "Name_Lbl";
+    private const string n_Price_Lbl = "Price_Lbl";
+    private const string n_Bidder_Lbl = "Bidder_Lbl";
+    private const string n_BidBtn = "BidBtn";
+    private const string n_BuyBtn = "BuyBtn";
+    private const string n_FenHong_Lbl = "FenHong_Lbl";
+    private const string n_TakeBtn = "TakeBtn";
+    private const string n_Page_Lbl = "Page_Lbl";
 
     private TMButton m_CloseBtn;
 
@@ -49,6 +59,17 @@ public class FightTeamAuctionLogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        GetTMButton(n_TakeBtn).MouseLeftButtonUp = delegate(GameObject go)
+        {
+            GameInstance.Game.SendData(Global.Data.RoleID.ToString(), CMD_PAIMAI_TAKE_FENGHONG);
+        };
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetGameObject(n_AuctionItem).SetActive(false);
+        m_PageIndex = 0;
+        requestPaimaiInfoList();
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -62,6 +83,9 @@ public class FightTeamAuctionLogic : TMUIBase
     public static bool IS_ENABLE = true;
 
     private const int CMD_PAIMAI_QUERY_INFO = 1469;
+    private const int CMD_PAIMAI_BIDDING = 1470;
+    private const int CMD_PAIMAI_BUY = 1471;
+    private const int CMD_PAIMAI_TAKE_FENGHONG = 1473;
 
     /// <summary>
     /// 当前页的拍品
@@ -90,15 +114,20 @@ public class FightTeamAuctionLogic : TMUIBase
         m_FenHongMoney = fenHongMoney;
         m_PageIndex = index;
         m_PageCount = indexCount;
+        RefreshItems();
+        SetFenHongMoney(fenHongMoney);
+        GetLabel(n_Page_Lbl).text = string.Format("{0}/{1}", indexCount > 0 ? index + 1 : 0, indexCount);
     }
 
     public void SetFenHongMoney(int money)
     {
         m_FenHongMoney = money;
+        GetLabel(n_FenHong_Lbl).text = money.ToString();
+        GetTMButton(n_TakeBtn).isEnabled = money > 0;
     }
 
     /// <summary>
-    /// 竞拍后服务器返回的一件拍品: 替换同一件 (同一对象) 或加入列表
+    /// 竞拍或购买后服务器返回的一件拍品: 替换同编号的那件, 卖出了就去掉
     /// </summary>
     public void updateRankItemInfor(BangHuiPaiMaiItemUIInfo item)
     {
@@ -106,9 +135,47 @@ public class FightTeamAuctionLogic : TMUIBase
         {
             return;
         }
-        if (!m_ItemList.Contains(item))
+        for (int i = m_ItemList.Count - 1; i >= 0; i--)
         {
-            m_ItemList.Add(item);
+            if (m_ItemList[i].ID == item.ID)
+            {
+                m_ItemList.RemoveAt(i);
+                if (item.State == 0)
+                {
+                    m_ItemList.Insert(i, item);
+                }
+            }
         }
+        RefreshItems();
+    }
+
+    private void RefreshItems()
+    {
+        GameObject grid = GetGameObject(n_ItemGrid);
+        TMTools.ClearAllChild(grid.transform);
+        for (int i = 0; i < m_ItemList.Count; i++)
+        {
+            BangHuiPaiMaiItemUIInfo item = m_ItemList[i];
+            GameObject go = NGUITools.AddChild(grid, GetGameObject(n_AuctionItem));
+            go.name = item.ID.ToString();
+            go.SetActive(true);
+            GetLabel(n_Name_Lbl, go).text = string.Format("{0}x{1}", GoodsManager.GetGoodsNameByID(item.GoodsID), item.GoodsNum);
+            GetLabel(n_Price_Lbl, go).text = item.CurPrice.ToString();
+            GetLabel(n_Bidder_Lbl, go).text = item.BidderName;
+            TMButton bid = GetTMButton(n_BidBtn, go);
+            bid.Label.text = item.NextPrice.ToString();
+            bid.MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                // 出价时带上看到的现价, 别人先出了价时服务器回价格已变化
+                GameInstance.Game.SendData(string.Format("{0}:{1}:{2}", Global.Data.RoleID, item.ID, item.CurPrice), CMD_PAIMAI_BIDDING);
+            };
+            TMButton buy = GetTMButton(n_BuyBtn, go);
+            buy.Label.text = item.MaxPrice.ToString();
+            buy.MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, item.ID), CMD_PAIMAI_BUY);
+            };
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 }

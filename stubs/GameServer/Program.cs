@@ -20,7 +20,7 @@ namespace GameServer
             Console.WriteLine("  --resver    the resource version the update at http://127.0.0.1:WEB/update/ brings (default 1)");
             Console.WriteLine("  --update    a folder whose files the update's zip carries besides its version.xml");
             Console.WriteLine("  --sms       every new account must pass the SMS check of sensitive operations (the code is printed here)");
-            Console.WriteLine("console: end ROLENAME win|lose (ends the role's dungeon or fight with that result), merge (the zone merged today), quit");
+            Console.WriteLine("console: end ROLENAME win|lose (ends the role's dungeon or fight with that result), merge (the zone merged today), paimai ROLENAME GOODSID COUNT STARTPRICE MAXPRICE (goods up for auction in the role's guild), quit");
         }
 
         public static int Main(string[] args)

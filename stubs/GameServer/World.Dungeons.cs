@@ -158,9 +158,13 @@ namespace GameServer
                 }
                 return "merged";
             }
+            if (words.Length > 0 && words[0] == "paimai")
+            {
+                return PaiMaiCommand(words);
+            }
             if (words.Length < 2 || words.Length > 3 || words[0] != "end" || (words.Length == 3 && words[2] != "win" && words[2] != "lose"))
             {
-                return "commands: end ROLENAME [win|lose], merge, quit";
+                return "commands: end ROLENAME [win|lose], merge, paimai ROLENAME GOODSID COUNT STARTPRICE MAXPRICE, quit";
             }
             lock (_Lock)
             {

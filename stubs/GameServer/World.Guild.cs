@@ -39,7 +39,7 @@ using Server.Data;
 
 namespace GameServer
 {
-    public class Guild
+    public partial class Guild
     {
         public int BHID;
         public string Name;

@@ -179,6 +179,7 @@ namespace GameServer
             RegisterZhuanZhi();
             RegisterQieCuo();
             RegisterJuBao();
+            RegisterGuildAuction();
         }
 
         private void On(int cmdID, RequestHandler handler)

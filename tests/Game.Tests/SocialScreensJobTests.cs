@@ -227,5 +227,46 @@ namespace Game.Tests
                 Assert.Empty(SocialJobTests.Rows(s, GuildList + "TeamGrid"));
             }
         }
+
+        private const string Auction = "UI Root/GUI_FIGHTTEAMAUCTION/";
+
+        [Fact]
+        public void TheGuildAuctionFromTheHallTakesHerBidAndSharesTheOthersBuyOutAsDividends()
+        {
+            using (GameSession s = new GameSession())
+            using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => a.Data.UserMoney = 100))
+            {
+                RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
+                Assert.StartsWith("lot 1", s.Servers.World.Command("paimai Bobo 1001 5 10 50"));
+                MarryRedBagJobTests.OpenGuildHall(s);
+                s.Click("UI Root/GUI_FightTeamHouseNew/zhanmengpaimai");
+                string lot = Auction + "ItemGrid/1/";
+                Assert.True(s.RunUntil(() => s.Text(lot + "Name_Lbl") == "小瓶红药水x5"));
+                Assert.Equal("10", s.Text(lot + "Price_Lbl"));
+                Assert.Equal("11", s.Text(lot + "BidBtn"));
+                Assert.Equal("50", s.Text(lot + "BuyBtn"));
+                Assert.Equal("0", s.Text(Auction + "FenHong_Lbl"));
+
+                // her bid
+                s.Click(lot + "BidBtn");
+                Assert.True(s.RunUntil(() => s.Text(lot + "Bidder_Lbl") == "Alice"));
+                Assert.Equal("11", s.Text(lot + "Price_Lbl"));
+                Assert.Equal(89, alice.Data.UserMoney);
+
+                // he buys it outright: her bid back, the price shared by the two members
+                s.Servers.World.GetRole(bob.RoleID).Data.UserMoney = 50;
+                bob.Game.SendData(bob.RoleID + ":1", 1471);
+                Assert.Equal(1, Peer.Proto<BangHuiPaiMaiBuyRes>(bob.WaitFor(s, 1471)).Ret);
+                Assert.True(s.RunUntil(() => s.Text(Auction + "FenHong_Lbl") == "25"));
+                Assert.Equal(100, alice.Data.UserMoney);
+                s.Click(Auction + "TakeBtn");
+                Assert.True(s.RunUntil(() => s.Text(Auction + "FenHong_Lbl") == "0" && Global.Data.roleData.UserMoney == 125));
+
+                // a bid on the sold lot: gone, the list asked again
+                s.Click(lot + "BidBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_WUPINBUCUNZAI4152"))));
+                Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, Auction + "ItemGrid").Count == 0));
+            }
+        }
     }
 }

@@ -1,14 +1,28 @@
+using System.Collections.Generic;
 using Server.Data;
 using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 求购
+/// 求购: 大家求购的物品 (求购的人, 物品, 已收到/要的数量, 每个出的钻石, 1900); 把背包里的卖给一个求购 (1902)
 /// </summary>
 public class AskToBuyUILogic : TMUIBase
 {
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_AskGrid = "AskGrid";
+    private const string n_AskItem = "AskItem";
+    private const string n_Role_Lbl = "Role_Lbl";
+    private const string n_Name_Lbl = "Name_Lbl";
+    private const string n_Num_Lbl = "Num_Lbl";
+    private const string n_Price_Lbl = "Price_Lbl";
+    private const string n_SellBtn = "SellBtn";
+
+    private const int CMD_REQUESTBUY_GOODLIST = 1900;
+    private const int CMD_REQUESTBUY_SALEGOOD = 1902;
 
     private TMButton m_CloseBtn;
 
@@ -48,6 +62,12 @@ public class AskToBuyUILogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetGameObject(n_AskItem).SetActive(false);
+        GameInstance.Game.SendData(Global.Data.RoleID.ToString(), CMD_REQUESTBUY_GOODLIST);
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
@@ -69,14 +89,47 @@ public class AskToBuyUILogic : TMUIBase
     public void InitAskItemList(CMD_SPR_REQUESTBUY_GOODLIST_S2C resp)
     {
         m_AskGoodList = resp;
+        List<RequestBuyGood> list = resp.requestBuyGoodList ?? new List<RequestBuyGood>();
+        GameObject grid = GetGameObject(n_AskGrid);
+        TMTools.ClearAllChild(grid.transform);
+        for (int i = 0; i < list.Count; i++)
+        {
+            RequestBuyGood ask = list[i];
+            GameObject go = NGUITools.AddChild(grid, GetGameObject(n_AskItem));
+            go.name = ask.nDBID.ToString();
+            go.SetActive(true);
+            GetLabel(n_Role_Lbl, go).text = ask.strRoleName;
+            GetLabel(n_Name_Lbl, go).text = GoodsManager.GetGoodsNameByID(ask.nGoodID);
+            GetLabel(n_Num_Lbl, go).text = string.Format("{0}/{1}", ask.nCurNumBuy, ask.nNumBuy);
+            GetLabel(n_Price_Lbl, go).text = ask.nPrice.ToString();
+            GetTMButton(n_SellBtn, go).MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                Sell(ask);
+            };
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 
     /// <summary>
-    /// 出售给求购者成功: the sold entry leaves the list, so the window closes.
+    /// 卖给这个求购: 背包里有的, 最多到它还要的数量
+    /// </summary>
+    private void Sell(RequestBuyGood ask)
+    {
+        int count = Mathf.Min(GoodsManager.GetTotalGoodsCountByID(ask.nGoodID), ask.nNumBuy - ask.nCurNumBuy);
+        if (count <= 0)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_SUOXUWUPINSHULIANG4635"));
+            return;
+        }
+        GameInstance.Game.SendData(string.Format("{0}:{1}:{2}", Global.Data.RoleID, ask.nDBID, count), CMD_REQUESTBUY_SALEGOOD);
+    }
+
+    /// <summary>
+    /// 出售给求购者成功: 列表再取一次
     /// </summary>
     public void ProccessSellCallBack()
     {
-        m_AskGoodList = null;
-        Close();
+        Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
+        GameInstance.Game.SendData(Global.Data.RoleID.ToString(), CMD_REQUESTBUY_GOODLIST);
     }
 }

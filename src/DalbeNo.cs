@@ -454,6 +454,8 @@ public class DalbeNo
         { (int)E_UIWindows_Type.E_UIWindows_JiaoYiHang_Buy, TMLocalization.Get("STR_GOUMAI7056") },
         { (int)E_UIWindows_Type.E_UIWindows_JiaoYiHang_Sold, TMLocalization.Get("STR_CHUSHOU7057") },
          { (int)E_UIWindows_Type.E_UIWindows_Trade_Record, TMLocalization.Get("STR_SHOUYI7058") },
+         { (int)E_UIWindows_Type.E_UIWindows_Trade_AskToBuy, TMLocalization.Get("STR_QIUGOU7090") },
+         { (int)E_UIWindows_Type.E_UIWindows_JiaoYiHang_Mine, TMLocalization.Get("STR_WODEQIUGOU7091") },
          { (int)E_UIWindows_Type.E_UIWindows_FightTeamAuction, TMLocalization.Get("STR_ZHANMENGPAIMAI7059") }});
 
         _mlSytemAndUIDic.Add((int)E_System_Type.E_FightTeam_System, new Dictionary<int, string>() 

@@ -180,6 +180,7 @@ namespace GameServer
             RegisterQieCuo();
             RegisterJuBao();
             RegisterGuildAuction();
+            RegisterAskToBuy();
         }
 
         private void On(int cmdID, RequestHandler handler)

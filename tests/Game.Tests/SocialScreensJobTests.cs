@@ -185,7 +185,7 @@ namespace Game.Tests
             }
         }
 
-        private const string GuildTabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem";
+        private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem";
         private const string GuildList = "UI Root/GUI_FIGHTTEAMLIST/";
 
         /// <summary>The other founds a guild of that name.</summary>
@@ -208,7 +208,7 @@ namespace Game.Tests
                 int knights = Global.Data.roleData.Faction;
                 int lions = FoundGuild(s, carol, "Lions");
                 MarryRedBagJobTests.OpenGuildHall(s);
-                s.Click(GuildTabs + (int)E_UIWindows_Type.E_UIWindows_FightTeamManager);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_FightTeamManager);
                 s.Click("UI Root/FightTeamRolesUI/Btn_TeamList");
                 Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, GuildList + "TeamGrid").Count == 2));
                 Assert.Equal("Knights", s.Text(GuildList + "TeamGrid/" + knights + "/Name_Lbl"));
@@ -266,6 +266,105 @@ namespace Game.Tests
                 s.Click(lot + "BidBtn");
                 Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_WUPINBUCUNZAI4152"))));
                 Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, Auction + "ItemGrid").Count == 0));
+            }
+        }
+
+        private const string GoodTip = "UI Root/GUI_GOODICONTIPNEW/GGoodTipsPart(Clone)/Menus/";
+        private const string AskToBuy = "UI Root/GUI_ASKTOBUY/AskGrid/";
+        private const string MyAskToBuy = "UI Root/GUI_MYASKTOBUY/";
+
+        /// <summary>The market, as the player reaches it: the bag, a red potion's tip, 上架.</summary>
+        private static void OpenMarket(GameSession s)
+        {
+            s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
+            UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 1001).gameObject, "OnClick", null);
+            Assert.True(s.RunUntil(() => null != GameObject.Find(GoodTip + "m_BtnShangJia")));
+            s.Click(GoodTip + "m_BtnShangJia");
+            Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_PutOnSale)));
+        }
+
+        [Fact]
+        public void TheOthersAskToBuyIsListedInTheMarketAndHerPotionsSoldToItForHisDiamonds()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("a1"));
+                Assert.True(s.CreateRole("Alice", 0));
+                RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
+                using (Peer bob = Peer.Enter(s, "a2", "Bobo"))
+                {
+                    // he asks for 12 red potions at 2 diamonds each
+                    RoleState b = s.Servers.World.GetRole(bob.RoleID);
+                    b.Data.UserMoney = 30;
+                    bob.Game.SendData(bob.RoleID + ":1001:12:2", 1901);
+                    RequestBuyGood ask = Peer.Proto<CMD_SPR_REQUESTBUY_ADDGOOD_S2C>(bob.WaitFor(s, 1901)).requestBuyGood;
+                    Assert.Equal(6, b.Data.UserMoney);
+
+                    // the market's 求购 tab lists it
+                    OpenMarket(s);
+                    s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_Trade_AskToBuy);
+                    string row = AskToBuy + ask.nDBID + "/";
+                    Assert.True(s.RunUntil(() => s.Text(row + "Name_Lbl") == "小瓶红药水"));
+                    Assert.Equal("Bobo", s.Text(row + "Role_Lbl"));
+                    Assert.Equal("0/12", s.Text(row + "Num_Lbl"));
+                    Assert.Equal("2", s.Text(row + "Price_Lbl"));
+
+                    // her ten potions sold to it: his, her diamonds; two still asked
+                    int diamonds = alice.Data.UserMoney;
+                    s.Click(row + "SellBtn");
+                    Assert.True(s.RunUntil(() => s.Text(row + "Num_Lbl") == "10/12"));
+                    Assert.Equal(diamonds + 20, alice.Data.UserMoney);
+                    Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(1001));
+                    int his = 0;
+                    foreach (GoodsData g in b.Data.GoodsDataList.FindAll(g => g.GoodsID == 1001))
+                    {
+                        his += g.GCount;
+                    }
+                    Assert.Equal(20, his);
+
+                    // none left to sell
+                    s.Click(row + "SellBtn");
+                    Assert.Contains(TMLocalization.Get("STR_SUOXUWUPINSHULIANG4635"), s.Hints());
+                }
+            }
+        }
+
+        [Fact]
+        public void HerOwnAskToBuyIsPaidUpFrontRefusedBeyondHerDiamondsAndRefundedWhenTakenBack()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("a3"));
+                Assert.True(s.CreateRole("Alice", 0));
+                RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
+                s.StopClient();
+                alice.Data.UserMoney = 10;
+                SocialJobTests.Reenter(s, "a3", alice.RoleID);
+                OpenMarket(s);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_JiaoYiHang_Mine);
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_JiaoYiHang_Mine));
+
+                // three blue potions at 5: more than her diamonds
+                s.Type(MyAskToBuy + "GoodsInput", "小瓶蓝药水");
+                s.Type(MyAskToBuy + "NumInput", "3");
+                s.Type(MyAskToBuy + "PriceInput", "5");
+                s.Click(MyAskToBuy + "AddBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_QIUGOU_ERR_MONEY"))));
+                Assert.Empty(SocialJobTests.Rows(s, MyAskToBuy + "AskGrid"));
+
+                // at 3: paid, listed
+                s.Type(MyAskToBuy + "PriceInput", "3");
+                s.Click(MyAskToBuy + "AddBtn");
+                Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, MyAskToBuy + "AskGrid").Count == 1));
+                Transform row = SocialJobTests.Rows(s, MyAskToBuy + "AskGrid")[0];
+                Assert.Equal("小瓶蓝药水", row.Find("Name_Lbl").GetComponent<UILabel>().text);
+                Assert.Equal("0/3", row.Find("Num_Lbl").GetComponent<UILabel>().text);
+                Assert.Equal(1, alice.Data.UserMoney);
+
+                // taken back: refunded
+                s.Click(MyAskToBuy + "AskGrid/" + row.name + "/RemoveBtn");
+                Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, MyAskToBuy + "AskGrid").Count == 0));
+                Assert.Equal(10, alice.Data.UserMoney);
             }
         }
     }

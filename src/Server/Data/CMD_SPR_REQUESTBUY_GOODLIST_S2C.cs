@@ -9,5 +9,11 @@ namespace Server.Data
     {
         [ProtoMember(1)]
         public int nError;
+
+        /// <summary>
+        /// 大家的求购
+        /// </summary>
+        [ProtoMember(2)]
+        public List<RequestBuyGood> requestBuyGoodList;
     }
 }

@@ -18,5 +18,17 @@ namespace Server.Data
 
         [ProtoMember(4)]
         public int nCurNumBuy;
+
+        /// <summary>
+        /// 每个出的钻石
+        /// </summary>
+        [ProtoMember(5)]
+        public int nPrice;
+
+        /// <summary>
+        /// 求购的人
+        /// </summary>
+        [ProtoMember(6)]
+        public string strRoleName;
     }
 }

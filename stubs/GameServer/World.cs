@@ -181,6 +181,7 @@ namespace GameServer
             RegisterJuBao();
             RegisterGuildAuction();
             RegisterAskToBuy();
+            RegisterGuildSkill();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -367,5 +367,44 @@ namespace Game.Tests
                 Assert.Equal(10, alice.Data.UserMoney);
             }
         }
+
+        private const string GuildSkill = "UI Root/GUI_FIGHTTEAMSKILL/SkillGrid/";
+        private const string SkillDetail = "UI Root/GUI_FIGHTTEAMSKILLDETAIL/";
+
+        [Fact]
+        public void AGuildSkillLearnedFromItsDetailCostsMeritUpToTheGuildsLevel()
+        {
+            using (GameSession s = new GameSession())
+            using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => a.Data.BangGong = 150))
+            {
+                MarryRedBagJobTests.OpenGuildHall(s);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UiWindows_FightTeamBoss);
+                Assert.Equal("战盟攻击", s.Text(GuildSkill + "1/Name_Lbl"));
+                Assert.Equal("0", s.Text(GuildSkill + "1/Level_Lbl"));
+                s.Click(GuildSkill + "1");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamSkillDetailUI));
+                Assert.Equal("战盟攻击", s.Text(SkillDetail + "Name_Lbl"));
+                Assert.Equal("100", s.Text(SkillDetail + "Cost_Lbl"));
+                Assert.Equal("150", s.Text(SkillDetail + "ZhanGong_Lbl"));
+
+                // learnt for its merit
+                s.Click(SkillDetail + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.Text(SkillDetail + "Level_Lbl") == "1"));
+                Assert.Equal("50", s.Text(SkillDetail + "ZhanGong_Lbl"));
+                Assert.Equal("200", s.Text(SkillDetail + "Cost_Lbl"));
+
+                // the guild's level reached
+                s.Click(SkillDetail + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_SHENGJISHIBAICHAOGUO239"))));
+                Assert.Equal("1", s.Text(SkillDetail + "Level_Lbl"));
+
+                // the other skill: short of merit, the guide to it
+                s.Click(SkillDetail + "CloseBtn");
+                s.Click(GuildSkill + "2");
+                s.Click(SkillDetail + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
+                Assert.Equal(50, Global.Data.roleData.BangGong);
+            }
+        }
     }
 }

@@ -182,6 +182,7 @@ namespace GameServer
             RegisterGuildAuction();
             RegisterAskToBuy();
             RegisterGuildSkill();
+            RegisterGuildTasks();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using GameServer;
 using Server.Data;
@@ -404,6 +405,46 @@ namespace Game.Tests
                 s.Click(SkillDetail + "UpgradeBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
                 Assert.Equal(50, Global.Data.roleData.BangGong);
+            }
+        }
+
+        private const string TaskShareHint = "UI Root/GUI_HINTQUEUE/BotActivityBtn_3";
+        private const string TaskShares = "UI Root/GUI_ZHANMENGFENXIANGTASK/";
+
+        [Fact]
+        public void AGuildTaskSharedByTheOtherIsTakenFromItsHintButASecondOneNotWhileSheHasOne()
+        {
+            using (GameSession s = new GameSession())
+            using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => { }))
+            {
+                // two of his guild tasks: he shares the first (his task box's share)
+                List<TaskData> his = s.Servers.World.GetRole(bob.RoleID).Data.TaskDataList;
+                his.Add(new TaskData() { DbID = 90001, DoingTaskID = 2101 });
+                his.Add(new TaskData() { DbID = 90002, DoingTaskID = 2101 });
+                bob.Game.FenXiangZhanMengTask(90001);
+                Assert.Equal("0", bob.WaitFor(s, 1435).fields[0]);
+
+                // her hint opens the shares: taken, the task is hers
+                Assert.True(s.RunUntil(() => null != GameObject.Find(TaskShareHint)));
+                s.Click(TaskShareHint);
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_FenXiangZMTask));
+                Transform share = SocialJobTests.Rows(s, TaskShares + "TaskGrid")[0];
+                Assert.Equal("战盟日常", share.Find("Title_Lbl").GetComponent<UILabel>().text);
+                Assert.Equal("Bobo", share.Find("Role_Lbl").GetComponent<UILabel>().text);
+                s.Click(TaskShares + "TaskGrid/" + share.name + "/LingQuBtn");
+                Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindow_FenXiangZMTask)));
+                Assert.True(s.RunUntil(() => null != Super.GetTaskDataByTaskID(2101)));
+
+                // his second: refused while she has one; cleared, the hint goes
+                bob.Game.FenXiangZhanMengTask(90002);
+                Assert.True(s.RunUntil(() => null != GameObject.Find(TaskShareHint)));
+                s.Click(TaskShareHint);
+                share = SocialJobTests.Rows(s, TaskShares + "TaskGrid")[0];
+                s.Click(TaskShares + "TaskGrid/" + share.name + "/LingQuBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_YIYOUZHANMENGRENWU4779"))));
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_FenXiangZMTask));
+                s.Click(TaskShares + "ClearBtn");
+                Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindow_FenXiangZMTask) && null == GameObject.Find(TaskShareHint)));
             }
         }
     }

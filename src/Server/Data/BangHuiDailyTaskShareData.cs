@@ -12,5 +12,14 @@ namespace Server.Data
 
         [ProtoMember(2)]
         public DateTime ShareTime;
+
+        /// <summary>
+        /// 分享的任务和分享的人
+        /// </summary>
+        [ProtoMember(3)]
+        public int TaskID;
+
+        [ProtoMember(4)]
+        public string RoleName;
     }
 }

@@ -235,7 +235,7 @@ namespace AldaRix.GameEngine
             RecentList.Clear();
             unReadList.Clear();
             LaBaQueue.Clear();
-            requestGoodList.Clear();
+            requestGoodList = new List<RequestBuyGood>();
             CurPrivateChatRoleID = -1;
             CurPrivateChatName = string.Empty;
         }

@@ -7,7 +7,7 @@ using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 战盟拍卖: 这一页的拍品 (物品, 现价, 出价最高的人, 竞价, 一口价), 竞拍 (1470), 一口价买 (1471); 可领的分红, 领取 (1473)
+/// 战盟拍卖: 这一页的拍品 (物品, 现价, 出价最高的人, 竞价, 一口价; 翻页), 竞拍 (1470), 一口价买 (1471); 可领的分红, 领取 (1473)
 /// </summary>
 public class FightTeamAuctionLogic : TMUIBase
 {
@@ -22,6 +22,8 @@ public class FightTeamAuctionLogic : TMUIBase
     private const string n_FenHong_Lbl = "FenHong_Lbl";
     private const string n_TakeBtn = "TakeBtn";
     private const string n_Page_Lbl = "Page_Lbl";
+    private const string n_PrevBtn = "PrevBtn";
+    private const string n_NextBtn = "NextBtn";
 
     private TMButton m_CloseBtn;
 
@@ -63,6 +65,26 @@ public class FightTeamAuctionLogic : TMUIBase
         {
             GameInstance.Game.SendData(Global.Data.RoleID.ToString(), CMD_PAIMAI_TAKE_FENGHONG);
         };
+        GetTMButton(n_PrevBtn).MouseLeftButtonUp = delegate(GameObject go)
+        {
+            TurnPage(-1);
+        };
+        GetTMButton(n_NextBtn).MouseLeftButtonUp = delegate(GameObject go)
+        {
+            TurnPage(1);
+        };
+    }
+
+    /// <summary>
+    /// 翻到前一页或后一页 (有的话)
+    /// </summary>
+    private void TurnPage(int step)
+    {
+        if (m_PageIndex + step >= 0 && m_PageIndex + step < m_PageCount)
+        {
+            m_PageIndex += step;
+            requestPaimaiInfoList();
+        }
     }
 
     protected override void OnUILoadFinish(bool bSuccess)

@@ -165,9 +165,13 @@ namespace GameServer
                     return SecretStoreCommand(words[1]);
                 }
             }
+            if (words.Length > 0 && words[0] == "paimai")
+            {
+                return PaiMaiCommand(words);
+            }
             if (words.Length < 2 || words.Length > 3 || words[0] != "end" || (words.Length == 3 && words[2] != "win" && words[2] != "lose"))
             {
-                return "commands: end ROLENAME [win|lose], merge, secretstore old|new, quit";
+                return "commands: end ROLENAME [win|lose], merge, secretstore old|new, paimai ROLENAME GOODSID COUNT STARTPRICE MAXPRICE, quit";
             }
             lock (_Lock)
             {

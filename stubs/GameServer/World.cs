@@ -190,6 +190,12 @@ namespace GameServer
             RegisterZhuiJia();
             RegisterOtherRole();
             RegisterShenQi();
+            RegisterQieCuo();
+            RegisterJuBao();
+            RegisterGuildAuction();
+            RegisterAskToBuy();
+            RegisterGuildSkill();
+            RegisterGuildTasks();
         }
 
         private void On(int cmdID, RequestHandler handler)

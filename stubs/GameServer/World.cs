@@ -177,6 +177,7 @@ namespace GameServer
             RegisterMarket();
             RegisterExchange();
             RegisterZhuanZhi();
+            RegisterHunQi();
         }
 
         private void On(int cmdID, RequestHandler handler)

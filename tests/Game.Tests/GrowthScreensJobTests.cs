@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.UIEngine;
+using Server.Data;
+using UnityEngine;
+using Xunit;
+using RoleState = GameServer.RoleState;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The role's growth screens that the first commit feeds (issue 38, part 1): the soul artifact, the crown,
+    /// awakening, titles, the book, the mount's skins and equipment, the outfits' upgrade and recycling, the
+    /// catalogue, the pets' detail and formation, the goddess, the chapter's end, the meditation bar; each
+    /// clicked as a player does against the servers' stand-in.
+    /// </summary>
+    public class GrowthScreensJobTests
+    {
+        private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem";
+
+        /// <summary>Goods put in the role's bag on the server while he is offline.</summary>
+        private static void Give(RoleState role, long dbID, int goodsID, int count)
+        {
+            role.Data.GoodsDataList.Add(new GoodsData { Id = dbID, GoodsID = goodsID, GCount = count, BagIndex = 40 + (int)(dbID % 50) });
+        }
+
+        [Fact]
+        public void TheSoulArtifactSmeltsTheBagsEquipmentUpItsLevelsAndRefusesAtTheTop()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string hunQi = "UI Root/GUI_HUNQI/";
+                // four swords in the bag: 10 experience each, 20 a level (HunQi.xml), level 3 the top
+                RoleState role = EntranceScreensBTests.Warrior(s, "Smelter", r =>
+                {
+                    for (int i = 0; i < 4; i++)
+                    {
+                        Give(r, 901 + i, 1105, 1);
+                    }
+                });
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_HunQiSystem);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_HunQiSystem) && s.Text(hunQi + "Level_Lbl") == "1"));
+                Assert.Equal("1", s.Text(hunQi + "Suit_Lbl"));
+                Assert.Equal(4, EntranceScreensDTests.Rows(s, hunQi + "EquipGrid"));
+                Assert.Equal("精钢剑", s.Text(hunQi + "EquipGrid/901/Name_Lbl"));
+
+                s.Click(hunQi + "RongLianBtn");
+                Assert.True(s.RunUntil(() => s.Text(hunQi + "Level_Lbl") == "3"));
+                Assert.Contains("融炼成功", s.Hints());
+                Assert.Equal("2", s.Text(hunQi + "Suit_Lbl"));
+                Assert.Equal(0, EntranceScreensDTests.Rows(s, hunQi + "EquipGrid"));
+                Assert.Equal(3, role.HunQiLevel);
+                Assert.Null(role.Data.GoodsDataList.Find(g => g.GoodsID == 1105));
+
+                // at the top: the server refuses more
+                GoodsData sword = role.Data.GoodsDataList.Find(g => g.Using > 0);
+                GameInstance.Game.SendData(role.RoleID + ":" + sword.Id + ",", 1531);
+                Assert.True(s.RunUntil(() => s.Hints().Contains("操作失败")));
+                Assert.Equal(3, role.HunQiLevel);
+            }
+        }
+    }
+}

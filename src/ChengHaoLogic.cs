@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Server.Data;
+using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -51,6 +53,15 @@ public class ChengHaoLogic : TMUIBase
         UpdateTitleData(Global.Data.roleData.TitleDatas, false);
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        RefreshTitles();
+        SetDressList(UIGlobal.ChengHaoData);
+        GetLabel("Fashion_Lbl").text = m_EquipedFashion.ToString();
+        // 称号/时装列表 (回复 FASHION_Respond)
+        SendMessage(TCPGameServerCmds.CMD_SPR_GET_FASHION_SLIST, Global.Data.roleData.RoleID.ToString());
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
@@ -83,6 +94,7 @@ public class ChengHaoLogic : TMUIBase
         if (!isMerge)
         {
             m_TitleDatas = new List<TitleData>(list);
+            RefreshTitles();
             return;
         }
         for (int i = 0; i < list.Count; i++)
@@ -102,15 +114,60 @@ public class ChengHaoLogic : TMUIBase
                 m_TitleDatas.Add(list[i]);
             }
         }
+        RefreshTitles();
+    }
+
+    /// <summary>
+    /// 拥有的称号, 一个一行: 名字(ChengHao.xml), 戴着的标记, 戴上/摘下按钮
+    /// </summary>
+    private void RefreshTitles()
+    {
+        if (!isOpen())
+        {
+            return;
+        }
+        GameObject grid = GetGameObject("TitleGrid");
+        GameObject template = GetGameObject("TitleItem");
+        template.SetActive(false);
+        TMTools.ClearAllChild(grid.transform);
+        for (int i = 0; i < m_TitleDatas.Count; i++)
+        {
+            int titleID = m_TitleDatas[i].ID;
+            ChengHaoVO vo = ConfigVO<ChengHaoVO>.Instance.GetData(titleID);
+            GameObject go = NGUITools.AddChild(grid, template);
+            go.name = titleID.ToString();
+            go.SetActive(true);
+            GetLabel("Name_Lbl", go).text = null != vo ? vo.Name : titleID.ToString();
+            GetGameObject("Using", go).SetActive(m_TitleDatas[i].IsUse == 1);
+            GetTMButton("UseBtn", go).MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                // 戴上或摘下 (回复 Title_PutOnOroffRespond "称号:状态")
+                SendMessage(TCPGameServerCmds.CMD_SPR_SETTITLESTATUS, string.Format("{0}:{1}", Global.Data.roleData.RoleID, titleID));
+            };
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 
     public void SetDressList(List<GoodsData> dressList)
     {
         m_DressList = dressList ?? new List<GoodsData>();
+        GameObject grid = GetGameObject("DressGrid");
+        GameObject template = GetGameObject("DressItem");
+        template.SetActive(false);
+        TMTools.ClearAllChild(grid.transform);
+        for (int i = 0; i < m_DressList.Count; i++)
+        {
+            GameObject go = NGUITools.AddChild(grid, template);
+            go.name = m_DressList[i].Id.ToString();
+            go.SetActive(true);
+            GetLabel("Name_Lbl", go).text = GoodsManager.GetGoodsNameByID(m_DressList[i].GoodsID);
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 
     public void SetEquipedFashion(int fashion)
     {
         m_EquipedFashion = fashion;
+        GetLabel("Fashion_Lbl").text = fashion.ToString();
     }
 }

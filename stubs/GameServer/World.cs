@@ -178,6 +178,7 @@ namespace GameServer
             RegisterExchange();
             RegisterZhuanZhi();
             RegisterHunQi();
+            RegisterTitles();
         }
 
         private void On(int cmdID, RequestHandler handler)

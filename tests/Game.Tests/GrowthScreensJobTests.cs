@@ -63,5 +63,34 @@ namespace Game.Tests
                 Assert.Equal(3, role.HunQiLevel);
             }
         }
+
+        [Fact]
+        public void TheTitlesScreenShowsTheRolesTitlesAndPutsOneOn()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string titles = "UI Root/GUI_CHENGHAO/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "Titler", r => r.Data.TitleDatas = new List<TitleData>
+                {
+                    new TitleData { ID = 1, IsUse = 0 }, new TitleData { ID = 2, IsUse = 1 },
+                });
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
+                // the titles of ChengHao.xml the role has, the worn one marked; the title goods (946)
+                Assert.Equal("初出茅庐", s.Text(titles + "TitleGrid/1/Name_Lbl"));
+                Assert.Null(GameObject.Find(titles + "TitleGrid/1/Using"));
+                Assert.NotNull(GameObject.Find(titles + "TitleGrid/2/Using"));
+                Assert.True(s.RunUntil(() => EntranceScreensDTests.Rows(s, titles + "DressGrid") == 2));
+                Assert.Equal("勇者无畏", s.Text(titles + "DressGrid/2/Name_Lbl"));
+
+                s.Click(titles + "TitleGrid/1/UseBtn");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(titles + "TitleGrid/1/Using")));
+                Assert.Null(GameObject.Find(titles + "TitleGrid/2/Using"));
+                Assert.Equal(1, role.Data.TitleDatas.Find(t => t.ID == 1).IsUse);
+
+                // a title the role does not have changes nothing
+                GameInstance.Game.SendData(role.RoleID + ":3", (int)TCPGameServerCmds.CMD_SPR_SETTITLESTATUS);
+                Assert.False(s.RunUntil(() => null == GameObject.Find(titles + "TitleGrid/1/Using") || null != GameObject.Find(titles + "TitleGrid/3"), 30));
+            }
+        }
     }
 }

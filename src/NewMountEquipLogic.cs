@@ -55,6 +55,12 @@ public class NewMountEquipLogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        m_MountEquips.Clear();
+        RefreshZhanli();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
@@ -144,5 +150,67 @@ public class NewMountEquipLogic : TMUIBase
         {
             m_ZhanLi_Lbl.text = ((long)zhanLi).ToString();
         }
+        RefreshEquips();
+    }
+
+    /// <summary>
+    /// 身上的坐骑装备(卸下按钮)和背包里的(穿上按钮), 一件一行
+    /// </summary>
+    private void RefreshEquips()
+    {
+        List<GoodsData> bag = new List<GoodsData>();
+        List<GoodsData> list = Global.Data.roleData.GoodsDataList;
+        for (int i = 0; null != list && i < list.Count; i++)
+        {
+            if (list[i].Using <= 0 && EquipManager.IsMountEquip(list[i]))
+            {
+                bag.Add(list[i]);
+            }
+        }
+        FillGrid("EquipGrid", "EquipItem", new List<GoodsData>(m_MountEquips.Values), "TakeOffBtn");
+        FillGrid("BagGrid", "BagItem", bag, "PutOnBtn");
+    }
+
+    private void FillGrid(string gridName, string itemName, List<GoodsData> goods, string btnName)
+    {
+        GameObject grid = GetGameObject(gridName);
+        GameObject template = GetGameObject(itemName);
+        template.SetActive(false);
+        TMTools.ClearAllChild(grid.transform);
+        for (int i = 0; i < goods.Count; i++)
+        {
+            GoodsData gd = goods[i];
+            GameObject go = NGUITools.AddChild(grid, template);
+            go.name = gd.Id.ToString();
+            go.SetActive(true);
+            GetLabel("Name_Lbl", go).text = GoodsManager.GetGoodsNameByID(gd.GoodsID);
+            GetTMButton(btnName, go).MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                if (gd.Using > 0)
+                {
+                    GoodsManager.HandleMountEquip(null, gd);
+                }
+                else
+                {
+                    // 同一部位穿着的先卸下
+                    GoodsManager.HandleMountEquip(gd, WornOfCategory(gd));
+                }
+            };
+        }
+        grid.GetComponent<UIGrid>().Reposition();
+    }
+
+    private GoodsData WornOfCategory(GoodsData gd)
+    {
+        GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(gd.GoodsID);
+        foreach (var kv in m_MountEquips)
+        {
+            GoodVO worn = ConfigVO<GoodVO>.Instance.GetData(kv.Value.GoodsID);
+            if (vo != null && worn != null && worn.Categoriy == vo.Categoriy)
+            {
+                return kv.Value;
+            }
+        }
+        return null;
     }
 }

@@ -2,6 +2,7 @@ using Server.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
 using System.Collections.Generic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -50,6 +51,12 @@ public class NewMountSkinLogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        m_MountData = Global.Data.roleData.mountsDataV2;
+        RefreshSkins();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
@@ -89,6 +96,7 @@ public class NewMountSkinLogic : TMUIBase
     public void NotifeMountData(MountsDataV2 data)
     {
         m_MountData = data;
+        RefreshSkins();
     }
 
     /// <summary>
@@ -97,5 +105,51 @@ public class NewMountSkinLogic : TMUIBase
     public void UseMounts()
     {
         m_MountData = Global.Data.roleData.mountsDataV2;
+        RefreshSkins();
+    }
+
+    /// <summary>
+    /// 坐骑的等级和表里的皮肤, 一个一行: 名字, 兑换要的坐骑等级; 没有的兑换, 有的换上或卸下, 用着的有标记
+    /// </summary>
+    private void RefreshSkins()
+    {
+        int level = m_MountData != null ? m_MountData.Level : 0;
+        GetLabel("MountLevel_Lbl").text = level.ToString();
+        GameObject grid = GetGameObject("SkinGrid");
+        GameObject template = GetGameObject("SkinItem");
+        template.SetActive(false);
+        TMTools.ClearAllChild(grid.transform);
+        ListView<DuiHuanMountsVO> list = ConfigVO<DuiHuanMountsVO>.Instance.GetDataList();
+        for (int i = 0; i < list.Count; i++)
+        {
+            DuiHuanMountsVO vo = list[i];
+            if (!vo.IsMountSkin())
+            {
+                continue;
+            }
+            int skinID = vo.ID;
+            bool owned = m_MountData != null && m_MountData.SkinIDs != null && m_MountData.SkinIDs.Contains(skinID);
+            bool usingSkin = owned && m_MountData.UsingSkinID == skinID;
+            GameObject go = NGUITools.AddChild(grid, template);
+            go.name = skinID.ToString();
+            go.SetActive(true);
+            GetLabel("Name_Lbl", go).text = vo.Name;
+            GetLabel("Level_Lbl", go).text = vo.Level.ToString();
+            GetGameObject("Using", go).SetActive(usingSkin);
+            TMButton duiHuan = GetTMButton("DuiHuanBtn", go);
+            duiHuan.gameObject.SetActive(!owned);
+            duiHuan.MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                GameInstance.Game.CMD_SPR_MOUNTLIST_EXCHANGE(skinID);
+            };
+            TMButton take = GetTMButton("TakeBtn", go);
+            take.gameObject.SetActive(owned);
+            take.MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                // 用着的卸下(0), 别的换上
+                GameInstance.Game.CMD_SPR_MOUNTLIST_TAKESKIN(usingSkin ? 0 : skinID);
+            };
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 }

@@ -497,6 +497,10 @@ public partial class PlayZone : BasePlayZone,AldaRix.GameFramework.Logic.ISystem
             if (mountdata != null)
             {
                 mountdata.MountID = p.MountID;
+                if (mountdata.SkinIDs == null)
+                {
+                    mountdata.SkinIDs = new System.Collections.Generic.List<int>();
+                }
                 //玩家碎片兑换的不一定是当前拥有坐骑数据的皮肤还是坐骑
                 if (mountdata.SkinIDs != null && !mountdata.SkinIDs.Contains(p.DuiHuanID))
                 {

@@ -179,6 +179,7 @@ namespace GameServer
             RegisterZhuanZhi();
             RegisterHunQi();
             RegisterTitles();
+            RegisterMount();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -92,5 +92,69 @@ namespace Game.Tests
                 Assert.False(s.RunUntil(() => null == GameObject.Find(titles + "TitleGrid/1/Using") || null != GameObject.Find(titles + "TitleGrid/3"), 30));
             }
         }
+
+        [Fact]
+        public void TheMountsSkinsAreExchangedAtTheirLevelAndPutOn()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string skins = "UI Root/GUI_NEWMOUNTSKIN/";
+                // a new role's first mount at level 1; DuiHuanMounts.xml: 火焰战马 at level 1, 冰霜战马 at 3
+                RoleState role = EntranceScreensBTests.Warrior(s, "Skinner", r => { });
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_ZuoQi", E_UIWindows_Type.E_UIWindows_NewMountMain);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UiWindows_FaZhenFazhen);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NewMountSkin)));
+                Assert.Equal("1", s.Text(skins + "MountLevel_Lbl"));
+                Assert.Equal(2, EntranceScreensDTests.Rows(s, skins + "SkinGrid"));
+                Assert.Equal("火焰战马", s.Text(skins + "SkinGrid/101/Name_Lbl"));
+                Assert.Equal("3", s.Text(skins + "SkinGrid/102/Level_Lbl"));
+
+                s.Click(skins + "SkinGrid/101/DuiHuanBtn");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(skins + "SkinGrid/101/TakeBtn")));
+                Assert.Contains(101, role.Data.mountsDataV2.SkinIDs);
+                s.Click(skins + "SkinGrid/101/TakeBtn");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(skins + "SkinGrid/101/Using")));
+                Assert.Equal(101, role.Data.mountsDataV2.UsingSkinID);
+
+                // the mount is below the other skin's level
+                s.Click(skins + "SkinGrid/102/DuiHuanBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("兑换等级不足")));
+                Assert.DoesNotContain(102, role.Data.mountsDataV2.SkinIDs);
+            }
+        }
+
+        [Fact]
+        public void TheMountsEquipmentIsPutOnAtTheMountsLevelAndTakenOff()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string equip = "UI Root/GUI_NEWMOUNTEQUIP/";
+                // a saddle for a level 1 mount, armour for level 5
+                RoleState role = EntranceScreensBTests.Warrior(s, "Saddler", r =>
+                {
+                    Give(r, 901, 6001, 1);
+                    Give(r, 902, 6002, 1);
+                });
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_ZuoQi", E_UIWindows_Type.E_UIWindows_NewMountMain);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_FaZhenBraranoCheng);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NewMountEquip)));
+                Assert.Equal(0, EntranceScreensDTests.Rows(s, equip + "EquipGrid"));
+                Assert.Equal("骑士马鞍", s.Text(equip + "BagGrid/901/Name_Lbl"));
+
+                s.Click(equip + "BagGrid/901/PutOnBtn");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(equip + "EquipGrid/901")));
+                Assert.Null(GameObject.Find(equip + "BagGrid/901"));
+                Assert.Equal(1, role.Data.GoodsDataList.Find(g => g.Id == 901).Using);
+
+                // the armour wants a level 5 mount
+                s.Click(equip + "BagGrid/902/PutOnBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("坐骑等级不足")));
+                Assert.Equal(0, role.Data.GoodsDataList.Find(g => g.Id == 902).Using);
+
+                s.Click(equip + "EquipGrid/901/TakeOffBtn");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(equip + "BagGrid/901")));
+                Assert.Equal(0, role.Data.GoodsDataList.Find(g => g.Id == 901).Using);
+            }
+        }
     }
 }

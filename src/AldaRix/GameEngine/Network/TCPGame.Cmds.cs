@@ -933,6 +933,14 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 兑换坐骑或皮肤(MOUNTSV2_EXCHANGE)
+        /// </summary>
+        public void CMD_SPR_MOUNTLIST_EXCHANGE(int duiHuanID)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, duiHuanID), 1983);
+        }
+
+        /// <summary>
         /// 上传罗兰城主翅膀(MODIFY_FASHION)
         /// </summary>
         public void UploadLuoLanWing(int fashionTab, int fashionID, int opType)

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
+using Server.Data;
 using UnityEngine;
 
 /// <summary>
@@ -47,9 +50,67 @@ public class WaiGuanHuiShouUILogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetTMButton("HuiShouBtn").MouseLeftButtonUp = OnHuiShouBtnClick;
+        SelectedDbIDs.Clear();
+        RefreshOutfits();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 外观币和背包里的外观, 一件一行: 名字, 选中的标记; 点一行选上或取消
+    /// </summary>
+    private void RefreshOutfits()
+    {
+        GetLabel("SurfaceMoney_Lbl").text = Global.Data.roleData.SurfaceMoney.ToString();
+        GameObject grid = GetGameObject("OutfitGrid");
+        GameObject template = GetGameObject("OutfitItem");
+        template.SetActive(false);
+        TMTools.ClearAllChild(grid.transform);
+        List<GoodsData> list = Global.Data.roleData.GoodsDataList;
+        for (int i = 0; null != list && i < list.Count; i++)
+        {
+            GoodsData gd = list[i];
+            if (!GoodsManager.IsFashion(gd))
+            {
+                continue;
+            }
+            GameObject go = NGUITools.AddChild(grid, template);
+            go.name = gd.Id.ToString();
+            go.SetActive(true);
+            GetLabel("Name_Lbl", go).text = GoodsManager.GetGoodsNameByID(gd.GoodsID);
+            GameObject selected = GetGameObject("Selected", go);
+            selected.SetActive(SelectedDbIDs.Contains(gd.Id));
+            UIEventListener.Get(go).onClick = delegate(GameObject row)
+            {
+                if (SelectedDbIDs.Contains(gd.Id))
+                {
+                    SelectedDbIDs.Remove(gd.Id);
+                }
+                else
+                {
+                    SelectedDbIDs.Add(gd.Id);
+                }
+                selected.SetActive(SelectedDbIDs.Contains(gd.Id));
+            };
+        }
+        grid.GetComponent<UIGrid>().Reposition();
+    }
+
+    /// <summary>
+    /// 回收选中的外观
+    /// </summary>
+    private void OnHuiShouBtnClick(GameObject go)
+    {
+        if (SelectedDbIDs.Count > 0)
+        {
+            GameInstance.Game.SpriteSurfaceRecycle(string.Join(",", SelectedDbIDs.ConvertAll(id => id.ToString()).ToArray()));
+        }
     }
 
     /// <summary>
@@ -63,6 +124,7 @@ public class WaiGuanHuiShouUILogic : TMUIBase
     public void WaiGuanHuiShouS2C()
     {
         SelectedDbIDs.Clear();
+        RefreshOutfits();
         GameObject effect = GetGameObject("HuiShouEffect");
         if (effect != null)
         {

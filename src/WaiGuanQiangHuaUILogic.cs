@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 using AldaRix.UIEngine;
 using UnityEngine;
@@ -48,9 +50,50 @@ public class WaiGuanQiangHuaUILogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        RefreshOutfits();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 外观币和背包里的外观, 一件一行: 名字, 等级, 星, 升级和升星按钮
+    /// </summary>
+    private void RefreshOutfits()
+    {
+        GetLabel("SurfaceMoney_Lbl").text = Global.Data.roleData.SurfaceMoney.ToString();
+        GameObject grid = GetGameObject("OutfitGrid");
+        GameObject template = GetGameObject("OutfitItem");
+        template.SetActive(false);
+        TMTools.ClearAllChild(grid.transform);
+        List<GoodsData> list = Global.Data.roleData.GoodsDataList;
+        for (int i = 0; null != list && i < list.Count; i++)
+        {
+            GoodsData gd = list[i];
+            if (!GoodsManager.IsFashion(gd))
+            {
+                continue;
+            }
+            GameObject go = NGUITools.AddChild(grid, template);
+            go.name = gd.Id.ToString();
+            go.SetActive(true);
+            GetLabel("Name_Lbl", go).text = GoodsManager.GetGoodsNameByID(gd.GoodsID);
+            GetLabel("Level_Lbl", go).text = gd.Forge_level.ToString();
+            GetLabel("Star_Lbl", go).text = gd.Forge_Star.ToString();
+            GetTMButton("LvUpBtn", go).MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                GameInstance.Game.SpriteSurfaceLevelUp(gd.Id);
+            };
+            GetTMButton("StarUpBtn", go).MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                GameInstance.Game.SpriteSurfaceStarUp(gd.Id);
+            };
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 
     /// <summary>
@@ -78,6 +121,7 @@ public class WaiGuanQiangHuaUILogic : TMUIBase
     public void ReceiveLvUpData(SurfaceLevelUp data)
     {
         LastLevelUp = data;
+        RefreshOutfits();
         PlayEffect("LevelUpEffect");
         OnAddGoodsRefreshRedPoint();
     }
@@ -88,6 +132,7 @@ public class WaiGuanQiangHuaUILogic : TMUIBase
     public void UpStarS2CRespond(SurfaceStarUp data)
     {
         LastStarUp = data;
+        RefreshOutfits();
         PlayEffect("StarUpEffect");
         OnAddGoodsRefreshRedPoint();
     }

@@ -180,6 +180,7 @@ namespace GameServer
             RegisterHunQi();
             RegisterTitles();
             RegisterMount();
+            RegisterWaiGuan();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -156,5 +156,74 @@ namespace Game.Tests
                 Assert.Equal(0, role.Data.GoodsDataList.Find(g => g.Id == 901).Using);
             }
         }
+
+        [Fact]
+        public void AnOutfitIsLevelledForSurfaceMoneyAndStarredWithAnotherOfItsKind()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string up = "UI Root/GUI_WAIGUANQIANGHUA/";
+                // two 锦绣时装 and 15 outfit money: level 1 costs 10, level 2 20
+                RoleState role = EntranceScreensBTests.Warrior(s, "Tailor", r =>
+                {
+                    Give(r, 901, 1501, 1);
+                    Give(r, 902, 1501, 1);
+                    r.Data.SurfaceMoney = 15;
+                });
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_WaiGuan", E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_FashionQiangHua);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua)));
+                Assert.Equal("15", s.Text(up + "SurfaceMoney_Lbl"));
+                Assert.Equal("锦绣时装", s.Text(up + "OutfitGrid/901/Name_Lbl"));
+                Assert.Equal("0", s.Text(up + "OutfitGrid/901/Level_Lbl"));
+
+                s.Click(up + "OutfitGrid/901/LvUpBtn");
+                Assert.True(s.RunUntil(() => s.Text(up + "OutfitGrid/901/Level_Lbl") == "1"));
+                Assert.Equal("5", s.Text(up + "SurfaceMoney_Lbl"));
+                s.Click(up + "OutfitGrid/901/LvUpBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("外观币不足")));
+                Assert.Equal(1, role.Data.GoodsDataList.Find(g => g.Id == 901).Forge_level);
+
+                // a star takes the other 锦绣时装; then none is left for the next
+                s.Click(up + "OutfitGrid/901/StarUpBtn");
+                Assert.True(s.RunUntil(() => s.Text(up + "OutfitGrid/901/Star_Lbl") == "1"));
+                Assert.Null(GameObject.Find(up + "OutfitGrid/902"));
+                s.Click(up + "OutfitGrid/901/StarUpBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("升星需要另一件同样的外观")));
+            }
+        }
+
+        [Fact]
+        public void OutfitsAreRecycledForSurfaceMoneyButNotAWornOne()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string back = "UI Root/GUI_WAIGUANHUISHOU/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "Recycler", r =>
+                {
+                    Give(r, 901, 1501, 1);
+                    Give(r, 902, 1502, 1);
+                    r.Surfaces[272] = 901;
+                });
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_WaiGuan", E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_FashionHuiShou);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Fashion_HuiShou)));
+                Assert.Equal(2, EntranceScreensDTests.Rows(s, back + "OutfitGrid"));
+
+                s.Click(back + "OutfitGrid/902");
+                Assert.NotNull(GameObject.Find(back + "OutfitGrid/902/Selected"));
+                s.Click(back + "HuiShouBtn");
+                Assert.True(s.RunUntil(() => null == GameObject.Find(back + "OutfitGrid/902")));
+                Assert.Equal("10", s.Text(back + "SurfaceMoney_Lbl"));
+                Assert.Equal(10, role.Data.SurfaceMoney);
+
+                // the worn one stays
+                s.Click(back + "OutfitGrid/901");
+                Assert.NotNull(GameObject.Find(back + "OutfitGrid/901/Selected"));
+                s.Click(back + "HuiShouBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("外观穿着中，不能回收")));
+                Assert.NotNull(role.Data.GoodsDataList.Find(g => g.Id == 901));
+            }
+        }
     }
 }

@@ -941,6 +941,30 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 外观升级(回复 CMD_S2C_SurfaceLevelUpRespond)
+        /// </summary>
+        public void SpriteSurfaceLevelUp(long dbID)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, dbID), 15139);
+        }
+
+        /// <summary>
+        /// 外观升星(回复 CMD_S2C_SurfaceStarUpRespond)
+        /// </summary>
+        public void SpriteSurfaceStarUp(long dbID)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, dbID), 15140);
+        }
+
+        /// <summary>
+        /// 外观回收: 物品 DbID 以','分隔(回复 CMD_S2C_SurfaceRecycleRespond)
+        /// </summary>
+        public void SpriteSurfaceRecycle(string dbIDs)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, dbIDs), 15141);
+        }
+
+        /// <summary>
         /// 上传罗兰城主翅膀(MODIFY_FASHION)
         /// </summary>
         public void UploadLuoLanWing(int fashionTab, int fashionID, int opType)

@@ -68,8 +68,13 @@ public class ChapterFinishUILogic : TMUIBase
     /// </summary>
     public TaskZhangJieVO m_ZhangJieVO;
 
+    /// <summary>
+    /// 完成的章节和下一章的第一个任务
+    /// </summary>
     public void InitChapter(TaskZhangJieVO vo)
     {
         m_ZhangJieVO = vo;
+        GetLabel("Name_Lbl").text = vo.Name;
+        GetLabel("Task_Lbl").text = TaskVOLogic.GetTaskTitleByID(vo.BeginTaskID);
     }
 }

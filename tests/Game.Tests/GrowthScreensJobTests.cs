@@ -225,5 +225,30 @@ namespace Game.Tests
                 Assert.NotNull(role.Data.GoodsDataList.Find(g => g.Id == 901));
             }
         }
+
+        [Fact]
+        public void HandingInTheChaptersLastTaskShowsTheChapterDone()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // at 拜访药店; TaskZhangJie.xml: 采集草药 begins the next chapter
+                EntranceScreensBTests.Warrior(s, "Chapter", r =>
+                {
+                    r.Data.Level = 3;
+                    r.Data.CompletedMainTaskID = 1001;
+                    r.Data.TaskDataList.Clear();
+                    r.Data.TaskDataList.Add(new TaskData() { DbID = 9001, DoingTaskID = 1002 });
+                });
+                s.Click("MainGame/NewStage/GUI_MAINLEFTBOX/A|MainTaskInfo");
+                Assert.True(s.RunUntil(() => "药店老板" == s.Text("UI Root/GUI_NPCDIALOG/Name_Lbl"), 3000));
+                s.Click("UI Root/GUI_NPCDIALOG/Grid/0");
+                s.Click("UI Root/GUI_NPCDIALOG/Grid/0");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_ChapterFinish)));
+                Assert.Equal("第一章 勇者大陆", s.Text("UI Root/GUI_CHAPTERFINISH/Name_Lbl"));
+                Assert.Equal("采集草药", s.Text("UI Root/GUI_CHAPTERFINISH/Task_Lbl"));
+                s.Click("UI Root/GUI_CHAPTERFINISH/CloseBtn");
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindow_ChapterFinish));
+            }
+        }
     }
 }

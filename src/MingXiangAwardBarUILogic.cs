@@ -1,3 +1,5 @@
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -52,9 +54,25 @@ public class MingXiangAwardBarUILogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetTMButton("LingQuBtn").MouseLeftButtonUp = OnLingQuBtnClick;
+        SetAwardInfo(Global.Data.MeditateSecs1, Global.Data.MeditateSecs2);
+        // 冥想的时间 (回复 GETMEDITATETIMEINFO)
+        GameInstance.Game.SpriteGetMeditateTimeInfoCmd();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         Close();
+    }
+
+    /// <summary>
+    /// 领取冥想的收益(一倍)
+    /// </summary>
+    private void OnLingQuBtnClick(GameObject go)
+    {
+        GameInstance.Game.SpriteGetMeditateExpCmd(0);
     }
 
     public override void Close()
@@ -75,19 +93,21 @@ public class MingXiangAwardBarUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 冥想已得的经验和时间
+    /// 冥想已得的经验和时间(秒)
     /// </summary>
     public int m_AwardExp;
     public int m_AwardTime;
 
-    public void SetAwardInfo(int exp, int time)
+    /// <summary>
+    /// 两段冥想的秒数: 时间为两者之和, 经验按整分钟算 (同离线收益)
+    /// </summary>
+    public void SetAwardInfo(int secs1, int secs2)
     {
-        m_AwardExp = exp;
-        m_AwardTime = time;
-        UILabel label = GetLabel("AwardLabel");
-        if (label != null)
-        {
-            label.text = exp.ToString();
-        }
+        int bindJinBi;
+        long expPerMinute = Global.GetMingXiangExpr(out bindJinBi);
+        m_AwardExp = (int)((secs1 / 60) * expPerMinute + (secs2 / 60) * expPerMinute);
+        m_AwardTime = secs1 + secs2;
+        GetLabel("AwardLabel").text = m_AwardExp.ToString();
+        GetLabel("TimeLabel").text = Global.GetTimeStrBySecEx(m_AwardTime);
     }
 }

@@ -743,6 +743,10 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             LiXianShouYiUILogic.Instance.UpdateMingXiangInfo(Global.Data.MeditateSecs1, Global.Data.MeditateSecs2);
         }
+        if (null != MingXiangAwardBarUILogic.Instance)
+        {
+            MingXiangAwardBarUILogic.Instance.SetAwardInfo(Global.Data.MeditateSecs1, Global.Data.MeditateSecs2);
+        }
     }
 
     /// <summary>

@@ -250,5 +250,26 @@ namespace Game.Tests
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindow_ChapterFinish));
             }
         }
+
+        [Fact]
+        public void TheMeditationBarShowsTheMeditationsTimeAsExperienceAndTakesIt()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string bar = "UI Root/GUI_MINGXIANGAWARDBAR/";
+                // ten minutes of meditation at level 7: 100 experience a minute (MeditateData.xml)
+                RoleState role = WelfareJobTests.Warrior(s, "Meditator", r => r.MeditateSecs = 600);
+                // a heartbeat later without a step the role meditates, and the bar comes up
+                Assert.True(s.RunUntil(() => role.LastHeart != DateTime.MinValue));
+                GameInstance.Game.SendData(string.Format("{0}:0:0", role.RoleID), 29);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_MingXiangAwardBar) && s.Text(bar + "AwardLabel") == "1000"));
+                Assert.Equal(Global.GetTimeStrBySecEx(600), s.Text(bar + "TimeLabel"));
+
+                s.Click(bar + "LingQuBtn");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.Experience == 1000));
+                Assert.True(s.RunUntil(() => s.Text(bar + "AwardLabel") == "0"));
+                Assert.Equal(0, role.MeditateSecs);
+            }
+        }
     }
 }

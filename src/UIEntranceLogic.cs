@@ -676,6 +676,7 @@ public class UIEntranceLogic : TMUIBase
 
         m_CenterBtn_MeiLan.MouseLeftButtonUp = delegate(GameObject s)
         {
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_MeiLanBook, true, true, true, true);
             CloseForm();
 
         };

@@ -181,6 +181,7 @@ namespace GameServer
             RegisterTitles();
             RegisterMount();
             RegisterWaiGuan();
+            RegisterMeiLan();
         }
 
         private void On(int cmdID, RequestHandler handler)

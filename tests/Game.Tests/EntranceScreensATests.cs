@@ -82,7 +82,7 @@ namespace Game.Tests
                 Assert.Equal(1, hole.nIndex);
                 Assert.Equal(7001, hole.ItemInfo.nGoodsID);
 
-                // 美兰: only closes the entrance
+                // 美兰: the book opens in place of the entrance
                 s.OpenEntrance();
                 s.Click(Entrance + "CenterBtn_MeiLan");
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_UIEntrance));

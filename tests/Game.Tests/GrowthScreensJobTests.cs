@@ -271,5 +271,39 @@ namespace Game.Tests
                 Assert.Equal(0, role.MeditateSecs);
             }
         }
+
+        [Fact]
+        public void TheBooksRunesAreActivatedForGoldAsTheLuckGrows()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string book = "UI Root/GUI_MEILANBOOK/";
+                // a try costs 1000 gold and succeeds at 2 luck, a failure adds 1
+                RoleState role = EntranceScreensBTests.Warrior(s, "Reader", r =>
+                {
+                    r.Data.Money1 = 2500;
+                    r.Data.MeiLanLuckyValue = 1;
+                });
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_MeiLan", E_UIWindows_Type.E_UIWindows_MeiLanBook);
+                Assert.Equal("1", s.Text(book + "Lucky_Lbl"));
+                Assert.Equal("0", s.Text(book + "FuWen_Lbl"));
+
+                s.Click(book + "JiHuoBtn");
+                Assert.True(s.RunUntil(() => s.Text(book + "Lucky_Lbl") == "2"));
+                Assert.Contains("激活失败", s.Hints());
+                s.Click(book + "JiHuoBtn");
+                Assert.True(s.RunUntil(() => s.Text(book + "FuWen_Lbl") == "1"));
+                Assert.Equal("1", s.Text(book + "Page_Lbl"));
+                Assert.Equal("0", s.Text(book + "Lucky_Lbl"));
+                Assert.NotNull(GameObject.Find(book + "FuWen1/Lit"));
+                Assert.Null(GameObject.Find(book + "FuWen2/Lit"));
+                Assert.Equal(101, role.Data.MeiLanFuWenId);
+
+                // 500 gold left
+                s.Click(book + "JiHuoBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("铜钱不足")));
+                Assert.Equal(101, role.Data.MeiLanFuWenId);
+            }
+        }
     }
 }

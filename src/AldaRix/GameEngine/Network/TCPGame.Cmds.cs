@@ -941,6 +941,14 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 激活梅兰竹菊书的下一个符文(UPDATEMERLINBOOK)
+        /// </summary>
+        public void SpriteUpdateMerlinBook()
+        {
+            SendData(string.Format("{0}", RoleID), 1600);
+        }
+
+        /// <summary>
         /// 外观升级(回复 CMD_S2C_SurfaceLevelUpRespond)
         /// </summary>
         public void SpriteSurfaceLevelUp(long dbID)

@@ -83,6 +83,11 @@ public class ShengWangUILogic : TMUIBase
         UpdateModel();
         InitData();
         InitPartData(false);
+        // 声望的王冠
+        GetTMButton("WangGuanBtn").MouseLeftButtonUp = delegate(GameObject go)
+        {
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindow_WangGuan, true, false, true, true);
+        };
     }
 
     /// <summary>

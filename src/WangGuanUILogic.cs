@@ -1,4 +1,5 @@
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -47,9 +48,32 @@ public class WangGuanUILogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetTMButton("UpgradeBtn").MouseLeftButtonUp = OnUpgradeBtnClick;
+        RefreshCrown();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 提升王冠(回复 ReputationCrownUpgradeResponse)
+    /// </summary>
+    private void OnUpgradeBtnClick(GameObject go)
+    {
+        GameInstance.Game.SpriteReputationCrownUpgrade();
+    }
+
+    /// <summary>
+    /// 王冠的等级和角色的声望
+    /// </summary>
+    private void RefreshCrown()
+    {
+        GetLabel("CrownLevel_Lbl").text = Global.Data.roleData.ReputationCrownLevel.ToString();
+        GetLabel("ShengWang_Lbl").text = Global.GetRoleCommonUseParamsValue(RoleCommonUseIntParamsIndexs.ShengWang).ToString();
     }
 
     /// <summary>
@@ -68,11 +92,7 @@ public class WangGuanUILogic : TMUIBase
     /// </summary>
     public void OnCrownUpgradeResponse()
     {
-        UILabel lbl = GetLabel("CrownLevel_Lbl");
-        if (lbl != null)
-        {
-            lbl.text = Global.Data.roleData.ReputationCrownLevel.ToString();
-        }
+        RefreshCrown();
         GameObject effect = GetGameObject("UpgradeEffect");
         if (effect != null)
         {

@@ -182,6 +182,7 @@ namespace GameServer
             RegisterMount();
             RegisterWaiGuan();
             RegisterMeiLan();
+            RegisterCrown();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -305,5 +305,32 @@ namespace Game.Tests
                 Assert.Equal(101, role.Data.MeiLanFuWenId);
             }
         }
+
+        [Fact]
+        public void TheCrownRisesForReputationFromTheReputationScreen()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string crown = "UI Root/GUI_WANGGUAN/";
+                // 250 reputation: level 1 costs 100, level 2 200
+                RoleState role = EntranceScreensBTests.Warrior(s, "Crowned", r => r.Data.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.ShengWang] = 250);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_SHENGHUI);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShengWang)));
+                s.Click("UI Root/GUI_SHENGWANG/WangGuanBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_WangGuan));
+                Assert.Equal("0", s.Text(crown + "CrownLevel_Lbl"));
+                Assert.Equal("250", s.Text(crown + "ShengWang_Lbl"));
+
+                s.Click(crown + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.Text(crown + "CrownLevel_Lbl") == "1"));
+                Assert.Equal("150", s.Text(crown + "ShengWang_Lbl"));
+                Assert.Equal(1, role.Data.ReputationCrownLevel);
+
+                s.Click(crown + "UpgradeBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("声望不足，无法提升王冠")));
+                Assert.Equal(1, Global.Data.roleData.ReputationCrownLevel);
+            }
+        }
     }
 }

@@ -941,6 +941,14 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 提升声望王冠(回复 ReputationCrownUpgradeResponse)
+        /// </summary>
+        public void SpriteReputationCrownUpgrade()
+        {
+            SendData(string.Format("{0}", RoleID), 1518);
+        }
+
+        /// <summary>
         /// 激活梅兰竹菊书的下一个符文(UPDATEMERLINBOOK)
         /// </summary>
         public void SpriteUpdateMerlinBook()

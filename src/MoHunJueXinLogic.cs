@@ -1,4 +1,6 @@
 using Server.Data;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -47,9 +49,25 @@ public class MoHunJueXinLogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetTMButton("FireBtn").MouseLeftButtonUp = OnFireBtnClick;
+        ShowLevel(Global.Data.roleData.MoHunFireProperty);
+        // 魔魂的等级和积分 (回复 SPR_MOHUN_FLUSH)
+        GameInstance.Game.SpriteMoHunFlush();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 点燃下一级(回复 SPR_MOHUN_FIRE)
+    /// </summary>
+    private void OnFireBtnClick(GameObject go)
+    {
+        GameInstance.Game.SpriteMoHunFire();
     }
 
     public MoHunFireLogicData m_Data;
@@ -57,5 +75,38 @@ public class MoHunJueXinLogic : TMUIBase
     public void HandleMoHunData(MoHunFireLogicData data)
     {
         m_Data = data;
+        if (data.ErrorCode != 0)
+        {
+            return;
+        }
+        Global.Data.roleData.MoHunFireProperty = data.FireLevel;
+        GetLabel("JiFen_Lbl").text = data.XunBaoJiFen.ToString();
+        ShowLevel(data.FireLevel);
+    }
+
+    /// <summary>
+    /// 魔魂的等级和这一级的属性(MoHun.xml), 一项一行, 带下一级的增加
+    /// </summary>
+    private void ShowLevel(int level)
+    {
+        GetLabel("Level_Lbl").text = level.ToString();
+        MoHunVO cur = ConfigVO<MoHunVO>.Instance.GetData(level);
+        MoHunVO next = ConfigVO<MoHunVO>.Instance.GetData(level + 1);
+        GameObject grid = GetGameObject("AttrGrid");
+        GameObject template = GetGameObject("AttrItem");
+        template.SetActive(false);
+        TMTools.ClearAllChild(grid.transform);
+        if (cur == null)
+        {
+            return;
+        }
+        foreach (int id in cur.showShuXing.Keys)
+        {
+            GameObject go = NGUITools.AddChild(grid, template);
+            go.name = id.ToString();
+            go.SetActive(true);
+            go.GetComponent<MoHunItem>().RefreshUI(id, cur, next);
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 }

@@ -466,6 +466,11 @@ public class RoleUILogic : TMUIBase
                 DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ChangeNameUI);
             };
         }
+        // 魔魂觉醒(人物身上的魔魂之火)
+        GetTMButton("MoHunBtn").MouseLeftButtonUp = (GameObject s) =>
+        {
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_Mohun, true, false, true, true);
+        };
         m_RemovePKNumAll_Button.MouseLeftButtonUp = (GameObject s) => { HanderClearPKBtnClick01(s); };
         UIEventListener.Get(GetUITexture("ClearPKBackGround").gameObject).onClick = (GameObject s) =>
         {

@@ -183,6 +183,7 @@ namespace GameServer
             RegisterWaiGuan();
             RegisterMeiLan();
             RegisterCrown();
+            RegisterMoHun();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -332,5 +332,35 @@ namespace Game.Tests
                 Assert.Equal(1, Global.Data.roleData.ReputationCrownLevel);
             }
         }
+
+        [Fact]
+        public void AwakeningLightsTheNextLevelForTreasurePointsFromTheRoleScreen()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string mohun = "UI Root/GUI_MOHUNJUEXIN/";
+                // 250 treasure points: level 1 takes 100, level 2 200 (MoHun.xml)
+                RoleState role = EntranceScreensBTests.Warrior(s, "Awakened", r => r.XunBaoJiFen = 250);
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_JueSe", E_UIWindows_Type.E_UIWindows_RoleUI);
+                s.Click("UI Root/GUI_NEWROLEUI/MoHunBtn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_MoHunJueXing) && s.Text(mohun + "JiFen_Lbl") == "250"));
+                Assert.Equal("0", s.Text(mohun + "Level_Lbl"));
+                // the level's attributes with the next level's gain
+                Assert.Equal("[677880]生命上限 :[-]", s.Text(mohun + "AttrGrid/13/Name"));
+                Assert.Equal("[677880]50[-]", s.Text(mohun + "AttrGrid/13/Value"));
+                Assert.Equal("[3EB431]50[-]", s.Text(mohun + "AttrGrid/13/AddSprite/AddValue"));
+
+                s.Click(mohun + "FireBtn");
+                Assert.True(s.RunUntil(() => s.Text(mohun + "Level_Lbl") == "1"));
+                Assert.Equal("150", s.Text(mohun + "JiFen_Lbl"));
+                Assert.Equal("[677880]100[-]", s.Text(mohun + "AttrGrid/13/Value"));
+                Assert.Equal(1, role.Data.MoHunFireProperty);
+
+                // 150 points are short of the next level: the guide to them
+                s.Click(mohun + "FireBtn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
+                Assert.Equal(1, role.Data.MoHunFireProperty);
+            }
+        }
     }
 }

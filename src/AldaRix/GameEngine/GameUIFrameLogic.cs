@@ -738,6 +738,8 @@ namespace AldaRix.GameEngine
                 //角色系统的页签 属性、背包 (DalbeNo.InitUIDic) 打开角色界面和背包
                 AddAs(E_UIWindows_Type.E_UIWindows_ROLE, E_UIWindows_Type.E_UIWindows_RoleUI);
                 AddAs(E_UIWindows_Type.E_UIWindows_BEIBAO, E_UIWindows_Type.E_UIWindows_NewBackPack);
+                //祈福系统的页签 魔魂觉醒
+                AddAs(E_UIWindows_Type.E_UIWindows_Mohun, E_UIWindows_Type.E_UIWindows_MoHunJueXing);
         }
 
         /// <summary>
@@ -751,7 +753,9 @@ namespace AldaRix.GameEngine
         private void AddAs(E_UIWindows_Type windowType, E_UIWindows_Type type)
         {
             TabWindowDic[(int)windowType] = (int)type;
-            UINameDic[(int)windowType] = UINameDic[(int)type];
+            string uiName;
+            UINameDic.TryGetValue((int)type, out uiName);
+            UINameDic[(int)windowType] = uiName ?? string.Empty;
         }
 
         private int GetTabWindowType(int windowType)

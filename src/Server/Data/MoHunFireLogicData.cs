@@ -9,5 +9,17 @@ namespace Server.Data
     {
         [ProtoMember(1)]
         public int ErrorCode;
+
+        /// <summary>
+        /// 点燃到的等级
+        /// </summary>
+        [ProtoMember(2)]
+        public int FireLevel;
+
+        /// <summary>
+        /// 剩下的寻宝积分
+        /// </summary>
+        [ProtoMember(3)]
+        public int XunBaoJiFen;
     }
 }

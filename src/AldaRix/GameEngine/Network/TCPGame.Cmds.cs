@@ -941,6 +941,22 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 魔魂点燃下一级(SPR_MOHUN_FIRE)
+        /// </summary>
+        public void SpriteMoHunFire()
+        {
+            SendData(string.Format("{0}", RoleID), 1501);
+        }
+
+        /// <summary>
+        /// 魔魂的等级和积分(SPR_MOHUN_FLUSH)
+        /// </summary>
+        public void SpriteMoHunFlush()
+        {
+            SendData(string.Format("{0}", RoleID), 1502);
+        }
+
+        /// <summary>
         /// 提升声望王冠(回复 ReputationCrownUpgradeResponse)
         /// </summary>
         public void SpriteReputationCrownUpgrade()

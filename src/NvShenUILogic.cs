@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -46,36 +47,59 @@ public class NvShenUILogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        GetTMButton("PraiseBtn").MouseLeftButtonUp = OnPraiseBtnClick;
+        // 女神的祝福: 积分和今天的赞美次数 (回复 CMD_SPR_GODDESS_BLESS_FLUSH)
+        GameInstance.Game.SpriteGoddessBlessFlush();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
     }
 
     /// <summary>
-    /// 女神祝福的刷新 (服务器字段原样)
+    /// 赞美女神(回复 CMD_SPR_GODDESS_PRAISE)
+    /// </summary>
+    private void OnPraiseBtnClick(GameObject go)
+    {
+        GameInstance.Game.SpriteGoddessPraise();
+    }
+
+    /// <summary>
+    /// 女神祝福的刷新 (服务器字段原样: 积分, 今天赞美了的次数, 一天能赞美的次数)
     /// </summary>
     public string[] m_BlessFields;
 
     /// <summary>
-    /// 赞美女神的结果
+    /// 赞美女神的结果: 排名, 积分, 今天的次数, 排行是否为空, 赞美的时间
     /// </summary>
-    public int m_PariseCount;
-    public int m_PariseTotal;
-    public int m_PariseResult;
-    public bool m_IsPariseFree;
+    public int m_PariseRank;
+    public int m_PariseScore;
+    public int m_PariseTimes;
+    public bool m_IsRankEmpty;
     public long m_PariseTicks;
 
     public void HandleBlessFlush(string[] fields)
     {
         m_BlessFields = fields;
+        GetLabel("Score_Lbl").text = fields[0];
+        GetLabel("Times_Lbl").text = fields[1] + "/" + fields[2];
     }
 
-    public void HandleGoddessParise(int result, int count, int total, bool isFree, long ticks)
+    public void HandleGoddessParise(int rank, int score, int times, bool isEmpty, long ticks)
     {
-        m_PariseResult = result;
-        m_PariseCount = count;
-        m_PariseTotal = total;
-        m_IsPariseFree = isFree;
+        m_PariseRank = rank;
+        m_PariseScore = score;
+        m_PariseTimes = times;
+        m_IsRankEmpty = isEmpty;
         m_PariseTicks = ticks;
+        GetLabel("Rank_Lbl").text = isEmpty ? string.Empty : rank.ToString();
+        GetLabel("Score_Lbl").text = score.ToString();
+        if (m_BlessFields != null)
+        {
+            GetLabel("Times_Lbl").text = times + "/" + m_BlessFields[2];
+        }
     }
 }

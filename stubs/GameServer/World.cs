@@ -184,6 +184,7 @@ namespace GameServer
             RegisterMeiLan();
             RegisterCrown();
             RegisterMoHun();
+            RegisterNvShen();
         }
 
         private void On(int cmdID, RequestHandler handler)

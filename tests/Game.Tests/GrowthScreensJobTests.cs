@@ -362,5 +362,34 @@ namespace Game.Tests
                 Assert.Equal(1, role.Data.MoHunFireProperty);
             }
         }
+
+        [Fact]
+        public void TheGoddessIsPraisedFromTheActivityListForDiamondsTwiceADay()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string goddess = "UI Root/GUI_NVSHEN/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "Praiser", r => { });
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab5201/ActivityContentBg");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_NvShen));
+                Assert.True(s.RunUntil(() => s.Text(goddess + "Times_Lbl") == "0/2"));
+                Assert.Equal("0", s.Text(goddess + "Score_Lbl"));
+
+                // a praise: 10 diamonds, 10 points, the first place
+                long diamonds = role.Data.UserMoney;
+                s.Click(goddess + "PraiseBtn");
+                Assert.True(s.RunUntil(() => s.Text(goddess + "Score_Lbl") == "10"));
+                Assert.Equal("1/2", s.Text(goddess + "Times_Lbl"));
+                Assert.Equal("1", s.Text(goddess + "Rank_Lbl"));
+                Assert.Equal(diamonds - 10, role.Data.UserMoney);
+
+                s.Click(goddess + "PraiseBtn");
+                Assert.True(s.RunUntil(() => s.Text(goddess + "Times_Lbl") == "2/2"));
+                s.Click(goddess + "PraiseBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains("今天的赞美次数已用完")));
+                Assert.Equal(20, role.GoddessScore);
+            }
+        }
     }
 }

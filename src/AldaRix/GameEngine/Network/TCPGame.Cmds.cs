@@ -957,6 +957,22 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 女神的祝福(CMD_SPR_GODDESS_BLESS_FLUSH)
+        /// </summary>
+        public void SpriteGoddessBlessFlush()
+        {
+            SendData(string.Format("{0}", RoleID), 1505);
+        }
+
+        /// <summary>
+        /// 赞美女神(CMD_SPR_GODDESS_PRAISE)
+        /// </summary>
+        public void SpriteGoddessPraise()
+        {
+            SendData(string.Format("{0}", RoleID), 1504);
+        }
+
+        /// <summary>
         /// 提升声望王冠(回复 ReputationCrownUpgradeResponse)
         /// </summary>
         public void SpriteReputationCrownUpgrade()

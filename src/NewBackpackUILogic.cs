@@ -69,6 +69,11 @@ public class NewBackpackUILogic : TMUIBase
             DalbeNo.AddCommonBackPack(m_aTMPanel.GetComponent<UIPanel>(), Vector3.zero, BaoGuoMode.BackPack);
         }
         LoadRoleEquip(true);
+        // 把背包的物品提交到图鉴
+        GetTMButton("TuJianBtn").MouseLeftButtonUp = delegate(GameObject go)
+        {
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_TuJian, true, false, true, true);
+        };
     }
 
     private void OnCloseBtnClick(GameObject go)

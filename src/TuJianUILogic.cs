@@ -1,6 +1,9 @@
 using AldaRix.GameFramework.Logic;
 using System.Collections.Generic;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
+using Server.Data;
 using UnityEngine;
 
 /// <summary>
@@ -48,9 +51,47 @@ public class TuJianUILogic : TMUIBase
         }
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        RefreshGoods();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
+    }
+
+    /// <summary>
+    /// 背包里的物品(没穿的), 每种一行: 名字, 已提交到图鉴的数量, 提交一个的按钮
+    /// </summary>
+    private void RefreshGoods()
+    {
+        GameObject grid = GetGameObject("GoodsGrid");
+        GameObject template = GetGameObject("GoodsItem");
+        template.SetActive(false);
+        TMTools.ClearAllChild(grid.transform);
+        List<int> shown = new List<int>();
+        List<GoodsData> list = Global.Data.roleData.GoodsDataList;
+        for (int i = 0; null != list && i < list.Count; i++)
+        {
+            int goodsID = list[i].GoodsID;
+            if (list[i].Using > 0 || shown.Contains(goodsID))
+            {
+                continue;
+            }
+            shown.Add(goodsID);
+            GameObject go = NGUITools.AddChild(grid, template);
+            go.name = goodsID.ToString();
+            go.SetActive(true);
+            GetLabel("Name_Lbl", go).text = GoodsManager.GetGoodsNameByID(goodsID);
+            GetLabel("Num_Lbl", go).text = Global.GetTiJiaoTuJianNum(goodsID).ToString();
+            GetTMButton("TiJiaoBtn", go).MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                // 提交一个到图鉴 (回复 REFERPICTUREJUDGE)
+                GameInstance.Game.SpriteReferPictureJudge(goodsID);
+            };
+        }
+        grid.GetComponent<UIGrid>().Reposition();
     }
 
     /// <summary>
@@ -63,6 +104,7 @@ public class TuJianUILogic : TMUIBase
     /// </summary>
     public void NotifySubmitResult(Dictionary<int, int> changed)
     {
+        RefreshGoods();
         LastChanged.Clear();
         if (changed != null)
         {

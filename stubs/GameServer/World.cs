@@ -185,6 +185,7 @@ namespace GameServer
             RegisterCrown();
             RegisterMoHun();
             RegisterNvShen();
+            RegisterTuJian();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -391,5 +391,34 @@ namespace Game.Tests
                 Assert.Equal(20, role.GoddessScore);
             }
         }
+
+        [Fact]
+        public void TheBagsGoodsAreSubmittedToTheCatalogueUpToItsCount()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string tujian = "UI Root/GUI_TUJIAN/";
+                // ten red potions in a new role's bag; three of a kind fill the catalogue
+                RoleState role = EntranceScreensBTests.Warrior(s, "Collector", r => { });
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
+                s.Click("UI Root/GUI_NEWBACKPACK/TuJianBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_TuJian));
+                Assert.Equal("小瓶红药水", s.Text(tujian + "GoodsGrid/1001/Name_Lbl"));
+                Assert.Equal("0", s.Text(tujian + "GoodsGrid/1001/Num_Lbl"));
+
+                for (int i = 1; i <= 3; i++)
+                {
+                    s.Click(tujian + "GoodsGrid/1001/TiJiaoBtn");
+                    Assert.True(s.RunUntil(() => s.Text(tujian + "GoodsGrid/1001/Num_Lbl") == i.ToString()));
+                }
+                Assert.Contains("操作成功", s.Hints());
+                Assert.Equal(7, GoodsManager.GetTotalGoodsCountByID(1001));
+
+                // full: nothing more is taken
+                s.Click(tujian + "GoodsGrid/1001/TiJiaoBtn");
+                Assert.False(s.RunUntil(() => GoodsManager.GetTotalGoodsCountByID(1001) != 7, 30));
+                Assert.Equal(3, role.Data.PictureJudgeReferInfo[1001]);
+            }
+        }
     }
 }

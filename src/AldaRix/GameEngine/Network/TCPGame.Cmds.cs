@@ -957,6 +957,14 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 把一个物品提交到图鉴(REFERPICTUREJUDGE)
+        /// </summary>
+        public void SpriteReferPictureJudge(int goodsID)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, goodsID), 613);
+        }
+
+        /// <summary>
         /// 女神的祝福(CMD_SPR_GODDESS_BLESS_FLUSH)
         /// </summary>
         public void SpriteGoddessBlessFlush()

@@ -1,4 +1,8 @@
+using System.Collections.Generic;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
+using Server.Data;
 using UnityEngine;
 
 /// <summary>
@@ -46,20 +50,45 @@ public class PetBuZhenUI : TMUIBase
         }
     }
 
+    private const int SLOT_COUNT = 3;
+    private const int SITE_PET_BAG = 4000;
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        RefreshUI();
+    }
+
     private void OnCloseBtnClick(GameObject go)
     {
         CloseByPublicUI(null, false);
     }
 
     /// <summary>
-    /// 上阵的精灵变了
+    /// 上阵的精灵变了: 上阵的数目, 每个位置上的精灵(点了收回)
     /// </summary>
     public void RefreshUI()
     {
-        UILabel countLabel = GetLabel("EquipCountLabel");
-        if (countLabel != null)
+        List<GoodsData> equipPet = Global.Data.equipPet;
+        GetLabel("EquipCountLabel").text = (equipPet != null ? equipPet.Count : 0).ToString();
+        for (int slot = 0; slot < SLOT_COUNT; slot++)
         {
-            countLabel.text = (AldaRix.GameEngine.Logic.Global.Data.equipPet != null ? AldaRix.GameEngine.Logic.Global.Data.equipPet.Count : 0).ToString();
+            GoodsData pet = null;
+            for (int i = 0; equipPet != null && i < equipPet.Count; i++)
+            {
+                if (equipPet[i].BagIndex == slot)
+                {
+                    pet = equipPet[i];
+                }
+            }
+            GameObject slotObj = GetGameObject("Slot" + slot);
+            GetLabel("Name_Lbl", slotObj).text = pet != null ? GoodsManager.GetGoodsNameByID(pet.GoodsID) : string.Empty;
+            UIEventListener.Get(slotObj).onClick = delegate(GameObject go)
+            {
+                if (pet != null)
+                {
+                    GameInstance.Game.SpriteModGoods(3, pet.Id, pet.GoodsID, 0, SITE_PET_BAG, pet.GCount, -1);
+                }
+            };
         }
     }
 }

@@ -89,6 +89,20 @@ public class PetFightUILogic : TMUIBase
     protected override void OnUILoadFinish(bool bSuccess)
     {
         RefreshUI(true);
+        // 选中的精灵的详情, 上阵的布阵
+        GetTMButton("DetailBtn").MouseLeftButtonUp = delegate(GameObject go)
+        {
+            if (m_SelectPet == null)
+            {
+                Super.HintMainText(TMLocalization.Get("STR_WEIXUANZHONGJINGLINGWU6230"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
+                return;
+            }
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_PetDetail, true, false, true, true, m_SelectPet);
+        };
+        GetTMButton("BuZhenBtn").MouseLeftButtonUp = delegate(GameObject go)
+        {
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_PetBuZhen, true, false, true, true);
+        };
     }
 
     private void OnCloseBtnClick(GameObject go)

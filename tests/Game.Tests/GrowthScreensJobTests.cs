@@ -420,5 +420,83 @@ namespace Game.Tests
                 Assert.Equal(3, role.Data.PictureJudgeReferInfo[1001]);
             }
         }
+
+        /// <summary>A pet of the kind in the role's pet bag (set while he is offline).</summary>
+        private static void PetInBag(RoleState role, long dbID, int goodsID)
+        {
+            role.PetGoods.Add(new GoodsData { Id = dbID, GoodsID = goodsID, GCount = 1, Site = 4000, BagIndex = role.PetGoods.Count, nIdentified = 1, Props = string.Empty, Jewellist = string.Empty });
+        }
+
+        private static void OpenPets(GameSession s)
+        {
+            CharacterJobTests.ClickEntrance(s, "CenterBtn_JingLing", E_UIWindows_Type.E_UIWindows_JingLin_Main);
+        }
+
+        [Fact]
+        public void APetsDetailShowsItAndSendsItOutOneOfAKind()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string fight = "UI Root/GUI_PETFIGHT/";
+                const string detail = "UI Root/GUI_PETDETAIL/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "Keeper", r =>
+                {
+                    PetInBag(r, 9101, 3001);
+                    PetInBag(r, 9102, 3001);
+                });
+                OpenPets(s);
+                Assert.True(s.RunUntil(() => null != GameObject.Find(fight + "PetGrid/9102")));
+                s.Click(fight + "DetailBtn");
+                Assert.Contains("未选中精灵", s.Hints());
+
+                UICamera.Notify(PetJobTests.IconUnder(s, fight + "PetGrid/9101").gameObject, "OnClick", null);
+                s.Click(fight + "DetailBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_PetDetail));
+                Assert.Equal("火焰精灵", s.Text(detail + "Name_Lbl"));
+                Assert.Null(GameObject.Find(detail + "Fight"));
+
+                s.Click(detail + "ChuZhanBtn");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(detail + "Fight")));
+                Assert.Equal(0, Assert.Single(role.EquipPets).BagIndex);
+
+                // the other 火焰精灵 may not go out beside it
+                s.Click(detail + "CloseBtn");
+                UICamera.Notify(PetJobTests.IconUnder(s, fight + "PetGrid/9102").gameObject, "OnClick", null);
+                s.Click(fight + "DetailBtn");
+                s.Click(detail + "ChuZhanBtn");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_BUNENGTONGSHISHANGZHEN4191"))));
+                Assert.Single(role.EquipPets);
+            }
+        }
+
+        [Fact]
+        public void TheFormationShowsThePetsOutAndTakesOneBack()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string buZhen = "UI Root/GUI_PETBUZHEN/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "Marshal", r =>
+                {
+                    PetInBag(r, 9101, 3001);
+                    PetInBag(r, 9102, 3002);
+                    GoodsData pet = r.PetGoods[1];
+                    r.PetGoods.Remove(pet);
+                    pet.Site = 5000;
+                    pet.BagIndex = 1;
+                    r.EquipPets.Add(pet);
+                });
+                OpenPets(s);
+                s.Click("UI Root/GUI_PETFIGHT/BuZhenBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_PetBuZhen));
+                Assert.True(s.RunUntil(() => s.Text(buZhen + "EquipCountLabel") == "1"));
+                Assert.Equal("寒冰精灵", s.Text(buZhen + "Slot1/Name_Lbl"));
+                Assert.Equal(string.Empty, s.Text(buZhen + "Slot0/Name_Lbl"));
+
+                s.Click(buZhen + "Slot1");
+                Assert.True(s.RunUntil(() => s.Text(buZhen + "EquipCountLabel") == "0"));
+                Assert.Equal(string.Empty, s.Text(buZhen + "Slot1/Name_Lbl"));
+                Assert.Empty(role.EquipPets);
+            }
+        }
     }
 }

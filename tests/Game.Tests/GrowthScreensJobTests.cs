@@ -453,6 +453,7 @@ namespace Game.Tests
                 s.Click(fight + "DetailBtn");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_PetDetail));
                 Assert.Equal("火焰精灵", s.Text(detail + "Name_Lbl"));
+                Assert.Equal("1", s.Text(detail + "Star_Lbl"));
                 Assert.Null(GameObject.Find(detail + "Fight"));
 
                 s.Click(detail + "ChuZhanBtn");

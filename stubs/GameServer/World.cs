@@ -196,6 +196,15 @@ namespace GameServer
             RegisterAskToBuy();
             RegisterGuildSkill();
             RegisterGuildTasks();
+            RegisterHunQi();
+            RegisterTitles();
+            RegisterMount();
+            RegisterWaiGuan();
+            RegisterMeiLan();
+            RegisterCrown();
+            RegisterMoHun();
+            RegisterNvShen();
+            RegisterTuJian();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -941,6 +941,94 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 兑换坐骑或皮肤(MOUNTSV2_EXCHANGE)
+        /// </summary>
+        public void CMD_SPR_MOUNTLIST_EXCHANGE(int duiHuanID)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, duiHuanID), 1983);
+        }
+
+        /// <summary>
+        /// 魔魂点燃下一级(SPR_MOHUN_FIRE)
+        /// </summary>
+        public void SpriteMoHunFire()
+        {
+            SendData(string.Format("{0}", RoleID), 1501);
+        }
+
+        /// <summary>
+        /// 魔魂的等级和积分(SPR_MOHUN_FLUSH)
+        /// </summary>
+        public void SpriteMoHunFlush()
+        {
+            SendData(string.Format("{0}", RoleID), 1502);
+        }
+
+        /// <summary>
+        /// 把一个物品提交到图鉴(REFERPICTUREJUDGE)
+        /// </summary>
+        public void SpriteReferPictureJudge(int goodsID)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, goodsID), 613);
+        }
+
+        /// <summary>
+        /// 女神的祝福(CMD_SPR_GODDESS_BLESS_FLUSH)
+        /// </summary>
+        public void SpriteGoddessBlessFlush()
+        {
+            SendData(string.Format("{0}", RoleID), 1505);
+        }
+
+        /// <summary>
+        /// 赞美女神(CMD_SPR_GODDESS_PRAISE)
+        /// </summary>
+        public void SpriteGoddessPraise()
+        {
+            SendData(string.Format("{0}", RoleID), 1504);
+        }
+
+        /// <summary>
+        /// 提升声望王冠(回复 ReputationCrownUpgradeResponse)
+        /// </summary>
+        public void SpriteReputationCrownUpgrade()
+        {
+            SendData(string.Format("{0}", RoleID), 1518);
+        }
+
+        /// <summary>
+        /// 激活梅兰竹菊书的下一个符文(UPDATEMERLINBOOK)
+        /// </summary>
+        public void SpriteUpdateMerlinBook()
+        {
+            SendData(string.Format("{0}", RoleID), 1600);
+        }
+
+        /// <summary>
+        /// 外观升级(回复 CMD_S2C_SurfaceLevelUpRespond)
+        /// </summary>
+        public void SpriteSurfaceLevelUp(long dbID)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, dbID), 15139);
+        }
+
+        /// <summary>
+        /// 外观升星(回复 CMD_S2C_SurfaceStarUpRespond)
+        /// </summary>
+        public void SpriteSurfaceStarUp(long dbID)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, dbID), 15140);
+        }
+
+        /// <summary>
+        /// 外观回收: 物品 DbID 以','分隔(回复 CMD_S2C_SurfaceRecycleRespond)
+        /// </summary>
+        public void SpriteSurfaceRecycle(string dbIDs)
+        {
+            SendData(string.Format("{0}:{1}", RoleID, dbIDs), 15141);
+        }
+
+        /// <summary>
         /// 上传罗兰城主翅膀(MODIFY_FASHION)
         /// </summary>
         public void UploadLuoLanWing(int fashionTab, int fashionID, int opType)

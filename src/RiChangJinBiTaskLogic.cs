@@ -56,9 +56,18 @@ public class RiChangJinBiTaskLogic : TMUIBase
     public FuBenTargetData m_TargetData;
     public int m_TargetState;
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        RefreshMoney(0);
+    }
+
+    /// <summary>
+    /// 这次得到的金币
+    /// </summary>
     public void RefreshMoney(int money)
     {
         m_Money = money;
+        GetLabel("MoneyLabel").text = money.ToString();
     }
 
     public void SetCopyTargetState(FuBenTargetData data, int state)

@@ -59,16 +59,30 @@ public class RiChangJingYanTaskLogic : TMUIBase
     public FuBenTargetData m_TargetData;
     public int m_TargetState;
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        HandleScoreInfo(0, 0, 0);
+    }
+
+    /// <summary>
+    /// 这次得到的经验
+    /// </summary>
     public void RefreshExp(long exp)
     {
         m_Exp = exp;
+        GetLabel("ExpLabel").text = exp.ToString();
     }
 
+    /// <summary>
+    /// 副本的进度: 已杀, 要杀, 得到的经验
+    /// </summary>
     public void HandleScoreInfo(int score, int scoreLevel, int param)
     {
         m_Score = score;
         m_ScoreLevel = scoreLevel;
         m_ScoreParam = param;
+        GetLabel("KillLabel").text = string.Format("{0}/{1}", score, scoreLevel);
+        RefreshExp(param);
     }
 
     public void SetCopyTargetState(FuBenTargetData data, int state)

@@ -244,6 +244,7 @@ namespace GameServer
             role.ActivityTeam = team;
             role.ActivityMap = role.Data.MapCode;
             role.ActivityFromMap = fromMap;
+            role.ActivityJoinTime = DateTime.Now;
         }
 
         /// <summary>

@@ -92,6 +92,7 @@ namespace GameServer
         private void ArrivedInMap(RoleState role)
         {
             ArrivedInArena(role);
+            ArrivedInCopy(role);
         }
 
         private void FuBenBeginInfo(ClientConnection conn, Request req)

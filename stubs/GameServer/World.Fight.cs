@@ -207,6 +207,7 @@ namespace GameServer
             // 死了: 经验, 杀怪任务的计数, 从地图上去掉
             _MonsterDeaths[target.RoleID] = DateTime.Now;
             AddExperience(role, info.Experience);
+            KilledInCopy(role, info);
             foreach (TaskData t in role.Data.TaskDataList)
             {
                 TaskInfo task = Tables.GetTask(t.DoingTaskID);

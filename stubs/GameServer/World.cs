@@ -177,6 +177,7 @@ namespace GameServer
             RegisterMarket();
             RegisterExchange();
             RegisterZhuanZhi();
+            RegisterActivityPanels();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -68,5 +68,30 @@ namespace Game.Tests
                 }
             }
         }
+
+        [Fact]
+        public void AboveLevel100TheGoldDungeonOfTheRolesLevelBandIsEntered()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("miner150"));
+                Assert.True(s.CreateRole("Miner", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Miner");
+                s.StopClient();
+                role.Data.Level = 150;
+                s.StartClient();
+                Assert.True(s.Login("miner150"));
+                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+                Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame));
+
+                // the band of levels 101-400 (ActivityAll.xml 402): its dungeon 5101
+                s.ClickBranchTask(1);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_JinBiFuBen)));
+                Assert.Equal("金币副本", s.Text(JinBi + "TitleLb"));
+                s.Click(JinBi + "BtnEnter");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 4 && role.InMap));
+                Assert.Equal(1, Global.GetFuBenData(5101).EnterNum);
+            }
+        }
     }
 }

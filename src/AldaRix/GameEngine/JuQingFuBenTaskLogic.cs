@@ -66,12 +66,12 @@ namespace AldaRix.GameEngine
         private const float PICK_TIME = 10f;
 
         /// <summary>
-        /// 副本里剩余的怪物 (普通, 精英, 首领, 总数)
+        /// 副本的杀怪目标: 已杀的数量, 任务, 怪物, 要杀的数量
         /// </summary>
-        public int m_MonsterNum;
-        public int m_EliteNum;
-        public int m_BossNum;
-        public int m_TotalNum;
+        public int m_NowNum;
+        public int m_TaskID;
+        public int m_MonsterID;
+        public int m_TargetNum;
 
         /// <summary>
         /// 副本目标
@@ -99,12 +99,15 @@ namespace AldaRix.GameEngine
             }
         }
 
-        public void RefreshFuBenMapMonsterNum(int monsterNum, int eliteNum, int bossNum, int totalNum)
+        public void RefreshFuBenMapMonsterNum(int nowNum, int taskId, int monsterID, int num)
         {
-            m_MonsterNum = monsterNum;
-            m_EliteNum = eliteNum;
-            m_BossNum = bossNum;
-            m_TotalNum = totalNum;
+            m_NowNum = nowNum;
+            m_TaskID = taskId;
+            m_MonsterID = monsterID;
+            m_TargetNum = num;
+            MonsterVO vo = ConfigVO<MonsterVO>.Instance.GetData(monsterID);
+            GetLabel("MonsterName").text = null != vo ? vo.SName : string.Empty;
+            GetLabel("MonsterNum").text = string.Format("{0}/{1}", nowNum, num);
         }
 
         /// <summary>

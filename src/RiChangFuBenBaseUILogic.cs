@@ -74,6 +74,8 @@ public class RiChangFuBenBaseUILogic : TMUIBase
     public void JumpTo(int index)
     {
         m_Index = index;
+        // 活动页(2)是日常副本的列表, 其他页打开各自的副本界面
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_RiChangFuBenUIlogic, index == 2, false, true, true, null);
         PlayZone.GetInstance().ShowFubenWindow(0, index);
     }
 

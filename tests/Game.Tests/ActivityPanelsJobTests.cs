@@ -14,6 +14,7 @@ namespace Game.Tests
     public class ActivityPanelsJobTests
     {
         private const string Base = "UI Root/GUI_RICHANGFUBENBASE/";
+        private const string Tab = "UI Root/GUI_RICHANGFUBEN/";
 
         [Fact]
         public void TheDailyDungeonsPanelsShowTheGoldAndTheExperienceTheKillsBring()
@@ -34,10 +35,18 @@ namespace Game.Tests
                 Assert.Equal("ended", s.Servers.World.Command("end Daily lose"));
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && !s.IsOpen(E_UIWindows_Type.E_UIWindows_JinBiTask)));
 
-                // the experience dungeon: the kills of the map's monsters and the experience they gave
+                // the daily dungeons' tab: each with today's entries, its button opens its page
                 s.ClickBranchTask(1);
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_JinBiFuBen)));
-                s.Click(Base + "Tab1");
+                s.Click(Base + "Tab2");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_RiChangFuBenUIlogic)));
+                Assert.Equal("金币副本", s.Text(Tab + "Row0/Name"));
+                Assert.Equal("1/2", s.Text(Tab + "Row0/Times"));
+                Assert.Equal("经验副本", s.Text(Tab + "Row1/Name"));
+                Assert.Equal("0/2", s.Text(Tab + "Row1/Times"));
+
+                // the experience dungeon: the kills of the map's monsters and the experience they gave
+                s.Click(Tab + "Row1/BtnGo");
                 Assert.True(s.RunUntil(() => s.Find("UI Root/GUI_ACTIVITYJINGYANINFO/InfoGrid").transform.childCount > 0));
                 s.Click("UI Root/GUI_ACTIVITYJINGYANINFO/BtnEnter");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 3 && s.IsOpen(E_UIWindows_Type.E_UIWindows_JingYanTask)));

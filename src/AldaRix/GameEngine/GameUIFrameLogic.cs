@@ -580,6 +580,7 @@ namespace AldaRix.GameEngine
              Add(new FuBenShiLuoZhiTaUILogic(), TMLocalization.Get("STR_WANMOTA443"));
 
              Add(new RiChangFuBenBaseUILogic(), TMLocalization.Get("STR_RICHANG4964"));
+             Add(new RiChangFuBenUIlogic(), TMLocalization.Get("STR_RICHANG4964"));
              Add(new QieCuoLogic(), TMLocalization.Get("STR_QIECUO868"));
              Add(new AngelPalaceUILogic(), TMLocalization.Get("STR_TIANSHISHILIAN4965"));
              Add(new AngelPalaceRankUILogic(), TMLocalization.Get("STR_TIANSHISHILIANPAIXING4966"));

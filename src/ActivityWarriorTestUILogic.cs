@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -32,6 +33,7 @@ public class ActivityWarriorTestUILogic : TMUIBase
             Close();
         }
         base.Open();
+        YongZheShiLianManager.RequestServerInfo();
         LoadUIByPath(UIConst.UI_ACTIVITYWARRIORTEST_PATH);
         OpenForm();
     }
@@ -44,6 +46,21 @@ public class ActivityWarriorTestUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        GetTMButton("EnterBtn").MouseLeftButtonUp = OnEnterBtnClick;
+        GetTMButton("Btn_Reset").MouseLeftButtonUp = OnBtnResetClick;
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        RefreshUI();
+    }
+
+    /// <summary>
+    /// 进入试炼的下一关
+    /// </summary>
+    private void OnEnterBtnClick(GameObject go)
+    {
+        YongZheShiLianManager.RequestEnterFuBen();
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -60,14 +77,19 @@ public class ActivityWarriorTestUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 刷新 (after the server's round data)
+    /// 刷新 (after the server's round data): 当前通关的关, 最高的关, 剩余的重置次数; 已败或已通关时不能进入
     /// </summary>
     public void RefreshUI()
     {
-        UILabel label = GetLabel("InfoLabel");
-        if (label != null)
+        YongZheShiLianManager inst = YongZheShiLianManager.Inst;
+        if (null == inst.Data)
         {
-            label.text = TMLocalization.Get("STR_HUODONG21");
+            return;
         }
+        int totalTimes = YongZheShiLianManager.GetTotalResetTimesByVipLv(Global.Data.roleData.VIPLevel);
+        GetLabel("CurLevelLb").text = inst.CurLevel.ToString();
+        GetLabel("MaxLevelLb").text = inst.MaxLevel.ToString();
+        GetLabel("ResetTimesLb").text = string.Format("{0}/{1}", totalTimes - inst.ResetTimes, totalTimes);
+        GetTMButton("EnterBtn").isEnabled = inst.Data.IsDead == 0 && !inst.IsPass;
     }
 }

@@ -62,6 +62,8 @@ public class ResultUILogic : TMUIBase
     {
         m_IsSuccess = isSuccess;
         m_OnClose = onClose;
+        GetGameObject("WinObj").SetActive(isSuccess);
+        GetGameObject("LoseObj").SetActive(!isSuccess);
     }
 
     public override void Close()

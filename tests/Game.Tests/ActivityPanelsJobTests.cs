@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
@@ -15,6 +17,7 @@ namespace Game.Tests
     {
         private const string Base = "UI Root/GUI_RICHANGFUBENBASE/";
         private const string Tab = "UI Root/GUI_RICHANGFUBEN/";
+        private const string Temple = "UI Root/GUI_JUQINGFUBENTASK/";
 
         [Fact]
         public void TheDailyDungeonsPanelsShowTheGoldAndTheExperienceTheKillsBring()
@@ -53,6 +56,90 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => "0/2" == s.Text("UI Root/GUI_RICHANGJINGYANTASK/KillLabel")));
                 Assert.True(s.RunUntil(() => "2/2" == s.Text("UI Root/GUI_RICHANGJINGYANTASK/KillLabel"), 3000));
                 Assert.Equal("90", s.Text("UI Root/GUI_RICHANGJINGYANTASK/ExpLabel"));
+            }
+        }
+
+        [Fact]
+        public void TheTemplesPanelCountsTheKillsOfItsMonster()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("temple1"));
+                Assert.True(s.CreateRole("Templar", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Templar");
+
+                // the temple's card: the first entry makes the team, the second takes it in
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab1501/ActivityContentBg");
+                s.RunUntil(() => false, 10);
+                s.Click("UI Root/GUI_ACTIVITYKALIMATEMPLE/ActivityPanel/BtnTeamEnter");
+                Assert.True(s.RunUntil(() => TeamUIManager.HasTeam));
+                s.Click("UI Root/GUI_ACTIVITYKALIMATEMPLE/ActivityPanel/BtnTeamEnter");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2021 && role.InMap));
+
+                // the map's one spider (MapSettings/2021), killed by auto-fight
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_JuQingFuBenTaskLogic)));
+                Assert.Equal("毒蜘蛛", s.Text(Temple + "MonsterName"));
+                Assert.Equal("0/1", s.Text(Temple + "MonsterNum"));
+                Assert.True(s.RunUntil(() => "1/1" == s.Text(Temple + "MonsterNum"), 3000));
+            }
+        }
+
+        [Fact]
+        public void TheTrialsScreenShowsTheLevelsItsResultTheOutcomeAndTheLostRoleComesBackToLife()
+        {
+            const string Trial = "UI Root/GUI_ACTIVITYWARRIORTEST/";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("trial2"));
+                Assert.True(s.CreateRole("Trier", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Trier");
+                Action openTrial = () =>
+                {
+                    s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                    s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab301/ActivityContentBg");
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_YongZheShiLian) && "" != s.Text(Trial + "CurLevelLb")));
+                };
+
+                // nothing passed yet, today's reset left; entered from the screen
+                openTrial();
+                Assert.Equal("0", s.Text(Trial + "CurLevelLb"));
+                Assert.Equal("1/1", s.Text(Trial + "ResetTimesLb"));
+                s.Click(Trial + "EnterBtn");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2023 && role.InMap));
+
+                // a level won, then lost: the result says which
+                Assert.Equal("ended", s.Servers.World.Command("end Trier win"));
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Result)));
+                Assert.True(s.Find("UI Root/GUI_RESULT/WinObj").activeSelf);
+                s.Click("UI Root/GUI_RESULT/CloseBtn");
+                Assert.Equal("ended", s.Servers.World.Command("end Trier lose"));
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Result) && s.Find("UI Root/GUI_RESULT/LoseObj").activeSelf));
+
+                // closing it revives the role where the stand-in puts it (104)
+                TextWriter console = Console.Out;
+                StringWriter log = new StringWriter();
+                Console.SetOut(log);
+                try
+                {
+                    Global.Data.GameScene.Leader.Coordinate = new AldaRix.Drawing.Point(1234, 567);
+                    s.Click("UI Root/GUI_RESULT/CloseBtn");
+                    Assert.True(s.RunUntil(() => Global.Data.GameScene.Leader.Coordinate.X == role.Data.PosX && Global.Data.GameScene.Leader.Coordinate.Y == role.Data.PosY));
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
+                Assert.DoesNotContain("unknown command 104 ", log.ToString());
+                s.Click("UI Root/GUI_JINGJICHANGINFO/Btn_Leave");
+                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
+
+                // the level passed shows; lost, the screen enters no more
+                openTrial();
+                Assert.Equal("1", s.Text(Trial + "CurLevelLb"));
+                Assert.Equal("1", s.Text(Trial + "MaxLevelLb"));
+                Assert.False(s.Find(Trial + "EnterBtn").GetComponent<TMButton>().isEnabled);
             }
         }
     }

@@ -112,6 +112,11 @@ public class YongZheTaskLogic : TMUIBase
         {
             RankList.AddRange(list);
         }
+        for (int i = 0; i < RankList.Count; i++)
+        {
+            GetLabel("RankGrid/Rank" + i + "/Name").text = RankList[i].RoleName;
+            GetLabel("RankGrid/Rank" + i + "/Score").text = RankList[i].Score.ToString();
+        }
     }
 
     /// <summary>

@@ -142,5 +142,28 @@ namespace Game.Tests
                 Assert.False(s.Find(Trial + "EnterBtn").GetComponent<TMButton>().isEnabled);
             }
         }
+
+        [Fact]
+        public void TheBloodCastlesPanelRanksTheRolesByTheirKills()
+        {
+            const string Ranks = "UI Root/GUI_YONGZHETASK/RankGrid/";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("blood1"));
+                Assert.True(s.CreateRole("Bloody", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Bloody");
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab2401/ActivityContentBg");
+                s.RunUntil(() => false, 10);
+                s.Click("UI Root/GUI_ACTIVITYBLOODCASTLEUI/BtnEnter");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2001 && role.InMap));
+
+                // the role alone on the ranks; the castle's spider killed (auto-fight from its icon) brings ten points
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_YongZheTask) && "Bloody" == s.Text(Ranks + "Rank0/Name")));
+                Assert.Equal("0", s.Text(Ranks + "Rank0/Score"));
+                s.Click("UI Root/GUI_MainUI/TightBotBtnGuajiIcon");
+                Assert.True(s.RunUntil(() => "10" == s.Text(Ranks + "Rank0/Score"), 3000));
+            }
+        }
     }
 }

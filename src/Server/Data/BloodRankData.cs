@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class BloodRankData
     {
+        [ProtoMember(1)]
+        public string RoleName;
+
+        [ProtoMember(2)]
+        public int Score;
     }
 }

@@ -1,3 +1,4 @@
+using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
 using System.Collections.Generic;
@@ -37,6 +38,8 @@ public class JingJiChangReportLogic : TMUIBase
         base.Open();
         LoadUIByPath(UIConst.UI_JINGJICHANGREPORT_PATH);
         OpenForm();
+        GameInstance.Game.SpriteJingJiDetailCmd(0);
+        GameInstance.Game.SpriteJingJiChallengeInfoCmd();
     }
 
     protected override void InitializeComponent(bool bSuccess)
@@ -57,13 +60,28 @@ public class JingJiChangReportLogic : TMUIBase
     public JingJiDetailData m_MyInfo;
     public List<JingJiChallengeInfoData> m_Reports = new List<JingJiChallengeInfoData>();
 
+    /// <summary>
+    /// 自己的名次
+    /// </summary>
     public void DisplayMyInfo(JingJiDetailData data)
     {
         m_MyInfo = data;
+        GetLabel("MyRank").text = null != data ? data.AwardRank.ToString() : string.Empty;
     }
 
+    /// <summary>
+    /// 战报: 每一战一行, 对手, 胜负, 这一战以后的名次
+    /// </summary>
     public void DisplayMyReport(List<JingJiChallengeInfoData> list)
     {
         m_Reports = list ?? new List<JingJiChallengeInfoData>();
+        for (int i = 0; i < m_Reports.Count; i++)
+        {
+            string row = "ReportGrid/Report" + i + "/";
+            GetLabel(row + "Name").text = m_Reports[i].roleName;
+            GetGameObject(row + "Win").SetActive(m_Reports[i].isWin == 1);
+            GetGameObject(row + "Lose").SetActive(m_Reports[i].isWin != 1);
+            GetLabel(row + "Rank").text = m_Reports[i].ranking.ToString();
+        }
     }
 }

@@ -9,6 +9,7 @@
 // 战盟竞技(匹配): 报名(1990 "RoleID") -> "0", 替身马上配好对: 1992 Dictionary{1 自己一方, 0 对手一方(守擂者)}
 // List<LeagueArenaMatchingRes>; 准备(1993 "1"/"0") -> 自己的 LeagueArenaMatchingRes(Ready), 准备好了进战盟竞技的地图
 // (LeagueArenaMapCode); 取消报名(2004) -> "0". 控制台 "end" 结束, 发1997 LeaguePKResult(双方的排名, Result 1胜0负).
+// 竞技场的战报(583 "RoleID") -> List<JingJiChallengeInfoData>: 挑战的双方每一战各记一条(对手, 胜负, 这一战以后的名次), 最近的在前.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,6 +33,10 @@ namespace GameServer
         /// </summary>
         public bool LeagueMatched;
         public bool LeagueFighting;
+        /// <summary>
+        /// 竞技场战报, 最近的在前
+        /// </summary>
+        public List<JingJiChallengeInfoData> JingJiReports = new List<JingJiChallengeInfoData>();
     }
 
     public partial class Tables
@@ -63,6 +68,7 @@ namespace GameServer
             Tables.LoadJingJi();
             On(580, JingJiChallenge);
             On(584, JingJiRankingReward);
+            On(583, JingJiReports);
             _Enders.Add(EndJingJi);
             On(1990, LeagueSignUp);
             On(2004, (conn, req) => conn.SendFields(2004, 0));
@@ -164,9 +170,20 @@ namespace GameServer
                 JingJiRanks[enemyRank - 1] = role.RoleID;
             }
             RoleData e = enemy.Data;
+            role.JingJiReports.Insert(0, new JingJiChallengeInfoData { roleName = e.RoleName, isWin = win ? 1 : 0, ranking = JingJiRanks.IndexOf(role.RoleID) + 1 });
+            enemy.JingJiReports.Insert(0, new JingJiChallengeInfoData { roleName = role.Data.RoleName, isWin = win ? 0 : 1, ranking = JingJiRanks.IndexOf(e.RoleID) + 1 });
             role.Conn.SendFields(581, win ? 1 : 0, 0, 0, oldRank, JingJiRanks.IndexOf(role.RoleID) + 1, role.Data.Occupation,
                 JingJiRanks.IndexOf(e.RoleID) + 1, e.Occupation, e.RoleName, e.RoleSex, 0);
             return true;
+        }
+
+        private void JingJiReports(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null != role)
+            {
+                conn.SendProto(583, role.JingJiReports);
+            }
         }
 
         private void JingJiRankingReward(ClientConnection conn, Request req)

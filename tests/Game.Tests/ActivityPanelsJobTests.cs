@@ -165,5 +165,65 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => "10" == s.Text(Ranks + "Rank0/Score"), 3000));
             }
         }
+
+        [Fact]
+        public void TheArenasReportListsTheChallengeWhichPutsUpTheRivalsGuideWithoutAFault()
+        {
+            const string Report = "UI Root/GUI_JINGJICHANGREPORT/";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("climber2"));
+                Assert.True(s.CreateRole("Climber", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Climber");
+                s.StopClient();
+                role.Data.Level = 30;
+                s.StartClient();
+                Assert.True(s.Login("climber2"));
+                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+                Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame));
+
+                // the first of the ranks is in the city: challenged, the arena's panel knows him from the start and puts
+                // up the guide to him on the arena's map (Decoration.xml 2) without a fault
+                using (SocialJobTests.Peer holder = SocialJobTests.Peer.Enter(s, "holder2", "Holder"))
+                {
+                    s.Servers.World.JingJiRanks.Insert(0, holder.RoleID);
+                    Assert.True(s.RunUntil(() => Global.Data.OtherRoles.ContainsKey(holder.RoleID)));
+                    TextWriter console = Console.Out;
+                    StringWriter log = new StringWriter();
+                    Console.SetOut(log);
+                    try
+                    {
+                        s.OpenEntrance();
+                        s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JingJi");
+                        Assert.True(s.RunUntil(() => "Holder" == s.Text("UI Root/GUI_JINGJICHANG/Challenger0/Name")));
+                        s.Click("UI Root/GUI_JINGJICHANG/Challenger0/BtnChallenge");
+                        Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == GameServer.World.ArenaMapCode && LeaderDecoManager.Inst.LockedSpriteID == holder.RoleID));
+                        s.RunUntil(() => false, 10);
+                    }
+                    finally
+                    {
+                        Console.SetOut(console);
+                    }
+                    Assert.DoesNotContain("指令处理时发生异常", log.ToString());
+                    Assert.True(UnityEngine.Object.FindObjectOfType<LeaderDeco>().gameObject.activeSelf);
+
+                    // won: the report gives the new rank and the fight
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_JingJiChangInfo), 1200));
+                    Assert.Equal("ended", s.Servers.World.Command("end Climber win"));
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic), 1200));
+                    s.Click("UI Root/GUI_COPYJIESUAN/CenterBtn");
+                    s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
+                }
+                s.OpenEntrance();
+                s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JingJi");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_JingJiChang)));
+                s.Click("UI Root/GUI_JINGJICHANG/BtnReport");
+                Assert.True(s.RunUntil(() => "Holder" == s.Text(Report + "ReportGrid/Report0/Name")));
+                Assert.Equal("1", s.Text(Report + "MyRank"));
+                Assert.True(s.Find(Report + "ReportGrid/Report0/Win").activeSelf);
+                Assert.Equal("1", s.Text(Report + "ReportGrid/Report0/Rank"));
+            }
+        }
     }
 }

@@ -1182,6 +1182,14 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 竞技场战报(JINGJI_CHALLENGEINFO): 自己的挑战记录
+        /// </summary>
+        public void SpriteJingJiChallengeInfoCmd()
+        {
+            SendData(string.Format("{0}", RoleID), 583);
+        }
+
+        /// <summary>
         /// 竞技场挑战(JINGJI_REQUEST_CHALLENGE): 对手的角色ID和名次
         /// </summary>
         public void SpriteJingJiRequestChallengeCmd(int beChallengerID, int beChallengerRanking)

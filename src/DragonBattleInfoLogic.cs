@@ -37,6 +37,8 @@ public class DragonBattleInfoLogic : TMUIBase
         base.Open();
         LoadUIByPath(UIConst.UI_DRAGONBATTLEINFO_PATH);
         OpenForm();
+        // 今天剩余的次数(龙战的信息)
+        DragonBattleManager.RequestServerInfo();
     }
 
     protected override void InitializeComponent(bool bSuccess)
@@ -130,12 +132,46 @@ public class DragonBattleInfoLogic : TMUIBase
         m_Value9 = value9;
         m_FightNum = fightNum;
         m_MonsterNum = monsterNum;
+        GetLabel("SideLb").text = ((int)side).ToString();
+        GetLabel("IceScoreLb").text = value5.ToString();
+        GetLabel("FireScoreLb").text = value6.ToString();
+        GetLabel("IceNumLb").text = value7.ToString();
+        GetLabel("FireNumLb").text = value8.ToString();
+        GetLabel("MyScoreLb").text = value9.ToString();
+        GetLabel("FightNumLb").text = fightNum.ToString();
+        GetLabel("MonsterNumLb").text = monsterNum.ToString();
     }
 
+    /// <summary>
+    /// 场景阶段(1 战斗中, 4 清场)和它剩余的秒数
+    /// </summary>
     public void SceneInit(int stage, int param)
     {
         m_SceneStage = stage;
         m_SceneParam = param;
+        m_StageEndTicks = AldaRix.GameEngine.Logic.Global.GetCorrectLocalTime() + param * 1000L;
+        GetLabel("StateLb").text = stage.ToString();
+    }
+
+    /// <summary>
+    /// 这一阶段结束的时间
+    /// </summary>
+    public long m_StageEndTicks;
+
+    /// <summary>
+    /// 开战和这一阶段的倒计时, 今天剩余的次数
+    /// </summary>
+    public override void Update(float deltaTime)
+    {
+        base.Update(deltaTime);
+        if (!isOpen())
+        {
+            return;
+        }
+        long now = AldaRix.GameEngine.Logic.Global.GetCorrectLocalTime();
+        GetLabel("BeginTimeLb").text = (System.Math.Max(0L, m_BeginTicks - now) / 1000).ToString();
+        GetLabel("StageTimeLb").text = (System.Math.Max(0L, m_StageEndTicks - now) / 1000).ToString();
+        GetLabel("LastTimeLb").text = DragonBattleManager.LastTime.ToString();
     }
 
     /// <summary>

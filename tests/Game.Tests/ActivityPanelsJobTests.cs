@@ -225,5 +225,50 @@ namespace Game.Tests
                 Assert.Equal("1", s.Text(Report + "ReportGrid/Report0/Rank"));
             }
         }
+
+        [Fact]
+        public void TheBattlesPanelsShowTheSidesPointsAndTheTimeToTheFight()
+        {
+            const string Screen = "UI Root/GUI_ACTIVITYBINGHUO/BtnEnter";
+            const string Info = "UI Root/GUI_WANGZHEXIAGUINFO/";
+            const string Dragon = "UI Root/GUI_DRAGONBATTLEINFO/";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("battle1"));
+                Assert.True(s.CreateRole("Fighter", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Fighter");
+
+                // the ice-fire and the iron-blood battles: their panel asks the time to the fight and the points
+                // (30098/30099, 30094/30095): the role alone on the ice side, no points yet, the bosses whole
+                foreach (int card in new[] { 1101, 100901 })
+                {
+                    s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                    s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftBottomGrid/ActivityTab" + card + "/ActivityContentBg");
+                    s.RunUntil(() => false, 10);
+                    s.Click(Screen);
+                    Assert.True(s.RunUntil(() => role.ActivityTeam >= 0 && role.InMap && "100%" == s.Text(Info + "progress2")), card.ToString());
+                    Assert.Equal("0", s.Text(Info + "RoleInfoVal2"));
+                    int toFight = int.Parse(s.Text(Info + "TimeLb"));
+                    Assert.InRange(toFight, 1, GameServer.World.BattleWaitSecs);
+                    s.Click(Info + "Btn_Leave");
+                    s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap), card.ToString());
+                }
+
+                // the dragon battle: its panel has the sides' points and numbers, the time to the fight and today's
+                // battles left; the end clears the field
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftBottomGrid/ActivityTab6002/ActivityContentBg");
+                s.RunUntil(() => false, 10);
+                s.Click(Screen);
+                Assert.True(s.RunUntil(() => role.InMap && "1" == s.Text(Dragon + "IceNumLb")));
+                Assert.Equal("0", s.Text(Dragon + "FireNumLb"));
+                Assert.Equal("0", s.Text(Dragon + "MyScoreLb"));
+                Assert.Equal("1", s.Text(Dragon + "LastTimeLb"));
+                Assert.InRange(int.Parse(s.Text(Dragon + "BeginTimeLb")), 1, GameServer.World.BattleWaitSecs);
+                Assert.Equal("ended", s.Servers.World.Command("end Fighter win"));
+                Assert.True(s.RunUntil(() => "4" == s.Text(Dragon + "StateLb")));
+            }
+        }
     }
 }

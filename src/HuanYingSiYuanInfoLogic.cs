@@ -36,6 +36,7 @@ public class HuanYingSiYuanInfoLogic : TMUIBase
         base.Open();
         LoadUIByPath(UIConst.UI_HUANYINGSIYUANINFO_PATH);
         OpenForm();
+        HuanYingSiYuanManager.RequestBattleInfo();
     }
 
     protected override void InitializeComponent(bool bSuccess)
@@ -62,16 +63,27 @@ public class HuanYingSiYuanInfoLogic : TMUIBase
     {
         m_State = state;
         m_StateParam = param;
+        GetLabel("StateLb").text = ((int)state).ToString();
     }
 
+    /// <summary>
+    /// 双方的积分
+    /// </summary>
     public void SetData(HYSYCopyBattleInfo info)
     {
         m_BattleInfo = info;
+        GetLabel("BlueScoreLb").text = info.nBlueScore.ToString();
+        GetLabel("RedScoreLb").text = info.nRedScore.ToString();
     }
 
+    /// <summary>
+    /// 自己的积分和杀敌数
+    /// </summary>
     public void SetSelfData(HYSYSelfBattleInfo info)
     {
         m_SelfInfo = info;
+        GetLabel("MyScoreLb").text = info.nScore.ToString();
+        GetLabel("KillLb").text = info.nKillNum.ToString();
     }
 
     /// <summary>

@@ -382,7 +382,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             // 日常金币副本, 经验副本的任务面板: 进入时打开, 离开时关闭
             ShowScenePanel(E_UIWindows_Type.E_UIWindows_JinBiTask, sc == SceneUIClasses.JinBiFuBen);
             ShowScenePanel(E_UIWindows_Type.E_UIWindows_JingYanTask, sc == SceneUIClasses.JingYanFuBen);
-            // 血色城堡的任务面板(排行)
+            // 幻影寺院的信息, 血色城堡的任务面板(排行)
+            ShowScenePanel(E_UIWindows_Type.E_UIWindows_HuanYingSiYuanInfo, sc == SceneUIClasses.HuanYingSiYuan);
             ShowScenePanel(E_UIWindows_Type.E_UIWindows_YongZheTask, sc == SceneUIClasses.BloodCastle);
 
             //离开王者争霸观战场景时恢复主角显示

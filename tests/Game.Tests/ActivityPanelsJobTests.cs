@@ -270,5 +270,29 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => "4" == s.Text(Dragon + "StateLb")));
             }
         }
+
+        [Fact]
+        public void TheTemplesOfIllusionPanelShowsBothSidesPointsAndTheEnd()
+        {
+            const string Info = "UI Root/GUI_HUANYINGSIYUANINFO/";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("illusion1"));
+                Assert.True(s.CreateRole("Seer", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Seer");
+                KuaFuActivityJobTests.ToAbyss(s, role);
+                KuaFuActivityJobTests.OpenCard(s, 3801);
+                s.Click("UI Root/GUI_ACTIVITYHUANYINGSIYUAN/BtnEnter");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2019 && role.InMap));
+
+                // the panel asks the battle (30047): no points on either side yet; the end shows on it
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_HuanYingSiYuanInfo) && "0" == s.Text(Info + "KillLb")));
+                Assert.Equal("0", s.Text(Info + "BlueScoreLb"));
+                Assert.Equal("0", s.Text(Info + "RedScoreLb"));
+                Assert.Equal("0", s.Text(Info + "MyScoreLb"));
+                Assert.Equal("ended", s.Servers.World.Command("end Seer win"));
+                Assert.True(s.RunUntil(() => ((int)BattleStates.EndFight).ToString() == s.Text(Info + "StateLb")));
+            }
+        }
     }
 }

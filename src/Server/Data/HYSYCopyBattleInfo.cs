@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class HYSYCopyBattleInfo
     {
+        [ProtoMember(1)]
+        public int nBlueScore;
+
+        [ProtoMember(2)]
+        public int nRedScore;
     }
 }

@@ -782,7 +782,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 场景阶段: 阶段:剩余秒数
+    /// 场景阶段: 阶段:剩余秒数 (魔能要塞的信息面板问的是自己的剩余时间)
     /// </summary>
     private void NOTIFY_TIME_STATERespond(MUSocketConnectEventArgs e)
     {
@@ -791,6 +791,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             return;
         }
         SetFightingScene(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]));
+        MoNengYaoSaiInfoLogic moNeng = GetOpenUI<MoNengYaoSaiInfoLogic>(E_UIWindows_Type.E_UIWindows_MoNengYaoSaiInfo);
+        if (null != moNeng)
+        {
+            moNeng.HandleLastTime(Global.SafeConvertToInt32(e.fields[1]) * 1000L);
+        }
     }
 
     /// <summary>

@@ -294,5 +294,28 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => ((int)BattleStates.EndFight).ToString() == s.Text(Info + "StateLb")));
             }
         }
+
+        [Fact]
+        public void TheAngelTemplesPanelShowsTheTimeLeftItAsks()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("angel1"));
+                Assert.True(s.CreateRole("Angel", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Angel");
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab5001/ActivityContentBg");
+                s.RunUntil(() => false, 10);
+                s.Click("UI Root/GUI_AngelPalace/BtnEnter");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2005 && role.InMap));
+
+                // the panel asks its time (827): the activity's ten minutes from the entry
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_MoNengYaoSaiInfo) && null != s.Find("UI Root/GUI_ACTIVITYEMOINFO/title")
+                    && s.Text("UI Root/GUI_ACTIVITYEMOINFO/title").Contains(":")));
+                string[] time = s.Text("UI Root/GUI_ACTIVITYEMOINFO/title").Split(':');
+                int left = int.Parse(time[time.Length - 2].Substring(time[time.Length - 2].Length - 2)) * 60 + int.Parse(time[time.Length - 1]);
+                Assert.InRange(left, GameServer.World.BattleFightSecs - 30, GameServer.World.BattleFightSecs);
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 using Server.Data;
 using System.Collections.Generic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -42,6 +43,7 @@ public class JingYingBossUILogic : TMUIBase
         Instance = this;
         LoadUIByPath(UIConst.UI_JINGYINGBOSS_PATH);
         OpenForm();
+        GameInstance.Game.SpriteGetBossInfoDictData();
     }
 
     protected override void InitializeComponent(bool bSuccess)
@@ -70,8 +72,25 @@ public class JingYingBossUILogic : TMUIBase
     /// </summary>
     public Dictionary<int, BossData> m_BossDict = new Dictionary<int, BossData>();
 
+    /// <summary>
+    /// 每个首领一行 (键是活动表的行): 首领的名字, 提醒要求的等级 (BossInfo.xml), 击败者和下次出现的时间
+    /// </summary>
     public void NotifyResult(Dictionary<int, BossData> bossDict, bool isWorldBoss)
     {
         m_BossDict = bossDict ?? new Dictionary<int, BossData>();
+        foreach (KeyValuePair<int, BossData> kv in m_BossDict)
+        {
+            ActivityAllVO vo = ConfigVO<ActivityAllVO>.Instance.GetData(kv.Key);
+            if (null == vo)
+            {
+                continue;
+            }
+            string row = "BossGrid/Boss" + kv.Key + "/";
+            MonsterVO monster = ConfigVO<MonsterVO>.Instance.GetData(vo.BossId);
+            GetLabel(row + "Name").text = null != monster ? monster.SName : string.Empty;
+            GetLabel(row + "Level").text = ConfigSomething.GetBossUnionLevel(vo.BossId, 0).ToString();
+            GetLabel(row + "Killer").text = kv.Value.KillMonsterName;
+            GetLabel(row + "NextTime").text = kv.Value.NextTime;
+        }
     }
 }

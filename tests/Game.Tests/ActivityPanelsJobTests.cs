@@ -317,5 +317,41 @@ namespace Game.Tests
                 Assert.InRange(left, GameServer.World.BattleFightSecs - 30, GameServer.World.BattleFightSecs);
             }
         }
+
+        [Fact]
+        public void TheEliteBossesListTheFieldBossesWithTheirDefeaters()
+        {
+            const string Boss = "UI Root/GUI_JINGYINGBOSS/BossGrid/Boss701/";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("elite1"));
+                Assert.True(s.CreateRole("Hunter", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Hunter");
+                Action openElite = () =>
+                {
+                    s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                    s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab4301/ActivityContentBg");
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_JingYingBoss) && "魔王" == s.Text(Boss + "Name")));
+                };
+
+                // the world boss (ActivityAll.xml 701, its boss 9001 in BossInfo.xml), not defeated
+                openElite();
+                Assert.Equal("1", s.Text(Boss + "Level"));
+                Assert.Equal("", s.Text(Boss + "Killer"));
+                s.Click("UI Root/GUI_JINGYINGBOSS/CloseBtn");
+
+                // defeated by the role on its map: its name and the time it comes back
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab701/ActivityContentBg");
+                s.RunUntil(() => false, 10);
+                s.Click("UI Root/GUI_WORLDBOSS/BtnEnter");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2016 && role.InMap));
+                Assert.Equal("ended", s.Servers.World.Command("end Hunter win"));
+                s.RunUntil(() => false, 10);
+                openElite();
+                Assert.True(s.RunUntil(() => "Hunter" == s.Text(Boss + "Killer")));
+                Assert.Equal("20:00", s.Text(Boss + "NextTime"));
+            }
+        }
     }
 }

@@ -11,6 +11,7 @@
 //   冰方首领血量:火方首领血量:冰方积分:火方积分:冰方人数:火方人数:我的积分:已开战(1):战斗剩余秒数:杀怪数:死亡数", 只有这个角色,
 //   在冰方, 没有城墙(-1), 首领满血, 每杀一个怪 10 分; 战斗从开战算起 600 秒.
 // 活动的剩余时间(827 "RoleID:1", 天使神殿的信息面板) -> "阶段(2 战斗中):剩余秒数", 从进入活动算起 600 秒.
+// 首领祭坛(879 "RoleID:地图") -> "地图上活着的怪物数:地图".
 // 复活(104 "RoleID:X:Y:方向", X 为 -1 时回到地图的出生点) -> 同地图的人 "RoleID:X:Y:方向", 角色满血.
 using System;
 using System.Collections.Generic;
@@ -55,6 +56,25 @@ namespace GameServer
             On(30099, (conn, req) => SendBattlePoints(Self(conn, req), 1911));
             On(30094, (conn, req) => SendBattleWait(Self(conn, req), 1931));
             On(30095, (conn, req) => SendBattlePoints(Self(conn, req), 1929));
+            On(879, CheckBoss);
+        }
+
+        /// <summary>
+        /// 首领祭坛的地图上活着的首领(怪物)数
+        /// </summary>
+        private void CheckBoss(ClientConnection conn, Request req)
+        {
+            MapInfo map;
+            if (null == Self(conn, req) || !Tables.Maps.TryGetValue(req.Int(1), out map))
+            {
+                return;
+            }
+            int alive = 0;
+            foreach (MonsterData md in MapMonsters(map, null))
+            {
+                alive += md.LifeV > 0 ? 1 : 0;
+            }
+            conn.SendFields(879, alive, map.ID);
         }
 
         /// <summary>

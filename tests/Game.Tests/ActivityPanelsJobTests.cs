@@ -353,5 +353,29 @@ namespace Game.Tests
                 Assert.Equal("20:00", s.Text(Boss + "NextTime"));
             }
         }
+
+        [Fact]
+        public void TheVipBossesPanelShowsItsAltarsWithTheBossesAliveThere()
+        {
+            const string Altar = "UI Root/GUI_ACTIVITYVIP/AltarGrid/Altar3501/";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("vip1"));
+                Assert.True(s.CreateRole("Patron", 0));
+
+                // the altar of ActivityAll.xml 3501: its VIP level and price; the boss alive on its map (879)
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab3501/ActivityContentBg");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_VipActivityUIlogic) && "1" == s.Text(Altar + "BossNum")));
+                Assert.Equal("VIP首领", s.Text(Altar + "Name"));
+                Assert.Equal("1", s.Text(Altar + "NeedVip"));
+                Assert.Equal("100", s.Text(Altar + "NeedGoods"));
+
+                // its button opens the altar chosen
+                s.Click(Altar + "BtnGo");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BossJiTan)));
+                Assert.Equal(3501, s.Screen<ActivityBossAltarUILogic>(E_UIWindows_Type.E_UIWindows_BossJiTan).CurrentID);
+            }
+        }
     }
 }

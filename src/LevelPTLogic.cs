@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
@@ -41,6 +42,7 @@ public class LevelPTLogic : TMUIBase
         Instance = this;
         LoadUIByPath(UIConst.UI_LEVELPT_PATH);
         OpenForm();
+        GameInstance.Game.SpriteQueryCopyKillMonsterDict();
     }
 
     protected override void InitializeComponent(bool bSuccess)
@@ -72,6 +74,20 @@ public class LevelPTLogic : TMUIBase
     public void SetMonsterList(Dictionary<int, int> monsters)
     {
         m_MonsterList = monsters ?? new Dictionary<int, int>();
+        ShowMonsters();
+    }
+
+    /// <summary>
+    /// 每种怪物一行: 名字, 还要杀的数量
+    /// </summary>
+    private void ShowMonsters()
+    {
+        foreach (KeyValuePair<int, int> kv in m_MonsterList)
+        {
+            MonsterVO vo = ConfigVO<MonsterVO>.Instance.GetData(kv.Key);
+            GetLabel("MonsterGrid/Monster" + kv.Key + "/Name").text = null != vo ? vo.SName : string.Empty;
+            GetLabel("MonsterGrid/Monster" + kv.Key + "/Num").text = kv.Value.ToString();
+        }
     }
 
     /// <summary>
@@ -83,6 +99,7 @@ public class LevelPTLogic : TMUIBase
         if (m_MonsterList.TryGetValue(monsterID, out count) && count > 0)
         {
             m_MonsterList[monsterID] = count - 1;
+            ShowMonsters();
         }
     }
 }

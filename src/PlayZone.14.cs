@@ -382,7 +382,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             // 日常金币副本, 经验副本的任务面板: 进入时打开, 离开时关闭
             ShowScenePanel(E_UIWindows_Type.E_UIWindows_JinBiTask, sc == SceneUIClasses.JinBiFuBen);
             ShowScenePanel(E_UIWindows_Type.E_UIWindows_JingYanTask, sc == SceneUIClasses.JingYanFuBen);
-            // 幻影寺院的信息, 血色城堡的任务面板(排行)
+            // 爬塔的这一层还要杀的怪物, 幻影寺院的信息, 血色城堡的任务面板(排行)
+            ShowScenePanel(E_UIWindows_Type.E_UIWindows_LevelPT, sc == SceneUIClasses.PaTa);
             ShowScenePanel(E_UIWindows_Type.E_UIWindows_HuanYingSiYuanInfo, sc == SceneUIClasses.HuanYingSiYuan);
             ShowScenePanel(E_UIWindows_Type.E_UIWindows_YongZheTask, sc == SceneUIClasses.BloodCastle);
 

@@ -1,5 +1,7 @@
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
+using Server.Data;
 using UnityEngine;
 
 /// <summary>
@@ -67,6 +69,27 @@ public class ZhiXianTaskUILogic : TMUIBase
         if (empty != null)
         {
             empty.SetActive(count == 0);
+        }
+        // 每个支线任务一行: 名字, 进度; 完成的可以领奖 (领过的已从列表去掉, 它的行藏起来)
+        Transform grid = GetGameObject("TaskGrid").transform;
+        for (int i = 0; i < grid.childCount; i++)
+        {
+            grid.GetChild(i).gameObject.SetActive(false);
+        }
+        for (int i = 0; i < count; i++)
+        {
+            ZhiXianTaskData data = TaskManager.ZhiXianTaskDataList[i];
+            ZhiXianVO vo = ZhiXianVO.GetData(data.TaskId);
+            if (null == vo)
+            {
+                continue;
+            }
+            string row = "TaskGrid/Task" + vo.ID;
+            GetGameObject(row).SetActive(true);
+            GetLabel(row + "/Name").text = vo.TaskName;
+            GetLabel(row + "/Progress").text = string.Format("{0}/{1}", data.Value, vo.NeedValue);
+            int taskID = vo.ID;
+            GetTMButton(row + "/BtnGet").MouseLeftButtonUp = (GameObject go) => GameInstance.Game.GetZhiXianTaskAward(taskID);
         }
     }
 

@@ -11,6 +11,7 @@
 //   冰方首领血量:火方首领血量:冰方积分:火方积分:冰方人数:火方人数:我的积分:已开战(1):战斗剩余秒数:杀怪数:死亡数", 只有这个角色,
 //   在冰方, 没有城墙(-1), 首领满血, 每杀一个怪 10 分; 战斗从开战算起 600 秒.
 // 活动的剩余时间(827 "RoleID:1", 天使神殿的信息面板) -> "阶段(2 战斗中):剩余秒数", 从进入活动算起 600 秒.
+// 副本里还要杀的怪物(882 "RoleID") -> Dictionary<怪物ID, 地图上这种怪的数量减去这次杀了的>.
 // 首领祭坛(879 "RoleID:地图") -> "地图上活着的怪物数:地图".
 // 复活(104 "RoleID:X:Y:方向", X 为 -1 时回到地图的出生点) -> 同地图的人 "RoleID:X:Y:方向", 角色满血.
 using System;
@@ -57,6 +58,26 @@ namespace GameServer
             On(30094, (conn, req) => SendBattleWait(Self(conn, req), 1931));
             On(30095, (conn, req) => SendBattlePoints(Self(conn, req), 1929));
             On(879, CheckBoss);
+            On(882, CopyMonstersLeft);
+        }
+
+        /// <summary>
+        /// 副本的地图上每种怪物还要杀的数量(地图上的数量减去这次杀了的)
+        /// </summary>
+        private void CopyMonstersLeft(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            MapInfo map;
+            if (null == role || !Tables.Maps.TryGetValue(role.Data.MapCode, out map))
+            {
+                return;
+            }
+            Dictionary<int, int> left = new Dictionary<int, int>();
+            foreach (int[] m in map.Monsters)
+            {
+                left[m[0]] = Math.Max(0, MonstersOnMap(map.ID, m[0]) - CopyKillCount(role, m[0]));
+            }
+            conn.SendProto(882, left);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 // 游戏服务器的替身(stand-in for the game's servers): 副本的一次进入到结束, 以及角色的支线任务.
 // 支线任务(读自 Config/ZhiXian.xml, 每行一个任务): 角色上线时发1654 List<ZhiXianTaskData>, 表里的每个任务都在做(Status 0,
-// Value 0); 客户端任务栏点"挑战副本"类的任务(ZhiXianType 1)打开 TaskLink 指的界面.
+// Value 0); 客户端任务栏点"挑战副本"类的任务(ZhiXianType 1)打开 TaskLink 指的界面; 领奖(1644 "RoleID:任务ID") -> "结果:任务ID",
+// 进度未到时 -3, 没有这个任务 -1.
 // 副本(254 进入, 见 World.Activity.cs): 进入时记下回来的地图和位置. 开始信息(267) "RoleID" -> "副本ID:剩余秒数"
 // (FuBen.xml 的 MaxTime 减去已过的秒数). 离开(415 执行NPC脚本 "RoleID:1000000:10") -> 回到进来前的地图(108 SCMapChange).
 // 没有战斗: 替身的控制台命令 "end 角色名 win|lose" 结束角色所在的副本或活动("merge" 见 World.HeFu.cs); 副本通关(win)发522 FuBenTongGuanData
@@ -51,7 +52,28 @@ namespace GameServer
         {
             Tables.LoadZhiXian();
             On(267, FuBenBeginInfo);
+            On(1644, ZhiXianTaskAward);
             _Enders.Add(EndCopy);
+        }
+
+        /// <summary>
+        /// 支线任务的奖励(1644 "RoleID:任务ID"): 没有这个任务 -1, 进度未到 NeedValue -3 ("结果:任务ID")
+        /// </summary>
+        private void ZhiXianTaskAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            int taskID = req.Int(1);
+            if (null == role)
+            {
+                return;
+            }
+            if (!Tables.ZhiXianTasks.Contains(taskID))
+            {
+                conn.SendFields(1644, -1, taskID);
+                return;
+            }
+            // 支线任务的进度一直是0(见上)
+            conn.SendFields(1644, -3, taskID);
         }
 
         private void SendBranchTasks(RoleState role)

@@ -377,5 +377,27 @@ namespace Game.Tests
                 Assert.Equal(3501, s.Screen<ActivityBossAltarUILogic>(E_UIWindows_Type.E_UIWindows_BossJiTan).CurrentID);
             }
         }
+
+        [Fact]
+        public void TheTowersFloorPanelCountsDownTheMonstersLeftToKill()
+        {
+            const string Spider = "UI Root/GUI_LEVELPT/MonsterGrid/Monster102/";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("tower2"));
+                Assert.True(s.CreateRole("Tower", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Tower");
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab8001/ActivityContentBg");
+                s.RunUntil(() => false, 10);
+                s.Click("UI Root/GUI_FuBenWANMOTA/ActivityPanel/BtnTeamList");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2013 && role.InMap));
+
+                // the floor's one spider (MapSettings/2013) to kill (882), then none left once auto-fight kills it
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_LevelPT) && "1" == s.Text(Spider + "Num")));
+                Assert.Equal("毒蜘蛛", s.Text(Spider + "Name"));
+                Assert.True(s.RunUntil(() => "0" == s.Text(Spider + "Num"), 3000));
+            }
+        }
     }
 }

@@ -358,6 +358,14 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 副本里还要杀的怪物(QUERYCOPYKILLMONSTERDICT)
+        /// </summary>
+        public void SpriteQueryCopyKillMonsterDict()
+        {
+            SendData(string.Format("{0}", RoleID), 882);
+        }
+
+        /// <summary>
         /// 活动的一些信息(QUERYACTIVITYINFO)
         /// </summary>
         public void QueryActivitySomeInfo(int activityType)

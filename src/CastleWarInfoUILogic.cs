@@ -69,6 +69,12 @@ public class CastleWarInfoUILogic : TMUIBase
     public void ShowLeftInfo(List<LuoLanChengZhanRoleCountData> list)
     {
         SetCountLabel("RoleCountLabel", list != null ? list.Count : 0);
+        // 每个战盟一行: 名字, 在城里的人数
+        for (int i = 0; list != null && i < list.Count; i++)
+        {
+            GetLabel("RoleGrid/Role" + i + "/BHName").text = list[i].BHName;
+            GetLabel("RoleGrid/Role" + i + "/Count").text = list[i].RoleCount.ToString();
+        }
     }
 
     /// <summary>
@@ -77,6 +83,11 @@ public class CastleWarInfoUILogic : TMUIBase
     public void ShowLeftBuffInfo(List<LuoLanChengZhanQiZhiBuffOwnerData> list)
     {
         SetCountLabel("BuffCountLabel", list != null ? list.Count : 0);
+        // 每面旗帜一行: 占领它的战盟
+        for (int i = 0; list != null && i < list.Count; i++)
+        {
+            GetLabel("BuffGrid/Buff" + list[i].NPCID + "/Owner").text = list[i].OwnerBHName;
+        }
     }
 
     /// <summary>
@@ -89,6 +100,7 @@ public class CastleWarInfoUILogic : TMUIBase
         {
             longTa.SetActive(data != null);
         }
+        GetLabel("LongTaOwner").text = data != null ? data.OwnerBHName : string.Empty;
     }
 
     private void SetCountLabel(string name, int count)

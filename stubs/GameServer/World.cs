@@ -178,6 +178,7 @@ namespace GameServer
             RegisterExchange();
             RegisterZhuanZhi();
             RegisterActivityPanels();
+            RegisterCastleWar();
         }
 
         private void On(int cmdID, RequestHandler handler)

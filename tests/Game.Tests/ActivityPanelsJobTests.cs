@@ -399,5 +399,33 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => "0" == s.Text(Spider + "Num"), 3000));
             }
         }
+
+        [Fact]
+        public void TheCastleWarsPanelCountsEachGuildsRolesInTheCastleAndTheTowersOwner()
+        {
+            const string Info = "UI Root/GUI_CASTLEWARINFO/";
+            using (GameSession s = new GameSession())
+            using (SocialJobTests.Peer bob = MarryRedBagJobTests.InOneGuild(s, a => { }))
+            {
+                RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
+
+                // the castle war's card, its enter button (a guild's member, during the battle: SiegeWarfare.xml)
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab2701/ActivityContentBg");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CastleWarUI)));
+                s.RunUntil(() => false, 40);
+                s.Click("UI Root/GUI_CastleWarMainUI/CastleWarBtnApply");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2024 && alice.InMap));
+
+                // the guild alone in the castle, the tower its; a second of its members comes in
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CastleWarInfoUI) && "1" == s.Text(Info + "RoleGrid/Role0/Count")));
+                Assert.Equal("Knights", s.Text(Info + "RoleGrid/Role0/BHName"));
+                Assert.Equal("Knights", s.Text(Info + "LongTaOwner"));
+                bob.Game.LuoLanChengZhan(1);
+                bob.WaitFor(s, 108);
+                bob.Game.StartPlayGame();
+                Assert.True(s.RunUntil(() => "2" == s.Text(Info + "RoleGrid/Role0/Count")));
+            }
+        }
     }
 }

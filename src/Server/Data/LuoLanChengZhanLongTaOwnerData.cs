@@ -7,5 +7,7 @@ namespace Server.Data
     [ProtoContract]
     public class LuoLanChengZhanLongTaOwnerData
     {
+        [ProtoMember(1)]
+        public string OwnerBHName;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class LuoLanChengZhanQiZhiBuffOwnerData
     {
+        [ProtoMember(1)]
+        public int NPCID;
+
+        [ProtoMember(2)]
+        public string OwnerBHName;
     }
 }

@@ -7,5 +7,10 @@ namespace Server.Data
     [ProtoContract]
     public class LuoLanChengZhanRoleCountData
     {
+        [ProtoMember(1)]
+        public string BHName;
+
+        [ProtoMember(2)]
+        public int RoleCount;
     }
 }

@@ -6,7 +6,7 @@
 //     同地图的人收到 INJURE(103) protobuf SpriteInjuredData(剩余生命). 生命到0时怪物死亡: 攻击者得怪物的经验
 //     (World.Tasks.cs 的 AddExperience), 杀这种怪的任务(Task.xml TargetType1 1, TargetNPC1 为怪物ID)计数加一
 //     (MODTASK 139), 同地图的人收到怪物离开(112 "怪物ID:精灵类型"); 死了 MonsterRebornSeconds 秒以后,
-//     有人进入这张地图或在地图上攻击时重生(107 MonsterData). 怪物不还手.
+//     有人进入这张地图或在地图上攻击时重生(107 MonsterData). 怪物不还手. 副本和活动里杀的怪物另见 World.ActivityPanels.cs.
 // AUTOFIGHT(183) "RoleID:挂机类型:1 开始/0 结束:技能或结束原因": 开始时回复 protobuf SCAutoFight(State 0, 同样的类型),
 //     客户端自己找附近的怪打(发122); 结束不回复(回复会让客户端重新挂机).
 using System;

@@ -205,6 +205,8 @@ namespace GameServer
             RegisterMoHun();
             RegisterNvShen();
             RegisterTuJian();
+            RegisterActivityPanels();
+            RegisterCastleWar();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -358,6 +358,14 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
+        /// 副本里还要杀的怪物(QUERYCOPYKILLMONSTERDICT)
+        /// </summary>
+        public void SpriteQueryCopyKillMonsterDict()
+        {
+            SendData(string.Format("{0}", RoleID), 882);
+        }
+
+        /// <summary>
         /// 活动的一些信息(QUERYACTIVITYINFO)
         /// </summary>
         public void QueryActivitySomeInfo(int activityType)
@@ -1275,6 +1283,14 @@ namespace AldaRix.GameEngine.Network
         public void SpriteJingJiDetailCmd(int type)
         {
             SendData(string.Format("{0}:{1}", RoleID, type), 579);
+        }
+
+        /// <summary>
+        /// 竞技场战报(JINGJI_CHALLENGEINFO): 自己的挑战记录
+        /// </summary>
+        public void SpriteJingJiChallengeInfoCmd()
+        {
+            SendData(string.Format("{0}", RoleID), 583);
         }
 
         /// <summary>

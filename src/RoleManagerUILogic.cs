@@ -339,8 +339,8 @@ public class RoleManagerUILogic : TMUIBase
         {
             m_tcpClient = new TCPClient(2);
         }
-		// A handler is added on every call. It is removed only after the error box is confirmed or
-		// after a successful login reply.
+		// The handler is taken off before it is added, so a retry after a refused login keeps one.
+		m_tcpClient.SocketConnect -= SocketConnect;
 		m_tcpClient.SocketConnect+=SocketConnect;
         m_tcpClient.Connect(ip, Global.GetUserLoginPort());
         Super.ShowNetWaiting(TMLocalization.Get("STR_Login_Connecting"), false);
@@ -352,6 +352,7 @@ public class RoleManagerUILogic : TMUIBase
         {
             m_tcpClient = new TCPClient(2);
         }
+        m_tcpClient.SocketConnect -= SocketConnect;
         m_tcpClient.SocketConnect += SocketConnect;
         m_tcpClient.Connect(ip, port);
         // Unlike the other overload, this waiting indicator is shown with its flag set to true.

@@ -184,6 +184,12 @@ namespace Game.Tests
                 s.Click(Login + "Login_Button");
                 Assert.True(s.RunUntil(() => null != MsgBoxUILogic.Current && MsgBoxUILogic.Current.isOpen()));
                 Assert.Equal(TMLocalization.Get("STR_NINSHURUDEYONGHU3342"), MsgBoxUILogic.Current.Message);
+                // the right one after it, in the same run: the role list of the account
+                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                s.Type(Login + "PlatformUserLogin/UserLogin/PassWordInput", "secret");
+                s.Click(Login + "Login_Button");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_SelectRoleUI)));
+                Assert.Equal("owner", GameInstance.Game.CurrentSession.UserID);
                 // the account login's way through the role manager is the client's own, not the next test's
                 Global.g_bReconnRoleManager = false;
             }

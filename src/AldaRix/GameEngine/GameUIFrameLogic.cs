@@ -367,7 +367,7 @@ namespace AldaRix.GameEngine
 
             //*******转职相关的界面*********//
              Add(new ZhuanZhiUILogic());
-             Add(new ZhuanZhi_FuWenUILogic());
+             Add(new ZhuanZhi_FuWenUILogic(), TMLocalization.Get("STR_ZHUANZHI1018"));
 
              Add(new ShengWangUILogic(), TMLocalization.Get("STR_SHENGHUI4931"));
              Add(new SecretStoreUILogic(), TMLocalization.Get("STR_SHENMISHANGREN1453"));
@@ -735,9 +735,10 @@ namespace AldaRix.GameEngine
                 Add(new TWGongGaoUI_Logic(), TMLocalization.Get("STR_Common_GongGao"));
                 Add(new SelectLanguageLogic(), "选择语言");
 
-                //角色系统的页签 属性、背包 (DalbeNo.InitUIDic) 打开角色界面和背包
+                //角色系统的页签 属性、背包、转职 (DalbeNo.InitUIDic) 打开角色界面、背包和转职界面
                 AddAs(E_UIWindows_Type.E_UIWindows_ROLE, E_UIWindows_Type.E_UIWindows_RoleUI);
                 AddAs(E_UIWindows_Type.E_UIWindows_BEIBAO, E_UIWindows_Type.E_UIWindows_NewBackPack);
+                AddAs(E_UIWindows_Type.E_UIWindows_MenPai, E_UIWindows_Type.E_UIWindows_ZhuanZhiFuWen);
         }
 
         /// <summary>

@@ -142,14 +142,14 @@ public static class HostSettings
 
     /// <summary>
     /// The host's click on an object: on an object of the game's scene (a sprite on the map: it carries a
-    /// GObjectOwner) a tap on the touch screen where the camera shows it, read by the game in the next frame;
+    /// GObjectOwner) a tap on the touch screen where the game's camera shows it, read by the game in the next frame;
     /// on anything else the UI kit's click. False when the scene object is not on the screen (nothing tapped).
     /// </summary>
     public static bool Click(GameObject go)
     {
         if (go.GetComponents<AldaRix.GameEngine.Logic.GObjectOwner>().Length > 0)
         {
-            return Input.TapOn(go);
+            return Input.TapOn(go, AldaRix.GameEngine.Logic.Global.MainCamera);
         }
         UICamera.Notify(go, "OnClick", null);
         return true;

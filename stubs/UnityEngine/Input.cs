@@ -1,7 +1,7 @@
 // Stand-in for the engine (UnityEngine): Input. There is no touch screen, keyboard or gyroscope here: the only
 // key is the host's press (PressKey: down in the next frame), the gyroscope keeps the values set on it, and the
-// only touch is the host's tap on an object of the scene (TapOn): one finger down where a camera shows the
-// object, up the frame after.
+// only touch is the host's tap on an object of the scene (TapOn): one finger down where the scene's camera
+// shows the object, up the frame after.
 using System;
 
 namespace UnityEngine
@@ -92,27 +92,24 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// For the host: a tap on the object's box collider where an enabled camera shows it in front and on the
+        /// For the host: a tap on the object's box collider where the scene's camera shows it in front and on the
         /// screen (down in the next frame, up in the one after); false, and no tap, when go has no box collider
-        /// or no camera shows it.
+        /// or that camera does not show it. The screen's other cameras (the UI's) draw no map sprites.
         /// </summary>
-        public static bool TapOn(GameObject go)
+        public static bool TapOn(GameObject go, Camera camera)
         {
             BoxCollider[] boxes = go.GetComponents<BoxCollider>();
-            if (boxes.Length == 0)
+            if (boxes.Length == 0 || null == camera || !camera.enabled)
             {
                 return false;
             }
             Vector3 center = go.transform.TransformPoint(boxes[0].center);
-            foreach (Camera camera in Camera.allCameras)
+            Vector3 p = camera.WorldToScreenPoint(center);
+            if (p.z > camera.nearClipPlane && camera.pixelRect.Contains(p))
             {
-                Vector3 p = camera.WorldToScreenPoint(center);
-                if (p.z > camera.nearClipPlane && camera.pixelRect.Contains(p))
-                {
-                    s_TapPosition = p;
-                    s_TapFrame = Time.frameCount + 1;
-                    return true;
-                }
+                s_TapPosition = p;
+                s_TapFrame = Time.frameCount + 1;
+                return true;
             }
             return false;
         }

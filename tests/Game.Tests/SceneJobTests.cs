@@ -27,6 +27,9 @@ namespace Game.Tests
                 GSprite npc = null;
                 Assert.True(s.RunUntil(() => null != (npc = ObjectsManager.FindSprite(World.NPCRoleIDBase + 1))));
                 GSprite leader = Global.Data.GameScene.Leader;
+                // 药店老板 (2800, 3300) and 战盟管理员 (3100, 3900) lie outside the game's camera there: not tapped
+                Assert.False(HostSettings.Click(s.Find("SceneObjects/NPC" + (World.NPCRoleIDBase + 2))));
+                Assert.False(HostSettings.Click(s.Find("SceneObjects/NPC" + (World.NPCRoleIDBase + 33))));
 
                 s.Click("SceneObjects/NPC" + npc.RoleID);
                 Assert.NotNull(Global.Data.AutoRoadItemsList);     // on the way

@@ -416,6 +416,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             return;
         }
         Global.CanGetWuZiCaiJiTask = Global.SafeConvertToInt32(e.fields[0]) > 0;
+        // 任务栏的物资采集行看这个状态
+        if (null != GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic)
+        {
+            GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.RefreshTasks(-1, -1);
+        }
     }
 
     /// <summary>

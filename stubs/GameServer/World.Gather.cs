@@ -1,7 +1,8 @@
 // 游戏服务器的替身(stand-in for the game's servers): 采集. 采集类任务(Task.xml 的 TargetType1 5)的目标是采集NPC
 // (NPCInfo.xml 的 IsGatherNPC); 客户端采集条走完时发 CAIJI_FINISH(682) "RoleID:ID"(NPC配置ID或精灵ID),
 // 目标是它的采集任务计数加一, 发MODTASK(139) "1:TaskID:Val1:Val2:Focus:Quality".
-// 物资采集(每天一次的采集任务, Task.xml 的 TaskClass 12): 是否可接(1948) "RoleID", 回复 "1"(可接) 或 "0"(身上已有).
+// 物资采集(每天一次的采集任务, Task.xml 的 TaskClass 12): 是否可接(1948) "RoleID", 回复 "1"(可接) 或 "0"(身上已有);
+// 接了它(NEWTASK 110)时发状态变化(1947 "RoleID"), 客户端再问 1948.
 using System;
 using Server.Data;
 

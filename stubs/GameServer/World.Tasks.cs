@@ -124,6 +124,11 @@ namespace GameServer
                 return;
             }
             conn.SendProto(110, AddTask(role, taskID));
+            if (info.TaskClass == TaskClassWuZiCaiJi)
+            {
+                // 物资采集的状态变了(今天的已接): 客户端再问是否可接(1948)
+                conn.SendFields(1947, role.RoleID);
+            }
         }
 
         private void ClickOnNpc(ClientConnection conn, Request req)

@@ -1,3 +1,4 @@
+using System;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
@@ -12,7 +13,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// Gathering and the maps: the main task's gathering (采集草药 1003: the herb, a gathering NPC), the
-    /// transfer of skill between two players (传功) with its progress tip, the area map from the minimap.
+    /// transfer of skill between two players (传功) with its progress tip, the area map from the minimap, the daily
+    /// gathering (物资采集 2001) taken at the guild keeper and gathered from its row in the task box.
     /// </summary>
     public class MapGatherJobTests
     {
@@ -132,7 +134,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void TheDailyGatheringFromTheActivityListShowsTodaysTryAndRunsToTheGuildKeeperWhoGivesIt()
+        public void TheDailyGatheringFromTheActivityListRunsToTheGuildKeeperWhoseTaskShowsAtOnceAndGathersTheHerb()
         {
             using (GameSession s = new GameSession())
             {
@@ -141,13 +143,17 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => Global.CanGetWuZiCaiJiTask));
 
                 // the activity list's card (ActivityAll 801, team 800) opens the gathering screen
-                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                Transform card = null;
-                foreach (ActivityItem item in s.Find("UI Root/GUI_ACTIVITYBASEUI").GetComponentsInChildren<ActivityItem>())
+                Func<ActivityItem> openCard = () =>
                 {
-                    card = item.itemBase is ActivityItemWZCJ ? item.transform : card;
-                }
-                Assert.NotNull(card);
+                    s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                    ActivityItem found = null;
+                    foreach (ActivityItem item in s.Find("UI Root/GUI_ACTIVITYBASEUI").GetComponentsInChildren<ActivityItem>())
+                    {
+                        found = item.itemBase is ActivityItemWZCJ ? item : found;
+                    }
+                    return found;
+                };
+                Transform card = openCard().transform;
                 string path = card.name;
                 for (Transform up = card.parent; null != up; up = up.parent)
                 {
@@ -169,6 +175,17 @@ namespace Game.Tests
                 s.Click("UI Root/GUI_NPCDIALOG/Grid/0");
                 Assert.True(s.RunUntil(() => null != Super.GetTaskDataByTaskID(2001)));
                 Assert.Contains(2001, s.Servers.World.FindRoleByName("Supplier").Data.TaskDataList.ConvertAll(t => t.DoingTaskID));
+                // at once: the task box's row, and today's try taken
+                const string Row = "MainGame/NewStage/GUI_MAINLEFTBOX/D|WuZiCaiJiTaskInfo";
+                Assert.True(s.RunUntil(() => !Global.CanGetWuZiCaiJiTask && s.Find(Row).activeInHierarchy));
+                Assert.Contains("草药", s.Text(Row));
+
+                // the row runs to the herb and gathers it, as the main task's herb does
+                s.Click(Row);
+                Assert.True(s.RunUntil(() => null != GameUIFrameLogic.GetInstance().m_CaiJiLogic, 1200));
+                Assert.True(s.RunUntil(() => 1 == Super.GetTaskDataByTaskID(2001).DoingTaskVal1, 1200));
+                // the card: today's one try used
+                Assert.Equal("次数:1/1", openCard().itemBase.ContentLb.text);
             }
         }
     }

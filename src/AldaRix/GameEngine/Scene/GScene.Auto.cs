@@ -318,6 +318,13 @@ namespace AldaRix.GameEngine.Scene
                 case ExtActionTypes.EXTACTION_CAIJI:
                     {
                         GSprite npc = FindNearestSprite(pos, GSpriteTypes.NPC, extParam);
+                        NPCInfoVO npcInfo = null != npc ? ConfigVO<NPCInfoVO>.Instance.GetData(npc.ExtensionID) : null;
+                        if (ExtActionTypes.EXTACTION_CAIJI == action && null != npcInfo && npcInfo.IsGatherNPC)
+                        {
+                            // 采集NPC处采集(点它只为主线任务的目标采集)
+                            GameUIFrameLogic.GetInstance().StartCaiJi(npcInfo);
+                            break;
+                        }
                         if (null == npc && ExtActionTypes.EXTACTION_CAIJI == action)
                         {
                             npc = FindNearestSprite(pos, GSpriteTypes.Monster, extParam);

@@ -1,6 +1,6 @@
 // 游戏服务器的替身(stand-in for the game's servers): 地图上的角色和怪物, 移动和换地图.
-// 进入地图时把同地图的其他角色(114 RoleDataMini), NPC(407 NPCRole)和活着的怪物(107 MonsterData, 见 World.Fight.cs)发给自己, 把自己发给别人;
-// 离开时通知同地图的人(112 "RoleID:MapCode"). 进入时还发这张地图各线的饱和度(206, World.Lines.cs); 换了地图的角色在1线.
+// 进入地图时把同地图同一线的其他角色(114 RoleDataMini), NPC(407 NPCRole)和活着的怪物(107 MonsterData, 见 World.Fight.cs)发给自己, 把自己发给别人;
+// 离开时通知同地图同一线的人(112 "RoleID:MapCode"). 进入时还发这张地图各线的饱和度(206, World.Lines.cs); 换了地图的角色在1线.
 using System;
 using System.Collections.Generic;
 using Server.Data;
@@ -26,12 +26,15 @@ namespace GameServer
             On(354, TaskTransport);
         }
 
+        /// <summary>
+        /// 地图上的角色; 给了 except 时只要和他在同一线上的(别的线上的人看不见他)
+        /// </summary>
         private List<RoleState> RolesInMap(int mapCode, RoleState except)
         {
             List<RoleState> list = new List<RoleState>();
             foreach (RoleState r in OnlineRoles())
             {
-                if (r != except && r.Data.MapCode == mapCode && r.InMap)
+                if (r != except && r.Data.MapCode == mapCode && r.InMap && (null == except || r.Data.MapInstID == except.Data.MapInstID))
                 {
                     list.Add(r);
                 }

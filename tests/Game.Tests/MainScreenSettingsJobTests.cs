@@ -77,12 +77,16 @@ namespace Game.Tests
                 using (SocialJobTests.Peer a = SocialJobTests.Peer.Enter(s, "linera", "LinerA"))
                 using (SocialJobTests.Peer b = SocialJobTests.Peer.Enter(s, "linerb", "LinerB"))
                 {
+                    Assert.True(s.RunUntil(() => null != GameObject.Find("SceneObjects/Role" + a.RoleID)));
                     s.Click(Main + "RTopChangeLineBtn");
                     Assert.Equal("线路2", s.Text(Main + "ChangeLineGrid/2/LineName"));
                     s.Click(Main + "ChangeLineGrid/2");
                     Assert.True(s.RunUntil(() => role.InMap && 2 == role.Data.MapInstID && MainScreenJobTests.Shown("RTopChangeLineBtn")));
                     Assert.Equal(2, Global.Data.roleData.MapInstID);
                     Assert.Equal("线路2", s.Text(Main + "RTopChangeLineBtn/RTopChangeLineBtnLabel"));
+                    // the roles on line 1 are not seen on line 2
+                    Assert.Null(GameObject.Find("SceneObjects/Role" + a.RoleID));
+                    Assert.Null(GameObject.Find("SceneObjects/Role" + b.RoleID));
 
                     // line 1 is full: refused before asking
                     Assert.True(s.RunUntil(() => Global.IsInSafeRegion));

@@ -85,7 +85,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDeepMapTakesTheRoleOntoTheAbyssMap()
+        public void TheDeepMapTakesTheRoleOntoTheAbyssMapAndTheWorldMapBack()
         {
             using (GameSession s = new GameSession())
             {
@@ -93,6 +93,12 @@ namespace Game.Tests
                 ClickAbyss(s);
                 Assert.True(s.RunUntil(() => 2018 == Global.Data.roleData.MapCode && Global.Data.PlayGame));
                 Assert.Equal(2018, role.Data.MapCode);
+
+                // the way back: the world map's 勇者大陆, through the abyss's teleport
+                OpenMapTab(s, E_UIWindows_Type.E_UIWindows_MAP);
+                s.Click("UI Root/GUI_WORLDNAVIGATION/MapGrid/1");
+                Assert.True(s.RunUntil(() => 1 == Global.Data.roleData.MapCode && Global.Data.PlayGame, 1500));
+                Assert.Equal(1, role.Data.MapCode);
             }
         }
 

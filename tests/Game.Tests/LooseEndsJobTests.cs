@@ -1,5 +1,6 @@
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
+using Server.Data;
 using UnityEngine;
 using Xunit;
 using RoleState = GameServer.RoleState;
@@ -7,11 +8,12 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// Loose ends of several screens: the titles' 转职 tab.
+    /// Loose ends of several screens: the titles' 转职 and 圣徽 tabs.
     /// </summary>
     public class LooseEndsJobTests
     {
         private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/";
+        private const string Shield = "UI Root/GUI_SHENGWANG/";
 
         [Fact]
         public void TheTitlesTransferTabOpensTheTransferScreen()
@@ -27,6 +29,22 @@ namespace Game.Tests
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_ChengHao));
                 Assert.Equal("一转", s.Text("UI Root/GUI_ZHUANZHI_FUWEN/NextName_Lbl"));
                 Assert.Equal("150", s.Text("UI Root/GUI_ZHUANZHI_FUWEN/NeedLevel_Lbl"));
+            }
+        }
+
+        [Fact]
+        public void TheTitlesShieldTabShowsTheShieldsStepAndTheNextStarsReputation()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // a shield at step 1, star 2: the next star asks 300 (ShengWang.xml)
+                WelfareJobTests.Warrior(s, "Shielded", r => r.Data.MyShieldData = new ShieldData() { IsOpen = true, Level = 1, Star = 2 });
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
+                s.Click(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_SHENGHUI);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShengWang)));
+                Assert.Equal("1", s.Text(Shield + "Level_Lbl"));
+                Assert.Equal("300", s.Text(Shield + "NeedShengWang_Lbl"));
+                Assert.Equal("生命上限 300\n", s.Text(Shield + "Props_Lbl"));
             }
         }
     }

@@ -162,6 +162,9 @@ namespace Game.Tests
                 s.Click(path + "/ActivityContentBg");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_WuZiCaiJi));
                 Assert.Equal("0/1", s.Text("UI Root/GUI_WuZiCaiJi/LastNumValue"));
+                // its description and rule (TeShuTaskAward.xml)
+                Assert.Equal("每天一次, 在战盟管理员处领取采集任务", s.Text("UI Root/GUI_WuZiCaiJi/DescLb"));
+                Assert.Equal("采集草药后回战盟管理员处交任务", s.Text("UI Root/GUI_WuZiCaiJi/HelpLb"));
 
                 // going alone: the screen closes and the role runs to the guild keeper (NPC 33) for the task
                 s.Click("UI Root/GUI_WuZiCaiJi/DanRenBtnEnter");

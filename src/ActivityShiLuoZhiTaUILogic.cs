@@ -621,5 +621,13 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
         _reminSweepNum--;
         ModifyInfoData(4, TMLocalization.Get("STR_SAODANGCISHU5287") + (_reminSweepNum > 0 ? "[FFFFFF]" : "[F94F4F]") + (totalSweepNum - _reminSweepNum) + "/" + totalSweepNum);
     }
+
+    /// <summary>
+    /// 扫荡奖励领取成功(花了 cost 钻石)
+    /// </summary>
+    public void NotifyLingquJiangli(int cost)
+    {
+        Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
+    }
     #endregion
 }

@@ -85,10 +85,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             return;
         }
         int costRed = ConvertExt.SafeConvertToInt32(e.fields[0]);
-        // This looks up the same window type as the detail handler but casts it to a different
-        // class. When the registered window is not a ShiLuoZhiTaLogic, the cast yields null and
-        // the reward notice is dropped.
-        ShiLuoZhiTaLogic instance = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa) as ShiLuoZhiTaLogic;
+        // The same window as the detail handler's: the tower's activity screen.
+        ActivityShiLuoZhiTaUILogic instance = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa) as ActivityShiLuoZhiTaUILogic;
         if ((instance != null) && instance.isOpen())
         {
             instance.NotifyLingquJiangli(costRed);

@@ -82,7 +82,7 @@ namespace AldaRix.GameEngine
             
             // Looked up before the branches because the second branch depends on whether that
             // panel is open.
-            ShiLuoZhiTaLogic _logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa) as ShiLuoZhiTaLogic;
+            ActivityShiLuoZhiTaUILogic _logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa) as ActivityShiLuoZhiTaUILogic;
 
             // While a team dungeon room exists and the team panel is the open child, that panel is
             // closed directly and the hub closes fully.
@@ -306,7 +306,7 @@ namespace AldaRix.GameEngine
             {
                 DalbeNo.UI(OldOpen, false);
             }
-            ShiLuoZhiTaLogic _logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa) as ShiLuoZhiTaLogic;
+            ActivityShiLuoZhiTaUILogic _logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa) as ActivityShiLuoZhiTaUILogic;
             if (_logic != null && _logic.isOpen())
             {
                 _logic.Close();

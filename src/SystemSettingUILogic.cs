@@ -1876,6 +1876,8 @@ public class SystemSettingUILogic : TMUIBase
             // The pickup flags are packed from the copy and sent to the server before the copy
             // replaces the global data.
             int autoGet = Global.GetAutoGetThingsFlag(CopyAutoFightData);
+            // 下次打开时按它重建各项
+            CopyAutoFightData.AutoPickThingFlags = autoGet;
             GameInstance.Game.SpriteUpdateGetThingFlagCmd(autoGet);
             Global.GameDebugError("为了解决JIRA 特加日志跟踪  http://jira.example:8080/browse/MUII-3137  Ui数据给内存数据赋值   CopyAutoFightData.Color_Lan：{0}", CopyAutoFightData.Color_Lan);
         }

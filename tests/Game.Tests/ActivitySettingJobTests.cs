@@ -156,6 +156,14 @@ namespace Game.Tests
                 // the potion threshold slider dragged to 30%
                 s.Find(SettingUI + "/Slider1").GetComponent<UISlider>().value = 30 / 99f;
                 Assert.Equal("30%", s.Find(SettingUI + "/attr1").GetComponent<UILabel>().text);
+                // potions picked up: ticked still on the next opening
+                UIToggle pickPotions = s.Find(SettingUI + "/yaopin").GetComponent<UIToggle>();
+                bool picked = !pickPotions.value;
+                s.Click(SettingUI + "/yaopin");
+                Assert.Equal(picked, pickPotions.value);
+                s.Click(SettingUI + "/BtnClose");
+                OpenSettings(s);
+                Assert.Equal(picked, s.Find(SettingUI + "/yaopin").GetComponent<UIToggle>().value);
                 s.Click(SettingUI + "/BtnClose");
 
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_SystemSettingUI));
@@ -173,6 +181,7 @@ namespace Game.Tests
                 OpenSettings(s);
                 Assert.True(s.Find(SettingUI + "/ChkDuiWu").GetComponent<UIToggle>().value);
                 Assert.Equal("30%", s.Find(SettingUI + "/attr1").GetComponent<UILabel>().text);
+                Assert.Equal(picked, s.Find(SettingUI + "/yaopin").GetComponent<UIToggle>().value);
                 Assert.True(Global.Data.SysSetting.RefuseTeamRequest);
             }
         }

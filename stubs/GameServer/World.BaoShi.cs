@@ -4,8 +4,12 @@
 // 有自己的DbID, 不小于10);
 // 卸下(GEMREMOVEFROMEQUIP 1536): "RoleID:装备DbID:孔位"(-1 全部), 宝石放回背包, 孔回到原来的颜色.
 // 都发背包(236), 回复装备的新数据(GoodsData); 没有这件装备时不回复, 孔不是空的(镶嵌)或没有宝石(卸下)时装备不变.
+// 装备的孔来自装备掉落表 src/Res/Config/EquipeDrop.xml (ID, TrenchNumDir 孔数, TrenchTypeDir 孔的类型, 都是"值,权重|…",
+// 取第一个值; 同客户端 GoodsManager.GetDummyGoodsDataMu): 物品的卓越值是它的一行(GM 命令 -addid 的卓越, World.GmCommands.cs).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
 using Server.Data;
 
 namespace GameServer
@@ -18,12 +22,37 @@ namespace GameServer
         public Dictionary<string, string> GemHoleColors = new Dictionary<string, string>();
     }
 
+    public partial class Tables
+    {
+        /// <summary>
+        /// 装备掉落表的行 -> 装备的孔(Jewellist, 孔数个孔的类型)
+        /// </summary>
+        public Dictionary<int, string> TrenchLists = new Dictionary<int, string>();
+
+        public void LoadEquipeDrop()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "EquipeDrop.xml")))
+            {
+                int num;
+                int.TryParse(Str(x, "TrenchNumDir").Split(',')[0], out num);
+                string type = Str(x, "TrenchTypeDir").Split(',')[0];
+                string[] holes = new string[num];
+                for (int i = 0; i < num; i++)
+                {
+                    holes[i] = type;
+                }
+                TrenchLists[Int(x, "ID")] = string.Join("|", holes);
+            }
+        }
+    }
+
     public partial class World
     {
         private const int GemCategoriy = 90;
 
         private void RegisterBaoShi()
         {
+            Tables.LoadEquipeDrop();
             On(1535, GemInsert);
             On(1536, GemRemove);
         }

@@ -9,9 +9,12 @@
 //   -adddj 名字 数                   钻石 UserMoney (169)
 //   -addgold 名字 数                 绑定钻石 Gold (398)
 //   -addid 名字 物品ID 个数 绑定 强化等级 追加等级 幸运 卓越
-//                                    放进背包(236 整个背包; 卓越不记); 没有这个物品或放不下时提示
+//                                    放进背包(236 整个背包); 卓越是装备掉落表的行, 装备带上它的孔(World.BaoShi.cs);
+//                                    没有这个物品或放不下时提示
 //   -setviplev 名字 等级             VIP等级 (596 "RoleID:等级")
 //   -modifyparams 名字 序号 数       角色的通用参数(成就, 魔晶, 军功, 声望 …)加上这个数 (428 "RoleID:序号:值")
+//   -zjd 数                          发命令的人的祈福积分(魔魂觉醒的寻宝积分)加上这个数 (测试面板的"祈福积分"行)
+//   -addyuansufenmo 数               发命令的人的元素粉末 ElementPowderMoney (2015 "RoleID:粉末")
 // 其他命令(刷怪, 跟随, 耐久, 活动和副本次数 …)替身不做, 在控制台上打印一行.
 using System;
 using Server.Data;
@@ -30,6 +33,20 @@ namespace GameServer
                 return false;
             }
             string[] args = text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            // 不带角色名的命令: 给发命令的人
+            switch (args[0])
+            {
+                case "-zjd":
+                    self.XunBaoJiFen += (int)Arg(args, 1);
+                    return true;
+                case "-addyuansufenmo":
+                    self.Data.ElementPowderMoney += Arg(args, 1);
+                    if (self.Online)
+                    {
+                        self.Conn.SendFields(2015, self.RoleID, self.Data.ElementPowderMoney);
+                    }
+                    return true;
+            }
             RoleState role = args.Length > 1 ? FindRoleByChatName(args[1]) : null;
             if (null == role)
             {
@@ -75,7 +92,7 @@ namespace GameServer
                     SendGold(role);
                     break;
                 case "-addid":
-                    GmAddGoods(role, (int)Arg(args, 2), Math.Max(1, (int)Arg(args, 3)), (int)Arg(args, 4), (int)Arg(args, 5), (int)Arg(args, 6), (int)Arg(args, 7));
+                    GmAddGoods(role, (int)Arg(args, 2), Math.Max(1, (int)Arg(args, 3)), (int)Arg(args, 4), (int)Arg(args, 5), (int)Arg(args, 6), (int)Arg(args, 7), (int)Arg(args, 8));
                     break;
                 case "-setviplev":
                     role.Data.VIPLevel = (int)Arg(args, 2);
@@ -107,9 +124,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 给物品: 装备之类不叠放的每件带上绑定, 强化等级, 追加等级和幸运; 叠放的按个数叠上
+        /// 给物品: 装备之类不叠放的每件带上绑定, 强化等级, 追加等级, 幸运和卓越(掉落表的行)给的孔; 叠放的按个数叠上
         /// </summary>
-        private void GmAddGoods(RoleState role, int goodsID, int count, int binding, int forgeLevel, int appendLevel, int lucky)
+        private void GmAddGoods(RoleState role, int goodsID, int count, int binding, int forgeLevel, int appendLevel, int lucky, int excellence)
         {
             GoodsInfo info = Tables.GetGoods(goodsID);
             if (null == info || !CanAddGoods(role, goodsID, count))
@@ -128,6 +145,11 @@ namespace GameServer
                 g.Forge_level = forgeLevel;
                 g.AppendPropLev = appendLevel;
                 g.Lucky = lucky;
+                string holes;
+                if (Tables.TrenchLists.TryGetValue(excellence, out holes))
+                {
+                    g.Jewellist = holes;
+                }
             }
             if (role.Online)
             {

@@ -324,6 +324,10 @@ namespace GameServer
                 conn.SendProto(159, ret);
                 return;
             }
+            if (UseTitleGoods(conn, role, goods, count, ret))
+            {
+                return;
+            }
             if (null == info || string.IsNullOrEmpty(info.ExecMagic))
             {
                 // 不能使用的物品

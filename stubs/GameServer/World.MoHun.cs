@@ -1,7 +1,7 @@
 // 游戏服务器的替身(stand-in for the game's servers): 魔魂觉醒. 等级表 src/Res/Config/MoHun.xml (ID 等级, NeedJiFen 点燃到
-// 这一级要的寻宝积分); 角色的等级为 RoleData.MoHunFireProperty, 寻宝积分记在服务器上(没有寻宝, 只有设好的). 查询(1502
-// "RoleID") 和点燃(1501 "RoleID") 都回复 MoHunFireLogicData(错误码, 等级, 积分); 点燃到下一级扣积分, 积分不够错误码3,
-// 没有下一级错误码4.
+// 这一级要的寻宝积分); 角色的等级为 RoleData.MoHunFireProperty, 寻宝积分记在服务器上(积分不够时客户端的指引叫它
+// 祈福积分; 测试面板的祈福积分行发的 -zjd 加上它, World.GmCommands.cs). 查询(1502 "RoleID") 和点燃(1501 "RoleID")
+// 都回复 MoHunFireLogicData(错误码, 等级, 积分); 点燃到下一级扣积分, 积分不够错误码3, 没有下一级错误码4.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +13,7 @@ namespace GameServer
     public partial class RoleState
     {
         /// <summary>
-        /// 寻宝积分
+        /// 寻宝积分(祈福积分)
         /// </summary>
         public int XunBaoJiFen;
     }

@@ -2,6 +2,8 @@
 // 时装表 src/Res/Config/Fashion.xml (ID, Tab). 称号/时装列表(30051 "RoleID") 回复946 List<GoodsData>: 角色的每个称号一件
 // 称号物品(位置6000); 戴上/摘下(30062 "RoleID:称号") 拥有的称号戴上(别的摘下)或摘下, 回复1606 "称号:1", 没有这个称号的
 // 回复"称号:0"; 换时装(710 "RoleID:页签:时装:操作") 表里有的时装换上, 回复710 "时装"(没有的回复穿着的).
+// 称号表 Item 列(第一个值)的物品在背包里使用(USEGOODS)时激活那个称号: 用掉一个, 回复159, 再发已激活的称号1374
+// List<TitleData>; 已有这个称号时不用掉, 回复错误 -3.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,11 +28,21 @@ namespace GameServer
         public Dictionary<int, int> TitleGoods = new Dictionary<int, int>();
         public Dictionary<int, int> FashionTabs = new Dictionary<int, int>();
 
+        /// <summary>
+        /// 激活称号的物品(ChengHao.xml Item 的第一个值) -> 称号
+        /// </summary>
+        public Dictionary<int, int> TitleItems = new Dictionary<int, int>();
+
         public void LoadTitles()
         {
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "ChengHao.xml")))
             {
                 TitleGoods[Int(x, "ID")] = Int(x, "Title");
+                int item;
+                if (int.TryParse(Str(x, "Item").Split(',')[0], out item))
+                {
+                    TitleItems[item] = Int(x, "ID");
+                }
             }
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "Fashion.xml")))
             {
@@ -68,6 +80,41 @@ namespace GameServer
                 }
             }
             conn.SendProto(946, list);
+        }
+
+        /// <summary>
+        /// 使用激活称号的物品; 不是这样的物品时返回false
+        /// </summary>
+        private bool UseTitleGoods(ClientConnection conn, RoleState role, GoodsData goods, int count, SC_SprUseGoods ret)
+        {
+            int titleID;
+            if (!Tables.TitleItems.TryGetValue(goods.GoodsID, out titleID))
+            {
+                return false;
+            }
+            if (null == role.Data.TitleDatas)
+            {
+                role.Data.TitleDatas = new List<TitleData>();
+            }
+            ret.DbId = goods.Id;
+            if (null != role.Data.TitleDatas.Find(t => t.ID == titleID))
+            {
+                ret.Error = -3;
+                ret.Cnt = goods.GCount;
+                conn.SendProto(159, ret);
+                return true;
+            }
+            goods.GCount -= count;
+            if (goods.GCount <= 0)
+            {
+                role.Data.GoodsDataList.Remove(goods);
+            }
+            ret.Error = 0;
+            ret.Cnt = Math.Max(0, goods.GCount);
+            conn.SendProto(159, ret);
+            role.Data.TitleDatas.Add(new TitleData { ID = titleID, IsUse = 0 });
+            conn.SendProto(1374, role.Data.TitleDatas);
+            return true;
         }
 
         private void SetTitleStatus(ClientConnection conn, Request req)

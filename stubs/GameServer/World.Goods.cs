@@ -1,7 +1,7 @@
 // 游戏服务器的替身(stand-in for the game's servers): 背包和物品: 按位置列出, 使用, 出售, 穿脱,
 // 放入/取出仓库, 整理, 鉴定. 物品的数据就是角色RoleData.GoodsDataList(背包, Site 0)和仓库(Site -1000).
 // 新物品没有期限(Endtime 为客户端的 ConstGoodsEndTime); Good.xml 给了鉴定价(LieShaPrice)的物品未鉴定, 铭文带上
-// Epigraph.xml 里它那一行的随机属性(RandomProps "属性ID,值|…").
+// Epigraph.xml 里它那一行的随机属性(RandomProps "属性ID,值|…"). 激活称号的物品用来激活称号(World.Titles.cs).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

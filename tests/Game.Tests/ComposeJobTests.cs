@@ -181,12 +181,19 @@ namespace Game.Tests
         {
             using (GameSession s = new GameSession())
             {
-                RoleState role = EntranceScreensBTests.Warrior(s, "Setter", r =>
-                {
-                    r.Data.GoodsDataList.Find(g => g.Using > 0 && g.GoodsID == 1101).Jewellist = "2|0";
-                    Add(r, 901, 9001, 2);
-                });
+                // two gems and a sword whose 卓越 is EquipeDrop.xml's row 1 (two holes) from the test panel; the sword put on
+                RoleState role = EntranceScreensBTests.Warrior(s, "Setter", r => { });
+                GrowthStatesJobTests.GiveGoods(s, 9001, 2);
+                TestPanelJobTests.OpenPageTwo(s);
+                s.Type(TestPanelJobTests.GoodsRow + "刷物品/Input", "1101");
+                s.Type(TestPanelJobTests.GoodsRow + "刷物品@/Input[5]", "1");
+                s.Click(TestPanelJobTests.GoodsRow + "刷物品/btn");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.GoodsDataList.Exists(g => g.GoodsID == 1101 && g.Using <= 0)));
+                s.Click("UI Root/GUI_F1TESTCODE/closeBtn");
+                ClickTip(s, BagGrid, 1101, "Menus/BtnPeiDai");
+                Assert.True(s.RunUntil(() => null != role.Data.GoodsDataList.Find(g => g.Using > 0 && g.Jewellist == "0|0")));
                 GoodsData sword = role.Data.GoodsDataList.Find(g => g.Using > 0 && g.GoodsID == 1101);
+                long gems = role.Data.GoodsDataList.Find(g => g.GoodsID == 9001).Id;
                 const string Screen = "UI Root/GUI_BAOSHIEQUIP/";
                 // the worn sword's 镶嵌 opens the screen on it ("0,11": worn, a sword)
                 ClickTip(s, EquipGrid, 1101, "Menus/xiangQianBtn");
@@ -194,23 +201,23 @@ namespace Game.Tests
                 Assert.Equal("新手之剑", s.Text(Screen + "EquipName_Lbl"));
                 Assert.Equal("未镶嵌", s.Text(Screen + "HoleGrid/0/Name_Lbl"));
                 Assert.Equal("未镶嵌", s.Text(Screen + "HoleGrid/1/Name_Lbl"));
-                Assert.Equal("1级红宝石", s.Text(Screen + "GemGrid/901/Name_Lbl"));
-                Assert.Equal("2", s.Text(Screen + "GemGrid/901/Count_Lbl"));
+                Assert.Equal("1级红宝石", s.Text(Screen + "GemGrid/" + gems + "/Name_Lbl"));
+                Assert.Equal("2", s.Text(Screen + "GemGrid/" + gems + "/Count_Lbl"));
 
-                s.Click(Screen + "GemGrid/901/XiangQianBtn");
+                s.Click(Screen + "GemGrid/" + gems + "/XiangQianBtn");
                 Assert.True(s.RunUntil(() => s.Text(Screen + "HoleGrid/0/Name_Lbl") == "1级红宝石"));
                 Assert.Equal("生命上限+50", s.Text(Screen + "HoleGrid/0/Attrib_Lbl"));
-                Assert.Equal("1", s.Text(Screen + "GemGrid/901/Count_Lbl"));
+                Assert.Equal("1", s.Text(Screen + "GemGrid/" + gems + "/Count_Lbl"));
                 Assert.Equal(1, Count(role, 9001));
                 Assert.Single(role.Data.UsingGemGoodsList);
                 Assert.Equal(role.Data.UsingGemGoodsList[0].Id + "|0", sword.Jewellist);
 
-                // taken out: back in the bag, the hole its colour again
+                // taken out: back in the bag, the hole its type again
                 s.Click(Screen + "HoleGrid/0/ZhaiChuBtn");
                 Assert.True(s.RunUntil(() => s.Text(Screen + "HoleGrid/0/Name_Lbl") == "未镶嵌"));
                 Assert.Equal(2, GoodsManager.GetTotalGoodsCountByID(9001));
                 Assert.Equal(2, Count(role, 9001));
-                Assert.Equal("2|0", sword.Jewellist);
+                Assert.Equal("0|0", sword.Jewellist);
                 Assert.Empty(role.Data.UsingGemGoodsList);
             }
         }

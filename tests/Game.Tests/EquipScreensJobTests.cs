@@ -25,7 +25,12 @@ namespace Game.Tests
             using (GameSession s = new GameSession())
             {
                 const string popup = "UI Root/GUI_GRADEUPSUCCESS/Grid/";
-                WelfareJobTests.Warrior(s, "Grader", r => r.Data.Level = 150);
+                // the test panel's 升级到等级 150: the experience Experience.xml asks up to it
+                EntranceScreensBTests.Warrior(s, "Grader", r => { });
+                TestPanelJobTests.OpenPageTwo(s);
+                s.Type("UI Root/GUI_F1TESTCODE/Panel2/list2_1/升级到等级/Input", "150");
+                s.Click("UI Root/GUI_F1TESTCODE/Panel2/list2_1/升级到等级/btn");
+                Assert.True(s.RunUntil(() => 150 == Global.Data.roleData.Level));
                 s.Click(Main + "ZhuanZhiBtn");
                 s.Click("UI Root/GUI_ZHUANZHI_FUWEN/ZhuanZhiBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_GrapeUpSuccess)));
@@ -91,12 +96,15 @@ namespace Game.Tests
             using (GameSession s = new GameSession())
             {
                 const string lvUp = "UI Root/GUI_ELEMENTHEARTLVUP/";
-                // a 火焰之心 at level 1 and 150 element powder (ElementsHeartProperty.xml: 100 to level 2, 200 to 3)
-                RoleState role = EntranceScreensBTests.Warrior(s, "Hearty", r =>
-                {
-                    r.Data.GoodsDataList.Add(new GoodsData { Id = 900, GoodsID = 3101, GCount = 1, BagIndex = 50, Jewellist = string.Empty, Props = string.Empty });
-                    r.Data.ElementPowderMoney = 150;
-                });
+                // a 火焰之心 at level 1 and 150 element powder from the test panel (ElementsHeartProperty.xml: 100 to level 2,
+                // 200 to 3)
+                RoleState role = EntranceScreensBTests.Warrior(s, "Hearty", r => { });
+                GrowthStatesJobTests.GiveGoods(s, 3101, 1);
+                TestPanelJobTests.OpenPageTwo(s);
+                s.Type("UI Root/GUI_F1TESTCODE/Panel2/list2_3/元素粉末/Input", "150");
+                s.Click("UI Root/GUI_F1TESTCODE/Panel2/list2_3/元素粉末/btn");
+                Assert.True(s.RunUntil(() => 150 == Global.Data.roleData.ElementPowderMoney));
+                long heart = role.Data.GoodsDataList.Find(g => g.GoodsID == 3101).Id;
                 ClickTip(s, 3101, "QuhuiIcon");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ElementHeartLvUp)));
                 Assert.Equal("火焰之心", s.Text(lvUp + "Name_Lbl"));
@@ -111,7 +119,7 @@ namespace Game.Tests
                 Assert.Equal("150", s.Text(lvUp + "NextZhanLi_Lbl"));
                 Assert.Equal("200", s.Text(lvUp + "Cost_Lbl"));
                 Assert.Equal("50", s.Text(lvUp + "Have_Lbl"));
-                Assert.Equal(2, role.Data.GoodsDataList.Find(g => g.Id == 900).Forge_level);
+                Assert.Equal(2, role.Data.GoodsDataList.Find(g => g.Id == heart).Forge_level);
 
                 // 50 powder left for the 200 the next level takes: the server's refusal shows, the level stays
                 s.Click(lvUp + "UpBtn");

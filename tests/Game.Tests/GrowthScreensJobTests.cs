@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
@@ -64,24 +63,48 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>Uses the goods from its tip in the bag (the bag left open).</summary>
+        private static void UseFromBag(GameSession s, int goodsID)
+        {
+            const string use = "UI Root/GUI_GOODICONTIPNEW/GGoodTipsPart(Clone)/Menus/ShiyongIcon";
+            s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
+            UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", goodsID).gameObject, "OnClick", null);
+            Assert.True(s.RunUntil(() => null != GameObject.Find(use)));
+            s.Click(use);
+        }
+
         [Fact]
         public void TheTitlesScreenShowsTheRolesTitlesAndPutsOneOn()
         {
             using (GameSession s = new GameSession())
             {
                 const string titles = "UI Root/GUI_CHENGHAO/";
-                RoleState role = EntranceScreensBTests.Warrior(s, "Titler", r => r.Data.TitleDatas = new List<TitleData>
+                // the goods of two titles (ChengHao.xml's Item) from the test panel, used from the bag
+                RoleState role = EntranceScreensBTests.Warrior(s, "Titler", r => { });
+                for (int i = 1; i <= 2; i++)
                 {
-                    new TitleData { ID = 1, IsUse = 0 }, new TitleData { ID = 2, IsUse = 1 },
-                });
+                    GrowthStatesJobTests.GiveGoods(s, 9200 + i, 1);
+                    UseFromBag(s, 9200 + i);
+                    Assert.True(s.RunUntil(() => null != Global.Data.roleData.TitleDatas && Global.Data.roleData.TitleDatas.Count == i));
+                    Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(9200 + i));
+                }
+                // a title had already: its goods stay
+                GrowthStatesJobTests.GiveGoods(s, 9201, 1);
+                UseFromBag(s, 9201);
+                Assert.False(s.RunUntil(() => 0 == GoodsManager.GetTotalGoodsCountByID(9201), 30));
+                Assert.Equal(2, role.Data.TitleDatas.Count);
+                s.Click("UI Root/GUI_NEWBACKPACK/CloseBtn");
+
                 CharacterJobTests.ClickEntrance(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
-                // the titles of ChengHao.xml the role has, the worn one marked; the title goods (946)
+                // the titles of ChengHao.xml the role has, none worn; the title goods (946)
                 Assert.Equal("初出茅庐", s.Text(titles + "TitleGrid/1/Name_Lbl"));
                 Assert.Null(GameObject.Find(titles + "TitleGrid/1/Using"));
-                Assert.NotNull(GameObject.Find(titles + "TitleGrid/2/Using"));
+                Assert.Null(GameObject.Find(titles + "TitleGrid/2/Using"));
                 Assert.True(s.RunUntil(() => EntranceScreensDTests.Rows(s, titles + "DressGrid") == 2));
                 Assert.Equal("勇者无畏", s.Text(titles + "DressGrid/2/Name_Lbl"));
 
+                s.Click(titles + "TitleGrid/2/UseBtn");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(titles + "TitleGrid/2/Using")));
                 s.Click(titles + "TitleGrid/1/UseBtn");
                 Assert.True(s.RunUntil(() => null != GameObject.Find(titles + "TitleGrid/1/Using")));
                 Assert.Null(GameObject.Find(titles + "TitleGrid/2/Using"));
@@ -339,8 +362,16 @@ namespace Game.Tests
             using (GameSession s = new GameSession())
             {
                 const string mohun = "UI Root/GUI_MOHUNJUEXIN/";
-                // 250 treasure points: level 1 takes 100, level 2 200 (MoHun.xml)
-                RoleState role = EntranceScreensBTests.Warrior(s, "Awakened", r => r.XunBaoJiFen = 250);
+                // 250 treasure points from the test panel's 祈福积分 (成就's button turns the row to it, 添加 sends -zjd):
+                // level 1 takes 100, level 2 200 (MoHun.xml)
+                RoleState role = EntranceScreensBTests.Warrior(s, "Awakened", r => { });
+                TestPanelJobTests.OpenPageTwo(s);
+                s.Click(TestPanelJobTests.GoodsRow + "成就/btn");
+                Assert.Equal(TMLocalization.Get("STR_QIFUJIFEN5419"), s.Text(TestPanelJobTests.GoodsRow + "成就/btn/Label"));
+                s.Type(TestPanelJobTests.GoodsRow + "成就/Input", "250");
+                s.Click(TestPanelJobTests.GoodsRow + "添加/btn");
+                Assert.True(s.RunUntil(() => 250 == role.XunBaoJiFen));
+                s.Click("UI Root/GUI_F1TESTCODE/closeBtn");
                 CharacterJobTests.ClickEntrance(s, "CenterBtn_JueSe", E_UIWindows_Type.E_UIWindows_RoleUI);
                 s.Click("UI Root/GUI_NEWROLEUI/MoHunBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_MoHunJueXing) && s.Text(mohun + "JiFen_Lbl") == "250"));

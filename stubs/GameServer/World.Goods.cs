@@ -324,7 +324,7 @@ namespace GameServer
                 conn.SendProto(159, ret);
                 return;
             }
-            if (UseTitleGoods(conn, role, goods, count, ret))
+            if (UseTitleGoods(conn, role, goods, ret))
             {
                 return;
             }

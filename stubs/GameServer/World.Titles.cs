@@ -85,7 +85,7 @@ namespace GameServer
         /// <summary>
         /// 使用激活称号的物品; 不是这样的物品时返回false
         /// </summary>
-        private bool UseTitleGoods(ClientConnection conn, RoleState role, GoodsData goods, int count, SC_SprUseGoods ret)
+        private bool UseTitleGoods(ClientConnection conn, RoleState role, GoodsData goods, SC_SprUseGoods ret)
         {
             int titleID;
             if (!Tables.TitleItems.TryGetValue(goods.GoodsID, out titleID))
@@ -104,7 +104,7 @@ namespace GameServer
                 conn.SendProto(159, ret);
                 return true;
             }
-            goods.GCount -= count;
+            goods.GCount--;
             if (goods.GCount <= 0)
             {
                 role.Data.GoodsDataList.Remove(goods);

@@ -8,7 +8,7 @@ using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 求购: 大家求购的物品 (求购的人, 物品, 已收到/要的数量, 每个出的钻石, 1900); 把背包里的卖给一个求购 (1902)
+/// 求购: 大家求购的物品 (求购的人, 物品, 已收到/要的数量, 每个出的钻石, 1900); 卖给一个求购在出售物品提示里 (1905, 1902)
 /// </summary>
 public class AskToBuyUILogic : TMUIBase
 {
@@ -22,7 +22,7 @@ public class AskToBuyUILogic : TMUIBase
     private const string n_SellBtn = "SellBtn";
 
     private const int CMD_REQUESTBUY_GOODLIST = 1900;
-    private const int CMD_REQUESTBUY_SALEGOOD = 1902;
+    private const int CMD_REQUESTBUY_GET_SALEGOODS = 1905;
 
     private TMButton m_CloseBtn;
 
@@ -111,17 +111,11 @@ public class AskToBuyUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 卖给这个求购: 背包里有的, 最多到它还要的数量
+    /// 卖给这个求购: 先取这个求购 (1905), 回来的打开出售物品提示
     /// </summary>
     private void Sell(RequestBuyGood ask)
     {
-        int count = Mathf.Min(GoodsManager.GetTotalGoodsCountByID(ask.nGoodID), ask.nNumBuy - ask.nCurNumBuy);
-        if (count <= 0)
-        {
-            Super.HintMainText(TMLocalization.Get("STR_SUOXUWUPINSHULIANG4635"));
-            return;
-        }
-        GameInstance.Game.SendData(string.Format("{0}:{1}:{2}", Global.Data.RoleID, ask.nDBID, count), CMD_REQUESTBUY_SALEGOOD);
+        GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, ask.nDBID), CMD_REQUESTBUY_GET_SALEGOODS);
     }
 
     /// <summary>

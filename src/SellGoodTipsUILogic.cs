@@ -1,9 +1,12 @@
 using Server.Data;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 出售物品提示
+/// 出售物品提示: 卖给一个求购 (1905 回来的求购: 物品, 已收到/要的数量, 每个出的钻石); 出售按钮卖背包里的 (1902)
 /// </summary>
 public class SellGoodTipsUILogic : TMUIBase
 {
@@ -13,6 +16,9 @@ public class SellGoodTipsUILogic : TMUIBase
     public static SellGoodTipsUILogic Instance;
 
     private const string n_CloseBtn = "CloseBtn";
+    private const string n_SellBtn = "SellBtn";
+
+    private const int CMD_REQUESTBUY_SALEGOOD = 1902;
 
     private TMButton m_CloseBtn;
 
@@ -51,6 +57,7 @@ public class SellGoodTipsUILogic : TMUIBase
         {
             m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         }
+        GetTMButton(n_SellBtn).MouseLeftButtonUp = OnSellBtnClick;
     }
 
     private void OnCloseBtnClick(GameObject go)
@@ -65,12 +72,7 @@ public class SellGoodTipsUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 要卖的物品
-    /// </summary>
-    public GoodsData m_Goods;
-
-    /// <summary>
-    /// 卖给的求购(为 null 时只按 m_Goods 显示)
+    /// 卖给的求购
     /// </summary>
     public RequestBuyGood m_RequestBuyGood;
 
@@ -84,11 +86,31 @@ public class SellGoodTipsUILogic : TMUIBase
         {
             return;
         }
-        m_Goods = GoodsManager.GetGoodsDataByDbID(request.nDBID);
+        GetLabel("Name_Lbl").text = GoodsManager.GetGoodsNameByID(request.nGoodID);
         UILabel num = GetLabel("Num_Lbl");
         if (num != null)
         {
             num.text = string.Format("{0}/{1}", request.nCurNumBuy, request.nNumBuy);
         }
+        GetLabel("Price_Lbl").text = request.nPrice.ToString();
+    }
+
+    /// <summary>
+    /// 卖给这个求购: 背包里有的, 最多到它还要的数量
+    /// </summary>
+    private void OnSellBtnClick(GameObject go)
+    {
+        if (m_RequestBuyGood == null)
+        {
+            return;
+        }
+        int count = Mathf.Min(GoodsManager.GetTotalGoodsCountByID(m_RequestBuyGood.nGoodID), m_RequestBuyGood.nNumBuy - m_RequestBuyGood.nCurNumBuy);
+        if (count <= 0)
+        {
+            Super.HintMainText(TMLocalization.Get("STR_SUOXUWUPINSHULIANG4635"));
+            return;
+        }
+        GameInstance.Game.SendData(string.Format("{0}:{1}:{2}", Global.Data.RoleID, m_RequestBuyGood.nDBID, count), CMD_REQUESTBUY_SALEGOOD);
+        Close();
     }
 }

@@ -207,6 +207,7 @@ namespace GameServer
             RegisterTuJian();
             RegisterActivityPanels();
             RegisterCastleWar();
+            RegisterSellGoodTips();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -272,6 +272,7 @@ namespace Game.Tests
         private const string GoodTip = "UI Root/GUI_GOODICONTIPNEW/GGoodTipsPart(Clone)/Menus/";
         private const string AskToBuy = "UI Root/GUI_ASKTOBUY/AskGrid/";
         private const string MyAskToBuy = "UI Root/GUI_MYASKTOBUY/";
+        private const string SellTips = "UI Root/GUI_SELLGOODTIPS/";
 
         /// <summary>The market, as the player reaches it: the bag, a red potion's tip, 上架.</summary>
         private static void OpenMarket(GameSession s)
@@ -309,9 +310,16 @@ namespace Game.Tests
                     Assert.Equal("0/12", s.Text(row + "Num_Lbl"));
                     Assert.Equal("2", s.Text(row + "Price_Lbl"));
 
-                    // her ten potions sold to it: his, her diamonds; two still asked
+                    // its sell dialog: the goods, the count, the price
                     int diamonds = alice.Data.UserMoney;
                     s.Click(row + "SellBtn");
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Trade_SellGoodsTips)));
+                    Assert.Equal("小瓶红药水", s.Text(SellTips + "Name_Lbl"));
+                    Assert.Equal("0/12", s.Text(SellTips + "Num_Lbl"));
+                    Assert.Equal("2", s.Text(SellTips + "Price_Lbl"));
+
+                    // her ten potions sold to it: his, her diamonds; two still asked
+                    s.Click(SellTips + "SellBtn");
                     Assert.True(s.RunUntil(() => s.Text(row + "Num_Lbl") == "10/12"));
                     Assert.Equal(diamonds + 20, alice.Data.UserMoney);
                     Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(1001));
@@ -324,7 +332,46 @@ namespace Game.Tests
 
                     // none left to sell
                     s.Click(row + "SellBtn");
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Trade_SellGoodsTips)));
+                    s.Click(SellTips + "SellBtn");
                     Assert.Contains(TMLocalization.Get("STR_SUOXUWUPINSHULIANG4635"), s.Hints());
+                }
+            }
+        }
+
+        [Fact]
+        public void TheSellDialogsAskIsRefusedOnceAnotherSoldToItMeanwhileAndWhenItIsTakenBack()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("a5"));
+                Assert.True(s.CreateRole("Alice", 0));
+                using (Peer bob = Peer.Enter(s, "a6", "Bobo"))
+                using (Peer carol = Peer.Enter(s, "a7", "Carol"))
+                {
+                    s.Servers.World.GetRole(bob.RoleID).Data.UserMoney = 30;
+                    bob.Game.SendData(bob.RoleID + ":1001:12:2", 1901);
+                    RequestBuyGood ask = Peer.Proto<CMD_SPR_REQUESTBUY_ADDGOOD_S2C>(bob.WaitFor(s, 1901)).requestBuyGood;
+                    OpenMarket(s);
+                    s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_Trade_AskToBuy);
+                    string row = AskToBuy + ask.nDBID + "/";
+                    Assert.True(s.RunUntil(() => s.Text(row + "Num_Lbl") == "0/12"));
+                    s.Click(row + "SellBtn");
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Trade_SellGoodsTips)));
+
+                    // she sells ten where only nine are still asked
+                    carol.Game.SendData(carol.RoleID + ":" + ask.nDBID + ":3", 1902);
+                    carol.WaitFor(s, 1902);
+                    s.Click(SellTips + "SellBtn");
+                    Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_QIUGOU_ERR_PARAM"))));
+                    Assert.Equal(10, GoodsManager.GetTotalGoodsCountByID(1001));
+
+                    // taken back: no dialog
+                    bob.Game.SendData(bob.RoleID + ":" + ask.nDBID, 1903);
+                    bob.WaitFor(s, 1903);
+                    s.Click(row + "SellBtn");
+                    Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_QIUGOU_ERR_NOGOODS"))));
+                    Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_Trade_SellGoodsTips));
                 }
             }
         }

@@ -386,6 +386,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             ShowScenePanel(E_UIWindows_Type.E_UIWindows_LevelPT, sc == SceneUIClasses.PaTa);
             ShowScenePanel(E_UIWindows_Type.E_UIWindows_HuanYingSiYuanInfo, sc == SceneUIClasses.HuanYingSiYuan);
             ShowScenePanel(E_UIWindows_Type.E_UIWindows_YongZheTask, sc == SceneUIClasses.BloodCastle);
+            // 深渊争霸的领地里: 争霸信息栏
+            ShowScenePanel(E_UIWindows_Type.E_UIWindows_ShenYuanZhengBa_InfoUI, Global.IsShenYuanZhengBaScene(sc));
 
             //离开王者争霸观战场景时恢复主角显示
             if (Global.IsPKKingGuanZhan && Global.GetMapSceneUIClass() != SceneUIClasses.PKKing)

@@ -4,6 +4,7 @@
 //     那么多金币(138 新的金币);
 //   经验副本(活动组 5): 566 "已杀:地图上的怪物数:本次得到的经验";
 //   幻影寺院: 10217/10220 (见 World.HuanYingSiYuan.cs); 罗兰城战: 1309 和城里的战况 (见 World.CastleWar.cs);
+//   深渊争霸的领地: 10260/10261 (见 World.ShenYuanZhengBa.cs);
 //   血色城堡(活动组 24): 1628 List<BloodRankData> 地图上的角色按积分(每杀一个怪 10 分)从高到低;
 //   其他副本: 877 "副本ID:怪物ID:地图上这种怪的数量:已杀的数量"(最近杀的那种, 刚进来时地图上的第一种); 都还发 1906 FuBenTargetData.
 // 报名匹配的战场(龙战 6002, 冰火战场 11, 铁血炼狱 1009): 离开战前的秒数(冰火 30098 -> 1913, 铁血 30094 -> 1931; 从进入算起
@@ -175,6 +176,10 @@ namespace GameServer
             else if (LuoLanChengZhan == role.ActivityTeam)
             {
                 ArrivedInCastle(role);
+            }
+            else if (ShenYuanZhengBaTeam == role.ActivityTeam)
+            {
+                SendLingDiScene(role);
             }
             else if (null != role.CopyFuBen)
             {

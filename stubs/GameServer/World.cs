@@ -207,6 +207,7 @@ namespace GameServer
             RegisterTuJian();
             RegisterActivityPanels();
             RegisterCastleWar();
+            RegisterShenYuanZhengBa();
         }
 
         private void On(int cmdID, RequestHandler handler)

@@ -26,6 +26,6 @@ namespace Server.Data
         public int MinNum;
 
         [ProtoMember(7)]
-        public int takeTick;
+        public long takeTick;
     }
 }

@@ -379,6 +379,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheVipDungeonIsEnteredFromItsCardAtItsVipLevelAndItsPanelCountsTheKills()
+        {
+            const string Item = "UI Root/GUI_VIPFUBEN/ItemGrid/5301/";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("vipdungeon1"));
+                Assert.True(s.CreateRole("Noble", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Noble");
+                Action openVip = () =>
+                {
+                    s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                    s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab5301/ActivityContentBg");
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_VIPFuBenUIlogic) && "VIP副本" == s.Text(Item + "CopyName")));
+                };
+
+                // below its VIP level (ActivityAll.xml 5301): the condition shown, no entry
+                openVip();
+                Assert.True(s.Find(Item + "OpenTiaoJianObj").activeSelf);
+                Assert.False(s.Find(Item + "EnterBtn").GetComponent<TMButton>().isEnabled);
+                s.StopClient();
+                role.Data.VIPLevel = 1;
+                s.StartClient();
+                Assert.True(s.Login("vipdungeon1"));
+                s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
+                Assert.True(s.RunUntil(() => null != PlayZone.GetInstance() && Global.Data.PlayGame));
+
+                // at VIP 1: entered (FuBen.xml 5301, its map's scene VIPFuBen); the panel counts the spider's kill
+                openVip();
+                Assert.True(s.Find(Item + "EnterBtn").GetComponent<TMButton>().isEnabled);
+                s.Click(Item + "EnterBtn");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2026 && role.InMap));
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_VIPFuBenTaskLogic) && "0/1" == s.Text("UI Root/GUI_VIPFUBENTASK/MonsterNum")));
+                Assert.Equal("毒蜘蛛", s.Text("UI Root/GUI_VIPFUBENTASK/MonsterName"));
+                Assert.True(s.RunUntil(() => "1/1" == s.Text("UI Root/GUI_VIPFUBENTASK/MonsterNum"), 3000));
+            }
+        }
+
+        [Fact]
         public void TheTowersFloorPanelCountsDownTheMonstersLeftToKill()
         {
             const string Spider = "UI Root/GUI_LEVELPT/MonsterGrid/Monster102/";

@@ -1,7 +1,8 @@
 // 游戏服务器的替身(stand-in for the game's servers): 副本的一次进入到结束, 以及角色的支线任务.
-// 支线任务(读自 Config/ZhiXian.xml, 每行一个任务): 角色上线时发1654 List<ZhiXianTaskData>, 表里的每个任务都在做(Status 0,
-// Value 0); 客户端任务栏点"挑战副本"类的任务(ZhiXianType 1)打开 TaskLink 指的界面; 领奖(1644 "RoleID:任务ID") -> "结果:任务ID",
-// 进度未到时 -3, 没有这个任务 -1.
+// 支线任务(读自 Config/ZhiXian.xml, 每行一个任务: ChengJiuType 进度的种类, NeedValue 完成要的进度): 角色上线时发1654
+// List<ZhiXianTaskData>, 表里还没领奖的每个任务(Status 0, Value 进度); 客户端任务栏点"挑战副本"类的任务(ZhiXianType 1)打开
+// TaskLink 指的界面. 进度: 日常副本(金币, 经验)通关一次, ChengJiuType 1 的任务加一, 发1655 ZhiXianTaskData. 领奖(1644
+// "RoleID:任务ID") -> "结果:任务ID", 没有这个任务 -1, 进度未到 NeedValue -3, 已领过 -4; 领了的任务不再在列表里(接着发1654).
 // 副本(254 进入, 见 World.Activity.cs): 进入时记下回来的地图和位置. 开始信息(267) "RoleID" -> "副本ID:剩余秒数"
 // (FuBen.xml 的 MaxTime 减去已过的秒数). 离开(415 执行NPC脚本 "RoleID:1000000:10") -> 回到进来前的地图(108 SCMapChange).
 // 没有战斗: 替身的控制台命令 "end 角色名 win|lose" 结束角色所在的副本或活动("merge" 见 World.HeFu.cs); 副本通关(win)发522 FuBenTongGuanData
@@ -24,17 +25,29 @@ namespace GameServer
         public int CopyBackX;
         public int CopyBackY;
         public DateTime CopyStartTime;
+        /// <summary>
+        /// 支线任务的进度(按任务ID), 已领奖的任务
+        /// </summary>
+        public Dictionary<int, int> ZhiXianValues = new Dictionary<int, int>();
+        public List<int> ZhiXianClaimed = new List<int>();
     }
 
     public partial class Tables
     {
         public List<int> ZhiXianTasks = new List<int>();
+        /// <summary>
+        /// 支线任务的进度种类(ChengJiuType)和完成要的进度(NeedValue), 按任务ID
+        /// </summary>
+        public Dictionary<int, int> ZhiXianTypes = new Dictionary<int, int>();
+        public Dictionary<int, int> ZhiXianNeeds = new Dictionary<int, int>();
 
         public void LoadZhiXian()
         {
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "ZhiXian.xml")))
             {
                 ZhiXianTasks.Add(Int(x, "ID"));
+                ZhiXianTypes[Int(x, "ID")] = Int(x, "ChengJiuType");
+                ZhiXianNeeds[Int(x, "ID")] = Int(x, "NeedValue");
             }
         }
     }
@@ -46,6 +59,11 @@ namespace GameServer
 
     public partial class World
     {
+        /// <summary>
+        /// 支线任务的进度种类: 日常副本(金币, 经验)通关
+        /// </summary>
+        public const int ZhiXianRiChangFuBen = 1;
+
         private List<ActivityEnder> _Enders = new List<ActivityEnder>();
 
         private void RegisterDungeons()
@@ -57,7 +75,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 支线任务的奖励(1644 "RoleID:任务ID"): 没有这个任务 -1, 进度未到 NeedValue -3 ("结果:任务ID")
+        /// 支线任务的奖励(1644 "RoleID:任务ID"): 没有这个任务 -1, 进度未到 NeedValue -3, 已领过 -4 ("结果:任务ID")
         /// </summary>
         private void ZhiXianTaskAward(ClientConnection conn, Request req)
         {
@@ -72,8 +90,21 @@ namespace GameServer
                 conn.SendFields(1644, -1, taskID);
                 return;
             }
-            // 支线任务的进度一直是0(见上)
-            conn.SendFields(1644, -3, taskID);
+            if (role.ZhiXianClaimed.Contains(taskID))
+            {
+                conn.SendFields(1644, -4, taskID);
+                return;
+            }
+            int value;
+            role.ZhiXianValues.TryGetValue(taskID, out value);
+            if (value < Tables.ZhiXianNeeds[taskID])
+            {
+                conn.SendFields(1644, -3, taskID);
+                return;
+            }
+            role.ZhiXianClaimed.Add(taskID);
+            conn.SendFields(1644, 0, taskID);
+            SendBranchTasks(role);
         }
 
         private void SendBranchTasks(RoleState role)
@@ -81,11 +112,34 @@ namespace GameServer
             List<ZhiXianTaskData> list = new List<ZhiXianTaskData>();
             foreach (int id in Tables.ZhiXianTasks)
             {
+                if (role.ZhiXianClaimed.Contains(id))
+                {
+                    continue;
+                }
                 ZhiXianTaskData data = new ZhiXianTaskData();
                 data.TaskId = id;
+                role.ZhiXianValues.TryGetValue(id, out data.Value);
                 list.Add(data);
             }
             role.Conn.SendProto(1654, list);
+        }
+
+        /// <summary>
+        /// 进度种类 chengJiuType 的支线任务(没领奖的)进度加一, 发它的新进度
+        /// </summary>
+        private void AddZhiXianValue(RoleState role, int chengJiuType)
+        {
+            foreach (int id in Tables.ZhiXianTasks)
+            {
+                if (Tables.ZhiXianTypes[id] != chengJiuType || role.ZhiXianClaimed.Contains(id))
+                {
+                    continue;
+                }
+                int value;
+                role.ZhiXianValues.TryGetValue(id, out value);
+                role.ZhiXianValues[id] = value + 1;
+                role.Conn.SendProto(1655, new ZhiXianTaskData { TaskId = id, Value = value + 1 });
+            }
         }
 
         /// <summary>
@@ -164,6 +218,10 @@ namespace GameServer
             }
             role.Conn.SendProto(522, data);
             PassTowerFloor(role, fb);
+            if (JinBiFuBenTeam == role.ActivityTeam || JingYanFuBenTeam == role.ActivityTeam)
+            {
+                AddZhiXianValue(role, ZhiXianRiChangFuBen);
+            }
             return true;
         }
 

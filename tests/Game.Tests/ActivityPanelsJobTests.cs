@@ -60,6 +60,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDailyDungeonsBranchTaskCountsTheWonRunsAndIsClaimedFromTheTaskBox()
+        {
+            const string Row = "MainGame/NewStage/GUI_MAINLEFTBOX/TaskTable/F|";
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("branch1"));
+                Assert.True(s.CreateRole("Brancher", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Brancher");
+
+                // each gold dungeon won moves the daily dungeons' task (ZhiXian.xml 1: two runs)
+                for (int run = 1; run <= 2; run++)
+                {
+                    s.ClickBranchTask(1);
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_JinBiFuBen)));
+                    s.RunUntil(() => false, run > 1 ? 400 : 1);
+                    s.Click("UI Root/GUI_ACTIVITYJINGBI/BtnEnter");
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 4 && role.InMap));
+                    Assert.Equal("ended", s.Servers.World.Command("end Brancher win"));
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
+                    s.Click("UI Root/GUI_COPYJIESUAN/CenterBtn");
+                    Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
+                    Assert.Equal(run, TaskManager.GetTaskOverValue(1));
+                }
+
+                // done: its row marked so, its click claims it, and the task box lists it no more
+                Assert.True(s.RunUntil(() => null != UnityEngine.GameObject.Find(Row + "01")));
+                Assert.Contains("(2/2)", s.Text(Row + "01"));
+                s.Click(Row + "01");
+                Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_LINGQUCHENGGONG3149"))));
+                Assert.True(s.RunUntil(() => null == UnityEngine.GameObject.Find(Row + "01")));
+                Assert.Null(UnityEngine.GameObject.Find(Row + "1"));
+            }
+        }
+
+        [Fact]
         public void TheTemplesPanelCountsTheKillsOfItsMonster()
         {
             using (GameSession s = new GameSession())

@@ -90,7 +90,7 @@ public class ShenYuanZhengBaInfoLogic : TMUIBase
         GetLabel("BangHuiName").text = string.IsNullOrEmpty(info.BangHuiName) ? TMLocalization.Get("STR_ZANWUZHANMENG24") : info.BangHuiName;
         GetLabel("RoleNum").text = string.Format("{0}/{1}", info.CurrentNum, infoVO != null ? infoVO.Max_people : 0);
         GetLabel("MyNum").text = info.MyNum.ToString();
-        long takeSecs = info.takeTick > 0 ? (Global.GetCorrectLocalTime() - info.takeTick) / 1000 : 0;
+        long takeSecs = info.takeTick > 0 ? System.Math.Max(0, (Global.GetCorrectLocalTime() - info.takeTick) / 1000) : 0;
         GetLabel("QiZhiTime").text = string.Format("{0}/{1}", UIHelper.FormatSecs1(takeSecs, "-"), UIHelper.FormatSecs1(infoVO != null ? infoVO.Target_time : 0, "-"));
     }
 

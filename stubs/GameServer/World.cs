@@ -208,6 +208,7 @@ namespace GameServer
             RegisterActivityPanels();
             RegisterCastleWar();
             RegisterSellGoodTips();
+            RegisterShenYuanZhengBa();
         }
 
         private void On(int cmdID, RequestHandler handler)

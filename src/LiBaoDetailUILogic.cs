@@ -159,8 +159,8 @@ public class LiBaoDetailUILogic : AldaRix.UIEngine.TMUIBase
 
         base.Open();
 
-        LoadUIByPath(UIConst.UI_BAOZANGGIFT_PATH);
         LoadStaticInfo();
+        LoadUIByPath(UIConst.UI_BAOZANGGIFT_PATH);
 
         OpenForm();
     }
@@ -440,7 +440,7 @@ public class LiBaoDetailUILogic : AldaRix.UIEngine.TMUIBase
 
     private void OnCloseBtnClick(GameObject go)
     {
-        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GiftDragon);
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GiftDragon, false, false);
     }
 
     void OnRaiseBtnClick(GameObject go)
@@ -467,7 +467,7 @@ public class LiBaoDetailUILogic : AldaRix.UIEngine.TMUIBase
     {
         if (Global.Data.roleData.UserMoney < TotalBuyMoney)
         {
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GiftDragon);
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GiftDragon, false, false);
             Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao);
         }
         else
@@ -495,11 +495,11 @@ public class LiBaoDetailUILogic : AldaRix.UIEngine.TMUIBase
     {
         if (ret < 0)
         {
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GiftDragon);
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GiftDragon, false, false);
         }
         if (ret == 0)
         {
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GiftDragon);
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GiftDragon, false, false);
             Server.Data.NotifyMsgWithGoodsData dailyGiftMsg = new Server.Data.NotifyMsgWithGoodsData();
             List<Server.Data.GoodsData> awardItemList = new List<Server.Data.GoodsData>();
             if (goods1 >= 0)
@@ -560,7 +560,7 @@ public class LiBaoDetailUILogic : AldaRix.UIEngine.TMUIBase
     /// </summary>
     public void HandleThearchyBuyGift(int rsp)
     {
-        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GiftDragon);
+        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GiftDragon, false, false);
         Server.Data.NotifyMsgWithGoodsData dailyGiftMsg = new Server.Data.NotifyMsgWithGoodsData();
         List<Server.Data.GoodsData> awardItemList = new List<Server.Data.GoodsData>();
         if (goods1 >= 0)

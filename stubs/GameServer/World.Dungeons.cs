@@ -177,7 +177,7 @@ namespace GameServer
             {
                 lock (_Lock)
                 {
-                    MergeTime = DateTime.Now.Date;
+                    Merge();
                 }
                 return "merged";
             }

@@ -6,7 +6,12 @@
 // 前三名的奖励 5/3/1 个强化石).
 // 神殿: 商品(10234 "RoleID") -> MsgGodTreasureShopRsp(强化石20精华限2次, 药水礼包50精华限1次, 和角色换过的次数); 兑换(10230
 // "RoleID:ID") -> MsgGodTreasureExchangeItemRsp(0成功, 1 没有这件, 2 次数用完, 3 精华不够, 4 背包满), 先发精华 10236.
+// 买钥匙(30049 MsgGodTreasureBuyGiftReq{个数}) -> 10231 "结果"(0成功, -1 钻石不够, -2 背包放不下): Config/ThearchyParams.xml 的
+// ZhongShenBuy "物品,数量|赠的物品,数量|单价", 每个花 单价*数量 钻石, 两样物品各 个数*数量 (334 众神钥匙记进 ThearchyKey, 先发 10237).
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using Server.Data;
 
 namespace GameServer
@@ -18,6 +23,28 @@ namespace GameServer
         /// </summary>
         public int ThearchyDraws = 0;
         public Dictionary<int, int> ShenDianBought = new Dictionary<int, int>();
+    }
+
+    public partial class Tables
+    {
+        /// <summary>
+        /// 买钥匙: 买的物品和赠的物品{物品ID, 数量}, 单价(钻石)
+        /// </summary>
+        public List<int[]> ThearchyBuyGoods = new List<int[]>();
+        public int ThearchyBuyPrice = 0;
+
+        public void LoadThearchyParams()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "ThearchyParams.xml")))
+            {
+                string[] parts = Str(x, "Value").Split('|');
+                if (Str(x, "Name") == "ZhongShenBuy" && parts.Length == 3)
+                {
+                    ThearchyBuyGoods = GoodsOf(parts[0] + "|" + parts[1]);
+                    ThearchyBuyPrice = int.Parse(parts[2]);
+                }
+            }
+        }
     }
 
     public partial class World
@@ -56,6 +83,8 @@ namespace GameServer
             On(10233, ThearchyRecord);
             On(10234, ShenDianInfo);
             On(10230, ShenDianExchange);
+            Tables.LoadThearchyParams();
+            On(30049, ThearchyBuyGift);
         }
 
         private static List<GoodsData> GoodsList(int goodsID, int count)
@@ -222,6 +251,48 @@ namespace GameServer
                 conn.SendFields(10236, role.RoleID, role.Data.ThearchyElite, 0);
             }
             conn.SendProto(10230, res);
+        }
+
+        private void ThearchyBuyGift(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int count = req.Proto<MsgGodTreasureBuyGiftReq>().m_count;
+            int cost = Tables.ThearchyBuyPrice * Tables.ThearchyBuyGoods[0][1] * count;
+            WelfareAward goods = new WelfareAward();
+            foreach (int[] g in Tables.ThearchyBuyGoods)
+            {
+                if (g[0] != (int)MoneyTypes.GodTreasureKey)
+                {
+                    goods.Goods.Add(new int[] { g[0], g[1] * count });
+                }
+            }
+            int result = 0;
+            if (role.Data.UserMoney < cost)
+            {
+                result = -1;
+            }
+            else if (!CanAddAward(role, goods))
+            {
+                result = -2;
+            }
+            else
+            {
+                TakeMoney(role, (int)MoneyTypes.YuanBao, cost);
+                GiveAward(role, goods);
+                foreach (int[] g in Tables.ThearchyBuyGoods)
+                {
+                    if (g[0] == (int)MoneyTypes.GodTreasureKey)
+                    {
+                        role.Data.ThearchyKey += g[1] * count;
+                        conn.SendFields(10237, role.RoleID, role.Data.ThearchyKey, 1);
+                    }
+                }
+            }
+            conn.SendFields(10231, result);
         }
     }
 }

@@ -8,7 +8,7 @@
 // 开放时间(3299 "[RoleID:]活动类型") -> "活动类型:合服的日子:结束的日子"(yyyy-MM-dd).
 // 累计登录/充值/消费(TotalLogin/TotalCharge/TotalCost, 表 Config/MergeAccumulatedLogin.xml, MergeAccumulatedCharge.xml,
 // MergeAccumulatedExpenditure.xml): 信息回 EHFHD_TotalLogin/Recharge/Cost 和 ResNYActivityTotalConsumData{合服后登录的天数,
-// 充的钻石(支付替身总是未支付, 总是0)或花掉的钻石(ConsumedZuanShi); 各档 0未达到 1可领 2已领}, 没合服时为0; 领奖的值是档ID,
+// 充的钻石(支付替身总是未支付, 总是0)或合服后花掉的钻石(ConsumedZuanShi 减去合服时的); 各档 0未达到 1可领 2已领}, 没合服时为0; 领奖的值是档ID,
 // 结果1成功, -5 不在活动时间, -4 已领过, -6 未达到, -14 背包满.
 // 合服商店(表 Config/HeFuHuoDongStore.xml): 已买的次数(3301 "RoleID") -> ColorfulGiftShopLimitRes; 买(3300 "RoleID:ID") ->
 // ColorfulGiftBGRes(0成功, -5 不在活动时间, -11 没有这件, -12 次数用完, -15 钱不够, -14 背包满), 扣钱给物品.
@@ -29,6 +29,10 @@ namespace GameServer
         /// </summary>
         public HashSet<int> HeFuRecordTaken = new HashSet<int>();
         public Dictionary<int, int> HeFuStoreBought = new Dictionary<int, int>();
+        /// <summary>
+        /// 合服时已花掉的钻石(合服后的消费从它算起)
+        /// </summary>
+        public int HeFuConsumedBefore = 0;
     }
 
     public class HeFuStoreRow
@@ -97,6 +101,18 @@ namespace GameServer
         /// </summary>
         public int LuoLanChengZhu = 0;
 
+        /// <summary>
+        /// 本服今天合服: 合服后的消费从各角色现在花掉的钻石算起
+        /// </summary>
+        public void Merge()
+        {
+            MergeTime = DateTime.Now.Date;
+            foreach (RoleState role in _Roles.Values)
+            {
+                role.HeFuConsumedBefore = role.ConsumedZuanShi;
+            }
+        }
+
         private void RegisterHeFu()
         {
             Tables.LoadMergeRoland();
@@ -118,7 +134,7 @@ namespace GameServer
         };
 
         /// <summary>
-        /// 合服后累计的值: 登录的天数, 充的钻石(总是0), 花掉的钻石; 没合服时为0
+        /// 合服后累计的值: 登录的天数, 充的钻石(总是0), 合服后花掉的钻石; 没合服时为0
         /// </summary>
         private int HeFuRecordValue(RoleState role, HeFuHuoDongType type)
         {
@@ -126,7 +142,7 @@ namespace GameServer
             {
                 return 0;
             }
-            return type == HeFuHuoDongType.TotalLogin ? HeFuLoginDays() : role.ConsumedZuanShi;
+            return type == HeFuHuoDongType.TotalLogin ? HeFuLoginDays() : role.ConsumedZuanShi - role.HeFuConsumedBefore;
         }
 
         private ResNYActivityTotalConsumData HeFuRecordInfo(RoleState role, HeFuHuoDongType type)

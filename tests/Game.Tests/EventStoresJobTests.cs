@@ -80,7 +80,7 @@ namespace Game.Tests
             {
                 const string Store = "UI Root/GUI_HEFUHUODONGSTORE/ItemGrid/";
                 const string Box = "UI Root/GUI_BOXAWARDUI/";
-                RoleState role = EntranceScreensBTests.Warrior(s, "Bargainer", r => r.Data.UserMoney = 100);
+                RoleState role = EntranceScreensBTests.Warrior(s, "Bargainer", r => { r.Data.UserMoney = 100; r.ConsumedZuanShi = 95; });
                 HeFuTabOpen(s, E_UIWindows_Type.E_UIWindows_HeFuHuoDong_Store);
                 Assert.True(s.RunUntil(() => "0/2" == s.Text(Store + "1/NumLabel")));
                 Assert.Equal("强化石x1", s.Text(Store + "1/GoodsLabel"));
@@ -102,7 +102,7 @@ namespace Game.Tests
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
                 Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(1301));
 
-                // the 10 diamonds spent reach the cost's first tier
+                // the 10 diamonds spent since the merge (not the 95 before) reach the cost's first tier only
                 HeFuTabOpen(s, E_UIWindows_Type.E_UIWindows_HeFuHuoDong_TotalCost);
                 Assert.True(s.RunUntil(() => "10" == s.Text("UI Root/GUI_HEFURECORDUPCOST/TotalLabel")));
                 Assert.True(Enabled(s, "UI Root/GUI_HEFURECORDUPCOST/ItemGrid/1/GetBtn"));
@@ -221,6 +221,7 @@ namespace Game.Tests
                 Assert.Equal("1", s.Text(Thearchy + "Money_334"));
                 Assert.Equal("10", s.Text(Thearchy + "Money_333"));
                 Assert.Equal("Drawer: 强化石", s.Text(Thearchy + "RecordGrid/0/RecordLabel"));
+                Assert.True(s.RunUntil(() => s.Hints().Contains("获得神系精华x10")));
                 Assert.Equal("Drawer", s.Text(Thearchy + "RankGrid/1/NameLabel"));
                 Assert.Equal("1", s.Text(Thearchy + "RankGrid/1/TimesLabel"));
                 Assert.Equal("强化石x5", s.Text(Thearchy + "RankGrid/1/AwardLabel"));
@@ -231,6 +232,40 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_CommonMessageTMNew")));
                 Assert.Equal(1, role.Data.ThearchyKey);
                 Assert.Equal(1, role.ThearchyDraws);
+            }
+        }
+
+        [Fact]
+        public void KeysShortTheGiftBuysThemForDiamondsWithItsGoodsMoreThanTheRoleHasRefused()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Gift = "UI Root/GUI_BAOZANGGIFT/";
+                RoleState role = EntranceScreensBTests.Warrior(s, "KeyBuyer", r => r.Data.UserMoney = 15);
+                s.ClickBranchTask(9);
+                s.Click(Thearchy + "DrawOneBtn");
+                Assert.True(s.RunUntil(() => "众神钥匙不足，是否购买？" == s.Text("UI Root/GUI_CommonMessageTMNew/Content")));
+                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_GiftDragon));
+                Assert.Equal("购买强化石可获赠众神钥匙", s.Text(Gift + "LiBaoText"));
+                Assert.Equal("10", s.Text(Gift + "CoinCount"));
+
+                // two for 20 diamonds: the guide, the window closed, nothing spent
+                s.Click(Gift + "AddBtn");
+                s.Click(Gift + "BuyBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_GiftDragon));
+
+                // one for 10: the stone and the key
+                s.Click(Thearchy + "DrawOneBtn");
+                Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_CommonMessageTMNew/OK")));
+                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                s.Click(Gift + "BuyBtn");
+                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                Assert.True(s.RunUntil(() => "1" == s.Text(Thearchy + "Money_334") && GoodsManager.GetTotalGoodsCountByID(1401) == 1));
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic));
+                Assert.Equal(5, role.Data.UserMoney);
+                Assert.Equal(1, role.Data.ThearchyKey);
             }
         }
 
@@ -253,9 +288,10 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => "1/2" == s.Text(Row + "BuyTimes") && GoodsManager.GetTotalGoodsCountByID(1401) == 1));
                 Assert.Equal("10", s.Text("UI Root/GUI_SHENDIAN/EliteLabel"));
 
-                // 10 elite left for 20: the guide, nothing exchanged
+                // 10 elite left for 20: the guide to the elite, nothing exchanged
                 s.Click(Row + "ExchangeBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
+                Assert.Equal("神系精华", s.Text("UI Root/GUI_BAODIANGUIDE/itemName"));
                 Assert.Equal(10, role.Data.ThearchyElite);
                 Assert.Equal(1, role.ShenDianBought[1]);
             }
@@ -286,6 +322,31 @@ namespace Game.Tests
                 s.Click(Right + "RetryBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
                 Assert.Equal(2, role.DigDraws);
+            }
+        }
+
+        [Fact]
+        public void TheDragonsScreenShowsItsDoubleDayTheDrawsLogAndTheOrnamentsNextFreeDraw()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("logger"));
+                Assert.True(s.CreateRole("Logger", 0));
+
+                // the dragon's double switched on: double today, the ornaments' not
+                s.Servers.World.Tables.SystemParams["JuLongDoubleTimeSwitch"] = "1";
+                s.ClickBranchTask(10);
+                Assert.True(s.RunUntil(() => "x2" == s.Text(Dragon + "GetJiFenOne/0")));
+                Transform screen = s.Find("UI Root/GUI_DRAGONBAONEW").transform;
+                Assert.True(screen.Find("DoubleObj1").gameObject.activeSelf);
+                Assert.False(screen.Find("DoubleObj2").gameObject.activeSelf);
+
+                s.Click(Dragon + "NormalOneBtnBang");
+                Assert.True(s.RunUntil(() => s.Text(Dragon + "newTip").Contains("L****r获得") && s.Text(Dragon + "newTip").Contains("[强化石][-] X1")));
+
+                // no free draw of the ornaments today: the time to the next
+                s.Click(Dragon + "shiPinDelong");
+                Assert.True(s.RunUntil(() => s.Text(Dragon + "FreeLab").EndsWith(TMLocalization.Get("STR_HOUMIANFEI5694"))));
             }
         }
 

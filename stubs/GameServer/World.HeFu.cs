@@ -104,7 +104,7 @@ namespace GameServer
         /// <summary>
         /// 本服今天合服: 合服后的消费从各角色现在花掉的钻石算起
         /// </summary>
-        public void Merge()
+        private void Merge()
         {
             MergeTime = DateTime.Now.Date;
             foreach (RoleState role in _Roles.Values)

@@ -6,7 +6,8 @@ using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// 宝石合成: 合成表里宝石合成宝石的各行 (一行一个, 以合成ID为名), 各行的合成按钮合成
+/// 宝石合成: 合成表里宝石合成宝石的各行 (一行一个, 以合成ID为名), 各行的合成按钮合成;
+/// 果实合成与宝石精琢是同样的界面, 只是窗口, 布局和合成的种类不同
 /// </summary>
 public class HeChengBaoShiLogic : TMUIBase
 {
@@ -45,8 +46,21 @@ public class HeChengBaoShiLogic : TMUIBase
             Close();
         }
         base.Open();
-        LoadUIByPath(UIConst.UI_HECHENGBAOSHI_PATH);
+        LoadUIByPath(UIPath());
         OpenForm();
+    }
+
+    protected virtual string UIPath()
+    {
+        return UIConst.UI_HECHENGBAOSHI_PATH;
+    }
+
+    /// <summary>
+    /// 界面列出的合成种类
+    /// </summary>
+    protected virtual HeChengLogic.RongHeLogic Kind()
+    {
+        return HeChengLogic.RongHeLogic.RongHe_BAOSHIBAOSHI;
     }
 
     protected override void InitializeComponent(bool bSuccess)
@@ -78,7 +92,7 @@ public class HeChengBaoShiLogic : TMUIBase
     }
 
     /// <summary>
-    /// 各行: 合成出的宝石, 材料(背包里有的/需要的)和金币; 记下能否合成
+    /// 各行: 合成出的物品, 材料(背包里有的/需要的)和金币; 记下能否合成
     /// </summary>
     public void RefreshUI()
     {
@@ -90,7 +104,7 @@ public class HeChengBaoShiLogic : TMUIBase
         bool canHeCheng = false;
         foreach (HeChengVO vo in ConfigVO<HeChengVO>.Instance.GetDataList())
         {
-            if (vo.Type != (int)HeChengLogic.RongHeLogic.RongHe_BAOSHIBAOSHI)
+            if (vo.Type != (int)Kind())
             {
                 continue;
             }
@@ -114,7 +128,7 @@ public class HeChengBaoShiLogic : TMUIBase
             };
             m_Items.Add(item);
         }
-        HeChengLogic.SetCanHeCheng(HeChengLogic.RongHeLogic.RongHe_BAOSHIBAOSHI, canHeCheng);
+        HeChengLogic.SetCanHeCheng(Kind(), canHeCheng);
         if (m_HeChengGrid != null && m_HeChengGrid.GetComponent<UIGrid>() != null)
         {
             m_HeChengGrid.GetComponent<UIGrid>().repositionNow = true;

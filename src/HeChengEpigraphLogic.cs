@@ -1,205 +1,42 @@
-using System.Collections.Generic;
 using Server.Data;
-using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine;
 using AldaRix.UIEngine;
-using UnityEngine;
 
 /// <summary>
-/// 铭文进阶: 背包里能进阶的铭文(铭文表 JinJieID 为合成表的进阶行, 一件一行, 以DbID为名, 放入按钮), 放入的铭文,
-/// 进阶成的铭文, 材料和金币; 进阶按钮发 CMD_EPIGRAPH_ADVANCE (15145)
+/// 铭文进阶: 装备进阶的界面, 列出背包里能进阶的铭文(铭文表 JinJieID 为合成表的进阶行); 进阶按钮发 CMD_EPIGRAPH_ADVANCE (15145)
 /// </summary>
-public class HeChengEpigraphLogic : TMUIBase
+public class HeChengEpigraphLogic : HeChengEquipLogic
 {
-    private const string n_CloseBtn = "CloseBtn";
-    private const string n_EquipGrid = "EquipGrid";
-    private const string n_EquipItem = "EquipItem";
-    private const string n_Name_Lbl = "Name_Lbl";
-    private const string n_FangRuBtn = "FangRuBtn";
-    private const string n_EquipName_Lbl = "EquipName_Lbl";
-    private const string n_NewEquipName_Lbl = "NewEquipName_Lbl";
-    private const string n_NeedGoods_Lbl = "NeedGoods_Lbl";
-    private const string n_CostMoney_Lbl = "CostMoney_Lbl";
-    private const string n_JinJieBtn = "JinJieBtn";
-
     /// <summary>
     /// 铭文进阶 "角色ID:铭文DbID", 回复"结果(0成功):新铭文DbID"
     /// </summary>
     private const int CMD_EPIGRAPH_ADVANCE = 15145;
-
-    private TMButton m_CloseBtn;
-    private GameObject m_EquipGrid;
-    private GameObject m_EquipItem;
-    private UILabel m_EquipName_Lbl;
-    private UILabel m_NewEquipName_Lbl;
-    private UILabel m_NeedGoods_Lbl;
-    private UILabel m_CostMoney_Lbl;
-    private List<GameObject> m_Items = new List<GameObject>();
-
-    public HeChengEpigraphLogic()
-    {
-    }
 
     public override E_UIWindows_Type UIWinowsType()
     {
         return E_UIWindows_Type.E_UIWindows_HeCheng_Epigraph;
     }
 
-    public override E_UIWindow_Level UIWindowLevel()
+    protected override string UIPath()
     {
-        return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
+        return UIConst.UI_HECHENGEPIGRAPH_PATH;
     }
 
-    public override void Open()
+    protected override int JinJieCmd()
     {
-        m_bIsFullScreenUI = true;
-        if (isOpen())
-        {
-            Close();
-        }
-        base.Open();
-        LoadUIByPath(UIConst.UI_HECHENGEPIGRAPH_PATH);
-        OpenForm();
+        return CMD_EPIGRAPH_ADVANCE;
     }
 
-    protected override void InitializeComponent(bool bSuccess)
+    protected override int JinJieID(GoodsData goods)
     {
-        base.InitializeComponent(bSuccess);
-        m_CloseBtn = GetTMButton(n_CloseBtn);
-        if (m_CloseBtn != null)
-        {
-            m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
-        }
-        m_EquipGrid = GetGameObject(n_EquipGrid);
-        m_EquipItem = GetGameObject(n_EquipItem);
-        if (m_EquipItem != null)
-        {
-            m_EquipItem.SetActive(false);
-        }
-        m_EquipName_Lbl = GetLabel(n_EquipName_Lbl);
-        m_NewEquipName_Lbl = GetLabel(n_NewEquipName_Lbl);
-        m_NeedGoods_Lbl = GetLabel(n_NeedGoods_Lbl);
-        m_CostMoney_Lbl = GetLabel(n_CostMoney_Lbl);
-        TMButton jinJie = GetTMButton(n_JinJieBtn);
-        if (jinJie != null)
-        {
-            jinJie.MouseLeftButtonUp = OnJinJieBtnClick;
-        }
-        RefreshUI();
+        EpigraphVO vo = EpigraphVO.GetEpigraphVOWithGoodsID(goods.GoodsID);
+        return null != vo ? vo.JinJieID : 0;
     }
-
-    public override void Close()
-    {
-        m_CurGoods = null;
-        m_Items.Clear();
-        base.Close();
-    }
-
-    private void OnCloseBtnClick(GameObject go)
-    {
-        CloseByPublicUI(null, false);
-    }
-
-    /// <summary>
-    /// 放入的铭文
-    /// </summary>
-    public GoodsData m_CurGoods;
 
     /// <summary>
     /// 打开铭文合成, 放入 goods
     /// </summary>
-    public static void OpenHeChengEquip(GoodsData goods)
+    public static new void OpenHeChengEquip(GoodsData goods)
     {
-        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_HeCheng_Epigraph, true, false, true, true);
-        HeChengEpigraphLogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_HeCheng_Epigraph) as HeChengEpigraphLogic;
-        if (logic != null)
-        {
-            logic.m_CurGoods = goods;
-            logic.RefreshUI();
-        }
-    }
-
-    /// <summary>
-    /// 清空放入的铭文
-    /// </summary>
-    public void Reset()
-    {
-        m_CurGoods = null;
-    }
-
-    /// <summary>
-    /// 合成结果: 成功时放入新的铭文 newDbID
-    /// </summary>
-    public void HandJinJie(bool success, long newDbID)
-    {
-        if (success)
-        {
-            m_CurGoods = GoodsManager.GetGoodsDataByDbID(newDbID);
-        }
-        RefreshUI();
-    }
-
-    /// <summary>
-    /// 铭文的进阶(合成表的行), 不能进阶时为null
-    /// </summary>
-    private static HeChengVO GetJinJieVO(GoodsData goods)
-    {
-        EpigraphVO vo = null != goods ? EpigraphVO.GetEpigraphVOWithGoodsID(goods.GoodsID) : null;
-        return null != vo && vo.JinJieID > 0 ? ConfigVO<HeChengVO>.Instance.GetData(vo.JinJieID) : null;
-    }
-
-    private void OnJinJieBtnClick(GameObject go)
-    {
-        if (m_CurGoods != null)
-        {
-            GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, m_CurGoods.Id), CMD_EPIGRAPH_ADVANCE);
-        }
-    }
-
-    /// <summary>
-    /// 背包里能进阶的铭文一件一行; 放入的铭文, 进阶成的铭文, 材料(有的/需要的)和金币
-    /// </summary>
-    public void RefreshUI()
-    {
-        if (m_EquipGrid == null || m_EquipItem == null)
-        {
-            return;
-        }
-        for (int i = 0; i < m_Items.Count; i++)
-        {
-            Destroy(m_Items[i]);
-        }
-        m_Items.Clear();
-        List<GoodsData> bag = Global.Data.roleData.GoodsDataList;
-        for (int i = 0; bag != null && i < bag.Count; i++)
-        {
-            GoodsData goods = bag[i];
-            HeChengVO jinJie = GetJinJieVO(goods);
-            if (goods.Using > 0 || jinJie == null)
-            {
-                continue;
-            }
-            GameObject item = NGUITools.AddChild(m_EquipGrid, m_EquipItem);
-            item.SetActive(true);
-            item.name = goods.Id.ToString();
-            GetLabel(n_Name_Lbl, item).text = GoodsManager.GetGoodsNameByID(goods.GoodsID);
-            GetTMButton(n_FangRuBtn, item).MouseLeftButtonUp = delegate (GameObject s)
-            {
-                m_CurGoods = goods;
-                RefreshUI();
-            };
-            m_Items.Add(item);
-        }
-        if (m_EquipGrid.GetComponent<UIGrid>() != null)
-        {
-            m_EquipGrid.GetComponent<UIGrid>().repositionNow = true;
-        }
-
-        HeChengVO vo = GetJinJieVO(m_CurGoods);
-        m_EquipName_Lbl.text = m_CurGoods != null ? GoodsManager.GetGoodsNameByID(m_CurGoods.GoodsID) : string.Empty;
-        m_NewEquipName_Lbl.text = vo != null ? GoodsManager.GetGoodsNameByID(vo.GoodsID) : string.Empty;
-        m_NeedGoods_Lbl.text = vo != null ? string.Format("{0} {1}/{2}", GoodsManager.GetGoodsNameByID(vo.NeedGoodsID), GoodsManager.GetTotalGoodsCountByID(vo.NeedGoodsID), vo.NeedGoodsCount) : string.Empty;
-        m_CostMoney_Lbl.text = vo != null ? vo.Money.ToString() : string.Empty;
+        OpenWith(E_UIWindows_Type.E_UIWindows_HeCheng_Epigraph, goods);
     }
 }

@@ -8,7 +8,8 @@ using UnityEngine;
 
 /// <summary>
 /// 装备进阶: 背包里能进阶的装备(物品表 NewJinJie 为合成表的进阶行, 一件一行, 以DbID为名, 放入按钮), 放入的装备,
-/// 进阶成的装备, 材料和金币; 进阶按钮发 HECHENG_EQUIP (715)
+/// 进阶成的装备, 材料和金币; 进阶按钮发 HECHENG_EQUIP (715).
+/// 铭文进阶与大天使合成是同样的界面, 只是窗口, 布局, 进阶行的来处和请求不同
 /// </summary>
 public class HeChengEquipLogic : TMUIBase
 {
@@ -59,8 +60,30 @@ public class HeChengEquipLogic : TMUIBase
             Close();
         }
         base.Open();
-        LoadUIByPath(UIConst.UI_HECHENGEQUIP_PATH);
+        LoadUIByPath(UIPath());
         OpenForm();
+    }
+
+    protected virtual string UIPath()
+    {
+        return UIConst.UI_HECHENGEQUIP_PATH;
+    }
+
+    /// <summary>
+    /// 进阶按钮发的请求
+    /// </summary>
+    protected virtual int JinJieCmd()
+    {
+        return CMD_SPR_HECHENG_EQUIP;
+    }
+
+    /// <summary>
+    /// 物品的进阶行(合成表ID), 不能进阶时为0
+    /// </summary>
+    protected virtual int JinJieID(GoodsData goods)
+    {
+        GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(goods.GoodsID);
+        return null != vo ? vo.NewJinJie : 0;
     }
 
     protected override void InitializeComponent(bool bSuccess)
@@ -111,8 +134,16 @@ public class HeChengEquipLogic : TMUIBase
     /// </summary>
     public static void OpenHeChengEquip(GoodsData goods)
     {
-        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_HeCheng_Equip, true, false, true, true);
-        HeChengEquipLogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_HeCheng_Equip) as HeChengEquipLogic;
+        OpenWith(E_UIWindows_Type.E_UIWindows_HeCheng_Equip, goods);
+    }
+
+    /// <summary>
+    /// 打开窗口 type, 放入 goods
+    /// </summary>
+    protected static void OpenWith(E_UIWindows_Type type, GoodsData goods)
+    {
+        DalbeNo.UI(type, true, false, true, true);
+        HeChengEquipLogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(type) as HeChengEquipLogic;
         if (logic != null)
         {
             logic.m_CurGoods = goods;
@@ -138,24 +169,24 @@ public class HeChengEquipLogic : TMUIBase
     }
 
     /// <summary>
-    /// 装备的进阶(合成表的行), 不能进阶时为null
+    /// 物品的进阶(合成表的行), 不能进阶时为null
     /// </summary>
-    private static HeChengVO GetJinJieVO(GoodsData goods)
+    private HeChengVO GetJinJieVO(GoodsData goods)
     {
-        GoodVO vo = null != goods ? ConfigVO<GoodVO>.Instance.GetData(goods.GoodsID) : null;
-        return null != vo && vo.NewJinJie > 0 ? ConfigVO<HeChengVO>.Instance.GetData(vo.NewJinJie) : null;
+        int id = null != goods ? JinJieID(goods) : 0;
+        return id > 0 ? ConfigVO<HeChengVO>.Instance.GetData(id) : null;
     }
 
     private void OnJinJieBtnClick(GameObject go)
     {
         if (m_CurGoods != null)
         {
-            GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, m_CurGoods.Id), CMD_SPR_HECHENG_EQUIP);
+            GameInstance.Game.SendData(string.Format("{0}:{1}", Global.Data.RoleID, m_CurGoods.Id), JinJieCmd());
         }
     }
 
     /// <summary>
-    /// 背包里能进阶的装备一件一行; 放入的装备, 进阶成的装备, 材料(有的/需要的)和金币; 记下有没有能进阶的
+    /// 背包里能进阶的一件一行; 放入的, 进阶成的, 材料(有的/需要的)和金币; 装备进阶记下有没有能进阶的
     /// </summary>
     public void RefreshUI()
     {
@@ -190,7 +221,10 @@ public class HeChengEquipLogic : TMUIBase
             };
             m_Items.Add(item);
         }
-        HeChengLogic.SetCanHeCheng(HeChengLogic.RongHeLogic.RongHe_ZHUANGBEI, canJinJie);
+        if (UIWinowsType() == E_UIWindows_Type.E_UIWindows_HeCheng_Equip)
+        {
+            HeChengLogic.SetCanHeCheng(HeChengLogic.RongHeLogic.RongHe_ZHUANGBEI, canJinJie);
+        }
         if (m_EquipGrid.GetComponent<UIGrid>() != null)
         {
             m_EquipGrid.GetComponent<UIGrid>().repositionNow = true;

@@ -67,23 +67,8 @@ public class WaiGuanHuiShouUILogic : TMUIBase
     /// </summary>
     private void RefreshOutfits()
     {
-        GetLabel("SurfaceMoney_Lbl").text = Global.Data.roleData.SurfaceMoney.ToString();
-        GameObject grid = GetGameObject("OutfitGrid");
-        GameObject template = GetGameObject("OutfitItem");
-        template.SetActive(false);
-        TMTools.ClearAllChild(grid.transform);
-        List<GoodsData> list = Global.Data.roleData.GoodsDataList;
-        for (int i = 0; null != list && i < list.Count; i++)
+        WaiGuanQiangHuaUILogic.ShowOutfits(this, delegate(GameObject go, GoodsData gd)
         {
-            GoodsData gd = list[i];
-            if (!GoodsManager.IsFashion(gd))
-            {
-                continue;
-            }
-            GameObject go = NGUITools.AddChild(grid, template);
-            go.name = gd.Id.ToString();
-            go.SetActive(true);
-            GetLabel("Name_Lbl", go).text = GoodsManager.GetGoodsNameByID(gd.GoodsID);
             GameObject selected = GetGameObject("Selected", go);
             selected.SetActive(SelectedDbIDs.Contains(gd.Id));
             UIEventListener.Get(go).onClick = delegate(GameObject row)
@@ -98,8 +83,7 @@ public class WaiGuanHuiShouUILogic : TMUIBase
                 }
                 selected.SetActive(SelectedDbIDs.Contains(gd.Id));
             };
-        }
-        grid.GetComponent<UIGrid>().Reposition();
+        });
     }
 
     /// <summary>

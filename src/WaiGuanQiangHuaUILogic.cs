@@ -65,9 +65,29 @@ public class WaiGuanQiangHuaUILogic : TMUIBase
     /// </summary>
     private void RefreshOutfits()
     {
-        GetLabel("SurfaceMoney_Lbl").text = Global.Data.roleData.SurfaceMoney.ToString();
-        GameObject grid = GetGameObject("OutfitGrid");
-        GameObject template = GetGameObject("OutfitItem");
+        ShowOutfits(this, delegate(GameObject go, GoodsData gd)
+        {
+            GetLabel("Level_Lbl", go).text = gd.Forge_level.ToString();
+            GetLabel("Star_Lbl", go).text = gd.Forge_Star.ToString();
+            GetTMButton("LvUpBtn", go).MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                GameInstance.Game.SpriteSurfaceLevelUp(gd.Id);
+            };
+            GetTMButton("StarUpBtn", go).MouseLeftButtonUp = delegate(GameObject btn)
+            {
+                GameInstance.Game.SpriteSurfaceStarUp(gd.Id);
+            };
+        });
+    }
+
+    /// <summary>
+    /// 界面 ui 上的外观币和背包里的外观, 一件一行(以DbID为名): 名字, 行的其余由 fillRow 填 (强化和回收共用)
+    /// </summary>
+    public static void ShowOutfits(TMUIBase ui, System.Action<GameObject, GoodsData> fillRow)
+    {
+        ui.GetLabel("SurfaceMoney_Lbl").text = Global.Data.roleData.SurfaceMoney.ToString();
+        GameObject grid = ui.GetGameObject("OutfitGrid");
+        GameObject template = ui.GetGameObject("OutfitItem");
         template.SetActive(false);
         TMTools.ClearAllChild(grid.transform);
         List<GoodsData> list = Global.Data.roleData.GoodsDataList;
@@ -81,17 +101,8 @@ public class WaiGuanQiangHuaUILogic : TMUIBase
             GameObject go = NGUITools.AddChild(grid, template);
             go.name = gd.Id.ToString();
             go.SetActive(true);
-            GetLabel("Name_Lbl", go).text = GoodsManager.GetGoodsNameByID(gd.GoodsID);
-            GetLabel("Level_Lbl", go).text = gd.Forge_level.ToString();
-            GetLabel("Star_Lbl", go).text = gd.Forge_Star.ToString();
-            GetTMButton("LvUpBtn", go).MouseLeftButtonUp = delegate(GameObject btn)
-            {
-                GameInstance.Game.SpriteSurfaceLevelUp(gd.Id);
-            };
-            GetTMButton("StarUpBtn", go).MouseLeftButtonUp = delegate(GameObject btn)
-            {
-                GameInstance.Game.SpriteSurfaceStarUp(gd.Id);
-            };
+            ui.GetLabel("Name_Lbl", go).text = GoodsManager.GetGoodsNameByID(gd.GoodsID);
+            fillRow(go, gd);
         }
         grid.GetComponent<UIGrid>().Reposition();
     }

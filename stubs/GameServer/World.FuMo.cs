@@ -114,14 +114,6 @@ namespace GameServer
                 return;
             }
             TakeGoods(role, row.NeedGoodsID, row.NeedGoodsCount);
-            if (zuanShi)
-            {
-                role.Data.Gold -= row.NeedZuanShi;
-            }
-            else
-            {
-                role.Data.YinLiang -= row.NeedJinBi;
-            }
             int[][] ranges = zuanShi ? row.ZuanShiRanges : row.JinBiRanges;
             List<int> props = new List<int>();
             for (int i = 0; i < ranges.Length; i++)
@@ -139,10 +131,12 @@ namespace GameServer
             SendBag(role);
             if (zuanShi)
             {
+                role.Data.Gold -= row.NeedZuanShi;
                 SendGold(role);
             }
             else
             {
+                role.Data.YinLiang -= row.NeedJinBi;
                 SendYinLiang(role);
             }
             conn.SendFields(1917, 0, equip.Id, equip.FuMoType, equip.FuMoTypeID, equip.FuMoTypeValue, equip.FuMoGoodsID);

@@ -17,11 +17,12 @@ namespace Game.Tests
     public class ComposeJobTests
     {
         private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem";
-        private const string BagGrid = "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid";
+        internal const string BagGrid = "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid";
         private const string EquipGrid = "UI Root/GUI_NEWBACKPACK/EquipGrid";
-        private const string Tip = "UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/";
+        internal const string Tip = "UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/";
 
-        private static void Add(RoleState role, long dbID, int goodsID, int count)
+        /// <summary>Goods put in the role's bag on the server while he is offline.</summary>
+        internal static void Add(RoleState role, long dbID, int goodsID, int count)
         {
             role.Data.GoodsDataList.Add(new GoodsData { Id = dbID, GoodsID = goodsID, GCount = count, BagIndex = (int)dbID - 860, nIdentified = 1, Props = string.Empty, Jewellist = string.Empty });
         }
@@ -36,21 +37,27 @@ namespace Game.Tests
             return count;
         }
 
+        /// <summary>The entrance's button to its screen, then the screen's tab; shown, the window the tab opens.</summary>
+        internal static void OpenTab(GameSession s, string button, E_UIWindows_Type screen, E_UIWindows_Type tab, E_UIWindows_Type shown)
+        {
+            CharacterJobTests.ClickEntrance(s, button, screen);
+            s.Click(Tabs + (int)tab);
+            Assert.True(s.RunUntil(() => s.IsOpen(shown)), shown.ToString());
+        }
+
         /// <summary>The entrance's 合成, then its tab.</summary>
         private static void OpenHeChengTab(GameSession s, E_UIWindows_Type tab)
         {
-            CharacterJobTests.ClickEntrance(s, "CenterBtn_HeCheng", E_UIWindows_Type.E_UIWindows_HeCheng_DaoJu);
-            s.Click(Tabs + (int)tab);
-            Assert.True(s.RunUntil(() => s.IsOpen(tab)), tab.ToString());
+            OpenTab(s, "CenterBtn_HeCheng", E_UIWindows_Type.E_UIWindows_HeCheng_DaoJu, tab, tab);
         }
 
-        /// <summary>The bag, the tip of the goods in a grid of it, one of the tip's buttons.</summary>
-        private static void ClickTip(GameSession s, string grid, int goodsID, string button)
+        /// <summary>The bag, the tip of the goods in a grid of it, the tip's button (its path).</summary>
+        internal static void ClickTip(GameSession s, string grid, int goodsID, string button)
         {
             s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
             UICamera.Notify(EquipJobTests.Icon(s, grid, goodsID).gameObject, "OnClick", null);
-            Assert.True(s.RunUntil(() => null != GameObject.Find(Tip + button)), button);
-            s.Click(Tip + button);
+            Assert.True(s.RunUntil(() => null != GameObject.Find(button)), button);
+            s.Click(button);
         }
 
         /// <summary>A 合成 tab's row: the goods made, the material had and needed, the gold; made once.</summary>
@@ -111,7 +118,7 @@ namespace Game.Tests
             {
                 RoleState role = EntranceScreensBTests.Warrior(s, "Smith", r => { Add(r, 901, 1106, 1); Add(r, 902, 1401, 3); });
                 const string Screen = "UI Root/GUI_HECHENGEQUIP/";
-                ClickTip(s, BagGrid, 1106, "Menus/JinJie");
+                ClickTip(s, BagGrid, 1106, Tip + "Menus/JinJie");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_HeCheng_Equip)));
                 Assert.Equal("青铜剑", s.Text(Screen + "EquipName_Lbl"));
                 Assert.Equal("玄铁剑", s.Text(Screen + "NewEquipName_Lbl"));
@@ -137,7 +144,7 @@ namespace Game.Tests
             {
                 RoleState role = EntranceScreensBTests.Warrior(s, "Angel", r => { Add(r, 901, 1108, 1); Add(r, 902, 1401, 3); });
                 const string Screen = "UI Root/GUI_DATIANSHI/";
-                ClickTip(s, BagGrid, 1108, "Menus/JinJie");
+                ClickTip(s, BagGrid, 1108, Tip + "Menus/JinJie");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_DaTianShi)));
                 Assert.Equal("天使之剑", s.Text(Screen + "EquipName_Lbl"));
                 Assert.Equal("大天使之剑", s.Text(Screen + "NewEquipName_Lbl"));
@@ -161,7 +168,7 @@ namespace Game.Tests
             {
                 RoleState role = EntranceScreensBTests.Warrior(s, "Scribe", r => { Add(r, 901, 8002, 1); Add(r, 902, 1401, 1); });
                 const string Screen = "UI Root/GUI_HECHENGEPIGRAPH/";
-                ClickTip(s, BagGrid, 8002, "Menus/JinJie");
+                ClickTip(s, BagGrid, 8002, Tip + "Menus/JinJie");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_HeCheng_Epigraph)));
                 Assert.Equal("高级力量铭文", s.Text(Screen + "EquipName_Lbl"));
                 Assert.Equal("极品力量铭文", s.Text(Screen + "NewEquipName_Lbl"));
@@ -190,13 +197,13 @@ namespace Game.Tests
                 s.Click(TestPanelJobTests.GoodsRow + "刷物品/btn");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.GoodsDataList.Exists(g => g.GoodsID == 1101 && g.Using <= 0)));
                 s.Click("UI Root/GUI_F1TESTCODE/closeBtn");
-                ClickTip(s, BagGrid, 1101, "Menus/BtnPeiDai");
+                ClickTip(s, BagGrid, 1101, Tip + "Menus/BtnPeiDai");
                 Assert.True(s.RunUntil(() => null != role.Data.GoodsDataList.Find(g => g.Using > 0 && g.Jewellist == "0|0")));
                 GoodsData sword = role.Data.GoodsDataList.Find(g => g.Using > 0 && g.GoodsID == 1101);
                 long gems = role.Data.GoodsDataList.Find(g => g.GoodsID == 9001).Id;
                 const string Screen = "UI Root/GUI_BAOSHIEQUIP/";
                 // the worn sword's 镶嵌 opens the screen on it ("0,11": worn, a sword)
-                ClickTip(s, EquipGrid, 1101, "Menus/xiangQianBtn");
+                ClickTip(s, EquipGrid, 1101, Tip + "Menus/xiangQianBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_EquipBaoShi)));
                 Assert.Equal("新手之剑", s.Text(Screen + "EquipName_Lbl"));
                 Assert.Equal("未镶嵌", s.Text(Screen + "HoleGrid/0/Name_Lbl"));
@@ -233,7 +240,7 @@ namespace Game.Tests
                     Add(r, 901, 1401, 2);
                 });
                 const string Screen = "UI Root/GUI_EQUIPFUMO/";
-                ClickTip(s, EquipGrid, 1101, "fuMoBtn");
+                ClickTip(s, EquipGrid, 1101, Tip + "fuMoBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_FuMO)));
                 Assert.Equal("新手之剑", s.Text(Screen + "EquipName_Lbl"));
                 Assert.Equal(string.Empty, s.Text(Screen + "FuMo_Lbl"));
@@ -265,9 +272,7 @@ namespace Game.Tests
                     Add(r, 901, 1401, 7);
                 });
                 const string Screen = "UI Root/GUI_ZHULING/";
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_TuJian", E_UIWindows_Type.E_UIWindows_ChiBangUI);
-                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindow_ZhuLing);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_ZhuLing)));
+                OpenTab(s, "CenterBtn_TuJian", E_UIWindows_Type.E_UIWindows_ChiBangUI, E_UIWindows_Type.E_UIWindow_ZhuLing, E_UIWindows_Type.E_UIWindow_ZhuLing);
                 // NewZhuLing.xml's second wing level: up to 20, 2 stones and 1000 gold a time
                 Assert.Equal("0/20", s.Text(Screen + "ZhuLingValue_Lbl"));
                 Assert.Equal("强化石 7/2", s.Text(Screen + "NeedGoods_Lbl"));
@@ -345,9 +350,7 @@ namespace Game.Tests
                 });
                 // the forge's 镶嵌 tab on the sword with its one hole: the second gem has none left
                 const string Screen = "UI Root/GUI_BAOSHIEQUIP/";
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_LianLu", E_UIWindows_Type.E_UIWindows_LianLuQiangHua);
-                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_EquipBaoShi);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_EquipBaoShi)));
+                OpenTab(s, "CenterBtn_LianLu", E_UIWindows_Type.E_UIWindows_LianLuQiangHua, E_UIWindows_Type.E_UIWindows_EquipBaoShi, E_UIWindows_Type.E_UIWindows_EquipBaoShi);
                 Assert.Equal("新手之剑", s.Text(Screen + "EquipName_Lbl"));
                 s.Click(Screen + "GemGrid/901/XiangQianBtn");
                 Assert.True(s.RunUntil(() => s.Text(Screen + "HoleGrid/0/Name_Lbl") == "1级红宝石"));
@@ -356,7 +359,7 @@ namespace Game.Tests
                 Assert.False(s.RunUntil(() => Count(role, 9001) == 0, 30));
 
                 // 附魔 of the sword with its stone but no bound gold: the guide to gold, nothing sent
-                ClickTip(s, EquipGrid, 1101, "fuMoBtn");
+                ClickTip(s, EquipGrid, 1101, Tip + "fuMoBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_FuMO)));
                 s.Click("UI Root/GUI_EQUIPFUMO/JinBiFuMoBtn");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));

@@ -27,10 +27,7 @@ namespace Game.Tests
                 const string popup = "UI Root/GUI_GRADEUPSUCCESS/Grid/";
                 // the test panel's 升级到等级 150: the experience Experience.xml asks up to it
                 EntranceScreensBTests.Warrior(s, "Grader", r => { });
-                TestPanelJobTests.OpenPageTwo(s);
-                s.Type("UI Root/GUI_F1TESTCODE/Panel2/list2_1/升级到等级/Input", "150");
-                s.Click("UI Root/GUI_F1TESTCODE/Panel2/list2_1/升级到等级/btn");
-                Assert.True(s.RunUntil(() => 150 == Global.Data.roleData.Level));
+                GrowthStatesJobTests.SetLevel(s, "升级到等级", 150);
                 s.Click(Main + "ZhuanZhiBtn");
                 s.Click("UI Root/GUI_ZHUANZHI_FUWEN/ZhuanZhiBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_GrapeUpSuccess)));
@@ -43,8 +40,6 @@ namespace Game.Tests
             }
         }
 
-        private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem";
-
         [Fact]
         public void AnOrnamentChosenInTheRecyclingTabTurnsIntoPowderShownInTheAwardTip()
         {
@@ -56,9 +51,7 @@ namespace Game.Tests
                     r.Data.GoodsDataList.Add(new GoodsData { Id = 600, GoodsID = 7001, GCount = 1, BagIndex = 50 });
                     r.Data.GoodsDataList.Add(new GoodsData { Id = 601, GoodsID = 7001, GCount = 1, BagIndex = 51 });
                 });
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_ShiPin", E_UIWindows_Type.E_UIWindows_ShiPin_ZhuangPei);
-                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_ShiPin_HuiShou);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShiPin_HuiShou)));
+                ComposeJobTests.OpenTab(s, "CenterBtn_ShiPin", E_UIWindows_Type.E_UIWindows_ShiPin_ZhuangPei, E_UIWindows_Type.E_UIWindows_ShiPin_HuiShou, E_UIWindows_Type.E_UIWindows_ShiPin_HuiShou);
                 Assert.Equal("守护项链", s.Text(huiShou + "Grid/600/Name_Lbl"));
                 Assert.Equal("守护项链", s.Text(huiShou + "Grid/601/Name_Lbl"));
                 Assert.Equal("0", s.Text(huiShou + "Powder_Lbl"));
@@ -78,18 +71,6 @@ namespace Game.Tests
             }
         }
 
-        private const string BagGrid = "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid";
-        private const string EquipTip = "UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/Menus/";
-
-        /// <summary>Opens the bag and the tip of the goods, then clicks the tip's button.</summary>
-        private static void ClickTip(GameSession s, int goodsID, string button)
-        {
-            s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
-            UICamera.Notify(EquipJobTests.Icon(s, BagGrid, goodsID).gameObject, "OnClick", null);
-            Assert.True(s.RunUntil(() => null != GameObject.Find(EquipTip + button)), button);
-            s.Click(EquipTip + button);
-        }
-
         [Fact]
         public void AnElementHeartLevelledUpFromItsTipTakesElementPowderAndShowsTheNextLevel()
         {
@@ -105,7 +86,7 @@ namespace Game.Tests
                 s.Click("UI Root/GUI_F1TESTCODE/Panel2/list2_3/元素粉末/btn");
                 Assert.True(s.RunUntil(() => 150 == Global.Data.roleData.ElementPowderMoney));
                 long heart = role.Data.GoodsDataList.Find(g => g.GoodsID == 3101).Id;
-                ClickTip(s, 3101, "QuhuiIcon");
+                ComposeJobTests.ClickTip(s, ComposeJobTests.BagGrid, 3101, ComposeJobTests.Tip + "Menus/QuhuiIcon");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ElementHeartLvUp)));
                 Assert.Equal("火焰之心", s.Text(lvUp + "Name_Lbl"));
                 Assert.Equal("1", s.Text(lvUp + "Level_Lbl"));
@@ -157,10 +138,7 @@ namespace Game.Tests
                     r.Data.GoodsDataList.Add(new GoodsData { Id = 910, GoodsID = 1405, GCount = 1, BagIndex = 50 });
                 });
                 GoodsData sword = role.Data.GoodsDataList.Find(g => g.GoodsID == 1101);
-                s.OpenEntrance();
-                s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_LianLu");
-                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_LianLuZhuiJia);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_LianLuZhuiJia)));
+                ComposeJobTests.OpenTab(s, "CenterBtn_LianLu", E_UIWindows_Type.E_UIWindows_LianLuQiangHua, E_UIWindows_Type.E_UIWindows_LianLuZhuiJia, E_UIWindows_Type.E_UIWindows_LianLuZhuiJia);
                 ClickRow(s, zhuiJia + "ItemPrefabGrid", sword.Id);
                 Assert.True(s.RunUntil(() => s.Text(zhuiJia + "NextLevel_Lbl") == "1"));
                 Assert.Equal("新手之剑", s.Text(zhuiJia + "LeftNameLabel"));
@@ -191,8 +169,7 @@ namespace Game.Tests
             {
                 const string chat = "UI Root/GUI_CHATUI/";
                 const string other = "UI Root/GUI_OTHERROLE/";
-                Assert.True(s.Login("viewer"));
-                Assert.True(s.CreateRole("Viewer", 0));
+                GrowthStatesJobTests.NewRole(s, "Viewer");
                 using (SocialJobTests.Peer bob = SocialJobTests.Peer.Enter(s, "viewed", "Viewed"))
                 {
                     RoleState b = s.Servers.World.GetRole(bob.RoleID);

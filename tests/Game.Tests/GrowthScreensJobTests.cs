@@ -18,14 +18,6 @@ namespace Game.Tests
     /// </summary>
     public class GrowthScreensJobTests
     {
-        private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem";
-
-        /// <summary>Goods put in the role's bag on the server while he is offline.</summary>
-        private static void Give(RoleState role, long dbID, int goodsID, int count)
-        {
-            role.Data.GoodsDataList.Add(new GoodsData { Id = dbID, GoodsID = goodsID, GCount = count, BagIndex = 40 + (int)(dbID % 50) });
-        }
-
         [Fact]
         public void TheSoulArtifactSmeltsTheBagsEquipmentUpItsLevelsAndRefusesAtTheTop()
         {
@@ -37,12 +29,11 @@ namespace Game.Tests
                 {
                     for (int i = 0; i < 4; i++)
                     {
-                        Give(r, 901 + i, 1105, 1);
+                        ComposeJobTests.Add(r, 901 + i, 1105, 1);
                     }
                 });
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
-                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_HunQiSystem);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_HunQiSystem) && s.Text(hunQi + "Level_Lbl") == "1"));
+                ComposeJobTests.OpenTab(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao, E_UIWindows_Type.E_UIWindows_HunQiSystem, E_UIWindows_Type.E_UIWindows_HunQiSystem);
+                Assert.True(s.RunUntil(() => s.Text(hunQi + "Level_Lbl") == "1"));
                 Assert.Equal("1", s.Text(hunQi + "Suit_Lbl"));
                 Assert.Equal(4, EntranceScreensDTests.Rows(s, hunQi + "EquipGrid"));
                 Assert.Equal("精钢剑", s.Text(hunQi + "EquipGrid/901/Name_Lbl"));
@@ -63,34 +54,25 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>Uses the goods from its tip in the bag (the bag left open).</summary>
-        private static void UseFromBag(GameSession s, int goodsID)
-        {
-            const string use = "UI Root/GUI_GOODICONTIPNEW/GGoodTipsPart(Clone)/Menus/ShiyongIcon";
-            s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
-            UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", goodsID).gameObject, "OnClick", null);
-            Assert.True(s.RunUntil(() => null != GameObject.Find(use)));
-            s.Click(use);
-        }
-
         [Fact]
         public void TheTitlesScreenShowsTheRolesTitlesAndPutsOneOn()
         {
             using (GameSession s = new GameSession())
             {
                 const string titles = "UI Root/GUI_CHENGHAO/";
+                const string Use = "UI Root/GUI_GOODICONTIPNEW/GGoodTipsPart(Clone)/Menus/ShiyongIcon";
                 // the goods of two titles (ChengHao.xml's Item) from the test panel, used from the bag
                 RoleState role = EntranceScreensBTests.Warrior(s, "Titler", r => { });
                 for (int i = 1; i <= 2; i++)
                 {
                     GrowthStatesJobTests.GiveGoods(s, 9200 + i, 1);
-                    UseFromBag(s, 9200 + i);
+                    ComposeJobTests.ClickTip(s, ComposeJobTests.BagGrid, 9200 + i, Use);
                     Assert.True(s.RunUntil(() => null != Global.Data.roleData.TitleDatas && Global.Data.roleData.TitleDatas.Count == i));
                     Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(9200 + i));
                 }
                 // a title had already: its goods stay
                 GrowthStatesJobTests.GiveGoods(s, 9201, 1);
-                UseFromBag(s, 9201);
+                ComposeJobTests.ClickTip(s, ComposeJobTests.BagGrid, 9201, Use);
                 Assert.False(s.RunUntil(() => 0 == GoodsManager.GetTotalGoodsCountByID(9201), 30));
                 Assert.Equal(2, role.Data.TitleDatas.Count);
                 s.Click("UI Root/GUI_NEWBACKPACK/CloseBtn");
@@ -124,9 +106,7 @@ namespace Game.Tests
                 const string skins = "UI Root/GUI_NEWMOUNTSKIN/";
                 // a new role's first mount at level 1; DuiHuanMounts.xml: 火焰战马 at level 1, 冰霜战马 at 3
                 RoleState role = EntranceScreensBTests.Warrior(s, "Skinner", r => { });
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_ZuoQi", E_UIWindows_Type.E_UIWindows_NewMountMain);
-                s.Click(Tabs + (int)E_UIWindows_Type.E_UiWindows_FaZhenFazhen);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NewMountSkin)));
+                ComposeJobTests.OpenTab(s, "CenterBtn_ZuoQi", E_UIWindows_Type.E_UIWindows_NewMountMain, E_UIWindows_Type.E_UiWindows_FaZhenFazhen, E_UIWindows_Type.E_UIWindows_NewMountSkin);
                 Assert.Equal("1", s.Text(skins + "MountLevel_Lbl"));
                 Assert.Equal(2, EntranceScreensDTests.Rows(s, skins + "SkinGrid"));
                 Assert.Equal("火焰战马", s.Text(skins + "SkinGrid/101/Name_Lbl"));
@@ -155,12 +135,10 @@ namespace Game.Tests
                 // a saddle for a level 1 mount, armour for level 5
                 RoleState role = EntranceScreensBTests.Warrior(s, "Saddler", r =>
                 {
-                    Give(r, 901, 6001, 1);
-                    Give(r, 902, 6002, 1);
+                    ComposeJobTests.Add(r, 901, 6001, 1);
+                    ComposeJobTests.Add(r, 902, 6002, 1);
                 });
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_ZuoQi", E_UIWindows_Type.E_UIWindows_NewMountMain);
-                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_FaZhenBraranoCheng);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NewMountEquip)));
+                ComposeJobTests.OpenTab(s, "CenterBtn_ZuoQi", E_UIWindows_Type.E_UIWindows_NewMountMain, E_UIWindows_Type.E_UIWindows_FaZhenBraranoCheng, E_UIWindows_Type.E_UIWindows_NewMountEquip);
                 Assert.Equal(0, EntranceScreensDTests.Rows(s, equip + "EquipGrid"));
                 Assert.Equal("骑士马鞍", s.Text(equip + "BagGrid/901/Name_Lbl"));
 
@@ -189,13 +167,11 @@ namespace Game.Tests
                 // two 锦绣时装 and 15 outfit money: level 1 costs 10, level 2 20
                 RoleState role = EntranceScreensBTests.Warrior(s, "Tailor", r =>
                 {
-                    Give(r, 901, 1501, 1);
-                    Give(r, 902, 1501, 1);
+                    ComposeJobTests.Add(r, 901, 1501, 1);
+                    ComposeJobTests.Add(r, 902, 1501, 1);
                     r.Data.SurfaceMoney = 15;
                 });
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_WaiGuan", E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
-                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_FashionQiangHua);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua)));
+                ComposeJobTests.OpenTab(s, "CenterBtn_WaiGuan", E_UIWindows_Type.E_UIWindows_Fashion_Cloth, E_UIWindows_Type.E_UIWindows_FashionQiangHua, E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
                 Assert.Equal("15", s.Text(up + "SurfaceMoney_Lbl"));
                 Assert.Equal("锦绣时装", s.Text(up + "OutfitGrid/901/Name_Lbl"));
                 Assert.Equal("0", s.Text(up + "OutfitGrid/901/Level_Lbl"));
@@ -224,13 +200,11 @@ namespace Game.Tests
                 const string back = "UI Root/GUI_WAIGUANHUISHOU/";
                 RoleState role = EntranceScreensBTests.Warrior(s, "Recycler", r =>
                 {
-                    Give(r, 901, 1501, 1);
-                    Give(r, 902, 1502, 1);
+                    ComposeJobTests.Add(r, 901, 1501, 1);
+                    ComposeJobTests.Add(r, 902, 1502, 1);
                     r.Surfaces[272] = 901;
                 });
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_WaiGuan", E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
-                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_FashionHuiShou);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Fashion_HuiShou)));
+                ComposeJobTests.OpenTab(s, "CenterBtn_WaiGuan", E_UIWindows_Type.E_UIWindows_Fashion_Cloth, E_UIWindows_Type.E_UIWindows_FashionHuiShou, E_UIWindows_Type.E_UIWindows_Fashion_HuiShou);
                 Assert.Equal(2, EntranceScreensDTests.Rows(s, back + "OutfitGrid"));
 
                 s.Click(back + "OutfitGrid/902");
@@ -337,9 +311,7 @@ namespace Game.Tests
                 const string crown = "UI Root/GUI_WANGGUAN/";
                 // 250 reputation: level 1 costs 100, level 2 200
                 RoleState role = EntranceScreensBTests.Warrior(s, "Crowned", r => r.Data.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.ShengWang] = 250);
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
-                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_SHENGHUI);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShengWang)));
+                ComposeJobTests.OpenTab(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao, E_UIWindows_Type.E_UIWindows_SHENGHUI, E_UIWindows_Type.E_UIWindows_ShengWang);
                 s.Click("UI Root/GUI_SHENGWANG/WangGuanBtn");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_WangGuan));
                 Assert.Equal("0", s.Text(crown + "CrownLevel_Lbl"));

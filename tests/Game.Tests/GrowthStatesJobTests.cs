@@ -19,19 +19,20 @@ namespace Game.Tests
         private const string LevelRow = "UI Root/GUI_F1TESTCODE/Panel2/list2_1/";
         private const string Wing = "UI Root/GUI_CHIBANG/";
 
-        private static RoleState NewRole(GameSession s, string name)
+        /// <summary>A new role entered, as the server has it.</summary>
+        internal static RoleState NewRole(GameSession s, string name)
         {
             Assert.True(s.Login(name));
             Assert.True(s.CreateRole(name, 0));
             return s.Servers.World.FindRoleByName(name);
         }
 
-        /// <summary>The test panel's 设置等级: the role set at level.</summary>
-        private static void SetLevel(GameSession s, int level)
+        /// <summary>The test panel's 设置等级 or 升级到等级 (row: with the experience up to it): the role at level.</summary>
+        internal static void SetLevel(GameSession s, string row, int level)
         {
             TestPanelJobTests.OpenPageTwo(s);
-            s.Type(LevelRow + "设置等级/Input", level.ToString());
-            s.Click(LevelRow + "设置等级/btn");
+            s.Type(LevelRow + row + "/Input", level.ToString());
+            s.Click(LevelRow + row + "/btn");
             Assert.True(s.RunUntil(() => level == Global.Data.roleData.Level));
         }
 
@@ -57,7 +58,7 @@ namespace Game.Tests
                 Assert.Null(role.Data.MyWingData);
 
                 // the outfits' wing tab opens at level 40 (SystemOpen.xml's 19): the role set there is given its first wing
-                SetLevel(s, 40);
+                SetLevel(s, "设置等级", 40);
                 Assert.True(s.RunUntil(() => null != Global.Data.roleData.MyWingData && 1 == Global.Data.roleData.MyWingData.WingID));
                 CharacterJobTests.ClickEntrance(s, "CenterBtn_TuJian", E_UIWindows_Type.E_UIWindows_ChiBangUI);
                 Assert.Equal("初阶之翼", s.Text(Wing + "NameLabel"));
@@ -122,7 +123,7 @@ namespace Game.Tests
 
                 // the god head opens at level 50 (SystemOpen.xml's 30) at the first stage of GodHeadRefining.xml;
                 // no spirit: a refine shows where it is got
-                SetLevel(s, 50);
+                SetLevel(s, "设置等级", 50);
                 Assert.True(s.RunUntil(() => 1 == Global.Data.roleData.GodHeadLevel));
                 CharacterJobTests.ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
                 Assert.True(s.RunUntil(() => s.Text(godHead + "GodHeadCount_Lbl") == "神格总数：0"));
@@ -175,13 +176,11 @@ namespace Game.Tests
             {
                 const string awake = "UI Root/GUI_SHENGEJUEXING/";
                 RoleState role = NewRole(s, "Awake");
-                SetLevel(s, 50);
+                SetLevel(s, "设置等级", 50);
                 SpiritFromStones(s, 1);
 
                 // 神格, its 觉醒 tab: level 1 costs 1000 gold and 10 spirit, level 2 2000 and 20 (JueXingLevelCost.xml)
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI);
-                s.Click("UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem" + (int)E_UIWindows_Type.E_UiWindow_EquipForm);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UiWindow_EquipForm)));
+                ComposeJobTests.OpenTab(s, "CenterBtn_GodHead", E_UIWindows_Type.E_UIWindows_GodHeadUI, E_UIWindows_Type.E_UiWindow_EquipForm, E_UIWindows_Type.E_UiWindow_EquipForm);
                 Assert.Equal("[ffffff]10[-]", s.Text(awake + "zuanShiValue"));
                 s.Click(awake + "LevelUpBtn");
                 Assert.True(s.RunUntil(() => s.Text(awake + "goldValue") == "[ffffff]2000[-]"));
@@ -342,11 +341,7 @@ namespace Game.Tests
 
                 // a 火焰精灵 from the test panel, put into the pet bag from its tip: the catalogue marks it
                 GiveGoods(s, 3001, 1);
-                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
-                UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 3001).gameObject, "OnClick", null);
-                string use = "UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/Menus/ShiYongIcon";
-                Assert.True(s.RunUntil(() => null != GameObject.Find(use)));
-                s.Click(use);
+                ComposeJobTests.ClickTip(s, ComposeJobTests.BagGrid, 3001, ComposeJobTests.Tip + "Menus/ShiYongIcon");
                 Assert.True(s.RunUntil(() => "3001" == role.Data.FairyQualityTuJian));
                 s.Click("UI Root/GUI_NEWBACKPACK/CloseBtn");
 
@@ -384,11 +379,7 @@ namespace Game.Tests
                 s.Type(TestPanelJobTests.GoodsRow + "金币[2]/Input", "20000");
                 s.Click(TestPanelJobTests.GoodsRow + "金币[2]/btn");
                 Assert.True(s.RunUntil(() => 30000 == Global.Data.roleData.Money1));
-                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
-                UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 1105).gameObject, "OnClick", null);
-                string identify = "UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/Menus/JianDingIcon";
-                Assert.True(s.RunUntil(() => null != GameObject.Find(identify)));
-                s.Click(identify);
+                ComposeJobTests.ClickTip(s, ComposeJobTests.BagGrid, 1105, ComposeJobTests.Tip + "Menus/JianDingIcon");
                 Assert.True(s.RunUntil(() => 1 == GoodsManager.GetGoodsDataByDbID(sword.Id).nIdentified));
                 Assert.Contains(TMLocalization.Get("STR_JIANDINGCHENGGONGKOUCHU4395") + 20000, s.Hints());
                 Assert.Equal(1, sword.nIdentified);

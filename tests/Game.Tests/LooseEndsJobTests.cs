@@ -39,9 +39,7 @@ namespace Game.Tests
             {
                 // a shield at step 1, star 2: the next star asks 300 (ShengWang.xml)
                 WelfareJobTests.Warrior(s, "Shielded", r => r.Data.MyShieldData = new ShieldData() { IsOpen = true, Level = 1, Star = 2 });
-                CharacterJobTests.ClickEntrance(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao);
-                s.Click(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_SHENGHUI);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShengWang)));
+                ComposeJobTests.OpenTab(s, "CenterBtn_ChengHao", E_UIWindows_Type.E_UIWindows_ChengHao, E_UIWindows_Type.E_UIWindows_SHENGHUI, E_UIWindows_Type.E_UIWindows_ShengWang);
                 Assert.Equal("1", s.Text(Shield + "Level_Lbl"));
                 Assert.Equal("300", s.Text(Shield + "NeedShengWang_Lbl"));
                 Assert.Equal("生命上限 300\n", s.Text(Shield + "Props_Lbl"));

@@ -17,7 +17,6 @@ namespace Game.Tests
     {
         private const string Role = "UI Root/GUI_NEWROLEUI/";
         private const string ShuXing = Role + "RightAnchor/ShuXingPanel/";
-        private const string Levels = "UI Root/GUI_F1TESTCODE/Panel2/list2_1/";
 
         private static void OpenRoleScreen(GameSession s)
         {
@@ -32,25 +31,15 @@ namespace Game.Tests
             using (GameSession s = new GameSession())
             {
                 const string ZhanLi = "UI Root/GUI_FULIPARTZHANLI/";
-                Assert.True(s.Login("mighty"));
-                Assert.True(s.CreateRole("Mighty", 0));
-                RoleState role = s.Servers.World.FindRoleByName("Mighty");
+                RoleState role = GrowthStatesJobTests.NewRole(s, "Mighty");
                 // attack 32-48 at 1, defence 18-32, magic defence 10-20, dodge and hit 20 at 10
                 Assert.True(s.RunUntil(() => null != Global.Data.CurrentPropData));
                 Assert.Equal(92, Global.Data.roleData.CombatForce);
 
                 // level 10 and a 青铜剑 (1106, attack 30-45; the 精钢剑 comes unidentified) from the test panel, worn from its tip in the bag
-                TestPanelJobTests.OpenPageTwo(s);
-                s.Type(Levels + "升级到等级/Input", "10");
-                s.Click(Levels + "升级到等级/btn");
-                Assert.True(s.RunUntil(() => Global.Data.roleData.Level == 10));
-                TestPanelJobTests.OpenPageTwo(s);
-                s.Type(TestPanelJobTests.GoodsRow + "刷物品/Input", "1106");
-                s.Click(TestPanelJobTests.GoodsRow + "刷物品/btn");
-                Assert.True(s.RunUntil(() => 1 == GoodsManager.GetTotalGoodsCountByID(1106)));
-                s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
-                UICamera.Notify(EquipJobTests.Icon(s, "UI Root/GUI_NEWBACKPACK/GUI_COMMONBACKPACK/GoodsGrid", 1106).gameObject, "OnClick", null);
-                s.Click("UI Root/GUI_GOODICONTIPNEW/GEquipTipsPart(Clone)/Menus/BtnPeiDai");
+                GrowthStatesJobTests.SetLevel(s, "升级到等级", 10);
+                GrowthStatesJobTests.GiveGoods(s, 1106, 1);
+                ComposeJobTests.ClickTip(s, ComposeJobTests.BagGrid, 1106, ComposeJobTests.Tip + "Menus/BtnPeiDai");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ZhanLiTiSheng)));
                 Assert.Equal("+45", s.Text("UI Root/GUI_ZHANLIUP/Lbl_ZhanDouLiUp"));
                 Assert.Equal(137, role.Data.CombatForce);
@@ -72,14 +61,10 @@ namespace Game.Tests
         {
             using (GameSession s = new GameSession())
             {
-                Assert.True(s.Login("climber"));
-                Assert.True(s.CreateRole("Climber", 0));
+                GrowthStatesJobTests.NewRole(s, "Climber");
                 Assert.Equal("0/120", s.Text("PlayZone/RoleExpProgressBar/ExpLabel"));
 
-                TestPanelJobTests.OpenPageTwo(s);
-                s.Type(Levels + "升级到等级/Input", "30");
-                s.Click(Levels + "升级到等级/btn");
-                Assert.True(s.RunUntil(() => Global.Data.roleData.Level == 30));
+                GrowthStatesJobTests.SetLevel(s, "升级到等级", 30);
                 // level 30 asks 354300 (Experience.xml)
                 string exp = Global.Data.roleData.Experience + "/354300";
                 Assert.Equal(exp, s.Text("PlayZone/RoleExpProgressBar/ExpLabel"));
@@ -103,8 +88,7 @@ namespace Game.Tests
             using (GameSession s = new GameSession())
             {
                 const string Rename = "UI Root/GUI_CHANGENAME/";
-                Assert.True(s.Login("renamer"));
-                Assert.True(s.CreateRole("Renamer", 0));
+                GrowthStatesJobTests.NewRole(s, "Renamer");
                 OpenRoleScreen(s);
                 Assert.Equal("Renamer     1级", s.Text(Role + "Name_Label"));
                 s.Click(Role + "ChangeNameBtn");

@@ -13,7 +13,7 @@ using UnityEngine;
 ///   IDType 1 = 这个 NPC 给的、可以接的任务(ID 为任务ID)
 ///   IDType 2 = 这个 NPC 的功能(ID 为功能ID，NPCInfo.xml 的 Operations)
 /// 只显示一个任务时(ShowTaskID，PlayZone.ShowNPCDoingTaskWindow)选中它就接(NEWTASK)或交(COMPTASK)这个任务；
-/// 物资采集的任务选中就接。
+/// 物资采集和战盟日常的任务选中就接，战盟日常选中就交。
 /// 预设：Name_Lbl、Talk_Lbl、Grid(列表)、Item(列表项模板，子节点 Title_Lbl)、CloseBtn。
 /// </summary>
 public class NPCDialogUILogic : TMUIBase
@@ -196,13 +196,16 @@ public class NPCDialogUILogic : TMUIBase
             Options.Add(new DialogOption { ID = next.ID, IDType = 1, Title = next.Title });
         }
 
-        // 这个 NPC 给的物资采集(每天一次): 服务器说今天还能接时
-        if (Global.CanGetWuZiCaiJiTask)
+        // 这个 NPC 给的物资采集(每天一次): 服务器说今天还能接时; 战盟日常: 在战盟里、今天做的没到 ZhanMengRiChangTimes 次时
+        bool zhanMengDaily = Global.Data.roleData.Faction > 0 && null == TaskManager.GetTaskDataByTaskType((int)TaskClasses.ZhanMengDaily)
+            && Global.GetRoleCommonUseParamsValue((int)CommonUseIntPamamsEnum.ZhanMengRiChangTimes) < int.Parse(ConfigSystemParam.GetSystemParamByName("ZhanMengRiChangTimes", true));
+        if (Global.CanGetWuZiCaiJiTask || zhanMengDaily)
         {
             ListView<TaskVO> tasks = ConfigVO<TaskVO>.Instance.GetDataList();
             for (int i = 0; i < tasks.Count; i++)
             {
-                if (tasks[i].TaskClass == (int)TaskClasses.WuZiCaiJi && tasks[i].SourceNPC == npcID && level >= tasks[i].LimitLevel && !doingIDs.Contains(tasks[i].ID))
+                bool offered = (tasks[i].TaskClass == (int)TaskClasses.WuZiCaiJi && Global.CanGetWuZiCaiJiTask) || (tasks[i].TaskClass == (int)TaskClasses.ZhanMengDaily && zhanMengDaily);
+                if (offered && tasks[i].SourceNPC == npcID && level >= tasks[i].LimitLevel && !doingIDs.Contains(tasks[i].ID))
                 {
                     Options.Add(new DialogOption { ID = tasks[i].ID, IDType = 1, Title = tasks[i].Title });
                 }
@@ -303,10 +306,17 @@ public class NPCDialogUILogic : TMUIBase
             OnCloseBtnClick(null);
             return;
         }
-        // 物资采集: 选中就接(NEWTASK)
-        if (option.IDType == 1 && TaskVOLogic.GetTaskClassByID(option.ID) == (int)TaskClasses.WuZiCaiJi)
+        // 物资采集、战盟日常: 选中就接(NEWTASK); 战盟日常在这里交(COMPTASK)
+        int taskClass = TaskVOLogic.GetTaskClassByID(option.ID);
+        if (option.IDType == 1 && (taskClass == (int)TaskClasses.WuZiCaiJi || taskClass == (int)TaskClasses.ZhanMengDaily))
         {
             GameInstance.Game.SpriteNewTask(NpcID, option.ID);
+            OnCloseBtnClick(null);
+            return;
+        }
+        if (option.IDType == 0 && taskClass == (int)TaskClasses.ZhanMengDaily)
+        {
+            GameInstance.Game.SpriteCompleteTask(NpcID, option.ID, Super.GetTaskDataByTaskID(option.ID).DbID);
             OnCloseBtnClick(null);
             return;
         }

@@ -14,7 +14,8 @@
 // "RoleID:战盟ID:战盟名:职务"给同地图的人.
 // 捐献(表 Config/ZhanMengJuanXian.xml: ID 1金币 2绑钻 3钻石, NeedBangJin/NeedBangZuan 花的, ZhanMengZiJin 战盟资金,
 // ZhanGong 战功; 每人每天 SystemParams ZhanMengJuanXianTimes 次): 查询(1405) "RoleID" -> BangHuiQueryJuanXianData;
-// 捐(1406) "RoleID:ID" -> "结果:ID"(0成功, -800次数已满, -10金币 -12绑钻 -11钻石不够, -1021不在战盟), 再发1405的数据;
+// 捐(1406) "RoleID:ID" -> "结果:ID"(0成功, -800次数已满, -10金币 -12绑钻 -11钻石不够, -1021不在战盟), 再发战功(317
+// "RoleID:战功")和1405的数据;
 // 当天的战盟资金到了 Config/ZhanMengZiJin.xml 一档的NeedZiJin, 领这档的物品(1407) "RoleID:档" -> "结果:档"
 // (1成功, -801资金不到, -802已领过, -803背包满), 再发1405的数据.
 // 升级(602) "RoleID:战盟ID:到的等级" -> "结果:新等级:花的资金"(首领才能升; 花 Config/ZhanMengJiBie.xml 当前等级的
@@ -876,6 +877,7 @@ namespace GameServer
             }
             role.JuanXianToday[id] = (role.JuanXianToday.ContainsKey(id) ? role.JuanXianToday[id] : 0) + 1;
             role.Data.BangGong += j.ZhanGong;
+            conn.SendFields(317, role.RoleID, role.Data.BangGong);
             g.Money += j.ZiJin;
             g.TodayJuanXian += j.ZiJin;
             AddGuildEvent(g, BangHuiShiJianType.BangHui_JuanXian, role, id == 1 ? j.NeedBangJin : j.NeedBangZuan, id == 1 ? 1 : (id == 3 ? 2 : 3));

@@ -1,4 +1,6 @@
-// 游戏服务器的替身(stand-in for the game's servers): 战盟日常任务(Task.xml 的 TaskClass 7)的分享.
+// 游戏服务器的替身(stand-in for the game's servers): 战盟日常任务(Task.xml 的 TaskClass 7)和它的分享.
+// 战盟管理员给的(NEWTASK 110, World.Tasks.cs): 在战盟里、身上没有、今天做的(角色通用参数44)没到 SystemParams
+// ZhanMengRiChangTimes 次时才给, 都是精英(Quality 2: 任务栏显示分享按钮); 交了时参数44加一. 领来的分享是普通的(Quality 0).
 // 分享(1435) "RoleID:任务DbID" -> "结果:任务DbID"(0成功, 3没有这个战盟日常任务或没有战盟, 7这个任务已分享过);
 // 成功时战盟在线的其他成员收到分享的列表(1436 List<BangHuiDailyTaskShareData>: 没领走的、不是自己的、自己没清除的).
 // 领取(1437) "RoleID:分享ID" -> "结果:分享ID"(0成功: 任务给自己(110), 分享没了, 其他成员再收到1436; 3分享已没了,
@@ -38,6 +40,7 @@ namespace GameServer
     {
         private const int ZhanMengDailyTaskClass = 7;
         private const int ZhanMengRiChangTimesIndex = 44;
+        private const int GuildDailyTaskQuality = 2;
         private long _NextTaskShareID = 1;
 
         private void RegisterGuildTasks()
@@ -61,6 +64,14 @@ namespace GameServer
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// 能接战盟日常: 在战盟里, 今天做的没到 ZhanMengRiChangTimes 次
+        /// </summary>
+        private bool CanTakeGuildDailyTask(RoleState role)
+        {
+            return null != GuildOf(role) && RoleParam(role, ZhanMengRiChangTimesIndex) < Tables.GetParamInt("ZhanMengRiChangTimes", 0);
         }
 
         /// <summary>
@@ -141,8 +152,6 @@ namespace GameServer
                     }
                 }
             }
-            int done;
-            role.Data.RoleCommonUseIntPamams.TryGetValue(ZhanMengRiChangTimesIndex, out done);
             int result = 0;
             if (null == share)
             {
@@ -152,7 +161,7 @@ namespace GameServer
             {
                 result = 4;
             }
-            else if (done >= Tables.GetParamInt("ZhanMengRiChangTimes", 0))
+            else if (!CanTakeGuildDailyTask(role))
             {
                 result = 8;
             }

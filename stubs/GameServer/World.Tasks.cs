@@ -1,12 +1,13 @@
 // 游戏服务器的替身(stand-in for the game's servers): 任务. 任务表(Task.xml)给出任务链(NextTask)和目标
 // (TargetType1: 0 与NPC对话, 其他为计数目标, 要 TargetNum1 次). 新角色有第一个主线任务; 地图上的NPC
 // 在进入地图时发给自己(NEWNPC 407 NPCRole). 客户端的NPC编号是 0x7F000000 + NPC配置ID.
-// NEWTASK(110): "RoleID:NpcID:TaskID", 回复TaskData(DbID小于0为拒绝: -1 没有这个任务, -2 已接或已做过,
-//     -3 等级不够; -1000 在客户端是背包满).
+// NEWTASK(110): "RoleID:NpcID:TaskID", 回复TaskData(DbID小于0为拒绝: -1 没有这个任务, -2 已接或已做过(战盟日常:
+//     不在战盟或今天已做满, 见 World.GuildTasks.cs), -3 等级不够; -1000 在客户端是背包满).
 // CLICKON(106): "RoleID:MapCode:NpcID:ExtensionID", 回复NPCData; 对话类任务的目标NPC被点到时
 //     任务完成一步, 发MODTASK(139) "1:TaskID:Val1:Val2:Focus:Quality".
 // COMPTASK(140): "RoleID:NpcID:TaskID:DbID", 回复SCCompTask(state小于0为失败: -1 没有这个任务, -3 目标未完成);
-//     成功时先发MODTASK "-1:TaskID:..."(从任务列表去掉), 再奖励经验(141)和金币(138), 有下一个任务时接着发NEWTASK(110).
+//     成功时先发MODTASK "-1:TaskID:..."(从任务列表去掉), 再奖励经验(141)和金币(138), 有下一个任务时接着发NEWTASK(110);
+//     交了战盟日常时今天做的次数(角色通用参数44)加一(428).
 // 经验: 升一级要的读自 Experience.xml (转生后乘 ChangeLifeExp.xml 的倍数), 升了级时同地图的人收到新的等级(114).
 using System;
 using System.Collections.Generic;
@@ -123,7 +124,18 @@ namespace GameServer
                 conn.SendProto(110, refused);
                 return;
             }
-            conn.SendProto(110, AddTask(role, taskID));
+            if (info.TaskClass == ZhanMengDailyTaskClass && !CanTakeGuildDailyTask(role))
+            {
+                refused.DbID = -2;
+                conn.SendProto(110, refused);
+                return;
+            }
+            TaskData t = AddTask(role, taskID);
+            if (info.TaskClass == ZhanMengDailyTaskClass)
+            {
+                t.Quality = GuildDailyTaskQuality;
+            }
+            conn.SendProto(110, t);
         }
 
         private void ClickOnNpc(ClientConnection conn, Request req)
@@ -193,6 +205,10 @@ namespace GameServer
             {
                 role.Data.CompletedMainTaskID = Math.Max(role.Data.CompletedMainTaskID, taskID);
                 role.Data.MainTaskNum++;
+            }
+            else if (info.TaskClass == ZhanMengDailyTaskClass)
+            {
+                SetRoleParam(role, ZhanMengRiChangTimesIndex, RoleParam(role, ZhanMengRiChangTimesIndex) + 1);
             }
 
             AddExperience(role, TaskExperience(info));

@@ -105,6 +105,38 @@ namespace Game.Tests
             }
         }
 
+        private const string RoleInfo = "UI Root/GUI_ChaKanOtherRoleInfo/";
+
+        [Fact]
+        public void HerDuelInviteGoesFromHisRoleInfoOnTheMapAndHisAnswerShows()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("q4"));
+                Assert.True(s.CreateRole("Alice", 0));
+                int aliceID = Global.Data.roleData.RoleID;
+                using (Peer bob = Peer.Enter(s, "q5", "Bobo"))
+                {
+                    // he steps aside from the born point; her tap on him: his role info, its photo the menu
+                    AldaRix.Drawing.Point aside = new AldaRix.Drawing.Point(Global.Data.GameScene.Leader.Coordinate.X + 400, Global.Data.GameScene.Leader.Coordinate.Y);
+                    bob.Game.SpriteAction(0, 0, aside, aside, 0, aside);
+                    Assert.True(s.RunUntil(() => ObjectsManager.FindSprite(bob.RoleID).Coordinate.X == aside.X));
+                    s.Click("SceneObjects/Role" + bob.RoleID);
+                    Assert.True(s.RunUntil(() => null != GameObject.Find(RoleInfo + "OtherRoleLabel")));
+                    Assert.Equal("Bobo", s.Text(RoleInfo + "OtherRoleLabel"));
+                    s.Click(RoleInfo + "Photo");
+
+                    // 切磋: he is asked, she is told; his yes shows
+                    s.Click(RoleInfo + "QieCuoBtn");
+                    Assert.Equal("Alice", Peer.Proto<ChallengeInviteData>(bob.WaitFor(s, 1823)).roleName);
+                    Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_QINGQIUFASONGCHENGGONG4680"))));
+                    bob.Game.SpriteQieCuoResponse(aliceID, 1);
+                    string yes = TMTools.GetString(TMLocalization.Get("STR_DUIFANG4229"), TMLocalization.Get("STR_TONGYI803"), TMLocalization.Get("STR_QIECUOQINGQIU4681"));
+                    Assert.True(s.RunUntil(() => s.Hints().Contains(yes)));
+                }
+            }
+        }
+
         private const string Chat = "UI Root/GUI_CHATUI/";
         private const string JuBao = "UI Root/GUI_JUBAO/";
 
@@ -368,30 +400,39 @@ namespace Game.Tests
             }
         }
 
+        private const string Donate = "UI Root/GUI_FightTeamDonate/";
         private const string GuildSkill = "UI Root/GUI_FIGHTTEAMSKILL/SkillGrid/";
         private const string SkillDetail = "UI Root/GUI_FIGHTTEAMSKILLDETAIL/";
 
         [Fact]
-        public void AGuildSkillLearnedFromItsDetailCostsMeritUpToTheGuildsLevel()
+        public void AGuildSkillLearnedFromItsDetailForTheDaysDonatedMeritUpToTheGuildsLevel()
         {
             using (GameSession s = new GameSession())
-            using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => a.Data.BangGong = 150))
+            using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => { }))
             {
+                // the day's two donations of gold coins: their merit
                 MarryRedBagJobTests.OpenGuildHall(s);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_FightTeamDonate);
+                Assert.True(s.RunUntil(() => s.Text(Donate + "Lbl_JuanXian_Count/0") == "0/2"));
+                s.Click(Donate + "Btn_JuanXian_1");
+                Assert.True(s.RunUntil(() => s.Text(Donate + "Lbl_JuanXian_Count/0") == "1/2"));
+                s.Click(Donate + "Btn_JuanXian_1");
+                Assert.True(s.RunUntil(() => s.Text(Donate + "Lbl_JuanXian_Count/0") == "2/2"));
+
                 s.Click(Tabs + (int)E_UIWindows_Type.E_UiWindows_FightTeamBoss);
                 Assert.Equal("战盟攻击", s.Text(GuildSkill + "1/Name_Lbl"));
                 Assert.Equal("0", s.Text(GuildSkill + "1/Level_Lbl"));
                 s.Click(GuildSkill + "1");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamSkillDetailUI));
                 Assert.Equal("战盟攻击", s.Text(SkillDetail + "Name_Lbl"));
-                Assert.Equal("100", s.Text(SkillDetail + "Cost_Lbl"));
-                Assert.Equal("150", s.Text(SkillDetail + "ZhanGong_Lbl"));
+                Assert.Equal("20", s.Text(SkillDetail + "Cost_Lbl"));
+                Assert.Equal("20", s.Text(SkillDetail + "ZhanGong_Lbl"));
 
                 // learnt for its merit
                 s.Click(SkillDetail + "UpgradeBtn");
                 Assert.True(s.RunUntil(() => s.Text(SkillDetail + "Level_Lbl") == "1"));
-                Assert.Equal("50", s.Text(SkillDetail + "ZhanGong_Lbl"));
-                Assert.Equal("200", s.Text(SkillDetail + "Cost_Lbl"));
+                Assert.Equal("0", s.Text(SkillDetail + "ZhanGong_Lbl"));
+                Assert.Equal("40", s.Text(SkillDetail + "Cost_Lbl"));
 
                 // the guild's level reached
                 s.Click(SkillDetail + "UpgradeBtn");
@@ -403,12 +444,66 @@ namespace Game.Tests
                 s.Click(GuildSkill + "2");
                 s.Click(SkillDetail + "UpgradeBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
-                Assert.Equal(50, Global.Data.roleData.BangGong);
+                Assert.Equal(0, Global.Data.roleData.BangGong);
             }
         }
 
         private const string TaskShareHint = "UI Root/GUI_HINTQUEUE/BotActivityBtn_3";
         private const string TaskShares = "UI Root/GUI_ZHANMENGFENXIANGTASK/";
+        private const string ShareButton = "MainGame/NewStage/GUI_MAINLEFTBOX/ZMRCFXSpr";
+        private const int Keeper = World.NPCRoleIDBase + 33;
+
+        /// <summary>
+        /// The guild keeper's dialog (the minimap's area map walks her to him, beside him a tap on him opens it):
+        /// its lines' titles, Grid/0 … in order.
+        /// </summary>
+        private static List<string> KeepersDialog(GameSession s, bool beside)
+        {
+            if (beside)
+            {
+                s.Click("SceneObjects/NPC" + Keeper);
+            }
+            else
+            {
+                s.Click("UI Root/GUI_MainUI/RTopMapNetImage");
+                s.Click("UI Root/GUI_AREANAVIGATION/NpcGrid/33");
+            }
+            Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_NPCDIALOG/Name_Lbl") && s.Text("UI Root/GUI_NPCDIALOG/Name_Lbl") == "战盟管理员", 1200));
+            List<string> titles = new List<string>();
+            foreach (Transform line in SocialJobTests.Rows(s, "UI Root/GUI_NPCDIALOG/Grid"))
+            {
+                titles.Add(line.Find("Title_Lbl").GetComponent<UILabel>().text);
+            }
+            return titles;
+        }
+
+        [Fact]
+        public void HerGuildDailyFromTheKeeperIsSharedFromTheTaskBoxAndHandedInThereUpToTheDaysCount()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // her day's guild dailies all but one done
+                int times = s.Servers.World.Tables.GetParamInt("ZhanMengRiChangTimes", 0) - 1;
+                using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => a.Data.RoleCommonUseIntPamams[44] = times))
+                {
+                    // the keeper's guild daily, elite: the task box's share tells him
+                    s.Click("UI Root/GUI_NPCDIALOG/Grid/" + KeepersDialog(s, false).IndexOf("战盟日常"));
+                    Assert.True(s.RunUntil(() => null != GameObject.Find(ShareButton)));
+                    s.Click(ShareButton);
+                    Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_RENWUFENXIANGCHENGGONG4780"))));
+                    Assert.Null(GameObject.Find(ShareButton));
+                    BangHuiDailyTaskShareData share = Peer.Proto<List<BangHuiDailyTaskShareData>>(bob.WaitFor(s, 1436))[0];
+                    Assert.Equal("Alice", share.RoleName);
+                    Assert.Equal(2101, share.TaskID);
+
+                    // handed in there: the day's last one, the keeper offers no more
+                    s.Click("UI Root/GUI_NPCDIALOG/Grid/" + KeepersDialog(s, true).IndexOf("战盟日常"));
+                    Assert.True(s.RunUntil(() => null == Super.GetTaskDataByTaskID(2101)));
+                    Assert.True(s.RunUntil(() => Global.GetRoleCommonUseParamsValue(44) == times + 1));
+                    Assert.DoesNotContain("战盟日常", KeepersDialog(s, true));
+                }
+            }
+        }
 
         [Fact]
         public void AGuildTaskSharedByTheOtherIsTakenFromItsHintButASecondOneNotWhileSheHasOne()
@@ -416,11 +511,10 @@ namespace Game.Tests
             using (GameSession s = new GameSession())
             using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => { }))
             {
-                // two of his guild tasks: he shares the first (his task box's share)
-                List<TaskData> his = s.Servers.World.GetRole(bob.RoleID).Data.TaskDataList;
-                his.Add(new TaskData() { DbID = 90001, DoingTaskID = 2101 });
-                his.Add(new TaskData() { DbID = 90002, DoingTaskID = 2101 });
-                bob.Game.FenXiangZhanMengTask(90001);
+                // his guild daily from the keeper, shared (his task box's share)
+                bob.Game.SpriteNewTask(Keeper, 2101);
+                int his = Peer.Proto<TaskData>(bob.WaitFor(s, 110)).DbID;
+                bob.Game.FenXiangZhanMengTask(his);
                 Assert.Equal("0", bob.WaitFor(s, 1435).fields[0]);
 
                 // her hint opens the shares: taken, the task is hers
@@ -434,8 +528,11 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindow_FenXiangZMTask)));
                 Assert.True(s.RunUntil(() => null != Super.GetTaskDataByTaskID(2101)));
 
-                // his second: refused while she has one; cleared, the hint goes
-                bob.Game.FenXiangZhanMengTask(90002);
+                // his next one (the first handed in): refused while she has one; cleared, the hint goes
+                bob.Game.SpriteCompleteTask(Keeper, 2101, his);
+                bob.Game.SpriteNewTask(Keeper, 2101);
+                his = Peer.Proto<TaskData>(bob.WaitFor(s, 110, e => Peer.Proto<TaskData>(e).DbID != his)).DbID;
+                bob.Game.FenXiangZhanMengTask(his);
                 Assert.True(s.RunUntil(() => null != GameObject.Find(TaskShareHint)));
                 s.Click(TaskShareHint);
                 share = SocialJobTests.Rows(s, TaskShares + "TaskGrid")[0];

@@ -160,6 +160,11 @@ namespace AldaRix.GameEngine.Scene
             m_LeaderBoard = board;
             if (null == board)
             {
+                // 要停的点就是脚下(离目标只比 stopDistance 远一点): 已经到了
+                if (null != onArrive)
+                {
+                    onArrive(this, EventArgs.Empty);
+                }
                 return true;
             }
             board.Completed += (s, e) =>

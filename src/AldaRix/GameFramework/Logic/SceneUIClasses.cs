@@ -46,7 +46,8 @@ namespace AldaRix.GameFramework.Logic
         ShengTianTaTower = 31,
         ZhanMengZhanChang = 32,
         CityMain = 33,
-        World = 34,
+        // OtherRoleInfoUILogic 的切磋、送花、求婚按 World 查的地图, 求婚接着由 MarrySystemUIManager 按 Normal 查: 同一类
+        World = Normal,
         LostTower = 35,
         LuoLanChengZhan = 36,
         Invalid = 37,

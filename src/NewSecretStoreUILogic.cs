@@ -36,7 +36,7 @@ public class NewSecretStoreUILogic : TMUIBase
             Close();
         }
         base.Open();
-        LoadUIByPath(UIConst.UI_NEWSECRETSTORE_PATH);
+        LoadUIByPath(UIPath());
         OpenForm();
     }
 
@@ -57,12 +57,33 @@ public class NewSecretStoreUILogic : TMUIBase
         InitController();
     }
 
+    protected virtual string UIPath()
+    {
+        return UIConst.UI_NEWSECRETSTORE_PATH;
+    }
+
+    /// <summary>
+    /// 这个商人的数据
+    /// </summary>
+    protected virtual SecreStoreInfo StoreInfo()
+    {
+        return Global.Data.newSecreStoreInfo;
+    }
+
+    /// <summary>
+    /// 领取买下的物品的请求
+    /// </summary>
+    protected virtual void RequestAward()
+    {
+        GameInstance.Game.CMD_SPR_NEWSECRESTORE_AWARD_Request();
+    }
+
     /// <summary>
     /// 商人这一期卖的直购项 (SecreStoreInfo.currStage)
     /// </summary>
     private ZhiGouItemVO CurItem()
     {
-        SecreStoreInfo info = Global.Data.newSecreStoreInfo;
+        SecreStoreInfo info = StoreInfo();
         return null != info ? ZhiGouVO.GetZhiGouItemVOByID(info.currStage) : null;
     }
 
@@ -83,7 +104,7 @@ public class NewSecretStoreUILogic : TMUIBase
     /// </summary>
     private void OnGetBtnClick(GameObject go)
     {
-        GameInstance.Game.CMD_SPR_NEWSECRESTORE_AWARD_Request();
+        RequestAward();
     }
 
     private void OnCloseBtnClick(GameObject go)

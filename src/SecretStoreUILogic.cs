@@ -1,22 +1,16 @@
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
-using UnityEngine;
 
 /// <summary>
 /// 神秘商人(旧的, 直购项 type 0): what the merchant sells this time (SecreStoreInfo.currStage → ZhiGouVO),
-/// bought as a direct purchase and claimed once paid
+/// bought as a direct purchase and claimed once paid; the screen is the new merchant's, with the old one's data
 /// </summary>
-public class SecretStoreUILogic : TMUIBase
+public class SecretStoreUILogic : NewSecretStoreUILogic
 {
-    private const string n_CloseBtn = "CloseBtn";
-
     // 领取买下的物品(SECRESTORE_AWARD), 回复 SecreStoreInfo
     private const int CMD_SPR_SECRESTORE_AWARD = 1302;
-
-    private TMButton m_CloseBtn;
 
     public SecretStoreUILogic()
     {
@@ -27,103 +21,18 @@ public class SecretStoreUILogic : TMUIBase
         return E_UIWindows_Type.E_UIWindows_SecretStore;
     }
 
-    public override E_UIWindow_Level UIWindowLevel()
+    protected override string UIPath()
     {
-        return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
+        return UIConst.UI_SECRETSTORE_PATH;
     }
 
-    public override void Open()
+    protected override SecreStoreInfo StoreInfo()
     {
-        m_bIsFullScreenUI = true;
-        if (isOpen())
-        {
-            Close();
-        }
-        base.Open();
-        LoadUIByPath(UIConst.UI_SECRETSTORE_PATH);
-        OpenForm();
+        return Global.Data.secreStoreInfo;
     }
 
-    protected override void InitializeComponent(bool bSuccess)
-    {
-        base.InitializeComponent(bSuccess);
-        m_CloseBtn = GetTMButton(n_CloseBtn);
-        if (m_CloseBtn != null)
-        {
-            m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
-        }
-        GetTMButton("BuyBtn").MouseLeftButtonUp = OnBuyBtnClick;
-        GetTMButton("GetBtn").MouseLeftButtonUp = OnGetBtnClick;
-    }
-
-    protected override void OnUILoadFinish(bool bSuccess)
-    {
-        InitController();
-    }
-
-    /// <summary>
-    /// 商人这一期卖的直购项 (SecreStoreInfo.currStage)
-    /// </summary>
-    private ZhiGouItemVO CurItem()
-    {
-        SecreStoreInfo info = Global.Data.secreStoreInfo;
-        return null != info ? ZhiGouVO.GetZhiGouItemVOByID(info.currStage) : null;
-    }
-
-    /// <summary>
-    /// 买: 直购下单 (CANBUYZHIGOU), 服务器回复后平台支付
-    /// </summary>
-    private void OnBuyBtnClick(GameObject go)
-    {
-        ZhiGouItemVO item = CurItem();
-        if (null != item)
-        {
-            GameInstance.Game.SendZhiGouStateRequest(item.ProductID, item.Value, item.StraightBuyID);
-        }
-    }
-
-    /// <summary>
-    /// 领取买下的物品
-    /// </summary>
-    private void OnGetBtnClick(GameObject go)
+    protected override void RequestAward()
     {
         GameInstance.Game.SendData(Global.Data.RoleID.ToString(), CMD_SPR_SECRESTORE_AWARD);
-    }
-
-    private void OnCloseBtnClick(GameObject go)
-    {
-        CloseByPublicUI(null, false);
-    }
-
-    public bool m_IsInited = false;
-
-    /// <summary>
-    /// 商店的控件已就绪 (打开后服务器数据到达): the item, its price and goods
-    /// </summary>
-    public void InitController()
-    {
-        m_IsInited = true;
-        ZhiGouItemVO item = CurItem();
-        if (null == item)
-        {
-            return;
-        }
-        GetLabel("ItemName").text = item.Name;
-        GetLabel("ItemDes").text = item.Des;
-        GetLabel("Price").text = item.jiage;
-        int goodsID = 0;
-        int.TryParse(item.Goods, out goodsID);
-        GetLabel("Goods").text = goodsID > 0 ? GoodsManager.GetGoodsNameByID(goodsID) : string.Empty;
-    }
-
-    /// <summary>
-    /// 平台支付的结果
-    /// </summary>
-    public void PaySuccessCallBack(bool success, int zhiGouID, string jsonMsg)
-    {
-        if (success)
-        {
-            Super.HintMainText(TMLocalization.Get("STR_CAOZUOCHENGGONG5924"));
-        }
     }
 }

@@ -18,7 +18,7 @@ namespace Game.Tests
         private const string List = "UI Root/GUI_ACTIVITYBASEUI/";
 
         /// <summary>From the main screen: the activity button, then the activity's card in its list.</summary>
-        private static void OpenCard(GameSession s, string grid, int id)
+        internal static void OpenCard(GameSession s, string grid, int id)
         {
             s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
             s.Click(List + grid + "/ActivityTab" + id + "/ActivityContentBg");

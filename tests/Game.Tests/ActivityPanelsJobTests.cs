@@ -19,6 +19,14 @@ namespace Game.Tests
         private const string Tab = "UI Root/GUI_RICHANGFUBEN/";
         private const string Temple = "UI Root/GUI_JUQINGFUBENTASK/";
 
+        /// <summary>From the main screen: the activity's card, then its screen's entry button.</summary>
+        private static void EnterFromCard(GameSession s, string grid, int id, string enter)
+        {
+            ActivityJobTests.OpenCard(s, grid, id);
+            s.RunUntil(() => false, 10);
+            s.Click(enter);
+        }
+
         [Fact]
         public void TheDailyDungeonsPanelsShowTheGoldAndTheExperienceTheKillsBring()
         {
@@ -104,10 +112,7 @@ namespace Game.Tests
                 RoleState role = s.Servers.World.FindRoleByName("Templar");
 
                 // the temple's card: the first entry makes the team, the second takes it in
-                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab1501/ActivityContentBg");
-                s.RunUntil(() => false, 10);
-                s.Click("UI Root/GUI_ACTIVITYKALIMATEMPLE/ActivityPanel/BtnTeamEnter");
+                EnterFromCard(s, "LeftTopGrid", 1501, "UI Root/GUI_ACTIVITYKALIMATEMPLE/ActivityPanel/BtnTeamEnter");
                 Assert.True(s.RunUntil(() => TeamUIManager.HasTeam));
                 s.Click("UI Root/GUI_ACTIVITYKALIMATEMPLE/ActivityPanel/BtnTeamEnter");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2021 && role.InMap));
@@ -131,8 +136,7 @@ namespace Game.Tests
                 RoleState role = s.Servers.World.FindRoleByName("Trier");
                 Action openTrial = () =>
                 {
-                    s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                    s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab301/ActivityContentBg");
+                    ActivityJobTests.OpenCard(s, "LeftTopGrid", 301);
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_YongZheShiLian) && "" != s.Text(Trial + "CurLevelLb")));
                 };
 
@@ -187,10 +191,7 @@ namespace Game.Tests
                 Assert.True(s.Login("blood1"));
                 Assert.True(s.CreateRole("Bloody", 0));
                 RoleState role = s.Servers.World.FindRoleByName("Bloody");
-                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab2401/ActivityContentBg");
-                s.RunUntil(() => false, 10);
-                s.Click("UI Root/GUI_ACTIVITYBLOODCASTLEUI/BtnEnter");
+                EnterFromCard(s, "RightGrid", 2401, "UI Root/GUI_ACTIVITYBLOODCASTLEUI/BtnEnter");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2001 && role.InMap));
 
                 // the role alone on the ranks; the castle's spider killed (auto-fight from its icon) brings ten points
@@ -277,10 +278,7 @@ namespace Game.Tests
                 // (30098/30099, 30094/30095): the role alone on the ice side, no points yet, the bosses whole
                 foreach (int card in new[] { 1101, 100901 })
                 {
-                    s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                    s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftBottomGrid/ActivityTab" + card + "/ActivityContentBg");
-                    s.RunUntil(() => false, 10);
-                    s.Click(Screen);
+                    EnterFromCard(s, "LeftBottomGrid", card, Screen);
                     Assert.True(s.RunUntil(() => role.ActivityTeam >= 0 && role.InMap && "100%" == s.Text(Info + "progress2")), card.ToString());
                     Assert.Equal("0", s.Text(Info + "RoleInfoVal2"));
                     int toFight = int.Parse(s.Text(Info + "TimeLb"));
@@ -292,10 +290,7 @@ namespace Game.Tests
 
                 // the dragon battle: its panel has the sides' points and numbers, the time to the fight and today's
                 // battles left; the end clears the field
-                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftBottomGrid/ActivityTab6002/ActivityContentBg");
-                s.RunUntil(() => false, 10);
-                s.Click(Screen);
+                EnterFromCard(s, "LeftBottomGrid", 6002, Screen);
                 Assert.True(s.RunUntil(() => role.InMap && "1" == s.Text(Dragon + "IceNumLb")));
                 Assert.Equal("0", s.Text(Dragon + "FireNumLb"));
                 Assert.Equal("0", s.Text(Dragon + "MyScoreLb"));
@@ -338,10 +333,7 @@ namespace Game.Tests
                 Assert.True(s.Login("angel1"));
                 Assert.True(s.CreateRole("Angel", 0));
                 RoleState role = s.Servers.World.FindRoleByName("Angel");
-                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab5001/ActivityContentBg");
-                s.RunUntil(() => false, 10);
-                s.Click("UI Root/GUI_AngelPalace/BtnEnter");
+                EnterFromCard(s, "RightGrid", 5001, "UI Root/GUI_AngelPalace/BtnEnter");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2005 && role.InMap));
 
                 // the panel asks its time (827): the activity's ten minutes from the entry
@@ -364,8 +356,7 @@ namespace Game.Tests
                 RoleState role = s.Servers.World.FindRoleByName("Hunter");
                 Action openElite = () =>
                 {
-                    s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                    s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab4301/ActivityContentBg");
+                    ActivityJobTests.OpenCard(s, "RightGrid", 4301);
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_JingYingBoss) && "魔王" == s.Text(Boss + "Name")));
                 };
 
@@ -376,10 +367,7 @@ namespace Game.Tests
                 s.Click("UI Root/GUI_JINGYINGBOSS/CloseBtn");
 
                 // defeated by the role on its map: its name and the time it comes back
-                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab701/ActivityContentBg");
-                s.RunUntil(() => false, 10);
-                s.Click("UI Root/GUI_WORLDBOSS/BtnEnter");
+                EnterFromCard(s, "RightGrid", 701, "UI Root/GUI_WORLDBOSS/BtnEnter");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2016 && role.InMap));
                 Assert.Equal("ended", s.Servers.World.Command("end Hunter win"));
                 s.RunUntil(() => false, 10);
@@ -399,8 +387,7 @@ namespace Game.Tests
                 Assert.True(s.CreateRole("Patron", 0));
 
                 // the altar of ActivityAll.xml 3501: its VIP level and price; the boss alive on its map (879)
-                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab3501/ActivityContentBg");
+                ActivityJobTests.OpenCard(s, "LeftTopGrid", 3501);
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_VipActivityUIlogic) && "1" == s.Text(Altar + "BossNum")));
                 Assert.Equal("VIP首领", s.Text(Altar + "Name"));
                 Assert.Equal("1", s.Text(Altar + "NeedVip"));
@@ -424,8 +411,7 @@ namespace Game.Tests
                 RoleState role = s.Servers.World.FindRoleByName("Noble");
                 Action openVip = () =>
                 {
-                    s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                    s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab5301/ActivityContentBg");
+                    ActivityJobTests.OpenCard(s, "LeftTopGrid", 5301);
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_VIPFuBenUIlogic) && "VIP副本" == s.Text(Item + "CopyName")));
                 };
 
@@ -460,10 +446,7 @@ namespace Game.Tests
                 Assert.True(s.Login("tower2"));
                 Assert.True(s.CreateRole("Tower", 0));
                 RoleState role = s.Servers.World.FindRoleByName("Tower");
-                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab8001/ActivityContentBg");
-                s.RunUntil(() => false, 10);
-                s.Click("UI Root/GUI_FuBenWANMOTA/ActivityPanel/BtnTeamList");
+                EnterFromCard(s, "LeftTopGrid", 8001, "UI Root/GUI_FuBenWANMOTA/ActivityPanel/BtnTeamList");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2013 && role.InMap));
 
                 // the floor's one spider (MapSettings/2013) to kill (882), then none left once auto-fight kills it
@@ -483,8 +466,7 @@ namespace Game.Tests
                 RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
 
                 // the castle war's card, its enter button (a guild's member, during the battle: SiegeWarfare.xml)
-                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab2701/ActivityContentBg");
+                ActivityJobTests.OpenCard(s, "RightGrid", 2701);
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CastleWarUI)));
                 s.RunUntil(() => false, 40);
                 s.Click("UI Root/GUI_CastleWarMainUI/CastleWarBtnApply");

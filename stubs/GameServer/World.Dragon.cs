@@ -2,7 +2,7 @@
 // (ID: 0 精灵宝藏, 1 巨龙宝藏, 2 饰品宝藏; 对应宝藏类型 1, 2, 3), 抽到的按角色抽过的次数轮流取奖池的物品, 放进背包.
 // 一次和十次的价钱是 SystemParams 的 QiFuMoney "绑钻一次,绑钻十次,龙币一次,龙币十次".
 // 信息(651 "RoleID") -> "到明天的秒数:0"(今天没有免费的). 祈福(652 "RoleID:次数类型(1一次, 2十次):货币(0绑钻, 1龙币):宝藏类型")
-// -> DigDataInfo(1成功和抽到的物品的DbID、数量; -1 没有奖池, -5 钱不够, -2 背包放不下), 扣钱给物品.
+// -> DigDataInfo(1成功和抽到的物品的DbID、数量; -1 没有奖池, -5 钱不够, -2 背包放不下), 扣钱(绑钻 398, 龙币 969)给物品.
 // 抽到的记录(1341 "RoleID") -> List<DigLog>(所有角色最近抽到的10件, 新的在前).
 // 双倍: 宝藏的开关(SystemParams 的 JuLong/JingLing/ShiPinDoubleTimeSwitch)是1时今天一整天双倍.
 // 双倍的时间(1347 "RoleID:宝藏类型") -> "开始:结束:宝藏类型"(1970年起的毫秒, 没有双倍时 0:0); 是否双倍(30065 "RoleID") -> 1348
@@ -75,6 +75,8 @@ namespace GameServer
             On(1347, DoubleAwardTime);
             On(30065, DoubleAwardQuery);
             On(30064, ShiPinDigInfo);
+            On(1346, DigBuyGift);
+            On(30060, ShiPinDig);
         }
 
         private bool IsDoubleTime(int baoZangType)
@@ -171,9 +173,7 @@ namespace GameServer
             info.mTimesType = index;
             info.mSpanType = baoZangType;
             DigTypeRow pool = DigPool(role, baoZangType);
-            string[] prices = Tables.SystemParams.ContainsKey("QiFuMoney") ? Tables.SystemParams["QiFuMoney"].Split(',') : new string[0];
-            int priceIndex = (baoType == 0 ? 0 : 2) + index - 1;
-            int cost = priceIndex < prices.Length ? int.Parse(prices[priceIndex]) : 0;
+            int cost = DigCost(baoType, index);
             WelfareAward goods = new WelfareAward();
             for (int i = 0; null != pool && i < times; i++)
             {
@@ -193,15 +193,7 @@ namespace GameServer
             }
             else
             {
-                if (baoType == 0)
-                {
-                    role.Data.Gold -= cost;
-                    SendGold(role);
-                }
-                else
-                {
-                    role.Data.DigMoney -= cost;
-                }
+                PayDig(role, baoType, cost);
                 role.DigDraws += times;
                 info.mRetCode = 1;
                 info.mGoodsList = new List<long>();

@@ -109,9 +109,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 放入背包: 先叠到同样的物品上(每格不超过GridNum), 余下的放新格子; 返回最后放入的那格
+        /// 放入背包: 先叠到同样的物品上(每格不超过GridNum, apart 时不叠), 余下的放新格子; 返回最后放入的那格
         /// </summary>
-        private GoodsData AddGoods(RoleState role, int goodsID, int count, bool notify)
+        private GoodsData AddGoods(RoleState role, int goodsID, int count, bool notify, bool apart = false)
         {
             GoodsInfo info = Tables.GetGoods(goodsID);
             int gridNum = null != info ? info.GridNum : 1;
@@ -122,7 +122,7 @@ namespace GameServer
                 {
                     break;
                 }
-                if (g.GoodsID == goodsID && g.Using <= 0 && g.Site == SiteBag && g.GCount < gridNum)
+                if (!apart && g.GoodsID == goodsID && g.Using <= 0 && g.Site == SiteBag && g.GCount < gridNum)
                 {
                     int add = Math.Min(count, gridNum - g.GCount);
                     g.GCount += add;

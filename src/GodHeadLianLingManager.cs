@@ -35,11 +35,33 @@ public class GodHeadLianLingManager
     }
 
     /// <summary>
-    /// 用经验炼灵的结果 (15156): "结果:灵力"
+    /// 用经验炼灵 (15156 "RoleID")
+    /// </summary>
+    public static void RequestExpLianLing()
+    {
+        GameInstance.Game.SendData(Global.Data.RoleID.ToString(), 15156);
+    }
+
+    /// <summary>
+    /// 取炼灵记录 (15161 "RoleID")
+    /// </summary>
+    public static void RequestLianLingRecord()
+    {
+        GameInstance.Game.SendData(Global.Data.RoleID.ToString(), 15161);
+    }
+
+    /// <summary>
+    /// 用经验炼灵的结果 (15156): "结果:灵力"; 打开的祭坛显示新的灵力, 记录再取一次
     /// </summary>
     public static void RespondExpLianLing(MUSocketConnectEventArgs e)
     {
         ProcessLianLingResult(e);
+        GodHeadLianLingUILogic ui = GodHeadLianLingUILogic.Instance;
+        if (ui != null && ui.isOpen())
+        {
+            ui.ShowLingLi();
+            RequestLianLingRecord();
+        }
     }
 
     private static void ProcessLianLingResult(MUSocketConnectEventArgs e)
@@ -78,6 +100,11 @@ public class GodHeadLianLingManager
             {
                 LianLingRecords.Add(e.fields[i]);
             }
+        }
+        GodHeadLianLingUILogic ui = GodHeadLianLingUILogic.Instance;
+        if (ui != null && ui.isOpen())
+        {
+            ui.ShowRecords();
         }
     }
 

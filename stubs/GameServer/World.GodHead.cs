@@ -6,7 +6,9 @@
 // 回复"0:战力:已保存表" (-1 没有未保存的). 进阶(15153 "RoleID") 按 src/Res/Config/GodHeadAdvanced.xml 本阶的一行(ID 阶数,
 // DivinityLimit, LingLi): 已保存的精炼值之和超过 DivinityLimit 时扣灵力升一阶, 回复"0:新阶数:战力" (-1 已是最高阶, -2 精炼值不够,
 // -3 灵力不足). 炼灵(15154 "RoleID:DbID") 把一个器灵物品(src/Res/Config/GoodsSpirit.xml: ID 物品ID, LingLi 一个炼成的灵力)炼成
-// 灵力, 重发背包, 回复"0:灵力" (-1 没有这件器灵物品).
+// 灵力, 重发背包, 回复"0:灵力" (-1 没有这件器灵物品). 经验炼灵(15156 "RoleID") 用本级在 Experience.xml 里升级经验的
+// 十分之一炼成 10 灵力(十分之一和 10 都是占位的数, 没有表给出), 推送经验(141), 回复"0:灵力" (-1 经验不足), 记一条记录;
+// 炼灵记录(15161 "RoleID") 回复每条记录一个字段.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -30,6 +32,11 @@ namespace GameServer
         /// 神格精炼未保存的变化: 神格ID -> 变化量
         /// </summary>
         public Dictionary<int, int> GodHeadNoSave = new Dictionary<int, int>();
+
+        /// <summary>
+        /// 炼灵的记录, 每条一句
+        /// </summary>
+        public List<string> LianLingRecords = new List<string>();
     }
 
     public partial class Tables
@@ -89,6 +96,8 @@ namespace GameServer
             On(15147, GodHeadRefineSave);
             On(15153, GodHeadAdvance);
             On(15154, GoodsLianLing);
+            On(15156, ExpLianLing);
+            On(15161, LianLingRecord);
         }
 
         /// <summary>
@@ -251,6 +260,37 @@ namespace GameServer
             role.Data.LingLi += lingLi;
             SendBag(role);
             conn.SendFields(15154, 0, role.Data.LingLi);
+        }
+
+        private void ExpLianLing(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            // 占位: 本级升级经验的十分之一炼成 10 灵力
+            long exp = (long)(Tables.LevelUpExperience(role.Data.Level, role.Data.ChangeLifeCount) / 10);
+            if (exp <= 0 || role.Data.Experience < exp)
+            {
+                conn.SendFields(15156, -1);
+                return;
+            }
+            role.Data.Experience -= exp;
+            role.Data.LingLi += 10;
+            role.LianLingRecords.Add(string.Format("经验{0}炼成灵力10", exp));
+            SendLevel(role, false);
+            conn.SendFields(15156, 0, role.Data.LingLi);
+        }
+
+        private void LianLingRecord(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            conn.SendFields(15161, role.LianLingRecords.ToArray());
         }
     }
 }

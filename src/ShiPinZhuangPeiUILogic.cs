@@ -99,18 +99,76 @@ public class ShiPinZhuangPeiUILogic : TMUIBase
             GetLabel("Name_Lbl", go).text = vo != null ? vo.Title : string.Empty;
             GetGameObject("Lock", go).SetActive(hole.nIsUnLocked == 0);
             UIEventListener.Get(go).onClick = OnHoleClick;
+            ShowLevelAndGrade(go, hole.ItemInfo);
         }
         grid.Reposition();
     }
 
     /// <summary>
-    /// 点栏位: 有饰品的卸下, 解锁了的空栏位装上背包里的第一件饰品
+    /// 栏位里饰品的等级和阶, 升到下一级(金币, 灵纹)和下一阶(金币, 材料)的花费; 已到最高的不显示花费
+    /// </summary>
+    private void ShowLevelAndGrade(GameObject go, SOrnamentSys_OranmentInfo info)
+    {
+        GameObject levelUp = GetGameObject("ShengJiBtn", go);
+        GameObject gradeUp = GetGameObject("ShengXingBtn", go);
+        levelUp.SetActive(info != null);
+        gradeUp.SetActive(info != null);
+        UIEventListener.Get(levelUp).onClick = OnShengJiClick;
+        UIEventListener.Get(gradeUp).onClick = OnShengXingClick;
+        ShiPinLevelVO level = info != null ? ShiPinLevelVO.GetDataByID(info.nLevel + 1) : null;
+        ShiPinShuXingVO shuXing = info != null ? ShiPinShuXingVO.GetDataByID(info.nGoodsID) : null;
+        ShiPinJinJieVO grade = shuXing != null ? ShiPinJinJieVO.GetDataByID(shuXing.JinJieID, info.nGrade + 1) : null;
+        GetLabel("Level_Lbl", go).text = info != null ? info.nLevel.ToString() : string.Empty;
+        GetLabel("Grade_Lbl", go).text = info != null ? info.nGrade.ToString() : string.Empty;
+        GetLabel("ShengJiJinBi_Lbl", go).text = level != null ? level.CostJinBi.ToString() : string.Empty;
+        GetLabel("ShengJiLingWen_Lbl", go).text = level != null ? level.LingWenCost.ToString() : string.Empty;
+        GetLabel("ShengXingJinBi_Lbl", go).text = grade != null ? grade.MoneyCost.ToString() : string.Empty;
+        string goods = string.Empty;
+        if (grade != null)
+        {
+            foreach (var item in grade.CostGoods)
+            {
+                GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(item.Key);
+                goods += (vo != null ? vo.Title : item.Key.ToString()) + "x" + item.Value;
+            }
+        }
+        GetLabel("ShengXingGoods_Lbl", go).text = goods;
+    }
+
+    private int HoleIndexOf(GameObject btn)
+    {
+        return Global.SafeConvertToInt32(btn.transform.parent.name.Substring(n_Hole.Length));
+    }
+
+    /// <summary>
+    /// 栏位里饰品的升级
+    /// </summary>
+    private void OnShengJiClick(GameObject go)
+    {
+        ShiPinManager.RequestShengJi(Global.Data.roleData.RoleID, HoleIndexOf(go));
+    }
+
+    /// <summary>
+    /// 栏位里饰品的升星
+    /// </summary>
+    private void OnShengXingClick(GameObject go)
+    {
+        ShiPinManager.RequestShengXing(Global.Data.roleData.RoleID, HoleIndexOf(go));
+    }
+
+    /// <summary>
+    /// 点栏位: 未解锁的解锁, 有饰品的卸下, 解锁了的空栏位装上背包里的第一件饰品
     /// </summary>
     private void OnHoleClick(GameObject go)
     {
         SOrnamentSys_HoleInfo hole = ShiPinManager.GetHoleInfoByIdx(EquipInfo.listHoleInfo, Global.SafeConvertToInt32(go.name.Substring(n_Hole.Length)));
-        if (hole == null || hole.nIsUnLocked == 0)
+        if (hole == null)
         {
+            return;
+        }
+        if (hole.nIsUnLocked == 0)
+        {
+            ShiPinManager.RequestUnLockHole(Global.Data.roleData.RoleID, hole.nIndex);
             return;
         }
         if (hole.ItemInfo != null)

@@ -10,8 +10,9 @@
 // 材料逐堆发新数量(MOD_GOODS), 回复 RefiningResult (-4 没有装备, -6 不能精炼, -8 都到上限, -9 货币不足,
 // -10 材料不足); 15126 "RoleID:DbID" 把未保存的加到已保存上, 回复"0:DbID" (-13 没有可保存的).
 // 饰品: 角色的饰品栏位在第一次用到时开出 OrnamentHoleCount 个(编号从1起), 第一个已解锁. 镶嵌(30088 SOrnamentSys_Inlay)
-// 把背包里的饰品(种类 Ornament)放进解锁了的空栏位, 卸下(30089 SOrnamentSys_TakeOff)放回背包, 都重发背包, 回复各栏位
-// (3270 / 3274; 错误码 InlayNo3 没有这个栏位, HoleNoFound 未解锁, InlayNo4 已有饰品, InlayNo1 背包里没有这件饰品,
+// 把背包里的饰品(种类 Ornament)放进解锁了的空栏位(物品到 RoleData.OrnamentGoodsList, 位置 SiteOrnament), 卸下
+// (30089 SOrnamentSys_TakeOff)放回背包, 都先发这件的 MOD_GOODS(126, 客户端照它挪进/挪出饰品列表)再重发背包, 回复各栏位
+// (3270 / 3274, 栏位带饰品的等级和阶; 错误码 InlayNo3 没有这个栏位, HoleNoFound 未解锁, InlayNo4 已有饰品, InlayNo1 背包里没有这件饰品,
 // TakeOffNo3 栏位是空的).
 using System;
 using System.Collections.Generic;
@@ -33,14 +34,6 @@ namespace GameServer
         public int NeedGoodsCount;
         public long NeedJinBi;
         public int NeedZuanShi;
-    }
-
-    public partial class RoleState
-    {
-        /// <summary>
-        /// 镶嵌在饰品栏位里的饰品: DbID -> 物品
-        /// </summary>
-        public Dictionary<long, GoodsData> Ornaments = new Dictionary<long, GoodsData>();
     }
 
     public partial class Tables
@@ -97,6 +90,11 @@ namespace GameServer
     public partial class World
     {
         public const int OrnamentHoleCount = 4;
+
+        /// <summary>
+        /// 镶嵌在栏位里的饰品的位置(客户端的 MOD_GOODS 读 10000 为饰品列表)
+        /// </summary>
+        public const int SiteOrnament = 10000;
 
         private void RegisterForge()
         {
@@ -195,6 +193,18 @@ namespace GameServer
         }
 
         /// <summary>
+        /// 镶嵌在栏位里的饰品
+        /// </summary>
+        private List<GoodsData> OrnamentGoods(RoleState role)
+        {
+            if (null == role.Data.OrnamentGoodsList)
+            {
+                role.Data.OrnamentGoodsList = new List<GoodsData>();
+            }
+            return role.Data.OrnamentGoodsList;
+        }
+
+        /// <summary>
         /// 各栏位发给客户端的样子
         /// </summary>
         private List<SOrnamentSys_HoleInfo> OrnamentHoleInfos(RoleState role)
@@ -210,6 +220,12 @@ namespace GameServer
                     hole.ItemInfo = new SOrnamentSys_OranmentInfo();
                     hole.ItemInfo.nDBID = (int)mi.nGoodsDBID;
                     hole.ItemInfo.nGoodsID = mi.nGoodsID;
+                    GoodsData goods = FindGoods(OrnamentGoods(role), mi.nGoodsDBID);
+                    if (null != goods)
+                    {
+                        hole.ItemInfo.nLevel = goods.Forge_level;
+                        hole.ItemInfo.nGrade = goods.AppendPropLev;
+                    }
                 }
                 list.Add(hole);
             }
@@ -247,9 +263,11 @@ namespace GameServer
             else
             {
                 role.Data.GoodsDataList.Remove(goods);
-                role.Ornaments[goods.Id] = goods;
+                goods.Site = SiteOrnament;
+                OrnamentGoods(role).Add(goods);
                 hole.nGoodsID = goods.GoodsID;
                 hole.nGoodsDBID = goods.Id;
+                conn.SendProto(126, ModGoodsReply(goods, 3));
                 SendBag(role);
             }
             ret.listHoleInfo = OrnamentHoleInfos(role);
@@ -276,17 +294,18 @@ namespace GameServer
             }
             else
             {
-                GoodsData goods;
-                if (!role.Ornaments.TryGetValue(hole.nGoodsDBID, out goods))
+                GoodsData goods = FindGoods(OrnamentGoods(role), hole.nGoodsDBID);
+                if (null == goods)
                 {
                     goods = new GoodsData { Id = hole.nGoodsDBID, GoodsID = hole.nGoodsID, GCount = 1 };
                 }
-                role.Ornaments.Remove(hole.nGoodsDBID);
+                OrnamentGoods(role).Remove(goods);
                 goods.Site = SiteBag;
                 goods.BagIndex = FreeBagIndex(role);
                 role.Data.GoodsDataList.Add(goods);
                 hole.nGoodsID = 0;
                 hole.nGoodsDBID = 0;
+                conn.SendProto(126, ModGoodsReply(goods, 3));
                 SendBag(role);
             }
             ret.listHoleInfo = OrnamentHoleInfos(role);

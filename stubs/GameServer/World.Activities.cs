@@ -6,7 +6,7 @@
 // 结束 518 战斗秒数, 520 "离开秒数:积分", 534 "剩余波数:已杀:需杀", 533 积分), 恶魔广场(536 同530; 场景 537 "阶段:秒数";
 // 结束 537 离场, 539 积分, 538 "剩余波数:已杀:需杀:积分"), 失落之塔(场景 1350 LostTowerFightingData; 结束 1351
 // ActivityJieSuanData), 天使神殿(576 "RoleID" -> AngelTempleInfoData, 入场阶段; 场景 571 "状态:秒数:毫秒"; 结束 1362
-// ActivityJieSuanData).
+// ActivityJieSuanData, IMyAwardParam1 1胜0负).
 // 迷失之城: 3112 "RoleID" 进入(次数满时回复 ERROR_FULL); 场景和结束 3113 LostCityGameState.
 // 赤色要塞: 569 "RoleID" -> "积分:最高分角色:剩余人数|总人数"; 415 "RoleID:-1:400" 进入; 结束 570 ActivityJieSuanData.
 // 报名即匹配的战场: 龙战(30033 "RoleID" -> 1971, 报名 30032 -> 1970; 场景 1974 开战秒数; 结束 1975 IronBloodResultData),
@@ -318,18 +318,37 @@ namespace GameServer
             }
             int npcID = req.Int(1);
             int scriptID = req.Int(2);
-            MapInfo map;
-            if (npcID == 1000000 && scriptID == 10 && role.CopyBackMap > 0)
+            if (npcID == 1000000 && scriptID == 10)
             {
-                LeaveCopy(role);
-            }
-            else if (npcID == 1000000 && scriptID == 10 && role.ActivityTeam >= 0 && Tables.Maps.TryGetValue(role.ActivityFromMap, out map))
-            {
-                MoveToMapAndTell(role, map);
+                LeaveActivity(role, true);
             }
             else if (npcID == -1 && scriptID == 400)
             {
                 EnterActivityMap(role, ChiSeYaoSai, false);
+            }
+        }
+
+        /// <summary>
+        /// 离开副本或活动, 回到进来前的地方(副本和竞技场记下的地图和位置, 活动是进入前的地图); tell 为 false 时(进入游戏,
+        /// 客户端在副本或活动里退出过, 活动对它已结束) 不发108, 接着发的 RoleData 带着这张地图
+        /// </summary>
+        private void LeaveActivity(RoleState role, bool tell)
+        {
+            MapInfo map;
+            if (role.CopyBackMap > 0)
+            {
+                LeaveCopy(role, tell);
+            }
+            else if (role.ActivityTeam >= 0 && role.Data.MapCode == role.ActivityMap && Tables.Maps.TryGetValue(role.ActivityFromMap, out map))
+            {
+                if (tell)
+                {
+                    MoveToMapAndTell(role, map);
+                }
+                else
+                {
+                    MoveToMap(role, map, 0, 0, role.Data.RoleDirection);
+                }
             }
         }
 

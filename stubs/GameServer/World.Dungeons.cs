@@ -182,18 +182,25 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 离开副本(或活动的地图), 回到进来前的地图
+        /// 离开副本(或活动的地图), 回到进来前的地图(tell 为 false 时不发108, 见 LeaveActivity); 组队副本的队伍随它结束(EndCopyTeam)
         /// </summary>
-        private void LeaveCopy(RoleState role)
+        private void LeaveCopy(RoleState role, bool tell = true)
         {
             MapInfo map;
             if (role.CopyBackMap <= 0 || !Tables.Maps.TryGetValue(role.CopyBackMap, out map))
             {
                 return;
             }
+            FuBenInfo fb = role.CopyFuBen;
             role.CopyFuBen = null;
             role.CopyBackMap = 0;
+            if (!tell)
+            {
+                MoveToMap(role, map, role.CopyBackX, role.CopyBackY, role.Data.RoleDirection);
+                return;
+            }
             MoveToMapAndTell(role, map, role.CopyBackX, role.CopyBackY);
+            EndCopyTeam(role, fb);
         }
 
         private bool EndCopy(RoleState role, bool win)

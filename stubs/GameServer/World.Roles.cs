@@ -404,6 +404,8 @@ namespace GameServer
             role.Conn = conn;
             role.JustEntered = true;
             role.Data.LoginNum++;
+            // 客户端在副本或活动里退出过: 活动对它已结束, 进入时在离开会回到的地方
+            LeaveActivity(role, false);
             Console.WriteLine("GameServer: role {0} {1} enters the game on map {2}", role.RoleID, role.Data.RoleName, role.Data.MapCode);
             // 界面上的等级(没有转生时: N级)
             role.Data.UiLevel = string.Format("{0}级", role.Data.Level);

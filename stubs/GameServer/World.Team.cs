@@ -7,6 +7,7 @@
 // 申请入队直接加入(队伍不满客户端的TeamUIManager.TEAM_MAX_PLAYER即4人时). 新组队建队时(COPYTEAM Create)Ext1为组队目标
 // (TeamTargetList.xml的type), 等级范围为1到最高等级(PlayerMaxLevel); 组队界面查目标的队伍列表(1549) "RoleID:目标:子目标", 回复CopySearchTeamData.
 // 修改队伍(1574) "RoleID:目标:最低等级:最高等级"(队长), 队员收到 "0:目标:最低等级:最高等级". 进入确认见 World.TeamReady.cs.
+// 组队副本(卡利玛神庙, 狼魂要塞)的最后一个队员离开副本时队伍解散, 队员收到 COPYTEAMSTATE(624) "RoleID:-11:0".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -375,6 +376,43 @@ namespace GameServer
                 team.LeaderRoleID = team.Members[0];
             }
             SendTeam(team);
+        }
+
+        /// <summary>
+        /// 组队副本(活动表里活动组 KaLiMa, LangHunYaoSai 的副本: 卡利玛神庙, 狼魂要塞)的队伍随副本结束: 离开副本的是最后一个还在
+        /// 这个副本里的在线队员时, 队伍解散, 每个在线的队员收到 COPYTEAMSTATE(624) "RoleID:-11:0"(客户端清掉组队数据)
+        /// </summary>
+        private void EndCopyTeam(RoleState role, FuBenInfo fb)
+        {
+            Team team = TeamOf(role);
+            bool teamFuBen = false;
+            foreach (ActivityInfo a in Tables.Activities.Values)
+            {
+                teamFuBen |= null != fb && a.Map == fb.ID && (a.Team == (int)ActivityTeamType.KaLiMa || a.Team == (int)ActivityTeamType.LangHunYaoSai);
+            }
+            if (null == team || !teamFuBen)
+            {
+                return;
+            }
+            foreach (RoleState r in TeamMembersOnline(role))
+            {
+                if (r.CopyFuBen == fb)
+                {
+                    return;
+                }
+            }
+            _Teams.Remove(team.TeamID);
+            foreach (int id in team.Members)
+            {
+                RoleState r = GetRole(id);
+                r.Data.TeamID = 0;
+                r.Data.TeamLeaderRoleID = 0;
+                if (r.Online)
+                {
+                    r.Conn.SendFields(624, r.RoleID, -11, 0);
+                    SendTeamID(r);
+                }
+            }
         }
 
         private void SendTeamID(RoleState role)

@@ -57,8 +57,10 @@ namespace Game.Tests
                     { "RightGrid", 1601, E_UIWindows_Type.E_UIWindows_LostTower, "GUI_ACTIVITYLOSTTOWER/ActivityPanel/SingleEnter", 2003,
                         (Func<bool>)(() => shows("GUI_ACTIVITYLOSTTOWERRESULT/MyExp", "1000") && null == GameObject.Find("UI Root/GUI_JOYSTICK")),
                         "GUI_ACTIVITYLOSTTOWERRESULT/CopyButton1" },
+                    // the angel temple's result: won
                     { "RightGrid", 5001, E_UIWindows_Type.E_UIWindows_AngelPalaceUI, "GUI_AngelPalace/BtnEnter", 2005,
-                        (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)), "GUI_COPYJIESUAN/CenterBtn" },
+                        (Func<bool>)(() => opens(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic) && null == GameObject.Find("UI Root/GUI_COPYJIESUAN/LoseObj")
+                            && null != GameObject.Find("UI Root/GUI_COPYJIESUAN/WinObj")), "GUI_COPYJIESUAN/CenterBtn" },
                     { "RightGrid", 1701, E_UIWindows_Type.E_UIWindow_LostCity, "GUI_ACTIVITYLOSTCITY/ActivityPanel/SingleEnter", 2004,
                         (Func<bool>)(() => shows("GUI_ACTIVITYLOSTCITYINFO/LblState", TMLocalization.Get("STR_HUODONGJIESHU5313"))),
                         "GUI_ACTIVITYLOSTCITYINFO/Btn_Leave" },

@@ -8,7 +8,8 @@ namespace Game.Tests
     /// <summary>
     /// The team dungeons from their cards in the activity list (卡利玛神庙, 狼魂要塞) against the servers' stand-in: the
     /// screen's team entry makes a team for the dungeon, the leader's entry (the team's confirmation) takes it
-    /// in, the stand-in's console command ends it with the settlement; the day's entries used, the entry is refused.
+    /// in, the stand-in's console command ends it with the settlement and the team ends as the role leaves the dungeon;
+    /// the day's entries used, the entry is refused.
     /// </summary>
     public class TeamActivityJobTests
     {
@@ -41,23 +42,26 @@ namespace Game.Tests
                         s.RunUntil(() => false, 10);
                         if (run == 3)
                         {
-                            // two entries a day (FuBen.xml): the stand-in refuses the third
                             Assert.Equal("进入次数:2/2", s.Text(Screen + "InfoGrid/Info3/InfoLb"));
-                            s.Click(Screen + "ActivityPanel/BtnTeamEnter");
-                            Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_NINJINRIDEJINRU4337"))));
-                            Assert.Equal(1, role.Data.MapCode);
-                            s.Click(Screen + "BtnClose");
-                            break;
                         }
 
-                        // without a team the first entry makes one for the dungeon; the leader's entry then takes it in
-                        // (the team the first dungeon made changes its target to the second)
+                        // without a team the entry makes one for the dungeon; the leader's entry then takes it in
+                        // (the team left by the first dungeon's refused third entry changes its target to the second)
+                        bool hadTeam = TeamUIManager.HasTeam;
                         s.Click(Screen + "ActivityPanel/BtnTeamEnter");
-                        if (run == 1 && i == 0)
+                        if (!hadTeam)
                         {
                             Assert.True(s.RunUntil(() => TeamUIManager.HasTeam && TeamUIManager.CurTeamTarget == target));
                             Assert.Equal(1, role.Data.MapCode);
                             s.Click(Screen + "ActivityPanel/BtnTeamEnter");
+                        }
+                        if (run == 3)
+                        {
+                            // two entries a day (FuBen.xml): the stand-in refuses the third
+                            Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_NINJINRIDEJINRU4337"))));
+                            Assert.Equal(1, role.Data.MapCode);
+                            s.Click(Screen + "BtnClose");
+                            break;
                         }
                         Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == map && role.InMap), dungeons[i, 1] + " " + run);
                         Assert.Equal(target, TeamUIManager.CurTeamTarget);
@@ -66,7 +70,9 @@ namespace Game.Tests
                         Assert.Equal("ended", s.Servers.World.Command("end Leader win"));
                         Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
                         s.Click("UI Root/GUI_COPYJIESUAN/CenterBtn");
-                        Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
+                        // back in the city the dungeon's team has ended with its last member's leave
+                        Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap && !TeamUIManager.HasTeam));
+                        Assert.Equal(0, role.Data.TeamID);
                     }
                 }
             }

@@ -91,8 +91,12 @@ namespace AldaRix.GameEngine
             ShowJieSuan(data, 2);
         }
 
+        /// <summary>
+        /// 天使神殿结算: 胜负在活动结算数据的IMyAwardParam1(1为胜)
+        /// </summary>
         public void ShowJieSuanPanelType3(JieSuanData data)
         {
+            data.IsWin = data.ActivityData != null && data.ActivityData.IMyAwardParam1 == 1;
             ShowJieSuan(data, 3);
         }
 

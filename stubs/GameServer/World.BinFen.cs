@@ -28,12 +28,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 缤纷商城: 强化石5钻石(原价10)限买3次, 两个回城卷轴1000金币(原价2000)限买1次
+        /// 缤纷商城(品阶商城-礼包, 盒子里列礼包的东西): 药水礼包5钻石(原价10)限买3次, 两个药水礼包1000金币(原价2000)限买1次
         /// </summary>
         private static readonly Dictionary<int, ColorfulShopTable> BinFenShop = new Dictionary<int, ColorfulShopTable>()
         {
-            { 1, new ColorfulShopTable() { goumaicishu = 3, useMoneyType = (int)MoneyTypes.YuanBao, useMoneyNum = 5, oldMoneyType = (int)MoneyTypes.YuanBao, oldMoneyNum = 10, jiangli = BinFenGoods(1401, 1) } },
-            { 2, new ColorfulShopTable() { goumaicishu = 1, useMoneyType = (int)MoneyTypes.TongQian, useMoneyNum = 1000, oldMoneyType = (int)MoneyTypes.TongQian, oldMoneyNum = 2000, jiangli = BinFenGoods(1003, 2) } },
+            { 1, new ColorfulShopTable() { goumaicishu = 3, useMoneyType = (int)MoneyTypes.YuanBao, useMoneyNum = 5, oldMoneyType = (int)MoneyTypes.YuanBao, oldMoneyNum = 10, jiangli = BinFenGoods(1301, 1) } },
+            { 2, new ColorfulShopTable() { goumaicishu = 1, useMoneyType = (int)MoneyTypes.TongQian, useMoneyNum = 1000, oldMoneyType = (int)MoneyTypes.TongQian, oldMoneyNum = 2000, jiangli = BinFenGoods(1301, 2) } },
         };
 
         /// <summary>

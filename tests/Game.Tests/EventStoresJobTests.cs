@@ -83,24 +83,25 @@ namespace Game.Tests
                 RoleState role = EntranceScreensBTests.Warrior(s, "Bargainer", r => { r.Data.UserMoney = 100; r.ConsumedZuanShi = 95; });
                 HeFuTabOpen(s, E_UIWindows_Type.E_UIWindows_HeFuHuoDong_Store);
                 Assert.True(s.RunUntil(() => "0/2" == s.Text(Store + "1/NumLabel")));
-                Assert.Equal("强化石x1", s.Text(Store + "1/GoodsLabel"));
+                Assert.Equal("药水礼包x1", s.Text(Store + "1/GoodsLabel"));
                 Assert.Equal("10", s.Text(Store + "1/PriceLabel"));
                 Assert.Equal("20", s.Text(Store + "1/OldPriceLabel"));
 
-                // bought from its box for 10 diamonds
+                // bought from its box (the pack's two potions) for 10 diamonds
                 s.Click(Store + "1/BuyBtn");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BoxAwardUI));
                 Assert.Equal("10", s.Text(Box + "zuanshiLAb"));
+                Assert.Equal(2, EntranceScreensDTests.Rows(s, Box + "AwardGrid"));
                 s.Click(Box + "BtnBuy");
                 s.Click("UI Root/GUI_CommonMessageTMNew/OK");
-                Assert.True(s.RunUntil(() => "1/2" == s.Text(Store + "1/NumLabel") && GoodsManager.GetTotalGoodsCountByID(1401) == 1));
+                Assert.True(s.RunUntil(() => "1/2" == s.Text(Store + "1/NumLabel") && GoodsManager.GetTotalGoodsCountByID(1301) == 1));
                 Assert.Equal(90, role.Data.UserMoney);
 
                 // the pack costs 20000 gold, more than the role has: the guide to gold, nothing bought
                 s.Click(Store + "2/BuyBtn");
                 s.Click(Box + "BtnBuy");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
-                Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(1301));
+                Assert.Equal(1, GoodsManager.GetTotalGoodsCountByID(1301));
 
                 // the 10 diamonds spent since the merge (not the 95 before) reach the cost's first tier only
                 HeFuTabOpen(s, E_UIWindows_Type.E_UIWindows_HeFuHuoDong_TotalCost);
@@ -119,15 +120,17 @@ namespace Game.Tests
                 RoleState role = EntranceScreensBTests.Warrior(s, "Shopper2", r => r.Data.UserMoney = 20);
                 BinFenTabOpen(s, E_UIWindows_Type.E_UIWindows_BinFen_ActiveShop);
                 Assert.True(s.RunUntil(() => "0/3" == s.Text(Shop + "1/NumLabel")));
-                Assert.Equal("强化石x1", s.Text(Shop + "1/GoodsLabel"));
+                Assert.Equal("药水礼包x1", s.Text(Shop + "1/GoodsLabel"));
                 Assert.Equal("5", s.Text(Shop + "1/PriceLabel"));
                 Assert.Equal("10", s.Text(Shop + "1/OldPriceLabel"));
-                Assert.Equal("回城卷轴x2", s.Text(Shop + "2/GoodsLabel"));
+                Assert.Equal("药水礼包x2", s.Text(Shop + "2/GoodsLabel"));
 
                 s.Click(Shop + "1/BuyBtn");
+                Assert.Equal("[d2daf1]药水礼包[-]", s.Text("UI Root/GUI_BOXAWARDUI/title"));
+                Assert.Equal(2, EntranceScreensDTests.Rows(s, "UI Root/GUI_BOXAWARDUI/AwardGrid"));
                 s.Click("UI Root/GUI_BOXAWARDUI/BtnBuy");
                 s.Click("UI Root/GUI_CommonMessageTMNew/OK");
-                Assert.True(s.RunUntil(() => "1/3" == s.Text(Shop + "1/NumLabel") && GoodsManager.GetTotalGoodsCountByID(1401) == 1));
+                Assert.True(s.RunUntil(() => "1/3" == s.Text(Shop + "1/NumLabel") && GoodsManager.GetTotalGoodsCountByID(1301) == 1));
                 Assert.Equal(15, role.Data.UserMoney);
             }
         }

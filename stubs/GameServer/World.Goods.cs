@@ -1,7 +1,7 @@
 // 游戏服务器的替身(stand-in for the game's servers): 背包和物品: 按位置列出, 使用, 出售, 穿脱,
 // 放入/取出仓库, 整理, 鉴定. 物品的数据就是角色RoleData.GoodsDataList(背包, Site 0)和仓库(Site -1000).
 // 新物品没有期限(Endtime 为客户端的 ConstGoodsEndTime); Good.xml 给了鉴定价(LieShaPrice)的物品未鉴定, 铭文带上
-// Epigraph.xml 里它那一行的随机属性(RandomProps "属性ID,值|…"). 激活称号的物品用来激活称号(World.Titles.cs).
+// Epigraph.xml 里它那一行的随机属性(RandomProps "属性ID,值|…")和套装(SuitID). 激活称号的物品用来激活称号(World.Titles.cs).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,6 +25,11 @@ namespace GameServer
         /// </summary>
         public Dictionary<int, Dictionary<long, double>> EpigraphRandomProps = new Dictionary<int, Dictionary<long, double>>();
 
+        /// <summary>
+        /// 铭文的物品ID -> 铭文套装(Epigraph.xml SuitID)
+        /// </summary>
+        public Dictionary<int, int> EpigraphSuitIDs = new Dictionary<int, int>();
+
         public void LoadGoodsMarks()
         {
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "Good.xml")))
@@ -43,6 +48,7 @@ namespace GameServer
                     props[long.Parse(f[0])] = double.Parse(f[1], CultureInfo.InvariantCulture);
                 }
                 EpigraphRandomProps[Int(x, "GoodsID")] = props;
+                EpigraphSuitIDs[Int(x, "GoodsID")] = Int(x, "SuitID");
             }
         }
     }
@@ -148,6 +154,7 @@ namespace GameServer
                 if (Tables.EpigraphRandomProps.TryGetValue(goodsID, out randomProps))
                 {
                     g.Epigraph_RandomProps = new Dictionary<long, double>(randomProps);
+                    g.Epigraph_SuitId = Tables.EpigraphSuitIDs[goodsID];
                 }
                 role.Data.GoodsDataList.Add(g);
                 count -= g.GCount;

@@ -68,7 +68,7 @@ namespace Server.Data
         public string Jewellist;
 
         [ProtoMember(21)]
-        public Dictionary<long, double> Epigraph_JinJieProps;
+        public Dictionary<long, double> Epigraph_JinJieProps = new Dictionary<long, double>();
 
         [ProtoMember(22)]
         public int Epigraph_SuitId;

@@ -306,7 +306,7 @@ public class NPCDialogUILogic : TMUIBase
             OnCloseBtnClick(null);
             return;
         }
-        // 物资采集、战盟日常: 选中就接(NEWTASK); 战盟日常在这里交(COMPTASK)
+        // 物资采集、战盟日常: 选中就接(NEWTASK), 也在这里交(COMPTASK)
         int taskClass = TaskVOLogic.GetTaskClassByID(option.ID);
         if (option.IDType == 1 && (taskClass == (int)TaskClasses.WuZiCaiJi || taskClass == (int)TaskClasses.ZhanMengDaily))
         {
@@ -314,7 +314,7 @@ public class NPCDialogUILogic : TMUIBase
             OnCloseBtnClick(null);
             return;
         }
-        if (option.IDType == 0 && taskClass == (int)TaskClasses.ZhanMengDaily)
+        if (option.IDType == 0 && (taskClass == (int)TaskClasses.WuZiCaiJi || taskClass == (int)TaskClasses.ZhanMengDaily))
         {
             GameInstance.Game.SpriteCompleteTask(NpcID, option.ID, Super.GetTaskDataByTaskID(option.ID).DbID);
             OnCloseBtnClick(null);

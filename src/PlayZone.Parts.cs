@@ -578,11 +578,12 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 服务器回复点击NPC: 打开这个NPC的对话窗口
+    /// 服务器回复点击NPC: 打开这个NPC的对话窗口(采集NPC没有对话: 采集完时 CaiJiLogic 点它只为报告采集)
     /// </summary>
     public void ProcessNpcClickOnResult(NPCData data)
     {
-        if (null == data)
+        NPCInfoVO npcVO = null != data ? ConfigVO<NPCInfoVO>.Instance.GetData(data.ExtensionID) : null;
+        if (null == data || (null != npcVO && npcVO.IsGatherNPC))
         {
             return;
         }

@@ -124,7 +124,7 @@ namespace GameServer
                 conn.SendProto(110, refused);
                 return;
             }
-            if (info.TaskClass == ZhanMengDailyTaskClass && !CanTakeGuildDailyTask(role))
+            if ((info.TaskClass == ZhanMengDailyTaskClass && !CanTakeGuildDailyTask(role)) || (info.TaskClass == TaskClassWuZiCaiJi && role.WuZiCaiJiDay == DateTime.Today))
             {
                 refused.DbID = -2;
                 conn.SendProto(110, refused);
@@ -139,6 +139,7 @@ namespace GameServer
             if (info.TaskClass == TaskClassWuZiCaiJi)
             {
                 // 物资采集的状态变了(今天的已接): 客户端再问是否可接(1948)
+                role.WuZiCaiJiDay = DateTime.Today;
                 conn.SendFields(1947, role.RoleID);
             }
         }

@@ -187,7 +187,16 @@ namespace Game.Tests
                 s.Click(Row);
                 Assert.True(s.RunUntil(() => null != GameUIFrameLogic.GetInstance().m_CaiJiLogic, 1200));
                 Assert.True(s.RunUntil(() => 1 == Super.GetTaskDataByTaskID(2001).DoingTaskVal1, 1200));
-                // the card: today's one try used
+                // the herb has no dialog; the row runs back to the keeper, whose line hands it in
+                Assert.False(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NPCDialogUI), 30));
+                long money = Global.Data.roleData.Money1;
+                s.Click(Row);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NPCDialogUI), 1200));
+                Assert.Equal("物资采集", s.Text("UI Root/GUI_NPCDIALOG/Grid/0/Title_Lbl"));
+                s.Click("UI Root/GUI_NPCDIALOG/Grid/0");
+                Assert.True(s.RunUntil(() => null == Super.GetTaskDataByTaskID(2001) && Global.Data.roleData.Money1 > money));
+                // the card: today's one try used, not offered again once handed in
+                Assert.False(s.RunUntil(() => Global.CanGetWuZiCaiJiTask, 60));
                 Assert.Equal("次数:1/1", openCard().itemBase.ContentLb.text);
             }
         }

@@ -698,6 +698,8 @@ namespace AldaRix.GameEngine
              // Creates the resident list. Resident windows can only be registered after this call,
              // and RunResidentUIOnLogOuts does nothing until they are.
              RegisterAllResidentUI();
+             // NPC对话: PlayZone 留着它(NpcDialogPart)反复打开, 关了也不换新的
+             registerResidentUI(E_UIWindows_Type.E_UIWindows_NPCDialogUI);
 
              Add(new LingYuUILogic(), TMLocalization.Get("STR_Wings"));
              Add(new ProbabilityUILogic(), TMLocalization.Get("STR_GAILVYULAN38"));

@@ -514,10 +514,28 @@ namespace GameServer
                 goods.Using = isUsing;
             }
             conn.SendProto(126, ModGoodsReply(goods, modType));
-            if (modType == 1 || modType == 2)
+            // 换装备时客户端先脱下(放进要穿的那件的格子)再穿上: 属性和战力在穿上后一起发(横幅显示换前换后之差)
+            if (modType == 1 || (modType == 2 && !SwapTakeOff(role, goods)))
             {
                 SendAttribs(role);
             }
+        }
+
+        /// <summary>
+        /// 换装备的脱下: 脱下的放进了背包里同类的、没穿着的一件的格子(客户端接着穿上那件)
+        /// </summary>
+        private bool SwapTakeOff(RoleState role, GoodsData goods)
+        {
+            GoodsInfo info = Tables.GetGoods(goods.GoodsID);
+            foreach (GoodsData other in role.Data.GoodsDataList)
+            {
+                GoodsInfo oi = Tables.GetGoods(other.GoodsID);
+                if (other != goods && other.Using <= 0 && other.BagIndex == goods.BagIndex && null != info && null != oi && oi.Categoriy == info.Categoriy)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private static SCModGoods ModGoodsReply(GoodsData goods, int modType)

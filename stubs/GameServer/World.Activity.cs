@@ -83,6 +83,7 @@ namespace GameServer
             AddOfflineGains(role);
             SendMarriage(role);
             SendRewardsOnline(role);
+            SendGuildAppliesOnline(role);
         }
 
         private void OnRoleOffline(RoleState role)

@@ -5,7 +5,7 @@
 // 详情(298) "RoleID:BHID" -> BangHuiDetailData;
 // 公告(299) "RoleID:BHID:公告" -> "结果"; 成员(300) "RoleID:BHID:类型" -> List<BangHuiMemberData>;
 // 申请(302) "RoleID:BHID:名字"(BHID -1 一键申请: 向每个没满的战盟) -> BangHuiApplyRet_2_client(AppliedBHList 申请了的战盟):
-// 自动审核(IsVerify 0)的战盟直接加入, 要审核(1)的记下申请, 在线的首领收到申请人的名单(30021 List<BangHuiApplyerData>);
+// 自动审核(IsVerify 0)的战盟直接加入, 要审核(1)的记下申请, 在线的首领收到申请人的名单(30021 List<BangHuiApplyerData>, 不在线的首领上线时收到);
 // 审核方式(297) "RoleID:BHID:0自动/1审核"(首领); 同意(303) "RoleID:BHID:对方ID:对方名"(首领) -> 对方加入; 拒绝(301)
 // "RoleID:BHID:对方ID"(首领) -> 去掉申请. 列表(295)的AppliedBHList是自己申请了的战盟. 罗兰城主的角色信息(705) "RoleID"
 // -> LuoLanChengZhanLongTaOwnerData(没有字段可填); 踢人(304) "RoleID:BHID:对方ID:对方名"
@@ -585,6 +585,18 @@ namespace GameServer
                 list.Add(d);
             }
             leader.Conn.SendProto(30021, list);
+        }
+
+        /// <summary>
+        /// 首领上线时收到她不在时来的申请(30021)
+        /// </summary>
+        private void SendGuildAppliesOnline(RoleState role)
+        {
+            Guild g = GuildOf(role);
+            if (null != g && g.LeaderRoleID == role.RoleID && g.Applies.Count > 0)
+            {
+                SendGuildApplies(g);
+            }
         }
 
         /// <summary>

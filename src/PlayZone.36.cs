@@ -144,13 +144,13 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     private void CloseJiaoYiSuo()
     {
         // Only a window belonging to the trade system is closed; any other current window is left
-        // open.
+        // open. The current window stays current after a direct Close, so a closed one is skipped.
         E_UIWindows_Type curType = DalbeNo.GetCurOpenWindowType();
         DalbeNo.E_System_Type systemType = DalbeNo.GetSystemByWindowType(curType);
         if(systemType == DalbeNo.E_System_Type.E_Trade_System)
         {
             TMUIBase uiinstance = GameUIFrameLogic.GetInstance().GetCurOpenWindow();
-            if(uiinstance != null)
+            if(uiinstance != null && uiinstance.isOpen())
             {
                 uiinstance.Close();
             }

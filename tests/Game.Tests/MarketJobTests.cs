@@ -91,7 +91,7 @@ namespace Game.Tests
                     Assert.NotNull(b.Data.GoodsDataList.Find(g => g.Id == 9002));
                     Assert.Equal(80, b.Data.UserMoney);
                     s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_Trade_Record);
-                    Assert.True(s.RunUntil(() => "108" == s.Text("UI Root/GUI_TRADERECORDNew/TextTotalPirce")));
+                    Assert.True(s.RunUntil(() => "108" == s.Text("UI Root/GUI_TRADERECORDNew/TextTotalPirce") && 1 == SocialJobTests.Rows(s, "UI Root/GUI_TRADERECORDNew/tradeListTable").Count));
                     Transform row = SocialJobTests.Rows(s, "UI Root/GUI_TRADERECORDNew/tradeListTable")[0];
                     Assert.Equal("Bobo", row.Find("tradePlayerName").GetComponent<UILabel>().text);
                     Assert.Equal("108", row.Find("TextPirce").GetComponent<UILabel>().text);

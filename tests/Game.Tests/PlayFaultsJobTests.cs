@@ -79,14 +79,14 @@ namespace Game.Tests
             using (GameSession s = new GameSession())
             using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => { }))
             {
-                // no guild daily held: the row walks to NPC 232, the keeper's place, whose dialog offers it after the gathering
+                // no guild daily held: the row walks to NPC 232, the guild dailies' keeper, whose dialog offers it
                 const string Row = "MainGame/NewStage/GUI_MAINLEFTBOX/C|ZhanMengRiCHangTaskInfo";
                 Assert.True(s.RunUntil(() => s.Find(Row).activeInHierarchy));
                 s.Click(Row);
                 Assert.Equal(232, Global.Data.TargetNpcID);
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NPCDialogUI), 1200));
                 Assert.Equal("战盟管理员", s.Text("UI Root/GUI_NPCDIALOG/Name_Lbl"));
-                Assert.Equal("战盟日常", s.Text("UI Root/GUI_NPCDIALOG/Grid/1/Title_Lbl"));
+                Assert.Equal("战盟日常", s.Text("UI Root/GUI_NPCDIALOG/Grid/0/Title_Lbl"));
             }
         }
     }

@@ -498,10 +498,10 @@ namespace Game.Tests
         private const string TaskShareHint = "UI Root/GUI_HINTQUEUE/BotActivityBtn_3";
         private const string TaskShares = "UI Root/GUI_ZHANMENGFENXIANGTASK/";
         private const string ShareButton = "MainGame/NewStage/GUI_MAINLEFTBOX/ZMRCFXSpr";
-        private const int Keeper = World.NPCRoleIDBase + 33;
+        private const int Keeper = World.NPCRoleIDBase + 232;
 
         /// <summary>
-        /// The guild keeper's dialog (the minimap's area map walks her to him, beside him a tap on him opens it):
+        /// The guild dailies' keeper's (NPC 232) dialog (the minimap's area map walks her to him, beside him a tap on him opens it):
         /// its lines' titles, Grid/0 … in order.
         /// </summary>
         private static List<string> KeepersDialog(GameSession s, bool beside)
@@ -513,7 +513,7 @@ namespace Game.Tests
             else
             {
                 s.Click("UI Root/GUI_MainUI/RTopMapNetImage");
-                s.Click("UI Root/GUI_AREANAVIGATION/NpcGrid/33");
+                s.Click("UI Root/GUI_AREANAVIGATION/NpcGrid/232");
             }
             Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_NPCDIALOG/Name_Lbl") && s.Text("UI Root/GUI_NPCDIALOG/Name_Lbl") == "战盟管理员", 1200));
             List<string> titles = new List<string>();

@@ -852,6 +852,8 @@ public class NewDragonUILogic : TMUIBase
             UIEventListener.Get(m_CloseBtn).onClick = (GameObject s) =>
             {
                 DalbeNo.UI(E_UIWindows_Type.E_UIWindow_NewDragonUI, false, true, true);
+                // 巨龙宝藏的龙场景隐藏了主界面(RefreshCurUI), 关闭时显示回来
+                GameUIFrameLogic.GetInstance().m_MainUILogic.bSetVisible = true;
                 if (this.OnClickClose != null)
                 {
                     this.OnClickClose();

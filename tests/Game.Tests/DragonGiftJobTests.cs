@@ -66,6 +66,10 @@ namespace Game.Tests
                 s.Click(Right + "RetryBtn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide)));
                 Assert.Equal(1, role.DigDraws);
+
+                // closed: the main screen is back
+                s.Click(Dragon + "CloseBtn");
+                Assert.NotNull(GameObject.Find("UI Root/GUI_MainUI/RBotBtnsPart"));
             }
         }
     }

@@ -71,6 +71,7 @@ namespace Game.Tests
                 Assert.Equal("ended", s.Servers.World.Command("end Alice win"));
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShenYuanZhengBa_ResultUI), 300));
                 Assert.EndsWith("]Alice", s.Text("UI Root/GUI_ShenYuanZhengBaResultUI/RankGrid/RankItem/NameLabel"));
+                Assert.NotNull(UnityEngine.GameObject.Find("UI Root/GUI_ShenYuanZhengBaResultUI/shengli1"));
                 Assert.Equal(100, Global.Data.roleData.BangGong);
                 Assert.Equal(gold + 50, Global.Data.roleData.Gold);
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode != 2025 && alice.InMap, 1000));

@@ -291,10 +291,9 @@ namespace Game.Tests
                 // the dragon battle: its panel has the sides' points and numbers, the time to the fight and today's
                 // battles left; the end clears the field
                 EnterFromCard(s, "LeftBottomGrid", 6002, Screen);
-                Assert.True(s.RunUntil(() => role.InMap && "1" == s.Text(Dragon + "IceNumLb")));
+                Assert.True(s.RunUntil(() => role.InMap && "1" == s.Text(Dragon + "IceNumLb") && "1" == s.Text(Dragon + "LastTimeLb")));
                 Assert.Equal("0", s.Text(Dragon + "FireNumLb"));
                 Assert.Equal("0", s.Text(Dragon + "MyScoreLb"));
-                Assert.Equal("1", s.Text(Dragon + "LastTimeLb"));
                 Assert.InRange(int.Parse(s.Text(Dragon + "BeginTimeLb")), 1, GameServer.World.BattleWaitSecs);
                 Assert.Equal("ended", s.Servers.World.Command("end Fighter win"));
                 Assert.True(s.RunUntil(() => "4" == s.Text(Dragon + "StateLb")));

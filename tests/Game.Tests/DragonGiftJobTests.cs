@@ -19,27 +19,10 @@ namespace Game.Tests
         {
             using (GameSession s = new GameSession())
             {
-                const string Gift = "UI Root/GUI_BAOZANGGIFT/";
                 RoleState role = EntranceScreensBTests.Warrior(s, "CoinBuyer", r => r.Data.UserMoney = 15);
                 s.ClickBranchTask(10);
-                s.Click(Dragon + "NormalOneBtn");
-                Assert.True(s.RunUntil(() => "您当前巨龙币不足，是否购买？" == s.Text("UI Root/GUI_CommonMessageTMNew/Content")));
-                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
-                Assert.Equal("购买强化石可获赠巨龙币", s.Text(Gift + "LiBaoText"));
-                Assert.Equal("10", s.Text(Gift + "CoinCount"));
-
-                // two for 20 diamonds: the guide, nothing spent
-                s.Click(Gift + "AddBtn");
-                s.Click(Gift + "BuyBtn");
-                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
-                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_GiftDragon));
-
-                // one for 10: the stone and ten dragon coins
-                s.Click(Dragon + "NormalOneBtn");
-                Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_CommonMessageTMNew/OK")));
-                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
-                s.Click(Gift + "BuyBtn");
-                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                // two for 20 diamonds refused, one for 10: the stone and ten dragon coins
+                EventStoresJobTests.BuyFromGift(s, Dragon + "NormalOneBtn", "您当前巨龙币不足，是否购买？", "购买强化石可获赠巨龙币");
                 Assert.True(s.RunUntil(() => 10 == Global.Data.roleData.DigMoney && GoodsManager.GetTotalGoodsCountByID(1401) == 1));
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic));
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_GiftDragon));

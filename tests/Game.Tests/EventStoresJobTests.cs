@@ -238,33 +238,39 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// A draw short of its coins or keys opens the gift (15 diamonds): two for 20 diamonds go to the guide with the
+        /// window closed, then the draw again and one bought for 10
+        /// </summary>
+        internal static void BuyFromGift(GameSession s, string draw, string ask, string text)
+        {
+            const string Gift = "UI Root/GUI_BAOZANGGIFT/";
+            s.Click(draw);
+            Assert.True(s.RunUntil(() => ask == s.Text("UI Root/GUI_CommonMessageTMNew/Content")));
+            s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+            Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_GiftDragon));
+            Assert.Equal(text, s.Text(Gift + "LiBaoText"));
+            Assert.Equal("10", s.Text(Gift + "CoinCount"));
+            s.Click(Gift + "AddBtn");
+            s.Click(Gift + "BuyBtn");
+            Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
+            Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_GiftDragon));
+            s.Click(draw);
+            Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_CommonMessageTMNew/OK")));
+            s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+            s.Click(Gift + "BuyBtn");
+            s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+        }
+
         [Fact]
         public void KeysShortTheGiftBuysThemForDiamondsWithItsGoodsMoreThanTheRoleHasRefused()
         {
             using (GameSession s = new GameSession())
             {
-                const string Gift = "UI Root/GUI_BAOZANGGIFT/";
                 RoleState role = EntranceScreensBTests.Warrior(s, "KeyBuyer", r => r.Data.UserMoney = 15);
                 s.ClickBranchTask(9);
-                s.Click(Thearchy + "DrawOneBtn");
-                Assert.True(s.RunUntil(() => "众神钥匙不足，是否购买？" == s.Text("UI Root/GUI_CommonMessageTMNew/Content")));
-                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
-                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_GiftDragon));
-                Assert.Equal("购买强化石可获赠众神钥匙", s.Text(Gift + "LiBaoText"));
-                Assert.Equal("10", s.Text(Gift + "CoinCount"));
-
-                // two for 20 diamonds: the guide, the window closed, nothing spent
-                s.Click(Gift + "AddBtn");
-                s.Click(Gift + "BuyBtn");
-                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
-                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_GiftDragon));
-
-                // one for 10: the stone and the key
-                s.Click(Thearchy + "DrawOneBtn");
-                Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_CommonMessageTMNew/OK")));
-                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
-                s.Click(Gift + "BuyBtn");
-                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                // two for 20 diamonds refused, one for 10: the stone and the key
+                BuyFromGift(s, Thearchy + "DrawOneBtn", "众神钥匙不足，是否购买？", "购买强化石可获赠众神钥匙");
                 Assert.True(s.RunUntil(() => "1" == s.Text(Thearchy + "Money_334") && GoodsManager.GetTotalGoodsCountByID(1401) == 1));
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic));
                 Assert.Equal(5, role.Data.UserMoney);

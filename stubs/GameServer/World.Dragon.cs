@@ -173,7 +173,7 @@ namespace GameServer
             info.mTimesType = index;
             info.mSpanType = baoZangType;
             DigTypeRow pool = DigPool(role, baoZangType);
-            int cost = DigCost(baoType, index);
+            int cost = DigCost("QiFuMoney", baoType, index);
             WelfareAward goods = new WelfareAward();
             for (int i = 0; null != pool && i < times; i++)
             {

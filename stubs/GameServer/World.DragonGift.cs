@@ -2,7 +2,7 @@
 // 礼包(1346 "RoleID:个数") -> 1346 "结果"(0成功, -1 个数不对, -3 钻石不够, -4 背包放不下): SystemParams 的 DragonBuyingPage
 // "买的物品,数量|赠的物品,数量|单价", 每个花 单价*数量 钻石, 两样物品各 个数*数量; 巨龙币(7019)记进 DigMoney, 先发钻石 169 和巨龙币 969.
 // 饰品抽奖(30060 STTOO_DIG{货币 0绑钻 1龙币, 次数 1一次 2十次}) -> 3254 STTOO_DIG_RET(抽到的物品的DbID, 是否双倍, 错误码: 3 没有奖池,
-// 4 钱不够, 5 背包放不下): 奖池是 DigType.xml 的饰品宝藏一行, 价钱同巨龙宝藏(QiFuMoney), 抽到的每件各占一格(客户端按DbID显示
+// 4 钱不够, 5 背包放不下): 奖池是 DigType.xml 的饰品宝藏一行, 价钱是 SystemParams 的 ShiPinMoney, 抽到的每件各占一格(客户端按DbID显示
 // 抽到的), 先发钱和背包.
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
@@ -33,11 +33,11 @@ namespace GameServer
         private const int DigMoneyGoodsID = 7019;
 
         /// <summary>
-        /// 抽奖的价钱: 货币(0绑钻, 1龙币), 次数类型(1一次, 2十次), 按 QiFuMoney "绑钻一次,绑钻十次,龙币一次,龙币十次"
+        /// 抽奖的价钱: 货币(0绑钻, 1龙币), 次数类型(1一次, 2十次), 按 SystemParams 的 name(QiFuMoney, ShiPinMoney) "绑钻一次,绑钻十次,龙币一次,龙币十次"
         /// </summary>
-        private int DigCost(int baoType, int index)
+        private int DigCost(string name, int baoType, int index)
         {
-            string[] prices = Tables.SystemParams.ContainsKey("QiFuMoney") ? Tables.SystemParams["QiFuMoney"].Split(',') : new string[0];
+            string[] prices = Tables.SystemParams.ContainsKey(name) ? Tables.SystemParams[name].Split(',') : new string[0];
             int priceIndex = (baoType == 0 ? 0 : 2) + index - 1;
             return priceIndex < prices.Length ? int.Parse(prices[priceIndex]) : 0;
         }
@@ -118,7 +118,7 @@ namespace GameServer
             STTOO_DIG dig = req.Proto<STTOO_DIG>();
             int index = dig.nDigTimes == 2 ? 2 : 1;
             int times = index == 2 ? 10 : 1;
-            int cost = DigCost(dig.nDigMoneyType, index);
+            int cost = DigCost("ShiPinMoney", dig.nDigMoneyType, index);
             STTOO_DIG_RET ret = new STTOO_DIG_RET();
             ret.ltDigAwardItemDBID = new List<int>();
             ret.bIsDouble = IsDoubleTime(3);

@@ -40,6 +40,9 @@ namespace Game.Tests
                 s.ClickBranchTask(10);
                 s.Click(Dragon + "shiPinDelong");
                 Assert.True(s.RunUntil(() => s.Text(Dragon + "FreeLab").Length > 0));
+                // its prices, SystemParams' ShiPinMoney
+                Assert.Equal("10", s.Text(Dragon + "normalOneBangCount"));
+                Assert.Equal("90", s.Text(Dragon + "normalTenBangCount"));
                 s.Click(Dragon + "NormalOneBtnBang");
                 Assert.True(s.RunUntil(() => "药水礼包x1" == s.Text(Right + "AwardGrid/0/GoodsLabel")));
                 Assert.Equal(1, GoodsManager.GetTotalGoodsCountByID(1301));

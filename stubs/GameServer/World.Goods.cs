@@ -392,7 +392,7 @@ namespace GameServer
             {
                 return -1;
             }
-            return Math.Max(1, info.Price / 2);
+            return info.Price;
         }
 
         private void SaleGoods(ClientConnection conn, Request req)

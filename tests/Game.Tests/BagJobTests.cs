@@ -118,7 +118,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SellingAStackFromTheBagRemovesItAndPaysHalfItsPriceEach()
+        public void SellingAStackFromTheBagRemovesItAndPaysItsPriceEach()
         {
             using (GameSession s = new GameSession())
             {
@@ -128,10 +128,10 @@ namespace Game.Tests
                 OpenTip(s, BagGrid, 1002);
                 s.Click(Tip + "/Menus/ChushouIcon");
 
-                // 10 blue potions at half of PriceTwo 5 (2 each)
+                // 10 blue potions at PriceTwo 5 each
                 Assert.True(s.RunUntil(() => null == Icon(s, BagGrid, 1002)));
-                Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == money + 20));
-                Assert.Equal(money + 20, role.Data.Money1);
+                Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == money + 50));
+                Assert.Equal(money + 50, role.Data.Money1);
                 Assert.Null(ServerGoods(role, 1002));
                 Assert.Equal(2, Icons(s, BagGrid).Count);
             }

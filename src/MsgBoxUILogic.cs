@@ -270,8 +270,8 @@ public class MsgBoxUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 额外参数: {-1, 0} keeps the box open when the OK button is pressed (the OK callback then
-    /// decides); null goes back to closing on every button.
+    /// 额外参数: kept as given ({-1, 0}, or the trade request's {roleID, 0} with its countdown);
+    /// every button still closes the box.
     /// </summary>
     public override void SetParam(object param)
     {
@@ -348,11 +348,6 @@ public class MsgBoxUILogic : TMUIBase
         }
     }
 
-    private bool KeepOpenOnOk()
-    {
-        return m_Params != null && m_Params.Length >= 2 && m_Params[0] == -1;
-    }
-
     private void OnOkClick(GameObject go)
     {
         if (m_NoTipToggle != null && m_NoTipToggle.gameObject.activeSelf && m_NoTipToggle.value && Style != null)
@@ -360,10 +355,7 @@ public class MsgBoxUILogic : TMUIBase
             SaveNoTip(Style.BtnType);
         }
         UIEventListener.VoidDelegate okDel = OkDel;
-        if (!KeepOpenOnOk())
-        {
-            Close();
-        }
+        Close();
         if (okDel != null)
         {
             okDel(go);

@@ -2,15 +2,51 @@
 // "RoleID:1") -> "0" 进城(不在战盟里 -1000); 到了城里发 1309 WangChengMapInfoData(FightingState 1, 战斗中), 并给城里的每个人发
 // 703 List<LuoLanChengZhanRoleCountData> 各战盟在城里的人数, 704 List<LuoLanChengZhanQiZhiBuffOwnerData> 占了旗帜的战盟
 // (没有战斗, 没有人占), 705 LuoLanChengZhanLongTaOwnerData 占了龙塔的战盟(城里人最多的那个); 有人进城时都重发.
-// 城主(706 "RoleID") -> LuoLanChengZhuInfo: 上次城战胜了的战盟和它的首领(没有时 BHID 0), 没有每日奖励的记录(isGetReward false).
+// 城主(706 "RoleID") -> LuoLanChengZhuInfo: 上次城战胜了的战盟和它的首领(没有时 BHID 0), 角色今天领了每日奖励没有(isGetReward).
+// 每日奖励(701 "RoleID") -> "结果": 城主战盟的成员一天一次得 Config/SiegeWarfareEveryDayAward.xml 里他的职务(Status)那行的
+// 经验、战功和物品(0); 不是城主战盟的成员或今天领过了 HadNoPower, 没有他的职务的行 ConfigError.
 // 控制台的 "end 角色名 win|lose" 结束城战: 胜时角色的战盟, 负时城里人数最多的别的战盟(没有时没有)成为城主; 城里的每个人收到
 // 707 ActivityJieSuanData (IMyAwardParam1 胜了的战盟ID, 2 经验, 3 战盟资金, 4 战功, SMyAwardParam1 物品), 奖励给了角色和他的战盟;
 // 结算的离开按钮回到进城前的地图(415, World.Activities.cs).
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
 using Server.Data;
 
 namespace GameServer
 {
+    public class CastleDailyAwardInfo
+    {
+        public int DayExp;
+        public int DayZhanGong;
+        public List<int[]> DayGoods;
+    }
+
+    public partial class Tables
+    {
+        /// <summary>
+        /// 城主战盟的每日奖励: 战盟职务(Status) -> 那一行
+        /// </summary>
+        public Dictionary<int, CastleDailyAwardInfo> CastleDailyAwards = new Dictionary<int, CastleDailyAwardInfo>();
+
+        public void LoadCastleDailyAwards()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "SiegeWarfareEveryDayAward.xml")))
+            {
+                CastleDailyAwards[Int(x, "Status")] = new CastleDailyAwardInfo { DayExp = Int(x, "DayExp"), DayZhanGong = Int(x, "DayZhanGong"), DayGoods = GoodsOf(Str(x, "DayGoods")) };
+            }
+        }
+    }
+
+    public partial class RoleState
+    {
+        /// <summary>
+        /// 领城战每日奖励的日子
+        /// </summary>
+        public DateTime CastleDailyAwardDay;
+    }
+
     public partial class World
     {
         public const int LuoLanChengZhan = 27;
@@ -24,6 +60,8 @@ namespace GameServer
         {
             On(702, EnterCastleWar);
             On(706, CastleLordInfo);
+            Tables.LoadCastleDailyAwards();
+            On(701, CastleDailyAward);
             _Enders.Add(EndCastleWar);
         }
 
@@ -86,11 +124,13 @@ namespace GameServer
 
         private void CastleLordInfo(ClientConnection conn, Request req)
         {
-            if (null == Self(conn, req))
+            RoleState role = Self(conn, req);
+            if (null == role)
             {
                 return;
             }
             LuoLanChengZhuInfo info = new LuoLanChengZhuInfo();
+            info.isGetReward = role.CastleDailyAwardDay == DateTime.Today;
             info.RoleInfoList = new List<RoleData4Selector>();
             Guild g;
             if (_Guilds.TryGetValue(_CastleLordBHID, out g))
@@ -104,6 +144,44 @@ namespace GameServer
                 }
             }
             conn.SendProto(706, info);
+        }
+
+        /// <summary>
+        /// 城主战盟的成员领每日奖励, 一天一次
+        /// </summary>
+        private void CastleDailyAward(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            CastleDailyAwardInfo a;
+            Tables.CastleDailyAwards.TryGetValue(role.Data.BHZhiWu, out a);
+            int result = 0;
+            if (role.Data.Faction <= 0 || role.Data.Faction != _CastleLordBHID || role.CastleDailyAwardDay == DateTime.Today)
+            {
+                result = (int)BangHuiErrorCodes.BangHuiErrorEnum.HadNoPower;
+            }
+            else if (null == a)
+            {
+                result = (int)BangHuiErrorCodes.BangHuiErrorEnum.ConfigError;
+            }
+            if (result < 0)
+            {
+                conn.SendFields(701, result);
+                return;
+            }
+            role.CastleDailyAwardDay = DateTime.Today;
+            AddExperience(role, a.DayExp);
+            role.Data.BangGong += a.DayZhanGong;
+            conn.SendFields(317, role.RoleID, role.Data.BangGong);
+            foreach (int[] g in a.DayGoods)
+            {
+                AddGoods(role, g[0], g[1], false);
+            }
+            SendBag(role);
+            conn.SendFields(701, result);
         }
 
         /// <summary>

@@ -818,7 +818,7 @@ public class CastleWarUILogic : TMUIBase, ShareManager.IQQGroupPushable
             {
                 if (Global.Data.roleData.BHZhiWu == data[i].Status)
                 {
-                    AddGoodsAward(m_AwardGrid, null, 7002, data[i].DayExp);
+                    AddGoodsAward(m_AwardGrid, null, 7003, data[i].DayExp);
                     AddGoodsAward(m_AwardGrid, null, 7013, data[i].DayZhanGong);
                     List<GoodsData> Goods = UIHelper.ParseRewardGoodsList(data[i].DayGoods, 0, int.MaxValue); foreach (GoodsData s in Goods)
                     {

@@ -21,6 +21,15 @@ namespace AldaRix.GameEngine
         private const string n_CenterBtn = "CenterBtn";
         private const string n_LeftBtn = "LeftBtn";
         private const string n_RightBtn = "RightBtn";
+        private const string n_AwardGrid = "AwardGrid";
+        private const string n_TimeCountDownLb = "TimeCountDownLb";
+        private const string n_PlayerInfoGrid = "PlayerInfoGrid";
+        private const string n_PlayerInfoItem = "PlayerInfoItem";
+
+        /// <summary>
+        /// 奖励的数量: each row (an icon named so, "Obj", with its count's label, "Lb") beside the JieSuanData count it shows
+        /// </summary>
+        private static readonly string[] AwardNames = { "JinBi", "ZiJin", "JingYan", "MoTie", "ZhanGong", "ChengJiu", "ShengWang", "Brave", "LingJing", "YuanSuFenMo" };
 
         private JieSuanData m_Data;
         private int m_PanelType = 0;
@@ -198,8 +207,56 @@ namespace AldaRix.GameEngine
                 }
                 grid.Reposition();
             }
+            RefreshAwards();
             RefreshButtons();
             RefreshPlayers();
+        }
+
+        /// <summary>
+        /// 奖励的数量 (a count left at -1 was not set: its row hidden), the countdown's name, and the caller's lines
+        /// (PlayerInfo: name and number), each cloned from the hidden PlayerInfoItem
+        /// </summary>
+        private void RefreshAwards()
+        {
+            int[] nums = { m_Data.JinBiRewardNum, m_Data.ZiJinRewardNum, m_Data.JingYanRewardNum, m_Data.MoTieRewardNum, m_Data.ZhanGongRewardNum,
+                m_Data.ChengJiuRewardNum, m_Data.ShengWangRewardNum, m_Data.BraveRewardNum, m_Data.LingJingRewardNum, m_Data.YuanSuFenMoNum };
+            for (int i = 0; i < AwardNames.Length; i++)
+            {
+                GameObject row = GetGameObject(AwardNames[i] + "Obj");
+                if (row != null)
+                {
+                    row.SetActive(nums[i] != -1);
+                    GetLabel(AwardNames[i] + "Lb", row).text = nums[i].ToString();
+                }
+            }
+            UIGrid awards = GetGrid(n_AwardGrid);
+            if (awards != null)
+            {
+                awards.Reposition();
+            }
+            UILabel countDown = GetLabel(n_TimeCountDownLb);
+            if (countDown != null)
+            {
+                countDown.text = m_Data.TimeCountDownName;
+            }
+            UIGrid infoGrid = GetGrid(n_PlayerInfoGrid);
+            GameObject item = GetGameObject(n_PlayerInfoItem);
+            if (infoGrid == null || item == null)
+            {
+                return;
+            }
+            for (int i = infoGrid.transform.childCount - 1; i >= 0; i--)
+            {
+                Object.Destroy(infoGrid.transform.GetChild(i).gameObject);
+            }
+            foreach (KeyValuePair<string, int> info in m_Data.PlayerInfo)
+            {
+                GameObject line = NGUITools.AddChild(infoGrid.gameObject, item);
+                line.SetActive(true);
+                GetLabel("NameLb", line).text = info.Key;
+                GetLabel("NumLb", line).text = info.Value.ToString();
+            }
+            infoGrid.Reposition();
         }
 
         private void RefreshButtons()

@@ -1,0 +1,67 @@
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using UnityEngine;
+using Xunit;
+using RoleState = GameServer.RoleState;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The settlement (GUI_COPYJIESUAN) shows the award counts its caller set, each on its icon's row (a count left
+    /// unset hides its row), and the caller's lines of the player (name and number).
+    /// </summary>
+    public class SettlementAwardsJobTests
+    {
+        private const string JieSuan = "UI Root/GUI_COPYJIESUAN/";
+
+        [Fact]
+        public void TheGoldDungeonsSettlementShowsTheExperienceAndGoldItsKillsGave()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("settle1"));
+                Assert.True(s.CreateRole("Settler", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Settler");
+
+                // the gold dungeon from the task box; auto-fight kills its two monsters
+                s.ClickBranchTask(1);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_JinBiFuBen)));
+                s.Click("UI Root/GUI_ACTIVITYJINGBI/BtnEnter");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 4 && 2 == role.CopyKills.Count, 3000));
+                long exp = role.CopyExp;
+                int money = role.CopyMoney;
+                Assert.True(exp > 0 && money > 0);
+                Assert.Equal("ended", s.Servers.World.Command("end Settler win"));
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
+
+                Assert.Equal(exp.ToString(), s.Text(JieSuan + "AwardGrid/JingYanObj/JingYanLb"));
+                Assert.Equal(money.ToString(), s.Text(JieSuan + "AwardGrid/JinBiObj/JinBiLb"));
+                Assert.False(s.Find(JieSuan + "AwardGrid").transform.Find("ShengWangObj").gameObject.activeSelf);
+                Assert.Equal("副本剩余时间", s.Text(JieSuan + "TimeCountDownLb"));
+            }
+        }
+
+        [Fact]
+        public void TheBattlesSettlementFromTheTestPanelShowsItsScoreAndRankLines()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("settle2"));
+                Assert.True(s.CreateRole("Settler", 0));
+                Input.PressKey(KeyCode.F1);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_F1_TestCode)));
+                s.Click("UI Root/GUI_F1TESTCODE/Panel1/list1_1/阵营战奖励/btn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
+
+                // the battle's end (PlayZone.ShowBattleEndPart): its score and rank as lines, experience, achievement, 魔晶
+                Assert.Equal(TMLocalization.Get("STR_HUODEJIFEN3506"), s.Text(JieSuan + "PlayerInfoGrid/PlayerInfoItem/NameLb"));
+                Assert.Equal("999", s.Text(JieSuan + "PlayerInfoGrid/PlayerInfoItem/NumLb"));
+                Assert.Equal("2", s.Text(JieSuan + "PlayerInfoGrid/PlayerInfoItem[2]/NumLb"));
+                Assert.Equal("5252525", s.Text(JieSuan + "AwardGrid/JingYanObj/JingYanLb"));
+                Assert.Equal("30000", s.Text(JieSuan + "AwardGrid/ChengJiuObj/ChengJiuLb"));
+                Assert.Equal("200", s.Text(JieSuan + "AwardGrid/MoTieObj/MoTieLb"));
+                Assert.Null(GameObject.Find(JieSuan + "AwardGrid/JinBiObj"));
+            }
+        }
+    }
+}

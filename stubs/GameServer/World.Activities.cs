@@ -8,7 +8,8 @@
 // ActivityJieSuanData), 天使神殿(576 "RoleID" -> AngelTempleInfoData, 入场阶段; 场景 571 "状态:秒数:毫秒"; 结束 1362
 // ActivityJieSuanData, IMyAwardParam1 1胜0负).
 // 迷失之城: 3112 "RoleID" 进入(次数满时回复 ERROR_FULL); 场景和结束 3113 LostCityGameState.
-// 赤色要塞: 569 "RoleID" -> "积分:最高分角色:剩余人数|总人数"; 415 "RoleID:-1:400" 进入; 结束 570 ActivityJieSuanData.
+// 赤色要塞: 569 "RoleID" -> "积分:最高分角色:剩余人数|总人数"; 415 "RoleID:-1:400" 进入; 结束 570 ActivityJieSuanData
+// (它所示的声望 IMyAwardParam1, 经验 2, 金币 3 和物品给到角色).
 // 报名即匹配的战场: 龙战(30033 "RoleID" -> 1971, 报名 30032 -> 1970; 场景 1974 开战秒数; 结束 1975 IronBloodResultData),
 // 冰火战场(30101 -> 1910, 报名 30100 -> 1908; 场景 1913; 结束 1914); 信息为 "上次积分:最高积分:全服最高者:全服最高分:剩余次数:
 // 是否报名:报名时间", 报名回复 "结果(BingHuo_Error):时间", 次数用完时 NoTimes.
@@ -177,6 +178,14 @@ namespace GameServer
                         break;
                     case ChiSeYaoSai:
                         result.IMyAwardParam4 = win ? 1 : 0;
+                        SetRoleParam(role, (int)RoleCommonUseIntParamsIndexs.ShengWang, RoleParam(role, (int)RoleCommonUseIntParamsIndexs.ShengWang) + result.IMyAwardParam1);
+                        AddExperience(role, result.IMyAwardParam2);
+                        role.Data.Money1 += result.IMyAwardParam3;
+                        SendMoney(role);
+                        if (win)
+                        {
+                            AddGoods(role, 1001, 1, true);
+                        }
                         conn.SendProto(570, result);
                         break;
                     case DragonBattle:

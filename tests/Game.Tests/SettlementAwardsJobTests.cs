@@ -63,5 +63,28 @@ namespace Game.Tests
                 Assert.Null(GameObject.Find(JieSuan + "AwardGrid/JinBiObj"));
             }
         }
+
+        [Fact]
+        public void TheRedFortresssSettlementShowsWhatTheRoleReceived()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("settle3"));
+                Assert.True(s.CreateRole("Settler", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Settler");
+                ActivityJobTests.OpenCard(s, "LeftBottomGrid", 1401);
+                s.Click("UI Root/GUI_CHISEYAOSAIACTIVITY/BtnEnter");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2010 && role.InMap));
+                long gold = role.Data.Money1;
+                Assert.Equal("ended", s.Servers.World.Command("end Settler win"));
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
+
+                // the gold and experience it shows are the role's (level 1 with 1000 experience: level 4, 140 over)
+                Assert.Equal("500", s.Text(JieSuan + "AwardGrid/JinBiObj/JinBiLb"));
+                Assert.Equal("1000", s.Text(JieSuan + "AwardGrid/JingYanObj/JingYanLb"));
+                Assert.True(s.RunUntil(() => Global.Data.roleData.Money1 == gold + 500 && Global.Data.roleData.Level == 4));
+                Assert.Equal(140, (long)role.Data.Experience);
+            }
+        }
     }
 }

@@ -13,6 +13,7 @@ namespace Game.Tests
     public class CastleDailyAwardJobTests
     {
         private const string Castle = "UI Root/GUI_CastleWarMainUI/";
+        private const string Award = Castle + "AwardPanel/";
 
         /// <summary>The peer enters the castle war and wins it: his guild holds the castle.</summary>
         private static void Wins(GameSession s, Peer p, string name)
@@ -41,16 +42,19 @@ namespace Game.Tests
                 // her post's row (5, 正式成员): experience, merit, two potions (占位)
                 OpenCastle(s, "Bobo");
                 s.Click(Castle + "CastleWarUIEverydaySprite");
-                Assert.Equal("2000", s.Text(Castle + "AwardGrid/GoodIcon(Clone)/GoodsNum"));
-                Assert.Equal("20", s.Text(Castle + "AwardGrid/GoodIcon(Clone)[2]/GoodsNum"));
-                Assert.Equal("2", s.Text(Castle + "AwardGrid/GoodIcon(Clone)[3]/GoodsNum"));
+                Assert.Equal("2000", s.Text(Award + "AwardGrid/GoodIcon(Clone)/GoodsNum"));
+                Assert.Equal("20", s.Text(Award + "AwardGrid/GoodIcon(Clone)[2]/GoodsNum"));
+                Assert.Equal("2", s.Text(Award + "AwardGrid/GoodIcon(Clone)[3]/GoodsNum"));
 
                 int potions = WelfareJobTests.ServerCount(alice, 1001);
-                s.Click(Castle + "LingQu");
+                s.Click(Award + "LingQu");
                 Assert.True(s.RunUntil(() => 20 == Global.Data.roleData.BangGong && Global.Data.roleData.Level > 1));
                 Assert.Equal(potions + 2, WelfareJobTests.ServerCount(alice, 1001));
-                Assert.Equal(TMLocalization.Get("STR_TASK_DAILYTASK_ALREAD_GET"), s.Find(Castle + "LingQu").GetComponent<TMButton>().Text);
-                Assert.False(s.Find(Castle + "LingQu").GetComponent<TMButton>().isEnabled);
+                // the claim closed the panel; opened again, it shows the day's claim
+                Assert.Null(HostSettings.Find(Castle + "AwardPanel"));
+                s.Click(Castle + "CastleWarUIEverydaySprite");
+                Assert.Equal(TMLocalization.Get("STR_TASK_DAILYTASK_ALREAD_GET"), s.Find(Award + "LingQu").GetComponent<TMButton>().Text);
+                Assert.False(s.Find(Award + "LingQu").GetComponent<TMButton>().isEnabled);
             }
         }
 
@@ -71,14 +75,16 @@ namespace Game.Tests
                 // Carol's guild holds the castle: Alice, of another guild, refused
                 Wins(s, carol, "Carola");
                 OpenCastle(s, "Carola");
-                s.Click(Castle + "LingQu");
+                s.Click(Castle + "CastleWarUIEverydaySprite");
+                s.Click(Award + "LingQu");
                 Assert.True(s.RunUntil(() => s.Hints().Contains(refused)));
                 Assert.Equal(0, Global.Data.roleData.BangGong);
 
                 // Alice's guild takes it: claimed, then a second claim (the test panel's 城战奖励) refused
                 Wins(s, bob, "Bobo");
                 OpenCastle(s, "Bobo");
-                s.Click(Castle + "LingQu");
+                s.Click(Castle + "CastleWarUIEverydaySprite");
+                s.Click(Award + "LingQu");
                 Assert.True(s.RunUntil(() => 20 == Global.Data.roleData.BangGong));
                 Assert.True(s.RunUntil(() => !s.Hints().Contains(refused)));
                 TestPanelJobTests.OpenPageTwo(s);
@@ -88,7 +94,8 @@ namespace Game.Tests
 
                 // the screen opened again shows the day's claim
                 OpenCastle(s, "Bobo");
-                Assert.False(s.Find(Castle + "LingQu").GetComponent<TMButton>().isEnabled);
+                s.Click(Castle + "CastleWarUIEverydaySprite");
+                Assert.False(s.Find(Award + "LingQu").GetComponent<TMButton>().isEnabled);
             }
         }
     }

@@ -352,8 +352,8 @@ public class NewDragonUILogic : TMUIBase
             Close();
         }
         base.Open();
-        LoadUIByPath(UIConst.UI_DRAGONBAONEW_PATH);
         LoadStaticInfo();
+        LoadUIByPath(UIConst.UI_DRAGONBAONEW_PATH);
         OpenForm();
         TMAudio.TMAudioManager.Instance.PlaySound("INTERFACE_Window_OpenDragonTreasure", 1, 0);
     }

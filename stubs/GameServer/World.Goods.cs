@@ -388,7 +388,7 @@ namespace GameServer
         private int SalePrice(GoodsData goods)
         {
             GoodsInfo info = Tables.GetGoods(goods.GoodsID);
-            if (null == info || info.SaleStatus <= 0 || info.Price <= 0)
+            if (null == info || info.SaleStatus <= 0)
             {
                 return -1;
             }

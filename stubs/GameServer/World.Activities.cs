@@ -5,7 +5,7 @@
 // 经副本(254, World.Activity.cs)进入的: 血色城堡(530 "RoleID" -> "积分:进入次数:最高分角色:最高分"; 场景 532 准备秒数;
 // 结束 518 战斗秒数, 520 "离开秒数:积分", 534 "剩余波数:已杀:需杀", 533 积分), 恶魔广场(536 同530; 场景 537 "阶段:秒数";
 // 结束 537 离场, 539 积分, 538 "剩余波数:已杀:需杀:积分"), 失落之塔(场景 1350 LostTowerFightingData; 结束 1351
-// ActivityJieSuanData), 天使神殿(576 "RoleID" -> AngelTempleInfoData, 入场阶段; 场景 571 "状态:秒数:毫秒"; 结束 1362
+// ActivityJieSuanData, 它所示的经验 IMyAwardParam2, 金币 3 和物品给到角色), 天使神殿(576 "RoleID" -> AngelTempleInfoData, 入场阶段; 场景 571 "状态:秒数:毫秒"; 结束 1362
 // ActivityJieSuanData, IMyAwardParam1 1胜0负).
 // 迷失之城: 3112 "RoleID" 进入(次数满时回复 ERROR_FULL); 场景和结束 3113 LostCityGameState.
 // 赤色要塞: 569 "RoleID" -> "积分:最高分角色:剩余人数|总人数"; 415 "RoleID:-1:400" 进入; 结束 570 ActivityJieSuanData
@@ -130,6 +130,20 @@ namespace GameServer
         }
 
         /// <summary>
+        /// 结果所示的经验(IMyAwardParam2), 金币(IMyAwardParam3)和胜时的物品给到角色
+        /// </summary>
+        private void GiveActivityAward(RoleState role, ActivityJieSuanData result, bool win)
+        {
+            AddExperience(role, result.IMyAwardParam2);
+            role.Data.Money1 += result.IMyAwardParam3;
+            SendMoney(role);
+            if (win)
+            {
+                AddGoods(role, 1001, 1, true);
+            }
+        }
+
+        /// <summary>
         /// 结束角色正在参加的活动(胜或负), 发这个活动的结果; 不在活动中时false
         /// </summary>
         public bool EndActivity(RoleState role, bool win)
@@ -167,6 +181,7 @@ namespace GameServer
                         conn.SendFields(538, 0, 10, 10, role.ActivityScore);
                         break;
                     case LostTower:
+                        GiveActivityAward(role, result, win);
                         conn.SendProto(1351, result);
                         break;
                     case AngelTemple:
@@ -179,13 +194,7 @@ namespace GameServer
                     case ChiSeYaoSai:
                         result.IMyAwardParam4 = win ? 1 : 0;
                         SetRoleParam(role, (int)RoleCommonUseIntParamsIndexs.ShengWang, RoleParam(role, (int)RoleCommonUseIntParamsIndexs.ShengWang) + result.IMyAwardParam1);
-                        AddExperience(role, result.IMyAwardParam2);
-                        role.Data.Money1 += result.IMyAwardParam3;
-                        SendMoney(role);
-                        if (win)
-                        {
-                            AddGoods(role, 1001, 1, true);
-                        }
+                        GiveActivityAward(role, result, win);
                         conn.SendProto(570, result);
                         break;
                     case DragonBattle:

@@ -182,9 +182,13 @@ namespace Game.Tests
                 s.Click("UI Root/GUI_ACTIVITYLOSTTOWER/ActivityPanel/SingleEnter");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2003 && role.InMap));
 
-                // lost: no goods, the result shows its experience and the way out
+                // lost: no goods, the result shows its experience and gold, which the role gets, and the way out
+                long gold = role.Data.Money1;
+                double exp = role.Data.Experience;
                 Assert.Equal("ended", s.Servers.World.Command("end Loser lose"));
                 Assert.True(s.RunUntil(() => "100" == s.Text(Result + "MyExp")));
+                Assert.Equal(gold + int.Parse(s.Text(Result + "MyGold")), role.Data.Money1);
+                Assert.Equal(exp + 100, role.Data.Experience);
                 Assert.Equal(TMLocalization.Get("STR_LIKAI86"), s.Find(Result + "CopyButton1").GetComponent<TMButton>().Label.text);
                 s.Click(Result + "CopyButton1");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));

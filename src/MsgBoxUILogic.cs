@@ -106,7 +106,6 @@ public class MsgBoxUILogic : TMUIBase
     public int RadioIndex = 0;
 
     private ListView<GoodsData> m_GoodsDataList = null;
-    private int[] m_Params = null;
     private float m_BackTime = -1;
     private int m_nLastShowSecond = -1;
 
@@ -267,16 +266,6 @@ public class MsgBoxUILogic : TMUIBase
         }
         m_Cost.transform.FindChild("HuoBiIcon").gameObject.GetComponent<UISprite>().spriteName = UIHelper.GetCurrencyAtlasSpriteName(costType);
         m_Cost.transform.FindChild("HuoBiNum").gameObject.GetComponent<UILabel>().text = costNumber.ToString();
-    }
-
-    /// <summary>
-    /// 额外参数: kept as given ({-1, 0}, or the trade request's {roleID, 0} with its countdown);
-    /// every button still closes the box.
-    /// </summary>
-    public override void SetParam(object param)
-    {
-        base.SetParam(param);
-        m_Params = param as int[];
     }
 
     /// <summary>

@@ -48,8 +48,7 @@ namespace Game.Tests
             {
                 Assert.True(s.Login("settle2"));
                 Assert.True(s.CreateRole("Settler", 0));
-                Input.PressKey(KeyCode.F1);
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_F1_TestCode)));
+                TestPanelJobTests.PressF1(s);
                 s.Click("UI Root/GUI_F1TESTCODE/Panel1/list1_1/阵营战奖励/btn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
 

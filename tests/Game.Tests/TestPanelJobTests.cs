@@ -18,7 +18,7 @@ namespace Game.Tests
     {
         private const string Panel = "UI Root/GUI_F1TESTCODE/";
 
-        private static void PressF1(GameSession s)
+        internal static void PressF1(GameSession s)
         {
             Input.PressKey(KeyCode.F1);
             Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_F1_TestCode)), "test panel not open");

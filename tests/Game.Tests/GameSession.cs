@@ -46,9 +46,22 @@ namespace Game.Tests
         public GameSession()
         {
             string repo = HostSettings.FindRepoRoot();
-            int webPort = FreePort();
-            int loginPort = FreePort();
-            Servers.Start(Path.Combine(repo, "src", "Res"), webPort, loginPort, loginPort, 1, "Test");
+            int webPort = 0;
+            int loginPort = 0;
+            // a free port may be taken again before the stand-in listens on it: start again on others
+            for (int attempt = 1; ; attempt++)
+            {
+                FreePorts(out webPort, out loginPort);
+                try
+                {
+                    Servers.Start(Path.Combine(repo, "src", "Res"), webPort, loginPort, loginPort, 1, "Test");
+                    break;
+                }
+                catch (Exception e) when (attempt < 5 && (e is SocketException || e is HttpListenerException))
+                {
+                    Servers.Stop();
+                }
+            }
 
             Directory.CreateDirectory(m_DataDir);
             HostSettings.Apply(repo, m_DataDir);
@@ -69,13 +82,19 @@ namespace Game.Tests
             StartClient();
         }
 
-        private static int FreePort()
+        /// <summary>
+        /// Two distinct free ports: both are held until both are known.
+        /// </summary>
+        private static void FreePorts(out int first, out int second)
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
+            TcpListener one = new TcpListener(IPAddress.Loopback, 0);
+            TcpListener two = new TcpListener(IPAddress.Loopback, 0);
+            one.Start();
+            two.Start();
+            first = ((IPEndPoint)one.LocalEndpoint).Port;
+            second = ((IPEndPoint)two.LocalEndpoint).Port;
+            one.Stop();
+            two.Stop();
         }
 
         /// <summary>

@@ -41,6 +41,9 @@ namespace Game.Tests
 
                 // her post's row (5, 正式成员): experience, merit, two potions (占位)
                 OpenCastle(s, "Bobo");
+                // no panel stands over the screen until its button opens it
+                Assert.Null(HostSettings.Find(Castle + "PanelTip"));
+                Assert.Null(HostSettings.Find(Castle + "PanelAward"));
                 s.Click(Castle + "CastleWarUIEverydaySprite");
                 Assert.Equal("2000", s.Text(Award + "AwardGrid/GoodIcon(Clone)/GoodsNum"));
                 Assert.Equal("20", s.Text(Award + "AwardGrid/GoodIcon(Clone)[2]/GoodsNum"));

@@ -17,8 +17,7 @@ namespace Game.Tests
             using (GameSession s = new GameSession())
             {
                 const string Tip = "UI Root/GUI_GOODICONTIPNEW/GGoodTipsPart(Clone)/";
-                Assert.True(s.Login("seller"));
-                Assert.True(s.CreateRole("seller", 0));
+                GrowthStatesJobTests.NewRole(s, "seller");
                 long money = Global.Data.roleData.Money1;
                 s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
                 // the new role's two 回城卷轴 at PriceTwo 10

@@ -19,9 +19,7 @@ namespace Game.Tests
         {
             using (GameSession s = new GameSession())
             {
-                Assert.True(s.Login("settle1"));
-                Assert.True(s.CreateRole("Settler", 0));
-                RoleState role = s.Servers.World.FindRoleByName("Settler");
+                RoleState role = GrowthStatesJobTests.NewRole(s, "Settler");
 
                 // the gold dungeon from the task box; auto-fight kills its two monsters
                 s.ClickBranchTask(1);
@@ -46,8 +44,7 @@ namespace Game.Tests
         {
             using (GameSession s = new GameSession())
             {
-                Assert.True(s.Login("settle2"));
-                Assert.True(s.CreateRole("Settler", 0));
+                GrowthStatesJobTests.NewRole(s, "Settler");
                 TestPanelJobTests.PressF1(s);
                 s.Click("UI Root/GUI_F1TESTCODE/Panel1/list1_1/阵营战奖励/btn");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
@@ -68,9 +65,7 @@ namespace Game.Tests
         {
             using (GameSession s = new GameSession())
             {
-                Assert.True(s.Login("settle3"));
-                Assert.True(s.CreateRole("Settler", 0));
-                RoleState role = s.Servers.World.FindRoleByName("Settler");
+                RoleState role = GrowthStatesJobTests.NewRole(s, "Settler");
                 ActivityJobTests.OpenCard(s, "LeftBottomGrid", 1401);
                 s.Click("UI Root/GUI_CHISEYAOSAIACTIVITY/BtnEnter");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2010 && role.InMap));

@@ -3,6 +3,8 @@
 // 1020 "RoleID:Day": Day为0时查询, 回复1020 "0:RoleID:本月签到的位(第1天为位0):已领的累计签到奖励(位, 这里不发这种奖励, 总是0)";
 // Day为今天时签到, 回复1021 "结果:RoleID:本月签到的位"(0成功, 1日期不对, 2今天已签过, 6背包满), 当天的物品放入背包.
 // 签过的日子记在FetchedAwards里(年*10000+月*100+日), 另记LastSignDay和SignDays.
+// 1023 补签 "RoleID": 本月今天以前(同客户端, 最多到第29天)最早没签的一天, 花 SystemParams 的 BuQian 钻石, 给那天的物品;
+// 回复1023 "结果"(0成功, -1钻石不够, -2没有漏签的日子, -3背包满), 成功后再发1020的签到信息.
 // 等级礼包(表 Config/FuLiLevel.xml: ID, level, occupation, shenge 神格, AwardGoods "...|..."):
 // 633 "RoleID" -> List<int> 已领的位(礼包ID*2+1); 634 领取 "RoleID:ID" -> "结果:ID"
 // (0成功, -1没有这个礼包, -2等级不够, -3已领过, -4背包满), 物品放入背包.
@@ -184,6 +186,7 @@ namespace GameServer
         {
             Tables.LoadWelfare();
             On(1020, SignInfo);
+            On(1023, BuQian);
             On(633, LevelAwardInfo);
             On(634, TakeLevelAward);
             On(851, TakeMonthCardAward);
@@ -548,6 +551,57 @@ namespace GameServer
                 }
             }
             conn.SendFields(1021, result, role.RoleID, SignMask(role));
+        }
+
+        private void BuQian(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            DateTime today = DateTime.Now.Date;
+            int missed = 0;
+            for (int day = 1; day < today.Day && day < 30; day++)
+            {
+                if (!role.FetchedAwards.Contains(SignKey(new DateTime(today.Year, today.Month, day))))
+                {
+                    missed = day;
+                    break;
+                }
+            }
+            int cost = Tables.SystemParams.ContainsKey("BuQian") ? int.Parse(Tables.SystemParams["BuQian"]) : 0;
+            WelfareAward award;
+            Tables.SignAwards.TryGetValue(missed, out award);
+            int result = 0;
+            if (missed == 0)
+            {
+                result = -2;
+            }
+            else if (role.Data.UserMoney < cost)
+            {
+                result = -1;
+            }
+            else if (null != award && !CanAddAward(role, award))
+            {
+                result = -3;
+            }
+            if (result == 0)
+            {
+                role.Data.UserMoney -= cost;
+                SendUserMoney(role);
+                role.FetchedAwards.Add(SignKey(new DateTime(today.Year, today.Month, missed)));
+                role.SignDays++;
+                if (null != award)
+                {
+                    GiveAward(role, award);
+                }
+            }
+            conn.SendFields(1023, result);
+            if (result == 0)
+            {
+                conn.SendFields(1020, 0, role.RoleID, SignMask(role), 0);
+            }
         }
 
         private void LevelAwardInfo(ClientConnection conn, Request req)

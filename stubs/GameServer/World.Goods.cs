@@ -73,6 +73,10 @@ namespace GameServer
             // NPC_SALEOUT: "RoleID:DbID:NpcID:Site:Param1:Param2:Count",
             // 回复"状态:RoleID:DbID:-1:-1:-1:-1:得到的金币", 再发金币变化(138)
             On(124, SaleGoods);
+            // 一键出售(NPC_SALEOUT 一键): "RoleID:类型:DbID,DbID,…:Param", 类型不分: 列出的物品里卖得掉的
+            // (没穿着, SaleStatus 允许)整格按出售价卖掉; 每五件回一个124(同出售的格式, 字段2-6是卖掉的DbID,
+            // 字段7是这几件得的金币, 客户端按DbID删掉它们), 再发金币; 一件也卖不掉时不回
+            On(129, QuickSaleGoods);
             // MOD_GOODS: "RoleID:ModType:DbID:GoodsID:IsUsing:Site:GCount:BagIndex:Extra"
             // (1穿上, 2脱下, 3换位置如放入仓库), 回复SCModGoods
             On(TCPGameServerCmds.CMD_SPR_MOD_GOODS, ModGoods);
@@ -430,6 +434,57 @@ namespace GameServer
                 SendBag(role);
             }
             SendMoney(role);
+        }
+
+        private void QuickSaleGoods(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            List<long> sold = new List<long>();
+            long money = 0;
+            int count = 0;
+            foreach (string id in req.Str(2).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                GoodsData goods = FindGoods(role.Data.GoodsDataList, long.Parse(id));
+                int price = null != goods ? SalePrice(goods) : -1;
+                if (null == goods || goods.Using > 0 || price < 0)
+                {
+                    continue;
+                }
+                long got = (long)price * goods.GCount;
+                money += got;
+                role.Data.Money1 += got;
+                role.Data.GoodsDataList.Remove(goods);
+                sold.Add(goods.Id);
+                count++;
+                if (sold.Count == 5)
+                {
+                    SendQuickSale(conn, role, sold, money);
+                    sold.Clear();
+                    money = 0;
+                }
+            }
+            if (sold.Count > 0)
+            {
+                SendQuickSale(conn, role, sold, money);
+            }
+            if (count > 0)
+            {
+                SendMoney(role);
+            }
+        }
+
+        private void SendQuickSale(ClientConnection conn, RoleState role, List<long> sold, long money)
+        {
+            long[] ids = new long[] { -1, -1, -1, -1, -1 };
+            for (int i = 0; i < sold.Count; i++)
+            {
+                ids[i] = sold[i];
+            }
+            conn.SendFields(124, 0, role.RoleID, ids[0], ids[1], ids[2], ids[3], ids[4], money);
         }
 
         private void ModGoods(ClientConnection conn, Request req)

@@ -83,7 +83,7 @@ namespace Game.Tests
                 // the enhancing stone at 20000: its tip opens the guide to getting gold instead of buying
                 s.Click(Store + "/BottomGrid/1");
                 Assert.True(s.RunUntil(() => null != GameObject.Find(Store + "/Table/101_1")));
-                s.Click(Store + "/FenYeGrid/102");
+                s.Click(Store + "/FenYe/FenYeGrid/102");
                 s.Click(Store + "/Table/102_2/102_2_GoodsIcon");
                 s.Click(GoodsTip);
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaodianGuide));
@@ -177,12 +177,12 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => null != GameObject.Find(Store + "/Table/101_1")));
                 Assert.Equal("金币商城", Label(s, Store + "/BottomGrid/1/0"));
                 Assert.Equal("每周礼包", Label(s, Store + "/BottomGrid/3/0"));
-                Assert.Equal("热销", Label(s, Store + "/FenYeGrid/101"));
+                Assert.Equal("热销", Label(s, Store + "/FenYe/FenYeGrid/101"));
                 Assert.Equal("回城卷轴", Label(s, Store + "/Table/101_0/NameLabel"));
                 Assert.Equal("10", Price(s, "101_0"));
                 Assert.Equal("布衣", Label(s, Store + "/Table/101_1/NameLabel"));
                 Assert.Equal("15000", Price(s, "101_1"));
-                s.Click(Store + "/FenYeGrid/102");
+                s.Click(Store + "/FenYe/FenYeGrid/102");
                 Assert.Equal("小瓶红药水", Label(s, Store + "/Table/102_0/NameLabel"));
                 Assert.Equal("5", Price(s, "102_0"));
 

@@ -8,6 +8,9 @@
 // (TeamTargetList.xml的type), 等级范围为1到最高等级(PlayerMaxLevel); 组队界面查目标的队伍列表(1549) "RoleID:目标:子目标", 回复CopySearchTeamData.
 // 修改队伍(1574) "RoleID:目标:最低等级:最高等级"(队长), 队员收到 "0:目标:最低等级:最高等级". 进入确认见 World.TeamReady.cs.
 // 组队副本(卡利玛神庙, 狼魂要塞)的最后一个队员离开副本时队伍解散, 队员收到 COPYTEAMSTATE(624) "RoleID:-11:0".
+// 自动匹配: 没有队伍的角色为目标匹配队伍(1551) "RoleID:目标:状态:子目标", 队长为队伍匹配队员(1573) "RoleID:目标:状态",
+// 状态 0 不匹配(取消) 1 匹配中 2 完成; 回复同一命令 "结果:目标:状态", 结果为负时是 CopyTeamErrorCodes 的错误码.
+// 匹配中的角色进入目标相同、正在匹配、没满的队伍, 收到 1551 "0:目标:2"; 队伍的匹配状态(满员时停止)以 1573 发给每个队员.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,6 +29,10 @@ namespace GameServer
         public HashSet<int> Invited = new HashSet<int>();
         public int MinLevel;
         public int MaxLevel;
+        /// <summary>
+        /// 队长开始了自动匹配队员
+        /// </summary>
+        public bool Matching;
         /// <summary>
         /// 队长开始的进入确认(没有时为null)
         /// </summary>
@@ -58,6 +65,10 @@ namespace GameServer
         public const int MaxTeamMembers = 4;
         private Dictionary<long, Team> _Teams = new Dictionary<long, Team>();
         private long _NextTeamID = 1;
+        /// <summary>
+        /// 自动匹配队伍的角色 -> 目标
+        /// </summary>
+        private Dictionary<int, int> _TeamSeekers = new Dictionary<int, int>();
 
         private void RegisterTeam()
         {
@@ -69,6 +80,8 @@ namespace GameServer
             // LISTROLES: "RoleID:SerchType", 回复ListRolesData(同地图不在队伍中的在线角色, 邀请组队用)
             On(234, ListNearRoles);
             On(1574, ModifyTeam);
+            On(1551, MatchTeam);
+            On(1573, MatchRoles);
             Tables.LoadTeamTargets();
         }
 
@@ -86,6 +99,113 @@ namespace GameServer
             foreach (RoleState r in TeamMembersOnline(role))
             {
                 r.Conn.SendFields(1574, 0, team.TargetType, team.MinLevel, team.MaxLevel);
+            }
+        }
+
+        /// <summary>
+        /// 没有队伍的角色为目标自动匹配队伍(或取消): 有目标相同、正在匹配、没满的队伍时直接加入
+        /// </summary>
+        private void MatchTeam(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int target = req.Int(1);
+            if (req.Int(2) != (int)TeamUIManager.NewTeamAutoMatchState.Matching)
+            {
+                _TeamSeekers.Remove(role.RoleID);
+                conn.SendFields(1551, 0, target, (int)TeamUIManager.NewTeamAutoMatchState.NotMatch);
+                return;
+            }
+            if (null != TeamOf(role))
+            {
+                conn.SendFields(1551, (int)CopyTeamErrorCodes.ERR_ALLREADY_HAS_TEAM, target, (int)TeamUIManager.NewTeamAutoMatchState.NotMatch);
+                return;
+            }
+            _TeamSeekers[role.RoleID] = target;
+            conn.SendFields(1551, 0, target, (int)TeamUIManager.NewTeamAutoMatchState.Matching);
+            foreach (Team t in _Teams.Values)
+            {
+                if (t.Matching && t.TargetType == target && t.Members.Count < MaxTeamMembers)
+                {
+                    MatchInto(t, role);
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 队长为队伍自动匹配队员(或取消): 开始时把为队伍目标匹配中的角色加入队伍
+        /// </summary>
+        private void MatchRoles(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            Team team = TeamOf(role);
+            bool matching = req.Int(2) == (int)TeamUIManager.NewTeamAutoMatchState.Matching;
+            int error = 0;
+            if (null == team)
+            {
+                error = (int)CopyTeamErrorCodes.ERR_NO_TEAM;
+            }
+            else if (team.LeaderRoleID != role.RoleID)
+            {
+                error = (int)CopyTeamErrorCodes.ERR_NOT_TEAM_LEADER;
+            }
+            else if (matching && team.Members.Count >= MaxTeamMembers)
+            {
+                error = (int)CopyTeamErrorCodes.ERR_TEAM_IS_FULL;
+            }
+            if (error < 0)
+            {
+                conn.SendFields(1573, error, req.Int(1), (int)(null != team && team.Matching ? TeamUIManager.NewTeamAutoMatchState.Matching : TeamUIManager.NewTeamAutoMatchState.NotMatch));
+                return;
+            }
+            team.Matching = matching;
+            SendTeamMatch(team);
+            foreach (KeyValuePair<int, int> seeker in new List<KeyValuePair<int, int>>(_TeamSeekers))
+            {
+                if (!team.Matching)
+                {
+                    break;
+                }
+                RoleState r = GetRole(seeker.Key);
+                if (seeker.Value == team.TargetType && null != r && r.Online && null == TeamOf(r))
+                {
+                    MatchInto(team, r);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 匹配中的角色加入正在匹配的队伍; 队伍满员时停止匹配
+        /// </summary>
+        private void MatchInto(Team team, RoleState role)
+        {
+            _TeamSeekers.Remove(role.RoleID);
+            JoinTeam(team, role);
+            role.Conn.SendFields(1551, 0, team.TargetType, (int)TeamUIManager.NewTeamAutoMatchState.Finish);
+            team.Matching = team.Members.Count < MaxTeamMembers;
+            SendTeamMatch(team);
+        }
+
+        /// <summary>
+        /// 队伍的匹配状态发给每个在线的队员(1573)
+        /// </summary>
+        private void SendTeamMatch(Team team)
+        {
+            foreach (int id in team.Members)
+            {
+                RoleState r = GetRole(id);
+                if (null != r && r.Online)
+                {
+                    r.Conn.SendFields(1573, 0, team.TargetType, (int)(team.Matching ? TeamUIManager.NewTeamAutoMatchState.Matching : TeamUIManager.NewTeamAutoMatchState.NotMatch));
+                }
             }
         }
 

@@ -11,6 +11,7 @@
 // 自动匹配: 没有队伍的角色为目标匹配队伍(1551) "RoleID:目标:状态:子目标", 队长为队伍匹配队员(1573) "RoleID:目标:状态",
 // 状态 0 不匹配(取消) 1 匹配中 2 完成; 回复同一命令 "结果:目标:状态", 结果为负时是 CopyTeamErrorCodes 的错误码.
 // 匹配中的角色进入目标相同、正在匹配、没满的队伍, 收到 1551 "0:目标:2"; 队伍的匹配状态(满员时停止)以 1573 发给每个队员.
+// 拒绝: 有队伍的角色的 1551 (ERR_ALLREADY_HAS_TEAM); 1573 没有队伍、不是队长、满员时开始 (ERR_NO_TEAM, ERR_NOT_TEAM_LEADER, ERR_TEAM_IS_FULL).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -113,15 +114,16 @@ namespace GameServer
                 return;
             }
             int target = req.Int(1);
+            // 有队伍时自己不匹配(也不取消), 队伍的匹配由队长开始和停止
+            if (null != TeamOf(role))
+            {
+                conn.SendFields(1551, (int)CopyTeamErrorCodes.ERR_ALLREADY_HAS_TEAM, target, (int)TeamUIManager.NewTeamAutoMatchState.NotMatch);
+                return;
+            }
             if (req.Int(2) != (int)TeamUIManager.NewTeamAutoMatchState.Matching)
             {
                 _TeamSeekers.Remove(role.RoleID);
                 conn.SendFields(1551, 0, target, (int)TeamUIManager.NewTeamAutoMatchState.NotMatch);
-                return;
-            }
-            if (null != TeamOf(role))
-            {
-                conn.SendFields(1551, (int)CopyTeamErrorCodes.ERR_ALLREADY_HAS_TEAM, target, (int)TeamUIManager.NewTeamAutoMatchState.NotMatch);
                 return;
             }
             _TeamSeekers[role.RoleID] = target;

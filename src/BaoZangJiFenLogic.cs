@@ -107,8 +107,8 @@ public class BaoZangJiFenLogic : TMUIBase
         }
         m_bIsFullScreenUI = false;
         base.Open();
-        LoadUIByPath(UIConst.UI_BAOZANGJIFEN_PATH);
         LoadStaticInfo();
+        LoadUIByPath(UIConst.UI_BAOZANGJIFEN_PATH);
         int tmpTopDepth = GameUIFrameLogic.GetTopDepthByWindowLevel(UIWindowLevel());
         // The depth is raised to at least 10000 + 10 only when the top depth for this level is
         // below 10000; otherwise m_nWindowDepth is left alone.

@@ -186,8 +186,8 @@ public class BeiBaoLogic : TMUIBase
         icon.SetPartent(m_GoodsGrid.transform);
         icon.OnMouseButtonUp = (GameObject s) =>
         {
-            // 仓库里的物品: 提示上可以取回
-            TMTools.ShowTip(icon, TipTypes.GoodsText, BaoMode == BaoGuoMode.CangKu ? GoodsOwnerTypes.Exchange : GoodsOwnerTypes.SelfBag, icon.goodsData, true);
+            // 仓库和宝藏仓库里的物品: 提示上可以取回
+            TMTools.ShowTip(icon, TipTypes.GoodsText, BaoMode == BaoGuoMode.CangKu || BaoMode == BaoGuoMode.JingLingCangKu ? GoodsOwnerTypes.Exchange : GoodsOwnerTypes.SelfBag, icon.goodsData, true);
         };
         m_GoodsIcons[gd.Id] = icon;
     }

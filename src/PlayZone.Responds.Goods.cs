@@ -391,11 +391,19 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     }
 
     /// <summary>
-    /// 挖宝积分兑换: 结果
+    /// 挖宝积分兑换: 结果:宝藏类型:物品ID:换过的次数:物品的DbID; 积分兑换的界面刷新积分、这件的次数和拥有数
     /// </summary>
     private void CMD_SPR_DIG_DUIHUAN_ITEM_Respond(MUSocketConnectEventArgs e)
     {
         EXCHANGE_ITEMRespond(e);
+        BaoZangJiFenLogic logic = GetOpenUI<BaoZangJiFenLogic>(E_UIWindows_Type.E_UIWIndows_BaoZangJiFen);
+        if (null != logic && e.fields.Length >= 5 && Global.SafeConvertToInt32(e.fields[0]) >= 0)
+        {
+            int type = Global.SafeConvertToInt32(e.fields[1]);
+            logic.RefreshMoney();
+            logic.LoadDuiHuanDir(type, Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3]));
+            logic.RefreshItem(type, Global.SafeConvertToInt64(e.fields[4]));
+        }
     }
 
     /// <summary>

@@ -2,8 +2,8 @@
 // 礼包(1346 "RoleID:个数") -> 1346 "结果"(0成功, -1 个数不对, -3 钻石不够, -4 背包放不下): SystemParams 的 DragonBuyingPage
 // "买的物品,数量|赠的物品,数量|单价", 每个花 单价*数量 钻石, 两样物品各 个数*数量; 巨龙币(7019)记进 DigMoney, 先发钻石 169 和巨龙币 969.
 // 饰品抽奖(30060 STTOO_DIG{货币 0绑钻 1龙币, 次数 1一次 2十次}) -> 3254 STTOO_DIG_RET(抽到的物品的DbID, 是否双倍, 错误码: 3 没有奖池,
-// 4 钱不够, 5 背包放不下): 奖池是 DigType.xml 的饰品宝藏一行, 价钱是 SystemParams 的 ShiPinMoney, 抽到的每件各占一格(客户端按DbID显示
-// 抽到的), 先发钱和背包.
+// 4 钱不够, 5 宝藏仓库放不下): 奖池是 DigType.xml 的饰品宝藏一行, 价钱是 SystemParams 的 ShiPinMoney, 抽到的放进宝藏仓库(Site 2000),
+// 每件各占一格(客户端按DbID显示抽到的), 先发钱和宝藏仓库的物品(451, World.Dragon.cs).
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using Mellalia.Contract.Data;
@@ -136,7 +136,7 @@ namespace GameServer
             {
                 ret.nErrCode = (int)ErrCode_TTOO.eErrCode_Monry;
             }
-            else if (!CanAddAward(role, goods))
+            else if (role.DigGoods.Count + goods.Goods.Count > DigWarehouseGrids)
             {
                 ret.nErrCode = (int)ErrCode_TTOO.eErrCode_Data;
             }
@@ -146,9 +146,9 @@ namespace GameServer
                 role.DigDraws += times;
                 foreach (int[] g in goods.Goods)
                 {
-                    ret.ltDigAwardItemDBID.Add((int)AddGoods(role, g[0], g[1], false, true).Id);
+                    ret.ltDigAwardItemDBID.Add((int)AddDigGoods(role, g[0], g[1]).Id);
                 }
-                SendBag(role);
+                SendDigGoods(role);
             }
             conn.SendProto(3254, ret);
         }

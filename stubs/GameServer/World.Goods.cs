@@ -435,7 +435,7 @@ namespace GameServer
         private void ModGoods(ClientConnection conn, Request req)
         {
             RoleState role = Self(conn, req);
-            if (null == role || ModPetGoods(conn, role, req))
+            if (null == role || ModPetGoods(conn, role, req) || ModDigGoods(conn, role, req))
             {
                 return;
             }

@@ -45,7 +45,7 @@ namespace Game.Tests
                 Assert.Equal("90", s.Text(Dragon + "normalTenBangCount"));
                 s.Click(Dragon + "NormalOneBtnBang");
                 Assert.True(s.RunUntil(() => "药水礼包x1" == s.Text(Right + "AwardGrid/0/GoodsLabel")));
-                Assert.Equal(1, GoodsManager.GetTotalGoodsCountByID(1301));
+                Assert.Equal(1301, Global.Data.JinDanGoodsDataList[0].GoodsID);
                 Assert.Equal(5, role.Data.Gold);
 
                 // 5 bound diamonds for 10: the guide, nothing drawn

@@ -320,7 +320,7 @@ namespace Game.Tests
                 s.Click(Dragon + "NormalOneBtnBang");
                 Assert.True(s.RunUntil(() => null != GameObject.Find(Right + "AwardGrid/0") && "强化石x1" == s.Text(Right + "AwardGrid/0/GoodsLabel")));
                 Assert.Equal(15, role.Data.Gold);
-                Assert.True(s.RunUntil(() => GoodsManager.GetTotalGoodsCountByID(1401) == 1));
+                Assert.True(s.RunUntil(() => null != Global.Data.JinDanGoodsDataList && 1401 == Global.Data.JinDanGoodsDataList[0].GoodsID));
 
                 // once more from the right side: the pool's next goods
                 s.Click(Right + "RetryBtn");

@@ -2,7 +2,9 @@
 // 列表(295) "RoleID:IsVerify:Start:End" -> BangHuiListData; 按名字搜索(1402) "RoleID:名字" -> 名字里有它的战盟(空的是全部);
 // 创建(296) "RoleID:名字$平台:公告" -> "结果:战盟ID:战盟名"
 // (花SystemParams的CreateBangHuiNeedTongQian绑钻(Gold); -1已在战盟中, -2名字已有, -12绑钻不够);
-// 详情(298) "RoleID:BHID" -> BangHuiDetailData;
+// 详情(298) "RoleID:BHID" -> BangHuiDetailData(ShareStatus 1 和 NormalFenHong 是基金分红开着, 新战盟开着);
+// 分红开关(1330) "RoleID:状态"(FenHong_Status: Normal 开, Stop 暂停; 首领和副首领) -> "结果"(0成功, -1070没有权限),
+// 客户端再查详情;
 // 公告(299) "RoleID:BHID:公告" -> "结果"; 成员(300) "RoleID:BHID:类型" -> List<BangHuiMemberData>;
 // 申请(302) "RoleID:BHID:名字"(BHID -1 一键申请: 向每个没满的战盟) -> BangHuiApplyRet_2_client(AppliedBHList 申请了的战盟):
 // 自动审核(IsVerify 0)的战盟直接加入, 要审核(1)的记下申请, 在线的首领收到申请人的名单(30021 List<BangHuiApplyerData>, 不在线的首领上线时收到);
@@ -49,6 +51,10 @@ namespace GameServer
         public int Level = 1;
         public int Money;
         public int IsVerify;
+        /// <summary>
+        /// 战盟基金分红开着(false 暂停)
+        /// </summary>
+        public bool FenHong = true;
         /// <summary>
         /// 成员ID -> 职务(1首领)
         /// </summary>
@@ -172,6 +178,7 @@ namespace GameServer
             On(304, RemoveGuildMember);
             On(305, QuitGuild);
             On(309, ChangeGuildZhiWu);
+            On(1330, SetGuildFenHong);
             On(567, GuildEvents);
             On(602, GuildLevelUp);
             On(1405, JuanXianData);
@@ -446,6 +453,8 @@ namespace GameServer
             d.TotalMoney = g.Money;
             d.TotalCombatForce = GuildCombatForce(g);
             d.IsVerify = g.IsVerify;
+            d.ShareStatus = g.FenHong ? 1 : 0;
+            d.NormalFenHong = g.FenHong;
             d.ZoneSeqIDStr = ZoneID.ToString();
             d.PlateformGroup = string.Empty;
             d.MgrItemList = MemberList(g);
@@ -712,6 +721,22 @@ namespace GameServer
             {
                 other.Conn.SendFields(309, 0, other.RoleID, oldZhiWu, zhiWu, g.BHID);
             }
+        }
+
+        /// <summary>
+        /// 首领或副首领开关战盟基金的分红
+        /// </summary>
+        private void SetGuildFenHong(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            Guild g = null != role ? GuildOf(role) : null;
+            if (null == g || (role.Data.BHZhiWu != 1 && role.Data.BHZhiWu != 2))
+            {
+                conn.SendFields(1330, (int)BangHuiErrorCodes.BangHuiErrorEnum.HadNoPower);
+                return;
+            }
+            g.FenHong = req.Int(1) != (int)FenHong_Status.Stop;
+            conn.SendFields(1330, 0);
         }
 
         #region 事件

@@ -8,6 +8,7 @@
 // 控制台的 "end 角色名 win|lose" 结束城战: 胜时角色的战盟, 负时城里人数最多的别的战盟(没有时没有)成为城主; 城里的每个人收到
 // 707 ActivityJieSuanData (IMyAwardParam1 胜了的战盟ID, 2 经验, 3 战盟资金, 4 战功, SMyAwardParam1 物品), 奖励给了角色和他的战盟;
 // 结算的离开按钮回到进城前的地图(415, World.Activities.cs).
+// 城主战盟的首领有城主的坐骑(系统参数 LuoLanAward 的第一项, DuiHuanMounts.xml 的皮肤): 换皮肤(1984, World.Mount.cs)换得上它.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -182,6 +183,16 @@ namespace GameServer
             }
             SendBag(role);
             conn.SendFields(701, result);
+        }
+
+        /// <summary>
+        /// 城主的坐骑(LuoLanAward 的第一项)是城主战盟的首领的
+        /// </summary>
+        private bool HasCastleMount(RoleState role, int skinID)
+        {
+            int[] award = Tables.GetParamInts("LuoLanAward");
+            Guild g;
+            return award.Length > 0 && skinID == award[0] && _Guilds.TryGetValue(_CastleLordBHID, out g) && g.LeaderRoleID == role.RoleID;
         }
 
         /// <summary>

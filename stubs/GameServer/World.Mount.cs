@@ -1,7 +1,8 @@
 // 游戏服务器的替身(stand-in for the game's servers): 坐骑的皮肤和装备. 皮肤表 src/Res/Config/DuiHuanMounts.xml (ID, Level
 // 兑换要的坐骑等级, IsSkin 1 为皮肤). 兑换(1983 "RoleID:皮肤") 坐骑等级够、还没有的皮肤归角色, 回复 SCMountSkinOp
 // (MountsDuihuanFail 没有这个皮肤或等级不够, MountsNoMounts 已经有了); 换皮肤(1984 "RoleID:皮肤", 0 卸下) 有的皮肤换上,
-// 回复 SCMountSkinOp (DuiHuanID 用着的皮肤; MountsNotActive 没有这个皮肤). 坐骑装备(1988 "DbID:0穿上/1卸下"): 背包里的坐骑装备
+// 回复 SCMountSkinOp (DuiHuanID 用着的皮肤; MountsNotActive 没有这个皮肤; 城主战盟的首领也有城主的坐骑, World.CastleWar.cs).
+// 坐骑装备(1988 "DbID:0穿上/1卸下"): 背包里的坐骑装备
 // (物品种类60-65) 穿上, 穿着的(MountsEquipRepeat)和同部位已有穿着的(MountsCannotTakeOnWhenTakeOn)不能再穿, 物品要的等级(ToLevel)高于坐骑等级的不能穿
 // (MountsLevelNotEnough); 穿着的卸下(没穿着的 MountsCannotTakeOffWhenNotTakeOn); 回复 SCMountV2EquipOp.
 using System;
@@ -100,7 +101,7 @@ namespace GameServer
             }
             MountsDataV2 mount = role.Data.mountsDataV2;
             int skinID = req.Int(1);
-            if (null == mount || (skinID > 0 && (null == mount.SkinIDs || !mount.SkinIDs.Contains(skinID))))
+            if (null == mount || (skinID > 0 && !HasCastleMount(role, skinID) && (null == mount.SkinIDs || !mount.SkinIDs.Contains(skinID))))
             {
                 conn.SendProto(1984, MountSkinReply(role, MountsUpResult.MountsNotActive, skinID));
                 return;

@@ -16,7 +16,7 @@ namespace Game.Tests
         private const string Award = Castle + "AwardPanel/";
 
         /// <summary>The peer enters the castle war and wins it: his guild holds the castle.</summary>
-        private static void Wins(GameSession s, Peer p, string name)
+        internal static void Wins(GameSession s, Peer p, string name)
         {
             p.Game.LuoLanChengZhan(1);
             Assert.Equal("0", p.WaitFor(s, 702).fields[0]);
@@ -24,7 +24,7 @@ namespace Game.Tests
         }
 
         /// <summary>The castle war's screen from the activity list, its lord shown.</summary>
-        private static void OpenCastle(GameSession s, string leader)
+        internal static void OpenCastle(GameSession s, string leader)
         {
             ActivityJobTests.OpenCard(s, "RightGrid", 2701);
             Assert.True(s.RunUntil(() => leader == s.Text(Castle + "CastleWarUIRightTitleName")));

@@ -208,8 +208,9 @@ namespace GameServer
             {
                 d.RoleEquipPartDataDic[pos] = new RoleEquipData() { enchant_props = new Dictionary<int, double>() };
             }
-            // 通用参数: 成就(0)等计数, 客户端(角色界面)总是读到这张表; 贵族特权体验(23)还没有领
-            d.RoleCommonUseIntPamams = new Dictionary<int, int>() { { (int)AldaRix.GameEngine.Logic.RoleCommonUseIntParamsIndexs.ChengJiu, 0 }, { (int)AldaRix.GameEngine.Logic.CommonUseIntPamamsEnum.VIPTryHint, 0 } };
+            // 通用参数: 成就(0)等计数, 客户端(角色界面)总是读到这张表; 贵族特权体验(23)还没有领;
+            // 今天改运的次数(61): 角色界面的个人运势点开时读它
+            d.RoleCommonUseIntPamams = new Dictionary<int, int>() { { (int)AldaRix.GameEngine.Logic.RoleCommonUseIntParamsIndexs.ChengJiu, 0 }, { (int)AldaRix.GameEngine.Logic.CommonUseIntPamamsEnum.VIPTryHint, 0 }, { YunShiTimesIndex, 0 } };
 
             RoleState role = new RoleState();
             role.Data = d;

@@ -50,7 +50,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheClearPkPanelsButtonsStayInItsClosedPanel()
+        public void TheClearPkPanelsButtonsStayInItsClosedPanelAndTheFortuneOpensItsChange()
         {
             using (GameSession s = new GameSession())
             {
@@ -65,6 +65,10 @@ namespace Game.Tests
                 {
                     Assert.Null(HostSettings.Find("UI Root/GUI_NEWROLEUI/" + name));
                 }
+
+                // the role's fortune (运势, a new role in no guild) opens its change
+                s.Click("UI Root/GUI_NEWROLEUI/YunShiIcon");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_FightTeamChangeYunShi)));
             }
         }
     }

@@ -8,11 +8,13 @@
 // 控制台的 "end 角色名 win|lose" 结束城战: 胜时角色的战盟, 负时城里人数最多的别的战盟(没有时没有)成为城主; 城里的每个人收到
 // 707 ActivityJieSuanData (IMyAwardParam1 胜了的战盟ID, 2 经验, 3 战盟资金, 4 战功, SMyAwardParam1 物品), 奖励给了角色和他的战盟;
 // 结算的离开按钮回到进城前的地图(415, World.Activities.cs).
-// 城主战盟的首领有城主的坐骑(系统参数 LuoLanAward 的第一项, DuiHuanMounts.xml 的皮肤): 换皮肤(1984, World.Mount.cs)换得上它.
+// 城主战盟的首领有城主的坐骑(系统参数 LuoLanAward 的第一项, DuiHuanMounts.xml 的皮肤): 换皮肤(1984, World.Mount.cs)换得上它;
+// 城主换了时, 旧城主战盟的首领用着它(又没兑换这个皮肤)就卸下, 发给他 1984 (皮肤 0).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using Server.Data;
 
 namespace GameServer
@@ -216,7 +218,19 @@ namespace GameServer
                     winner = r.Data.Faction;
                 }
             }
+            Guild lord;
+            RoleState oldLeader = _Guilds.TryGetValue(_CastleLordBHID, out lord) ? GetRole(lord.LeaderRoleID) : null;
             _CastleLordBHID = winner;
+            // 旧城主战盟的首领用着城主的坐骑(又没兑换这个皮肤)时, 城主换了就卸下, 告诉他(1984)
+            MountsDataV2 mount = null != oldLeader ? oldLeader.Data.mountsDataV2 : null;
+            if (null != mount && mount.UsingSkinID > 0 && !HasCastleMount(oldLeader, mount.UsingSkinID) && (null == mount.SkinIDs || !mount.SkinIDs.Contains(mount.UsingSkinID)))
+            {
+                mount.UsingSkinID = 0;
+                if (oldLeader.Online)
+                {
+                    oldLeader.Conn.SendProto(1984, MountSkinReply(oldLeader, MountsUpResult.MountsUpSuccess, 0));
+                }
+            }
             foreach (RoleState r in roles)
             {
                 // 奖励是占位的数: 经验按等级, 胜了的战盟的人多得, 还得一瓶药水(1001)

@@ -9,7 +9,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// The castle war's mount and title preview (SystemParams LuoLanAward): the lord guild's leader rides the castle's
-    /// mount from it and takes it off; refused once her guild no longer holds the castle.
+    /// mount from it and takes it off; it is taken off her and refused once her guild no longer holds the castle.
     /// </summary>
     public class CastlePreviewJobTests
     {
@@ -60,8 +60,11 @@ namespace Game.Tests
                 s.Click(Castle + "CastleWarUIFashionSprite");
                 Assert.EndsWith("：[-] 200", s.Text(Preview + "AttribLabel1"));
 
-                // Carol's guild takes the castle: the preview still open, the stand-in refuses the mount;
-                // opened again, the preview has no use button
+                // Carol's guild takes the castle while Alice rides its mount: taken off; the preview still
+                // open, the stand-in refuses the mount; opened again, the preview has no use button
+                s.Click(Castle + "CastleWarUIMountSprite");
+                s.Click(Preview + "UseBtn");
+                Assert.True(s.RunUntil(() => 101 == Global.Data.roleData.mountsDataV2.UsingSkinID));
                 using (Peer carol = Peer.Enter(s, "carol", "Carola"))
                 {
                     RoleState c = s.Servers.World.GetRole(carol.RoleID);
@@ -70,7 +73,8 @@ namespace Game.Tests
                     carol.Game.SpriteCreateBangHui("Rooks", string.Empty);
                     carol.WaitFor(s, 296);
                     CastleDailyAwardJobTests.Wins(s, carol, "Carola");
-                    s.Click(Castle + "CastleWarUIMountSprite");
+                    Assert.True(s.RunUntil(() => 0 == Global.Data.roleData.mountsDataV2.UsingSkinID && 0 == alice.Data.mountsDataV2.UsingSkinID));
+                    Assert.Equal(TMLocalization.Get("STR_Tips_ShiYong"), UseText(s));
                     s.Click(Preview + "UseBtn");
                     Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_WEIJIHUOBUNENGSHI139"))));
                     Assert.Equal(0, alice.Data.mountsDataV2.UsingSkinID);

@@ -90,6 +90,7 @@ namespace GameServer
         {
             role.OfflineTime = DateTime.Now;
             NotifyFriendsOfState(role);
+            _TeamSeekers.Remove(role.RoleID);
             Team team = TeamOf(role);
             if (null != team)
             {

@@ -11,6 +11,7 @@
 // 自动匹配: 没有队伍的角色为目标匹配队伍(1551) "RoleID:目标:状态:子目标", 队长为队伍匹配队员(1573) "RoleID:目标:状态",
 // 状态 0 不匹配(取消) 1 匹配中 2 完成; 回复同一命令 "结果:目标:状态", 结果为负时是 CopyTeamErrorCodes 的错误码.
 // 匹配中的角色进入目标相同、正在匹配、没满的队伍, 收到 1551 "0:目标:2"; 队伍的匹配状态(满员时停止)以 1573 发给每个队员.
+// 进了队伍(建队、申请、邀请)或下线的角色不再匹配队伍; 进了队伍时收到队伍的匹配状态(1573).
 // 拒绝: 有队伍的角色的 1551 (ERR_ALLREADY_HAS_TEAM); 1573 没有队伍、不是队长、满员时开始 (ERR_NO_TEAM, ERR_NOT_TEAM_LEADER, ERR_TEAM_IS_FULL).
 using System;
 using System.Collections.Generic;
@@ -465,10 +466,16 @@ namespace GameServer
 
         private void JoinTeam(Team team, RoleState role)
         {
+            bool seeking = _TeamSeekers.Remove(role.RoleID);
             team.Members.Add(role.RoleID);
             role.Data.TeamID = (int)team.TeamID;
             role.Data.TeamLeaderRoleID = team.LeaderRoleID;
             SendTeam(team);
+            // 匹配着队伍的角色(建队、申请、邀请)进了队伍: 不再匹配, 他的匹配状态是队伍的
+            if (seeking && role.Online)
+            {
+                role.Conn.SendFields(1573, 0, team.TargetType, (int)(team.Matching ? TeamUIManager.NewTeamAutoMatchState.Matching : TeamUIManager.NewTeamAutoMatchState.NotMatch));
+            }
         }
 
         private void LeaveTeam(RoleState role)

@@ -74,5 +74,37 @@ namespace Game.Tests
                 }
             }
         }
+
+        [Fact]
+        public void ASeekerWhoMadeHerOwnTeamSeeksNoMore()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("m1"));
+                Assert.True(s.CreateRole("Alice", 0));
+                using (Peer bob = Peer.Enter(s, "m2", "Bobo"))
+                {
+                    // she seeks a team for 血色城堡, then makes her own for 恶魔广场: it is not searching
+                    OpenFinderOn(s, 3);
+                    s.Click(FinderUI + "BtnAutoMatch");
+                    Assert.True(s.RunUntil(() => Active(s, FinderUI + "BtnCancelMatch")));
+                    s.Click(FinderUI + "TargetPart/ScrollView/TargetTable/FubenItem[4]");
+                    s.Click(FinderUI + "BtnCreate");
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewShow)
+                        && TeamUIManager.NewTeamAutoMatchState.NotMatch == TeamUIManager.MatchState));
+                    Assert.False(Active(s, SocialJobTests.TeamShowUI + "1/NullObj/searchingLb"));
+
+                    // she leaves it; his team for 血色城堡 seeks members, and does not take her
+                    s.Click("UI Root/GUI_TEAMSHOW/LeaveTeamBtn");
+                    s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                    Assert.True(s.RunUntil(() => !TeamUIManager.HasTeam));
+                    bob.Game.SpriteCopyTeam(TeamCmds.Create, BloodCastle, -1, -1);
+                    bob.WaitFor(s, 1570);
+                    bob.Game.SendData(bob.RoleID + ":" + BloodCastle + ":1", 1573);
+                    Assert.Equal("0:4:1", string.Join(":", bob.WaitFor(s, 1573).fields));
+                    Assert.Equal(0, s.Servers.World.GetRole(Global.Data.roleData.RoleID).Data.TeamID);
+                }
+            }
+        }
     }
 }

@@ -69,11 +69,7 @@ namespace Game.Tests
             using (Peer carol = Peer.Enter(s, "carol", "Carola"))
             {
                 string refused = BangHuiErrorCodes.GetErrorMsg((int)BangHuiErrorCodes.BangHuiErrorEnum.HadNoPower);
-                RoleState c = s.Servers.World.GetRole(carol.RoleID);
-                c.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
-                c.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
-                carol.Game.SpriteCreateBangHui("Rooks", string.Empty);
-                carol.WaitFor(s, 296);
+                SocialScreensJobTests.FoundGuild(s, carol, "Rooks");
 
                 // Carol's guild holds the castle: Alice, of another guild, refused
                 Wins(s, carol, "Carola");

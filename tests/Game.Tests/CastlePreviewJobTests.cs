@@ -30,13 +30,7 @@ namespace Game.Tests
                 Assert.True(s.Login("alice"));
                 Assert.True(s.CreateRole("Alice", 0));
                 RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
-                MarryRedBagJobTests.Reenter(s, alice, a =>
-                {
-                    a.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
-                    a.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
-                });
-                GameInstance.Game.SpriteCreateBangHui("Knights", string.Empty);
-                Assert.True(s.RunUntil(() => Global.Data.roleData.Faction > 0));
+                PlayFaultsJobTests.FoundOwnGuild(s, alice, "Knights");
                 CastleDailyAwardJobTests.OpenCastle(s, TMLocalization.Get("STR_XUWEIYIDAI5026"));
                 s.Click(Castle + "CastleWarBtnApply");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2024 && alice.InMap));
@@ -67,11 +61,7 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => 101 == Global.Data.roleData.mountsDataV2.UsingSkinID));
                 using (Peer carol = Peer.Enter(s, "carol", "Carola"))
                 {
-                    RoleState c = s.Servers.World.GetRole(carol.RoleID);
-                    c.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
-                    c.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
-                    carol.Game.SpriteCreateBangHui("Rooks", string.Empty);
-                    carol.WaitFor(s, 296);
+                    SocialScreensJobTests.FoundGuild(s, carol, "Rooks");
                     CastleDailyAwardJobTests.Wins(s, carol, "Carola");
                     Assert.True(s.RunUntil(() => 0 == Global.Data.roleData.mountsDataV2.UsingSkinID && 0 == alice.Data.mountsDataV2.UsingSkinID));
                     Assert.Equal(TMLocalization.Get("STR_Tips_ShiYong"), UseText(s));

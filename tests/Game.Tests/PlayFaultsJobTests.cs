@@ -18,6 +18,18 @@ namespace Game.Tests
     /// </summary>
     public class PlayFaultsJobTests
     {
+        /// <summary>The player's role, given the level and bound diamonds it needs, founds a guild of that name.</summary>
+        internal static void FoundOwnGuild(GameSession s, RoleState me, string name)
+        {
+            MarryRedBagJobTests.Reenter(s, me, a =>
+            {
+                a.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
+                a.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
+            });
+            GameInstance.Game.SpriteCreateBangHui(name, string.Empty);
+            Assert.True(s.RunUntil(() => Global.Data.roleData.Faction > 0));
+        }
+
         [Fact]
         public void TheBannerOnASwapShowsTheChangeOfTheSwap()
         {
@@ -47,13 +59,7 @@ namespace Game.Tests
                 using (Peer bob = Peer.Enter(s, "bob", "Bobo"))
                 {
                     RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
-                    MarryRedBagJobTests.Reenter(s, alice, a =>
-                    {
-                        a.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);
-                        a.Data.Gold = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedTongQian", 0);
-                    });
-                    GameInstance.Game.SpriteCreateBangHui("Knights", string.Empty);
-                    Assert.True(s.RunUntil(() => Global.Data.roleData.Faction > 0));
+                    FoundOwnGuild(s, alice, "Knights");
                     int bhid = Global.Data.roleData.Faction;
                     MarryRedBagJobTests.Reenter(s, alice, a =>
                     {

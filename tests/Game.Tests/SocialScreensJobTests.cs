@@ -221,7 +221,7 @@ namespace Game.Tests
         private const string GuildList = "UI Root/GUI_FIGHTTEAMLIST/";
 
         /// <summary>The other founds a guild of that name.</summary>
-        private static int FoundGuild(GameSession s, Peer founder, string name)
+        internal static int FoundGuild(GameSession s, Peer founder, string name)
         {
             RoleState r = s.Servers.World.GetRole(founder.RoleID);
             r.Data.Level = s.Servers.World.Tables.GetParamInt("CreateBangHuiNeedLevel", 0);

@@ -24,6 +24,24 @@ namespace Game.Tests
             s.Click(FinderUI + "TargetPart/ScrollView/TargetTable/FubenItem[" + row + "]");
         }
 
+        /// <summary>She seeks a team for 血色城堡 from the finder: it shows her searching.</summary>
+        private static void SeeksBloodCastle(GameSession s)
+        {
+            OpenFinderOn(s, 3);
+            s.Click(FinderUI + "BtnAutoMatch");
+            Assert.True(s.RunUntil(() => Active(s, FinderUI + "BtnCancelMatch")));
+        }
+
+        /// <summary>The peer makes a team for 血色城堡 and seeks members for it; its ID.</summary>
+        private static long LeadsMatchingTeam(GameSession s, Peer leader)
+        {
+            leader.Game.SpriteCopyTeam(TeamCmds.Create, BloodCastle, -1, -1);
+            long teamID = Peer.Proto<CopyTeamData>(leader.WaitFor(s, 1570)).TeamID;
+            leader.Game.SendData(leader.RoleID + ":" + BloodCastle + ":1", 1573);
+            Assert.Equal("0:4:1", string.Join(":", leader.WaitFor(s, 1573).fields));
+            return teamID;
+        }
+
         /// <summary>Whether the object at path is on the screen (the host's "show" lists it).</summary>
         private static bool Active(GameSession s, string path)
         {
@@ -40,9 +58,7 @@ namespace Game.Tests
                 using (Peer bob = Peer.Enter(s, "m2", "Bobo"))
                 {
                     // she seeks a team for 血色城堡: the finder shows it searching; a second click cancels
-                    OpenFinderOn(s, 3);
-                    s.Click(FinderUI + "BtnAutoMatch");
-                    Assert.True(s.RunUntil(() => Active(s, FinderUI + "BtnCancelMatch")));
+                    SeeksBloodCastle(s);
                     Assert.False(Active(s, FinderUI + "BtnAutoMatch"));
                     Assert.True(Active(s, FinderUI + "TargetPart/ScrollView/TargetTable/FubenItem[3]/searchingFlagGo"));
                     s.Click(FinderUI + "BtnCancelMatch");
@@ -50,10 +66,7 @@ namespace Game.Tests
                     Assert.Equal(TeamUIManager.NewTeamAutoMatchState.NotMatch, TeamUIManager.MatchState);
 
                     // his team for 血色城堡 seeks members; her next click puts her in it
-                    bob.Game.SpriteCopyTeam(TeamCmds.Create, BloodCastle, -1, -1);
-                    long teamID = Peer.Proto<CopyTeamData>(bob.WaitFor(s, 1570)).TeamID;
-                    bob.Game.SendData(bob.RoleID + ":" + BloodCastle + ":1", 1573);
-                    Assert.Equal("0:4:1", string.Join(":", bob.WaitFor(s, 1573).fields));
+                    long teamID = LeadsMatchingTeam(s, bob);
                     s.Click(FinderUI + "BtnAutoMatch");
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewShow)));
                     Assert.True(s.RunUntil(() => Active(s, SocialJobTests.TeamShowUI + "2/NullObj/searchingLb")));
@@ -85,9 +98,7 @@ namespace Game.Tests
                 using (Peer bob = Peer.Enter(s, "m2", "Bobo"))
                 {
                     // she seeks a team for 血色城堡, then makes her own for 恶魔广场: it is not searching
-                    OpenFinderOn(s, 3);
-                    s.Click(FinderUI + "BtnAutoMatch");
-                    Assert.True(s.RunUntil(() => Active(s, FinderUI + "BtnCancelMatch")));
+                    SeeksBloodCastle(s);
                     s.Click(FinderUI + "TargetPart/ScrollView/TargetTable/FubenItem[4]");
                     s.Click(FinderUI + "BtnCreate");
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewShow)
@@ -98,10 +109,7 @@ namespace Game.Tests
                     s.Click("UI Root/GUI_TEAMSHOW/LeaveTeamBtn");
                     s.Click("UI Root/GUI_CommonMessageTMNew/OK");
                     Assert.True(s.RunUntil(() => !TeamUIManager.HasTeam));
-                    bob.Game.SpriteCopyTeam(TeamCmds.Create, BloodCastle, -1, -1);
-                    bob.WaitFor(s, 1570);
-                    bob.Game.SendData(bob.RoleID + ":" + BloodCastle + ":1", 1573);
-                    Assert.Equal("0:4:1", string.Join(":", bob.WaitFor(s, 1573).fields));
+                    LeadsMatchingTeam(s, bob);
                     Assert.Equal(0, s.Servers.World.GetRole(Global.Data.roleData.RoleID).Data.TeamID);
                 }
             }

@@ -2,6 +2,7 @@
 // 同别的副本一样进入(254, World.Activity.cs: 等级不够 -5, 今天的次数用完 -6). 没有战斗: 控制台 "end 角色名 win" 结束,
 // 发1938 FuBenTongGuanDataForTeam(通关, 首领算被击败: 悬赏任务计数, World.BountyTask.cs), 客户端在首领的地图(组队祭坛类)上
 // 显示结算, 离开(415)回到进来前的地图; lose 时直接送回(同副本).
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
@@ -45,9 +46,25 @@ namespace GameServer
                 LeaveCopy(role);
                 return true;
             }
-            role.Conn.SendProto(1938, new FuBenTongGuanDataForTeam());
+            role.Conn.SendProto(1938, GeRenBossAward(role));
             XuanShangBossKilled(role, Tables.GeRenBossFuBens[role.CopyFuBen.ID]);
             return true;
+        }
+
+        /// <summary>
+        /// 首领副本的奖励: FuBen.xml 的 RewardGoods 每样一个放进背包, 同样的物品ID下发(1938)
+        /// </summary>
+        private FuBenTongGuanDataForTeam GeRenBossAward(RoleState role)
+        {
+            FuBenTongGuanDataForTeam data = new FuBenTongGuanDataForTeam();
+            data.GoodsIDList = new List<int>();
+            foreach (string id in (role.CopyFuBen.RewardGoods ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries))
+            {
+                data.GoodsIDList.Add(int.Parse(id));
+                AddGoods(role, int.Parse(id), 1, false);
+            }
+            SendBag(role);
+            return data;
         }
     }
 }

@@ -322,12 +322,19 @@ namespace AldaRix.GameEngine
     
 
         /// <summary>
-        /// 个人首领 (组队祭坛) 通关结算: 胜利, 离开按钮回到原地图
+        /// 个人首领 (组队祭坛) 通关结算: 胜利, 副本的奖励物品, 离开按钮回到原地图
         /// </summary>
         public void ShowJieSuanPanelType13(FuBenTongGuanDataForTeam data)
         {
             JieSuanData d = new JieSuanData();
             d.IsWin = data != null;
+            if (data != null && data.GoodsIDList != null)
+            {
+                for (int i = 0; i < data.GoodsIDList.Count; i++)
+                {
+                    d.ItemRewardList.Add(new GoodsData { GoodsID = data.GoodsIDList[i], GCount = 1 });
+                }
+            }
             d.CenterBtnName = TMLocalization.Get("STR_LIKAI86");
             d.OneBtnCallBack = (s) =>
             {

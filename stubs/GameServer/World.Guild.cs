@@ -12,7 +12,8 @@
 // "RoleID:BHID:对方ID"(首领) -> 去掉申请. 列表(295)的AppliedBHList是自己申请了的战盟. 罗兰城主的角色信息(705) "RoleID"
 // -> LuoLanChengZhanLongTaOwnerData(没有字段可填); 踢人(304) "RoleID:BHID:对方ID:对方名"
 // -> "结果:对方ID:原职务:战盟ID"; 退出(305) "RoleID:BHID" -> "结果:RoleID:战盟ID"; 职务(309)
-// "RoleID:BHID:对方ID:职务" -> "结果:对方ID:原职务:新职务:战盟ID". 加入/离开时发CHGBANGHUIINFO(297)
+// "RoleID:BHID:对方ID:职务"(首领) -> "结果:RoleID:战盟ID:对方ID:职务"(-1021对方不在本战盟, -1070没有权限), 职务变了的在线的人
+// 收到NOTIFYBHZHIWU(330) "RoleID:战盟ID:职务"(转让首领时原首领成了普通成员). 加入/离开时发CHGBANGHUIINFO(297)
 // "RoleID:战盟ID:战盟名:职务"给同地图的人.
 // 捐献(表 Config/ZhanMengJuanXian.xml: ID 1金币 2绑钻 3钻石, NeedBangJin/NeedBangZuan 花的, ZhanMengZiJin 战盟资金,
 // ZhanGong 战功; 每人每天 SystemParams ZhanMengJuanXianTimes 次): 查询(1405) "RoleID" -> BangHuiQueryJuanXianData;
@@ -701,25 +702,27 @@ namespace GameServer
             Guild g = null != role ? GuildOf(role) : null;
             RoleState other = GetRole(req.Int(2));
             int zhiWu = req.Int(3);
-            if (null == g || null == other || role.Data.BHZhiWu != 1 || !g.Members.ContainsKey(other.RoleID) || zhiWu <= 0)
+            int result = null == g || null == other || !g.Members.ContainsKey(other.RoleID) ? (int)BangHuiErrorCodes.BangHuiErrorEnum.NotInFaction
+                : role.Data.BHZhiWu != 1 || zhiWu <= 0 ? (int)BangHuiErrorCodes.BangHuiErrorEnum.HadNoPower : 0;
+            if (result < 0)
             {
-                conn.SendFields(309, -1, req.Int(2), 0, zhiWu, req.Int(1));
+                conn.SendFields(309, result, req.Int(0), req.Int(1), req.Int(2), zhiWu);
                 return;
             }
-            int oldZhiWu = g.Members[other.RoleID];
             if (zhiWu == 1)
             {
                 // 转让首领
                 g.Members[role.RoleID] = 5;
                 role.Data.BHZhiWu = 5;
                 g.LeaderRoleID = other.RoleID;
+                conn.SendFields(330, role.RoleID, g.BHID, 5);
             }
             g.Members[other.RoleID] = zhiWu;
             other.Data.BHZhiWu = zhiWu;
-            conn.SendFields(309, 0, other.RoleID, oldZhiWu, zhiWu, g.BHID);
-            if (other.Online && other != role)
+            conn.SendFields(309, 0, role.RoleID, g.BHID, other.RoleID, zhiWu);
+            if (other.Online)
             {
-                other.Conn.SendFields(309, 0, other.RoleID, oldZhiWu, zhiWu, g.BHID);
+                other.Conn.SendFields(330, other.RoleID, g.BHID, zhiWu);
             }
         }
 

@@ -70,7 +70,7 @@ public class FightTeamManagerItem : MonoBehaviour
         }
         if (DPSelectedItem != null)
         {
-            DPSelectedItem(this, new DPSelectedItemEventArgs() { ID = 0 });
+            DPSelectedItem(this, new DPSelectedItemEventArgs() { ID = Job });
         }
     }
 

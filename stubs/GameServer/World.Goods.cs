@@ -2,6 +2,7 @@
 // 放入/取出仓库, 整理, 鉴定. 物品的数据就是角色RoleData.GoodsDataList(背包, Site 0)和仓库(Site -1000).
 // 新物品没有期限(Endtime 为客户端的 ConstGoodsEndTime); Good.xml 给了鉴定价(LieShaPrice)的物品未鉴定, 铭文带上
 // Epigraph.xml 里它那一行的随机属性(RandomProps "属性ID,值|…")和套装(SuitID). 激活称号的物品用来激活称号(World.Titles.cs).
+// 礼包(GoodsPack.xml 有它的一行, Item "物品ID,数量|…")用来打开: 拿走一个, 里面的物品放进背包(放不下时不开, -3).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -30,6 +31,11 @@ namespace GameServer
         /// </summary>
         public Dictionary<int, int> EpigraphSuitIDs = new Dictionary<int, int>();
 
+        /// <summary>
+        /// 礼包的物品ID -> 里面的物品(GoodsPack.xml Item "物品ID,数量|…")
+        /// </summary>
+        public Dictionary<int, List<int[]>> GoodsPacks = new Dictionary<int, List<int[]>>();
+
         public void LoadGoodsMarks()
         {
             foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "Good.xml")))
@@ -49,6 +55,16 @@ namespace GameServer
                 }
                 EpigraphRandomProps[Int(x, "GoodsID")] = props;
                 EpigraphSuitIDs[Int(x, "GoodsID")] = Int(x, "SuitID");
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "GoodsPack.xml")))
+            {
+                List<int[]> items = new List<int[]>();
+                foreach (string item in Str(x, "Item").Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] f = item.Split(',');
+                    items.Add(new int[] { int.Parse(f[0]), int.Parse(f[1]) });
+                }
+                GoodsPacks[Int(x, "ID")] = items;
             }
         }
     }
@@ -192,6 +208,14 @@ namespace GameServer
         /// </summary>
         private bool CanAddGoods(RoleState role, int goodsID, int count)
         {
+            return BagUsed(role) + NewCells(role, goodsID, count) <= role.Data.BagNum;
+        }
+
+        /// <summary>
+        /// 放入count个goodsID要占的新格子数(先叠到已有的上)
+        /// </summary>
+        private int NewCells(RoleState role, int goodsID, int count)
+        {
             GoodsInfo info = Tables.GetGoods(goodsID);
             int gridNum = null != info ? info.GridNum : 1;
             foreach (GoodsData g in role.Data.GoodsDataList)
@@ -203,10 +227,9 @@ namespace GameServer
             }
             if (count <= 0)
             {
-                return true;
+                return 0;
             }
-            int cells = (count + gridNum - 1) / gridNum;
-            return BagUsed(role) + cells <= role.Data.BagNum;
+            return (count + gridNum - 1) / gridNum;
         }
 
         private GoodsData FindGoods(List<GoodsData> list, long dbID)
@@ -339,6 +362,12 @@ namespace GameServer
             {
                 return;
             }
+            List<int[]> pack;
+            if (Tables.GoodsPacks.TryGetValue(goods.GoodsID, out pack))
+            {
+                OpenGoodsPack(conn, role, goods, count, pack, ret);
+                return;
+            }
             if (null == info || string.IsNullOrEmpty(info.ExecMagic))
             {
                 // 不能使用的物品
@@ -387,6 +416,39 @@ namespace GameServer
                     }
                     break;
             }
+        }
+
+        /// <summary>
+        /// 打开count个礼包: 里面的物品放进背包, 再发整个背包; 放不下(用完的礼包空出的格子也算)时不开, 回复-3
+        /// </summary>
+        private void OpenGoodsPack(ClientConnection conn, RoleState role, GoodsData goods, int count, List<int[]> pack, SC_SprUseGoods ret)
+        {
+            int cells = goods.GCount == count ? -1 : 0;
+            foreach (int[] item in pack)
+            {
+                cells += NewCells(role, item[0], item[1] * count);
+            }
+            ret.DbId = goods.Id;
+            if (BagUsed(role) + cells > role.Data.BagNum)
+            {
+                ret.Error = -3;
+                ret.Cnt = goods.GCount;
+                conn.SendProto(159, ret);
+                return;
+            }
+            goods.GCount -= count;
+            if (goods.GCount <= 0)
+            {
+                role.Data.GoodsDataList.Remove(goods);
+            }
+            ret.Error = 0;
+            ret.Cnt = goods.GCount;
+            conn.SendProto(159, ret);
+            foreach (int[] item in pack)
+            {
+                AddGoods(role, item[0], item[1] * count, false);
+            }
+            SendBag(role);
         }
 
         private int SalePrice(GoodsData goods)

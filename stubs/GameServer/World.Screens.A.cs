@@ -1,6 +1,7 @@
 // 游戏服务器的替身(stand-in for the game's servers): 入口界面的角色界面和饰品界面要的数据.
 // GETATTRIB2(111): 进入游戏时推送主角的属性(EquipPropsData: 力量, 智力, 敏捷, 体力, 战斗力, 以及
-// 按 src/Res/Config/PointToShuXing.xml (每职业一行: 每点一级属性加多少二级属性, 与客户端同读) 算出的二级属性).
+// 按 src/Res/Config/PointToShuXing.xml (每职业一行: 每点一级属性加多少二级属性, 与客户端同读) 算出的二级属性,
+// 生命上限为角色的 MaxLifeV); 升级时再发(World.Tasks.cs 的 SendLevel), 加点页的可用点数随之更新.
 // 战斗力: 每项二级属性(含身上装备的)除以 src/Res/Config/CombatForceInfo.xml 里这一项的系数(ID 为属性下标,
 // 与客户端算物品战力的 GoodsManager.GetGoodsDataZhanLiByWear 同读), 加起来取整; 进入游戏和属性每次变化时重算.
 // CMD_CTOS_OrnamentSys_GetOranmentInfoInPlayer(30086): 饰品界面打开时, 回复3264
@@ -92,6 +93,8 @@ namespace GameServer
             data.DicProperty = RoleProps(role);
             role.Data.CombatForce = CombatForceOf(data.DicProperty);
             data.CombatForce = role.Data.CombatForce;
+            // 生命上限(加点页读 DicProperty[13]): 同属性页的 MaxLifeV, 不算进战斗力
+            data.DicProperty[(int)ExtProp.MaxLifeV] = role.Data.MaxLifeV;
             role.Conn.SendProto(111, data);
         }
 

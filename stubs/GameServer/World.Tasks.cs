@@ -248,7 +248,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 等级和经验发给自己(EXPCHANGE 141 "RoleID:等级:经验"); 等级变了时新的等级也发给同地图上看得见他的人
+        /// 等级和经验发给自己(EXPCHANGE 141 "RoleID:等级:经验"), 等级变了时再发属性(GETATTRIB2 111: 升级给的点数);
+        /// 等级变了时新的等级也发给同地图上看得见他的人
         /// (OTHER_ROLE 114 RoleDataMini: 客户端更新已知角色的数据, 如求婚时查的对方等级)
         /// </summary>
         private void SendLevel(RoleState role, bool levelChanged)
@@ -261,6 +262,7 @@ namespace GameServer
             if (levelChanged)
             {
                 OpenGrowths(role, true);
+                SendAttribs(role);
             }
             if (levelChanged && role.InMap)
             {

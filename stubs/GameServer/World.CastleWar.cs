@@ -10,6 +10,14 @@
 // 结算的离开按钮回到进城前的地图(415, World.Activities.cs).
 // 城主战盟的首领有城主的坐骑(系统参数 LuoLanAward 的第一项, DuiHuanMounts.xml 的皮肤): 换皮肤(1984, World.Mount.cs)换得上它;
 // 城主换了时, 旧城主战盟的首领用着它(又没兑换这个皮肤)就卸下, 发给他 1984 (皮肤 0).
+// 罗兰盛宴(表 Config/GleeFeastAward.xml: ID 档次, BeginTime-OverTime 当天的时间, ConductBindJinBi 举办花的金币, SumNum 人次,
+// ZhanGongAward 参加得的战功; GleeFeastExpAward.xml: 档次(type)和等级(minlvl..maxlvl)的经验 exp), 一天一场:
+// 举办(730 "RoleID:档次:0") -> "0:档次:战盟ID:0", 城主战盟的首领在 OverTime 前花金币举办; 不然 "结果": 12 没有战盟, 4 不是城主战盟
+// 的首领, 10 没有这个档次, 6 今天举办过了, 5 过了时间, 9 金币不够.
+// 信息(731 "RoleID") -> "0:档次:人次:剩下的人次:举办花的金币:0:举办的战盟ID:角色得的战功:可参加", 没有宴会时档次等是 0;
+// 可参加是 1 时今天有宴会, 角色还没参加.
+// 参加(732 "RoleID") -> "结果": 0 举办的战盟的成员在时间里参加, 得档次和等级的经验和档次的战功(317); 12 没有战盟, 10 今天没有
+// 宴会, 4 不是举办的战盟的成员, 5 不在时间里, 6 参加过了, 8 人次满了.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,8 +34,56 @@ namespace GameServer
         public List<int[]> DayGoods;
     }
 
+    public class GleeFeastInfo
+    {
+        public TimeSpan BeginTime;
+        public TimeSpan OverTime;
+        public int ConductBindJinBi;
+        public int SumNum;
+        public int ZhanGongAward;
+        /// <summary>
+        /// 参加者的经验: {minlvl, maxlvl, exp}
+        /// </summary>
+        public List<int[]> Exps = new List<int[]>();
+    }
+
+    /// <summary>
+    /// 今天举办了的罗兰盛宴
+    /// </summary>
+    public class GleeFeast
+    {
+        public DateTime Day;
+        public int Type;
+        public int BHID;
+        /// <summary>
+        /// 参加了的角色 -> 得的战功
+        /// </summary>
+        public Dictionary<int, int> Joined = new Dictionary<int, int>();
+    }
+
     public partial class Tables
     {
+        /// <summary>
+        /// 罗兰盛宴: 档次 -> 那一行和它的经验
+        /// </summary>
+        public Dictionary<int, GleeFeastInfo> GleeFeasts = new Dictionary<int, GleeFeastInfo>();
+
+        public void LoadGleeFeasts()
+        {
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "GleeFeastAward.xml")))
+            {
+                GleeFeasts[Int(x, "ID")] = new GleeFeastInfo { BeginTime = TimeSpan.Parse(Str(x, "BeginTime")), OverTime = TimeSpan.Parse(Str(x, "OverTime")), ConductBindJinBi = Int(x, "ConductBindJinBi"), SumNum = Int(x, "SumNum"), ZhanGongAward = Int(x, "ZhanGongAward") };
+            }
+            foreach (XElement x in Elements(Path.Combine(ResDir, "Config", "GleeFeastExpAward.xml")))
+            {
+                GleeFeastInfo f;
+                if (GleeFeasts.TryGetValue(Int(x, "type"), out f))
+                {
+                    f.Exps.Add(new int[] { Int(x, "minlvl"), Int(x, "maxlvl"), Int(x, "exp") });
+                }
+            }
+        }
+
         /// <summary>
         /// 城主战盟的每日奖励: 战盟职务(Status) -> 那一行
         /// </summary>
@@ -59,6 +115,11 @@ namespace GameServer
         /// </summary>
         private int _CastleLordBHID;
 
+        /// <summary>
+        /// 最近举办的罗兰盛宴(不是今天的就没有宴会)
+        /// </summary>
+        private GleeFeast _GleeFeast;
+
         private void RegisterCastleWar()
         {
             On(702, EnterCastleWar);
@@ -66,6 +127,10 @@ namespace GameServer
             Tables.LoadCastleDailyAwards();
             On(701, CastleDailyAward);
             _Enders.Add(EndCastleWar);
+            Tables.LoadGleeFeasts();
+            On(730, HoldGleeFeast);
+            On(731, GleeFeastOfToday);
+            On(732, JoinGleeFeast);
         }
 
         private void EnterCastleWar(ClientConnection conn, Request req)
@@ -185,6 +250,143 @@ namespace GameServer
             }
             SendBag(role);
             conn.SendFields(701, result);
+        }
+
+        /// <summary>
+        /// 今天的罗兰盛宴, 没有时 null
+        /// </summary>
+        private GleeFeast TodaysGleeFeast()
+        {
+            return null != _GleeFeast && _GleeFeast.Day == DateTime.Today ? _GleeFeast : null;
+        }
+
+        /// <summary>
+        /// 城主战盟的首领举办罗兰盛宴
+        /// </summary>
+        private void HoldGleeFeast(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            int type = req.Int(1);
+            Guild g = GuildOf(role);
+            GleeFeastInfo f;
+            Tables.GleeFeasts.TryGetValue(type, out f);
+            int result = 0;
+            if (null == g)
+            {
+                result = 12;
+            }
+            else if (g.BHID != _CastleLordBHID || g.LeaderRoleID != role.RoleID)
+            {
+                result = 4;
+            }
+            else if (null == f)
+            {
+                result = 10;
+            }
+            else if (null != TodaysGleeFeast())
+            {
+                result = 6;
+            }
+            else if (DateTime.Now.TimeOfDay >= f.OverTime)
+            {
+                result = 5;
+            }
+            else if (role.Data.Money1 < f.ConductBindJinBi)
+            {
+                result = 9;
+            }
+            if (0 != result)
+            {
+                conn.SendFields(730, result);
+                return;
+            }
+            TakeMoney(role, (int)MoneyTypes.TongQian, f.ConductBindJinBi);
+            _GleeFeast = new GleeFeast { Day = DateTime.Today, Type = type, BHID = g.BHID };
+            conn.SendFields(730, 0, type, g.BHID, 0);
+        }
+
+        private void GleeFeastOfToday(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            GleeFeast feast = TodaysGleeFeast();
+            GleeFeastInfo f;
+            if (null == feast || !Tables.GleeFeasts.TryGetValue(feast.Type, out f))
+            {
+                conn.SendFields(731, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+                return;
+            }
+            int zhanGong;
+            bool joined = feast.Joined.TryGetValue(role.RoleID, out zhanGong);
+            conn.SendFields(731, 0, feast.Type, f.SumNum, f.SumNum - feast.Joined.Count, f.ConductBindJinBi, 0, feast.BHID, zhanGong, joined ? 0 : 1);
+        }
+
+        /// <summary>
+        /// 举办的战盟的成员参加今天的罗兰盛宴: 档次和等级的经验, 档次的战功
+        /// </summary>
+        private void JoinGleeFeast(ClientConnection conn, Request req)
+        {
+            RoleState role = Self(conn, req);
+            if (null == role)
+            {
+                return;
+            }
+            GleeFeast feast = TodaysGleeFeast();
+            GleeFeastInfo f = null;
+            if (null != feast)
+            {
+                Tables.GleeFeasts.TryGetValue(feast.Type, out f);
+            }
+            TimeSpan now = DateTime.Now.TimeOfDay;
+            int result = 0;
+            if (role.Data.Faction <= 0)
+            {
+                result = 12;
+            }
+            else if (null == f)
+            {
+                result = 10;
+            }
+            else if (role.Data.Faction != feast.BHID)
+            {
+                result = 4;
+            }
+            else if (now < f.BeginTime || now >= f.OverTime)
+            {
+                result = 5;
+            }
+            else if (feast.Joined.ContainsKey(role.RoleID))
+            {
+                result = 6;
+            }
+            else if (feast.Joined.Count >= f.SumNum)
+            {
+                result = 8;
+            }
+            if (0 != result)
+            {
+                conn.SendFields(732, result);
+                return;
+            }
+            feast.Joined[role.RoleID] = f.ZhanGongAward;
+            foreach (int[] e in f.Exps)
+            {
+                if (role.Data.Level >= e[0] && role.Data.Level <= e[1])
+                {
+                    AddExperience(role, e[2]);
+                    break;
+                }
+            }
+            role.Data.BangGong += f.ZhanGongAward;
+            conn.SendFields(317, role.RoleID, role.Data.BangGong);
+            conn.SendFields(732, result);
         }
 
         /// <summary>

@@ -175,6 +175,7 @@ public class DalbeNo
         dic.Add((int)E_UIWindows_Type.E_UIWindow_JuLongBaoZang_Panzi, "JuLongBaoZang");
         dic.Add((int)E_UIWindows_Type.E_UiWindow_Shangpin, "ShangCheng");
         dic.Add((int)E_UIWindows_Type.E_UIWindow_ShoppingMallIn, "ShangCheng");
+        dic.Add((int)E_UIWindows_Type.E_UIWindow_BaseStore, "ShangCheng");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_SpecialBuy_Buy, "ShangCheng");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_HunQiSystem, "HunQiSystem");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_EquipBaoShi, "EquipBaoShi");
@@ -208,6 +209,7 @@ public class DalbeNo
         dic.Add((int)E_UIWindows_Type.E_UIWindows_WanMoTa, "WanMoTa");
 
         dic.Add((int)E_UIWindows_Type.E_UIWindows_HolyShengtianta, "shengtianta");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_ShengTianTa, "shengtianta");
 
         dic.Add((int)E_UIWindows_Type.E_UIWindows_OneGodForm, TMLocalization.Get("STR_SHIZHUANG269"));
         // OneGodForm + 1..3 rely on the enum values that follow OneGodForm being the sibling

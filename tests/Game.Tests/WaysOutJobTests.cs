@@ -1,0 +1,54 @@
+using AldaRix.UIEngine;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Screens left as a player leaves them, and their templates hidden: the mall (full screen) by the public top
+    /// bar's close, its refresh only on a shop with a refresh cost; the team finder with its target rows and no row
+    /// template; the tower 圣天塔 by the top bar's close.
+    /// </summary>
+    public class WaysOutJobTests
+    {
+        private const string Store = "UI Root/GUI_GameStore/";
+        private const string Finder = "UI Root/GUI_TEAMCREATE/";
+        private const string TopClose = "UI Root/GUI_PUBLICTOP/CloseBtn";
+
+        [Fact]
+        public void TheMallTheFinderAndTheTowerAreLeftByTheirCloseAndShowNoTemplates()
+        {
+            using (GameSession s = new GameSession())
+            {
+                GrowthStatesJobTests.NewRole(s, "Leaver");
+
+                // the mall: the gold shop (no refresh cost) without its refresh, the diamond shop (9) with it
+                s.Click(GameSession.FunctionButtons + "RightBot_BtnShangCheng");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(Store + "Table/101_1")));
+                Assert.Null(GameObject.Find(Store + "StoreItem"));
+                Assert.Null(GameObject.Find(Store + "RefreshObj"));
+                s.Click(Store + "BottomGrid/9");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(Store + "RefreshObj/RefreshBtn")));
+                s.Click(TopClose);
+                Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindow_BaseStore)));
+                Assert.Null(GameObject.Find(TopClose));
+
+                // the team finder: its six targets' rows, no template
+                s.OpenEntrance();
+                s.Click(SocialJobTests.Entrance + "CenterBtn_DuiWu");
+                Assert.Equal(6, SocialJobTests.Rows(s, Finder + "TargetPart/ScrollView/TargetTable").Count);
+                Assert.Null(GameObject.Find(Finder + "FubenItem"));
+                Assert.Null(GameObject.Find(Finder + "TeamItem"));
+                s.Click(Finder + "BtnClose");
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewTargetList));
+
+                // 圣天塔 from its card in the activity list
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab3101/ActivityContentBg");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShengTianTa)));
+                s.Click(TopClose);
+                Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_ShengTianTa)));
+            }
+        }
+    }
+}

@@ -263,6 +263,10 @@ namespace GameServer
             role.ActivityMap = role.Data.MapCode;
             role.ActivityFromMap = fromMap;
             role.ActivityJoinTime = DateTime.Now;
+            if (Array.IndexOf(ShenYuanHuoDongTeams, team) >= 0)
+            {
+                AddZhiXianValue(role, ZhiXianShenYuanHuoDong);
+            }
         }
 
         /// <summary>

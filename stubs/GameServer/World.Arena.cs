@@ -263,6 +263,7 @@ namespace GameServer
                 new LeaguePKResultInfo { RoleID = -role.RoleID, Name = LeagueRivalName, Rank = win ? 2 : 1, TotalJiFen = win ? 0 : 1 },
             };
             role.Conn.SendProto(1997, result);
+            AddZhiXianValue(role, ZhiXianZhanMengJingJi);
             return true;
         }
     }

@@ -130,6 +130,7 @@ namespace GameServer
                 TakeMoney(role, row.useMoneyType, row.useMoneyNum);
                 AddGoods(role, row.jiangli[0].GoodsID, row.jiangli[0].GCount, true);
                 role.BinFenShopBought[id] = bought + 1;
+                AddZhiXianValue(role, ZhiXianBinFen);
             }
             conn.SendProto(3071, res);
         }

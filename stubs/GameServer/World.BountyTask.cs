@@ -168,6 +168,7 @@ namespace GameServer
             XuanShangTaskInfo info = Tables.XuanShangTasks[task.TaskId];
             AddGoods(role, info.AwardGoodsID, info.AwardCount, true);
             conn.SendFields(1634, 0);
+            AddZhiXianValue(role, ZhiXianXuanShang);
         }
     }
 }

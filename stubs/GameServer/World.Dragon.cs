@@ -279,6 +279,10 @@ namespace GameServer
                     _DigLogs.RemoveRange(10, _DigLogs.Count - 10);
                 }
                 SendDigGoods(role);
+                if (DragonBaoZangType == baoZangType)
+                {
+                    AddZhiXianValue(role, ZhiXianJuLongBaoZang);
+                }
                 string[] jiFen = Tables.SystemParams.ContainsKey("GetJiFen") ? Tables.SystemParams["GetJiFen"].Split(',') : new string[0];
                 if (baoZangType == DragonBaoZangType && index - 1 < jiFen.Length)
                 {

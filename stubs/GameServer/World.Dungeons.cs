@@ -1,7 +1,11 @@
 // 游戏服务器的替身(stand-in for the game's servers): 副本的一次进入到结束, 以及角色的支线任务.
 // 支线任务(读自 Config/ZhiXian.xml, 每行一个任务: ChengJiuType 进度的种类, NeedValue 完成要的进度): 角色上线时发1654
 // List<ZhiXianTaskData>, 表里还没领奖的每个任务(Status 0, Value 进度); 客户端任务栏点"挑战副本"类的任务(ZhiXianType 1)打开
-// TaskLink 指的界面. 进度: 日常副本(金币, 经验)通关一次, ChengJiuType 1 的任务加一, 发1655 ZhiXianTaskData. 领奖(1644
+// TaskLink 指的界面. 进度: 活动做了一次, 它的 ChengJiuType 的任务加一, 发1655 ZhiXianTaskData: 1 日常副本(金币, 经验)通关,
+// 2 合服活动领了一次奖(World.HeFu.cs), 3 到了深渊位面的地图(World.HunDun.cs), 4 战盟竞技打完一场(World.Arena.cs), 5 参加了深渊活动
+// (混沌魔王, 幻影寺院, 巴别塔, 深渊争霸: 进入它们的活动, World.Activities.cs), 6 个人首领胜利(World.GeRenBoss.cs), 7 交了悬赏任务
+// (World.BountyTask.cs), 8 缤纷活动的商城买了一次(World.BinFen.cs), 9 众神宝藏抽了奖(World.GodTreasure.cs), 10 巨龙宝藏(类型2)
+// 寻了宝(World.Dragon.cs). 领奖(1644
 // "RoleID:任务ID") -> "结果:任务ID", 没有这个任务 -1, 进度未到 NeedValue -3, 已领过 -4; 领了的任务不再在列表里(接着发1654).
 // 副本(254 进入, 见 World.Activity.cs): 进入时记下回来的地图和位置. 开始信息(267) "RoleID" -> "副本ID:剩余秒数"
 // (FuBen.xml 的 MaxTime 减去已过的秒数). 离开(415 执行NPC脚本 "RoleID:1000000:10") -> 回到进来前的地图(108 SCMapChange).
@@ -11,6 +15,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using Server.Data;
 
 namespace GameServer
@@ -60,9 +65,24 @@ namespace GameServer
     public partial class World
     {
         /// <summary>
-        /// 支线任务的进度种类: 日常副本(金币, 经验)通关
+        /// 支线任务的进度种类(ZhiXian.xml 的 ChengJiuType): 日常副本(金币, 经验)通关, 合服活动, 深渊位面, 战盟竞技, 深渊活动,
+        /// 个人首领, 悬赏任务, 缤纷活动, 众神宝藏, 巨龙宝藏
         /// </summary>
         public const int ZhiXianRiChangFuBen = 1;
+        public const int ZhiXianHeFu = 2;
+        public const int ZhiXianShenYuanWeiMian = 3;
+        public const int ZhiXianZhanMengJingJi = 4;
+        public const int ZhiXianShenYuanHuoDong = 5;
+        public const int ZhiXianGeRenBoss = 6;
+        public const int ZhiXianXuanShang = 7;
+        public const int ZhiXianBinFen = 8;
+        public const int ZhiXianZhongShenBaoZang = 9;
+        public const int ZhiXianJuLongBaoZang = 10;
+
+        /// <summary>
+        /// 深渊活动(跨服活动界面的卡片)进入时的活动组: 巴别塔, 幻影寺院(按等级的那一组), 混沌魔王, 深渊争霸
+        /// </summary>
+        private static readonly int[] ShenYuanHuoDongTeams = { (int)ActivityTeamType.BaBieTa, HuanYingSiYuanTeam, HunDun, ShenYuanZhengBaTeam };
 
         private List<ActivityEnder> _Enders = new List<ActivityEnder>();
 

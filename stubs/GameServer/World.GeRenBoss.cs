@@ -47,6 +47,7 @@ namespace GameServer
             }
             role.Conn.SendProto(1938, new FuBenTongGuanDataForTeam());
             XuanShangBossKilled(role, Tables.GeRenBossFuBens[role.CopyFuBen.ID]);
+            AddZhiXianValue(role, ZhiXianGeRenBoss);
             return true;
         }
     }

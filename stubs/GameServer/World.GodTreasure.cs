@@ -140,6 +140,7 @@ namespace GameServer
                 role.Data.ThearchyElite += times * ThearchyElitePerDraw;
                 role.ThearchyDraws += times;
                 GiveAward(role, goods);
+                AddZhiXianValue(role, ZhiXianZhongShenBaoZang);
                 foreach (int[] g in goods.Goods)
                 {
                     _ThearchyRecords.Insert(0, new MsgGodTreasureBroadCast() { goodsId = g[0], roleName = role.Data.RoleName });

@@ -379,6 +379,10 @@ namespace GameServer
             {
                 return;
             }
+            if (1 == data.resCode)
+            {
+                AddZhiXianValue(role, ZhiXianHeFu);
+            }
             conn.SendProto(3298, data);
         }
 

@@ -25,6 +25,7 @@ namespace GameServer
             if (null != role && null != a && req.Int(1) == a.Map && Tables.Maps.TryGetValue(a.Map, out map))
             {
                 MoveToMapAndTell(role, map);
+                AddZhiXianValue(role, ZhiXianShenYuanWeiMian);
                 return;
             }
             RunToMap(conn, req);

@@ -54,6 +54,8 @@ namespace Game.Tests
             using (SocialJobTests.Peer bob = MarryRedBagJobTests.InOneGuild(s, a => { }))
             {
                 RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
+                // the abyss activities' branch task taken on the server: its row stays the way back to the list
+                alice.ZhiXianClaimed.Add(5);
 
                 // the territory entered; nothing held, no award
                 KuaFuActivityJobTests.OpenCard(s, 4401);

@@ -33,6 +33,8 @@ namespace Game.Tests
                 Assert.True(s.Login("boss1"));
                 Assert.True(s.CreateRole("Slayer", 0));
                 RoleState role = s.Servers.World.FindRoleByName("Slayer");
+                // the personal bosses' branch task taken on the server: its row stays the way back to the screen
+                role.ZhiXianClaimed.Add(6);
 
                 // the bosses: the first open and chosen with today's entry, the second above the role's level
                 s.ClickBranchTask(6);

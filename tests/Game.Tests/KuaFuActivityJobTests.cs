@@ -28,9 +28,13 @@ namespace Game.Tests
             s.RunUntil(() => false, 10);
         }
 
-        /// <summary>The demon king's window, once the cross-server condition is in, takes the role to its map in the abyss.</summary>
+        /// <summary>
+        /// The demon king's window, once the cross-server condition is in, takes the role to its map in the abyss. The
+        /// list's branch task is taken on the server first, so taking part leaves its row the way back to the list.
+        /// </summary>
         internal static void ToAbyss(GameSession s, RoleState role)
         {
+            role.ZhiXianClaimed.Add(5);
             OpenCard(s, 3901);
             Assert.True(s.RunUntil(() => "剩余数量:1/1" == s.Text(HunDun + "InfoGrid/Info3/InfoLb")));
             s.Click(HunDun + "BtnEnter");

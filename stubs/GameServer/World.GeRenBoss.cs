@@ -48,6 +48,7 @@ namespace GameServer
             }
             role.Conn.SendProto(1938, GeRenBossAward(role));
             XuanShangBossKilled(role, Tables.GeRenBossFuBens[role.CopyFuBen.ID]);
+            AddZhiXianValue(role, ZhiXianGeRenBoss);
             return true;
         }
 

@@ -218,9 +218,14 @@ public class SelectRoleUILogic : TMUIBase
         }
         item.SetActive(false);
         NGUITools.DestroyGridChild(grid);
-        if (m_SelectIndex >= m_Roles.Count)
+        if (m_SelectIndex >= m_Roles.Count || m_Roles[m_SelectIndex].bRemoved)
         {
+            // 选中的角色不在了 (deleted): the first role left, as on open
             m_SelectIndex = 0;
+            while (m_SelectIndex < m_Roles.Count - 1 && m_Roles[m_SelectIndex].bRemoved)
+            {
+                m_SelectIndex++;
+            }
         }
         for (int i = 0; i < m_Roles.Count; i++)
         {

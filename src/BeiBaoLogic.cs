@@ -130,6 +130,17 @@ public class BeiBaoLogic : TMUIBase
 
     private void OnCloseBtnClick(GameObject go)
     {
+        // 宝藏仓库: left as its treasure's pool button leaves it (the pool's draws back on the right)
+        NewDragonUILogic dragon = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_NewDragonUI) as NewDragonUILogic;
+        if (UIWinowsType() == E_UIWindows_Type.E_UIWindows_DragonCangku && dragon != null && dragon.isOpen())
+        {
+            TMButton pool = dragon.GetTMButton(NewDragonUILogic.baoZangType == NewDragonUILogic.BaoType.Pet ? "delong2"
+                : NewDragonUILogic.baoZangType == NewDragonUILogic.BaoType.ShiPin ? "shiPinDelong" : "delong1");
+            if (pool != null && pool.MouseLeftButtonUp != null)
+            {
+                pool.MouseLeftButtonUp(pool.gameObject);
+            }
+        }
         IsOnClose = true;
         CloseByPublicUI(null, false);
     }

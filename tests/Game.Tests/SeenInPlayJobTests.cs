@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
+using Server.Data;
 using UnityEngine;
 using Xunit;
 using RoleState = GameServer.RoleState;
@@ -18,19 +20,32 @@ namespace Game.Tests
         private const string Dragon = "UI Root/GUI_DRAGONBAONEW/";
 
         [Fact]
-        public void TheGemTipShowsItsTiersRows()
+        public void TheGemTipShowsTheTierTheInlaidGemsReachAndTheNext()
         {
             using (GameSession s = new GameSession())
             {
                 const string Tip = "UI Root/GUI_GEMSTONEEffectTips/";
-                GrowthStatesJobTests.NewRole(s, "Gemmed");
+                // a 1级红宝石 (GemStonePoint.xml: 10 points) inlaid in the worn sword
+                EntranceScreensBTests.Warrior(s, "Gemmed", r =>
+                {
+                    GoodsData gem = new GoodsData();
+                    gem.Id = 901;
+                    gem.GoodsID = 9001;
+                    gem.GCount = 1;
+                    r.Data.UsingGemGoodsList = new List<GoodsData> { gem };
+                    r.Data.GoodsDataList.Find(g => g.Using > 0 && g.GoodsID == 1101).Jewellist = "901|0";
+                });
                 CharacterJobTests.ClickEntrance(s, "CenterBtn_JueSe", E_UIWindows_Type.E_UIWindows_RoleUI);
                 s.Click("UI Root/GUI_NEWROLEUI/RightAnchor/ShuXingPanel/Item2");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_GemStoneEffectTipsUI));
 
-                // no gem points yet: the first tier not reached, the second next
-                Assert.Contains("生命上限 +100", s.Text(Tip + "LblCurrentContent"));
-                Assert.Contains("最大物攻 +20", s.Text(Tip + "LblNextContent"));
+                // GemStoneAttribute.xml's first tier (10 points) reached, the second next
+                string current = s.Text(Tip + "LblCurrentContent");
+                Assert.Contains(TMLocalization.Get("STR_YIJIHUO350"), current);
+                Assert.Contains("生命上限 +100", current);
+                string next = s.Text(Tip + "LblNextContent");
+                Assert.Contains(TMLocalization.Get("STR_WEIJIHUO351"), next);
+                Assert.Contains("最大物攻 +20", next);
             }
         }
 

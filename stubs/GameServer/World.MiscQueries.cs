@@ -1,8 +1,8 @@
 // 游戏服务器的替身(stand-in for the game's servers): 玩的时候界面和活动卡片顺带问的杂项, 各回客户端处理时读的样子.
 // 活动的一些信息(502 "RoleID:活动类型", 恶魔广场的信息界面问) -> JiQingHuiKuiData; 新手公告页(678 "RoleID", 完成了第一个主线
 // 任务的角色每次进地图时问) -> 公告的内容, 每个角色只一次(以后不回); 罗兰城主的龙塔(705 "RoleID", 没有战盟的角色打开战盟时问) -> LuoLanChengZhanLongTaOwnerData;
-// 庆功宴(733 "RoleID", 活动界面的罗兰盛宴卡片问) -> "有宴会:不提示举办:剩余秒数": 没有宴会, 罗兰城主(World.HeFu.cs 的
-// LuoLanChengZhu)提示举办; 王者战场的活动页(1194 "RoleID", 战盟战场卡片问) -> KingOfBattlePageInfo: 没有开(UnOpen), 没报名;
+// 庆功宴(733 "RoleID", 活动界面的罗兰盛宴卡片问) -> "有宴会:不提示举办:档次": 今天的罗兰盛宴(World.CastleWar.cs)和它的档次(卡片的
+// 前往去它的地点), 没有宴会时档次 0, 城主战盟的首领提示举办; 王者战场的活动页(1194 "RoleID", 战盟战场卡片问) -> KingOfBattlePageInfo: 没有开(UnOpen), 没报名;
 // 恶魔广场的排名(30034 "RoleID") -> 1915 List<ArenaBattleRankData>: 同一活动地图上的角色按积分排;
 // 运营H5活动(30110 "RoleID", 进跨服地图时问) -> 1370 YunYingActivityH5Data: 没有运营活动(空表).
 using System.Collections.Generic;
@@ -47,7 +47,10 @@ namespace GameServer
             RoleState role = Self(conn, req);
             if (null != role)
             {
-                conn.SendFields(733, 0, role.RoleID == LuoLanChengZhu ? 0 : 1, 0);
+                GleeFeast feast = TodaysGleeFeast();
+                Guild g;
+                bool holder = null == feast && _Guilds.TryGetValue(_CastleLordBHID, out g) && g.LeaderRoleID == role.RoleID;
+                conn.SendFields(733, null != feast ? 1 : 0, holder ? 0 : 1, null != feast ? feast.Type : 0);
             }
         }
 

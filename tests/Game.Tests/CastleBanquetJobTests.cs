@@ -68,6 +68,14 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => money - 5000 == Global.Data.roleData.Money1));
                 Assert.Equal(TMLocalization.Get("STR_YIJUBAN5017"), Button(s));
 
+                // the activity card's 前往 (733: the day's banquet and its tier) joins her by its place: the tier's merit
+                int merit = Global.Data.roleData.BangGong;
+                s.Click(Eat + "CastleWarEatClose");
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                Assert.True(s.RunUntil(() => Global.HaveYanHui));
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab2801/ActivityTabBtn2801");
+                Assert.True(s.RunUntil(() => merit + 20 == Global.Data.roleData.BangGong));
+
                 // Bob joins Knights and, by the banquet's place (the city's born point), joins it from his screen: the
                 // tier's experience and merit; his screen then shows the merit he got
                 s.StopClient();

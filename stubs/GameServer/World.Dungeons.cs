@@ -6,7 +6,7 @@
 // 副本(254 进入, 见 World.Activity.cs): 进入时记下回来的地图和位置. 开始信息(267) "RoleID" -> "副本ID:剩余秒数"
 // (FuBen.xml 的 MaxTime 减去已过的秒数). 离开(415 执行NPC脚本 "RoleID:1000000:10") -> 回到进来前的地图(108 SCMapChange).
 // 没有战斗: 替身的控制台命令 "end 角色名 win|lose" 结束角色所在的副本或活动("merge" 见 World.HeFu.cs); 副本通关(win)发522 FuBenTongGuanData
-// (用时, 这次在副本里杀怪得到的经验和金币(见 World.ActivityPanels.cs), 奖励物品是 FuBen.xml 的 RewardGoods), 失败(lose)直接送回进来前的地图.
+// (用时, 这次在副本里杀怪得到的经验和金币(见 World.ActivityPanels.cs), 奖励物品是 FuBen.xml 的 RewardGoods, 每样一个放进背包(GeRenBossAward)), 失败(lose)直接送回进来前的地图.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -220,11 +220,7 @@ namespace GameServer
             data.UsedSecs = (int)(DateTime.Now - role.CopyStartTime).TotalSeconds;
             data.AwardExp = (int)role.CopyExp;
             data.AwardJinBi = role.CopyMoney;
-            data.GoodsIDList = new List<int>();
-            foreach (string id in (fb.RewardGoods ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries))
-            {
-                data.GoodsIDList.Add(int.Parse(id));
-            }
+            data.GoodsIDList = GeRenBossAward(role).GoodsIDList;
             role.Conn.SendProto(522, data);
             PassTowerFloor(role, fb);
             if (JinBiFuBenTeam == role.ActivityTeam || JingYanFuBenTeam == role.ActivityTeam)

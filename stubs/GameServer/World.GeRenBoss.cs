@@ -52,7 +52,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 首领副本的奖励: FuBen.xml 的 RewardGoods 每样一个放进背包, 同样的物品ID下发(1938)
+        /// 副本的奖励: FuBen.xml 的 RewardGoods 每样一个放进背包, 同样的物品ID下发(首领副本 1938, 别的副本的通关 522 带它的物品ID)
         /// </summary>
         private FuBenTongGuanDataForTeam GeRenBossAward(RoleState role)
         {

@@ -52,10 +52,13 @@ namespace Game.Tests
 
                     if (run == 1)
                     {
-                        // won: the settlement, whose button leaves
+                        // won: the settlement, its goods (FuBen.xml's RewardGoods, 占位 a potion) put in the bag, whose button leaves
+                        int potions = GoodsManager.GetTotalGoodsCountByID(1001);
                         Assert.Equal("ended", s.Servers.World.Command("end Miner win"));
                         Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
                         Assert.True(s.Find(JieSuan + "WinObj").activeSelf);
+                        Assert.Equal(1001, s.Find(JieSuan + "RewardGrid").GetComponentInChildren<GoodsIcon>().goodsData.GoodsID);
+                        Assert.True(s.RunUntil(() => potions + 1 == GoodsManager.GetTotalGoodsCountByID(1001)));
                         s.Click(JieSuan + "CenterBtn");
                     }
                     else

@@ -533,6 +533,13 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         }
         mainUI.CheckRealTimeState();
         mainUI.bSetVisible = uiVisible;
+        // 竞技场的挑战(580, 1829)藏起的任务框和顶部按钮: 回到普通地图时再显示
+        TaskBoxMiniUILogic taskBox = GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic;
+        if (null != taskBox && !taskBox.bSetVisible && Global.GetMapSceneUIClass() == SceneUIClasses.Normal)
+        {
+            taskBox.bSetVisible = true;
+            mainUI.DisplayTopBtns(true);
+        }
     }
 
     /// <summary>

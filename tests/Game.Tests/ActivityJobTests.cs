@@ -51,8 +51,10 @@ namespace Game.Tests
                 {
                     { "RightGrid", 2401, E_UIWindows_Type.E_UIWindows_YongZheZhiLu, "GUI_ACTIVITYBLOODCASTLEUI/BtnEnter", 2001,
                         (Func<bool>)(() => shows("GUI_ACTIVITYEMOINFO/Lbl_Info4", "100[-]")), "GUI_ACTIVITYEMOINFO/Btn_Leave" },
+                    // the devil square's waves: Demon.xml's row of its map (one wave)
                     { "RightGrid", 2501, E_UIWindows_Type.E_UIWindows_EMoGuangChang, "GUI_ACTIVITYEMOGUANGCHANG/BtnEnter", 2002,
-                        (Func<bool>)(() => shows("GUI_ACTIVITYEMOINFO/Lbl_Info4", "100[-]")), "GUI_ACTIVITYEMOINFO/Btn_Leave" },
+                        (Func<bool>)(() => shows("GUI_ACTIVITYEMOINFO/Lbl_Info4", "100[-]") && shows("GUI_ACTIVITYEMOINFO/title", "1/1" + TMLocalization.Get("STR_BO5065") + "10/10)")),
+                        "GUI_ACTIVITYEMOINFO/Btn_Leave" },
                     // the lost tower's result hides the joystick
                     { "RightGrid", 1601, E_UIWindows_Type.E_UIWindows_LostTower, "GUI_ACTIVITYLOSTTOWER/ActivityPanel/SingleEnter", 2003,
                         (Func<bool>)(() => shows("GUI_ACTIVITYLOSTTOWERRESULT/MyExp", "1000") && null == GameObject.Find("UI Root/GUI_JOYSTICK")),

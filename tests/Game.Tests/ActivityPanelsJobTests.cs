@@ -332,7 +332,9 @@ namespace Game.Tests
                 Assert.True(s.Login("angel1"));
                 Assert.True(s.CreateRole("Angel", 0));
                 RoleState role = s.Servers.World.FindRoleByName("Angel");
+                // the card shows its boss (AngelTemple.xml)
                 EnterFromCard(s, "RightGrid", 5001, "UI Root/GUI_AngelPalace/BtnEnter");
+                Assert.Equal("毒蜘蛛", s.Text("UI Root/GUI_AngelPalace/MonsterNameLabel"));
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2005 && role.InMap));
 
                 // the panel asks its time (827): the activity's ten minutes from the entry

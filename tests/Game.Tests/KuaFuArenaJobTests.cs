@@ -39,7 +39,7 @@ namespace Game.Tests
         }
 
         /// <summary>A new role at level 30 (the arena's), set on the server while offline, back in the game.</summary>
-        private static RoleState Fighter(GameSession s, string name)
+        internal static RoleState Fighter(GameSession s, string name)
         {
             Assert.True(s.Login(name));
             Assert.True(s.CreateRole(name, 0));
@@ -53,7 +53,7 @@ namespace Game.Tests
             return role;
         }
 
-        private static void OpenArena(GameSession s)
+        internal static void OpenArena(GameSession s)
         {
             s.OpenEntrance();
             s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JingJi");

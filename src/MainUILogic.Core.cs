@@ -658,11 +658,10 @@ public partial class MainUILogic : TMUIBase
     }
 
     /// <summary>
-    /// 关闭时播放收起动画
+    /// 入口界面关闭时播放收起动画: 动画是引擎的事, 主界面的按钮保持原样
     /// </summary>
     public void ShowCloseTween()
     {
-        DisplayTopBtns(false);
     }
 
     /// <summary>

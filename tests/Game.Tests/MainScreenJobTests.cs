@@ -55,6 +55,8 @@ namespace Game.Tests
                 s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JiNeng");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_SkillUI));
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_UIEntrance));
+                // the entrance closed leaves the top buttons standing
+                Assert.True(Shown("RTopBtn_TiSheng"));
 
                 // the chat box: the chat screen, where a message typed goes out (and comes back on the map channel)
                 s.Click(Main + "ChatBox");

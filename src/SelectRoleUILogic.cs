@@ -316,7 +316,7 @@ public class SelectRoleUILogic : TMUIBase
 
     private void OnDeleteBtnClick(GameObject go)
     {
-        if (m_SelectIndex < 0 || m_SelectIndex >= m_Roles.Count)
+        if (m_SelectIndex < 0 || m_SelectIndex >= m_Roles.Count || m_Roles[m_SelectIndex].bRemoved)
         {
             return;
         }

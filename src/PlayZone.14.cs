@@ -80,7 +80,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             PublicTopUILogic temPublicTopUILogic = GameUIFrameLogic.GetInstance().m_iPublicTopUILogic;
             if (temPublicTopUILogic != null && temPublicTopUILogic.isOpen())
             {
-                temPublicTopUILogic.Close();
+                temPublicTopUILogic.ClosePublic();
             }
             PublicNewLeftUILogic temPublicNewLeftUILogic = GameUIFrameLogic.GetInstance().m_iPublicNewLeftUILogic;
             if (temPublicNewLeftUILogic != null && temPublicNewLeftUILogic.isOpen())

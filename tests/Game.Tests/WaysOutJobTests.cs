@@ -1,3 +1,5 @@
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 using Xunit;
@@ -7,7 +9,7 @@ namespace Game.Tests
     /// <summary>
     /// Screens left as a player leaves them, and their templates hidden: the mall (full screen) by the public top
     /// bar's close, its refresh only on a shop with a refresh cost; the team finder with its target rows and no row
-    /// template; the tower 圣天塔 by the top bar's close.
+    /// template; the tower 圣天塔 by the top bar's close, and left on entering its map.
     /// </summary>
     public class WaysOutJobTests
     {
@@ -27,6 +29,8 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => null != GameObject.Find(Store + "Table/101_1")));
                 Assert.Null(GameObject.Find(Store + "StoreItem"));
                 Assert.Null(GameObject.Find(Store + "RefreshObj"));
+                // the top bar's currencies: gold, diamonds and bound diamonds (the bound diamond shop's)
+                Assert.NotNull(GameObject.Find("UI Root/GUI_PUBLICTOP/HuoBiTable/HuoBiItem" + (int)CostType.BYuanBao));
                 s.Click(Store + "BottomGrid/9");
                 Assert.True(s.RunUntil(() => null != GameObject.Find(Store + "RefreshObj/RefreshBtn")));
                 s.Click(TopClose);
@@ -48,6 +52,13 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShengTianTa)));
                 s.Click(TopClose);
                 Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_ShengTianTa)));
+
+                // its challenge: on the tower's map the screen has left with its top bar
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab3101/ActivityContentBg");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShengTianTa)));
+                s.Click("UI Root/GUI_ShengTianTa/ActivityPanel/BtnTeamList");
+                Assert.True(s.RunUntil(() => 2011 == Global.Data.roleData.MapCode && !s.IsOpen(E_UIWindows_Type.E_UIWindows_ShengTianTa)));
             }
         }
     }

@@ -71,7 +71,7 @@ namespace AldaRix.GameEngine
         }
 
         /// <summary>
-        /// 标题栏显示的货币: gold and diamonds always, plus this one when it is not None.
+        /// 标题栏显示的货币: gold, diamonds and bound diamonds always (the shops pass None for them), plus this one when it is not None.
         /// </summary>
         public CostType CostType
         {
@@ -165,7 +165,8 @@ namespace AldaRix.GameEngine
             NGUITools.DestroyTabelChild(m_HuoBiTable);
             AddHuoBiItem(CostType.JinBi);
             AddHuoBiItem(CostType.YuanBao);
-            if (m_CostType != CostType.None && m_CostType != CostType.JinBi && m_CostType != CostType.YuanBao)
+            AddHuoBiItem(CostType.BYuanBao);
+            if (m_CostType != CostType.None && m_CostType != CostType.JinBi && m_CostType != CostType.YuanBao && m_CostType != CostType.BYuanBao)
             {
                 AddHuoBiItem(m_CostType);
             }

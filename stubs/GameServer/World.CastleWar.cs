@@ -12,10 +12,10 @@
 // 城主换了时, 旧城主战盟的首领用着它(又没兑换这个皮肤)就卸下, 发给他 1984 (皮肤 0).
 // 罗兰盛宴(表 Config/GleeFeastAward.xml: ID 档次, BeginTime-OverTime 当天的时间, ConductBindJinBi 举办花的金币, SumNum 人次,
 // ZhanGongAward 参加得的战功; GleeFeastExpAward.xml: 档次(type)和等级(minlvl..maxlvl)的经验 exp), 一天一场:
-// 举办(730 "RoleID:档次:0") -> "0:档次:战盟ID:0", 城主战盟的首领在 OverTime 前花金币举办; 不然 "结果": 12 没有战盟, 4 不是城主战盟
+// 举办(730 "RoleID:档次:0") -> "0:档次:战盟ID:0" 和 733(有宴会了), 城主战盟的首领在 OverTime 前花金币举办; 不然 "结果": 12 没有战盟, 4 不是城主战盟
 // 的首领, 10 没有这个档次, 6 今天举办过了, 5 过了时间, 9 金币不够.
 // 信息(731 "RoleID") -> "0:档次:人次:剩下的人次:举办花的金币:0:举办的战盟ID:角色得的战功:可参加", 没有宴会时档次等是 0;
-// 可参加是 1 时今天有宴会, 角色还没参加.
+// 可参加是 1 时今天有宴会, 角色还没参加, 也不是举办的战盟的首领(他的界面同举办后一样: 已举办和倒计时).
 // 参加(732 "RoleID") -> "结果": 0 举办的战盟的成员在时间里参加, 得档次和等级的经验和档次的战功(317); 12 没有战盟, 10 今天没有
 // 宴会, 4 不是举办的战盟的成员, 5 不在时间里, 6 参加过了, 8 人次满了.
 using System;
@@ -307,6 +307,8 @@ namespace GameServer
             TakeMoney(role, (int)MoneyTypes.TongQian, f.ConductBindJinBi);
             _GleeFeast = new GleeFeast { Day = DateTime.Today, Type = type, BHID = g.BHID };
             conn.SendFields(730, 0, type, g.BHID, 0);
+            // 活动界面开着时, 罗兰盛宴卡片的前往知道有宴会了
+            QingGongYanOpen(conn, req);
         }
 
         private void GleeFeastOfToday(ClientConnection conn, Request req)
@@ -325,7 +327,9 @@ namespace GameServer
             }
             int zhanGong;
             bool joined = feast.Joined.TryGetValue(role.RoleID, out zhanGong);
-            conn.SendFields(731, 0, feast.Type, f.SumNum, f.SumNum - feast.Joined.Count, f.ConductBindJinBi, 0, feast.BHID, zhanGong, joined ? 0 : 1);
+            // 举办的战盟的首领的界面不给参与(客户端), 同举办后一样显示已举办和倒计时
+            bool holder = role.Data.Faction == feast.BHID && role.Data.BHZhiWu == 1;
+            conn.SendFields(731, 0, feast.Type, f.SumNum, f.SumNum - feast.Joined.Count, f.ConductBindJinBi, 0, feast.BHID, zhanGong, joined || holder ? 0 : 1);
         }
 
         /// <summary>

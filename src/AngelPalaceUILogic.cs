@@ -153,9 +153,12 @@ public class AngelPalaceUILogic : TMUIBase
         ActivityAllVO vo = ConfigVO<ActivityAllVO>.Instance.GetData(5001);
         if (vo != null)
         {
-            // OnClose is cleared before the map switch so no close callback fires when the scene
-            // change tears this window down.
+            // OnClose and the top bar's close callback (the activity list's way back) are cleared
+            // before the map switch so no close callback fires when the scene change tears this
+            // window down.
             OnClose = null;
+            AldaRix.GameEngine.PublicTopUILogic top = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic;
+            if (top != null) top.OnTopCloseOver = null;
             AldaRix.GameEngine.Network.GameInstance.Game.SpriteEnterFuBen(vo.HuoDongMap, true);
         }
     }

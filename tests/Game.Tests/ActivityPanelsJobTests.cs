@@ -332,10 +332,18 @@ namespace Game.Tests
                 Assert.True(s.Login("angel1"));
                 Assert.True(s.CreateRole("Angel", 0));
                 RoleState role = s.Servers.World.FindRoleByName("Angel");
-                // the card shows its boss (AngelTemple.xml)
-                EnterFromCard(s, "RightGrid", 5001, "UI Root/GUI_AngelPalace/BtnEnter");
+                // the card shows its boss (AngelTemple.xml), its rules' tip closed; the top bar's close leads back to the list
+                ActivityJobTests.OpenCard(s, "RightGrid", 5001);
+                s.RunUntil(() => false, 10);
                 Assert.Equal("毒蜘蛛", s.Text("UI Root/GUI_AngelPalace/MonsterNameLabel"));
+                Assert.Null(UnityEngine.GameObject.Find("UI Root/GUI_AngelPalace/PanelTip"));
+                s.Click("UI Root/GUI_PUBLICTOP/CloseBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic) && !s.IsOpen(E_UIWindows_Type.E_UIWindows_AngelPalaceUI));
+
+                // entered from the card again: the list stays closed on the temple's map
+                EnterFromCard(s, "RightGrid", 5001, "UI Root/GUI_AngelPalace/BtnEnter");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2005 && role.InMap));
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic));
 
                 // the panel asks its time (827): the activity's ten minutes from the entry
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_MoNengYaoSaiInfo) && null != s.Find("UI Root/GUI_ACTIVITYEMOINFO/title")

@@ -354,6 +354,7 @@ namespace Game.Tests
                 using (Peer bob = Peer.Enter(s, "g2", "Bobo"))
                 {
                     OpenGuild(s, E_UIWindows_Type.E_UIWindows_FightTeamCreate);
+                    Assert.Null(GameObject.Find(GuildCreateUI + "/Item"));
                     s.Click(GuildCreateUI + "/Btn_OpenCreatePanel");
                     s.Find(GuildCreateUI + "/Input").GetComponent<UIInput>().value = "Knights";
                     s.Click(GuildCreateUI + "/Btn_Create");

@@ -97,6 +97,12 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             scene.ServerChangeBangHuiInfo(roleID, bhid, roleData.BHName, zhiWu);
         }
+        // 自己的职务变了: 打开的成员列表重新查询战盟信息和成员(菜单按新职务)
+        FightTeamManagerLogic manager = GetOpenUI<FightTeamManagerLogic>(E_UIWindows_Type.E_UIWindows_FightTeamManager);
+        if (roleData == Global.Data.roleData && null != manager)
+        {
+            manager.NotifyBangHuiMemberZhiWu(0, bhid, roleID, zhiWu);
+        }
     }
 
     /// <summary>

@@ -63,6 +63,9 @@ namespace Game.Tests
                 // he, now leading, makes her vice leader: her hall shows the dividend switch, no new login
                 bob.Game.SpriteUpdateBHMemberZhiWu(bhid, Global.Data.roleData.RoleID, 2);
                 Assert.True(s.RunUntil(() => Global.Data.roleData.BHZhiWu == 2));
+                // her open member list shows her new post (its rows built again)
+                Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, Members + "ScrollView/RolesGrid").Exists(r => r.Find("Lbl_PlayerName").GetComponent<UILabel>().text == Global.Data.roleData.RoleName
+                    && r.Find("Lbl_Job").GetComponent<UILabel>().text == TMLocalization.Get("STR_FUMENGZHU3232"))));
                 MarryRedBagJobTests.OpenGuildHall(s);
                 Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_FightTeamHouseNew/Right/FenHongBtn")));
             }

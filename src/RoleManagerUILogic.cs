@@ -1392,6 +1392,8 @@ public class RoleManagerUILogic : TMUIBase
     #region 等待队列
 	public void CloseLoginUI(object sender, EventArgs e)
 	{
+		// 登录界面关掉(进入游戏失败时EnterGameFailed再打开它)
+		DalbeNo.UI(E_UIWindows_Type.E_UIWindows_LoginUI, false, false);
     }
 	public void ClosedBySDK(bool isClearAll3DObj)
     {

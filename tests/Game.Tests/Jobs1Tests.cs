@@ -18,12 +18,13 @@ namespace Game.Tests
         {
             using (GameSession s = new GameSession())
             {
+                LoginLogic login = s.Screen<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
                 Assert.True(s.Login("alice"));
 
-                LoginLogic login = s.Screen<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
+                // the login screen gives way to the role screens (RoleManagerUILogic.CloseLoginUI)
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_LoginUI));
                 Assert.Equal(1, login.CurServerInfo.nServerID);
                 Assert.Equal("Test", login.CurServerInfo.strServerName);
-                Assert.Equal("Test", s.Find("UI Root/GUI_LOGIN/TextServerName").GetComponent<UILabel>().text);
                 // the login server's answer: the account and its token, which the game server checks
                 Assert.Equal("alice", GameInstance.Game.CurrentSession.UserID);
                 Assert.Equal(s.Servers.World.FindAccount("alice").Token, GameInstance.Game.CurrentSession.UserToken);

@@ -35,6 +35,7 @@ namespace Game.Tests
             {
                 Assert.True(s.Login("switcher"));
                 Assert.True(s.CreateRole("Switcher", 0));
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_LoginUI));
 
                 OpenSettings(s);
                 s.Click(SettingUI + "BtnJueSe");

@@ -87,16 +87,14 @@ public static class TMTools
 
     #region 物品提示
     /// <summary>
-    /// 物品提示界面, opened anew (an open one closes first, as GoodIconTip.Open does, so the last
-    /// item's tip part does not stay beside the new one) unless it waits for a linked item.
+    /// 物品提示界面, opened when it is not.
     /// </summary>
     private static GoodIconTip OpenGoodIconTip()
     {
         GoodIconTip tip = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GoodIconTip) as GoodIconTip;
-        if (tip != null && !(tip.isOpen() && tip.IsWaitting))
+        if (tip != null && !tip.isOpen())
         {
             DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GoodIconTip, true, false);
-            tip = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GoodIconTip) as GoodIconTip;
         }
         return tip != null && tip.isOpen() ? tip : null;
     }

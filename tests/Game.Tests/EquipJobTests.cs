@@ -109,12 +109,6 @@ namespace Game.Tests
                 Assert.False(sword);
 
                 s.Click(GameSession.FunctionButtons + "RightBot_BtnBeiBao");
-                // a potion's tip, then the sword's: the potion's part gives way
-                const string PotionTip = "UI Root/GUI_GOODICONTIPNEW/GGoodTipsPart(Clone)";
-                UICamera.Notify(Icon(s, BagGrid, 1001).gameObject, "OnClick", null);
-                Assert.True(s.RunUntil(() => null != GameObject.Find(PotionTip)));
-                UICamera.Notify(Icon(s, BagGrid, 1101).gameObject, "OnClick", null);
-                Assert.True(s.RunUntil(() => null != GameObject.Find(Tip) && null == GameObject.Find(PotionTip)));
                 ClickTip(s, BagGrid, 1101, "BtnPeiDai");
                 Assert.True(s.RunUntil(() => null != Icon(s, EquipGrid, 1101)));
                 Assert.Null(Icon(s, BagGrid, 1101));

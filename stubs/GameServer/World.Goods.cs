@@ -378,15 +378,7 @@ namespace GameServer
                 return;
             }
 
-            goods.GCount -= count;
-            if (goods.GCount <= 0)
-            {
-                role.Data.GoodsDataList.Remove(goods);
-            }
-            ret.Error = 0;
-            ret.DbId = goods.Id;
-            ret.Cnt = Math.Max(0, goods.GCount);
-            conn.SendProto(159, ret);
+            TakeUsedGoods(conn, role, goods, count, ret);
 
             // 物品的效果: ExecMagic "效果,数值"
             string[] magic = info.ExecMagic.Split(',');
@@ -419,6 +411,22 @@ namespace GameServer
         }
 
         /// <summary>
+        /// 用掉count个物品(用完的移出背包), 回复159 成功和剩下的数量
+        /// </summary>
+        private void TakeUsedGoods(ClientConnection conn, RoleState role, GoodsData goods, int count, SC_SprUseGoods ret)
+        {
+            goods.GCount -= count;
+            if (goods.GCount <= 0)
+            {
+                role.Data.GoodsDataList.Remove(goods);
+            }
+            ret.Error = 0;
+            ret.DbId = goods.Id;
+            ret.Cnt = Math.Max(0, goods.GCount);
+            conn.SendProto(159, ret);
+        }
+
+        /// <summary>
         /// 打开count个礼包: 里面的物品放进背包, 再发整个背包; 放不下(用完的礼包空出的格子也算)时不开, 回复-3
         /// </summary>
         private void OpenGoodsPack(ClientConnection conn, RoleState role, GoodsData goods, int count, List<int[]> pack, SC_SprUseGoods ret)
@@ -436,14 +444,7 @@ namespace GameServer
                 conn.SendProto(159, ret);
                 return;
             }
-            goods.GCount -= count;
-            if (goods.GCount <= 0)
-            {
-                role.Data.GoodsDataList.Remove(goods);
-            }
-            ret.Error = 0;
-            ret.Cnt = goods.GCount;
-            conn.SendProto(159, ret);
+            TakeUsedGoods(conn, role, goods, count, ret);
             foreach (int[] item in pack)
             {
                 AddGoods(role, item[0], item[1] * count, false);

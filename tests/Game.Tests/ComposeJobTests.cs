@@ -230,6 +230,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGemsBagTipShowsItsInlayLevelAndItsPoints()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // a 1级红宝石's tip in the bag: BaoShi.xml's InsertLv and GemStonePoint.xml's 10 points (the keys raw: not in the string table)
+                EntranceScreensBTests.Warrior(s, "Appraiser", r => Add(r, 901, 9001, 1));
+                const string GemTip = "UI Root/GUI_GOODICONTIPNEW/GGoodTipsPart(Clone)/";
+                ClickTip(s, BagGrid, 9001, GemTip + "txtTitle");
+                Assert.Equal("1STR_JIEYISHANGZHUANGBEI2705", s.Text(GemTip + "XiangQianXuQiu/txtInfo"));
+                Assert.Equal("STR_BAOSHIDIANSHU15610", s.Text(GemTip + "BaoShiPoint/txtInfo"));
+            }
+        }
+
+        [Fact]
         public void TheWornSwordIsEnchantedFromItsTip()
         {
             using (GameSession s = new GameSession())

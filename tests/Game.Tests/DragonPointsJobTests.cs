@@ -30,6 +30,8 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => 10 == Global.Data.roleData.DigScore));
 
                 s.Click(Dragon + "jifenBtn");
+                // only the rows show, their template Item stands hidden
+                Assert.Null(GameObject.Find(JiFen + "Item"));
                 Assert.Equal("10", s.Text(JiFen + "CoinCount"));
                 Assert.Equal("10", s.Text(Stone + "CoinCount"));
                 s.Click(Stone + "DuiHuanBtn");

@@ -52,6 +52,8 @@ namespace Game.Tests
                     }));
                     Assert.True(s.RunUntil(() => Names(s, RequestUI + "/listBox", "lblRoleName").Count == 1));
                     Assert.Equal("Bobo", Names(s, RequestUI + "/listBox", "lblRoleName")[0]);
+                    // the row template stands hidden: the one row shown is the request's
+                    Assert.Single(GameObject.Find(RequestUI).GetComponentsInChildren<FriendRequestItem>());
                     Assert.Null(GameObject.Find("UI Root/GUI_HINTQUEUE/BotActivityBtn_2"));
 
                     // the request comes selected: accepting makes them friends on both sides

@@ -30,8 +30,10 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => 10 == Global.Data.roleData.DigScore));
 
                 s.Click(Dragon + "jifenBtn");
-                // only the rows show, their template Item stands hidden
+                // only the rows and tabs show, their templates Item and TmpBtn stand hidden
                 Assert.Null(GameObject.Find(JiFen + "Item"));
+                Assert.Null(GameObject.Find(JiFen + "TmpBtn"));
+                Assert.Equal(TMLocalization.Get("STR_BAOZANGDUIHUAN1"), s.Text(JiFen + "BtnGrid/1/Label"));
                 Assert.Equal("10", s.Text(JiFen + "CoinCount"));
                 Assert.Equal("10", s.Text(Stone + "CoinCount"));
                 s.Click(Stone + "DuiHuanBtn");

@@ -306,7 +306,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 winType = E_UIWindows_Type.E_UIWindows_FightTeamManager;
                 break;
             case ChuanQiUI.Charactor:
-                winType = E_UIWindows_Type.E_UIWindows_RoleUI;
+                winType = E_UIWindows_Type.E_UIWindows_ROLE;
                 break;
             case ChuanQiUI.ChongZhi:
                 winType = E_UIWindows_Type.E_UIWindows_ChongZhi;

@@ -328,7 +328,7 @@ public class UIEntranceLogic : TMUIBase
             }
             else
             {
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_RoleUI, true, true, true, true);
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ROLE, true, true, true, true);
                 var ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_RoleUI) as RoleUILogic;
                 if (ui != null && ui.isOpen())
                 {
@@ -346,7 +346,7 @@ public class UIEntranceLogic : TMUIBase
                 return;
             }
             CloseForm();
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_SkillUI, true, true, true, true);            
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_Skill, true, true, true, true);            
         };
 
         m_CenterBtn_RenWu.MouseLeftButtonUp = delegate(GameObject s)

@@ -742,6 +742,8 @@ namespace AldaRix.GameEngine
                 AddAs(E_UIWindows_Type.E_UIWindows_ROLE, E_UIWindows_Type.E_UIWindows_RoleUI);
                 AddAs(E_UIWindows_Type.E_UIWindows_BEIBAO, E_UIWindows_Type.E_UIWindows_NewBackPack);
                 AddAs(E_UIWindows_Type.E_UIWindows_MenPai, E_UIWindows_Type.E_UIWindows_ZhuanZhiFuWen);
+                //技能界面的标题 (DalbeNo 的标题表) 打开技能界面
+                AddAs(E_UIWindows_Type.E_UIWindows_Skill, E_UIWindows_Type.E_UIWindows_SkillUI);
                 //祈福系统的页签 魔魂觉醒
                 AddAs(E_UIWindows_Type.E_UIWindows_Mohun, E_UIWindows_Type.E_UIWindows_MoHunJueXing);
         }

@@ -57,6 +57,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRoleAndTheSkillsAreLeftByTheTopBarsCloseAndOpenAgain()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string close = "UI Root/GUI_PUBLICTOP/CloseBtn";
+                GrowthStatesJobTests.NewRole(s, "Leaver");
+                // twice: each screen opens again from the main screen after the top bar's close
+                for (int i = 0; i < 2; i++)
+                {
+                    // the role screen from the entrance, its own tab selected; the bag's tab and back
+                    CharacterJobTests.ClickEntrance(s, "CenterBtn_JueSe", E_UIWindows_Type.E_UIWindows_RoleUI);
+                    Assert.True(s.Find(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_ROLE + "/BtnSelect").activeSelf);
+                    s.Click(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_BEIBAO);
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack)));
+                    Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI));
+                    s.Click(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_ROLE);
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI)));
+                    s.Click(close);
+                    Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI)));
+                    Assert.Null(GameObject.Find(Tabs));
+
+                    // from the main screen's photo
+                    s.Click("UI Root/GUI_MainUI/RolePhoto");
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI)));
+                    Assert.NotNull(GameObject.Find(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_ROLE));
+                    s.Click(close);
+                    Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI)));
+
+                    // the skill screen
+                    CharacterJobTests.ClickEntrance(s, "CenterBtn_JiNeng", E_UIWindows_Type.E_UIWindows_SkillUI);
+                    s.Click(close);
+                    Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_SkillUI)));
+                    Assert.Null(GameObject.Find(close));
+                }
+            }
+        }
+
+        [Fact]
         public void OutfitsOpenWithoutTheLockedWingTabsCondition()
         {
             using (GameSession s = new GameSession())

@@ -8,12 +8,13 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// Loose ends of several screens: the titles' 转职 and 圣徽 tabs.
+    /// Loose ends of several screens: the titles' 转职 and 圣徽 tabs; the role screen's property rows without their templates.
     /// </summary>
     public class LooseEndsJobTests
     {
         private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/";
         private const string Shield = "UI Root/GUI_SHENGWANG/";
+        private const string Role = "UI Root/GUI_NEWROLEUI/RightAnchor/";
 
         [Fact]
         public void TheTitlesTransferTabOpensTheTransferScreen()
@@ -43,6 +44,24 @@ namespace Game.Tests
                 Assert.Equal("1", s.Text(Shield + "Level_Lbl"));
                 Assert.Equal("300", s.Text(Shield + "NeedShengWang_Lbl"));
                 Assert.Equal("生命上限 300\n", s.Text(Shield + "Props_Lbl"));
+            }
+        }
+
+        [Fact]
+        public void TheRoleScreensPropertyRowsShowWithoutTheirTemplates()
+        {
+            using (GameSession s = new GameSession())
+            {
+                WelfareJobTests.Warrior(s, "Propped");
+                CharacterJobTests.ClickEntrance(s, "CenterBtn_JueSe", E_UIWindows_Type.E_UIWindows_RoleUI);
+                Assert.True(s.RunUntil(() => "力量" == s.Text(Role + "ShuXingPanel/Up/120/ShuXingStatic")));
+                Assert.Null(GameObject.Find(Role + "ShuXingPanel/basicPropertyItem"));
+                s.Click(Role + "ShuXingPanel/DetailBtn");
+                Assert.True(s.RunUntil(() => "生命上限" == s.Text(Role + "ShuXingPanel/Items/13/ShuXingStatic")));
+                Assert.Null(GameObject.Find(Role + "ShuXingPanel/DetailedPropertyItem"));
+                s.Click(Role + "JiaDianBtn");
+                Assert.True(s.RunUntil(() => null != GameObject.Find(Role + "AddPointPanel/PropertyGrid/13")));
+                Assert.Null(GameObject.Find(Role + "AddPointPanel/AddPointItem"));
             }
         }
     }

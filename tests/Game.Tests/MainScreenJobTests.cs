@@ -54,6 +54,7 @@ namespace Game.Tests
                 s.OpenEntrance();
                 s.Click("UI Root/GUI_UIENTRANCENEW/CenterBtn_JiNeng");
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_SkillUI));
+                Assert.Null(GameObject.Find("UI Root/GUI_SKILL/SkillItem"));
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_UIEntrance));
                 // the entrance closed leaves the top buttons standing
                 Assert.True(Shown("RTopBtn_TiSheng"));
@@ -65,6 +66,7 @@ namespace Game.Tests
                 string item = "UI Root/GUI_CHATUI/TextList/" + Global.Data.roleData.RoleID;
                 Assert.True(s.RunUntil(() => null != GameObject.Find(item)));
                 Assert.Equal("hello all", s.Text(item + "/MeassagePanel/Line"));
+                Assert.Null(GameObject.Find("UI Root/GUI_CHATUI/MineChatItem"));
             }
         }
 

@@ -28,6 +28,8 @@ namespace Game.Tests
                 s.Click(GameSession.FunctionButtons + "RightBot_BtnShangCheng");
                 Assert.True(s.RunUntil(() => null != GameObject.Find(Store + "Table/101_1")));
                 Assert.Null(GameObject.Find(Store + "StoreItem"));
+                Assert.Null(GameObject.Find(Store + "ButtonObj"));
+                Assert.Null(GameObject.Find(Store + "FenYeButton"));
                 Assert.Null(GameObject.Find(Store + "RefreshObj"));
                 // the top bar's currencies: gold, diamonds and bound diamonds (the bound diamond shop's)
                 Assert.NotNull(GameObject.Find("UI Root/GUI_PUBLICTOP/HuoBiTable/HuoBiItem" + (int)CostType.BYuanBao));

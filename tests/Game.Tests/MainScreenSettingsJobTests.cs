@@ -81,6 +81,7 @@ namespace Game.Tests
                     Assert.True(s.RunUntil(() => null != GameObject.Find("SceneObjects/Role" + a.RoleID)));
                     s.Click(Main + "RTopChangeLineBtn");
                     Assert.Equal("线路2", s.Text(Main + "ChangeLineGrid/2/LineName"));
+                    Assert.Null(GameObject.Find(Main + "ChangeLineItem"));
                     s.Click(Main + "ChangeLineGrid/2");
                     Assert.True(s.RunUntil(() => role.InMap && 2 == role.Data.MapInstID && MainScreenJobTests.Shown("RTopChangeLineBtn")));
                     Assert.Equal(2, Global.Data.roleData.MapInstID);

@@ -109,6 +109,8 @@ namespace Game.Tests
                     Assert.Equal(count, cell.goodsData.GCount);
                 }
                 Assert.True(s.RunUntil(() => s.Text(MeiRi + "leijiqiandao") == "累计签到0次"));
+                Assert.Null(GameObject.Find(MeiRi + "everyDayAward"));
+                Assert.Null(GameObject.Find(MeiRi + "item"));
                 GameObject sign = s.Find(MeiRi + "BtnSign");
                 Assert.True(sign.GetComponent<TMButton>().isEnabled);
 
@@ -132,6 +134,7 @@ namespace Game.Tests
                 // the warrior's rows, the one within reach on top
                 Assert.Equal("5", rows.GetChild(0).Find("day").GetComponent<UILabel>().text);
                 Assert.Equal("10", rows.GetChild(1).Find("day").GetComponent<UILabel>().text);
+                Assert.Null(GameObject.Find(Level + "FuLiPartLevelItem"));
                 Assert.False(rows.GetChild(1).Find("BtnGet").GetComponent<TMButton>().isEnabled);
 
                 int potions = ServerCount(role, 1001);

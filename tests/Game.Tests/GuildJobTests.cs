@@ -48,6 +48,8 @@ namespace Game.Tests
                 MarryRedBagJobTests.OpenGuildHall(s);
                 // the founding and the joining
                 Assert.True(s.RunUntil(() => HallEvents(s).Count == 2));
+                Assert.Null(GameObject.Find(Hall + "Left/InfoItem"));
+                Assert.Null(GameObject.Find(Hall + "Left/TimeLabel"));
 
                 s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_FightTeamDonate);
                 Assert.True(s.RunUntil(() => s.Text(Donate + "Lbl_JuanXian_Count/0") == "0/2"));

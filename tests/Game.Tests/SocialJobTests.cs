@@ -268,6 +268,7 @@ namespace Game.Tests
                     string list = "UI Root/GUI_TEAMINVITE/listBox";
                     Assert.True(s.RunUntil(() => Rows(s, list).Count == 1));
                     Assert.Equal("Bobo", Rows(s, list)[0].Find("nameLb").GetComponent<UILabel>().text);
+                    Assert.Null(GameObject.Find("UI Root/GUI_TEAMINVITE/RoleItem"));
                     s.Click(list + "/" + Rows(s, list)[0].name + "/inviteBtn");
 
                     // the other side gets the invite to the team's dungeon and takes it as the invite's tip does

@@ -44,6 +44,7 @@ namespace Game.Tests
                     {
                         OpenCard(s, (int)towers[i, 0]);
                         Assert.True(s.RunUntil(() => floor.ToString() == s.Text(screen + towers[i, 2])));
+                        Assert.Null(UnityEngine.GameObject.Find(screen + "ActivityPanel/DiffcultItem"));
                         s.Click(screen + towers[i, 3]);
                         if ((bool)towers[i, 4])
                         {

@@ -196,10 +196,12 @@ namespace Game.Tests
                 Assert.Equal("0", bob.WaitFor(s, 1420).fields[0]);
                 s.Click(RedBags + "BtnRefresh");
                 Assert.True(s.RunUntil(() => null != GameObject.Find(RedBags + "RedBagGrid/2")));
+                Assert.Null(GameObject.Find(RedBags + "RedBagItem"));
                 s.Click(RedBags + "RedBagGrid/2/BtnRob");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_RedBagItemUI)));
                 s.Click("UI Root/GUI_REDBAGITEM/ClosePanel/BtnRob");
-                Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_REDBAGITEM/OpenPanel")));
+                Assert.True(s.RunUntil(() => null != GameObject.Find("UI Root/GUI_REDBAGITEM/OpenPanel/ItemGrid/RedBagItem")));
+                Assert.Null(GameObject.Find("UI Root/GUI_REDBAGITEM/RedBagItem"));
                 s.Click("UI Root/GUI_REDBAGITEM/OnClickClose");
 
                 // the record of the guild's packets

@@ -86,6 +86,7 @@ namespace Game.Tests
                 PutIn(s, "精钢剑");
                 // ChuanChengXiaoHaoZhuanShi: 20 diamonds at +2, the new role's bound ones first
                 Assert.Equal("20", s.Text(ChuanCheng + "xiaohaozuanshiNum"));
+                Assert.Null(GameObject.Find(ChuanCheng + "PropItem"));
                 // asked twice: to pay with the diamonds, then to inherit
                 s.Click(ChuanCheng + "BtnChuanCheng");
                 s.Click("UI Root/GUI_CommonMessageTMNew/OK");
@@ -185,6 +186,7 @@ namespace Game.Tests
                 OpenForgeTab(s, E_UIWindows_Type.E_UIWindows_JingLian);
                 Assert.Equal("[fff1d4]新手之剑[-]", s.Text(refine + "ItemPrefabGrid/0_11/GoodsName"));
                 Assert.Equal("生命上限:", s.Text(refine + "PropGrid/13/PropName"));
+                Assert.Null(GameObject.Find(refine + "PropItem"));
                 Assert.Equal("0", s.Text(refine + "PropGrid/13/PropValue"));
                 Assert.Equal("1000", s.Text(refine + "ConsumeGold/CostNum"));
 

@@ -37,6 +37,7 @@ namespace Game.Tests
 
                 // the stone: its price, five left for the role, 100 for the servers
                 Assert.True(s.RunUntil(() => null != GameObject.Find(Store + "Table/1_0")));
+                Assert.Null(GameObject.Find(Store + "StoreItem"));
                 Assert.Equal("强化石", s.Text(Store + "Table/1_0/NameLabel"));
                 Assert.Equal("50", s.Find(Store + "Table/1_0/CostType").GetComponentInChildren<UILabel>().text);
                 Assert.Equal("5", s.Text(Store + "Table/1_0/CanBuyNumValue"));

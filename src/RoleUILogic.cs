@@ -469,7 +469,7 @@ public class RoleUILogic : TMUIBase
         // 魔魂觉醒(人物身上的魔魂之火)
         GetTMButton("MoHunBtn").MouseLeftButtonUp = (GameObject s) =>
         {
-            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_Mohun, true, false, true, true);
+            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_Mohun, true, true, true, true);
         };
         m_RemovePKNumAll_Button.MouseLeftButtonUp = (GameObject s) => { HanderClearPKBtnClick01(s); };
         UIEventListener.Get(GetUITexture("ClearPKBackGround").gameObject).onClick = (GameObject s) =>

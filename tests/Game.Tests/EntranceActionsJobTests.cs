@@ -91,6 +91,15 @@ namespace Game.Tests
                     Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_SkillUI)));
                     Assert.Null(GameObject.Find(close));
                 }
+
+                // the role screen's 魔魂 opens the awakening in its place: its close leaves to the main screen, no role screen left without its bar
+                s.Click("UI Root/GUI_MainUI/RolePhoto");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI)));
+                s.Click("UI Root/GUI_NEWROLEUI/MoHunBtn");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_MoHunJueXing)));
+                s.Click(close);
+                Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_MoHunJueXing)));
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI));
             }
         }
 

@@ -71,6 +71,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ChatsPrivateListHasARowForThePlayerWhisperedTo()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("whisperer"));
+                Assert.True(s.CreateRole("Whisperer", 0));
+                using (SocialJobTests.Peer pal = SocialJobTests.Peer.Enter(s, "pal", "Pal"))
+                {
+                    // Pal speaks on the map; his head's menu 私聊, then the private list (私聊列表)
+                    const string Chat = "UI Root/GUI_CHATUI/";
+                    s.Click(Main + "ChatBox");
+                    pal.Game.SpriteSendChat((int)ENUM_ChatChannel.Map, "Pal", string.Empty, "hello");
+                    Assert.True(s.RunUntil(() => null != GameObject.Find(Chat + "TextList/" + pal.RoleID)));
+                    s.Click(Chat + "TextList/" + pal.RoleID + "/Icon");
+                    s.Click(Chat + "SiLiangBtn");
+                    s.Click(Chat + "TabPrivateList");
+
+                    // his row is a copy of the row template privateItem, which stays hidden; the row opens the private tab
+                    Assert.Equal("Pal", s.Text(Chat + "NameTable/" + pal.RoleID + "/PrivateRoleName_Label"));
+                    Assert.Null(GameObject.Find(Chat + "privateItem"));
+                    s.Click(Chat + "NameTable/" + pal.RoleID);
+                    Assert.NotNull(GameObject.Find(Chat + "ChatingName"));
+                }
+            }
+        }
+
+        [Fact]
         public void SwitchShowsTheSkillSchemesAndALockedOneHints()
         {
             using (GameSession s = new GameSession())

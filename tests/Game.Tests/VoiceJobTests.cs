@@ -54,6 +54,7 @@ namespace Game.Tests
                     s.Click("UI Root/GUI_MainUI/ChatBox");
                     s.Click(Chat + "Voice_Button");
                     Hold(s, Chat + "VoiceInput_Button", 90);
+                    Assert.Null(GameObject.Find(Chat + "SpeakeringObj"));
 
                     MUSocketConnectEventArgs heard = wes.WaitFor(s, 158, e => IsVoiceFrom(e, "Vera"));
                     string fileID = heard.fields[8].Split('@')[0];

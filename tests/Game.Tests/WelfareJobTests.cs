@@ -111,6 +111,7 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => s.Text(MeiRi + "leijiqiandao") == "累计签到0次"));
                 Assert.Null(GameObject.Find(MeiRi + "everyDayAward"));
                 Assert.Null(GameObject.Find(MeiRi + "item"));
+                Assert.Null(GameObject.Find(MeiRi + "tab"));
                 GameObject sign = s.Find(MeiRi + "BtnSign");
                 Assert.True(sign.GetComponent<TMButton>().isEnabled);
 
@@ -361,6 +362,7 @@ namespace Game.Tests
                 Assert.True(s.Find(XiaoFei + "Award/2/2").GetComponent<TMButton>().isEnabled);
                 Assert.False(s.Find(XiaoFei + "Award/3/3").GetComponent<TMButton>().isEnabled);
                 Assert.Equal("600/2000", s.Text(XiaoFei + "Award/3/ChongZhiNumLable"));
+                Assert.Null(GameObject.Find(XiaoFei + "KaiFuPartBossKeXingItem") ?? GameObject.Find(XiaoFei + "Gou"));
 
                 int potions = ServerCount(role, 1001);
                 Transform tiers = s.Find(XiaoFei + "Award").transform;

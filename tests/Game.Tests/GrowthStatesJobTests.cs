@@ -155,6 +155,7 @@ namespace Game.Tests
                     saved += points;
                 }
                 Assert.Equal("神格总数：" + saved, s.Text(godHead + "GodHeadCount_Lbl"));
+                Assert.Null(GameObject.Find(godHead + "AttributeItem"));
                 Assert.Equal(100 - 10 * refines, role.Data.LingLi);
                 Assert.Equal(10000 - 1000 * refines, role.Data.Money1);
 

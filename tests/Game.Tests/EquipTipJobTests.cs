@@ -29,6 +29,7 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => null != GameObject.Find(Tip + "GEquipResultTipsPart(Clone)")));
                 Transform changes = s.Find(Tip + "GEquipTipsPart(Clone)/m_Changes").transform;
                 Assert.True(changes.gameObject.activeSelf);
+                Assert.Null(GameObject.Find(Tip + "GEquipTipsPart(Clone)/PropsJingLian/PropItem") ?? GameObject.Find(Tip + "GEquipResultTipsPart(Clone)/PropsJingLian/PropItem"));
                 int down = 0;
                 foreach (Transform change in changes)
                 {

@@ -29,6 +29,7 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => null != UnityEngine.GameObject.Find(Main + "1")
                     && TMLocalization.Get("STR_XUWEIYIDAI543") == s.Text(Main + "1/serverName")));
                 Assert.Null(UnityEngine.GameObject.Find(Main + "1/lock"));
+                Assert.Null(UnityEngine.GameObject.Find("UI Root/GUI_ShenYuanZhengBaMain/LingDiCell"));
                 Assert.True(s.Find(Main + "2/lock").activeSelf);
                 s.Click(Main + "2");
                 Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_GAILINGDIZHENGBAYI534"))));

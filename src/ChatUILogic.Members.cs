@@ -102,6 +102,10 @@ public partial class ChatUILogic : TMUIBase
                 allList.RemoveAt(0);
             }
         }
+        if (msg.eChatType == ENUM_ChatChannel.Private)
+        {
+            ChatManager.GetInstance().AddPrivateMsg(msg);
+        }
         if (msg.eChatType == ENUM_ChatChannel.Private && msg.ID != Global.Data.RoleID && !ChatManager.GetInstance().unReadList.Contains(msg.ID))
         {
             ChatManager.GetInstance().unReadList.Add(msg.ID);

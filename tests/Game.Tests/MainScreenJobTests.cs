@@ -92,7 +92,17 @@ namespace Game.Tests
                     Assert.Equal("Pal", s.Text(Chat + "NameTable/" + pal.RoleID + "/PrivateRoleName_Label"));
                     Assert.Null(GameObject.Find(Chat + "privateItem"));
                     s.Click(Chat + "NameTable/" + pal.RoleID);
-                    Assert.NotNull(GameObject.Find(Chat + "ChatingName"));
+                    Assert.Equal("STR_YULIAOTIANZHONG5536", s.Text(Chat + "ChatingName"));
+
+                    // a message typed there goes to Pal alone (by his name) and shows in her private tab, as his answer does
+                    s.Type(Chat + "Input", "psst");
+                    pal.WaitFor(s, 158, e => e.fields[e.fields.Length - 1] == "psst" && e.fields[2] == "Pal");
+                    string mine = Chat + "TextList/" + Global.Data.roleData.RoleID;
+                    Assert.True(s.RunUntil(() => null != GameObject.Find(mine)));
+                    Assert.Equal("psst", s.Text(mine + "/MeassagePanel/Line"));
+                    pal.Game.SpriteSendChat((int)ENUM_ChatChannel.Private, "Pal", "Whisperer", "hush");
+                    Assert.True(s.RunUntil(() => null != GameObject.Find(Chat + "TextList/" + pal.RoleID)));
+                    Assert.Equal("hush", s.Text(Chat + "TextList/" + pal.RoleID + "/MeassagePanel/Line"));
                 }
             }
         }

@@ -33,7 +33,24 @@ namespace AldaRix.GameEngine
         /// 当前私聊对象
         /// </summary>
         public int CurPrivateChatRoleID = -1;
-        public string CurPrivateChatName = string.Empty;
+
+        /// <summary>
+        /// 当前私聊对象的名字: 最近私聊里角色ID为CurPrivateChatRoleID的那个
+        /// </summary>
+        public string CurPrivateChatName
+        {
+            get
+            {
+                for (int i = 0; i < RecentList.Count; i++)
+                {
+                    if (RecentList[i] != null && RecentList[i].RoleID == CurPrivateChatRoleID)
+                    {
+                        return Global.FormatRoleName(RecentList[i]);
+                    }
+                }
+                return string.Empty;
+            }
+        }
 
         /// <summary>
         /// 最近私聊的玩家
@@ -135,7 +152,7 @@ namespace AldaRix.GameEngine
         /// </summary>
         public ChatMsg GetNewMsg(ENUM_ChatChannel channel)
         {
-            List<ChatMsg> list = channel == ENUM_ChatChannel.Private ? GetCurPrivateList() : GetList(channel);
+            List<ChatMsg> list = GetList(channel);
             return list.Count > 0 ? list[list.Count - 1] : null;
         }
 
@@ -193,6 +210,43 @@ namespace AldaRix.GameEngine
         }
 
         /// <summary>
+        /// 一条私聊: 记入与对方的消息; 别人发来的, 发言人加入最近私聊
+        /// </summary>
+        public void AddPrivateMsg(ChatMsg msg)
+        {
+            int roleID = msg.ID;
+            if (msg.ID == Global.Data.RoleID)
+            {
+                // 自己发出的: 对方是最近私聊里发给的那个名字
+                for (int i = 0; i < RecentList.Count; i++)
+                {
+                    if (RecentList[i] != null && Global.FormatRoleName(RecentList[i]) == msg.ToRoleName)
+                    {
+                        roleID = RecentList[i].RoleID;
+                    }
+                }
+            }
+            else
+            {
+                RoleData roleData = new RoleData();
+                roleData.RoleID = msg.ID;
+                roleData.RoleName = msg.sSpeakerName;
+                AddRecentChat(roleData);
+            }
+            List<ChatMsg> list;
+            if (!m_PrivateMsgs.TryGetValue(roleID, out list))
+            {
+                list = new List<ChatMsg>();
+                m_PrivateMsgs[roleID] = list;
+            }
+            list.Add(msg);
+            if (list.Count > MSGLIST_LENGTH)
+            {
+                list.RemoveAt(0);
+            }
+        }
+
+        /// <summary>
         /// 记录自己的发言 (the oldest goes when the record is full)
         /// </summary>
         public void AddChatRecord(string text)
@@ -237,7 +291,6 @@ namespace AldaRix.GameEngine
             LaBaQueue.Clear();
             requestGoodList = new List<RequestBuyGood>();
             CurPrivateChatRoleID = -1;
-            CurPrivateChatName = string.Empty;
         }
     }
 }

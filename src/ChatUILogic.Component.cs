@@ -86,6 +86,8 @@ public partial class ChatUILogic : TMUIBase
         m_CloseRoleInfo = GetGameObject(CloseRoleInfo);
         m_SiLiaoList_Button = GetTMButton(SiLiaoList_Button);
         m_SiLiao_Button = GetTMButton(SiLiao_Button);
+        mSiLiaoListHongDian = GetGameObject("SiLiaoListHongDian");
+        mSiLiaoHongDian = GetGameObject("SiLiaoHongDian");
         m_ButtonOBJ = GetGameObject(ButtonOBJ);
         m_privateItem = GetGameObject(privateItem);
         m_ChatingName = GetLabel(ChatingName);

@@ -79,7 +79,7 @@ public partial class ChatUILogic : TMUIBase
     #region 消息
 
     /// <summary>
-    /// 收到一条聊天消息: 记入频道(私聊也记入综合频道以外的私聊列表), 界面打开时显示
+    /// 收到一条聊天消息: 记入频道和综合频道(系统消息不入综合; 私聊也按对方记下, ChatManager.AddPrivateMsg), 界面打开时显示
     /// </summary>
     internal static void AddChatMsg(ChatMsg msg)
     {
@@ -93,7 +93,7 @@ public partial class ChatUILogic : TMUIBase
         {
             list.RemoveAt(0);
         }
-        if (msg.eChatType != ENUM_ChatChannel.Private && msg.eChatType != ENUM_ChatChannel.System)
+        if (msg.eChatType != ENUM_ChatChannel.System)
         {
             List<ChatMsg> allList = ChatManager.GetInstance().GetList(ENUM_ChatChannel.Chat_comprehensive);
             allList.Add(msg);
@@ -106,13 +106,14 @@ public partial class ChatUILogic : TMUIBase
         {
             ChatManager.GetInstance().AddPrivateMsg(msg);
         }
-        if (msg.eChatType == ENUM_ChatChannel.Private && msg.ID != Global.Data.RoleID && !ChatManager.GetInstance().unReadList.Contains(msg.ID))
-        {
-            ChatManager.GetInstance().unReadList.Add(msg.ID);
-        }
         if (null != Instance && Instance.isOpen())
         {
             Instance.GetNewMsg(msg.eChatType);
+        }
+        // 未读私聊: 打开的界面不在私聊页时已自己记下(AddPrivateMsg), 不再重记
+        if (msg.eChatType == ENUM_ChatChannel.Private && msg.ID != Global.Data.RoleID && !ChatManager.GetInstance().unReadList.Contains(msg.ID))
+        {
+            ChatManager.GetInstance().unReadList.Add(msg.ID);
         }
         if (msg.msgState == ChatMsgState.Announce)
         {

@@ -51,6 +51,7 @@ namespace Game.Tests
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_Trade_Record));
 
                 Assert.True(s.RunUntil(() => SocialJobTests.Rows(s, RecordUI + "tradeListTable").Count == 1));
+                Assert.Null(GameObject.Find(RecordUI + "tradeItem"));
                 Transform row = SocialJobTests.Rows(s, RecordUI + "tradeListTable")[0];
                 Assert.Equal("Buyer", row.Find("tradePlayerName").GetComponent<UILabel>().text);
                 Assert.Equal("90", row.Find("TextPirce").GetComponent<UILabel>().text);

@@ -102,6 +102,7 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_MatchFight)));
                 Assert.Equal("Leaguer", s.Text(Match + "BlueGrid/" + role.RoleID + "/NameLabel"));
                 Assert.Equal(GameServer.World.LeagueRivalName, s.Text(Match + "RedGrid/" + (-role.RoleID) + "/NameLabel"));
+                Assert.Null(UnityEngine.GameObject.Find(Match + "Head"));
 
                 // ready: into the guild arena's field; the stand-in's command ends the fight, its result shows the win
                 s.Click(Match + "Ready");

@@ -228,6 +228,7 @@ namespace Game.Tests
                     Assert.Equal("ended", s.Servers.World.Command("end Iron win"));
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_TieXueJieSuanUI)));
                     Assert.True(s.Find("UI Root/GUI_TieXueJieSuanUI/zhandoushengli").activeSelf);
+                    Assert.Null(GameObject.Find("UI Root/GUI_TieXueJieSuanUI/DuiWuItem"));
                     s.Click("UI Root/GUI_TieXueJieSuanUI/ExitBtn");
                     Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
                 }

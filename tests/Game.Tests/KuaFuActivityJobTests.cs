@@ -104,6 +104,7 @@ namespace Game.Tests
                 {
                     OpenCard(s, 3701);
                     Assert.True(s.RunUntil(() => floor.ToString() == s.Text(Tower + "NumNow")));
+                    Assert.Null(UnityEngine.GameObject.Find(Tower + "ActivityPanel/DiffcultItem"));
                     s.Click(Tower + "ActivityPanel/BtnTeamList");
                     Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2012 && role.InMap));
                     Assert.Equal(2080 + floor, role.CopyFuBen.ID);

@@ -306,6 +306,7 @@ namespace Game.Tests
                 // a stone and a hundred coins a time: half a heart, then the first heart
                 s.Click(Ring + "UP_Button");
                 Assert.True(s.RunUntil(() => s.Text(Ring + "ProgressBarNum_Label") == "50/100"));
+                Assert.Null(GameObject.Find(Ring + "BaoJiSpr") ?? GameObject.Find(Ring + "ModalItem") ?? GameObject.Find(Ring + "JiaChengUI/ItemAddAttr"));
                 s.RunUntil(() => false, 20);
                 s.Click(Ring + "UP_Button");
                 string ring = "1" + TMLocalization.Get("STR_JIE5086") + "1" + TMLocalization.Get("STR_XIN428");

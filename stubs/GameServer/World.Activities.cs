@@ -437,6 +437,7 @@ namespace GameServer
         {
             IronBloodResult me = new IronBloodResult();
             me.nRoleID = role.RoleID;
+            me.strRoleName = role.Data.RoleName;
             me.Level = role.Data.Level;
             me.nPaiMing = 1;
             me.nPlayerSide = (int)BH_Battle_Side.Side_Ice;

@@ -229,6 +229,8 @@ namespace Game.Tests
                     Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_TieXueJieSuanUI)));
                     Assert.True(s.Find("UI Root/GUI_TieXueJieSuanUI/zhandoushengli").activeSelf);
                     Assert.Null(GameObject.Find("UI Root/GUI_TieXueJieSuanUI/DuiWuItem"));
+                    // the role's own row on the ice side, under its name
+                    Assert.Contains(s.Find("UI Root/GUI_TieXueJieSuanUI/BingList").GetComponentsInChildren<UILabel>(), l => l.text == "Iron");
                     s.Click("UI Root/GUI_TieXueJieSuanUI/ExitBtn");
                     Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
                 }

@@ -1,4 +1,3 @@
-using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
@@ -9,14 +8,13 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// Loose ends of several screens: the titles' 转职 and 圣徽 tabs; the role screen's property rows and the flower screen's bundle choices without their templates.
+    /// Loose ends of several screens: the titles' 转职 and 圣徽 tabs; the role screen's property rows without their templates.
     /// </summary>
     public class LooseEndsJobTests
     {
         private const string Tabs = "UI Root/GUI_PUBLICNEWLEFT/BtnGrid/";
         private const string Shield = "UI Root/GUI_SHENGWANG/";
         private const string Role = "UI Root/GUI_NEWROLEUI/RightAnchor/";
-        private const string Flower = "UI Root/GUI_FLOWER/";
 
         [Fact]
         public void TheTitlesTransferTabOpensTheTransferScreen()
@@ -64,30 +62,6 @@ namespace Game.Tests
                 s.Click(Role + "JiaDianBtn");
                 Assert.True(s.RunUntil(() => null != GameObject.Find(Role + "AddPointPanel/PropertyGrid/13")));
                 Assert.Null(GameObject.Find(Role + "AddPointPanel/AddPointItem"));
-            }
-        }
-
-        [Fact]
-        public void TheFlowerScreensBundleChoicesShowWithoutTheirTemplate()
-        {
-            using (GameSession s = new GameSession())
-            {
-                Assert.True(s.Login("alice"));
-                Assert.True(s.CreateRole("Alice", 0));
-                using (SocialJobTests.Peer bob = SocialJobTests.Peer.Enter(s, "bob", "Bobo"))
-                {
-                    // Bob's line in the map chat, his menu's 送花, the rose's bundles of 1 and 9
-                    s.Click("UI Root/GUI_MainUI/ChatBox");
-                    bob.Game.SpriteSendChat((int)ENUM_ChatChannel.Map, "Bobo", string.Empty, "hello");
-                    string item = "UI Root/GUI_CHATUI/TextList/" + bob.RoleID;
-                    Assert.True(s.RunUntil(() => null != GameObject.Find(item)));
-                    s.Click(item + "/Icon");
-                    s.Click("UI Root/GUI_CHATUI/SendFlower");
-                    Assert.True(s.RunUntil(() => null != GameObject.Find(Flower + "RewardGrid/GoodIcon(Clone)")));
-                    s.Click(Flower + "RewardGrid/GoodIcon(Clone)");
-                    Assert.True(s.RunUntil(() => null != GameObject.Find(Flower + "ChooseNumPanel/ChooseGrid/9")));
-                    Assert.Null(GameObject.Find(Flower + "ChooseNumPanel/ChooseItem"));
-                }
             }
         }
     }

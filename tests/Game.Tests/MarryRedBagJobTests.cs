@@ -161,6 +161,8 @@ namespace Game.Tests
                 // diamonds for the other four
                 ClickIcon(s, Flower + "RewardGrid");
                 ClickIcon(s, Flower + "ChooseNumPanel/ChooseGrid/9");
+                // the bundles are copies of the choice template ChooseItem, which stands hidden
+                Assert.Null(GameObject.Find(Flower + "ChooseNumPanel/ChooseItem"));
                 Assert.False(s.Find(Flower + "ChooseNumPanel").transform.Find("SendBtn").gameObject.activeSelf);
                 Assert.Equal("40", s.Text(Flower + "ChooseNumPanel/ByZuanShiBtn/CostNumLabel"));
                 s.Click(Flower + "ChooseNumPanel/ByZuanShiBtn");

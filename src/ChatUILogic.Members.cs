@@ -110,8 +110,9 @@ public partial class ChatUILogic : TMUIBase
         {
             Instance.GetNewMsg(msg.eChatType);
         }
-        // 未读私聊: 打开的界面不在私聊页时已自己记下(AddPrivateMsg), 不再重记
-        if (msg.eChatType == ENUM_ChatChannel.Private && msg.ID != Global.Data.RoleID && !ChatManager.GetInstance().unReadList.Contains(msg.ID))
+        // 未读私聊: 打开的界面不在私聊页时已自己记下(AddPrivateMsg), 不再重记; 私聊页上正与他聊的已读
+        bool reading = null != Instance && Instance.isOpen() && Instance.CurChatUITab == ENUM_ChatUI.Private && msg.ID == ChatManager.GetInstance().CurPrivateChatRoleID;
+        if (msg.eChatType == ENUM_ChatChannel.Private && msg.ID != Global.Data.RoleID && !reading && !ChatManager.GetInstance().unReadList.Contains(msg.ID))
         {
             ChatManager.GetInstance().unReadList.Add(msg.ID);
         }

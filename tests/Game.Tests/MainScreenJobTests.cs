@@ -103,6 +103,9 @@ namespace Game.Tests
                     pal.Game.SpriteSendChat((int)ENUM_ChatChannel.Private, "Pal", "Whisperer", "hush");
                     Assert.True(s.RunUntil(() => null != GameObject.Find(Chat + "TextList/" + pal.RoleID)));
                     Assert.Equal("hush", s.Text(Chat + "TextList/" + pal.RoleID + "/MeassagePanel/Line"));
+                    // read there, it leaves his row in the list without the unread mark
+                    s.Click(Chat + "TabPrivateList");
+                    Assert.Null(GameObject.Find(Chat + "NameTable/" + pal.RoleID + "/Hongdian"));
                 }
             }
         }

@@ -82,6 +82,8 @@ namespace Game.Tests
                     // Pal speaks on the map; his head's menu 私聊, then the private list (私聊列表)
                     const string Chat = "UI Root/GUI_CHATUI/";
                     s.Click(Main + "ChatBox");
+                    // nothing unread yet: the private chat's red dots stand hidden
+                    Assert.Null(GameObject.Find(Chat + "SiLiaoListHongDian") ?? GameObject.Find(Chat + "SiLiaoHongDian"));
                     pal.Game.SpriteSendChat((int)ENUM_ChatChannel.Map, "Pal", string.Empty, "hello");
                     Assert.True(s.RunUntil(() => null != GameObject.Find(Chat + "TextList/" + pal.RoleID)));
                     s.Click(Chat + "TextList/" + pal.RoleID + "/Icon");

@@ -61,5 +61,41 @@ namespace Game.Tests
                 Assert.EndsWith("在众神宝藏抽奖(1/1)", DoneText(s, 9));
             }
         }
+
+        [Fact]
+        public void TheTreasuresOpenFromTheActivityListOnceTheirBranchTasksAreClaimed()
+        {
+            using (GameSession s = new GameSession())
+            {
+                EntranceScreensBTests.Warrior(s, "Claimer", r => { r.Data.Gold = 10; r.Data.ThearchyKey = 1; });
+                s.ClickBranchTask(10);
+                s.Click("UI Root/GUI_DRAGONBAONEW/NormalOneBtnBang");
+                DoneText(s, 10);
+                s.Click("UI Root/GUI_DRAGONBAONEW/CloseBtn");
+                s.ClickBranchTask(9);
+                s.Click("UI Root/GUI_THEARCHY/DrawOneBtn");
+                DoneText(s, 9);
+                s.Click("UI Root/GUI_THEARCHY/CloseBtn");
+                s.Click(Row + "010");
+                s.Click(Row + "09");
+                Assert.True(s.RunUntil(() => null == GameObject.Find(Row + "010") && null == GameObject.Find(Row + "09")));
+
+                // the activity list's cards (ActivityAll.xml), each screen and its close
+                object[,] cards =
+                {
+                    { 5401, E_UIWindows_Type.E_UIWindows_Gift, "UI Root/GUI_PUBLICTOP/CloseBtn" },
+                    { 5501, E_UIWindows_Type.E_UIWindows_Thearchy, "UI Root/GUI_THEARCHY/CloseBtn" },
+                    { 5601, E_UIWindows_Type.E_UIWindow_NewDragonUI, "UI Root/GUI_DRAGONBAONEW/CloseBtn" },
+                };
+                for (int i = 0; i < cards.GetLength(0); i++)
+                {
+                    E_UIWindows_Type screen = (E_UIWindows_Type)cards[i, 1];
+                    ActivityJobTests.OpenCard(s, "LeftTopGrid", (int)cards[i, 0]);
+                    Assert.True(s.IsOpen(screen), screen.ToString());
+                    s.Click((string)cards[i, 2]);
+                    Assert.False(s.IsOpen(screen), screen.ToString());
+                }
+            }
+        }
     }
 }

@@ -269,6 +269,8 @@ namespace Game.Tests
                     Assert.True(s.RunUntil(() => Rows(s, list).Count == 1));
                     Assert.Equal("Bobo", Rows(s, list)[0].Find("nameLb").GetComponent<UILabel>().text);
                     Assert.Null(GameObject.Find("UI Root/GUI_TEAMINVITE/RoleItem"));
+                    // the hint that no one is there to invite hides beside the rows
+                    Assert.Null(GameObject.Find(PathTo(s, "UI Root/GUI_TEAMINVITE", "NoRequestHint")));
                     s.Click(list + "/" + Rows(s, list)[0].name + "/inviteBtn");
 
                     // the other side gets the invite to the team's dungeon and takes it as the invite's tip does

@@ -237,6 +237,7 @@ public partial class GGoodTips : MonoBehaviour
                     this.GoodsProperty.gameObject.transform.localPosition = new Vector2(188f, 18f);
                 }
                 this.XiangQianXuQiu.gameObject.SetActive(false);
+                this.BaoShiPoint.gameObject.SetActive(false);
             }
             // For happy-day exchange items, CanDuiHuan decides the use button, and its result
             // overrides every earlier use-button decision.

@@ -240,6 +240,11 @@ namespace Game.Tests
                 ClickTip(s, BagGrid, 9001, GemTip + "txtTitle");
                 Assert.Equal("1STR_JIEYISHANGZHUANGBEI2705", s.Text(GemTip + "XiangQianXuQiu/txtInfo"));
                 Assert.Equal("STR_BAOSHIDIANSHU15610", s.Text(GemTip + "BaoShiPoint/txtInfo"));
+
+                // the tip is reused: the new role's 小瓶红药水 next shows no points line
+                UICamera.Notify(EquipJobTests.Icon(s, BagGrid, 1001).gameObject, "OnClick", null);
+                Assert.True(s.RunUntil(() => s.Text(GemTip + "txtTitle").Contains("小瓶红药水")));
+                Assert.Null(GameObject.Find(GemTip + "BaoShiPoint"));
             }
         }
 

@@ -148,6 +148,10 @@ public class DalbeNo
         dic.Add((int)E_UIWindows_Type.E_UiWindows_FightTeamMerge, "ZhanMeng");
         dic.Add((int)E_UIWindows_Type.E_UIWindow_FightingSignaturePlace, "ZhanMeng");
         dic.Add((int)E_UIWindows_Type.E_UiWindows_FightTeamBoss, "ZhanMeng");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_FightTeamHouse, "ZhanMeng");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_FightTeamManager, "ZhanMeng");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_FightTeamDonate, "ZhanMeng");
+        dic.Add((int)E_UIWindows_Type.E_UIWindow_FightTeamHuZhu, "ZhanMeng");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_ChengJiu, "chakanjuesexunxi");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_KaifuhuodongChengjiu, "Chengjiu");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_ChengJiuReward, "Chengjiu");

@@ -81,6 +81,36 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void EachOfTheFiveTabsHasTheTopBarWhoseCloseLeavesToTheMainScreen()
+        {
+            using (GameSession s = new GameSession())
+            using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => { }))
+            {
+                const string top = "UI Root/GUI_PUBLICTOP";
+                E_UIWindows_Type[] tabs = { E_UIWindows_Type.E_UIWindows_FightTeamHouse, E_UIWindows_Type.E_UIWindows_FightTeamManager,
+                    E_UIWindows_Type.E_UIWindows_FightTeamDonate, E_UIWindows_Type.E_UIWindow_FightTeamHuZhu, E_UIWindows_Type.E_UiWindows_FightTeamBoss };
+                for (int i = 0; i < tabs.Length; i++)
+                {
+                    // the hall, then tab after tab to the i-th: each in the place of the one before, one bar and the tabs
+                    MarryRedBagJobTests.OpenGuildHall(s);
+                    for (int j = 1; j <= i; j++)
+                    {
+                        s.Click(Tabs + (int)tabs[j]);
+                        Assert.True(s.RunUntil(() => s.IsOpen(tabs[j]) && !s.IsOpen(tabs[j - 1])));
+                    }
+                    Assert.Equal("ZhanMeng", s.Text(top + "/TitleLabel"));
+                    Assert.True(s.Find(Tabs + (int)tabs[i] + "/BtnSelect").activeSelf);
+
+                    // its close: nothing of the guild's left on the main screen
+                    s.Click(top + "/CloseBtn");
+                    Assert.True(s.RunUntil(() => !s.IsOpen(tabs[i])));
+                    Assert.Null(GameObject.Find(top));
+                    Assert.Null(GameObject.Find("UI Root/GUI_PUBLICNEWLEFT"));
+                }
+            }
+        }
+
         private const string HuZhu = "UI Root/GUI_FightHuZhu/";
         private const string ChangeYunShi = "UI Root/GUI_FightChangeYunShi/";
 

@@ -218,6 +218,10 @@ namespace AldaRix.GameEngine
                 win.IsOnClose = true;
                 DalbeNo.UI(winType, false, false, isUseTween, isUseTween);
             }
+            else
+            {
+                DalbeNo.UIByPublic(winType, false, null, isUseTween, string.Empty);
+            }
             if (isOpen())
             {
                 Close();

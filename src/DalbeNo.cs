@@ -831,9 +831,9 @@ public class DalbeNo
         //需要关闭其他界面
         if (systemType != E_System_Type.NONE)
         {
-            // Closes every other open window of the same system so only one tab's window is shown.
-            // The list is filtered, so hidden tabs' windows are not closed here.
-            var brotherUIDic = GetUIBySystemType(systemType);
+            // Closes every other open window of the same system so only one tab's window is shown,
+            // hidden tabs' windows included.
+            var brotherUIDic = _mlSytemAndUIDic[(int)systemType];
             if (brotherUIDic != null && brotherUIDic.Count > 0)
             {
                 foreach (var d in brotherUIDic)

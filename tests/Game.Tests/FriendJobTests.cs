@@ -30,6 +30,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheEntrancesBoardShowsNoTemplateGoesForEachTabAndTheBarsCloseLeavesNothing()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string board = "UI Root/GUI_QINPENG";
+                Assert.True(s.Login("q5"));
+                Assert.True(s.CreateRole("Alice", 0));
+                for (int i = 0; i < 2; i++)
+                {
+                    // the entrance's 好友: the 亲朋 board without its row template
+                    s.OpenEntrance();
+                    s.Click(SocialJobTests.Entrance + "CenterBtn_HaoYou");
+                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_QinPeng));
+                    Assert.Null(GameObject.Find(board + "/QinPengItem"));
+                    // each tab opens in the board's place
+                    foreach (E_UIWindows_Type tab in new E_UIWindows_Type[] { E_UIWindows_Type.E_UIWindows_FriendUIFriends,
+                        E_UIWindows_Type.E_UIWindows_FriendUIEnemy, E_UIWindows_Type.E_UIWindows_FriendUIShield })
+                    {
+                        s.Click("UI Root/GUI_PUBLICNEWLEFT/BtnGrid/BtnItem" + (int)tab);
+                        Assert.True(s.IsOpen(tab));
+                        Assert.Null(GameObject.Find(board));
+                    }
+                    // the bar's close: no bar, tabs or friends' screen left
+                    s.Click("UI Root/GUI_PUBLICTOP/CloseBtn");
+                    Assert.True(s.RunUntil(() => null == GameObject.Find("UI Root/GUI_PUBLICTOP")));
+                    Assert.Null(GameObject.Find("UI Root/GUI_PUBLICNEWLEFT"));
+                    Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_FriendUIShield));
+                    Assert.Null(GameObject.Find(board));
+                }
+            }
+        }
+
+        [Fact]
         public void TheOthersFriendRequestHintsAndIsAcceptedFromItsList()
         {
             using (GameSession s = new GameSession())

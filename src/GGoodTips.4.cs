@@ -22,6 +22,8 @@ public partial class GGoodTips : MonoBehaviour
         // nothing else. If this line is removed, buttons from the previously shown item stay
         // visible.
         NGUITools.SetActiveChildren(this.Menus.gameObject, false);
+        this.XiangQianXuQiu.gameObject.SetActive(false);
+        this.BaoShiPoint.gameObject.SetActive(false);
         GoodVO data = ConfigVO<GoodVO>.Instance.GetData(goodsData.GoodsID);
         // Category 50 returns early. At most the sell button is shown, and only from the player's
         // own bag. Everything below is skipped, including the time-limit countdown and the final
@@ -237,7 +239,6 @@ public partial class GGoodTips : MonoBehaviour
                     this.GoodsProperty.gameObject.transform.localPosition = new Vector2(188f, 18f);
                 }
                 this.XiangQianXuQiu.gameObject.SetActive(false);
-                this.BaoShiPoint.gameObject.SetActive(false);
             }
             // For happy-day exchange items, CanDuiHuan decides the use button, and its result
             // overrides every earlier use-button decision.

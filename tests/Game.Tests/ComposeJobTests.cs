@@ -235,7 +235,7 @@ namespace Game.Tests
             using (GameSession s = new GameSession())
             {
                 // a 1级红宝石's tip in the bag: BaoShi.xml's InsertLv and GemStonePoint.xml's 10 points (the keys raw: not in the string table)
-                EntranceScreensBTests.Warrior(s, "Appraiser", r => Add(r, 901, 9001, 1));
+                EntranceScreensBTests.Warrior(s, "Appraiser", r => { Add(r, 901, 9001, 1); Add(r, 902, 1501, 1); });
                 const string GemTip = "UI Root/GUI_GOODICONTIPNEW/GGoodTipsPart(Clone)/";
                 ClickTip(s, BagGrid, 9001, GemTip + "txtTitle");
                 Assert.Equal("1STR_JIEYISHANGZHUANGBEI2705", s.Text(GemTip + "XiangQianXuQiu/txtInfo"));
@@ -244,6 +244,12 @@ namespace Game.Tests
                 // the tip is reused: the new role's 小瓶红药水 next shows no points line
                 UICamera.Notify(EquipJobTests.Icon(s, BagGrid, 1001).gameObject, "OnClick", null);
                 Assert.True(s.RunUntil(() => s.Text(GemTip + "txtTitle").Contains("小瓶红药水")));
+                Assert.Null(GameObject.Find(GemTip + "BaoShiPoint"));
+                // nor a fashion's (锦绣时装) after the gem's
+                UICamera.Notify(EquipJobTests.Icon(s, BagGrid, 9001).gameObject, "OnClick", null);
+                Assert.True(s.RunUntil(() => s.Text(GemTip + "txtTitle").Contains("红宝石")));
+                UICamera.Notify(EquipJobTests.Icon(s, BagGrid, 1501).gameObject, "OnClick", null);
+                Assert.True(s.RunUntil(() => s.Text(GemTip + "txtTitle").Contains("锦绣时装")));
                 Assert.Null(GameObject.Find(GemTip + "BaoShiPoint"));
             }
         }

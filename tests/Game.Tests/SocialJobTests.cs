@@ -265,13 +265,17 @@ namespace Game.Tests
                     s.Click(TeamShowUI + "1/inviteBtn");
                     Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewInvite));
                     s.Click("UI Root/GUI_TEAMINVITE/btnNear");
-                    string list = "UI Root/GUI_TEAMINVITE/listBox";
+                    string list = PathTo(s, "UI Root/GUI_TEAMINVITE", "listBox");
                     Assert.True(s.RunUntil(() => Rows(s, list).Count == 1));
                     Assert.Equal("Bobo", Rows(s, list)[0].Find("nameLb").GetComponent<UILabel>().text);
                     Assert.Null(GameObject.Find("UI Root/GUI_TEAMINVITE/RoleItem"));
                     // the hint that no one is there to invite hides beside the rows
                     Assert.Null(GameObject.Find(PathTo(s, "UI Root/GUI_TEAMINVITE", "NoRequestHint")));
                     s.Click(list + "/" + Rows(s, list)[0].name + "/inviteBtn");
+                    // 战盟 without a guild: its hint alone, the row hidden with the list
+                    s.Click("UI Root/GUI_TEAMINVITE/btnFamily");
+                    Assert.NotNull(GameObject.Find(PathTo(s, "UI Root/GUI_TEAMINVITE", "NoRequestHint")));
+                    Assert.Null(GameObject.Find(list));
 
                     // the other side gets the invite to the team's dungeon and takes it as the invite's tip does
                     string[] invite = bob.WaitFor(s, 1304).fields;

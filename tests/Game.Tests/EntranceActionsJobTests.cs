@@ -101,13 +101,12 @@ namespace Game.Tests
                 Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_MoHunJueXing)));
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI));
 
-                // the bag's tab left by the bag's own close: the bar's close then takes the tabs with it
+                // the bag's tab left by the bag's own close: the bar and the tabs go with it
                 s.Click("UI Root/GUI_MainUI/RolePhoto");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_RoleUI)));
                 s.Click(Tabs + "BtnItem" + (int)E_UIWindows_Type.E_UIWindows_BEIBAO);
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack)));
                 s.Click("UI Root/GUI_NEWBACKPACK/CloseBtn");
-                s.Click(close);
                 Assert.True(s.RunUntil(() => null == GameObject.Find(close)));
                 Assert.Null(GameObject.Find(Tabs));
             }

@@ -298,7 +298,10 @@ namespace AldaRix.UIEngine
         /// </summary>
         public virtual void CloseByPublicUI(Action onClosed = null, bool isUseTween = false, E_UIWindows_Type nextWindow = E_UIWindows_Type.NONE)
         {
-            DalbeNo.UI(UIWinowsType(), false, false, isUseTween, isUseTween, null);
+            // a tab's window (GameUIFrameLogic.AddAs) closes as the tab, whose title bar and tabs it opened
+            PublicTopUILogic top = GameUIFrameLogic.GetInstance().m_iPublicTopUILogic;
+            bool byTab = top != null && top.isOpen() && GameUIFrameLogic.GetInstance().GetUIInstanceByType(top.curWinType) == this;
+            DalbeNo.UI(byTab ? top.curWinType : UIWinowsType(), false, false, isUseTween, isUseTween, null);
             if (m_bIsOpen)
             {
                 Close();

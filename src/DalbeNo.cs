@@ -152,6 +152,7 @@ public class DalbeNo
         dic.Add((int)E_UIWindows_Type.E_UIWindows_FightTeamManager, "ZhanMeng");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_FightTeamDonate, "ZhanMeng");
         dic.Add((int)E_UIWindows_Type.E_UIWindow_FightTeamHuZhu, "ZhanMeng");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_FightTeamCreate, "ZhanMeng");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_ChengJiu, "chakanjuesexunxi");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_KaifuhuodongChengjiu, "Chengjiu");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_ChengJiuReward, "Chengjiu");

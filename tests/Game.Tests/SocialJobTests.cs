@@ -361,6 +361,10 @@ namespace Game.Tests
                 using (Peer bob = Peer.Enter(s, "g2", "Bobo"))
                 {
                     OpenGuild(s, E_UIWindows_Type.E_UIWindows_FightTeamCreate);
+                    // the list's top bar leads back to the main screen
+                    s.Click("UI Root/GUI_PUBLICTOP/CloseBtn");
+                    Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamCreate));
+                    OpenGuild(s, E_UIWindows_Type.E_UIWindows_FightTeamCreate);
                     Assert.Null(GameObject.Find(GuildCreateUI + "/Item"));
                     s.Click(GuildCreateUI + "/Btn_OpenCreatePanel");
                     s.Find(GuildCreateUI + "/Input").GetComponent<UIInput>().value = "Knights";

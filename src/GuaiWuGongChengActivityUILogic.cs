@@ -92,6 +92,10 @@ public class GuaiWuGongChengActivityUILogic : TMUIBase {
         m_guizeLabelDes = GetLabel(s_guizeLabelDes);
         m_beijingShowNetImage = GetGameObject(s_beijing).GetComponent<ShowNetImage>();
         m_bannerShowNetImage = GetGameObject(s_banner).GetComponent<ShowNetImage>();
+        GetTMButton("CloseBtn").MouseLeftButtonUp = delegate(GameObject obj)
+        {
+            CloseByPublicUI(null, false);
+        };
         //显示相关
 
         m_activityTimeLabelDes.text = TMLocalization.Get("STR_HUODONGSHIJIAN143");

@@ -246,16 +246,17 @@ namespace Game.Tests
                 Assert.True(s.CreateRole("Viewer", 0));
 
                 // the card's grid and ID, the screen it opens (without an error on the way; the list closes it again)
+                // and the click that leaves it
                 object[,] cards =
                 {
-                    { "RightGrid", 2701, E_UIWindows_Type.E_UIWindow_CastleWarUI },
-                    { "RightGrid", 2801, E_UIWindows_Type.E_UIWindow_CastleWarEatUI },
-                    { "RightGrid", 901, E_UIWindows_Type.E_UIWindows_ActivityAnswer },
-                    { "RightGrid", 3001, E_UIWindows_Type.E_UIWindows_ActivityFire },
-                    { "RightGrid", 2901, E_UIWindows_Type.E_UIWindows_ActivityFightTeamFightUI },
-                    { "RightGrid", 3201, E_UIWindows_Type.E_UIWindows_WeddingParty },
-                    { "LeftTopGrid", 4201, E_UIWindows_Type.E_UIWindows_CityHolyUI },
-                    { "LeftTopGrid", 6001, E_UIWindows_Type.E_UIWindows_GuaiWuGongChengActivityUI },
+                    { "RightGrid", 2701, E_UIWindows_Type.E_UIWindow_CastleWarUI, null },
+                    { "RightGrid", 2801, E_UIWindows_Type.E_UIWindow_CastleWarEatUI, null },
+                    { "RightGrid", 901, E_UIWindows_Type.E_UIWindows_ActivityAnswer, null },
+                    { "RightGrid", 3001, E_UIWindows_Type.E_UIWindows_ActivityFire, null },
+                    { "RightGrid", 2901, E_UIWindows_Type.E_UIWindows_ActivityFightTeamFightUI, null },
+                    { "RightGrid", 3201, E_UIWindows_Type.E_UIWindows_WeddingParty, null },
+                    { "LeftTopGrid", 4201, E_UIWindows_Type.E_UIWindows_CityHolyUI, "GUI_CITYHOLY/CloseBtn" },
+                    { "LeftTopGrid", 6001, E_UIWindows_Type.E_UIWindows_GuaiWuGongChengActivityUI, "GUI_GuaiWuGongChengActivityUI/CloseBtn" },
                 };
                 for (int i = 0; i < cards.GetLength(0); i++)
                 {
@@ -274,6 +275,11 @@ namespace Game.Tests
                     }
                     Assert.True(s.IsOpen(screen), screen.ToString());
                     Assert.DoesNotContain("Exception", log.ToString());
+                    if (null != cards[i, 3])
+                    {
+                        s.Click("UI Root/" + cards[i, 3]);
+                        Assert.False(s.IsOpen(screen), screen + " not left");
+                    }
                 }
             }
         }

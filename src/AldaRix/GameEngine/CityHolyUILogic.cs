@@ -43,7 +43,10 @@ namespace AldaRix.GameEngine
 
         protected override void OnUILoadFinish(bool bSuccess)
         {
-           
+            GetTMButton("CloseBtn").MouseLeftButtonUp = delegate(GameObject obj)
+            {
+                CloseByPublicUI(null, false);
+            };
         }
     }
 }

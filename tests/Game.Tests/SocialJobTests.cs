@@ -366,6 +366,8 @@ namespace Game.Tests
                     Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamCreate));
                     OpenGuild(s, E_UIWindows_Type.E_UIWindows_FightTeamCreate);
                     Assert.Null(GameObject.Find(GuildCreateUI + "/Item"));
+                    // no guild yet: no rows, the "no guild" text
+                    Assert.True(s.RunUntil(() => Rows(s, GuildCreateUI + "/ScrollView/Grid").Count == 0 && s.Find(GuildCreateUI + "/NoZhanMengTxt").activeSelf));
                     s.Click(GuildCreateUI + "/Btn_OpenCreatePanel");
                     s.Find(GuildCreateUI + "/Input").GetComponent<UIInput>().value = "Knights";
                     s.Click(GuildCreateUI + "/Btn_Create");

@@ -8,7 +8,7 @@ namespace Server.Data
     public class BangHuiListData
     {
         [ProtoMember(1)]
-        public List<BangHuiItemData> BangHuiItemDataList;
+        public List<BangHuiItemData> BangHuiItemDataList = new List<BangHuiItemData>();
 
         [ProtoMember(2)]
         public List<int> AppliedBHList;

@@ -186,6 +186,7 @@ public class DalbeNo
         dic.Add((int)E_UIWindows_Type.E_UIWindows_EquipBaoShi, "EquipBaoShi");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_WeiMianHuoDong, "HuoDong");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_HuoDong, "HuoDong");
+        dic.Add((int)E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic, "HuoDong");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_GuiZuExam, "HuoDong");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_MAP, "map");
         dic.Add((int)E_UIWindows_Type.E_UIWindow_WorldMapForm, "map");

@@ -9,7 +9,8 @@ namespace Game.Tests
     /// <summary>
     /// Screens left as a player leaves them, and their templates hidden: the mall (full screen) by the public top
     /// bar's close, its refresh only on a shop with a refresh cost; the team finder with its target rows and no row
-    /// template; the tower 圣天塔 by the top bar's close, and left on entering its map.
+    /// template; the activity list by the top bar's close, also after its cards' screens; the tower 圣天塔 by the top
+    /// bar's close, and left on entering its map.
     /// </summary>
     public class WaysOutJobTests
     {
@@ -47,6 +48,20 @@ namespace Game.Tests
                 Assert.Null(GameObject.Find(Finder + "TeamItem"));
                 s.Click(Finder + "BtnClose");
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewTargetList));
+
+                // the activity list: left by the top bar's close and opened again; 天使神殿 from its card closes
+                // back onto it, with its bar
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click(TopClose);
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic));
+                s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab5001/ActivityContentBg");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_AngelPalaceUI)));
+                s.Click(TopClose);
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic));
+                s.Click(TopClose);
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic));
+                Assert.Null(GameObject.Find(TopClose));
 
                 // 圣天塔 from its card in the activity list
                 s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");

@@ -1230,8 +1230,12 @@ namespace AldaRix.GameEngine
                     // another window cannot dismiss a header that it does not own.
                     if (m_iPublicTopUILogic.curWinType == windowType)
                     {
-                        m_iPublicTopUILogic.Close();
+                        // Dropped before it closes: a window that its close callback
+                        // (OnTopCloseOver) opens again takes a new header, kept as it is.
+                        PublicTopUILogic top = m_iPublicTopUILogic;
                         m_iPublicTopUILogic = null;
+                        top.Close();
+                        return;
                     }
                 }
 

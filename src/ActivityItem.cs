@@ -432,7 +432,8 @@ public class ActivityItemBase
                     || curSceneType == E_UIWindows_Type.E_UIWindows_BaBieTa
                     || curSceneType == E_UIWindows_Type.E_UIWindows_AngelPalaceUI
                     || curSceneType == E_UIWindows_Type.E_UIWindows_ShenYuanZhengBa_MainUI
-                    || curSceneType == E_UIWindows_Type.E_UIWindows_WeddingParty)
+                    || curSceneType == E_UIWindows_Type.E_UIWindows_WeddingParty
+                    || curSceneType == E_UIWindows_Type.E_UIWindows_Gift)
                 {
                     closeOther = true;
                 }

@@ -49,14 +49,17 @@ namespace Game.Tests
                 s.Click(Finder + "BtnClose");
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewTargetList));
 
-                // the activity list: left by the top bar's close and opened again; 天使神殿 from its card closes
-                // back onto it, with its bar
+                // the activity list: left by the top bar's close and opened again; 天使神殿 and 缤纷活动 from their
+                // cards close back onto it, with its bar
                 s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
                 s.Click(TopClose);
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic));
                 s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
                 s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab5001/ActivityContentBg");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_AngelPalaceUI)));
+                s.Click(TopClose);
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/LeftTopGrid/ActivityTab5401/ActivityContentBg");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_Gift)));
                 s.Click(TopClose);
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic));
                 s.Click(TopClose);

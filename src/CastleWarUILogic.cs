@@ -311,12 +311,15 @@ public class CastleWarUILogic : TMUIBase, ShareManager.IQQGroupPushable
         }
         else if (enterState == 1)
         {
-            // OnClose is cleared before sending the enter request, so whatever closing hook is set
-            // does not run when the scene changes to the battle.
+            // OnClose and the top bar's close callback (the way back to where the screen was opened
+            // from) are cleared before sending the enter request, so no closing hook runs when the
+            // bar closes with the screen and the scene changes to the battle.
             OnClose = null;
+            PublicTopUILogic top = GameUIFrameLogic.GetInstance().m_iPublicTopUILogic;
+            if (top != null) top.OnTopCloseOver = null;
             GameInstance.Game.LuoLanChengZhan(1);
             if(GameUIFrameLogic.GetInstance().m_iPublicTopUILogic!=null&& GameUIFrameLogic.GetInstance().m_iPublicTopUILogic.isOpen())
-                GameUIFrameLogic.GetInstance().m_iPublicTopUILogic.Close();
+                GameUIFrameLogic.GetInstance().m_iPublicTopUILogic.ClosePublic();
         }
         else
         {

@@ -208,6 +208,7 @@ public class DalbeNo
         dic.Add((int)E_UIWindows_Type.E_UIWindows_ALCHEMY, "alchemy");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_IDIPSPECIALACT, "xinfukuanghuan");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_CASTLEWAR, "CastleWar");
+        dic.Add((int)E_UIWindows_Type.E_UIWindow_CastleWarUI, "CastleWar");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_ANGEL_PALACE, "AngelPalace");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_AngelPalaceUI, "AngelPalace");
         dic.Add((int)E_UIWindows_Type.E_UIWindows_MingWen, "MingWen");

@@ -32,8 +32,16 @@ namespace Game.Tests
                 RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
                 PlayFaultsJobTests.FoundOwnGuild(s, alice, "Knights");
                 CastleDailyAwardJobTests.OpenCastle(s, TMLocalization.Get("STR_XUWEIYIDAI5026"));
+                // the screen's top bar closes it back onto the activity list, whose card opens it again
+                s.Click("UI Root/GUI_PUBLICTOP/CloseBtn");
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindow_CastleWarUI));
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic));
+                s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab2701/ActivityContentBg");
                 s.Click(Castle + "CastleWarBtnApply");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2024 && alice.InMap));
+                // entering the battle takes the screen with its bar; the list does not come back
+                Assert.Null(HostSettings.Find("UI Root/GUI_CastleWarMainUI"));
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic));
                 Assert.Equal("ended", s.Servers.World.Command("end Alice win"));
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
                 s.Click("UI Root/GUI_COPYJIESUAN/CenterBtn");

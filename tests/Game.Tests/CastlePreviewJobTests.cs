@@ -37,6 +37,7 @@ namespace Game.Tests
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindow_CastleWarUI));
                 Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic));
                 s.Click("UI Root/GUI_ACTIVITYBASEUI/RightGrid/ActivityTab2701/ActivityContentBg");
+                Assert.True(s.RunUntil(() => TMLocalization.Get("STR_XUWEIYIDAI5026") == s.Text(Castle + "CastleWarUIRightTitleName")));
                 s.Click(Castle + "CastleWarBtnApply");
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2024 && alice.InMap));
                 // entering the battle takes the screen with its bar; the list does not come back

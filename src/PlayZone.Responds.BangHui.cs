@@ -40,6 +40,13 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     private void CREATEBANGHUIRespond(MUSocketConnectEventArgs e)
     {
         int result;
+        FightTeamCreateLogic logic = GetOpenUI<FightTeamCreateLogic>(E_UIWindows_Type.E_UIWindows_FightTeamCreate);
+        if (null != logic && e.fields.Length >= 1 && Global.SafeConvertToInt32(e.fields[0]) < 0)
+        {
+            // 创建界面开着: 失败也交给它, 它停下网络等待并显示失败
+            logic.NotifyCreateBangHuiResult(Global.SafeConvertToInt32(e.fields[0]), Global.Data.roleData.RoleID, 0);
+            return;
+        }
         if (!ParseBangHuiResult(e, out result) || e.fields.Length < 3)
         {
             return;
@@ -55,7 +62,6 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             scene.ServerChangeBangHuiInfo(Global.Data.roleData.RoleID, bhid, bhName, 1);
         }
         // 交给创建界面: 成功时关闭它并打开战盟成员界面
-        FightTeamCreateLogic logic = GetOpenUI<FightTeamCreateLogic>(E_UIWindows_Type.E_UIWindows_FightTeamCreate);
         if (null != logic)
         {
             logic.NotifyCreateBangHuiResult(result, Global.Data.roleData.RoleID, bhid);

@@ -418,8 +418,12 @@ namespace Game.Tests
                     s.Click(GuildCreateUI + "/Btn_Create");
                     if (round == 1)
                     {
-                        // asked whether to pay the rest otherwise, the player goes on
+                        // asked whether to pay the rest otherwise, the player goes on: refused with one hint, and
+                        // none that the network is poor once the create screen's five-second wait is past
                         s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                        Assert.True(s.RunUntil(() => s.Hints().Count > 0));
+                        Assert.Equal(new List<string> { string.Format(TMLocalization.Get("STR_CHUANGJIANZHANMENGSHIFA2434"), (int)BangHuiErrorCodes.BangHuiErrorEnum.BangZuanNotEnough) }, s.Hints());
+                        Assert.False(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_WANGLUOHUANJINGJIAOCHA5769")), 240));
                     }
                     s.RunUntil(() => false, 30);
                     Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_FightTeamCreate));

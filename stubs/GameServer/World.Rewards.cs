@@ -9,7 +9,8 @@
 // 首充等充值活动的状态(636/637)见 World.FuLiC.cs.
 // 每日充值(活动类型5): 17225 "RoleID:类型" -> MsgMActivityRsp(今天充的钻石/60, 奖励5个小瓶红药水, 状态); 17226 领取
 // "RoleID:类型" -> 17226 MsgMActivityRsp(m_ret 2: 没充够; 支付替身总是未支付, 今天充的总是0); 别的类型见 World.FuLiC.cs.
-// 活动表: 上线时发17227 MsgMActivityListRsp, 新春的一组(Group 2)有新春消费返利(ActID 即它的窗口类型, 不限日期).
+// 活动表: 上线时发17227 MsgMActivityListRsp, 新春的一组(Group 2)有新春消费返利(ActID 即它的窗口类型, 不限日期);
+// 怪物攻城(ActID 即它的窗口类型, 不在哪一组, 没有红点, 今天起7天, 规则说明 StringParam 是明文, 没有图和模型).
 // 新服狂欢(七日活动): 1803 "RoleID" -> "1:开始:结束"(开着, 开服起7天, 时间里的':'写作'&').
 // 它的目标(表 Config/XinFuKuangHuanGoal.xml: ID, Type 1累计登录天数 2等级, NeedNum, Goods "物品,数量|..."):
 // 1680 "RoleID" -> Dictionary<类型, List<SevenDaysActivityData2Client>>(进度, 0未达到 1可领 2已领);
@@ -326,8 +327,21 @@ namespace GameServer
             item.RedPoint = -1;
             item.UIID = item.ActID;
             item.Switch = true;
+            MActivityTabItem gongCheng = new MActivityTabItem();
+            gongCheng.Name = "怪物攻城";
+            gongCheng.Background = string.Empty;
+            gongCheng.Image = string.Empty;
+            gongCheng.Param = string.Empty;
+            gongCheng.FromDate = DateTime.Now.Date;
+            gongCheng.ToDate = gongCheng.FromDate.AddDays(7).AddSeconds(-1);
+            gongCheng.StringParam = "活动期间怪物定时攻城, 击退它们守住城池";
+            gongCheng.Group = 0;
+            gongCheng.ActID = (int)E_UIWindows_Type.E_UIWindows_GuaiWuGongChengActivityUI;
+            gongCheng.RedPoint = -1;
+            gongCheng.UIID = gongCheng.ActID;
+            gongCheng.Switch = true;
             MsgMActivityListRsp list = new MsgMActivityListRsp();
-            list.m_list = new List<MActivityTabItem>() { item };
+            list.m_list = new List<MActivityTabItem>() { item, gongCheng };
             role.Conn.SendProto(17227, list);
         }
 

@@ -454,7 +454,9 @@ public class ActivityItemBase
                     // would throw here.
                     WeddingPartyManager.TakePartWeddingPartyType = (WeddingPartyType)weddingPartyVo.ID;
                 }
-                DalbeNo.UI(curSceneType, true, closeOther);
+                // The server's activity table keys an activity's item by its window type; a screen with
+                // one there is handed it.
+                DalbeNo.UI(curSceneType, true, closeOther, true, true, ActivityTabData.GetDataByID((int)curSceneType));
                 // For windows that closed others, the activity list is reopened when the top bar
                 // finishes closing, except for the four excluded windows or when no return window
                 // is set.

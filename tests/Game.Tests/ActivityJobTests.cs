@@ -283,5 +283,29 @@ namespace Game.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheMonstersSiegeCardShowsItsDatesAndRules()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("act3"));
+                Assert.True(s.CreateRole("Sieger", 0));
+
+                // the servers' activity table's item for the screen: from today for a week, its rules
+                OpenCard(s, "LeftTopGrid", 6001);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_GuaiWuGongChengActivityUI)));
+                Server.Data.MActivityTabItem item = ActivityTabData.GetDataByID((int)E_UIWindows_Type.E_UIWindows_GuaiWuGongChengActivityUI);
+                Assert.NotNull(item);
+                DateTime from = DateTime.Now.Date;
+                Assert.Equal(from.ToString("yyyy.MM.dd") + "-" + from.AddDays(7).AddSeconds(-1).ToString("yyyy.MM.dd"),
+                    s.Text("UI Root/GUI_GuaiWuGongChengActivityUI/activityTimeLabelValue"));
+                Assert.NotEmpty(item.StringParam);
+                Assert.Equal(item.StringParam, s.Text("UI Root/GUI_GuaiWuGongChengActivityUI/guizeLabelDes"));
+
+                s.Click("UI Root/GUI_GuaiWuGongChengActivityUI/CloseBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic));
+            }
+        }
     }
 }

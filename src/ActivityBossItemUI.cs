@@ -29,7 +29,7 @@ public class ActivityBossItemUI : MonoBehaviour
 
     void Start()
     {
-        infoVO = ConfigVO<BossInfoVO>.Instance.GetData(data.BossId);
+        infoVO = null != data ? ConfigVO<BossInfoVO>.Instance.GetData(data.BossId) : null;
         if (null != infoVO && infoVO.HongDian > 0)
         {
             // Registering depends on the role level at Start. OnDestroy repeats the same test so
@@ -63,7 +63,7 @@ public class ActivityBossItemUI : MonoBehaviour
         {
             // An inactive tip is taken to mean the boss is dead, so the icon is greyed and the die
             // marker shown.
-            tip.SetActive(e.IsActive);            
+            tip.SetActive(e.IsActive && ConfigSomething.IsBossSelected(infoVO.HongDian));
             if (!e.IsActive)
                 SetState(BossState.Die);
             else

@@ -570,6 +570,10 @@ public class ActivityHYSYUILogic : ActivityBingHuoUILogic
             // it is shorter or equal, the extra rows are hidden, e.g. 8 rows and 5 entries hide
             // rows 5 to 7.
             int needAddCount = rankData.RankItems.Count - count;
+            for (int j = 0; j < count && j < rankData.RankItems.Count; ++j)
+            {
+                childList[j].gameObject.SetActive(true);
+            }
             if (needAddCount > 0)
                 for (int i = 0; i < needAddCount; ++i)
                 {

@@ -545,7 +545,8 @@ public class ActivityItemBase
             timeOpen = isToday && isTimeToBegin;
         }
         // The join button only appears while the activity is within its opening time.
-        JoinBtn.gameObject.SetActive(isTimeToBegin&&isOpen);
+        JoinBtn.gameObject.SetActive(isTimeToBegin && isOpen && isToday
+            && (reminTime > 0 || TeamType == ActivityTeamType.WanMoTa || TeamType == ActivityTeamType.YongZheShiLian));
 
     }
 

@@ -106,8 +106,9 @@ public class ActivityItemRCRW : ActivityItemBase
             }
             else
             {
+                nvo = ConfigVO<NPCInfoVO>.Instance.GetData(119);
                 if (nvo != null)
-                    GameInstance.Game.SpriteClickOnNPC(nvo.MapCode, (int)Direction.DOWN, 119);
+                    GameInstance.Game.SpriteClickOnNPC(nvo.MapCode, 0x7f000077, 119);
             }
         }
         // The activity window closes whichever branch ran.

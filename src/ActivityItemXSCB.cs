@@ -107,9 +107,9 @@ public class ActivityItemXSCB : ActivityItemBase
     public override void RefreshUI(string param = "")
     {
         base.RefreshUI(param);
-        // remindTimes resets to 0 whenever no param is passed, so the label then shows all entries
-        // as used, MaxEnterNum of MaxEnterNum.
-        remindTimes = 0;
+        // With no param, remindTimes is worked out from the last known used count; an unknown
+        // (negative) count gives 0, so the label then shows all entries as used.
+        remindTimes = yongZheData.enterCount >= 0 ? yongZheData.MaxEnterNum - yongZheData.enterCount : 0;
         if (!string.IsNullOrEmpty(param))
         {
             // The param is read as "key:count", and only the part after the first colon is used.

@@ -448,6 +448,9 @@ public class ActivityLieMoHunterUILogic : ActivityShowUIBaseLogic
 
     private void GotoMap()
     {
+        if (null == m_CurVO)
+            return;
+
         int monsterID = m_CurVO.BossId;
         MonsterVO monsterVO = ConfigVO<MonsterVO>.Instance.GetData(monsterID);
         // The map is worked out from the monster's config, not from the activity's HuoDongMap. The

@@ -521,8 +521,7 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
     private void RefreshBossUIItem() {
         ShengLianItemData pci = _wrapComponent.GetDataByIdx(_wrapComponent.StepOffset) as ShengLianItemData;
         // The front boss shows without rewards, and the two behind it show with rewards. The
-        // padding items have a null configVO, and this method reads vo fields without checking for
-        // null.
+        // padding items have a null configVO, and UpdateBossUIItem hides the panel for them.
         UpdateBossUIItem(m_BossUIItem1, pci.configVO, false);
 
         ShengLianItemData pci2 = _wrapComponent.GetDataByIdx(_wrapComponent.StepOffset + 1) as ShengLianItemData;
@@ -560,10 +559,10 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
         // 剩余扫荡次数初始化
         _reminSweepNum = totalSweepNum - saodangNum;
 
-        // Indexing by the cleared count picks the next floor to fight, and after a full clear with
-        // MaxLayer equal to the config count it goes one past the end. It relies on the config
-        // list holding at least _myCurrentLayer + 1 entries.
-        _curFightActivityAllVO = m_ActivityAllVo[_myCurrentLayer];
+        // Indexing by the fight layer picks the next floor to fight, and after a full clear it
+        // picks the last floor. It relies on the config list holding at least _currentFightLayer
+        // entries.
+        _curFightActivityAllVO = m_ActivityAllVo[_currentFightLayer - 1];
 
         if (_isPassed)
         {
@@ -750,9 +749,9 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
 
     private void OnBtnGoBackToCurrentClick(GameObject go)
     {
-        // This jumps back to the next floor to fight. After a full clear it targets index
-        // _myCurrentLayer, not the last floor that UpdateBtnVisible treats as current.
-        _wrapComponent.SetOffsetStep(_myCurrentLayer);
+        // This jumps back to the next floor to fight. After a full clear it targets the last
+        // floor, which UpdateBtnVisible treats as current.
+        _wrapComponent.SetOffsetStep(_isPassed ? _myCurrentLayer - 1 : _myCurrentLayer);
     }
 
     private void OnBtnNextClick(GameObject go)
@@ -784,6 +783,9 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
     }
 
     private void UpdateBossUIItem(GameObject go, ActivityAllVO vo, bool showAward) {
+        go.SetActive(vo != null);
+        if (vo == null)
+            return;
         UILabel levelLb = GetLabel(n_LevelNumberLb, go);
         UILabel shenGeLb = GetLabel(n_ShenGeLevelLb, go);
         UILabel bossNameLb = GetLabel(n_BossNameLb, go);

@@ -482,10 +482,10 @@ namespace AldaRix.GameEngine
                     if (!GoodsManager.IsWearEquip(tmpGoodsDataEnumerator.Current.Value))
                         continue;
                 }
-                // In add-on mode each item adds two entries, its add-on level and then its forge
-                // level, so both count toward the same threshold.
+                // In add-on mode each item adds its add-on level; otherwise it adds its forge
+                // level.
                 if (isZhuiJia) ForgeLv.Add(tmpGoodsDataEnumerator.Current.Value.AppendPropLev);
-                ForgeLv.Add(tmpGoodsDataEnumerator.Current.Value.Forge_level);
+                else ForgeLv.Add(tmpGoodsDataEnumerator.Current.Value.Forge_level);
             }
             return ForgeLv;
         }

@@ -178,7 +178,7 @@ namespace AldaRix.GameEngine
             m_fg1.fillAmount = fg1Percent1;
 
             //show enemy
-            if (m_EnemyData == null)
+            if (m_EnemyData == null && m_EnemyRoleData == null)
             {
                 // The first entry of OtherRoles is taken as the opponent. If the collection holds
                 // several roles, which one comes first depends on its enumeration order.

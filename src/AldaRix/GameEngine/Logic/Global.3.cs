@@ -576,6 +576,8 @@ namespace AldaRix.GameEngine.Logic
                 _CacheNextJingMaiLevelNeedZhenQi = XmlManager.GetXElementAttributeInt(tmpGlodNode, "ZhenQi");
                 _CacheNextJingMaiLevelNeedTongQian = XmlManager.GetXElementAttributeInt(tmpGlodNode, "BindMoney");
                 string tmpNeedGoods = XmlManager.GetXElementAttributeStr(tmpGlodNode, "NeedGoods");
+                _CacheNextJingMaiLevelNeedGoods = 0;
+                _CacheNextJingMaiLevelNeedGoodsNum = 0;
                 // NeedGoods is parsed only when it has exactly two comma-separated parts: goods
                 // ID, then count.
                 if (tmpNeedGoods.Split(',').Length == 2)

@@ -120,6 +120,9 @@ namespace AldaRix.GameEngine.Logic
             }
             else
             {
+                GameAppRoot.m_MainGame.StopCoroutine(rotateCoroutine);
+                transImg.SetActive(false);
+                transLabel.SetActive(true);
                 Super.HintMainText("translate error:" + result, 0, MainHintLogic.HintIconType.Goods, -1, -1);
             }
         }

@@ -924,23 +924,28 @@ namespace AldaRix.GameEngine
 			if (@int == 1)
 			{
 				string text = PathUtils.WebPath("GongGaoControl.xml");
-				WWW wWW = new WWW(text);
-				do
+				if ((bool)MainGame._current)
 				{
-				}
-				while (!wWW.isDone);
-				if (!string.IsNullOrEmpty(wWW.error))
-				{
-					return;
-				}
-				XElement xContent = XElement.Parse(wWW.bytes);
-				List<XElement> list = xContent.ElementsList("GongGao");
-				if (list.Count > 0 && list[0].GetAttributeInt("GongGaoPush", -1) == 1)
-				{
-					ShowGongGao();
+					MainGame._current.StartCoroutine(CheckGongGaoPush(text));
 				}
 			}
 			PlayerPrefs.SetInt("GongGaoIsFirst", 1);
+		}
+
+		private IEnumerator CheckGongGaoPush(string text)
+		{
+			WWW wWW = new WWW(text);
+			yield return wWW;
+			if (!string.IsNullOrEmpty(wWW.error))
+			{
+				yield break;
+			}
+			XElement xContent = XElement.Parse(wWW.bytes);
+			List<XElement> list = xContent.ElementsList("GongGao");
+			if (list.Count > 0 && list[0].GetAttributeInt("GongGaoPush", -1) == 1 && bIsOpen)
+			{
+				ShowGongGao();
+			}
 		}
 
 		private void ShowGongGao()
@@ -1510,7 +1515,7 @@ namespace AldaRix.GameEngine
 				MUDebug.Log("getserverlist wwwerror=" + www.error);
 				Super.HideNetWaiting();
 				GSDKGame.GetServerListEvent(false, -1);
-				if (!string.IsNullOrEmpty(mGetServerListIP))
+				if (mGetServerListState == GetServerListState.Normal && !string.IsNullOrEmpty(mGetServerListIP))
 				{
 					mGetServerListState = GetServerListState.ConnectWithIP;
 					if ((bool)MainGame._current)
@@ -2116,12 +2121,18 @@ namespace AldaRix.GameEngine
 		public IEnumerator ShowXuanFuFirstPartEx(SpriteSL root)
 		{
 			Global.Data.ServerData = null;
-			GetData(false);
+			if ((bool)MainGame._current)
+			{
+				yield return MainGame._current.StartCoroutine(GetData(false));
+			}
 			if (Global.Data.ServerData == null)
 			{
 				yield return null;
 			}
-			ShowXuanFuFirstPart(root);
+			if ((bool)MainGame._current)
+			{
+				MainGame._current.StartCoroutine(ShowXuanFuFirstPart(root));
+			}
 		}
 
 		public IEnumerator GetRecordData()

@@ -68,8 +68,11 @@ using AldaRix.UIEngine;
                 GameUIFrameLogic.GetInstance().StopCaiJi(false);
 
             MonsterFaceLogic monsterFaceLogic = GameUIFrameLogic.GetInstance().m_MonsterFaceLogic;
-            monsterFaceLogic.BossVisibility = false;
-            monsterFaceLogic.MonsterVisibility = false;
+            if (null != monsterFaceLogic)
+            {
+                monsterFaceLogic.BossVisibility = false;
+                monsterFaceLogic.MonsterVisibility = false;
+            }
         }
         
         public void HideAllFace()

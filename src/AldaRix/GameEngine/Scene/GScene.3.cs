@@ -275,7 +275,10 @@ namespace AldaRix.GameEngine.Scene
                 if (color_idx >= 2 || (roleSprite != null && Global.Data.CanShowBaoHuiEmemyFlag() && Global.Data.IsBangHuiEnemy(roleSprite.CurRoleData.Faction, roleSprite.CurRoleData.ZoneID)))
                 {
                     sprite.NameColor = DalbeNo.HexToColorEx(UIConst.NewUI_UInt_RoleColor_Enemy);
-                    roleSprite.UpdateWingsColor(false);
+                    if (null != roleSprite)
+                    {
+                        roleSprite.UpdateWingsColor(false);
+                    }
                 }//end if
                 else
                 {
@@ -305,6 +308,10 @@ namespace AldaRix.GameEngine.Scene
                         {
                             // In these scenes, friend or foe is decided by the leader's targeting
                             // rules and not by PK points.
+                            if (null == roleSprite)
+                            {
+                                break;
+                            }
                             if (Global.Data.GameScene.Leader.TargetCharacter.TargetIsFriend(roleSprite.TargetCharacter))
                             {
                                 sprite.NameColor = Color.white;

@@ -193,8 +193,9 @@ namespace AldaRix.GameEngine
 			if (openUI)
 			{
 				DalbeNo.UI(E_UIWindows_Type.E_UIWindow_SheJiaoTeQuan, true, closeOtherUI, true, true, null);
-				// Show is called only when the instance already exists and reports open. On the
-				// very first open it may still be null when fetched at the top of the method.
+				// The instance is fetched again after opening, since on the very first open it does
+				// not exist yet at the top of the method. Show is called only when it reports open.
+				sheJiaoTeQuanUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_SheJiaoTeQuan) as SheJiaoTeQuanUILogic;
 				if (sheJiaoTeQuanUILogic != null && sheJiaoTeQuanUILogic.isOpen())
 				{
 					sheJiaoTeQuanUILogic.Show(uiTeQuanType);

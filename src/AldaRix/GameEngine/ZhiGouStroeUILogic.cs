@@ -616,6 +616,7 @@ namespace AldaRix.GameEngine
 
 								//倒数
 								var outStrGameObject = GetGameObject("RemainTime", itemObj);
+								outStrGameObject.SetActive(true);
 								var outStrLabel = outStrGameObject.GetComponentInChildren<UILabel>();
 								var remainStoreItem = new ZhiGouStoreItem();
 								remainStoreItem.InitObj(huodDongData, outStrLabel);

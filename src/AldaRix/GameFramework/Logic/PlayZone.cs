@@ -73,13 +73,13 @@ using AldaRix.GameFramework.Logic;
                // Dictionary.Add throws ArgumentException if a key appears in both the base and the
                // random map.
                Dictionary<Int64, Double> oldtempdic = new Dictionary<Int64, Double>();
-               foreach(var item in oldBasedic)
+               if (oldBasedic != null) foreach(var item in oldBasedic)
                {
                    Double qhvalue = MingWenLogic.GetQHValue(item.Key, goodvo.GoodsQuality) * oldData.Forge_level;
                    oldtempdic.Add((item.Key), item.Value);
                }
                // The random property map may be null, and then only base properties are shown.
-               // Base properties have no such check.
+               // Base properties are checked the same way.
                if (oldRandomdic!=null)
                {
                    foreach(var item in oldRandomdic)
@@ -92,7 +92,7 @@ using AldaRix.GameFramework.Logic;
                // This builds the same merged map for the upgraded item, so the panel can compare
                // before and after values key by key.
                Dictionary<Int64, Double> newtempdic = new Dictionary<Int64, Double>();
-               foreach (var item in newBasedic)
+               if (newBasedic != null) foreach (var item in newBasedic)
                {
                    Double qhvalue = MingWenLogic.GetQHValue(item.Key, goodvo.GoodsQuality) * newData.Forge_level;
                    newtempdic.Add((item.Key), item.Value);

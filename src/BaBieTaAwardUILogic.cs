@@ -120,6 +120,7 @@ public class BaBieTaAwardUILogic : TMUIBase
         {
             aTmUIPanel.StopAllCoroutines();
         }
+        m_CurPageType = ShowPageType.None;
         base.Close();
     }
 
@@ -401,8 +402,8 @@ public class BaBieTaAwardUILogic : TMUIBase
                 for (int i = 0; i < m_RewardListView.Count; i++)
                 {
                     // The first row whose inclusive range param1..param2 holds the value wins. A
-                    // single-place row with a negative param2 never matches here.
-                    if (layer>=m_RewardListView[i].param1 && layer<=m_RewardListView[i].param2)
+                    // single-place row with a negative param2 matches only param1.
+                    if (layer>=m_RewardListView[i].param1 && (layer<=m_RewardListView[i].param2 || (m_RewardListView[i].param2<0 && layer==m_RewardListView[i].param1)))
                     {
                         vo = m_RewardListView[i];
                         break;
@@ -423,7 +424,7 @@ public class BaBieTaAwardUILogic : TMUIBase
             {
                 for (int i = 0; i < m_RewardListView.Count; i++)
                 {
-                    if (rank >= m_RewardListView[i].param1 && rank <= m_RewardListView[i].param2)
+                    if (rank >= m_RewardListView[i].param1 && (rank <= m_RewardListView[i].param2 || (m_RewardListView[i].param2 < 0 && rank == m_RewardListView[i].param1)))
                     {
                         vo = m_RewardListView[i];
                         break;

@@ -505,7 +505,7 @@ public class BaBieTaInfoUILogic : ClimbingTowerInfoBaseLogic
         else
         {
             m_NextTarget.SetActive(false);
-            UILabel lbNoFuben = new UILabel();
+            UILabel lbNoFuben = NGUITools.AddChild(m_NextTarget.transform.parent.gameObject, m_Lbl_InfoNext.gameObject).GetComponent<UILabel>();
             lbNoFuben.transform.parent = m_NextTarget.transform.parent;
             lbNoFuben.transform.localScale = Vector3.one;
             lbNoFuben.pivot = UIWidget.Pivot.TopLeft;

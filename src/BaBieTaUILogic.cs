@@ -495,7 +495,7 @@ public class BaBieTaUILogic : ClimbingTowerBaseLogic
                 // The current floor's row hides its background.
                 BG.gameObject.SetActive(i > pataUnionFirstId + StartIdxOffset());
             }
-            UISprite btnChoose = GetSprite(ChooseState, chooseItemObj);
+            UISprite btnChoose = GetSprite(ChooseState, arsenal_grid);
             if (btnChoose != null)
             {
                 if (m_ActivityAllVo[i - 1].BossId != -1)

@@ -163,12 +163,9 @@ public class BaoZangJiFenLogic : TMUIBase
 
     private void LoadStaticInfo()
     {
-        // Entries are only added when missing, and the dictionary is never cleared, so rows loaded
-        // for one point type stay after the type changes.
-        if (duiHuanDir == null)
-        {
-            duiHuanDir = new DictionaryView<int, List<GoodsData>>();
-        }
+        // Entries are only added when missing, and the dictionary is rebuilt on each load, so only
+        // rows for the current point type remain.
+        duiHuanDir = new DictionaryView<int, List<GoodsData>>();
         string jifenStr = ConfigSystemParam.GetSystemParamByName("GetJiFen");
         if (!string.IsNullOrEmpty(jifenStr))
         {

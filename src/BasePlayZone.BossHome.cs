@@ -54,12 +54,12 @@ public partial class PlayZone : BasePlayZone
                 data.OneBtnCallBack = new AldaRix.GameEngine.JieSuanCallBack(shiLuo.OnLeaveClick);
             }
 
-            // When the climbing tower instance exists this assignment replaces the one above, and
-            // it still binds shiLuo's leave handler.
+            // When the climbing tower instance exists this assignment replaces the one above and
+            // binds the climbing tower's leave handler.
             var climgingInfo = ClimbingTowerInfoBaseLogic.Instance;
             if (climgingInfo != null)
             {
-                data.OneBtnCallBack = new AldaRix.GameEngine.JieSuanCallBack(shiLuo.OnLeaveClick);
+                data.OneBtnCallBack = new AldaRix.GameEngine.JieSuanCallBack(climgingInfo.OnLeaveClick);
             }
         }
         logic.ShowJieSuanPanelType10(data);

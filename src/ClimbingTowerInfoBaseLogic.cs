@@ -223,6 +223,14 @@ public class ClimbingTowerInfoBaseLogic : TMUIBase
     }
 
     /// <summary>
+    /// 结算界面的离开：离开副本
+    /// </summary>
+    public void OnLeaveClick(int btn)
+    {
+        GameInstance.Game.SpriteRunNPCScript(1000000, 10);
+    }
+
+    /// <summary>
     /// 进入下一层 (fuBenID -1: the floor after the current map); past the last floor the player
     /// leaves the tower.
     /// </summary>

@@ -147,6 +147,8 @@ public class BinFenGetGiftLogic : TMUIBase
 
     private void RefreshTimes ()
     {
+        if (GetGiftData == null)
+            return;
         if (BinFenActivityLogic.Instance.CurrentBinFenData != null &&GetGiftData!=null)
         {
             // The shown point is clamped to the goal. With a goal of 100 and 130 points, the label

@@ -307,12 +307,6 @@ public class BingHuoZhanGe : TMUIBase
         }
 
         enterTime = battleEvent[0].PrepareSecs;
-        if (enterTime > 1)
-        {
-            PrepareTime += enterTime;
-        }
-
-        enterTime = battleEvent[0].PrepareSecs;
         if(enterTime > 0)
         {
             PrepareTime += enterTime;

@@ -610,8 +610,8 @@ public class CastleWarEatUILogic : TMUIBase
             if (num >= 1)
             {
                 num -= 1;
-                // When the count reaches 0, the button is hidden and reset to the host state. This
-                // repeats every second while IsOpening stays true.
+                // When the count reaches 0, the button is hidden and reset to the host state, and
+                // the countdown stops.
                 if (lastTime > 0)
                 {
                     lastTime--;
@@ -624,6 +624,7 @@ public class CastleWarEatUILogic : TMUIBase
                     m_CastleWarEatBtnGet.transform.Find("CastleWarEatIcon").gameObject.SetActive(false);
                     m_CastleWarEatBtnGet.Label.transform.localPosition = new Vector3(0, 0, 0);
                     GetAwardBtnState = 1;
+                    IsOpening = false;
                 }
             }
 

@@ -565,7 +565,7 @@ public class CastleWarUILogic : TMUIBase, ShareManager.IQQGroupPushable
             if (serverData != null && Global.Data.roleData.Faction > 0 && serverData.BHID == Global.Data.roleData.Faction && Global.Data.roleData.BHZhiWu == 1)
             {
                 m_UseBtn.isEnabled = true;
-                if (Global.Data.roleData.mountsDataV2.UsingSkinID == MountID)
+                if (Global.Data.roleData.mountsDataV2 != null && Global.Data.roleData.mountsDataV2.UsingSkinID == MountID)
                 {
                     m_UseBtn.Label.text = TMLocalization.Get("STR_Tips_XieXia");
                 }
@@ -727,7 +727,7 @@ public class CastleWarUILogic : TMUIBase, ShareManager.IQQGroupPushable
         }
 
 
-        MountsDataV2 m_MountData = roleData.mountsDataV2.Clone();
+        MountsDataV2 m_MountData = roleData.mountsDataV2 != null ? roleData.mountsDataV2.Clone() : null;
 
         TMAnimation animation = new TMAnimation(fakeSprite);
 
@@ -907,6 +907,8 @@ public class CastleWarUILogic : TMUIBase, ShareManager.IQQGroupPushable
             if (JingJiaStartTime > 0)
             {
                 JingJiaStartTime -= 1;
+                if (JingJiaOverTime > 0)
+                    JingJiaOverTime -= 1;
                 ShowTimeCount = TMLocalization.Get("STR_JUJINGPAIKAISHI275") + UIHelper.FormatSecs1(JingJiaStartTime);
             }
             else if (JingJiaOverTime > 0)

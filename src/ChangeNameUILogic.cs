@@ -95,10 +95,11 @@ public class ChangeNameUILogic : TMUIBase
 		{
 			Close();
 		}
-        // When the feature is disabled this only shows a hint; the window still opens.
+        // When the feature is disabled this only shows a hint; the window does not open.
         if (ConfigSystemParam.GetSystemParamIntByName("EnableChangeRoleName") != 1)
         {
             Super.HintMainText(TMLocalization.Get("STR_GONGNENGSHANGWEIKAIFANG322"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            return;
         }
 
         base.Open();

@@ -88,6 +88,10 @@ public partial class ChatUILogic : TMUIBase
     private void UnLockUpdateChatContext(List<ChatMsg> msgList = null)
     {
         List<ChatMsg> list = (msgList != null) ? msgList : ChatManager.GetInstance().GetList(this.GetChatChannelByChatTab(this.CurChatUITab));
+        if (list == null)
+        {
+            return;
+        }
         // ChatInfoTotal is the number of newest messages to append. A total of at least
         // MSGLIST_LENGTH, or more than the list holds, is reset to 0, which makes the loop below
         // add nothing.

@@ -284,7 +284,9 @@ public partial class ChatUILogic : TMUIBase
         string param4, param5, param6, param7;
         if (strs.Length == 5) {
             param = TMTools.GetString(param1, "_", param2, "_", param3, "_", strs[3], "_", strs[4]);
-        } else if (strs.Length > 4) {
+        } else if (strs.Length == 6) {
+            param = TMTools.GetString(param1, "_", param2, "_", param3, "_", strs[3], "_", strs[4], "_", strs[5]);
+        } else if (strs.Length > 6) {
             param4 = strs[3];
             param5 = strs[4];
             param6 = strs[5];

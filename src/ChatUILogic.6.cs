@@ -500,12 +500,12 @@ public partial class ChatUILogic : TMUIBase
     }
     private string ParseZuoBiao(string text)
     {
-        // Replaces the span from the first 『 through the first 』 with the current coordinate text;
-        // with no 』 the text is left as is.
+        // Replaces the span from the first 『 through the next 』 after it with the current coordinate text;
+        // with no 』 after it the text is left as is.
         int pos = text.IndexOf('『');
         if (pos != -1)
         {
-            int pos1 = text.IndexOf('』');
+            int pos1 = text.IndexOf('』', pos);
             if (pos1 != -1)
             {
                 string param = text.Substring(pos, pos1 - pos + 1);

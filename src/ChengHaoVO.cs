@@ -181,7 +181,7 @@ public class ChengHaoVO : TableVO, IComparer<ChengHaoVO>
             {
                 if (iter.Current.Value == null)
                     continue;
-                if (Global.SafeConvertToInt32(iter.Current.Value.itemInfo) == itemid)
+                if (Global.SafeConvertToInt32((iter.Current.Value.itemInfo ?? string.Empty).Split(',')[0]) == itemid)
                 {
                     GoodVO goodVo = ConfigVO<GoodVO>.Instance.GetData(iter.Current.Value.title);
                     if (null != goodVo)
@@ -342,12 +342,15 @@ public class ChengHaoVO : TableVO, IComparer<ChengHaoVO>
     }
 
     /// <summary>
-    /// Never returns 0, so equal IDs compare as -1. Used only to order titles by ID.
+    /// Returns 0 for equal IDs. Used only to order titles by ID.
     /// </summary>
     public int Compare(ChengHaoVO x, ChengHaoVO y)
     {
         if (x.ID > y.ID)
             return 1;
+
+        if (x.ID == y.ID)
+            return 0;
 
         return -1;
     }

@@ -1062,11 +1062,10 @@ public class DalbeNo
         {
             return Vector3.zero;
         }
-        // Goes from world to screen and back to world with the same camera. Returns zero when the
-        // game or camera is missing.
+        // Converts from world to screen with the main camera and returns the screen point. Returns
+        // zero when the game or camera is missing.
         Vector3 v = GameAppRoot.m_MainGame.MainCamera.WorldToScreenPoint(pos);
-        Vector3 c = GameAppRoot.m_MainGame.MainCamera.ScreenToWorldPoint(v);
-        return c;
+        return v;
     }
 
     public static string GetStringByLocalization(string key)

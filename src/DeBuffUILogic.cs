@@ -224,8 +224,10 @@ public class DeBuffUILogic : TMUIBase
         }
             // Each new slot receives a freshly created icon, and that icon's tooltip time text is
             // bound to the slot's LeftTime.
+            int pooledCount = BuffObjList.Count;
             BuffMiniItem newItem = BuffObjPool();
-            m_ListGrid.AddChildToListBox(newItem);
+            if (BuffObjList.Count > pooledCount)
+                m_ListGrid.AddChildToListBox(newItem);
             newItem.SetBuffData(bufferData);
             int type = 0;
             int id = -1;

@@ -259,6 +259,7 @@ public class DownLoadAssestManager : MonoBehaviour
         catch(Exception ex)
         {
             MUDebug.LogError(ex);
+            mDownLoadOk = true;
         }
 
 
@@ -458,7 +459,7 @@ public class DownLoadAssestManager : MonoBehaviour
             }
         }
 
-        if(mCurrentDownLoadData != null)
+        if(mCurrentDownLoadData != null && (mCurrentDownLoadData.downWWW == null || !mCurrentDownLoadData.downWWW.isDone))
         {
             if(mCurrentDownLoadData.assetbundleid == bundleID)
             {
@@ -469,13 +470,13 @@ public class DownLoadAssestManager : MonoBehaviour
 
         if (isCotain == false)
         {
-            tmpData = new CDNDownLoadData(bundleID,onComplete);
+            tmpData = new CDNDownLoadData(bundleID, IsImgOrAudio(bundleID) ? null : onComplete);
 			mWaitForLoadList.Add(tmpData);
         }
 
-        // For image and audio bundles, every requester's callback is collected by id, so all
-        // waiters are notified when the download ends.
-        if (IsImgOrAudio(bundleID))
+        // For image and audio bundles, and for later requests of a bundle already pending, the
+        // requester's callback is collected by id, so all waiters are notified when the download ends.
+        if (onComplete != null && (isCotain || IsImgOrAudio(bundleID)))
         {
             List<Action<string, CDNAssetBundle>> tmpList = null;
             if (mDictActions.TryGetValue(bundleID, out tmpList))

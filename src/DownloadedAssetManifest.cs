@@ -96,7 +96,7 @@ public class DownloadedAssetManifest
             // A truncated or corrupt file discards every record, rather than keeping a partial
             // set.
             mAssetBundles.Clear();
-            isDirty = false;
+            isDirty = true;
         }
         finally
         {

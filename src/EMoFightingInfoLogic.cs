@@ -182,6 +182,10 @@ public class EMoFightingInfoLogic : TMUIBase
         // All countdown, state and experience fields are reset here, so a later open starts clean.
         isShowLeavel = false;
         isStartPlay = false;
+        showStartCount = false;
+        startJieSuanTime = 0;
+        curleftNum = 0;
+        expList.Clear();
         curExp = 0;
         CurrentTimes = 0;
         CurrentState = 0;
@@ -709,7 +713,10 @@ public class EMoFightingInfoLogic : TMUIBase
     long startJieSuanTime = 0;
     public void OnLeaveMap()
     {
-        CurrentTimes +=  Global.GetCorrectLocalTime() - startJieSuanTime;
+        if (startJieSuanTime > 0)
+        {
+            CurrentTimes += (Global.GetCorrectLocalTime() - startJieSuanTime) / 1000;
+        }
         startJieSuanTime = 0;
     }
 
@@ -760,7 +767,7 @@ public class EMoFightingInfoLogic : TMUIBase
                         }
                         else if (index == 3)
                         {
-                            if (data.ShuangBeiXiaoHaoZuanShiNum > Global.Data.roleData.UserMoney)
+                            if (data.SanBeiXiaoHaoZuanShiNum > Global.Data.roleData.UserMoney)
                             {
                                 Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao);
                                 return;
@@ -769,7 +776,7 @@ public class EMoFightingInfoLogic : TMUIBase
                         DalbeNo.MessageBoxCanSelect(TMLocalization.Get("STR_SHIFOULINGQUDUOBEI5071"), delegate(GameObject g)
                         {
                             GameInstance.Game.SpriteGetDaimonSquareAwardCmd(index);
-                        }, null, MsgBoxUILogic.MsgBoxBtnType.IsGetDouble, 40, data.ShuangBeiXiaoHaoZuanShiNum, string.Empty, string.Empty);
+                        }, null, MsgBoxUILogic.MsgBoxBtnType.IsGetDouble, 40, index == 3 ? data.SanBeiXiaoHaoZuanShiNum : data.ShuangBeiXiaoHaoZuanShiNum, string.Empty, string.Empty);
                         return;
                     }
 

@@ -99,7 +99,7 @@ public class FairyIconBg : MonoBehaviour {
                 newObj.SetActive(false);
             }
             bg1.SetActive(false);
-            AddBtn.SetActive(true);
+            AddBtn.SetActive(false);
 			RemoveBtn.MouseLeftButtonUp = delegate(GameObject s)
 			{
 				if (petData == null)

@@ -299,12 +299,12 @@ public class FightTeamAnswer : TMUIBase
                         //比较 答案和选项
                         if (isRight)
                         {
-                            m_ZhengQueEffect.gameObject.SetActive(false);
+                            m_ZhengQueEffect.gameObject.SetActive(true);
                             aTmUIPanel.StartCoroutine(DelayDisActive(m_ZhengQueEffect, m_ZhengQueEffect.GetComponentInChildren<Animator>()));
                         }
                         else
                         {
-                            m_CuoWuEffect.gameObject.SetActive(false);
+                            m_CuoWuEffect.gameObject.SetActive(true);
                             aTmUIPanel.StartCoroutine(DelayDisActive(m_CuoWuEffect, m_CuoWuEffect.GetComponentInChildren<Animator>()));
                         }
                     }

@@ -238,6 +238,10 @@ public class FightTeamCreateLogic : TMUIBase
                     searchItemData = itemDataList[index];
                 }
             }
+            if (searchItemData == null)
+            {
+                return;
+            }
             DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FightTeamCreate, false, false, true);
 
             PlayZone.GetInstance().ShowPrivateChat(searchItemData.BZRoleID, searchItemData.BZRoleName, searchItemData.ZoneID, searchItemData.BZLevel, (int)Global.CalcOriginalOccupationID(searchItemData.BZOccupation), 0, searchItemData.openid, searchItemData.headIconURL);
@@ -534,6 +538,7 @@ public class FightTeamCreateLogic : TMUIBase
         m_Lbl_NeedJinBi.text = MoneyStrColor + Global.CreateBangHuiNeedTongQian.ToString() + string.Empty;
 
         string LevelStrColor = UIConst.Color_Str_Normal;
+        LevelOk = true;
         if (Global.Data.roleData.ChangeLifeCount < Global.CreateBangHuiZhuansheng)
         {
             LevelStrColor = UIConst.Color_Str_Red;
@@ -865,7 +870,6 @@ public class FightTeamCreateLogic : TMUIBase
         {
             mBangHuiListData.AppliedBHList = new List<int>();
         }
-        mBangHuiListData.AppliedBHList = applyInt;
 
         FightTeamCreateItem item = null;
 

@@ -477,10 +477,10 @@ public class FightTeamDonateLogic : TMUIBase
 
         m_AwardGrid.Reposition();
 
-        // This needs curJuanXianData, so the server query must have answered first. If the tier is
+        // Until the server query has answered, the tier counts as not reached. If the tier is
         // reached, clicking claims directly and the item panel is not shown. Otherwise the panel
         // opens with the claim button hidden and the "cannot claim" marker shown.
-        bool ret = curJuanXianData.BangHuiTodayTotalJuanXian >= GiftZiJinXmlData[idx];
+        bool ret = curJuanXianData != null && curJuanXianData.BangHuiTodayTotalJuanXian >= GiftZiJinXmlData[idx];
         if (ret)
         {
             RequestGetGiftCmd(idx);
@@ -697,9 +697,9 @@ public class FightTeamDonateLogic : TMUIBase
 
         // Every box is first reset to the claimable look, with its collider on. The checks below
         // then override each one as locked or claimed.
-        m_Spr_Gift_1.spriteName = "JiangLI3_DailingQu";
+        m_Spr_Gift_1.spriteName = "JiangLI1_DailingQu";
         m_Spr_Gift_2.spriteName = "JiangLI2_DailingQu";
-        m_Spr_Gift_3.spriteName = "JiangLI1_DailingQu";
+        m_Spr_Gift_3.spriteName = "JiangLI3_DailingQu";
 
         m_Box_Gift[0].enabled = true;
         m_Box_Gift[1].enabled = true;

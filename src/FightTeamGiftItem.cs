@@ -35,6 +35,7 @@ public class FightTeamGiftItem : MonoBehaviour
 	public void SetHongBaoState(int state, long mTime)
 	{
 		this.HongbaoSate = state;
+		base.CancelInvoke("TickOut");
 		this.Btn_Get.gameObject.SetActive(state == 0);
 		this.Btn_Look.gameObject.SetActive(state != 0);
 		this.Spr_Gift.gameObject.SetActive(state == 0);

@@ -754,6 +754,7 @@ public class FightTeamHouseEventLogic : TMUIBase
 	private void RefreshEventItem()
 	{
 		m_EventTable.Clear();
+		this.TimeStr = string.Empty;
 		
 		if (this.zhanMengEventList == null || this.zhanMengEventList.Count <= 0)
 		{
@@ -889,6 +890,7 @@ public class FightTeamHouseEventLogic : TMUIBase
 		{
 			m_PetToggle.value = true;
 		}
+		eventSuit.Clear();
 		eventSuit.Add((int)EventToggleType.ChengJiu);
 		eventSuit.Add((int)EventToggleType.QiangHua);
 		eventSuit.Add((int)EventToggleType.BaoShi);
@@ -1081,7 +1083,7 @@ public class FightTeamHouseEventLogic : TMUIBase
 		};
 		// Event rows and date headers are named by their index in the sorted list, so the table
 		// orders them by that number instead of by hierarchy order. A date header takes the same
-		// index as the first event under it, and equal names never compare as equal here.
+		// index as the first event under it, and is placed before a row with an equal index.
 		m_EventTable.onCustomSort = (Transform left, Transform right) =>
 		{
 			int leftIndex = Global.SafeConvertToInt32(left.name);
@@ -1094,7 +1096,13 @@ public class FightTeamHouseEventLogic : TMUIBase
 			{
 				return 1;
 			}
-			return -1;
+			bool leftIsHeader = left.GetComponent<UILabel>() != null;
+			bool rightIsHeader = right.GetComponent<UILabel>() != null;
+			if (leftIsHeader != rightIsHeader)
+			{
+				return leftIsHeader ? -1 : 1;
+			}
+			return 0;
 		};
 		// On overseas builds the enemy row takes the messenger row's place, and the messenger row
 		// is hidden.

@@ -220,8 +220,8 @@ public class FightTeamHouseLogic : TMUIBase
             }
             // Clearing before adding keeps repeated refreshes from attaching the submit handler
             // more than once.
-            m_gonggao_Input.onChange.Clear();
-            m_gonggao_Input.onChange.Add(new EventDelegate(OnSubmitGongGaoInput));
+            m_gonggao_Input.onSubmit.Clear();
+            m_gonggao_Input.onSubmit.Add(new EventDelegate(OnSubmitGongGaoInput));
         }
         else
         {
@@ -325,8 +325,7 @@ public class FightTeamHouseLogic : TMUIBase
             return;
         }
         string inputNotice = m_gonggao_Input.value;
-        // Writing the replaced text back into the input raises onChange again, which calls this
-        // method once more with the new text.
+        // Writing the replaced text back into the input shows the filtered text to the user.
         if (Global.IncludeReplaceFilterFileds(inputNotice))
         {
             inputNotice = Global.ReplaceFilterFileds(inputNotice);

@@ -1016,7 +1016,7 @@ public class FightTeamManagerLogic : TMUIBase
         //不在线
         offLineList.Sort((a, b) =>
         {
-            return (int)(a.LogOffTime - b.LogOffTime);
+            return a.LogOffTime.CompareTo(b.LogOffTime);
         });
         returnList.AddRange(onLineHaveZhiWuList);
         returnList.AddRange(onLineNotZhiWuList);
@@ -1689,17 +1689,19 @@ public class FightTeamManagerLogic : TMUIBase
         // fetches a new one.
         if (m_ApplyListBlurTex)
         {
-            m_ApplyListBlurTex.mainTexture = null;
             UIManage.GetInstance().ReleaseBlurSceneBackground(m_ApplyListBlurTex.mainTexture as RenderTexture, false);
+            m_ApplyListBlurTex.mainTexture = null;
         }
         m_FightTeamApplyListUI.SetActive(false);
     }
     void OnRefuseAll()
     {
         // The loop runs backwards over ApplyItemList, sending a refusal and removing the queue
-        // entry for each row before destroying it immediately.
+        // entry for each row not yet handled before destroying it immediately.
         for (int i = ApplyItemList.Count - 1; i >= 0; i--)
         {
+            if (ApplyItemList[i] == null)
+                continue;
             GameInstance.Game.SpriteRefuseApplyToBHMember(ApplyItemList[i].BangHuiUIData.BHID, ApplyItemList[i].BangHuiUIData.OtherRoleID);
             if (Super.GData.BangHuiUIItemQueue != null)
             {

@@ -480,7 +480,7 @@ public class FlowerUILogic : TMUIBase
         // this flower are laid out again.
         for (int i = 0; i < ChooseItemObjList.Count; i++)
         {
-            ChooseItemObjList[i].GetComponentInChildren<GoodsIcon>().SelectSprite.gameObject.SetActive(false);
+            ChooseItemObjList[i].GetComponentsInChildren<GoodsIcon>(true)[0].SelectSprite.gameObject.SetActive(false);
             if (ChooseItemObjList[i].activeSelf)
             {
                 ChooseItemObjList[i].SetActive(false);

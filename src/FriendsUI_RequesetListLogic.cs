@@ -59,6 +59,7 @@ public class FriendsUI_RequesetListLogic : TMUIBase {
 		if (isOpen()) {
 			Close();
 		}
+		mItems = new List<global::FriendRequestItem>();
 		base.Open();
 		LoadUIByPath(UIConst.UI_Friends_RequestListPath);
 		OpenForm();

@@ -63,8 +63,8 @@ public class FuBenShiLuoZhiTaUILogic : ActivityShiLuoZhiTaUILogic
         }
         if (go != null)
         {
-            // This index assumes l is at least 1; with l at 0 it would be -1.
-            ActivityAllVO vo = m_VoDatas[l - 1];
+            // Layer 0 uses the first floor's data, as it is shown as floor 1.
+            ActivityAllVO vo = m_VoDatas[Math.Max(l, 1) - 1];
             if (vo != null)
             {
                 go.SetActive(vo.BossId != -1);
@@ -82,7 +82,7 @@ public class FuBenShiLuoZhiTaUILogic : ActivityShiLuoZhiTaUILogic
         }
 
 
-        int kindex = l;
+        int kindex = Math.Max(l, 1);
 
         int mmax = l + _max;
         int oldkindex = l - 1;

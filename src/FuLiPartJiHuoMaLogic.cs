@@ -77,6 +77,10 @@ public class FuLiPartJiHuoMaLogic : TMUIBase
         string CDKUrl = H5_CDK_URL;
         if(!string.IsNullOrEmpty(CDKUrl))
         {
+            if(!CDKUrl.StartsWith("http://") && !CDKUrl.StartsWith("https://"))
+            {
+                CDKUrl = "http://" + CDKUrl;
+            }
             if(PlatSDKMgr.MsdkPlatform.Equals(Msdk.ePlatform.ePlatform_QQ) || PlatSDKMgr.MsdkPlatform.Equals(Msdk.ePlatform.ePlatform_Weixin))
             {
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();

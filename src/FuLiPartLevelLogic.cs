@@ -180,6 +180,14 @@ public class FuLiPartLevelLogic : TMUIBase
 		// Transferred classes are mapped back to their base class so the right gift set matches.
 		int num = (int)Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation);
 		int num2 = 0;
+		if (mAwardItemList == null)
+		{
+			mAwardItemList = new List<GameObject>();
+		}
+		if (mAwardItemData == null)
+		{
+			mAwardItemData = new List<FuLiPartLevelItemData>();
+		}
 		mAwardItemList.Clear();
 		mAwardItemData.Clear();
 		// Both lists were just cleared, so these counts are always 0 and every row is appended.
@@ -515,7 +523,7 @@ public class FuLiPartLevelLogic : TMUIBase
 		if (mAwardItemList != null)
 		{
 			mAwardItemList.Clear();
-			// The lists are set to null here and re-created by nobody shown. Handlers that use
+			// The lists are set to null here and re-created by InitItems. Handlers that use
 			// them after Close would throw.
 			mAwardItemList = null;
 		}

@@ -226,11 +226,12 @@ public class FuLiPartYueKaLogic : TMUIBase
 
         sv = GetUIScrollView(n_scrollview);
          centerTrans = GetGameObject(n_Center).transform;
-        posAngel.Add(0, 100);
-        posAngel.Add(1, 75);
-        posAngel.Add(2, 50);
-        posAngel.Add(3, 25);
-        posAngel.Add(4,  0);
+        posAngel[0] = 100;
+        posAngel[1] = 75;
+        posAngel[2] = 50;
+        posAngel[3] = 25;
+        posAngel[4] = 0;
+        itemList.Clear();
         for (int i = 0; i < m_Grid.transform.childCount; i++)
         {
             Transform tmpChild = m_Grid.transform.GetChild(i);
@@ -374,6 +375,7 @@ public class FuLiPartYueKaLogic : TMUIBase
 
             // zhiGouItemVO is only set by SetInfo, and only when exactly one type-2
             // direct-purchase item exists.
+            if (zhiGouItemVO == null) return;
             GameInstance.Game.SendZhiGouStateRequest(zhiGouItemVO.ProductID, zhiGouItemVO.Value, zhiGouItemVO.StraightBuyID);
         };
 

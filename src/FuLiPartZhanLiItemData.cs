@@ -48,10 +48,12 @@ public class FuLiPartZhanLiItemData : System.IComparable
                 return -1;
         }
 
-        // A tie in needZhanli returns 1 from both sides, so equal entries have no stable order.
+        // A tie in needZhanli compares as equal.
         if (pInfo.needZhanli < objInfo.needZhanli)
             return -1;
-        else
+        else if (pInfo.needZhanli > objInfo.needZhanli)
             return 1;
+        else
+            return 0;
     }
 }

@@ -152,7 +152,13 @@ public partial class GGoodTips : MonoBehaviour
                     icon.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
                     icon.GetComponent<BoxCollider>().size = new Vector3(400f, 82f, 0f);
                     icon.GetComponent<BoxCollider>().center = new Vector3(155f, 0f, 0f);
-                    UILabel backTxt = GameObject.Instantiate(icon.G_ZhuJiaTxt) as UILabel;
+                    UILabel backTxt = null;
+                    Transform oldBackTxt = icon.transform.Find("GoodTipsBackTxt");
+                    if (oldBackTxt != null)
+                        backTxt = oldBackTxt.GetComponent<UILabel>();
+                    if (backTxt == null)
+                        backTxt = GameObject.Instantiate(icon.G_ZhuJiaTxt) as UILabel;
+                    backTxt.name = "GoodTipsBackTxt";
                     backTxt.transform.parent = icon.transform;
                     backTxt.pivot = UIWidget.Pivot.Left;
                     // Reads Title without a null check, so every reward GoodsID must exist in the
@@ -503,7 +509,8 @@ public partial class GGoodTips : MonoBehaviour
                 m_BtnMaxNum.transform.localPosition = new Vector3(103, 48, 0);
                 FootBuyTxtNum.pivot = UIWidget.Pivot.Center;
                 FootBuyTxtNum.transform.localPosition = new Vector3(-8, -1, 0);
-                Foot.transform.localPosition = new Vector3(Foot.transform.localPosition.x, DaoJiShi.transform.localPosition.y + 50);
+                if (DaoJiShi != null)
+                    Foot.transform.localPosition = new Vector3(Foot.transform.localPosition.x, DaoJiShi.transform.localPosition.y + 50);
             }
             return;
         }

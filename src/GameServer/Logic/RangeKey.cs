@@ -39,7 +39,7 @@ namespace GameServer.Logic
 
         public int GetHashCode(RangeKey obj)
         {
-            return obj.GetHashCode();
+            return 0;
         }
     }
 }

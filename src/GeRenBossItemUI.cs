@@ -40,6 +40,7 @@ public class GeRenBossItemUI : MonoBehaviour {
                 CopyName.color = new Color(1f, 1f, 1f);
 
                 Icontexture.Texture.color = new Color(1f, 1f, 1f, 1f);
+                Icontexture.Texture.GrayScale = false;
             }
             else
             {

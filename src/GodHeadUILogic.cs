@@ -280,6 +280,17 @@ public class GodHeadUILogic : TMUIBase
 
         base.Open();
 
+        if (PropertyObjDic == null) PropertyObjDic = new DictionaryView<int, GameObject>();
+        if (PersonalityObjDic == null) PersonalityObjDic = new DictionaryView<int, PersonalityUIData>();
+        if (MaxPointDic == null) MaxPointDic = new DictionaryView<int, Transform>();
+        if (CurrentStageMaxPointDic == null) CurrentStageMaxPointDic = new DictionaryView<int, Transform>();
+        if (CurrentStagePointDic == null) CurrentStagePointDic = new DictionaryView<int, Transform>();
+        if (CurrentStageMaxPerObjDic == null) CurrentStageMaxPerObjDic = new DictionaryView<int, PictureUIData>();
+        if (CurrentStagePerObjDic == null) CurrentStagePerObjDic = new DictionaryView<int, PictureUIData>();
+        if (Original_CurrentStageMaxPointDic == null) Original_CurrentStageMaxPointDic = new Dictionary<int, Vector3>();
+        if (Original_CurrentStagePointDic == null) Original_CurrentStagePointDic = new Dictionary<int, Vector3>();
+        if (GradeUpDatas == null) GradeUpDatas = new Dictionary<int, GradeUpData>();
+
         LoadUIByPath(UIConst.UI_GodHead_Path);
 
         OpenForm();

@@ -492,10 +492,12 @@ public class GodLikeUILogic : TMUIBase
                     m_KillTypeLab1.gradientTop = DalbeNo.HexToColorEx(labelTopColor);
                     m_KillTypeLab1.gradientBottom = DalbeNo.HexToColorEx(labelBottomColor);
 
-                    // HeadObj2 is not hidden here, so a second head left visible by an earlier
-                    // banner stays shown.
+                    // HeadObj2 is hidden here so a second head from an earlier banner does not
+                    // stay shown.
                     m_KillTypeLab2.gameObject.SetActive(false);
                     m_PlayerNameLb2.text = string.Empty;
+
+                    m_HeadObj2.SetActive(false);
                 }
                 break;
             //终结连杀

@@ -64,6 +64,15 @@ public class GongGaoContentImgItem : MonoBehaviour
 
         WWW www = new WWW(path);
         yield return www;
+        // The item may have been destroyed while the download was running.
+        if (this == null || mTexture == null)
+        {
+            if (string.IsNullOrEmpty(www.error))
+            {
+                Destroy(www.texture);
+            }
+            yield break;
+        }
         // On error only a hint is shown; the layout callback never fires, so the caller is not
         // notified.
         if (!string.IsNullOrEmpty(www.error))

@@ -234,8 +234,7 @@ public class GoodIconTip : TMUIBase
                     }
                     else
                     {
-                        // This reuses goodTipsPart without creating it, so a goods tip must have
-                        // been opened before.
+                        // This creates goodTipsPart on demand if no goods tip was opened before.
                         ShowRenWuGoodsTipWindow(goodsOwner, goodData, parent, icon: sender, SelfBagOnly: SelfBagOnly);
                     }
                 }
@@ -1072,8 +1071,8 @@ public class GoodIconTip : TMUIBase
         if (usingGoodData != null)
         {
             // The worn item is compared only for items with no occupation limit (_ToOccupation
-            // below 0) or one matching the role's current occupation.
-            if (goodVo._ToOccupation < 0 || (goodVo._ToOccupation >= 0 && goodVo._ToOccupation == Global.Data.roleData.Occupation))
+            // below 0) or one matching the role's original occupation.
+            if (goodVo._ToOccupation < 0 || (goodVo._ToOccupation >= 0 && goodVo._ToOccupation == (int)Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation)))
             {
                 m_GEquipTipsPartResult.RenderTips(goodsOwner, usingGoodData, false);
                 equipTipsPart.gameObject.transform.localPosition = new Vector3(165, -12, equipTipsPart.gameObject.transform.localPosition.z);
@@ -1199,6 +1198,14 @@ public class GoodIconTip : TMUIBase
     private void ShowRenWuGoodsTipWindow(GoodsOwnerTypes goodsOwner, GoodsData GoodData, GameObject parent,string priceInfo = null, IGoodTipSender icon = null, bool SelfBagOnly = true)
     {
         _GoodData = GoodData;           
+
+        if (goodTipsPart == null)
+        {
+            goodTipsPart = LoadTips<GGoodTips>(n_GGoodTipsPart);
+            U3DUtils.AddChild(m_aTMPanel.gameObject, goodTipsPart.gameObject, false, false);
+            SetDepth(m_nWindowDepth, goodTipsPart.m_allChildUIPanel);
+            goodTipsPart.gameObject.SetActive(false);
+        }
 
         goodTipsPart.DPCloseTipsPart = (object sender, DPSelectedItemEventArgs e) =>
         {

@@ -561,9 +561,9 @@ public partial class GoodsManager
 
         else if (category == (int)ItemCategories.JieZhi || category == (int)ItemCategories.HuShou)
         {
-            // Both rings and HuShou items are compared against the ring currently worn. When none
-            // is worn, compareData stays empty apart from key 122.
-            GoodsData jieZhiEuipUsing = Super.FindUsingEuip((int)ItemCategories.JieZhi);
+            // Rings and HuShou items are each compared against the item currently worn in their own
+            // category. When none is worn, compareData stays empty apart from key 122.
+            GoodsData jieZhiEuipUsing = Super.FindUsingEuip(category);
 
             if (jieZhiEuipUsing != null)
             {

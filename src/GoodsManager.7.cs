@@ -433,7 +433,7 @@ public partial class GoodsManager {
 
                 if (goodDataList[i].EquipAwakeLevel > 0) {
                     EquipJueXingVO jueXingVo = EquipJueXingVO.GetDataByID(goodDataList[i].EquipAwakeLevel);
-                    if (jueXingVo != null && Global.Data.roleData.GodHeadLevel < jueXingVo.ShenGeLimit) {
+                    if (jueXingVo != null && roleData.GodHeadLevel < jueXingVo.ShenGeLimit) {
                         continue;
                     }
                 }

@@ -58,7 +58,9 @@ public class GuaiWuGongChengActivityUILogic : TMUIBase {
     {
         if (isOpen())
         {
+            MActivityTabItem activityTabVO = m_activityTabVO;
             Close();
+            m_activityTabVO = activityTabVO;
         }
         base.Open();
 

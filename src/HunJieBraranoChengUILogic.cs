@@ -2127,9 +2127,8 @@ public class HunJieBraranoChengUILogic : TMUIBase
     }
 
     /// <summary>
-    /// Returns the shared OriginalDic, cleared and refilled from row grade 1, heart 0. An entry
-    /// counts only if it has more than two comma-separated parts; otherwise it goes under key 0
-    /// with value 0.
+    /// Returns the shared OriginalDic, cleared and refilled from row grade 1, heart 0. A missing
+    /// id falls back to key 0, and a missing value falls back to 0.
     /// </summary>
     public Dictionary<int, float> GetOriginalAttr()
     {
@@ -2149,8 +2148,8 @@ public class HunJieBraranoChengUILogic : TMUIBase
             for (int k = 0; k < str_arr.Length; k++)
             {
                 string[] arrs = str_arr[k].Split(',');
-                int index = arrs.Length <= 2 ? 0 : Global.SafeConvertToInt32(arrs[0]);
-                float value = arrs.Length <= 2 ? 0 : Global.SafeConvertToInt32(arrs[1]);
+                int index = arrs.Length <= 0 ? 0 : Global.SafeConvertToInt32(arrs[0]);
+                float value = arrs.Length <= 1 ? 0 : Global.SafeConvertToInt32(arrs[1]);
                 if (!OriginalDic.ContainsKey(index))
                 {
                     OriginalDic.Add(index, value);

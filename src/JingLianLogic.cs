@@ -1028,9 +1028,9 @@ public class JingLianLogic : TMUIBase
 				((Object)propObj).name = enumerator.Current.Key.ToString();
 				RoleTipVO data3 = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(enumerator.Current.Key));
 				((Component)propObj.transform.Find("PropName")).GetComponent<UILabel>().text = data3.Name + ":";
-				// Convert.ToInt32 rounds the stored double to the nearest even integer, e.g. 2.5
-				// becomes 2.
-				float num = Convert.ToInt32(enumerator.Current.Value);
+				// For Type 1 attributes Convert.ToInt32 rounds the stored double to the nearest even
+				// integer, e.g. 2.5 becomes 2. Other attributes are shown as a percentage.
+				float num = (data3.Type == 1) ? Convert.ToInt32(enumerator.Current.Value) : (float)Math.Round(enumerator.Current.Value * 100.0, 2);
 				float propUpperLimit = GetPropUpperLimit(nowJingLianGoods, enumerator.Current.Key);
 				((Component)propObj.transform.Find("PropValue")).GetComponent<UILabel>().text = num.ToString();
 				UILabel component = ((Component)propObj.transform.Find("PropUpperLimit")).GetComponent<UILabel>();
@@ -1915,8 +1915,8 @@ public class JingLianLogic : TMUIBase
 	/// <summary>
 	/// Limit shown next to an attribute. It always reads the gold table, regardless of the current
 	/// cost type. A Type 1 attribute gives an int: base 50 × 1.2 gives 60. Any other type is
-	/// treated as a fraction and shown as a percentage rounded to two decimals: base 0.05 would be
-	/// passed through Convert.ToInt32 first. The method returns 0 when the config entry or the
+	/// treated as a fraction and shown as a percentage rounded to two decimals: base 0.05 × 1.2
+	/// gives 6. The method returns 0 when the config entry or the
 	/// attribute is missing.
 	/// </summary>
 	public static float GetPropUpperLimit(GoodsData nowGoodsData, long propType)
@@ -1933,9 +1933,8 @@ public class JingLianLogic : TMUIBase
 				string text = array2[i].Split(',')[0];
 				RoleTipVO data2 = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(propType));
 				float num = AldaRix.GameEngine.Logic.Global.SafeConvertToFloat(array[data.GoodsQuality]);
-				// Field 3 is parsed as an integer here, while SinglePropIsMax parses it as a
-				// float.
-				int num2 = Convert.ToInt32(array2[i].Split(',')[3]);
+				// Field 3 is parsed as a float, as in SinglePropIsMax.
+				float num2 = AldaRix.GameEngine.Logic.Global.SafeConvertToFloat(array2[i].Split(',')[3]);
 				if (text == propType.ToString())
 				{
 					if (data2.Type == 1)

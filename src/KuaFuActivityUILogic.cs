@@ -88,6 +88,7 @@ public class KuaFuActivityUILogic : TMUIBase
                 // Each card is closed before the tip handler is removed.
                 m_baseItems[i].Close();
             }
+            m_baseItems.Clear();
         }
 
         UnLoadHongDian();

@@ -157,6 +157,7 @@ public class KuaFuZhanReportLogic : TMUIBase
             if (ind < count)
             {
                 obj = m_ReportTopGrid.transform.GetChild(ind).gameObject;
+                obj.SetActive(true);
             }
             else
             {
@@ -174,7 +175,7 @@ public class KuaFuZhanReportLogic : TMUIBase
                 UILabel m_ReportContentItemCut = GetLabel(n_ReportContentItemCut,obj);
                 UILabel m_ReportContentItemGet = GetLabel(n_ReportContentItemGet,obj);
                 UILabel m_ReportContentItemGetValue = GetLabel(n_ReportContentItemGetValue,obj);
-                UILabel m_ReportContentItemGetName = GetLabel(n_ReportContentItemGetValue,obj);
+                UILabel m_ReportContentItemGetName = GetLabel(n_ReportContentItemName,obj);
                 UILabel m_ReportContentItemResult = GetLabel(n_ReportContentItemResult,obj);
                 UILabel m_ReportContentItemShow = GetLabel(n_ReportContentItemShow,obj);
                 m_ReportContentItemCutValue.text = data.scoreChange.ToString();

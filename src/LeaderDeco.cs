@@ -64,7 +64,7 @@ public class LeaderDeco : MonoBehaviour {
                 }
                 else
                 {
-                    gameObject.SetActive(false);
+                    this.transform.localScale = Vector3.zero;
                     return;
                 }
             }

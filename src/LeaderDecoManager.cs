@@ -265,6 +265,8 @@ public class LeaderDecoManager
     public void Reset()
     {
         m_WaveNum = 1;
+        m_WaveNumMax = 1;
+        m_CurLockVo = null;
         m_DeadMonsterCounter.Clear();
     }
 

@@ -445,8 +445,8 @@ public class LostTowerResultUILogic : TMUIBase
         var _GodLikeUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GodLike) as GodLikeUILogic;
         if (_GodLikeUILogic != null)
         {
-            // This closes the GodLike window only when isOpen reports false.
-            if (!_GodLikeUILogic.isOpen())
+            // This closes the GodLike window only when isOpen reports true.
+            if (_GodLikeUILogic.isOpen())
             {
                 _GodLikeUILogic.Close();
             }

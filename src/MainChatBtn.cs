@@ -80,13 +80,14 @@ public class MainChatBtn : MonoBehaviour {
         }
         
         // A press only resets the hold timer. Update starts recording once the hold passes
-        // LongPressTime, and a release goes straight to the checks.
+        // LongPressTime, and only a release after that goes to the checks.
         UIEventListener.Get(ChatBtn.gameObject).onPress = (GameObject g, bool state) =>
         {
             isPress = state;
             if (!state)
             {
-                OnPressBtnChatBtn(g, state);
+                if (isLongPress)
+                    OnPressBtnChatBtn(g, state);
             }
             else
             {

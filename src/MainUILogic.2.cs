@@ -624,10 +624,14 @@ public partial class MainUILogic : TMUIBase
                 {
                     MuTiShiGoodsIDs = ConfigSystemParam.GetSystemParamByName("ShengDaoShiGoodsID", true);
                 }
+                if (!string.IsNullOrEmpty(MuTiShiGoodsIDs))
+                {
+                    MuTiShiGoodsIDs = "," + MuTiShiGoodsIDs.Trim().Trim(',') + ",";
+                }
             }
             else
             {
-                MuTiShiGoodsIDs = MuTiShiGoodsIDs.Trim();
+                MuTiShiGoodsIDs = MuTiShiGoodsIDs.Trim().Trim(',');
                 MuTiShiGoodsIDs = "," + MuTiShiGoodsIDs + ",";
             }
         }

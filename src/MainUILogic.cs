@@ -289,6 +289,7 @@ public partial class MainUILogic : TMUIBase
                             {
                                 Super.HintMainText(TMLocalization.Get("STR_NINDANGQIANXUELIANGYI2216"), 0, MainHintLogic.HintIconType.Goods);
                             }
+                            break;
                         }
                     }
                 }
@@ -349,6 +350,18 @@ public partial class MainUILogic : TMUIBase
             return;
         }
         ChatMsg trueChatObj = ChatManager.GetInstance().LaBaQueue.Dequeue();
+        // The local time is in milliseconds and is divided down to seconds to compare with sTime.
+        long startHour = Global.GetCorrectLocalTime() / 1000;
+        // Messages older than ShowTime seconds are dropped, and the next one in the queue is shown
+        // instead. If every queued message is stale, nothing is shown.
+        while (trueChatObj != null && startHour - trueChatObj.sTime > LaBaPanelControl.ShowTime)
+        {
+            if (ChatManager.GetInstance().LaBaQueue.Count == 0)
+            {
+                return;
+            }
+            trueChatObj = ChatManager.GetInstance().LaBaQueue.Dequeue();
+        }
         if (Context.IsMultiLanguage)
         {
             if (trueChatObj.sSpeakerName != null)
@@ -391,14 +404,6 @@ public partial class MainUILogic : TMUIBase
         m_LaBaTalk.SetActive(true);
         laBaPanelControl.msg = trueChatObj;
         laBaPanelControl.startTime = Time.time;
-        // The local time is in milliseconds and is divided down to seconds to compare with sTime.
-        long startHour = Global.GetCorrectLocalTime() / 1000;
-        // Messages older than ShowTime seconds are dropped, and the next one in the queue is shown
-        // instead.
-        while (startHour - trueChatObj.sTime > LaBaPanelControl.ShowTime)
-        {
-            trueChatObj = ChatManager.GetInstance().LaBaQueue.Dequeue();
-        }
         string sChannel = ChatManager.GetInstance().GetHtmlCorlorStrByChatChannel(ENUM_ChatChannel.World);
         NGUIHTML labaNguiHtml = m_LabaTalkContent.GetComponent<NGUIHTML>();
         labaNguiHtml.html = TMTools.GetString("<p align=", "left", " valign=bottom >",
@@ -475,7 +480,7 @@ public partial class MainUILogic : TMUIBase
         bool needChangePage = false;
 
         // If both angles are on the same side of zero, the drag distance is their plain
-        // difference. If the drag crosses the ±180 seam, 180 is added or removed before comparing.
+        // difference. If the drag crosses the ±180 seam, 360 is added or removed before comparing.
         if (lastAngleZ <= 0 && targetAngleZ < 0 || lastAngleZ >= 0 && targetAngleZ >= 0)
         {
             // A drag of more than 15 degrees flips the page. For example, going from 0 to 20
@@ -484,11 +489,11 @@ public partial class MainUILogic : TMUIBase
         }
         else if (lastAngleZ >= 0 && targetAngleZ < 0)
         {
-            needChangePage = Mathf.Abs(targetAngleZ + 180f - lastAngleZ) > 15;
+            needChangePage = Mathf.Abs(targetAngleZ + 360f - lastAngleZ) > 15;
         }
         else if (lastAngleZ <= 0 && targetAngleZ > 0)
         {
-            needChangePage = Mathf.Abs(targetAngleZ - 180f - lastAngleZ) > 15;
+            needChangePage = Mathf.Abs(targetAngleZ - 360f - lastAngleZ) > 15;
         }
 
         if (needChangePage)

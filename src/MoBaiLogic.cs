@@ -131,6 +131,8 @@ public abstract class MoBaiLogic : TMUIBase
         m_WorshipRightToogle2.startsActive = !isSelectJinMi;
         if (isUpdateUI)
         {
+            m_WorshipRightToogle1.value = isSelectJinMi;
+            m_WorshipRightToogle2.value = !isSelectJinMi;
             switchMoney(isSelectJinMi ? AdmireMoneyType.JinBi : AdmireMoneyType.ZuanShi);
         }
     }

@@ -327,6 +327,7 @@ public class MoNengYaoSaiInfoLogic : TMUIBase
 
     #region 魔能爆发倒计时
     bool isDead = false;
+    long lastHintSecond = -1;
     /// <summary>
     /// While dead the own-time countdown and warnings are suppressed; on revival the remaining time
     /// is requested again because the local deadline may be stale.
@@ -341,8 +342,8 @@ public class MoNengYaoSaiInfoLogic : TMUIBase
     }
 
     /// <summary>
-    /// Runs every frame. Warnings fire when the whole-second remainder equals a threshold, so one
-    /// threshold can fire on several frames within that second.
+    /// Runs every frame. Warnings fire when the whole-second remainder equals a threshold, once on
+    /// the first frame of that second.
     /// </summary>
     public override void Update(float deltaTime)
     {
@@ -357,7 +358,9 @@ public class MoNengYaoSaiInfoLogic : TMUIBase
             // four-minute hint.
             seconds = seconds / 1000;
             m_title.text = TMLocalization.Get("STR_WODEHUODONGSHIJIAN5091") + UIHelper.FormatSecs1(seconds, ":");  
-            switch (seconds)
+            long hintSecond = seconds == lastHintSecond ? 0 : seconds;
+            lastHintSecond = seconds;
+            switch (hintSecond)
             {
                 case 240:
                     // 还有4分钟的时候提示

@@ -220,8 +220,11 @@ public class MoNengYaoSaiRankLogic : TMUIBase
         data.myTotalAttack = myTotalAttack;
         data.rankItemList = itemList;
         // Rows are appended after any already created, so a second call without Close continues
-        // from curId with the new list.
-        InitRankItem();
+        // from curId with the new list. Before the UI exists, rows are built when it finishes loading.
+        if (isOpen() && rankItemList != null && m_ItemGrid != null)
+        {
+            InitRankItem();
+        }
     }
 
     /// <summary>

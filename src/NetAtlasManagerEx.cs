@@ -229,8 +229,8 @@ public class NetAtlasManagerEx
             return;
         }
         Color c = m.GetColor("_TintColor");
-        // Scales the current alpha by a, so 0 makes the tint fully transparent.
-        c.a = c.a * a;
+        // Sets the alpha from a in the 0-255 range, so 0 makes the tint fully transparent.
+        c.a = a / 255f;
         m.SetColor("_TintColor", c);
     }
 

@@ -415,10 +415,12 @@ public class NewBuffManager
                 MonsterSprite sprite = ObjectsManager.FindSprite(buffData.RoleID) as MonsterSprite;
                 if (sprite != null)
                 {
+                    oldStatus = sprite.BuffStatus;
                     sprite.BuffStatus = buffData.IntData;
                 }
                 else
                 {
+                    oldStatus = Global.Data.SystemMonsters[buffData.RoleID].BuffStatus;
                     Global.Data.SystemMonsters[buffData.RoleID].BuffStatus = buffData.IntData;
                 }
             }

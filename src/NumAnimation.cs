@@ -103,8 +103,8 @@ public class NumAnimation : MonoBehaviour
     {
         if (isAnim)
         {
-            // Duplicate pending values are dropped, so a repeated value cannot queue twice.
-            if (!nums.Contains(num))
+            // A value equal to the last pending one is dropped, so a repeat cannot queue twice in a row.
+            if (nums.Count == 0 || nums[nums.Count - 1] != num)
             {
                 nums.Add(num);
             }

@@ -57,8 +57,7 @@ public class PetSkillEffectTipsLogic : TMUIBase
 
     private MagicInfoVO curskill;
     /// <summary>
-    /// Cached after the first hit; Reset does not clear curskill or nextskill, so InitData on the
-    /// same instance keeps showing the earlier skills.
+    /// Cached after the first hit; Reset clears curskill and nextskill when the window closes.
     /// </summary>
     private MagicInfoVO curMagics
     {
@@ -129,9 +128,9 @@ public class PetSkillEffectTipsLogic : TMUIBase
                 }
                 int level = curPetStarVo.StarLevel + 1;
               
-                // At MaxStarLevel - 1 or above, the next level is never searched, so no next skill
+                // At MaxStarLevel or above, there is no higher level to search, so no next skill
                 // is shown.
-                if (level < PetStarVO.MaxStarLevel)
+                if (level <= PetStarVO.MaxStarLevel)
                 {
                     for (int i = level; i <= PetStarVO.MaxStarLevel; i++)
                     {
@@ -289,6 +288,9 @@ public class PetSkillEffectTipsLogic : TMUIBase
     }
     private void Reset()
     {
+        curskill = null;
+        nextskill = null;
+        nextUnlockStar = null;
         CloseBak();
     }
     #region RefreshUI

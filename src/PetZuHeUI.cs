@@ -20,6 +20,7 @@ public class PetZuHeUI : TMUIBase
     private List<int> usingPetList;                                 
     private List<int> zuHeTags = new List<int>();
     private ListView<UnityEngine.Transform> zuhes = new ListView<UnityEngine.Transform>();
+    private IEnumerator m_ShowZuHeRoutine;
 
     /// <summary>
     /// 界面类型
@@ -97,7 +98,8 @@ public class PetZuHeUI : TMUIBase
 
         if (aTmUIPanel != null)
         {
-            StartCoroutine(DelayShowZuHeList(), "PetZuHeUI.DelayShowZuHeList", false);
+            m_ShowZuHeRoutine = DelayShowZuHeList();
+            StartCoroutine(m_ShowZuHeRoutine, "PetZuHeUI.DelayShowZuHeList", false);
         }
     }
 
@@ -301,7 +303,9 @@ public class PetZuHeUI : TMUIBase
 
         if (aTmUIPanel != null)
         {
-            aTmUIPanel.StopCoroutine(DelayShowZuHeList());
+            if (m_ShowZuHeRoutine != null)
+                TMUIBaseManager.GetInstance().Runner.StopCoroutine(m_ShowZuHeRoutine);
+            m_ShowZuHeRoutine = null;
         }
 
 

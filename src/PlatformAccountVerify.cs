@@ -65,7 +65,7 @@ public class PlatformAccountVerify
 		// be decoded.
 		string username = "-999";
 		string pwd = "-1";
-		MUDebug.Log("GetPlatformUIDCallback:AAAAA"+w.url);
+		MUDebug.Log("GetPlatformUIDCallback:AAAAA"+(w != null ? w.url : string.Empty));
 		if (w != null && string.IsNullOrEmpty(w.error))
 		{
 			MUDebug.Log("GetPlatformUIDCallback:BBBBB",w.bytes);

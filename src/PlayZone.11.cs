@@ -35,12 +35,15 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             {
                 data = tEnumerator.Current.Value;
                 pointStone = tEnumerator.Current.Key;
-                // Only slots already present locally are overwritten; keys the server sends that
-                // are not yet in the dictionary are ignored, so a freshly created empty dictionary
-                // stays empty.
+                // Slots already present locally are overwritten; keys the server sends that are
+                // not yet in the dictionary are added.
                 if (Global.Data.roleData.RoleEquipPartDataDic.ContainsKey(pointStone))
                 {
                     Global.Data.roleData.RoleEquipPartDataDic[pointStone] = data;
+                }
+                else
+                {
+                    Global.Data.roleData.RoleEquipPartDataDic.Add(pointStone, data);
                 }
             }
         }
@@ -427,9 +430,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         if (goods != null && tRoleID > 0)
         {
             goods.Binding = tBind;
-            // Only result codes -1 and -3 replace the wash properties; every other code still
+            // Only non-negative result codes replace the wash properties; every other code still
             // updates the binding and refreshes the item.
-            if (tRetCode == -1 || tRetCode == -3)
+            if (tRetCode >= 0)
             {
                 goods.WashProps = retData;
             }
@@ -455,9 +458,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         GoodsData materialEquip = GoodsManager.GetGoodsDataByDbID(tMaterialEquipDbID);
         GoodsData originalEquip = GoodsManager.GetGoodsDataByDbID(tOriginalEquipDbID);
 
-        // The material loses its wash properties only for strictly positive results, while the
-        // target item is updated for zero as well.
-        if (materialEquip != null && retCode > 0)
+        // The material loses its wash properties for non-negative results, the same results
+        // that update the target item.
+        if (materialEquip != null && retCode >= 0)
         {
             materialEquip.WashProps = null;
             GoodsManager.UpdateRoleUsingGoodsDataList(materialEquip);

@@ -423,8 +423,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             // 设置外观的状态
             bool uiWaiGuan = false;
             List<SurfaceData> listSurfaceData = roleData.surfaceList;
-            // surfaceList is read without a null check here, unlike the per-slot handler above.
-            for (int i = 0; i < listSurfaceData.Count; i++)
+            // A missing surfaceList means there are no slots to update here.
+            for (int i = 0; listSurfaceData != null && i < listSurfaceData.Count; i++)
             {
                 SurfaceData data = listSurfaceData[i];
                 ItemCategories ca = (ItemCategories)data.categoriy;

@@ -564,7 +564,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         MoNengYaoSaiLogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_MoNengYaoSaiLogic) as MoNengYaoSaiLogic;
         if ((logic != null) && logic.isOpen())
         {
-            logic.NotifyHuoDongAngleTempleData(e.fields[0], e.fields[1], e.fields[2]);
+            logic.NotifyHuoDongAngleTempleData(e.fields[0], e.fields[1], string.Empty);
         }
     }
 

@@ -317,8 +317,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     /// <param name="e"></param>
     private void CMD_EPIGRAPH_ADVANCE_DownMsg(MUSocketConnectEventArgs e)
     {
-        // Only a missing or empty field array is rejected. Field 1 is still read below, so a reply
-        // with one field would throw.
+        // Only a missing or empty field array is rejected. Field 1 is read below only when present,
+        // so a reply with just the result code is still handled.
         if (null == e ||
             null == e.fields ||
             0 == e.fields.Length)
@@ -330,7 +330,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             int result = Global.SafeConvertToInt32(e.fields[0]);
 
-            long newGoodsID = Global.SafeConvertToInt64(e.fields[1]);
+            long newGoodsID = e.fields.Length > 1 ? Global.SafeConvertToInt64(e.fields[1]) : 0;
 
             HeChengEpigraphLogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_HeCheng_Epigraph) as HeChengEpigraphLogic;
             if (logic != null && logic.isOpen())

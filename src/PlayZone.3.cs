@@ -430,7 +430,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             // Maps the server state onto the window's enum. Values above ReadyEnd are clamped to
             // ReadyEnd, and anything else is shifted down by one. For example, a state of 2
             // becomes 1.
-            chiseye.PKCurrentState = state > (int)E_PK_KillingState.ReadyEnd ? (int)E_PK_KillingState.ReadyEnd : state - 1;
+            else
+                chiseye.PKCurrentState = state > (int)E_PK_KillingState.ReadyEnd ? (int)E_PK_KillingState.ReadyEnd : state - 1;
 
             chiseye.RefreshSceneScoreInfo();
         }

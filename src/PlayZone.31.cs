@@ -141,8 +141,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             monsterFaceLogic.MonsterName = monsterData.RoleName;
                             if (monsterData.MaxLifeV > 0)
                                 monsterFaceLogic.MonsterLifePercent = monsterData.LifeV / monsterData.MaxLifeV;
-                            monsterFaceLogic.MonsterVisibility = vo.XueTiaoType[0] == 1;
-                            monsterFaceLogic.BossVisibility = vo.XueTiaoType[0] == 2;
+                            monsterFaceLogic.MonsterVisibility = vo.XueTiaoType.Length > 0 && vo.XueTiaoType[0] == 1;
+                            monsterFaceLogic.BossVisibility = vo.XueTiaoType.Length > 0 && vo.XueTiaoType[0] == 2;
                         }
                         //如果是BOSS怪
                         if (monsterData.MonsterType == (int)GMonsterTypes.BOss)
@@ -166,7 +166,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         // not 1, or with one of the two excluded monster types. Only a first value
                         // of 2 shows anything. Any other value leaves the face panels as they
                         // were.
-                        if (xueTiaoType[0] == 2)
+                        if (xueTiaoType.Length > 0 && xueTiaoType[0] == 2)
                         {
                             OtherFaceType = OtherFaceTypes.BOSS;
                             SetFaceVisiable(2);

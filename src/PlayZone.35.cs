@@ -448,9 +448,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             if ("0" != sLoginMode)
             {
                 LoginLogic TempLogic = Super.ShowPlatformUserLogin(Super.MainWindowRoot, true);
-                // ShowXuanFuFirstPartEx runs as a coroutine on this PlayZone, whose GameObject was
-                // destroyed by ClearGameData above.
-                StartCoroutine(TempLogic.ShowXuanFuFirstPartEx(Super.MainWindowRoot));
+                // ShowXuanFuFirstPartEx runs as a coroutine owned by MainGame, because this
+                // PlayZone's GameObject was destroyed by ClearGameData above.
+                MainGame._current.StartCoroutine(TempLogic.ShowXuanFuFirstPartEx(Super.MainWindowRoot));
             }
             else 
             {

@@ -596,9 +596,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         }
 
         // Nothing is removed when parsing threw, because removeCreature is only assigned after
-        // fromBytes returns; goods packs and decorations are also skipped whenever otherIds is
-        // null, even if they were sent.
-        if (removeCreature == null || removeCreature.otherIds == null) return;
+        // fromBytes returns.
+        if (removeCreature == null) return;
 
         if (removeCreature.otherIds != null)
         {

@@ -41,9 +41,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     })))
       return;
     int state = objectData.State;
-    // A State of 0 or more drives every local move below. Negative values are only handled in the
-    // chain at the end.
-    if (state >= 0)
+    // A State of 0 or more, other than 8 and 10, drives every local move below. Negative values,
+    // 8 and 10 are only handled in the chain at the end.
+    if (state >= 0 && state != 8 && state != 10)
     {
       Server.Data.GoodsData dataByDbId1 = GoodsManager.GetGoodsDataByDbID(objectData.ID);
       if (dataByDbId1 != null)
@@ -626,6 +626,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 }
                 else
                 {
+                  AldaRix.GameEngine.Logic.Global.RemoveJingLingPrepareGoodsData(data1);
                   AldaRix.GameEngine.Logic.Global.RemoveJinDanGoodsData(data1);
                   BaoZangLogic.RemoveGoods(data1);
                   AldaRix.GameEngine.Logic.Global.RemoveZhongShenGoodsData(data1);
@@ -899,7 +900,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
           }
         }
       }
-      // This runs after every State >= 0 reply, whether or not the ID was found, so tips and red
+      // This runs after every State >= 0 reply other than 8 and 10, whether or not the ID was found, so tips and red
       // dots follow the new bag state.
       HintQueueUILogic hintQueueUiLogic = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_HintQueueUILogic;
       if (hintQueueUiLogic != null)

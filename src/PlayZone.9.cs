@@ -784,7 +784,10 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     }
                     if (CommonBackPackUILogic.CommonBackInstance != null)
                     {
-                        CommonBackPackUILogic.CommonBackInstance.RemoveBackpackGoods(goodsData);
+                        if (goodsData.GCount > 0)
+                            CommonBackPackUILogic.CommonBackInstance.UpdataBackpackGoods(goodsData);
+                        else
+                            CommonBackPackUILogic.CommonBackInstance.RemoveBackpackGoods(goodsData);
                     }
                 }
                 goodsData = GoodsManager.GetGoodsDataByDbID(db_s);
@@ -799,7 +802,10 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     }
                     if (CommonBackPackUILogic.CommonBackInstance != null)
                     {
-                        CommonBackPackUILogic.CommonBackInstance.RemoveBackpackGoods(goodsData);
+                        if (goodsData.GCount > 0)
+                            CommonBackPackUILogic.CommonBackInstance.UpdataBackpackGoods(goodsData);
+                        else
+                            CommonBackPackUILogic.CommonBackInstance.RemoveBackpackGoods(goodsData);
                     }
                 }
             }

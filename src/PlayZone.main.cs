@@ -186,10 +186,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             int mainRoleID = Convert.ToInt32(fields[2]);
             int typeID = Convert.ToInt32(fields[3]);
 
-            // These return codes end the trade whatever the role or type: each shows its hint,
-            // closes the trade window and returns before the role check. They run first, so the
-            // same values of ret below are only reached when none of them match. That means -1 to
-            // -4 are already handled here and never get their per-type hints further down.
+            // These return codes end the trade whatever the role, and for -1 to -4 whatever the
+            // type except 3 and 11: each shows its hint, closes the trade window and returns
+            // before the role check. They run first, so the same values of ret below are only
+            // reached when none of them match. For types 3 and 11, -1 to -4 get their per-type
+            // hints further down.
             if (-6 == ret)
             {
                 Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_DUIFANGZHENGZAIQIECUO4202")),
@@ -206,7 +207,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 P2PTradeUILogic.CloseP2PTrade();
                 return;
             }
-            else if (-1 == ret)
+            else if (-1 == ret && 3 != typeID && 11 != typeID)
             {
                 Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_DUIFANGYILIKAIJIAO4204")),
                     0, MainHintLogic.HintIconType.Goods);
@@ -214,7 +215,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 P2PTradeUILogic.CloseP2PTrade();
                 return;
             }
-            else if (-2 == ret)
+            else if (-2 == ret && 3 != typeID && 11 != typeID)
             {
                 Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_DUIFANGMUQIANYOUJIAO4205")),
                     0, MainHintLogic.HintIconType.Goods);
@@ -222,7 +223,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 P2PTradeUILogic.CloseP2PTrade();
                 return;
             }
-            else if (-3 == ret)
+            else if (-3 == ret && 3 != typeID && 11 != typeID)
             {
                 Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_DUIFANGYILIKAIJIAO4204")),
                     0, MainHintLogic.HintIconType.Goods);
@@ -230,7 +231,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 P2PTradeUILogic.CloseP2PTrade();
                 return;
             }
-            else if (-4 == ret)
+            else if (-4 == ret && 3 != typeID && 11 != typeID)
             {
                 Super.HintMainText(StringUtil.substitute(TMLocalization.Get("STR_DUIFANGZHENGZAIZHANMENG4206")),
                     0, MainHintLogic.HintIconType.Goods);

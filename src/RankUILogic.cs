@@ -221,6 +221,10 @@ public abstract class RankUILogic : TMUIBase, IRecoverable
 			Close();
 		}
 
+		if (rankDir == null)
+		{
+			rankDir = new Dictionary<int, Transform>();
+		}
 		base.Open();
 		
 		LoadUIByPath(UIConst.UI_RANK_PATH);

@@ -358,7 +358,7 @@ public class RedBagItemUILogic : TMUIBase
             RedPacketData redPacket = data.PacketData;
 
             bool isRunTime = false;
-            bool isNoNumTimes = (redPacket.HadPickedTimes >= redPacket.RedPacket.PacketCount);
+            bool isNoNumTimes = (redPacket.RedPacket != null && redPacket.HadPickedTimes >= redPacket.RedPacket.PacketCount);
 
             // 0 only when the packet is private and its sender is the local role; every other case
             // gives 1.

@@ -813,6 +813,10 @@ public class RedBagUILogic : AldaRix.UIEngine.TMUIBase
         if (selectIndex != index)
         {
             selectIndex = index;
+            if (m_WorldBtn != null)
+            {
+                RefreshSelectBtn();
+            }
             GameInstance.Game.SpriteChaXunHongBaoListCmd(selectIndex);
         }
     }

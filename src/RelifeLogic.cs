@@ -682,10 +682,12 @@ public class RelifeLogic : AldaRix.UIEngine.TMUIBase
     }
 
     /// <summary>
-    /// Each call creates and starts a new timer and assigns it to shenYuanTimer.
+    /// Each call stops any previous timer, then creates and starts a new timer and assigns it to
+    /// shenYuanTimer.
     /// </summary>
     private void StartShengYuanHeart()
     {
+        StopShengYuanHeart();
         shenYuanTimer = new DispatcherTimer("RelifePart_shengYuan");
         shenYuanTimer.Interval = TimeSpan.FromMilliseconds(1000);
         shenYuanTimer.Tick = RelifeShengYuanPartTimer_Tick;
@@ -867,6 +869,7 @@ public class RelifeLogic : AldaRix.UIEngine.TMUIBase
         if (shenYuanTimer == null)
             return;
         shenYuanTimer.Stop();
+        shenYuanTimer.Dispose();
         shenYuanTimer.Tick = null;
         shenYuanTimer = null;
     }

@@ -68,7 +68,9 @@ public class RiChangFuBenTipLogic : TMUIBase
         m_bIsFullScreenUI = true;
         if(isOpen())
         {
+            FuBenVO openVo = mapVo;
             Close();
+            mapVo = openVo;
         }
         base.Open();
         LoadStaticInfo();

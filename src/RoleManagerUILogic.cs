@@ -199,6 +199,7 @@ public class RoleManagerUILogic : TMUIBase
         // The value is read before this window is closed below, so the branch uses the value as it
         // stood when the call began.
         bool connectFailed = ConnectFailed;
+        ConnectFailed = false;
 
 		//检验是否正在创建角色界面
 		CreateRoleUILogic createRoleUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType( E_UIWindows_Type.E_UIWindows_CreateRoleUI ) as CreateRoleUILogic;

@@ -2023,10 +2023,10 @@ public class RoleUILogic : TMUIBase
             // shows 0.
             LeftPoint = tryHavePoint + readyJiadianArr[type];
             readyJiadianArr[type] = LeftPoint;
-            // readyJiadianCount is set to this one slot's clamped value and not to the sum of all
-            // slots. The recommend button later checks it against nRemainPoint before it sends
-            // anything.
-            readyJiadianCount = LeftPoint;
+            // readyJiadianCount is set to the sum of all slots after the clamp. The recommend
+            // button later checks it against nRemainPoint before it sends anything.
+            readyJiadianCount = readyJiadianArr[(int)ExtProp.strength] + readyJiadianArr[(int)ExtProp.dexterity] +
+                readyJiadianArr[(int)ExtProp.constitution] + readyJiadianArr[(int)ExtProp.intelligence];
             if (m_lastPointValue != null)
             {
                 m_lastPointValue.text = "0";

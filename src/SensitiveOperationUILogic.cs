@@ -357,7 +357,7 @@ public class SensitiveOperationUILogic : TMUIBase
             case TssSdkSecurityResultType.TSS_SDK_SECURITY_RESULT_NEED_TO_CHECK://服务端返给客户端，这个时候要进行绑定手机和发送验证码判断
                 // The bind-phone flag from the server decides which window layout
                 // SensitiveOperation opens.
-                SensitiveOperation(msgSensitiveSafeModeInfo.bind_phone_num_flag_ == TssSdkSensitiveBindPhoneType.TSS_SDK_SENSITIVE_NEED_TO_BIND);
+                SensitiveOperation(msgSensitiveSafeModeInfo.bind_phone_num_flag_ != TssSdkSensitiveBindPhoneType.TSS_SDK_SENSITIVE_NEED_TO_BIND);
                 break;
 
             case TssSdkSecurityResultType.TSS_SDK_SECURITY_RESULT_IN_SENSITIVE_PROTECT_PERIOD:

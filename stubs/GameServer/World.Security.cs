@@ -1,7 +1,7 @@
 // 游戏服务器的替身(stand-in for the game's servers): 安全SDK(TSS)的数据和敏感操作的验证.
 // 角色上线时发3002: 交给客户端安全SDK的数据(这里没有安全服务, 内容只是一段不透明的字节);
 // 接着发17206 MsgSensitiveSafeModeInfo: 不需要验证; 账号标为要验证(NeedSensitiveCheck: 测试设, 或替身的选项 --sms
-// 让新账号都要验证)时要验证, 要绑定手机. 30073 发验证码 -> 17209 MsgSensitiveSmsRsp(0成功), 验证码记在账号上(SmsCode,
+// 让新账号都要验证)时要验证, 账号还没有绑定手机(Phone)时要绑定手机. 30073 发验证码 -> 17209 MsgSensitiveSmsRsp(0成功), 验证码记在账号上(SmsCode,
 // 替身不发短信; 有 --sms 时打印在控制台上); 30074 绑定手机 -> 17207 MsgSensitiveBindPhoneNumResult(成功, 号码记下);
 // 30075 验证 -> 17208 MsgSensitiveSMSResult: 与发出的验证码相同时成功(之后不再要验证), 否则验证码错误.
 using System;
@@ -40,7 +40,7 @@ namespace GameServer
             role.Conn.Send(3002, TssAntiData);
             MsgSensitiveSafeModeInfo info = new MsgSensitiveSafeModeInfo();
             info.security_result_ = FindAccount(role.UserID).NeedSensitiveCheck ? TssSdkSecurityResultType.TSS_SDK_SECURITY_RESULT_NEED_TO_CHECK : TssSdkSecurityResultType.TSS_SDK_SECURITY_RESULT_NO_NEED_TO_CHECK;
-            info.bind_phone_num_flag_ = TssSdkSensitiveBindPhoneType.TSS_SDK_SENSITIVE_NEED_TO_BIND;
+            info.bind_phone_num_flag_ = FindAccount(role.UserID).Phone == string.Empty ? TssSdkSensitiveBindPhoneType.TSS_SDK_SENSITIVE_NEED_TO_BIND : TssSdkSensitiveBindPhoneType.TSS_SDK_SENSITIVE_NO_NEED_TO_BIND;
             role.Conn.SendProto(17206, info);
         }
 

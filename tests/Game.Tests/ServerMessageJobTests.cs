@@ -35,12 +35,13 @@ namespace Game.Tests
                 Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindow_SensitiveOperationUI));
                 Account account = s.Servers.World.FindAccount(role.UserID);
                 account.NeedSensitiveCheck = true;
+                account.Phone = "13800000000";
                 s.StopClient();
                 s.StartClient();
                 Assert.True(s.Login("Careful"));
                 s.Click("UI Root/GUI_SELECTROLE/EnterBtn");
 
-                // the window opens and asks for a code at once
+                // a bound phone: the window opens and asks for a code at once
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_SensitiveOperationUI) && account.SmsCode != string.Empty));
                 Assert.True(s.RunUntil(() => s.Hints().Contains(TMLocalization.Get("STR_FASONGCHENGGONG3963"))));
 

@@ -10,7 +10,8 @@ public enum TssSdkSecurityResultType
 
 public enum TssSdkSensitiveBindPhoneType
 {
-    TSS_SDK_SENSITIVE_NEED_TO_BIND
+    TSS_SDK_SENSITIVE_NEED_TO_BIND,
+    TSS_SDK_SENSITIVE_NO_NEED_TO_BIND
 }
 
 public enum TssSdkSensitiveBindPhoneResultType

@@ -849,7 +849,7 @@ public class ShareManager
         osType = OSType.Android;
 #endif
 
-        system = "Android";
+        system = osType == OSType.IOS ? "IOS" : "Android";
 
         while (data.MoveNext())
         {
@@ -1063,7 +1063,7 @@ public class ShareManager
 
         int remindTimes = Global.SafeConvertToInt32(e.fields[1]);
         int lastSendTimeSeconds = Global.SafeConvertToInt32(e.fields[2]);
-        var lastSendTime = new DateTime((long)lastSendTimeSeconds * 1000 * 10000);
+        var lastSendTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(lastSendTimeSeconds).ToLocalTime();
 
         QQPushFunction pushFunctionType=(QQPushFunction)Global.SafeConvertToInt32(e.fields[3]);
         E_UIWindows_Type uiType=E_UIWindows_Type.NONE;

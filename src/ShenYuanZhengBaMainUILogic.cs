@@ -697,7 +697,7 @@ public class ShenYuanZhengBaMainUILogic : TMUIBase
 
             if (work == ShenYuanZhiWu.SHEN_YUAN_ZHI_WU_BA_ZHU)
             {
-                if (Global.Data.roleData.mountsDataV2.UsingSkinID == currentMountID)
+                if (Global.Data.roleData.mountsDataV2 != null && Global.Data.roleData.mountsDataV2.UsingSkinID == currentMountID)
                     m_UseBtn.Label.text = TMLocalization.Get("STR_Tips_XieXia");
                 else
                     m_UseBtn.Label.text = TMLocalization.Get("STR_Tips_ShiYong");

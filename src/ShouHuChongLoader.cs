@@ -90,9 +90,6 @@ public class ShouHuChongLoader : TTMonoBehaviour
             yield break;
         }
         string resName = GoodVOLogic.GetGoods3DResNameByID(ShouHuChongGoodsData.GoodsID);
-        // This overwrites the looked-up name, so every pet loads the same bundle and the empty
-        // check below never fires.
-        resName = "Pet_CY.unity3d";
         if (string.IsNullOrEmpty(resName))
         {
             if (null != Complete)
@@ -107,8 +104,7 @@ public class ShouHuChongLoader : TTMonoBehaviour
         MuAssetManager.Instance.BeginInstantiate(assetID, Complete, CacheType.NotCache, CacheType.CacheAutoRelease,CacheType.NotCache);
 
 
-        // go is never assigned here, so this block does not run and Complete is called again with
-        // null after the load request.
+        // go is never assigned here, so this block does not run.
         if (go != null)
         {
             if (ReplaceChildLayer)
@@ -116,7 +112,7 @@ public class ShouHuChongLoader : TTMonoBehaviour
                 U3DUtils.ReplaceLayerInChildren(go, ToLayer, null);
             }
         }
-        if (null != Complete)
+        if (null != Complete && go != null)
         {
             Complete(go);
         }

@@ -2263,7 +2263,7 @@ public class SkillUILogic : TMUIBase
                 goodIcon.SetIconParent(m_CostGood.transform);
                 goodIcon.OnMouseButtonUp = delegate (GameObject obj)
                 {
-                    m_Role3DModal.GetComponent<Modal3DShow>()._Target.SetActive(false);
+                    UISceneManager.Instance.RoleSkillCamera.gameObject.SetActive(false);
                     TMTools.ShowTip(goodIcon, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, goodIcon.goodsData);
                 };
 

@@ -239,8 +239,8 @@ public class TakePhotoUILogic : TMUIBase
 
     protected override void OnUILoadFinish(bool bSuccess)
     {
-        // RefreshStaticUI reads playerCamera.mZoomLerp with no null check, so it relies on
-        // LoadStaticInfo having found a PlayerCamera on the "scene" object.
+        // RefreshStaticUI reads playerCamera.mZoomLerp only when LoadStaticInfo found a
+        // PlayerCamera on the "scene" object.
         RefreshStaticUI();
         ePlatform platform = PlatSDKMgr.MsdkPlatform;
         // Each share button is shown only for the platform the user logged in with, and only while
@@ -407,7 +407,8 @@ public class TakePhotoUILogic : TMUIBase
         ShowAvatar();
         // The slider is set from the camera here, since the onChange hook writes the slider value
         // back into the camera.
-        m_cameraCamSlider.value = 1 - playerCamera.mZoomLerp;
+        if (playerCamera != null)
+            m_cameraCamSlider.value = 1 - playerCamera.mZoomLerp;
         JoystickLogic joystickLogic = GameUIFrameLogic.GetInstance().m_JoystickLogic;
         if (joystickLogic != null && joystickLogic.isOpen())
         {

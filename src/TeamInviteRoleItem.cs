@@ -22,8 +22,8 @@ public class TeamInviteRoleItem : TMItemUIBase
     public GameObject applyDone;
     public TeamInviteUIPanelType currType;
     /// <summary>
-    /// These hold the last marriage record given to this row. They are not cleared when the row is
-    /// reused for another data type.
+    /// These hold the last marriage record given to this row. The search record is cleared when the
+    /// row is filled with search or friend data; the application record is not cleared on reuse.
     /// </summary>
     MarryApplyPlayerData mMarryApplyPlayerData;
     SpinsterhoodPlayerData mSearchMarryRoleData;
@@ -157,6 +157,7 @@ public class TeamInviteRoleItem : TMItemUIBase
         SetInviteBtnName(type);
         // Data is checked for null here, but the lines below read it without a check, so callers
         // must pass a non-null value.
+        mSearchMarryRoleData = null;
         roleid = data != null ? data.RoleID : -1;
 
         Init();
@@ -192,6 +193,7 @@ public class TeamInviteRoleItem : TMItemUIBase
         currType = type;
         SetInviteBtnName(type);
         roleid = data != null ? data.OtherRoleID : -1;
+        mSearchMarryRoleData = null;
 
         Init();
         SetHeadIconTex(iconImg.gameObject, Global.CalcOriginalOccupationID(data.Occupation), data.openid, data.headIconURL, 80, 80, 5, false);

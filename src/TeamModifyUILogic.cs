@@ -280,6 +280,7 @@ public class TeamModifyUILogic : TMUIBase
     public void SetSelectType(int type, bool isAuto = false)
     {
         m_TargetType = type;
+        bool[] wasOpen = new bool[m_FubenItemList.Count];
 
         if (isAuto)
         {
@@ -290,6 +291,7 @@ public class TeamModifyUILogic : TMUIBase
                 {
                     continue;
                 }
+                wasOpen[i] = m_FubenItemList[i].IsOpen;
                 m_FubenItemList[i].IsOpen = false;
                 m_FubenItemList[i].Childs.ForEach(e =>
                 {
@@ -315,7 +317,7 @@ public class TeamModifyUILogic : TMUIBase
                     isFindIn = true;
                     // On a row click this toggles: an open row closes, a closed row opens. From a
                     // sub-item click the row stays open.
-                    SetSelectFubenItem(m_FubenItemList[i], !isAuto || !m_FubenItemList[i].IsOpen);
+                    SetSelectFubenItem(m_FubenItemList[i], !isAuto || !wasOpen[i]);
                     SetSelectSubFubenItem(m_FubenItemList[i].Childs[j]);
                     break;
                 }
@@ -328,7 +330,7 @@ public class TeamModifyUILogic : TMUIBase
 
             if (m_FubenItemList[i].GetData().type == type)
             {
-                SetSelectFubenItem(m_FubenItemList[i], !isAuto || !m_FubenItemList[i].IsOpen);
+                SetSelectFubenItem(m_FubenItemList[i], !isAuto || !wasOpen[i]);
             }
         }
 

@@ -201,6 +201,7 @@ public class TeamShowUILogic : TMUIBase
         // other scene keeps the OutSide default.
         SceneUIClasses mapSceneUIClass = Global.GetMapSceneUIClass(-1);
         SceneUIClasses sceneUIClasses = mapSceneUIClass;
+        specifyType = TeamUIManager.TeamTargetType.OutSide;
         switch (sceneUIClasses)
         {
             case SceneUIClasses.Demon:

@@ -686,7 +686,7 @@ public class UIEntranceLogic : TMUIBase
 
         m_CenterBtn_ShiPin.MouseLeftButtonUp = delegate(GameObject s)
         {
-            if (Global.IsForbidFun(353, false))
+            if (Global.IsForbidFun(12103, false))
             {
                 Super.HintMainText(TMLocalization.Get("STR_SHIPINXITONGWEIKAI152"));
                 return;

@@ -18,6 +18,7 @@ public class URLNetImage : ImageAS3
     public bool isAutoSaveFile = false;
     protected Texture2D textureAsset = null;
     private IEnumerator downloadCoroutine;
+    private List<string> listOwnDownloading = new List<string>();
     static Dictionary<string, Texture2D> dictNetCacheTexture;
     static List<string> listDownloading;
 
@@ -34,6 +35,14 @@ public class URLNetImage : ImageAS3
     {
         NetImageURL = null;
         textureAsset = null;
+        if (listDownloading != null)
+        {
+            foreach (string url in listOwnDownloading)
+            {
+                listDownloading.Remove(url);
+            }
+        }
+        listOwnDownloading.Clear();
         if (downloadCoroutine != null)
         {
             StopCoroutine(downloadCoroutine);
@@ -71,6 +80,7 @@ public class URLNetImage : ImageAS3
 
         if (string.IsNullOrEmpty(NetImageURL) || !AldaRix.GameEngine.Logic.U3DUtils.ComponentIsEnabled(this))
         {
+            Texture.mainTexture = null;
             return;
         }
 
@@ -96,8 +106,8 @@ public class URLNetImage : ImageAS3
             {
                 listDownloading = new List<string>();
             }
-            // If another load of this URL is under way, this view is not set now. That load fills
-            // the cache, so a later call for the URL finds it there.
+            // If another load of this URL is under way, this view waits for it and then takes the
+            // texture from the cache.
             if (false == listDownloading.Contains(uriImage))
             {
                 if (isAutoSaveFile && getLocalH5ImageIsExists(NetImageURL))
@@ -110,6 +120,7 @@ public class URLNetImage : ImageAS3
                     // Marked as in flight before the async file read, so repeated calls do not
                     // start a second read.
                     listDownloading.Add(NetImageURL);
+                    listOwnDownloading.Add(NetImageURL);
                     // The URL is captured now, so SetTexture can tell whether the result is still
                     // the current request.
                     string _netImageUrl = NetImageURL;
@@ -140,7 +151,21 @@ public class URLNetImage : ImageAS3
                 {
                     MUDebug.LogError("正在下载中，就不下载了 uriImage:" + uriImage);
                 }
+                StartCoroutine(WaitForDownload(uriImage));
             }
+        }
+    }
+
+    private IEnumerator WaitForDownload(string url)
+    {
+        while (listDownloading != null && listDownloading.Contains(url))
+        {
+            yield return null;
+        }
+        Texture2D cached;
+        if (url == NetImageURL && dictNetCacheTexture != null && dictNetCacheTexture.TryGetValue(url, out cached) && cached != null)
+        {
+            SetTexture(cached, url, true);
         }
     }
 
@@ -154,6 +179,7 @@ public class URLNetImage : ImageAS3
         // StartCoroutine runs up to the first yield at once, so the URL is listed before ShowImage
         // returns.
         listDownloading.Add(NetImageURL);
+        listOwnDownloading.Add(NetImageURL);
         // NetImageURL may change while the request is pending, so the requested URL is kept.
         string endImageUrl = NetImageURL;
         WWW www = new WWW(endImageUrl);
@@ -162,7 +188,11 @@ public class URLNetImage : ImageAS3
         if (!string.IsNullOrEmpty(www.error))
         {
             // Taken off the list so a later call can try again. Failures are never cached.
-            listDownloading.Remove(endImageUrl);
+            if (listDownloading != null)
+            {
+                listDownloading.Remove(endImageUrl);
+            }
+            listOwnDownloading.Remove(endImageUrl);
             if (ImageDownloadedErr != null)
             {
                 ImageDownloadedErr(this);
@@ -215,7 +245,7 @@ public class URLNetImage : ImageAS3
             return;
         }
 
-        if (netImageUrl == NetImageURL)
+        if (netImageUrl == NetImageURL && texture != null)
         {
             Texture.mainTexture = texture;
             Texture.mainTexture.filterMode = filter;
@@ -254,7 +284,7 @@ public class URLNetImage : ImageAS3
         }
         // After DestroyAllNetCacheTexture this is null, and the result is not cached until
         // ShowImage creates the cache again.
-        if (dictNetCacheTexture != null)
+        if (dictNetCacheTexture != null && texture != null)
         {
             dictNetCacheTexture[netImageUrl] = texture;
         }
@@ -262,6 +292,7 @@ public class URLNetImage : ImageAS3
         {
             listDownloading.Remove(netImageUrl);
         }
+        listOwnDownloading.Remove(netImageUrl);
         if (ImageDownloaded != null)
         {
             ImageDownloaded(this);

@@ -476,7 +476,7 @@ public class UpdateZipManager : MonoBehaviour
 			
 			if (fileBytes == null)
 			{
-				return updateIndexList;
+				throw new WebException("ZIPIndex.xml download failed");
 			}
 			string xmlString = GetUTF8StringFromBytes(fileBytes);
 
@@ -489,6 +489,7 @@ public class UpdateZipManager : MonoBehaviour
 		catch (Exception ex)
 		{
 			MUDebug.LogError(ex.Message);
+			throw;
 		}
 		
 		return updateIndexList;
@@ -1000,8 +1001,6 @@ public class UpdateZipManager : MonoBehaviour
 			if (beSuccess)
 			{
 				bool unZipSuccess = UnZipAndDeleteZIP(outFile);
-				
-				File.WriteAllText(outFile + ".bak", "downLoaded");
 				
 				if(unZipSuccess)
 				{	

@@ -150,14 +150,20 @@ public class VerticleDragPanel : MonoBehaviour
         circlRota.to = targetAngle;
         circlRota.duration = duration;
         circlRota.enabled = true;
-        // Each call adds another finished callback to the tween, and none is removed here.
-        EventDelegate.Add(circlRota.onFinished, callBack);
+        // Each call adds a one-shot finished callback to the tween, removed once it has run.
+        EventDelegate.Add(circlRota.onFinished, callBack, true);
         circlRota.PlayForward();
     }
 
     public void SetTarget(Vector3 targetAngle)
     {
         circle.localEulerAngles = targetAngle;
+    }
+
+    // Maps a euler z below MinAngle to z + 360 when that lies nearer the MinAngle..MaxAngle range.
+    private float UnwrapAngle(float z)
+    {
+        return (z < MinAngle && z + 360f - MaxAngle < MinAngle - z) ? z + 360f : z;
     }
     #endregion
 
@@ -180,14 +186,18 @@ public class VerticleDragPanel : MonoBehaviour
             // Higher rate means less rotation per pixel: at rate 2, a 50-pixel drag turns 25
             // degrees.
             float deltaAngel = delta.y / rate;
+            delta = Vector2.zero;
 
+            lastAngel.z = UnwrapAngle(lastAngel.z);
             Vector3 targetAngel = lastAngel - new Vector3(0, 0, deltaAngel);
 
             // The angle eases toward the target instead of jumping, and is then clamped to the
             // allowed range.
-            Vector3 tarAngl = NGUIMath.SpringLerp(circle.localEulerAngles, targetAngel, 10, Time.deltaTime);
-            // Clamping works on raw euler z, which Unity reports in 0..360, so a MaxAngle above
-            // 360 is never reached here.
+            Vector3 curAngl = circle.localEulerAngles;
+            curAngl.z = UnwrapAngle(curAngl.z);
+            Vector3 tarAngl = NGUIMath.SpringLerp(curAngl, targetAngel, 10, Time.deltaTime);
+            // Clamping works on euler z unwrapped past 360, so a MaxAngle above
+            // 360 can be reached here.
             tarAngl.z = (tarAngl.z < MinAngle) ? MinAngle : tarAngl.z;
             tarAngl.z = (tarAngl.z > MaxAngle) ? MaxAngle : tarAngl.z;
             circle.localEulerAngles = tarAngl;
@@ -198,15 +208,16 @@ public class VerticleDragPanel : MonoBehaviour
 
         case PanelState.DragEnd:
             lastAngel = circle.localEulerAngles;
+            lastAngel.z = UnwrapAngle(lastAngel.z);
 
             float restAngel = 0;
-            // Snaps to the nearest multiple of DragUnitAngel, for example 310 % 25 = 10, which is
+            // Snaps to the nearest multiple of DragUnitAngel not below MinAngle, for example 310 % 25 = 10, which is
             // at most 12 (integer half), so the wheel goes back to 300; at 315 the remainder 15
             // sends it on to 325.
             restAngel = lastAngel.z % DragUnitAngel;
 
             circlRota.from = lastAngel;
-            if (restAngel > (DragUnitAngel / 2))
+            if (restAngel > (DragUnitAngel / 2) || (restAngel > 0 && lastAngel.z - restAngel < MinAngle))
             {
                 circlRota.to = lastAngel + new Vector3(0, 0, (DragUnitAngel - restAngel));
             }

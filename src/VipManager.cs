@@ -558,18 +558,20 @@ public class VipManager
             dic.Add(vip, addtime);
         }
 
+        int num = 0;
+        int bestKey = int.MinValue;
         var iter = dic.GetEnumerator();
         while (iter.MoveNext())
         {
-            // Returns the first tier whose key is at or above the given level, in enumeration
-            // order; e.g. "2,1|5,3" gives 1 for level 0 through 2, 3 for 3 through 5, and 0 above
-            // 5.
-            if (iter.Current.Key >= vipLv)
+            // Returns the highest tier whose key is at or below the given level; e.g. "2,1|5,3"
+            // gives 0 for level 0 through 1, 1 for 2 through 4, and 3 from 5 up.
+            if (vipLv >= iter.Current.Key && iter.Current.Key >= bestKey)
             {
-                return dic[iter.Current.Key];
+                bestKey = iter.Current.Key;
+                num = iter.Current.Value;
             }
         }
 
-        return 0;
+        return num;
     }
 }

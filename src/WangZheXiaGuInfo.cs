@@ -232,13 +232,8 @@ public class WangZheXiaGuInfo : TMUIBase
 
         XElement monstersSettingsXml = ConfigMap.GetGameMapSettingsXml(Global.Data.roleData.MapCode,
                                        StringUtil.substitute("Monsters.xml"));
-        if (null == monstersSettingsXml)
-        {
-            return;
-        }
-
-        var monstersNode = XmlManager.GetXElement(monstersSettingsXml, "Monsters");
-        var xmlMonsterXmlNodeList = XmlManager.GetXElementList(monstersNode, "*");
+        var monstersNode = null == monstersSettingsXml ? null : XmlManager.GetXElement(monstersSettingsXml, "Monsters");
+        var xmlMonsterXmlNodeList = null == monstersNode ? null : XmlManager.GetXElementList(monstersNode, "*");
         int monId = -1;
         int targetX = 0;
         int targetY = 0;

@@ -382,8 +382,8 @@ public class WeddingPartyManager
 
     public static bool isYuDingWeddingParty()
     {
-        // Unlike isJuBanWeddingParty, this does not check mMarriageData for null first.
-        if (MarrySystemUIManager.mMarriageData.HunYanStartDay > 0)
+        // Unlike isJuBanWeddingParty, missing marriage data gives false here.
+        if (MarrySystemUIManager.mMarriageData != null && MarrySystemUIManager.mMarriageData.HunYanStartDay > 0)
         {
             return true;
         }

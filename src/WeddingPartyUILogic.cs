@@ -469,6 +469,7 @@ public class WeddingPartyUILogic : TMUIBase
             NGUITools.SetActive(m_weddingPartyOpenAndEndTime.gameObject, false);
             NGUITools.SetActive(m_rightBottomBtn.gameObject, true);
             m_rightBottomBtnLabel.text = TMLocalization.Get("STR_WeddingParty_QianWangBtnDes");      
+            yudingBtnIsisEnabled = true;
 
         }
         else

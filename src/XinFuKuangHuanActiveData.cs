@@ -66,9 +66,8 @@ public class XinFuKuangHuanItemData : System.IComparable
                 return 0;
             }
         }
-        // Never returns 0 for equal itemIds, so two items with the same itemId each sort after the
-        // other.
-        return (this.itemId < other.itemId) ? -1 : 1;
+        // Equal itemIds compare as equal.
+        return this.itemId.CompareTo(other.itemId);
     }
 
     public int BtnState 

@@ -570,6 +570,9 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
 
     private void GotoMap()
     {
+        if (null == m_CurVO)
+            return;
+
         int bossId = m_CurVO.BossId;
         MonsterVO mVO = ConfigVO<MonsterVO>.Instance.GetData(bossId);
         int mapCode = Global.GetNPCOrMonsterMapCodeByID(mVO.MapCode);

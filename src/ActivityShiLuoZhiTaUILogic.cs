@@ -491,9 +491,8 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
                 bgSprite.MakePixelPerfect();
 
 
-                // The highlight sprite is read from the previously selected item, not from
-                // itemObj, and does nothing until a selection exists.
-                UISprite chooseSprite = GetSprite(ChooseState, chooseItemObj);
+                // The row's own highlight sprite gets the boss or normal background.
+                UISprite chooseSprite = GetSprite(ChooseState, itemObj);
                 if (chooseSprite!=null)
                 {
                     if (m_VoDatas[i].BossId != -1)

@@ -424,8 +424,8 @@ public abstract class ClimbingTowerBaseLogic : AldaRix.UIEngine.TMUIBase
 			{
 				sprite.gameObject.SetActive(true);
 			}
-			// This reads the sprite of the previously chosen item, not the item being built.
-			UISprite sprite2 = GetSprite("ChooseState", chooseItemObj);
+			// This reads the sprite of the item being built.
+			UISprite sprite2 = GetSprite("ChooseState", gameObject2);
 			if (sprite2 != null)
 			{
 				if (m_ActivityAllVo[num9 - 1].BossId != -1)

@@ -118,5 +118,22 @@ namespace Game.Tests
                 }
             }
         }
+
+        [Fact]
+        public void ChatMessageWithAClosingCoordinateMarkBeforeAnOpeningOneIsSentAsTyped()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("dora"));
+                Assert.True(s.CreateRole("Dora", 0));
+                using (SocialJobTests.Peer eve = SocialJobTests.Peer.Enter(s, "evan", "Evan"))
+                {
+                    s.Click("UI Root/GUI_MainUI/ChatBox");
+                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_ChatUI));
+                    s.Type("UI Root/GUI_CHATUI/Input", "a』b『c");
+                    eve.WaitFor(s, 158, e => e.fields[e.fields.Length - 1] == "a』b『c" && e.fields[1] == "Dora");
+                }
+            }
+        }
     }
 }

@@ -82,6 +82,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFirstBoxReachedByADonationShowsItsOwnClaimableImage()
+        {
+            using (GameSession s = new GameSession())
+            using (Peer bob = MarryRedBagJobTests.InOneGuild(s, a => a.Data.Money1 = 6000))
+            {
+                MarryRedBagJobTests.OpenGuildHall(s);
+                s.Click(Tabs + (int)E_UIWindows_Type.E_UIWindows_FightTeamDonate);
+                Assert.True(s.RunUntil(() => s.Text(Donate + "Lbl_JuanXian_Count/0") == "0/2"));
+                s.Click(Donate + "Btn_JuanXian_1");
+                Assert.True(s.RunUntil(() => s.Text(Donate + "Lbl_JuanXian_Count/0") == "1/2"));
+                Assert.Equal("JiangLI1_DailingQu", s.Find(Donate + "Spr_Gift_1").GetComponent<UISprite>().spriteName);
+                Assert.Equal("JiangLI3_WeiJieSuo", s.Find(Donate + "Spr_Gift_3").GetComponent<UISprite>().spriteName);
+            }
+        }
+
+        [Fact]
         public void EachOfTheFiveTabsHasTheTopBarWhoseCloseLeavesToTheMainScreen()
         {
             using (GameSession s = new GameSession())

@@ -154,10 +154,12 @@ public class FuLiPartLevelItemData : System.IComparable
         FuLiLevelVO currItem = this.GetStaticData();
         FuLiLevelVO newItem = newObj.GetStaticData();
 
-        if(currItem.level >= newItem.level)
+        if(currItem.level > newItem.level)
             return 1;
-        else
+        else if(currItem.level < newItem.level)
             return -1;
+        else
+            return 0;
     }
 
     public void LoadGoodsList()

@@ -328,7 +328,7 @@ public class FightTeamPKResultLogic : TMUIBase
 		}
 		JoystickLogic.SetJoyStickState(true);
 		GodLikeUILogic godLikeUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GodLike) as GodLikeUILogic;
-		if (godLikeUILogic != null && !godLikeUILogic.isOpen())
+		if (godLikeUILogic != null && godLikeUILogic.isOpen())
 		{
 			godLikeUILogic.Close();
 		}

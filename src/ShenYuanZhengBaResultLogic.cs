@@ -382,8 +382,8 @@ public class ShenYuanZhengBaResultLogic : TMUIBase
         JoystickLogic.SetJoyStickState(true);
 
         GodLikeUILogic godLikeUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GodLike) as GodLikeUILogic;
-        // Close is called here only when the GodLike window is not open.
-        if (godLikeUILogic != null&& !godLikeUILogic.isOpen())
+        // Close is called here only when the GodLike window is open.
+        if (godLikeUILogic != null&& godLikeUILogic.isOpen())
         {
             godLikeUILogic.Close();
         }

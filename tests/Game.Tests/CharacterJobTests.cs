@@ -132,6 +132,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AllFreePointsOnOneAttributeAreAddedAfterAnotherAttributeGotNone()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string panel = RoleTabs + "AddPointPanel/";
+                // at level 101 a role has 580 points (80 and 5 a level): 4 are free
+                RoleState role = EntranceScreensBTests.Warrior(s, "Spender", r =>
+                {
+                    r.Data.Level = 101;
+                    r.Strength = 516;
+                });
+                ClickEntrance(s, "CenterBtn_JueSe", E_UIWindows_Type.E_UIWindows_RoleUI);
+                s.Click(RoleTabs + "JiaDianBtn");
+                Assert.Equal("4", s.Text(panel + "lastPointValue"));
+
+                // all four to strength, then one more to agility: none is left for it
+                for (int i = 0; i < 4; i++)
+                {
+                    s.Click(panel + "PointPropertyGrid/0/_AddBtn");
+                }
+                s.Click(panel + "PointPropertyGrid/2/_AddBtn");
+                Assert.Equal("0", s.Text(panel + "lastPointValue"));
+                s.Click(panel + "tuijianAdd");
+                Assert.True(s.RunUntil(() => 520 == role.Strength));
+                Assert.Equal(20, role.Dexterity);
+            }
+        }
+
+        [Fact]
         public void FruitsRaiseTheirAttributeUpToTheLevelsCap()
         {
             using (GameSession s = new GameSession())

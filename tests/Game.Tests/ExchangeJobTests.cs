@@ -93,5 +93,45 @@ namespace Game.Tests
                 }
             }
         }
+
+        [Fact]
+        public void ATradeFailingOnTheAskersGoldShowsHerHintAndEndsTheTrade()
+        {
+            using (GameSession s = new GameSession())
+            {
+                // Alice with 1000 gold asks Bob, he accepts; she puts in 500
+                Assert.True(s.Login("alice"));
+                Assert.True(s.CreateRole("Alice", 0));
+                RoleState alice = s.Servers.World.FindRoleByName("Alice");
+                using (Peer bob = Peer.Enter(s, "bob", "Bobo"))
+                {
+                    s.StopClient();
+                    alice.Data.Money1 = 1000;
+                    SocialJobTests.Reenter(s, "alice", alice.RoleID);
+                    Assert.True(s.RunUntil(() => Global.Data.OtherRoles.ContainsKey(bob.RoleID)));
+                    s.Click("UI Root/GUI_MainUI/ChatBox");
+                    bob.Game.SpriteSendChat((int)ENUM_ChatChannel.Map, "Bobo", string.Empty, "hello");
+                    Assert.True(s.RunUntil(() => null != GameObject.Find(Chat + "TextList/" + bob.RoleID)));
+                    AskToTrade(s, bob);
+                    int id = int.Parse(Told(s, bob, "1")[0]);
+                    bob.Game.SpriteGoodsExchange(alice.RoleID, 3, id);
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_P2PTrade)));
+                    s.Type(Trade + "MoneyInput", "500");
+                    Assert.True(s.RunUntil(() => 500 == Global.Data.ExchangeDataItem.RequestMoney));
+
+                    // she spends gold before both confirm: the trade fails on her gold (-2)
+                    alice.Data.Money1 = 100;
+                    s.Click(Trade + "SureBtn");
+                    Assert.True(s.RunUntil(() => s.Find(Trade + "MyDone").activeSelf));
+                    bob.Game.SpriteGoodsExchange(alice.RoleID, 9, id);
+                    Assert.Equal("-2", Told(s, bob, "11")[0]);
+                    Assert.True(s.RunUntil(() => !s.IsOpen(E_UIWindows_Type.E_UIWindows_P2PTrade)));
+                    Assert.Contains(TMLocalization.Get("STR_JIAOYISHIBAININDE4223"), s.Hints());
+                    Assert.DoesNotContain(TMLocalization.Get("STR_DUIFANGMUQIANYOUJIAO4205"), s.Hints());
+                    Assert.Equal(-1, Global.Data.ExchangeID);
+                    Assert.Equal(100, alice.Data.Money1);
+                }
+            }
+        }
     }
 }

@@ -366,12 +366,14 @@ public class TeamTargetListUILogic : AldaRix.UIEngine.TMUIBase
         if (type <= 0) return;
         if (null != this.m_FubenItemList)
         {
+            bool[] wasOpen = new bool[this.m_FubenItemList.Count];
             if (isAuto)
             {
                 //判断是否需要关闭这次的
                 for (int g = 0; g < this.m_FubenItemList.Count; ++g)
                 {
                     if (this.m_FubenItemList[g].GetData() == null) continue;
+                    wasOpen[g] = this.m_FubenItemList[g].IsOpen;
 
                     if (null == this.m_FubenItemList[g].Childs) continue;
                     for (int g2 = 0; g2 < this.m_FubenItemList[g].Childs.Count; ++g2)
@@ -407,7 +409,7 @@ public class TeamTargetListUILogic : AldaRix.UIEngine.TMUIBase
                         // buttons treat as having no sub-target.
                         int.TryParse(subItemData.Data, out this.curSelectID);
                         //如果添加的时候，他不是打开的状态，那么就设置打开
-                        this.SetSelectFubenItem(this.m_FubenItemList[i], !isAuto || !this.m_FubenItemList[i].IsOpen);
+                        this.SetSelectFubenItem(this.m_FubenItemList[i], !isAuto || !wasOpen[i]);
 
                         //选中子类
                         this.SetSelectSubFubenItem(this.m_FubenItemList[i].Childs[j]);
@@ -425,7 +427,7 @@ public class TeamTargetListUILogic : AldaRix.UIEngine.TMUIBase
                 {
                     isSelect = true;
                     //如果添加的时候，他不是打开的状态，那么就设置打开
-                    this.SetSelectFubenItem(this.m_FubenItemList[i], !isAuto || !this.m_FubenItemList[i].IsOpen);
+                    this.SetSelectFubenItem(this.m_FubenItemList[i], !isAuto || !wasOpen[i]);
                     break;
                 }
             }

@@ -158,6 +158,29 @@ namespace Game.Tests
                 }
             }
         }
+        [Fact]
+        public void TheModifyScreensOpenTargetRowClosesOnAClickAndOpensOnTheNext()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("y5"));
+                Assert.True(s.CreateRole("Alice", 0));
+                SocialJobTests.CreateTeam(s, SocialJobTests.ExpDungeon);
+                s.Click("UI Root/GUI_TEAMSHOW/EditBtn");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_TeamNewModify));
+
+                // the team's target row stands open (its arrow down); a click closes it, the next opens it
+                Transform row = SocialJobTests.Rows(s, "UI Root/GUI_TEAMMODIFY/TargetPart/ScrollView/TargetTable")
+                    .Find(t => t.Find("nameLb").GetComponent<UILabel>().text == SocialJobTests.ExpDungeon);
+                UISprite arrow = row.Find("openStateSpr").GetComponent<UISprite>();
+                Assert.Equal(TeamTargetFubenItem.STATE_OPEN_STR, arrow.spriteName);
+                UICamera.Notify(row.gameObject, "OnClick", null);
+                Assert.Equal(TeamTargetFubenItem.STATE_CLOSE_STR, arrow.spriteName);
+                UICamera.Notify(row.gameObject, "OnClick", null);
+                Assert.Equal(TeamTargetFubenItem.STATE_OPEN_STR, arrow.spriteName);
+            }
+        }
+
         private const string GuildCreateUI = "UI Root/GUI_FightTeamCreate/";
     }
 }

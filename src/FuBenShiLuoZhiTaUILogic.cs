@@ -143,7 +143,7 @@ public class FuBenShiLuoZhiTaUILogic : ActivityShiLuoZhiTaUILogic
             }
 
             //变色
-            UISprite ChooseStateSprite = GetSprite(ChooseState, chooseItemObj);
+            UISprite ChooseStateSprite = GetSprite(ChooseState, itemObj);
             if (ChooseStateSprite != null)
             {
                 if (m_VoDatas[i - 1].BossId != -1)

@@ -80,6 +80,26 @@ namespace Game.Tests
                     s.RunUntil(() => false, 10);
                     Assert.Equal(1, ((Func<int>)towers[i, 9])());
                 }
+
+                // 诸神试炼 climbed to its top (ClimbingTower.xml 65: three floors): the screen opens on the last floor with its
+                // sweep, and 回到当前 after a step back brings that floor and its sweep again
+                const string Gods = "UI Root/GUI_ZhuShenShengLian/ActivityPanel/";
+                OpenCard(s, 101);
+                Assert.True(s.RunUntil(() => "3" == s.Text(Gods + "BossUIItem1/LevelNumberLb")));
+                s.Click(Gods + "BtnTiaoZhan");
+                s.Click("UI Root/GUI_CommonMessageTMNew/OK");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2006 && role.InMap));
+                Assert.Equal("ended", s.Servers.World.Command("end Climber win"));
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
+                s.Click("UI Root/GUI_COPYJIESUAN/CenterBtn");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 1 && role.InMap));
+                OpenCard(s, 101);
+                Assert.True(s.RunUntil(() => "3" == s.Text(Gods + "BossUIItem1/LevelNumberLb") && s.Find(Gods + "BtnSaoDang").activeInHierarchy));
+                s.Click(Gods + "BtnPrev");
+                Assert.True(s.RunUntil(() => "2" == s.Text(Gods + "BossUIItem1/LevelNumberLb")));
+                s.Click(Gods + "BtnGoBackToCurrent");
+                Assert.True(s.RunUntil(() => "3" == s.Text(Gods + "BossUIItem1/LevelNumberLb")));
+                Assert.True(s.Find(Gods + "BtnSaoDang").activeInHierarchy);
             }
         }
 

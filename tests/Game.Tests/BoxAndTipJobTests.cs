@@ -4,7 +4,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Tips of goods from the test panel's 刷物品 (issue 48): an inscription's and a mount equipment's tip from the bag,
+    /// Tips of goods from the test panel's 刷物品: an inscription's and a mount equipment's tip from the bag,
     /// built whole (its attributes, its suit, only its own buttons).
     /// </summary>
     public class BoxAndTipJobTests

@@ -10,7 +10,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// The compose and forge screens (issue 37): the entrance's 合成 and its tabs (宝石合成, 精琢, 果实 from HeCheng.xml), the
+    /// The compose and forge screens: the entrance's 合成 and its tabs (宝石合成, 精琢, 果实 from HeCheng.xml), the
     /// bag's goods tips (装备进阶, 大天使, 铭文进阶 by HeCheng.xml's rows; 镶嵌 of the worn sword's holes; 附魔 by CQ_FuMo.xml),
     /// the wings' 注灵 tab (NewZhuLing.xml), against the servers' stand-in.
     /// </summary>

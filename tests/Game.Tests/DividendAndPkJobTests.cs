@@ -10,7 +10,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 54: the guild hall's dividend switch (战盟信息's FenHongBtn), the role screen's clear-PK panel.
+    /// The guild hall's dividend switch (战盟信息's FenHongBtn), the role screen's clear-PK panel.
     /// </summary>
     public class DividendAndPkJobTests
     {

@@ -7,7 +7,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// The dragon's treasure from the task box (issue 46): the dragon coins' gift bought for diamonds when a draw
+    /// The dragon's treasure from the task box: the dragon coins' gift bought for diamonds when a draw
     /// with dragon coins finds none, and the ornaments' draw, clicked through the client against the servers' stand-in.
     /// </summary>
     public class DragonGiftJobTests

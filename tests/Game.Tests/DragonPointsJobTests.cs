@@ -7,7 +7,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// The dragon's treasure from the task box (issue 54): a draw's points exchanged for goods on 积分 (BaoZangDuiHuan.xml),
+    /// The dragon's treasure from the task box: a draw's points exchanged for goods on 积分 (BaoZangDuiHuan.xml),
     /// and the draws' goods kept in the treasure's warehouse (delong3) until taken back to the bag, clicked through the
     /// client against the servers' stand-in.
     /// </summary>

@@ -11,7 +11,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// Equipment screens that the first commit feeds (issue 37, second half): the grade-up popup after a transfer,
+    /// Equipment screens that the first commit feeds: the grade-up popup after a transfer,
     /// the ornaments' recycling and the award tip of what it gives, the element heart's level-up from its tip, the
     /// forge's 追加, another role's equipment from his menu, selling to a buyer, the artifact.
     /// </summary>

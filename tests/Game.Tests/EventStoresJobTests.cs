@@ -7,7 +7,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// Events, stores and draws (issue 39 D): the merged servers' records and store (their tabs once the stand-in's
+    /// Events, stores and draws: the merged servers' records and store (their tabs once the stand-in's
     /// console has merged), the colourful event's shop, exchange and boss privilege (its tabs, from the task box),
     /// the old secret store (the stand-in's console switched to it), the god treasure's draw and its temple's shop,
     /// the dragon's treasure's draw result and probability page (from the task box), clicked through the client

@@ -7,7 +7,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 57: the potion pack (GoodsPack.xml 1301) opened from its tip's 使用 into the bag, kept while its goods do
+    /// The potion pack (GoodsPack.xml 1301) opened from its tip's 使用 into the bag, kept while its goods do
     /// not fit; the role screen's 加点 tab shows the life cap and, after a level-up, the level's new free points.
     /// </summary>
     public class GiftPackJobTests

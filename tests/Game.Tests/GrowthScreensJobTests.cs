@@ -11,7 +11,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// The role's growth screens that the first commit feeds (issue 38, part 1): the soul artifact, the crown,
+    /// The role's growth screens that the first commit feeds: the soul artifact, the crown,
     /// awakening, titles, the book, the mount's skins and equipment, the outfits' upgrade and recycling, the
     /// catalogue, the pets' detail and formation, the goddess, the chapter's end, the meditation bar; each
     /// clicked as a player does against the servers' stand-in.

@@ -10,7 +10,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 57: guild posts appointed from the member list's menu (战盟管理), the appointee told his post (330).
+    /// Guild posts appointed from the member list's menu (战盟管理), the appointee told his post (330).
     /// </summary>
     public class GuildPostJobTests
     {

@@ -12,7 +12,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// The main screen and the settings screen (issue 30): switching role and logging out, the map's lines,
+    /// The main screen and the settings screen: switching role and logging out, the map's lines,
     /// the attack modes, the skill schemes, the secret store, the loudspeaker, power-rise, the community page,
     /// mail, VIP and renaming, clicked through the client against the servers' stand-in.
     /// </summary>

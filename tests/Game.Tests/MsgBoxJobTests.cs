@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Message boxes (issue 51): a box given SetParam(-1, 0), as the rename's refusals are, closes on OK like any other.
+    /// Message boxes: a box given SetParam(-1, 0), as the rename's refusals are, closes on OK like any other.
     /// </summary>
     public class MsgBoxJobTests
     {

@@ -13,7 +13,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// Faults seen in play (issue 48): the power banner on a swap of swords; a guild's applications made while its
+    /// Faults seen in play: the power banner on a swap of swords; a guild's applications made while its
     /// leader was away, in her list when she enters; the task box's guild-daily row walking to the keeper (NPC 232).
     /// </summary>
     public class PlayFaultsJobTests

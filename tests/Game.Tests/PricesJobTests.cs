@@ -6,7 +6,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// Prices (issue 51): selling a stack from the bag pays the goods tip's 售价, goods that the table lets sell at
+    /// Prices: selling a stack from the bag pays the goods tip's 售价, goods that the table lets sell at
     /// PriceTwo 0 are taken for the tip's 0; the dragon's treasure shows its prices on its first open.
     /// </summary>
     public class PricesJobTests

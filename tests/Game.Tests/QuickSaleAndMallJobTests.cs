@@ -7,7 +7,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 54: the test panel's 一键回收包裹 sells the bag's goods that can be sold at their tips' prices (the worn
+    /// The test panel's 一键回收包裹 sells the bag's goods that can be sold at their tips' prices (the worn
     /// ones and those the table keeps stay); the mall's weekly pack shows its discount and old price, and the shops
     /// without pages show none of the shop before them.
     /// </summary>

@@ -8,7 +8,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// The role's data as it changes (issue 42): the fighting power that the servers' stand-in computes from the
+    /// The role's data as it changes: the fighting power that the servers' stand-in computes from the
     /// attributes (CombatForceInfo.xml), rising with a better sword (the banner, the welfare's first 战力 tier);
     /// a new level on the role screen, the settings and the main screen's experience bar; a new name on the open
     /// role screen.

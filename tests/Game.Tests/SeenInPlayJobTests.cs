@@ -10,7 +10,7 @@ using RoleState = GameServer.RoleState;
 namespace Game.Tests
 {
     /// <summary>
-    /// Loose ends seen in play (issue 57): the gem points' tip from the role screen (GemStoneAttribute.xml), the role list
+    /// Loose ends seen in play: the gem points' tip from the role screen (GemStoneAttribute.xml), the role list
     /// after the selected role is deleted, the guide from the god head with only its goods tip, and the dragon's treasure's
     /// warehouse closed back to the draws, clicked through the client against the servers' stand-in.
     /// </summary>

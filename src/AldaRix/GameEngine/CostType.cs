@@ -6,7 +6,7 @@ namespace AldaRix.GameEngine
     /// <summary>
     /// 消费/货币类型，与 MoneyTypes 同一套数值 (KuaFuStoreUILogic 把 Cost 直接转成 CostType)：
     /// 1、8 金币，40 元宝，50 绑定元宝 (WeddingPartyUILogic)，13 熔炼值 (HuoBiTongYong 按 13 读 RongLianZhi)，
-    /// 333、334 神器精华、钥匙 (PlayZone.5 的 RefreshHuoBi)；同名的货币取 MoneyTypes 的值，其余接在其后
+    /// 333、334 神器精华、钥匙 (PlayZone.Responds.HunQiAndFlowers 的 RefreshHuoBi)；同名的货币取 MoneyTypes 的值，其余接在其后
     /// </summary>
     public enum CostType
     {

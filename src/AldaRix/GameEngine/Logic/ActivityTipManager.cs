@@ -52,7 +52,7 @@ namespace AldaRix.GameEngine.Logic
         public static class ActivityTipType
         {
             public const int ResourceGet = 24100;
-            // PlayZone.8 点亮的同三个红点：1601 背包满 (IsBagFull)，20016 果实 (haveFruit)，20038 可镶嵌宝石 (CanEquipBaoShi)
+            // PlayZone.Responds.ModGoods 点亮的同三个红点：1601 背包满 (IsBagFull)，20016 果实 (haveFruit)，20038 可镶嵌宝石 (CanEquipBaoShi)
             public const int BagTip = 1601;
             public const int BaoShiEquipTip = 20038;
             public const int BaoGuoTip = 20016;

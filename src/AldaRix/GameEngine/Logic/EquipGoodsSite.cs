@@ -6,7 +6,7 @@ namespace AldaRix.GameEngine.Logic
     public enum EquipGoodsSite
     {
         Backpack = 0,
-        // 摆摊出售中的物品在 -1 (PlayZone.12: 上架的物品 Site = -1，下架时 Site == -1 改回 0)
+        // 摆摊出售中的物品在 -1 (PlayZone.Responds.MarketAndConsignment: 上架的物品 Site = -1，下架时 Site == -1 改回 0)
         Stall = -1,
     }
 }

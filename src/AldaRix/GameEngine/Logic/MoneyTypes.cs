@@ -7,7 +7,7 @@ namespace AldaRix.GameEngine.Logic
     /// 货币类型 (表里的 Cost/CostType 列)。行里给出的数值：1、8 金币 (WeddingPartyUILogic 与
     /// Global.GetRoleOwnNumByMoneyType)，40 元宝，50 绑定元宝，KuaFuStoreUILogic 的 "Cost == 1 || 40 || 50"
     /// 与 GameStoreBaseUILogic 的 "YuanBao || JuLongYB || GlobCoin" 是同一个判断；13 熔炼值 (HuoBiTongYong)；
-    /// 19 巨龙币 (DigMoney, PlayZone.2.2)；333、334 神器精华、钥匙 (PlayZone.5)。其余没有行给出数值，
+    /// 19 巨龙币 (DigMoney, PlayZone.Responds.DigAndOrnament)；333、334 神器精华、钥匙 (PlayZone.Responds.HunQiAndFlowers)。其余没有行给出数值，
     /// 保持声明顺序的值，与上面重叠的移到末尾之后
     /// </summary>
     public enum MoneyTypes

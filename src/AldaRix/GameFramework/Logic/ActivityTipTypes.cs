@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace AldaRix.GameFramework.Logic
 {
     /// <summary>
-    /// 红点提示的编号。行里给出的：301/302/303 世界、战盟、个人红包 (PlayZone.24 按红包类型 1/2/3 点亮，
+    /// 红点提示的编号。行里给出的：301/302/303 世界、战盟、个人红包 (PlayZone.Responds.BangHuiAndRedPackets 按红包类型 1/2/3 点亮，
     /// 与 ChatWorld/ChatFaction/ChatPrivate 同)，15002 战盟申请 (FightTeamManagerLogic 注册 GuildApply 后点亮 15002)；
     /// 其余按声明顺序
     /// </summary>

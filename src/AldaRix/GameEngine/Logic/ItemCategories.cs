@@ -8,7 +8,7 @@ namespace AldaRix.GameEngine.Logic
     /// </summary>
     public enum ItemCategories
     {
-        // 装备为 0..32 (GEquipTips.6: Categoriy >= 0 && <= 32)，其中 7..10 不是穿在身上的装备：
+        // 装备为 0..32 (GEquipTips.Menus: Categoriy >= 0 && <= 32)，其中 7..10 不是穿在身上的装备：
         // GoodsIcon 的 "< Pet && != AskEquip && != EquipGem && != Decorations && != pingkunzhihuan"
         // 与 GoodIconTip 的 "< 33 && != 9 && != 10 && != 7 && != 8" 是同一个判断
         Weapon = 0,
@@ -22,7 +22,7 @@ namespace AldaRix.GameEngine.Logic
         JieZhi = 6,
         Decorations = 7,
         pingkunzhihuan = 8,
-        // 9 有宠物资质条 (GEquipTips.3)，GoodsIcon 只给 AskEquip 显示宠物
+        // 9 有宠物资质条 (GEquipTips.SetText)，GoodsIcon 只给 AskEquip 显示宠物
         AskEquip = 9,
         EquipGem = 10,
         // 武器 11..24 (RoleDataHelper, GoodIconTip: "GoodsCategoriy >= 11 && GoodsCategoriy <= 24 //武器")
@@ -31,7 +31,7 @@ namespace AldaRix.GameEngine.Logic
         Boots = 32,
         // 精灵 (KuaFuStoreUILogic: Categoriy == 33 的物品换成宠物 ID)
         Pet = 33,
-        // GoodsManager.6 的 "categoriyG >= 0 && categoriyG < STONE" 即装备 (同 GEquipTips.3 的 < 33)
+        // GoodsManager.6 的 "categoriyG >= 0 && categoriyG < STONE" 即装备 (同 GEquipTips.SetText 的 < 33)
         STONE = 33,
         // 宝石: GGoodTips.4 给 90 类物品显示镶嵌按钮 (BaoShiEquip)
         Gem = 90,
@@ -47,7 +47,7 @@ namespace AldaRix.GameEngine.Logic
         Fashion_HunQi = 281,
         Fashion_Wing = 282,
         Fashion_ZuoQi = 283,
-        // 铭文 (GEquipTips.6: Categoriy == 500 且铭文功能开启)
+        // 铭文 (GEquipTips.Menus: Categoriy == 500 且铭文功能开启)
         MingWen = 500,
         // 以下没有行给出数值，接在行里用到的类型之后
         ItemCangBaoTu = 501,
@@ -59,7 +59,7 @@ namespace AldaRix.GameEngine.Logic
         xingzuophi_Pass,
         baojizhongzi_Pass,
         HuFu,
-        // 一键出售的类型 (SpriteOneKeyQuickSaleOut 的第一个参数)：2 装备，3 宠物、坐骑 (GEquipTips.2 按 9、10 类选 3)，
+        // 一键出售的类型 (SpriteOneKeyQuickSaleOut 的第一个参数)：2 装备，3 宠物、坐骑 (GEquipTips.Awake 按 9、10 类选 3)，
         // 1 其余物品 (TestCodeUILogic 把背包先按 2 再按 1 卖)
         CONSUME = 1,
         YUSHENGDAN = 511,

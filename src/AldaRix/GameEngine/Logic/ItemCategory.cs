@@ -16,7 +16,7 @@ namespace AldaRix.GameEngine.Logic
         XUEZI = 4,
         XIANGLIAN = 5,
         JIEZHI = 6,
-        // GEquipTips.4 的 "!= PET && != MOUNT" 与 GEquipTips.6 的 "!= 9 && != 10" 是同一个按钮
+        // GEquipTips.Attributes 的 "!= PET && != MOUNT" 与 GEquipTips.Menus 的 "!= 9 && != 10" 是同一个按钮
         PET = 9,
         MOUNT = 10,
         Mount = 10,

@@ -5,7 +5,7 @@ namespace AldaRix.GameEngine.Logic
     /// </summary>
     public enum ForbidFunID
     {
-        // 时装：GGoodTips.4 与 UIEntranceLogic 在时装功能开启时再看 IsForbidFun(353)
+        // 时装：GGoodTips.Menus 与 UIEntranceLogic 在时装功能开启时再看 IsForbidFun(353)
         Fashion = 353,
     }
 }

@@ -33,7 +33,7 @@ namespace AldaRix.GameEngine.Logic
         Pet = 33,
         // GoodsManager.6 的 "categoriyG >= 0 && categoriyG < STONE" 即装备 (同 GEquipTips.SetText 的 < 33)
         STONE = 33,
-        // 宝石: GGoodTips.4 给 90 类物品显示镶嵌按钮 (BaoShiEquip)
+        // 宝石: GGoodTips.Menus 给 90 类物品显示镶嵌按钮 (BaoShiEquip)
         Gem = 90,
         // 时装武器 263..271、275..280，每个职业三种 (GoodsManager.6.IsFashionWeapon*)；GoodsManager.7 按
         // Warrior..Magician-1、Magician..Archer-1、Archer..Archer+2、Wizzard..Wizzard+2、Warrior..Wizzard+5 取

@@ -26,9 +26,9 @@ namespace AldaRix.GameEngine.Logic
         BabelTowerAward = 19,
         TodayYunShi = 12,
         HunQiStar = 13,
-        // 成就 (MoneyTypes.ChengJiu)：GameStoreBaseUILogic / GGoodTips.3 读 0
+        // 成就 (MoneyTypes.ChengJiu)：GameStoreBaseUILogic / GGoodTips.Price 读 0
         ChengJiu = 0,
-        // 声望 (MoneyTypes.ShengWang)：GameStoreBaseUILogic / GGoodTips.3 读 18
+        // 声望 (MoneyTypes.ShengWang)：GameStoreBaseUILogic / GGoodTips.Price 读 18
         ShengWang = 18,
         ShengWangLevel = 16
     }

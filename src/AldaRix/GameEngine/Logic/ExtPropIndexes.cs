@@ -8,7 +8,7 @@ namespace AldaRix.GameEngine.Logic
     /// </summary>
     public static class ExtPropIndexes
     {
-        // GoodsManager.5 的战力计算：equipFields[7]/[8] WarriorAttack，[9]/[10] MasterAttack，[47]/[48] SaGodAttack
+        // GoodsManager.Attributes 的战力计算：equipFields[7]/[8] WarriorAttack，[9]/[10] MasterAttack，[47]/[48] SaGodAttack
         public const int WarriorAttackMin = 7;
         public const int WarriorAttackMax = 8;
         public const int SaGodAttackMin = 47;

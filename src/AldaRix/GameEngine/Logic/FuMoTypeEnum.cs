@@ -5,7 +5,7 @@ namespace AldaRix.GameEngine.Logic
 {
     public enum FuMoTypeEnum
     {
-        // GoodsManager.5: FuMoType == 1 是附魔属性
+        // GoodsManager.Attributes: FuMoType == 1 是附魔属性
         PROP = 1,
         SKILL = 2
     }

@@ -31,11 +31,11 @@ namespace AldaRix.GameEngine.Logic
         Boots = 32,
         // 精灵 (KuaFuStoreUILogic: Categoriy == 33 的物品换成宠物 ID)
         Pet = 33,
-        // GoodsManager.6 的 "categoriyG >= 0 && categoriyG < STONE" 即装备 (同 GEquipTips.SetText 的 < 33)
+        // GoodsManager.PetsGemsAndFashion 的 "categoriyG >= 0 && categoriyG < STONE" 即装备 (同 GEquipTips.SetText 的 < 33)
         STONE = 33,
         // 宝石: GGoodTips.Menus 给 90 类物品显示镶嵌按钮 (BaoShiEquip)
         Gem = 90,
-        // 时装武器 263..271、275..280，每个职业三种 (GoodsManager.6.IsFashionWeapon*)；GoodsManager.7 按
+        // 时装武器 263..271、275..280，每个职业三种 (GoodsManager.PetsGemsAndFashion.IsFashionWeapon*)；GoodsManager.FashionAndGems 按
         // Warrior..Magician-1、Magician..Archer-1、Archer..Archer+2、Wizzard..Wizzard+2、Warrior..Wizzard+5 取
         Fashion_Weapon_Warrior = 263,
         Fashion_Weapon_Magician = 266,

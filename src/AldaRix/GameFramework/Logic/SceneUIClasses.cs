@@ -9,7 +9,7 @@ namespace AldaRix.GameFramework.Logic
     public enum SceneUIClasses
     {
         // 普通地图为 0：FuBenBaseUILogic / DragonBattleUILogic 的 normalmapteamlimit 判断、
-        // MainUILogic.2 与 PlayZone.Responds.MountsV2 的神秘商店、PlayZone_CMDFunction 的城战提示都这样比
+        // MainUILogic.MiniMapAndTopBtns 与 PlayZone.Responds.MountsV2 的神秘商店、PlayZone_CMDFunction 的城战提示都这样比
         Normal = 0,
         KaLiMaTemple = 1,
         NoView = 2,

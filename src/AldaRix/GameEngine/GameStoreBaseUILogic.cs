@@ -577,7 +577,7 @@ namespace AldaRix.GameEngine
             {
                 GameStore.instance.RequestStoreDataList((GameStore.StoreType)shopInfoData.Id);
                 m_StoreScrollView.ResetPosition();
-                PublicTopUILogic publicTopUILogic = GameUIFrameLogic.GetInstance().m_iPublicTopUILogic as PublicTopUILogic;
+                PublicTopUILogic publicTopUILogic = GameUIFrameLogic.GetInstance().m_iPublicTopUILogic;
                 if (publicTopUILogic != null && publicTopUILogic.isOpen())
                 {
                     // Same currency mapping as in ClickStoreType: the main currencies map to None,
@@ -1338,7 +1338,7 @@ namespace AldaRix.GameEngine
                 // Picks the goods id column that matches the role's base occupation. Each column
                 // holds a comma-separated list, and only the first entry is parsed. The result is
                 // not used in the rest of this method.
-                if ((int)Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation) == 0)
+                if (Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation) == 0)
                 {
                     goodsId = Int32.Parse(mallList[i].JSMall.Split(',')[0]);
                 }
@@ -1683,7 +1683,7 @@ namespace AldaRix.GameEngine
 
             if (MoneyType >= 0)
             {
-                PublicTopUILogic publicTopUILogic = GameUIFrameLogic.GetInstance().m_iPublicTopUILogic as PublicTopUILogic;
+                PublicTopUILogic publicTopUILogic = GameUIFrameLogic.GetInstance().m_iPublicTopUILogic;
                 if (publicTopUILogic != null && publicTopUILogic.isOpen())
                 {
                     CostType _costType;

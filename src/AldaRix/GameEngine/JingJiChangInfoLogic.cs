@@ -204,7 +204,7 @@ namespace AldaRix.GameEngine
                 string headIconPath2 = PathUtils.GetOccupationHeadIcon((int)Global.CalcOriginalOccupationID(m_EnemyRoleData.Occupation));
                 m_RoleIconImg2.ShowImage(headIconPath2);
                 m_nameLb2.text = m_EnemyRoleData.RoleName;
-                float fg1Percent2 = (float)m_EnemyRoleData.LifeV / (float)m_EnemyRoleData.MaxLifeV;
+                float fg1Percent2 = m_EnemyRoleData.LifeV / (float)m_EnemyRoleData.MaxLifeV;
                 m_fg2.fillAmount = fg1Percent2;
             }
         }
@@ -276,7 +276,7 @@ namespace AldaRix.GameEngine
                 string headIconPath2 = PathUtils.GetOccupationHeadIcon((int)Global.CalcOriginalOccupationID(m_EnemyRoleData.Occupation));
                 m_RoleIconImg2.ShowImage(headIconPath2);
                 m_nameLb2.text = m_EnemyRoleData.RoleName;
-                float fg1Percent2 = (float)m_EnemyRoleData.LifeV / (float)m_EnemyRoleData.MaxLifeV;
+                float fg1Percent2 = m_EnemyRoleData.LifeV / (float)m_EnemyRoleData.MaxLifeV;
                 m_fg2.fillAmount = fg1Percent2;
             }
         }

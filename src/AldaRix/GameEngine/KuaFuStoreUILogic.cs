@@ -268,7 +268,7 @@ namespace AldaRix.GameEngine
                 // The mall id is the first comma-separated entry of the field for the role's base
                 // occupation. An occupation not matched here leaves it at 0, and int.Parse throws
                 // on a non-numeric entry. The value is not read later in this method.
-                if ((int)Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation) == 0)
+                if (Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation) == 0)
                 {
                      mallId = int.Parse(mallList[i].JSMall.Split(',')[0]);
                 }
@@ -332,7 +332,7 @@ namespace AldaRix.GameEngine
 
                     // A ZhanMengLv of -1 means there is no guild requirement, so only the goods'
                     // own level requirement is checked.
-                    if ((int)shangPinVo.ZhanMengLv == -1)
+                    if (shangPinVo.ZhanMengLv == -1)
                     {
                         if (goodVo.ToLevel > Global.Data.roleData.Level)
                         {
@@ -654,7 +654,7 @@ namespace AldaRix.GameEngine
                         DaZhe.SetActive(false);
                     }
 
-                    if ((int)shangPinVo.ZhanMengLv == -1)//战盟等级要求=-1，则取物品策划表中的等级要求
+                    if (shangPinVo.ZhanMengLv == -1)//战盟等级要求=-1，则取物品策划表中的等级要求
                     {
                         if (goodVo!=null&&goodVo.ToLevel > Global.Data.roleData.Level)//等级不够显示购买条件
                         {

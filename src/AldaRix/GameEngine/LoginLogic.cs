@@ -437,7 +437,7 @@ namespace AldaRix.GameEngine
 				m_ChangeID_Button.gameObject.SetActive(IsChangeID);
 				m_ContactTal.transform.parent.gameObject.SetActive(false);
 				GameObject gameObject = GetGameObject("CG_Button");
-				(gameObject.transform as Transform).GetComponent<MyUIAnchor>().offset = new Vector2(-48f, -120f);
+				gameObject.transform.GetComponent<MyUIAnchor>().offset = new Vector2(-48f, -120f);
 				gameObject.GetComponent<TMButton>().Text = "CG";
 				gameObject.gameObject.SetActive(true);
 				gameObject.GetComponent<TMButton>().MouseLeftButtonUp = delegate
@@ -448,7 +448,7 @@ namespace AldaRix.GameEngine
 					Handheld.PlayFullScreenMovie(movieName, Color.black, FullScreenMovieControlMode.CancelOnInput);
 				};
 				GameObject gameObject2 = GetGameObject("GM_Button");
-				(gameObject2.transform as Transform).GetComponent<MyUIAnchor>().offset = new Vector2(-48f, -200f);
+				gameObject2.transform.GetComponent<MyUIAnchor>().offset = new Vector2(-48f, -200f);
 				gameObject2.GetComponent<TMButton>().Text = TMLocalization.Get("STR_KEFU953");
 				gameObject2.gameObject.SetActive(true);
 				gameObject2.GetComponent<TMButton>().MouseLeftButtonUp = delegate
@@ -565,7 +565,7 @@ namespace AldaRix.GameEngine
 					MUDebug.LogError("同平台好友数量 == " + dataList.Count);
 					DebugOutLogFile.OutLog(TMLocalization.Get("STR_TONGPINGTAIHAOYOUSHU399") + dataList.Count);
 					m_TongWanFriendLabel.text = TMLocalization.Get("STR_TONGWANHAOYOU1412");
-					dataList.Sort((QWUnit e1, QWUnit e2) => (int)(e2.combatForce - e1.combatForce));
+					dataList.Sort((QWUnit e1, QWUnit e2) => e2.combatForce - e1.combatForce);
 					myFriendInGameList.ForEach(delegate(GameObject itemUI)
 					{
 						itemUI.SetActive(false);
@@ -1394,7 +1394,7 @@ namespace AldaRix.GameEngine
 					float startTime = Time.time;
 					while (!ping.isDone)
 					{
-						if (curentTime > (float)MaxWaitTryIPTime)
+						if (curentTime > MaxWaitTryIPTime)
 						{
 							timeout = true;
 							break;
@@ -1532,7 +1532,7 @@ namespace AldaRix.GameEngine
 			}
 			else
 			{
-				BuffServerListDataEx listDataEx = (BuffServerListDataEx)DataHelperEx.BytesToObject<BuffServerListDataEx>(www.bytes, 0, www.bytes.Length);
+				BuffServerListDataEx listDataEx = www.bytes.BytesToObject<BuffServerListDataEx>(0, www.bytes.Length);
 				MUDebug.Log("@devA--------------------------------------------------------www.bytes:" + ((www.bytes != null) ? www.bytes.Length : 0));
 				if (listDataEx == null)
 				{
@@ -1837,7 +1837,7 @@ namespace AldaRix.GameEngine
 			}
 			else if (Global.Data != null && Global.Data.ServerData != null)
 			{
-				BuffServerListData listDataEx = (BuffServerListData)DataHelperEx.BytesToObject<BuffServerListData>(www.bytes, 0, www.bytes.Length);
+				BuffServerListData listDataEx = www.bytes.BytesToObject<BuffServerListData>(0, www.bytes.Length);
 				if (listDataEx != null)
 				{
 					Global.Data.ServerData.zhuanShuInfo = listDataEx.ListZhuanShuData;
@@ -1966,7 +1966,7 @@ namespace AldaRix.GameEngine
 			}
 			else if (Global.Data != null && Global.Data.ServerData != null)
 			{
-				BuffServerListData listDataEx = (BuffServerListData)DataHelperEx.BytesToObject<BuffServerListData>(www.bytes, 0, www.bytes.Length);
+				BuffServerListData listDataEx = www.bytes.BytesToObject<BuffServerListData>(0, www.bytes.Length);
 				MUDebug.LogWarning("devA<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<www.bytes:" + ((www.bytes != null) ? www.bytes.Length : 0));
 				if (listDataEx != null)
 				{
@@ -2233,7 +2233,7 @@ namespace AldaRix.GameEngine
 				}, false);
 				yield break;
 			}
-			BuffServerListDataEx listDataEx = (BuffServerListDataEx)DataHelperEx.BytesToObject<BuffServerListDataEx>(www.bytes, 0, www.bytes.Length);
+			BuffServerListDataEx listDataEx = www.bytes.BytesToObject<BuffServerListDataEx>(0, www.bytes.Length);
 			if (listDataEx == null || listDataEx.RecommendListServerData == null || listDataEx.RecommendListServerData.Count == 0)
 			{
 				Super.HideNetWaiting();

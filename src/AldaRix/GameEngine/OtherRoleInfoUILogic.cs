@@ -379,23 +379,23 @@ namespace AldaRix.GameEngine
 			// The clip region and the widths of 220 below must match the 220x50 button colliders,
 			// or taps land outside the visible buttons.
 			m_RoleInfoCaiDan.gameObject.GetComponent<UIPanel>().baseClipRegion = new Vector4(0, -65, 220, 560);
-			
-			((UIWidget)m_ButtonGroup2.transform.parent.parent.Find(Bg).GetComponent<UISprite>()).width = 220;
-			((UIWidget)m_ShowRoleAttributeBtn.transform.Find("Background").GetComponent<UISprite>()).width = 220;
+
+            m_ButtonGroup2.transform.parent.parent.Find(Bg).GetComponent<UISprite>().width = 220;
+            m_ShowRoleAttributeBtn.transform.Find("Background").GetComponent<UISprite>().width = 220;
 			m_ShowRoleAttributeBtn.GetComponent<BoxCollider>().size = new Vector3(220, 50);
-			((UIWidget)m_SiLiangBtn.transform.Find("Background").GetComponent<UISprite>()).width = 220;
+            m_SiLiangBtn.transform.Find("Background").GetComponent<UISprite>().width = 220;
 			m_SiLiangBtn.GetComponent<BoxCollider>().size = new Vector3(220, 50);
-			((UIWidget)m_ZuDuiBtn.transform.Find("Background").GetComponent<UISprite>()).width = 220;
+            m_ZuDuiBtn.transform.Find("Background").GetComponent<UISprite>().width = 220;
 			m_ZuDuiBtn.GetComponent<BoxCollider>().size = new Vector3(220, 50);
-			((UIWidget)m_BangHuiBtn.transform.Find("Background").GetComponent<UISprite>()).width = 220;
+            m_BangHuiBtn.transform.Find("Background").GetComponent<UISprite>().width = 220;
 			m_BangHuiBtn.GetComponent<BoxCollider>().size = new Vector3(220, 50);
-			((UIWidget)m_JiaoYiBtn.transform.Find("Background").GetComponent<UISprite>()).width = 220;
+            m_JiaoYiBtn.transform.Find("Background").GetComponent<UISprite>().width = 220;
 			m_JiaoYiBtn.GetComponent<BoxCollider>().size = new Vector3(220, 50);
-			((UIWidget)m_AddFriendBtn.transform.Find("Background").GetComponent<UISprite>()).width = 220;
+            m_AddFriendBtn.transform.Find("Background").GetComponent<UISprite>().width = 220;
 			m_AddFriendBtn.GetComponent<BoxCollider>().size = new Vector3(220, 50);
-			((UIWidget)m_AddNameBtn.transform.Find("Background").GetComponent<UISprite>()).width = 220;
+            m_AddNameBtn.transform.Find("Background").GetComponent<UISprite>().width = 220;
 			m_AddNameBtn.GetComponent<BoxCollider>().size = new Vector3(220, 50);
-			((UIWidget)m_QieCuoBtn.transform.Find("Background").GetComponent<UISprite>()).width = 220;
+            m_QieCuoBtn.transform.Find("Background").GetComponent<UISprite>().width = 220;
 			m_QieCuoBtn.GetComponent<BoxCollider>().size = new Vector3(220, 50);
 			
 			

@@ -415,7 +415,7 @@ namespace AldaRix.UIEngine
             GameObject prefab = string.IsNullOrEmpty(path) ? null : Resources.Load(path) as GameObject;
             if (prefab != null)
             {
-                GameObject go = Object.Instantiate(prefab) as GameObject;
+                GameObject go = Object.Instantiate(prefab);
                 if (go != null)
                 {
                     go.name = prefab.name;

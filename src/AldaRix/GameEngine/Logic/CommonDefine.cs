@@ -10,7 +10,7 @@ namespace AldaRix.GameEngine.Logic
         /// </summary>
         public enum ERoleUseCommonData
         {
-            ERUD_ZhanMengRiChangTimes = (int)CommonUseIntPamamsEnum.ZhanMengRiChangTimes,
+            ERUD_ZhanMengRiChangTimes = CommonUseIntPamamsEnum.ZhanMengRiChangTimes,
         }
     }
 }

@@ -54,11 +54,11 @@ namespace AldaRix.GameEngine.Logic
             {
                 // The shift count is masked to 0..31, so mask 33 sets bit 1. Setting bit 31 makes
                 // the result negative.
-                resource |= (int) (((int) 1) << (mask & 0x1f));
+                resource |= 1 << (mask & 0x1f);
             }
             else
             {
-                resource &= (int) ~((int) (((int) 1) << (mask & 0x1f)));
+                resource &= ~(1 << (mask & 0x1f));
             }
             return resource;
         }
@@ -270,7 +270,7 @@ namespace AldaRix.GameEngine.Logic
         {
             // DateTime.Parse uses the current culture. The base has no time part, so it is
             // midnight.
-            TimeSpan span = (TimeSpan)(now - DateTime.Parse("2011-11-11"));
+            TimeSpan span = now - DateTime.Parse("2011-11-11");
             double totalMilliseconds = span.TotalMilliseconds;
             // Whole days since the fixed base date, truncated toward zero. 36 hours after the base
             // gives 1, and a time before the base gives 0 or a negative value.
@@ -329,12 +329,12 @@ namespace AldaRix.GameEngine.Logic
                 // Height above the object's pivot to the top of its skinned mesh, clamped to 2..4.
                 // A plain mesh is not clamped. 2.2 is the fallback when there is no object or
                 // renderer.
-                return Mathf.Clamp((float) (((Vector3)componentInChildren.bounds.max).y - g.transform.position.y), (float) 2f, (float) 4f);
+                return Mathf.Clamp((float) (componentInChildren.bounds.max.y - g.transform.position.y), (float) 2f, (float) 4f);
             }
             MeshRenderer renderer2 = g.GetComponentInChildren<MeshRenderer>();
             if (renderer2)
             {
-                return (((Vector3)renderer2.bounds.max).y - g.transform.position.y);
+                return (renderer2.bounds.max.y - g.transform.position.y);
             }
             return 2.2f;
         }
@@ -702,7 +702,7 @@ namespace AldaRix.GameEngine.Logic
         {
             int num = 0;
             // Sets the 1-based bit whichOne in tmp. For example, SetBitValue(3, 1) is 5.
-            num = (int)(tmp | (int)Math.Pow(2, (whichOne - 1)));
+            num = tmp | (int)Math.Pow(2, (whichOne - 1));
             return num;
         }
 
@@ -919,11 +919,11 @@ namespace AldaRix.GameEngine.Logic
             nAdapterWidth = 0;
             // All insets scale with the screen width relative to 1334. For example, a width of 667
             // halves them.
-            nAdapterHeight = (int)(baseHeight * (((float)nCurrentScrrenWidth) / 1334f));
-            int num7 = (int)(basic_topY * (((float)nCurrentScrrenWidth) / 1334f));
-            int num8 = (int)(basic_leftX * (((float)nCurrentScrrenWidth) / 1334f));
-            int num9 = (int)(basic_bottomY * (((float)nCurrentScrrenWidth) / 1334f));
-            int num10 = (int)(basic_rightX * (((float)nCurrentScrrenWidth) / 1334f));
+            nAdapterHeight = (int)(baseHeight * (nCurrentScrrenWidth / 1334f));
+            int num7 = (int)(basic_topY * (nCurrentScrrenWidth / 1334f));
+            int num8 = (int)(basic_leftX * (nCurrentScrrenWidth / 1334f));
+            int num9 = (int)(basic_bottomY * (nCurrentScrrenWidth / 1334f));
+            int num10 = (int)(basic_rightX * (nCurrentScrrenWidth / 1334f));
             string path = "debug";
             string str3 = string.Format("{0}/{1}", Application.persistentDataPath, path);
             // An optional two-value file in persistent data subtracts extra left and right
@@ -941,11 +941,11 @@ namespace AldaRix.GameEngine.Logic
                         float num12 = SafeConvertToFloat(strArray[1]);
                         num8 -= (int)num11;
                         num10 -= (int)num12;
-                        Debug.LogError(string.Format("ScreenInfor:[{0},{1}]  currentScrrenScale:{2}   MobileWidth/1334={3}  leftOff={4}  rightOff={5}", new object[] { nCurrentScrrenWidth, nCurrentScrrenHeight, ((float)nCurrentScrrenWidth) / ((float)nCurrentScrrenHeight), nCurrentScrrenWidth / 1334f, num11, num12 }));
+                        Debug.LogError(string.Format("ScreenInfor:[{0},{1}]  currentScrrenScale:{2}   MobileWidth/1334={3}  leftOff={4}  rightOff={5}", new object[] { nCurrentScrrenWidth, nCurrentScrrenHeight, nCurrentScrrenWidth / ((float)nCurrentScrrenHeight), nCurrentScrrenWidth / 1334f, num11, num12 }));
                     }
                 }
             }
-            nAdapterWidth = (int)(baseWidth * (((float)nCurrentScrrenWidth) / 1334f));
+            nAdapterWidth = (int)(baseWidth * (nCurrentScrrenWidth / 1334f));
             // isLandscape is always true here, so the centred-box branch below is never taken.
             if (isLandscape)
             {

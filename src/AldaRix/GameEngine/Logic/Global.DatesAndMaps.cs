@@ -147,10 +147,10 @@ namespace AldaRix.GameEngine.Logic
 
 
             //以客户端坐标计算出的格子坐标为中心,生成从中心向外扩散的左上角坐标以及右下角坐标,
-            int xMin = Math.Max(0, grid.X - (int)(gridNum));
-            int yMin = Math.Max(0, grid.Y - (int)(gridNum));
-            int xMax = Math.Min(Global.CurrentMapData.GridSizeXNum - 1, grid.X + (int)(gridNum));
-            int yMax = Math.Min(Global.CurrentMapData.GridSizeYNum - 1, grid.Y + (int)(gridNum));
+            int xMin = Math.Max(0, grid.X - gridNum);
+            int yMin = Math.Max(0, grid.Y - gridNum);
+            int xMax = Math.Min(Global.CurrentMapData.GridSizeXNum - 1, grid.X + gridNum);
+            int yMax = Math.Min(Global.CurrentMapData.GridSizeYNum - 1, grid.Y + gridNum);
 
             //遍历矩阵中左上角坐标和右下角坐标的范围,将格子元素值置为安全区域的值
             for (int x = xMin; x <= xMax; x++)
@@ -424,9 +424,9 @@ namespace AldaRix.GameEngine.Logic
             roleData.RoleDirection = monster.RoleDirection;
             roleData.PosX = monster.PosX;
             roleData.PosY = monster.PosY;
-            roleData.MaxLifeV = (int)monster.MaxLifeV;
+            roleData.MaxLifeV = monster.MaxLifeV;
             roleData.LifeV = (int)monster.LifeV;
-            roleData.MaxMagicV = (int)monster.MaxMagicV;
+            roleData.MaxMagicV = monster.MaxMagicV;
             roleData.MagicV = (int)monster.MagicV;
 
             // The robot takes the local player's zone rather than one of its own.

@@ -794,29 +794,29 @@ namespace AldaRix.GameEngine.Logic
                     value = GetRoleCommonUseParamsValue((int)RoleCommonUseIntParamsIndexs.SkillPoint);
                     break;
                 case MoneyTypes.GodTreasureElite:
-                    value = (long)Data.roleData.ThearchyElite;
+                    value = Data.roleData.ThearchyElite;
                     break;
                 case MoneyTypes.GodTreasureKey:
-                    value = (long)Data.roleData.ThearchyKey;
+                    value = Data.roleData.ThearchyKey;
                     break;
                 // 充值金钱
                 case MoneyTypes.YuanBao:
-                    value = (long)Data.roleData.UserMoney;
+                    value = Data.roleData.UserMoney;
                     break;
                 case MoneyTypes.BindYuanBao:
-                    value = (long)Data.roleData.Gold;
+                    value = Data.roleData.Gold;
                     break;
                 // 暗雷相关
                 case MoneyTypes.DigMoney:
-                    value = (long)Data.roleData.DigMoney;
+                    value = Data.roleData.DigMoney;
                     break;
                 //灵魄粉末
                 case MoneyTypes.PowderOfOrnament:
-                    value = (long)Data.roleData.LingWenOfOrnament;
+                    value = Data.roleData.LingWenOfOrnament;
                     break;
                 //装备评分
                 case MoneyTypes.EquipPower:
-                    value = (long)Data.roleData.EquipPower;
+                    value = Data.roleData.EquipPower;
                     break;
                 }
 
@@ -831,7 +831,7 @@ namespace AldaRix.GameEngine.Logic
             {
                 case CostType.JinBi:
                 case CostType.BJinBi:
-                    value = (long)Data.roleData.Money1;
+                    value = Data.roleData.Money1;
                     break;
                 case CostType.RongLianZhi:
                     value = GetRoleCommonUseParamsValue((int)RoleCommonUseIntParamsIndexs.Orange4);
@@ -840,25 +840,25 @@ namespace AldaRix.GameEngine.Logic
                     value = GetRoleCommonUseParamsValue((int)RoleCommonUseIntParamsIndexs.SkillPoint);
                     break;
                 case CostType.GodTreasureKey:
-                    value = (long)Data.roleData.ThearchyKey;
+                    value = Data.roleData.ThearchyKey;
                     break;
                 case CostType.GodTreasureElite:
-                    value = (long)Data.roleData.ThearchyElite;
+                    value = Data.roleData.ThearchyElite;
                     break;
                 case CostType.GodHeadLingLi:
-                    value = (long)Data.roleData.LingLi;
+                    value = Data.roleData.LingLi;
                     break;
                 case CostType.YuanBao:
-                    value = (long)Data.roleData.UserMoney;
+                    value = Data.roleData.UserMoney;
                     break;
                 case CostType.BYuanBao:
-                    value = (long)Data.roleData.Gold;
+                    value = Data.roleData.Gold;
                     break;
                 case CostType.PowderOfOrnament:
-                    value = (long)Data.roleData.LingWenOfOrnament;
+                    value = Data.roleData.LingWenOfOrnament;
                     break;
                 case CostType.EquipPower:
-                    value = (long)Data.roleData.EquipPower;
+                    value = Data.roleData.EquipPower;
                     break;
                 default:
                     break;

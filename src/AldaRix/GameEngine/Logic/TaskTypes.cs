@@ -10,6 +10,6 @@ namespace AldaRix.GameEngine.Logic
         /// <summary>
         /// 赏金任务交给 ShowTaskPart 的类型: 打开悬赏任务面板
         /// </summary>
-        lasttime = (int)TaskClasses.PanelComplete,
+        lasttime = TaskClasses.PanelComplete,
     }
 }

@@ -78,7 +78,7 @@ namespace AldaRix.GameEngine.Logic
             {
                 return null;
             }
-            GameObject go = UnityEngine.Object.Instantiate(template) as GameObject;
+            GameObject go = UnityEngine.Object.Instantiate(template);
             if (null == go)
             {
                 return null;

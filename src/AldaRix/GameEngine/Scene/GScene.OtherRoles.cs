@@ -769,7 +769,7 @@ namespace AldaRix.GameEngine.Scene
             // Player sprites reload their body in place. Any other type is destroyed and rebuilt
             // from Global.Data.OtherRoles at its current position and direction, so that table
             // must contain the sprite's RoleID.
-            if ((int)sprite.SpriteType == (int)GSpriteTypes.Leader)
+            if (sprite.SpriteType == (int)GSpriteTypes.Leader)
             {
                 (sprite as LeaderSprite).LoadRoleBody();
             }

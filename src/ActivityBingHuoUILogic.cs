@@ -141,7 +141,7 @@ public class ActivityBingHuoUILogic : ActivityShowUIBaseLogic
     protected override void OnColliderClick(GameObject go)
     {
         base.OnColliderClick(go);
-        MainUILogic main_ui = GameUIFrameLogic.GetInstance().m_MainUILogic as MainUILogic;
+        MainUILogic main_ui = GameUIFrameLogic.GetInstance().m_MainUILogic;
         // The main camera is re-enabled only while the main UI panel is open and visible.
         if (main_ui != null && main_ui.isOpen() &&
             main_ui.aTmUIPanel != null && main_ui.aTmUIPanel.gameObject.activeSelf &&
@@ -204,11 +204,11 @@ public class ActivityBingHuoUILogic : ActivityShowUIBaseLogic
         {
             if (m_CurVO.MaxLevel == -1)
             {
-                r_leftdic.Add(0, string.Format(TMLocalization.Get("STR_JINRUDENGJIYISHANG287"), Global.SetLevel((int)m_CurVO.MinLevel)));
+                r_leftdic.Add(0, string.Format(TMLocalization.Get("STR_JINRUDENGJIYISHANG287"), Global.SetLevel(m_CurVO.MinLevel)));
             }
             else
             {
-                r_leftdic.Add(0, string.Format(TMLocalization.Get("STR_JINRUDENGJI288"), Global.SetLevel((int)m_CurVO.MinLevel), Global.SetLevel((int)m_CurVO.MaxLevel)));
+                r_leftdic.Add(0, string.Format(TMLocalization.Get("STR_JINRUDENGJI288"), Global.SetLevel(m_CurVO.MinLevel), Global.SetLevel(m_CurVO.MaxLevel)));
             }
         }
         catch
@@ -457,11 +457,11 @@ public class ActivityBingHuoUILogic : ActivityShowUIBaseLogic
         {
             if (m_CurVO.MaxLevel == -1)
             {
-                ModifyInfoData(0, string.Format(TMLocalization.Get("STR_JINRUDENGJIYISHANG287"), Global.SetLevel((int)m_CurVO.MinLevel)));
+                ModifyInfoData(0, string.Format(TMLocalization.Get("STR_JINRUDENGJIYISHANG287"), Global.SetLevel(m_CurVO.MinLevel)));
             }
             else
             {
-                ModifyInfoData(0, string.Format(TMLocalization.Get("STR_JINRUDENGJI288"), Global.SetLevel((int)m_CurVO.MinLevel), Global.SetLevel((int)m_CurVO.MaxLevel)));
+                ModifyInfoData(0, string.Format(TMLocalization.Get("STR_JINRUDENGJI288"), Global.SetLevel(m_CurVO.MinLevel), Global.SetLevel(m_CurVO.MaxLevel)));
             }
         }
         catch

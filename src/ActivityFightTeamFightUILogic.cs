@@ -361,7 +361,7 @@ public class ActivityFightTeamFightUILogic : ActivityShowUIBaseLogic, ShareManag
                     TMLocalization.Get("STR_ZHOUWUDIAN5241")));
                 // m_CurVO is set only when InitData found activity data; without it the activity
                 // time is left empty.
-                info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? (object)m_CurVO.HuoDongTime : string.Empty));
+                info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? m_CurVO.HuoDongTime : string.Empty));
 
                 string resultStr = string.Empty;
                 // An empty opponent name means the guild was given a bye, so the opponent level
@@ -433,7 +433,7 @@ public class ActivityFightTeamFightUILogic : ActivityShowUIBaseLogic, ShareManag
                     info_Dict.Add(0, string.Format(TMLocalization.Get("STR_BAOMINGSHIJIAN5239"),
                         TMLocalization.Get("STR_MEIZHOUYIDIAN5240"),
                         TMLocalization.Get("STR_ZHOUWUDIAN5241")));
-                    info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? (object)m_CurVO.HuoDongTime : string.Empty)); 
+                    info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? m_CurVO.HuoDongTime : string.Empty)); 
 
                     break;
                 }
@@ -449,7 +449,7 @@ public class ActivityFightTeamFightUILogic : ActivityShowUIBaseLogic, ShareManag
                         info_Dict.Add(0, string.Format(TMLocalization.Get("STR_BAOMINGSHIJIAN5239"),
                         TMLocalization.Get("STR_MEIZHOUYIDIAN5240"),
                         TMLocalization.Get("STR_ZHOUWUDIAN5241")));
-                        info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? (object)m_CurVO.HuoDongTime : string.Empty));
+                        info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? m_CurVO.HuoDongTime : string.Empty));
 
                         info_Dict.Add(2, string.Format(TMLocalization.Get("STR_DIFANGZHANMENG5242"), TMLocalization.Get("STR_PIPEIZHONG5257")));
                         info_Dict.Add(3, string.Format(TMLocalization.Get("STR_DIFANGZHANMENGDENGJI5244"), TMLocalization.Get("STR_PIPEIZHONG5257")));
@@ -460,7 +460,7 @@ public class ActivityFightTeamFightUILogic : ActivityShowUIBaseLogic, ShareManag
                         info_Dict.Add(0, string.Format(TMLocalization.Get("STR_BAOMINGSHIJIAN5239"),
                             TMLocalization.Get("STR_MEIZHOUYIDIAN5240"),
                             TMLocalization.Get("STR_ZHOUWUDIAN5241")));
-                        info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? (object)m_CurVO.HuoDongTime : string.Empty)); 
+                        info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? m_CurVO.HuoDongTime : string.Empty)); 
 
                         m_TimeObj.SetActive(false);
                         m_BtnEnter.gameObject.SetActive(false);
@@ -479,7 +479,7 @@ public class ActivityFightTeamFightUILogic : ActivityShowUIBaseLogic, ShareManag
                         info_Dict.Add(0, string.Format(TMLocalization.Get("STR_BAOMINGSHIJIAN5239"),
                         TMLocalization.Get("STR_MEIZHOUYIDIAN5240"),
                         TMLocalization.Get("STR_ZHOUWUDIAN5241")));
-                        info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? (object)m_CurVO.HuoDongTime : string.Empty));
+                        info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? m_CurVO.HuoDongTime : string.Empty));
 
                         // Once started with no opponent the guild has a bye: the enter button is
                         // hidden and the hint object is shown instead.
@@ -504,7 +504,7 @@ public class ActivityFightTeamFightUILogic : ActivityShowUIBaseLogic, ShareManag
                         info_Dict.Add(0, string.Format(TMLocalization.Get("STR_BAOMINGSHIJIAN5239"),
                                TMLocalization.Get("STR_MEIZHOUYIDIAN5240"),
                                TMLocalization.Get("STR_ZHOUWUDIAN5241")));
-                        info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? (object)m_CurVO.HuoDongTime : string.Empty)); 
+                        info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? m_CurVO.HuoDongTime : string.Empty)); 
 
                         m_TimeObj.SetActive(false);
                         m_BtnEnter.gameObject.SetActive(false);
@@ -529,7 +529,7 @@ public class ActivityFightTeamFightUILogic : ActivityShowUIBaseLogic, ShareManag
                             info_Dict.Add(0, string.Format(TMLocalization.Get("STR_BAOMINGSHIJIAN5239"),
                             TMLocalization.Get("STR_MEIZHOUYIDIAN5240"),
                             TMLocalization.Get("STR_ZHOUWUDIAN5241")));
-                            info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? (object)m_CurVO.HuoDongTime : string.Empty));
+                            info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? m_CurVO.HuoDongTime : string.Empty));
 
                             if (string.IsNullOrEmpty(info.OtherTeamName))
                             {
@@ -553,7 +553,7 @@ public class ActivityFightTeamFightUILogic : ActivityShowUIBaseLogic, ShareManag
                         info_Dict.Add(0, string.Format(TMLocalization.Get("STR_BAOMINGSHIJIAN5239"),
                             TMLocalization.Get("STR_MEIZHOUYIDIAN5240"),
                             TMLocalization.Get("STR_ZHOUWUDIAN5241")));
-                        info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? (object)m_CurVO.HuoDongTime : string.Empty)); 
+                        info_Dict.Add(1, string.Format(TMLocalization.Get("STR_HUODONGSHIJIAN5210"), m_CurVO != null ? m_CurVO.HuoDongTime : string.Empty)); 
 
                         m_TimeObj.SetActive(false);
                         m_BtnEnter.gameObject.SetActive(false);

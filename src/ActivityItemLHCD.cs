@@ -60,9 +60,9 @@ public class ActivityItemLHCD : ActivityItemBase
         {
             DalbeNo.MessageBox(FightTeamFireAndAnswer.KaoHuoErrorCodeToString(KaoHuoErrorCodes.errCode_MeiYouJiaRuZhanMengWu), delegate(GameObject o)
             {
-                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ActivityFire, false, false, true, true, (object)null);
-                DalbeNo.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_ActivityAnswer, false, false, true, true, (object)null);
-                DalbeNo.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_FightTeamCreate, true, true, true, true, (object)null);
+                DalbeNo.UI(E_UIWindows_Type.E_UIWindows_ActivityFire, false, false, true, true, null);
+                DalbeNo.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_ActivityAnswer, false, false, true, true, null);
+                DalbeNo.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_FightTeamCreate, true, true, true, true, null);
             }, null, TMLocalization.Get("STR_JIARU4563"), TMLocalization.Get("STR_Common_Cancel"), true);
         }
         else

@@ -64,7 +64,7 @@ public class ActivityItemZMZC : ActivityItemBase
                         sortValue = 7 * 24 * 3600 + Data.ActivityOrder;
                         break;
                     case KingOfBattleGameStates.MatchEnd:
-                        sortValue = (int)m_Info.overTime;
+                        sortValue = m_Info.overTime;
                         break;
                     case KingOfBattleGameStates.Started:
                         sortValue = 0;

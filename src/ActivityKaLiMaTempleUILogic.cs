@@ -58,7 +58,7 @@ public class ActivityKaLiMaTempleUILogic : ActivityShowUIBaseLogic
 		if (isShowLevelBtn)
 		{
 			int level = Global.Data.roleData.Level;
-			if ((UnityEngine.Object)m_Grid != (UnityEngine.Object)null && m_VODatas != null)
+			if (m_Grid != null && m_VODatas != null)
 			{
 				Transform transform = m_Grid.transform;
 				int childCount = transform.childCount;
@@ -90,7 +90,7 @@ public class ActivityKaLiMaTempleUILogic : ActivityShowUIBaseLogic
 					{
 						ActivityAllVO aData = m_VODatas[i];
 						ActivityDifficultItem component = transform2.GetComponent<ActivityDifficultItem>();
-						if ((UnityEngine.Object)component != (UnityEngine.Object)null && aData != null)
+						if (component != null && aData != null)
 						{
 							UIEventListener.Get(component.Collider).onClick = OnDiffItemClick;
 							m_ItemUIs.Add(component);

@@ -159,7 +159,7 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
         m_ActivityLeftTimeLb = GetLabel(n_ActivityLeftTimeLb, m_ActivityPanel);
 
 
-        m_DiffcultItem = GetGameObject(DiffcultItem, m_ActivityPanel) as GameObject;
+        m_DiffcultItem = GetGameObject(DiffcultItem, m_ActivityPanel);
         m_Grid = GetGrid(Grid, m_ActivityPanel);
 
         m_BtnTeamList = GetTMButton(BtnTeamList, m_ActivityPanel);
@@ -194,7 +194,7 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
 
     protected override void InitializeComponent_Local()
     {
-        ((Component)m_BtnEnter).transform.localPosition = new Vector3(270f, -270f, -300f);
+        m_BtnEnter.transform.localPosition = new Vector3(270f, -270f, -300f);
     }
 
     protected override void OnUILoadFinish(bool bSuccess)
@@ -599,7 +599,7 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
                     m_BtnTeamList.isEnabled = true;
                 }
             }
-			int layerByFuBenID = (int)ShiLuoZhiTaInfoLogic.GetStepByID(_curVO.HuoDongMap);
+			int layerByFuBenID = ShiLuoZhiTaInfoLogic.GetStepByID(_curVO.HuoDongMap);
             // First-clear rewards show only for a floor not yet cleared, while the tower is
             // unfinished.
             if (layerByFuBenID >= _myCurrentLayer && !_isPassed)

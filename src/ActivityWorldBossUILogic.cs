@@ -81,8 +81,8 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
     protected override void InitializeComponent(bool bSuccess)
     {
         base.InitializeComponent(bSuccess);
-        m_TopSp = (UISprite)GetSprite(n_TopSp, m_ActivityPanel);
-        m_DownSp = (UISprite)GetSprite(n_DownSp, m_ActivityPanel);
+        m_TopSp = GetSprite(n_TopSp, m_ActivityPanel);
+        m_DownSp = GetSprite(n_DownSp, m_ActivityPanel);
         m_ActivityLeftTimeLb = GetLabel(n_ActivityLeftTimeLb, m_ActivityPanel);
         m_BossItem = GetGameObject(n_BossItem, m_ActivityPanel);
         m_ModelObj = GetGameObject(n_ModelObj, m_ActivityPanel);
@@ -182,7 +182,7 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
             DictionaryView<int, BossInfoVO>.Enumerator it = datas.GetEnumerator();
             while (it.MoveNext())
             {
-                BossInfoVO vo = it.Current.Value as BossInfoVO;
+                BossInfoVO vo = it.Current.Value;
                 if (vo != null)
                     ConfigSomething.AddBossSelected(vo.HongDian);
             }

@@ -360,7 +360,7 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
             listData.Add(new ShengLianItemData() { configVO = null, LayerCount = listData.Count + 1 });
         }
 
-        _ShowModalCtrl = UnityEngine.Object.Instantiate(m_UIShowModalInUISceneCtrl) as GameObject;
+        _ShowModalCtrl = UnityEngine.Object.Instantiate(m_UIShowModalInUISceneCtrl);
         // The model controller lives in the UI scene, away from the panel hierarchy, so the 3D
         // bosses render with their own camera setup.
         _ShowModalCtrl.transform.SetParent(UISceneManager.Instance.transform);

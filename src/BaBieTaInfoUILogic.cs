@@ -239,7 +239,7 @@ public class BaBieTaInfoUILogic : ClimbingTowerInfoBaseLogic
             // Shortens large values to whole units of degree plus a suffix. With degree 10000,
             // 34000 gives 3.4, shown as "3" plus the suffix, and 9999 stays "9999". The "f0"
             // format drops the decimals, so the shown unit count is rounded.
-            return ((float)val / (float)degree).ToString("f0") + replaceStr;
+            return (val / (float)degree).ToString("f0") + replaceStr;
         }
         else
         {
@@ -542,14 +542,14 @@ public class BaBieTaInfoUILogic : ClimbingTowerInfoBaseLogic
                 CurrentState = BattleStates.WaitingFight;
                 m_LblState.text = TMLocalization.Get("STR_DENGDAIKAISHI352");
                 // The server's second counts are cast to int and become the ticking countdown.
-                CurrentTimes = (int)fubenData.StartFightSecs;
+                CurrentTimes = fubenData.StartFightSecs;
                 m_LblTimeTic.text = m_LblState.text + "[7ae47a]" + UIHelper.FormatSecs1(CurrentTimes);
                 m_ContentLb1.text = UIHelper.FormatSecs1(CurrentTimes);
                 break;
             case BaBieTaDataManager.BaBieTaEnterState.Fight:
                 CurrentState = BattleStates.StartFight;
                 m_LblState.text = TMLocalization.Get("STR_ZHANDOUSHIJIAN353");
-                CurrentTimes = (int)fubenData.EndSecs;
+                CurrentTimes = fubenData.EndSecs;
                 m_LblTimeTic.text = m_LblState.text + "[7ae47a]" + UIHelper.FormatSecs1(CurrentTimes);
                 break;
             default:

@@ -133,7 +133,7 @@ public class BaoZangJiFenLogic : TMUIBase
         // Both calls look up DuiHuanBtn under the row template before it is cloned, so every
         // cloned row inherits the settings.
         GetTMButton(DuiHuanBtn, m_Item).pixelSnap = false;
-        (GetTMButton(DuiHuanBtn, m_Item).target as UIWidget).width = 210;
+        GetTMButton(DuiHuanBtn, m_Item).target.width = 210;
     }
 
     private void RequestDuiHuan(int type)
@@ -304,7 +304,7 @@ public class BaoZangJiFenLogic : TMUIBase
                 item.gameObject.AddComponent<UIDragScrollView>();
                 item.OnMouseButtonUp = (s) =>
                 {
-                    TMTools.ShowTip(item as IGoodTipSender, TipTypes.GoodsText, GoodsOwnerTypes.None, item.goodsData, true);
+                    TMTools.ShowTip(item, TipTypes.GoodsText, GoodsOwnerTypes.None, item.goodsData, true);
                 };
             }
 
@@ -312,7 +312,7 @@ public class BaoZangJiFenLogic : TMUIBase
             label_name.text = GoodsManager.GetColorByQuality(tmpVo.GoodsQuality) + tmpVo.Title + "[-]"; ;
             icon_bg.spriteName = GetSpriteNameByQuality(tmpVo.GoodsQuality);
             addSprite.spriteName = GetSpriteName();
-            int hasCount = GoodsManager.GetTotalGoodsCountByID((int)tmpVo.ID);
+            int hasCount = GoodsManager.GetTotalGoodsCountByID(tmpVo.ID);
             if (hasCount > 0)
             {
                 label_count.text = hasCount.ToString();

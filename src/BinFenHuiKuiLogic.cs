@@ -216,7 +216,7 @@ public class BinFenHuiKuiLogic : TMUIBase
     private void ShowButtonTeXiao(TMButton btn)
     {
         // A fresh copy of the effect is added under the button and switched on after 2 seconds.
-        GameObject go = GameObject.Instantiate(m_TeXiaoObj) as GameObject;
+        GameObject go = GameObject.Instantiate(m_TeXiaoObj);
         U3DUtils.AddChild(btn.transform.gameObject, go);
         UIHelper.DelayInvoke(2f, (sender, evt) =>
             {

@@ -454,7 +454,7 @@ public class BloodCastleActivityUILogic : ActivityShowUIBaseLogic
             ActivityAllVO vo = yongZheData.staticDataList[i];
             int minLevel = vo.MinLevel;
             int maxLevel = vo.MaxLevel;
-            int roleLevel = (int)Global.Data.roleData.Level;
+            int roleLevel = Global.Data.roleData.Level;
 
             // The first row whose level range holds the role wins, then the loop breaks. A role
             // below the first row's minimum level falls back to that first row, so a low-level

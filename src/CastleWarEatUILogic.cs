@@ -177,7 +177,7 @@ public class CastleWarEatUILogic : TMUIBase
         tempSprite.height = 350;
 
         m_CastleWarEatBtnGet.pixelSnap = false;
-        (m_CastleWarEatBtnGet.target as UIWidget).width = 250;
+        m_CastleWarEatBtnGet.target.width = 250;
 
     }
 

@@ -148,7 +148,7 @@ public partial class ChatUILogic : TMUIBase
         string ListenRoleName = Global.ChangeChatboxRoleName(chatTextItem.ToRoleName, chatTextItem.ListenZoneID);
         string prefix = nichengText.Substring(0, Math.Min(5, nichengText.Length));
         if (prefix == "[VIP]") {
-            prefix = GetFormatedColorStr(prefix, U3DUtils.ConvertToNguiColor((uint)0xFFFFA500));
+            prefix = GetFormatedColorStr(prefix, U3DUtils.ConvertToNguiColor(0xFFFFA500));
             nichengText = nichengText.Substring(5, nichengText.Length - 5);
         } else {
             prefix = string.Empty;

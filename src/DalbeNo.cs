@@ -1721,7 +1721,7 @@ public class DalbeNo
         }
         if (null == go)
         {
-            return null as T;
+            return null;
         }
         go = SpawnManager.Instantiate(go) as GameObject;
         go.transform.localScale = Vector3.one;

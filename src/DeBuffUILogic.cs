@@ -78,7 +78,7 @@ public class DeBuffUILogic : TMUIBase
 	{
         // The clip region and the 400 width only apply on the local layout path.
         m_BuffList.GetComponent<UIPanel>().baseClipRegion = new Vector4(58, 31, 380, 220);
-        ((UISprite)(m_BuffList.transform.parent.Find("bgImg").GetComponent<UISprite>())).width = 400;
+        m_BuffList.transform.parent.Find("bgImg").GetComponent<UISprite>().width = 400;
 	}
     
     public void UpdateData()

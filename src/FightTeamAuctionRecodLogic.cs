@@ -318,7 +318,7 @@ public class FightTeamAuctionRecodLogic : TMUIBase
         }
         else
         {
-            go = (GameObject)Object.Instantiate(rankItemPrefab);
+            go = Object.Instantiate(rankItemPrefab);
             go.SetActive(false);
         }
 
@@ -385,8 +385,8 @@ public class FightTeamAuctionRecodLogic : TMUIBase
             int goodsQuality = 0;
             if (goodVO != null)
             {
-                goodsName = (goodVO as GoodVO).Title;
-                goodsQuality = (goodVO as GoodVO).GoodsQuality;
+                goodsName = goodVO.Title;
+                goodsQuality = goodVO.GoodsQuality;
             }
             UILabel lableGoodsName = GetLabel("IconName", goItem);
             // The quality colour prefix is closed by the "[-]" tag so the colour does not run into
@@ -544,8 +544,8 @@ public class FightTeamAuctionRecodLogic : TMUIBase
             int goodsQuality = 0;
             if (goodVO != null)
             {
-                goodsName = (goodVO as GoodVO).Title;
-                goodsQuality = (goodVO as GoodVO).GoodsQuality;
+                goodsName = goodVO.Title;
+                goodsQuality = goodVO.GoodsQuality;
             }
             UILabel lableGoodsName = GetLabel("IconName", goItem);
             lableGoodsName.text = GoodsManager.GetColorByQuality(goodsQuality) + goodsName + "[-]";

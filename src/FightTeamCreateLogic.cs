@@ -631,7 +631,7 @@ public class FightTeamCreateLogic : TMUIBase
                                 ShowNetWaiting();
                             }
                         });
-                    }, null, MsgBoxUILogic.MsgBoxBtnType.IsSweep, 40, (int)(Global.CreateBangHuiNeedTongQian - Global.Data.roleData.Gold));
+                    }, null, MsgBoxUILogic.MsgBoxBtnType.IsSweep, 40, Global.CreateBangHuiNeedTongQian - Global.Data.roleData.Gold);
                     return;
                 }
                 WordsFilterMgr.ExecWordsFilter(mInput.value, delegate(object content, ExecWordsFilterEventArgs result) {
@@ -753,7 +753,7 @@ public class FightTeamCreateLogic : TMUIBase
         //item name
         item.Lbl_TeamName.text = itemData.BHName;
         //item level
-        ZhanMengJiBieVO vo = ConfigVO<ZhanMengJiBieVO>.Instance.GetData((int)itemData.QiLevel);
+        ZhanMengJiBieVO vo = ConfigVO<ZhanMengJiBieVO>.Instance.GetData(itemData.QiLevel);
         item.Lbl_TeamLevel.text = itemData.QiLevel.ToString();
         item.Lbl_MemberCount.text = itemData.TotalNum.ToString() + "/" + vo.RenShuShangXian;
         item.ZhanMengId = itemData.BHID;

@@ -647,7 +647,7 @@ public class FightTeamDonateLogic : TMUIBase
         CurrentZiJinCount = data.BangHuiTodayTotalJuanXian;
 
         // Overwritten below by the tier-based value.
-        donatePt.value = (float)data.BangHuiTodayTotalJuanXian / (float)MaxZiJinCount;
+        donatePt.value = data.BangHuiTodayTotalJuanXian / (float)MaxZiJinCount;
 
         // The bar is split into equal segments, one per tier, taken in the dictionary's
         // enumeration order. Tier amounts only set the fill inside a segment. For example, with
@@ -667,7 +667,7 @@ public class FightTeamDonateLogic : TMUIBase
             int deltaCount = data.BangHuiTodayTotalJuanXian - prevCount;
             int deltaNeedCount = needCount - prevCount;
 
-            float cur_progress = (float)deltaCount / (float)deltaNeedCount;
+            float cur_progress = deltaCount / (float)deltaNeedCount;
             if (data.BangHuiTodayTotalJuanXian < needCount)
             {
                 pt = (float)index / GiftZiJinXmlData.Count + cur_progress / GiftZiJinXmlData.Count;

@@ -1188,7 +1188,7 @@ public class FightTeamHouseEventLogic : TMUIBase
 							FenHong_Status tmpStatus = FenHong_Status.Normal;
 							// The request asks for the opposite of the current status: 1 becomes
 							// Stop, and anything else becomes Normal.
-							if ((int)this.MyBangHuiDetailData.ShareStatus == 1)
+							if (MyBangHuiDetailData.ShareStatus == 1)
 							{
 								tmpStatus = FenHong_Status.Stop;
 							}
@@ -2406,22 +2406,22 @@ public class FightTeamHouseEventLogic : TMUIBase
 				break;
 			case BangHuiShiJianType.BangHui_JuanXian:
 				string tmpInfo = string.Empty;
-				if ((int)eventData.IntVal3 == 1)
+				if (eventData.IntVal3 == 1)
 				{
 					tmpInfo = TMLocalization.Get("STR_Common_Gold");
 				}
-				else if ((int)eventData.IntVal3 == 2)
+				else if (eventData.IntVal3 == 2)
 				{
 					tmpInfo = TMLocalization.Get("STR_GUAJI_ZuanShi");
 				}
-				else if ((int)eventData.IntVal3 == 3)
+				else if (eventData.IntVal3 == 3)
 				{
 					tmpInfo = TMLocalization.Get("STR_FENZUAN2333");
 				}
 				showContent = string.Format(TMLocalization.Get("STR_XIANGZHANMENGJUANXIANLIAO5884"), OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1, eventData.IntVal2, tmpInfo);
 				break;
 			case BangHuiShiJianType.BangHui_ChangeZhiWu:
-				ZhanMengQuanXianVO tmpData = ConfigVO<ZhanMengQuanXianVO>.Instance.GetData((int)eventData.IntVal3);
+				ZhanMengQuanXianVO tmpData = ConfigVO<ZhanMengQuanXianVO>.Instance.GetData(eventData.IntVal3);
 				if (eventData.IntVal2 != 0)
 				{
 					showContent = string.Format(TMLocalization.Get("STR_BEIRENMINGWEI5885"), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal2, eventData.StrVal2, eventData.StrVal2), tmpData.ZhiWei); 
@@ -2448,7 +2448,7 @@ public class FightTeamHouseEventLogic : TMUIBase
 				showContent = string.Format(TMLocalization.Get("STR_HUODELIAOCHENGHAO5889"), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), eventData.StrVal2);
 				break;
 			case BangHuiShiJianType.BangHui_Mounts:
-				DuiHuanMountsVO mount = ConfigVO<DuiHuanMountsVO>.Instance.GetData((int)eventData.IntVal2);
+				DuiHuanMountsVO mount = ConfigVO<DuiHuanMountsVO>.Instance.GetData(eventData.IntVal2);
 				if (mount == null)
 				{
 					break;
@@ -2456,12 +2456,12 @@ public class FightTeamHouseEventLogic : TMUIBase
 				showContent = string.Format(TMLocalization.Get("STR_HUODELIAOZUOQI5890"), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), mount.Name);
 				break;
 			case BangHuiShiJianType.BangHui_Qianghua:
-				goodVO = ConfigVO<GoodVO>.Instance.GetData((int)eventData.IntVal3);
+				goodVO = ConfigVO<GoodVO>.Instance.GetData(eventData.IntVal3);
 				showContent = string.Format((TMLocalization.Get("STR_JIANGZHUANGBEIQIANGHUADAO5891")), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), string.Format("[url= {0}_{1}_{2}][{3}]{4}[-][-]", OpenURLOnClick.URL_TYPE[1], eventData.IntVal2, eventData.IntVal1, GoodsManager.GetGoodsQualityColor(goodVO.GoodsQuality), goodVO.Title), eventData.IntVal4);
 				break;
 			case BangHuiShiJianType.BangHui_Wing:
 
-				if ((int)eventData.IntVal1 == Global.Data.RoleID)
+				if (eventData.IntVal1 == Global.Data.RoleID)
 				{
 					Server.Data.WingData data = Global.Data.roleData.MyWingData;
 					if (data == null)
@@ -2475,79 +2475,79 @@ public class FightTeamHouseEventLogic : TMUIBase
 						break;
 					}
 					showContent = string.Format(TMLocalization.Get("STR_CHENGGONGJIANGCHIBANGJIN5892"), string.Format("[url= {0}_{1}_{2}]{3}[-]",
-				              OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), wingVO.Name);
+				              OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), wingVO.Name);
 				}
 				else
 				{
-					WingVO wingVO = ConfigVO<WingVO>.GetInstance(String.Format("wing_{0}", (int)eventData.IntVal2)).GetData((int)eventData.IntVal3);
+					WingVO wingVO = ConfigVO<WingVO>.GetInstance(String.Format("wing_{0}", eventData.IntVal2)).GetData(eventData.IntVal3);
 					if (wingVO == null)
 					{
 						MUDebug.LogError("战盟事件数据异常,", eventData.IntVal2, eventData.IntVal3);
 						break;
 					}
 					showContent = string.Format(TMLocalization.Get("STR_CHENGGONGJIANGCHIBANGJIN5892"), string.Format("[url= {0}_{1}_{2}]{3}[-]",
-				              OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), wingVO.Name);
+				              OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), wingVO.Name);
 				}
 				break;
 			case BangHuiShiJianType.BangHui_Jingling:
-				goodVO = ConfigVO<GoodVO>.Instance.GetData((int)eventData.IntVal2);
+				goodVO = ConfigVO<GoodVO>.Instance.GetData(eventData.IntVal2);
 
 				showContent = string.Format(TMLocalization.Get("STR_HUODEJINGLING5893"), string.Format("[url= {0}_{1}_{2}]{3}[-]",
-				              OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
+				              OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
 				                            string.Format("[{0}]{1}[-]", goodVO==null?"":GoodsManager.GetGoodsQualityColor(goodVO.GoodsQuality), goodVO==null?"":goodVO.Title));
                 break;
 			case BangHuiShiJianType.BangHui_JingLing_UpLevel:
-				goodVO = ConfigVO<GoodVO>.Instance.GetData((int)eventData.IntVal3);
+				goodVO = ConfigVO<GoodVO>.Instance.GetData(eventData.IntVal3);
 				showContent = string.Format(TMLocalization.Get("STR_JIANGJINGLINGSHENGZHIXING5894"), string.Format("[url= {0}_{1}_{2}]{3}[-]",
-				              OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
+				              OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
 				                             goodVO==null?"":goodVO.Title, eventData.IntVal4);
                 break;
 			case BangHuiShiJianType.BangHui_GodGift :
-				goodVO = ConfigVO<GoodVO>.Instance.GetData((int)eventData.IntVal4);
+				goodVO = ConfigVO<GoodVO>.Instance.GetData(eventData.IntVal4);
 				showContent = string.Format(TMLocalization.Get("STR_JIANGXIANGQIANLIAOJIBAO5895"), string.Format("[url= {0}_{1}_{2}]{3}[-]",
-				                                                                                               OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
+				                                                                                               OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
 				                            string.Format("[url= {0}_{1}_{2}][{3}]{4}[-][-]", OpenURLOnClick.URL_TYPE[1], eventData.IntVal2, eventData.IntVal1,
 				                                          goodVO==null?"":GoodsManager.GetGoodsQualityColor(goodVO.GoodsQuality), goodVO==null?"":goodVO.Title),
 				                            eventData.IntVal3);
                 break;
 			case BangHuiShiJianType.BangHui_BiaoShi :
 				
-				goodVO = ConfigVO<GoodVO>.Instance.GetData((int)eventData.IntVal3);
+				goodVO = ConfigVO<GoodVO>.Instance.GetData(eventData.IntVal3);
 				if (goodVO != null)
 				{
 					BaoShiVO baoShiVO = ConfigVO<BaoShiVO>.Instance.GetData( goodVO.ID );
-					showContent = string.Format(TMLocalization.Get("STR_HUODE5896"), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
-					                            string.Format("[url= {0}_{1}_{2}][{3}]{4}[-][-]", OpenURLOnClick.URL_TYPE[(int)1], eventData.IntVal2, eventData.IntVal1, GoodsManager.GetGoodsQualityColor(goodVO.GoodsQuality), goodVO.Title));
+					showContent = string.Format(TMLocalization.Get("STR_HUODE5896"), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
+					                            string.Format("[url= {0}_{1}_{2}][{3}]{4}[-][-]", OpenURLOnClick.URL_TYPE[1], eventData.IntVal2, eventData.IntVal1, GoodsManager.GetGoodsQualityColor(goodVO.GoodsQuality), goodVO.Title));
 				}
                 break;
             case BangHuiShiJianType.BangHui_FReport :
 				showContent = eventData.StrVal1;
                 break;
 			case BangHuiShiJianType.BangHuiZB_JunXianZhan :
-				showContent = string.Format(TMLocalization.Get("STR_BENCILINGDIZHAN5897"), (int)eventData.IntVal1 == 0 ? TMLocalization.Get("STR_SHIBAI4751") : TMLocalization.Get("STR_SHENGLI5898"));
+				showContent = string.Format(TMLocalization.Get("STR_BENCILINGDIZHAN5897"), eventData.IntVal1 == 0 ? TMLocalization.Get("STR_SHIBAI4751") : TMLocalization.Get("STR_SHENGLI5898"));
                 break;
 			case BangHuiShiJianType.BangHuiZB_ArenaGet:
-				showContent = string.Format((TMLocalization.Get("STR_CHENGGONGJINRUJINGJI365")), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), eventData.IntVal2);
+				showContent = string.Format((TMLocalization.Get("STR_CHENGGONGJINRUJINGJI365")), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), eventData.IntVal2);
                 break;
 			case BangHuiShiJianType.BangHuiZB_ArenaKillOne:
-				MonsterVO monsterVO = ConfigVO<MonsterVO>.Instance.GetData((int)eventData.IntVal2);
+				MonsterVO monsterVO = ConfigVO<MonsterVO>.Instance.GetData(eventData.IntVal2);
 
-				showContent = string.Format((TMLocalization.Get("STR_CHENGGONGJIBAI366")), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
+				showContent = string.Format((TMLocalization.Get("STR_CHENGGONGJIBAI366")), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
 				                            monsterVO==null?"":monsterVO.SName);
                 break;
 			case BangHuiShiJianType.BangHuiZB_ChangeYunShi :
-				GeRenYunShiVO configData = ConfigVO<GeRenYunShiVO>.Instance.GetData((int)eventData.IntVal2);
-				showContent = string.Format((TMLocalization.Get("STR_JIANGYUNSHIGENGGAIWEI5901")), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
+				GeRenYunShiVO configData = ConfigVO<GeRenYunShiVO>.Instance.GetData(eventData.IntVal2);
+				showContent = string.Format((TMLocalization.Get("STR_JIANGYUNSHIGENGGAIWEI5901")), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
 				                            string.Format("[{0}]{1}[-]", configData==null?"":GoodsManager.GetGoodsQualityColor(configData.ID), configData==null?"":configData.Name));
                 break;
 			case BangHuiShiJianType.BangHuiZB_Enchant :
-				string enchantStr = GoodsManager.GetEnchanceText((GoodsQuality)(int)eventData.IntVal3);
-				showContent = string.Format((TMLocalization.Get("STR_JIANGDERENWUSHUAXIN5902")), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
-				                            string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal2, eventData.StrVal2, eventData.StrVal2), string.Format("[{0}]{1}[-]", GoodsManager.GetGoodsQualityColor((int)eventData.IntVal3), enchantStr));
+				string enchantStr = GoodsManager.GetEnchanceText((GoodsQuality)eventData.IntVal3);
+				showContent = string.Format((TMLocalization.Get("STR_JIANGDERENWUSHUAXIN5902")), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1),
+				                            string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal2, eventData.StrVal2, eventData.StrVal2), string.Format("[{0}]{1}[-]", GoodsManager.GetGoodsQualityColor(eventData.IntVal3), enchantStr));
                 break;
 			case BangHuiShiJianType.BangHuiZB_MassacreBack :
-				string lianshaStr = this.GetLianShaStr((int)eventData.IntVal2);
-				showContent = string.Format((TMLocalization.Get("STR_ZAITIEXUELUJINGYI5903")), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), lianshaStr);
+				string lianshaStr = this.GetLianShaStr(eventData.IntVal2);
+				showContent = string.Format((TMLocalization.Get("STR_ZAITIEXUELUJINGYI5903")), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), lianshaStr);
                 break;
 			case BangHuiShiJianType.BangHuiZB_GuanliFee :
 				showContent = string.Format(TMLocalization.Get("STR_ZHANMENGWEIHUFEIYONG5904"), eventData.IntVal1);
@@ -2556,16 +2556,16 @@ public class FightTeamHouseEventLogic : TMUIBase
 				showContent = string.Format(TMLocalization.Get("STR_MENGZHUYIWEIWOFANG5905"), OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1);
                 break;
 			case BangHuiShiJianType.BangHuiZB_ControlFenhong:
-				showContent = string.Format("[e7c08e][url= {0}_{1}_{2}]{3}[-][-]{4}", OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1, (int)eventData.IntVal2 == 1 ? TMLocalization.Get("STR_KAIQILIAOZHANMENGJI5906") : TMLocalization.Get("STR_ZANTINGLIAOZHANMENGJI5907")); 
+				showContent = string.Format("[e7c08e][url= {0}_{1}_{2}]{3}[-][-]{4}", OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1, eventData.IntVal2 == 1 ? TMLocalization.Get("STR_KAIQILIAOZHANMENGJI5906") : TMLocalization.Get("STR_ZANTINGLIAOZHANMENGJI5907")); 
 				break;
 			
 			case BangHuiShiJianType.BangHuiZB_FenShouYunShi:
-				GeRenYunShiVO ysData = ConfigVO<GeRenYunShiVO>.Instance.GetData((int)eventData.IntVal2);
+				GeRenYunShiVO ysData = ConfigVO<GeRenYunShiVO>.Instance.GetData(eventData.IntVal2);
 				if (ysData != null)
 				{
-					showContent = string.Format(TMLocalization.Get("STR_JIANGYUNSHIFENXIANGGEI5908"), OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1, 
+					showContent = string.Format(TMLocalization.Get("STR_JIANGYUNSHIFENXIANGGEI5908"), OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1, 
 						GoodsManager.GetColorByQuality( ysData.ID ), ysData.Name, string.Format("[e7c08e][url= {0}_{1}_{2}]{3}[-][-]",
-					           OpenURLOnClick.URL_TYPE[(int)0], eventData.IntVal3, eventData.StrVal2, eventData.StrVal2));
+					           OpenURLOnClick.URL_TYPE[0], eventData.IntVal3, eventData.StrVal2, eventData.StrVal2));
 				}
                 break;
 			
@@ -2585,7 +2585,7 @@ public class FightTeamHouseEventLogic : TMUIBase
 				showContent = string.Format(TMLocalization.Get("STR_WOFANGZHANMENGYIYU265"), eventData.StrVal1);
                 break;
 			case BangHuiShiJianType.BangHuiZB_GuardADie:
-				ZMGuardVO zmGuard = ConfigVO<ZMGuardVO>.Instance.GetData((int)eventData.IntVal1);
+				ZMGuardVO zmGuard = ConfigVO<ZMGuardVO>.Instance.GetData(eventData.IntVal1);
 				if (zmGuard != null)
 				{	
 					showContent = string.Format(TMLocalization.Get("STR_ZHANMENGSHENGSHOUYIJING335"),zmGuard.Name);

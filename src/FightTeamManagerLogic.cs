@@ -1048,11 +1048,11 @@ public class FightTeamManagerLogic : TMUIBase
         {
             if (!invertSort)
             {
-                return (int)(b.BangHuiMemberCombatForce - a.BangHuiMemberCombatForce);
+                return b.BangHuiMemberCombatForce - a.BangHuiMemberCombatForce;
             }
             else
             {
-                return (int)(a.BangHuiMemberCombatForce - b.BangHuiMemberCombatForce);
+                return a.BangHuiMemberCombatForce - b.BangHuiMemberCombatForce;
             }
         });
         return memberList;
@@ -1401,7 +1401,7 @@ public class FightTeamManagerLogic : TMUIBase
                 }
                 // Scene class 0 is compared as an int alongside guild territory. Cross-server maps
                 // get their own hint.
-                if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.ZhanMengLingDi || (int)Global.GetMapSceneUIClass(-1) == 0)//只能同图或者同城赠送
+                if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.ZhanMengLingDi || Global.GetMapSceneUIClass(-1) == 0)//只能同图或者同城赠送
                 {
                     DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FlowerUI, true, false, true, true);
                     FlowerUILogic flowerUI = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FlowerUI) as FlowerUILogic;

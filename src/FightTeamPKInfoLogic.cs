@@ -377,14 +377,14 @@ public class FightTeamPKInfoLogic : TMUIBase
     {
         if (this.maxMyBloodNum > 0 && this.curMyBloodNum >= 0)
         {
-            this.m_fg1.fillAmount = (float)this.curMyBloodNum / (float)this.maxMyBloodNum;
+            this.m_fg1.fillAmount = curMyBloodNum / (float)this.maxMyBloodNum;
             // Rounds to two places before scaling, so the text moves in whole-percent steps; float
             // error can still print something like 57.0000000001.
             this.m_hpProgress1.text = string.Format("{0}%", Math.Round((double)this.m_fg1.fillAmount, 2) * 100.0);
         }
         if (this.maxDFBloodNum > 0 && this.curDFBloodNum >= 0)
         {
-            this.m_fg2.fillAmount = (float)this.curDFBloodNum / (float)this.maxDFBloodNum;
+            this.m_fg2.fillAmount = curDFBloodNum / (float)this.maxDFBloodNum;
             this.m_hpProgress2.text = string.Format("{0}%", Math.Round((double)this.m_fg2.fillAmount, 2) * 100.0);
         }
     }

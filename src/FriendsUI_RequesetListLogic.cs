@@ -252,7 +252,7 @@ public class FriendsUI_RequesetListLogic : TMUIBase {
 		if (haveRequest) {
 			// Sorts newest first (b minus a). This sorts the caller's list in place.
 			datas.Sort((a, b) => {
-				return (int)(b.apply_datetime - a.apply_datetime);
+				return b.apply_datetime - a.apply_datetime;
 			});
 			for (int i = 0; i < datas.Count; i++) {
 				GameObject go = NGUITools.AddChild(m_listBox.gameObject, m_FriendRequestItem);

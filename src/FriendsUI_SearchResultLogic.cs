@@ -95,7 +95,7 @@ public class FriendsUI_SearchResultLogic: TMUIBase
         
         m_Mask = GetUITexture(Mask);
         m_FriendRecommendUI = GetGameObject(FriendRecommendUI);
-        mFriendsListUI = m_FriendRecommendUI.GetComponent<FriendRecommendPart>() as FriendRecommendPart;
+        mFriendsListUI = m_FriendRecommendUI.GetComponent<FriendRecommendPart>();
         if (m_Mask != null && m_Mask.mainTexture == null)
         {
             m_Mask.mainTexture = UIManage.GetInstance().GetBlurUIBackground();

@@ -71,7 +71,7 @@ public class FriendsUI_ShieldLogic: TMUIBase
         }
         
         m_FriendsPartPage = GetGameObject(n_FriendsPartPage);
-        page = m_FriendsPartPage.GetComponent<FriendsPartPage>() as FriendsPartPage;
+        page = m_FriendsPartPage.GetComponent<FriendsPartPage>();
     }
 
     protected override void OnUILoadFinish(bool bSuccess)

@@ -416,7 +416,7 @@ public class FuLiPartLevelLogic : TMUIBase
 		gameObject2.transform.localScale = Vector3.zero;
 		TweenScale component2 = gameObject2.GetComponent<TweenScale>();
 		// Rows pop in one after another, 0.1 s apart, after a 0.3 s lead. Row 3 starts at 0.6 s.
-		component2.delay = 0.3f + (float)index * 0.1f;
+		component2.delay = 0.3f + index * 0.1f;
 		component2.PlayForward();
 	}
 

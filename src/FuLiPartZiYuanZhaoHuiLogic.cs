@@ -185,7 +185,7 @@ public class FuLiPartZiYuanZhaoHuiLogic : TMUIBase
             }
         }
         // 资源找回的主界面红点提示需要刷新
-        AldaRix.GameEngine.Logic.ActivityTipManager.RegActivityTipItem((int)AldaRix.GameEngine.Logic.ActivityTipManager.ActivityTipType.ResourceGet, (arg1, arg2) =>
+        AldaRix.GameEngine.Logic.ActivityTipManager.RegActivityTipItem(AldaRix.GameEngine.Logic.ActivityTipManager.ActivityTipType.ResourceGet, (arg1, arg2) =>
         {
             HintQueueUILogic hintLogic = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_HintQueueUILogic;
             if (hintLogic != null && hintLogic.isOpen())
@@ -207,7 +207,7 @@ public class FuLiPartZiYuanZhaoHuiLogic : TMUIBase
     {
         // Btn
         GetTMButton(n_BtnGet, m_FuLiPartZiYuanZhaoHuiItem).pixelSnap = false;
-        ((UIWidget)GetTMButton(n_BtnGet, m_FuLiPartZiYuanZhaoHuiItem).target).width = 250;
+        GetTMButton(n_BtnGet, m_FuLiPartZiYuanZhaoHuiItem).target.width = 250;
         // These values apply only to the item template, before it is cloned. Every row copies this
         // button width and icon offset.
         GetSprite(n_BtnGetSprite, m_FuLiPartZiYuanZhaoHuiItem).transform.localPosition = new Vector3(-85, 0, 0);
@@ -498,7 +498,7 @@ public class FuLiPartZiYuanZhaoHuiLogic : TMUIBase
                             DalbeNo.MessageBoxCanSelect(AldaRix.GameEngine.Logic.Global.GetLang(string.Format(TMLocalization.Get("STR_NINDANGQIANBUZUSHI5446"),UIHelper.getBindYuanBaoName())), delegate(GameObject g)
                             {
                                 AldaRix.GameEngine.Network.GameInstance.Game.GetOldResource(data.ID, (int)currentState);
-                            }, null, MsgBoxUILogic.MsgBoxBtnType.All, 40, (int)(data.needCountDiamond), string.Empty, string.Empty, -1, -1, -1);
+                            }, null, MsgBoxUILogic.MsgBoxBtnType.All, 40, data.needCountDiamond, string.Empty, string.Empty, -1, -1, -1);
                         }
                         else
                         {
@@ -508,7 +508,7 @@ public class FuLiPartZiYuanZhaoHuiLogic : TMUIBase
                             DalbeNo.MessageBoxCanSelect(AldaRix.GameEngine.Logic.Global.GetLang(string.Format(TMLocalization.Get("STR_NINDANGQIANBUZUSHI5446"),UIHelper.getBindYuanBaoName())), delegate(GameObject g)
                             {
                                 AldaRix.GameEngine.Network.GameInstance.Game.GetOldResource(data.ID, (int)currentState);
-                            }, null, MsgBoxUILogic.MsgBoxBtnType.All, 40, (int)(data.needCountDiamond - AldaRix.GameEngine.Logic.Global.Data.roleData.Gold), string.Empty, string.Empty, -1, -1, -1);
+                            }, null, MsgBoxUILogic.MsgBoxBtnType.All, 40, data.needCountDiamond - AldaRix.GameEngine.Logic.Global.Data.roleData.Gold, string.Empty, string.Empty, -1, -1, -1);
                         }
                     }
                 }
@@ -591,7 +591,7 @@ public class FuLiPartZiYuanZhaoHuiLogic : TMUIBase
         ReleaseGoodIcons();
         // Registering null unhooks the red-point callback added in InitializeComponent, so hints
         // stop updating after the panel closes.
-        AldaRix.GameEngine.Logic.ActivityTipManager.RegActivityTipItem((int)AldaRix.GameEngine.Logic.ActivityTipManager.ActivityTipType.ResourceGet, null);
+        AldaRix.GameEngine.Logic.ActivityTipManager.RegActivityTipItem(AldaRix.GameEngine.Logic.ActivityTipManager.ActivityTipType.ResourceGet, null);
         base.Close();
     }
     #endregion

@@ -200,8 +200,8 @@ public partial class GEquipTips : MonoBehaviour
             }
             else
             {
-                quipnameo = GoodsManager.GetZhuoyuePropStrWithColor((int)GoodsManager.GetIDByStoreKey(kvp.Key),
-               kvp.Value + planter, (int)GoodsManager.GetExcellentPropKey(kvp.Key));
+                quipnameo = GoodsManager.GetZhuoyuePropStrWithColor(GoodsManager.GetIDByStoreKey(kvp.Key),
+               kvp.Value + planter, GoodsManager.GetExcellentPropKey(kvp.Key));
             }
      
            
@@ -557,7 +557,7 @@ public partial class GEquipTips : MonoBehaviour
         }
         else if(goodsPriceUnit == (int)GoodsPriceType.furongjin)
         {
-            own =(long) Global.GetRoleCommonUseParamsValue(11);
+            own = Global.GetRoleCommonUseParamsValue(11);
         }
         else if (goodsPriceUnit == (int)GoodsPriceType.bangong)
         {
@@ -614,7 +614,7 @@ public partial class GEquipTips : MonoBehaviour
 
         // The currency icon follows the rendered label width, so it sits 10 units right of the
         // price text whatever its length.
-        IconSprite.transform.localPosition = new Vector3(txtSalePrice.transform.localPosition.x + ((UIWidget)txtSalePrice.Label).width + 10f, -8f, 0f);
+        IconSprite.transform.localPosition = new Vector3(txtSalePrice.transform.localPosition.x + txtSalePrice.Label.width + 10f, -8f, 0f);
         // Russian text needs a fixed offset for the sibling sprite.
         if (TMLocalization.CurLanguage == "ru")
         {

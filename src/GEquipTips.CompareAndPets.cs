@@ -29,7 +29,7 @@ public partial class GEquipTips : MonoBehaviour
 		// Step size scales with the digit count of the current quantity: 7 adds 1, 45 adds 10, 300
 		// adds 100. The result is clamped to MaxBuyNum.
 		int length = BuyNum.ToString().Length;
-		BuyNum = Math.Min(BuyNum + (int)Math.Pow(10.0, (double)(length - 1)), MaxBuyNum);
+		BuyNum = Math.Min(BuyNum + (int)Math.Pow(10.0, length - 1), MaxBuyNum);
 		FootBuyTxtNum.text = BuyNum.ToString();
 		RefreshPrice();
 	}
@@ -165,7 +165,7 @@ public partial class GEquipTips : MonoBehaviour
 				CommonBackPackUILogic commonBackInstance = CommonBackPackUILogic.CommonBackInstance;
 				if (commonBackInstance != null && commonBackInstance.isOpen() && commonBackInstance.iBaoGuoMode == BaoGuoMode.BackPack)
 				{
-					switch ((int)GoodVOLogic.GetGoodsActionNameByID(ShowData.GoodsID))
+					switch (GoodVOLogic.GetGoodsActionNameByID(ShowData.GoodsID))
 					{
 					case 2:
 					case 3:

@@ -381,7 +381,7 @@ public partial class GEquipTips : MonoBehaviour
 		// one-handed, and any other value shows two-handed.
 		if (catgorty >= 11 && catgorty < 33)
 		{
-			int nAction = (int)GoodVOLogic.GetGoodsActionNameByID(goodsData.GoodsID);
+			int nAction = GoodVOLogic.GetGoodsActionNameByID(goodsData.GoodsID);
 			txtPeidaiMode.Text = (nAction == -1 ? string.Empty : (nAction == 1 ? Global.GetLang("单手") : Global.GetLang("双手")));
 		}
 

@@ -77,7 +77,7 @@ public partial class GGoodTips : MonoBehaviour
 
         // Red when the balance is below the full total, not the unit price; an index not matched
         // above keeps moneyNum at 0, so any positive total shows red.
-        priceAll.color = DalbeNo.HexToColorEx(moneyNum < numprice ? (uint)0X9e2d1e : (uint)0Xcde2f7); //货币不足时红色
+        priceAll.color = DalbeNo.HexToColorEx(moneyNum < numprice ? 0X9e2d1e : (uint)0Xcde2f7); //货币不足时红色
 
 
 
@@ -100,6 +100,6 @@ public partial class GGoodTips : MonoBehaviour
         SetMoneyIcon(PriceTypeIndex);
         // Only the quantity label is recoloured here; the price keeps whatever colour RefreshPrice
         // last set, since no balance check runs for a temporary quantity.
-        FootBuyTxtNum.color = DalbeNo.HexToColorEx(tempBuyNum > MaxBuyNum ? (uint)0Xf94f4f : (uint)0Xcde2f7);
+        FootBuyTxtNum.color = DalbeNo.HexToColorEx(tempBuyNum > MaxBuyNum ? 0Xf94f4f : (uint)0Xcde2f7);
     }
 }

@@ -157,7 +157,7 @@ public partial class GGoodTips : MonoBehaviour
                     if (oldBackTxt != null)
                         backTxt = oldBackTxt.GetComponent<UILabel>();
                     if (backTxt == null)
-                        backTxt = GameObject.Instantiate(icon.G_ZhuJiaTxt) as UILabel;
+                        backTxt = GameObject.Instantiate(icon.G_ZhuJiaTxt);
                     backTxt.name = "GoodTipsBackTxt";
                     backTxt.transform.parent = icon.transform;
                     backTxt.pivot = UIWidget.Pivot.Left;
@@ -461,7 +461,7 @@ public partial class GGoodTips : MonoBehaviour
                     FashionSliderStar.gameObject.SetActive(true);
                     break;
             }
-            int extraHeight = (int)txtInfo.ActualHeight + 43 + (int)txtInfoFashion1.ActualHeight;
+            int extraHeight = txtInfo.ActualHeight + 43 + txtInfoFashion1.ActualHeight;
             // Half the text height is added to the current height, with a floor of 530. For
             // example, a text height of 300 plus 43 gives 343, adding 171. This grows Bak.height
             // on every call, so the panel is meant to be set up once per show.
@@ -595,7 +595,7 @@ public partial class GGoodTips : MonoBehaviour
             // trading-house layout below.
             isCaiLiao = goodVO.Categoriy == 90;//材料
         }
-        int extraHeight2 = (int)txtInfoFashion1.ActualHeight + 43;
+        int extraHeight2 = txtInfoFashion1.ActualHeight + 43;
         //当前背景高度
         if (!BuyNumIcon.gameObject.activeSelf)
         {

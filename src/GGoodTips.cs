@@ -306,7 +306,7 @@ public partial class GGoodTips : MonoBehaviour {
         }
 
         //标题本色设置
-        int goodsQuality = (int)goodsVO.GoodsQuality;
+        int goodsQuality = goodsVO.GoodsQuality;
         // Quality selects both the title sprite and the background image. Case 5 sets only the
         // background, so SprTitleBak keeps the sprite of the previous item shown.
         switch (goodsQuality)

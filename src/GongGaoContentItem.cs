@@ -117,13 +117,13 @@ public class GongGaoContentImgItem : MonoBehaviour
             {
                 // Moves the image to the left edge: with width 554 and a 354-wide image, x =
                 // (554-354) * -0.5 = -100.
-                x = ((int)widget.width - Mathf.RoundToInt(b.size.x)) * -0.5f;
+                x = (widget.width - Mathf.RoundToInt(b.size.x)) * -0.5f;
                 y = -padding.y;
                 break;
             }
             case UIWidget.Pivot.TopRight:
             {
-                x = ((int)widget.width - Mathf.RoundToInt(b.size.x)) * 0.5f;
+                x = (widget.width - Mathf.RoundToInt(b.size.x)) * 0.5f;
                 y = -padding.y;
                 break;
             }

@@ -494,7 +494,7 @@ public class GoodIconTip : TMUIBase
         // HandValue field.
         if (GoodsCategoriy >= 11 && GoodsCategoriy <= 24) //武器
         {
-            int actionName = (int)GoodVOLogic.GetGoodsActionNameByID(GoodData.GoodsID);
+            int actionName = GoodVOLogic.GetGoodsActionNameByID(GoodData.GoodsID);
             int handType = ConfigVO<GoodVO>.Instance.GetData(GoodData.GoodsID).HandType;
 
             // Both hands are looked up and kept in fields, so the switch-hand handler can show the
@@ -898,7 +898,7 @@ public class GoodIconTip : TMUIBase
         int handValue = -1;
         if (GoodsCategoriy >= 11 && GoodsCategoriy <= 24 && GoodsCategoriy != 9) //武器
         {
-            int actionName = (int)GoodVOLogic.GetGoodsActionNameByID(GoodData.GoodsID);
+            int actionName = GoodVOLogic.GetGoodsActionNameByID(GoodData.GoodsID);
             int handType = ConfigVO<GoodVO>.Instance.GetData(GoodData.GoodsID).HandType;
 
             gdLeft = Super.FindUsingEuip(GoodsCategoriy, (int)HandTypes.Hand_Left);

@@ -336,7 +336,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
             // This path renders from the config id alone. If there is no config entry, it shows
             // the "-1" image and returns before the pet mark, background and glow are updated, so
             // those keep their previous state.
-            GoodVO good = ConfigVO<GoodVO>.Instance.GetData((int)_GoodsId);
+            GoodVO good = ConfigVO<GoodVO>.Instance.GetData(_GoodsId);
             if (ZheZhao != null)
             {
                 ZheZhao.gameObject.SetActive(false);
@@ -355,7 +355,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
             if (null == mGoodsData)
             {
                 mGoodsData = new GoodsData();
-                mGoodsData.GoodsID = (int)value;
+                mGoodsData.GoodsID = value;
             }
 
             ClearQualityEffect();
@@ -405,7 +405,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
             }
             else
             {
-                int quality = Super.GetGoodsQuality((int)_GoodsId, null);
+                int quality = Super.GetGoodsQuality(_GoodsId, null);
 
                 if (quality == (int)GoodsQuality.Green)
                 {
@@ -1717,7 +1717,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
                 mEffectPurple = Resources.Load("UITeXiao/Prefabs_new/pinzhi/zhuangbeipinzhi_zise") as GameObject;
             }
 
-            ge = Instantiate(mEffectPurple) as GameObject;
+            ge = Instantiate(mEffectPurple);
         }
         else if (type == GoodsQuality.Orange)
         {
@@ -1725,7 +1725,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
             {
                 mEffectOrange = Resources.Load("UITeXiao/Prefabs_new/pinzhi/zhuangbeipinzhi_cheng") as GameObject;
             }
-            ge = Instantiate(mEffectOrange) as GameObject;
+            ge = Instantiate(mEffectOrange);
         }
         else if (type == GoodsQuality.Red)
         {
@@ -1733,7 +1733,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
             {
                 mEffectPink = Resources.Load("UITeXiao/Prefabs_new/pinzhi/zhuangbeipinzhi_hongse") as GameObject;
             }
-            ge = Instantiate(mEffectPink) as GameObject;
+            ge = Instantiate(mEffectPink);
         }
 
 
@@ -1771,7 +1771,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
                 mPuTongEffectPurple = Resources.Load("UITeXiao/Prefabs_new/pinzhi/zhuangbeipinzhi_zise_PuTong") as GameObject;
             }
 
-            ge = Instantiate(mPuTongEffectPurple) as GameObject;
+            ge = Instantiate(mPuTongEffectPurple);
         }
         else if (type == GoodsQuality.Orange)
         {
@@ -1779,7 +1779,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
             {
                 mPuTongEffectOrange = Resources.Load("UITeXiao/Prefabs_new/pinzhi/zhuangbeipinzhi_cheng_PuTong") as GameObject;
             }
-            ge = Instantiate(mPuTongEffectOrange) as GameObject;
+            ge = Instantiate(mPuTongEffectOrange);
         }
         else if (type == GoodsQuality.Red)
         {
@@ -1787,7 +1787,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
             {
                 mPuTongEffectPink = Resources.Load("UITeXiao/Prefabs_new/pinzhi/zhuangbeipinzhi_HongSe_PuTong") as GameObject;
             }
-            ge = Instantiate(mPuTongEffectPink) as GameObject;
+            ge = Instantiate(mPuTongEffectPink);
         }
 
 

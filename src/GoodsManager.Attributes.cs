@@ -168,19 +168,19 @@ public partial class GoodsManager
         // The pair is written first and skipped in both loops below.
         if (selfOccu == 0 || selfOccu == 2)
         {
-            minIndex = (int)ExtPropIndexes.WarriorAttackMin;
-            maxIndex = (int)ExtPropIndexes.WarriorAttackMax;
+            minIndex = ExtPropIndexes.WarriorAttackMin;
+            maxIndex = ExtPropIndexes.WarriorAttackMax;
         }
         else
         {
-            minIndex = (int)ExtPropIndexes.MasterAttackMin;
-            maxIndex = (int)ExtPropIndexes.MasterAttackMax;
+            minIndex = ExtPropIndexes.MasterAttackMin;
+            maxIndex = ExtPropIndexes.MasterAttackMax;
         }
 
         if(equipFields_1[minIndex] != 0 || equipFields_1[maxIndex] != 0)
         {
-            double damgeMin = (double)equipFields_1[minIndex] * (double)factor;
-            double damgeMax = (double)equipFields_1[maxIndex] * (double)factor;
+            double damgeMin = equipFields_1[minIndex] * (double)factor;
+            double damgeMax = equipFields_1[maxIndex] * (double)factor;
 
             finalMap.Add(minIndex, damgeMin);
             finalMap.Add(maxIndex, damgeMax);
@@ -188,17 +188,17 @@ public partial class GoodsManager
 
         // Walks odd indices as (min, max) pairs up to MasterAttackMax. Index 1 stands alone, and
         // each later j pairs with j+1.
-        for(j = 1;j<=(int)ExtPropIndexes.MasterAttackMax;j = j + 2)
+        for(j = 1;j<= ExtPropIndexes.MasterAttackMax; j = j + 2)
         {
-            if (j == (int)ExtPropIndexes.WarriorAttackMax || j == (int)ExtPropIndexes.WarriorAttackMin || j == (int)ExtPropIndexes.SaGodAttackMax ||
-                j == (int)ExtPropIndexes.SaGodAttackMin || j == (int)ExtPropIndexes.MasterAttackMax || j == (int)ExtPropIndexes.MasterAttackMin)
+            if (j == ExtPropIndexes.WarriorAttackMax || j == ExtPropIndexes.WarriorAttackMin || j == ExtPropIndexes.SaGodAttackMax ||
+                j == ExtPropIndexes.SaGodAttackMin || j == ExtPropIndexes.MasterAttackMax || j == ExtPropIndexes.MasterAttackMin)
             {
                 continue;
             }
             else if (j == 1)
             {
                 if(equipFields_1[j] != 0)
-                    finalMap.Add(j, (double)equipFields_1[j] * (double)factor);
+                    finalMap.Add(j, equipFields_1[j] * (double)factor);
             }
             else
             {
@@ -206,8 +206,8 @@ public partial class GoodsManager
                 maxIndex = j + 1;
                 if(equipFields_1[minIndex] != 0 || equipFields_1[maxIndex] != 0)
                 {
-                    double damgeMin = (double)equipFields_1[minIndex] * (double)factor;
-                    double damgeMax = (double)equipFields_1[maxIndex] * (double)factor;
+                    double damgeMin = equipFields_1[minIndex] * (double)factor;
+                    double damgeMax = equipFields_1[maxIndex] * (double)factor;
 
                     finalMap.Add(minIndex, damgeMin);
                     finalMap.Add(maxIndex, damgeMax);
@@ -221,14 +221,14 @@ public partial class GoodsManager
         {
             if (equipFields_1[j] != 0)
             {
-                if (j == (int)ExtPropIndexes.WarriorAttackMax || j == (int)ExtPropIndexes.WarriorAttackMin ||
-                 j == (int)ExtPropIndexes.SaGodAttackMax || j == (int)ExtPropIndexes.SaGodAttackMin ||
-                 j == (int)ExtPropIndexes.MasterAttackMax || j == (int)ExtPropIndexes.MasterAttackMin)
+                if (j == ExtPropIndexes.WarriorAttackMax || j == ExtPropIndexes.WarriorAttackMin ||
+                 j == ExtPropIndexes.SaGodAttackMax || j == ExtPropIndexes.SaGodAttackMin ||
+                 j == ExtPropIndexes.MasterAttackMax || j == ExtPropIndexes.MasterAttackMin)
                 {
                     continue;
                 }
 
-                double value = (double)equipFields_1[j] * (double)factor;
+                double value = equipFields_1[j] * (double)factor;
 
                 // Both percent (1) and flat (0) stats are stored the same way. An index with any
                 // other flag is left out.
@@ -420,7 +420,7 @@ public partial class GoodsManager
         int category = GoodVOLogic.GetCategoriyByGoodsID(gd.GoodsID);
         if (category >= (int)ItemCategories.BingQi && category <= (int)ItemCategories.TaoTuoZhang)
         {
-            int itemAction = (int)GoodVOLogic.GetGoodsActionNameByID(gd.GoodsID);
+            int itemAction = GoodVOLogic.GetGoodsActionNameByID(gd.GoodsID);
             int itemhandType = ConfigVO<GoodVO>.Instance.GetData(gd.GoodsID).HandType;
             GoodsData zuoShouGoods = Super.FindUsingEuip(category, (int)HandTypes.ZuoShou);
             GoodsData youShouGoods = Super.FindUsingEuip(category, (int)HandTypes.YouShou);

@@ -85,7 +85,7 @@ public partial class GoodsManager
 		uint colorByGoodsData = GetColorByGoodsData(goodsData);
 		// The uint is read as packed 0xRRGGBB: bits 16-23 give red, 8-15 green, 0-7 blue, each
 		// scaled to 0..1. Alpha is left at the Color constructor's default of 1.
-		return new Color((float)((colorByGoodsData >> 16) & 0xFF) / 255f, (float)((colorByGoodsData >> 8) & 0xFF) / 255f, (float)((colorByGoodsData >> 0) & 0xFF) / 255f);
+		return new Color(((colorByGoodsData >> 16) & 0xFF) / 255f, ((colorByGoodsData >> 8) & 0xFF) / 255f, ((colorByGoodsData >> 0) & 0xFF) / 255f);
 	}
 
 	public static SolidColorBrush GetGoodsColor(int id)
@@ -333,11 +333,11 @@ public partial class GoodsManager
 		// avoid dividing by zero. For example, a value of 200 with weight 4 adds 50.
 		if (array[13] != 0 && combatForceInfo[13] != 0.0)
 		{
-			num += (double)GetAttributeAddBaseValue(gd, array, 13, isMySelf, qianghuaLevel, zhulingLevel) * (1.0 + Global.GetCurrentRoleProp(2, 1143)) / combatForceInfo[13];
+			num += GetAttributeAddBaseValue(gd, array, 13, isMySelf, qianghuaLevel, zhulingLevel) * (1.0 + Global.GetCurrentRoleProp(2, 1143)) / combatForceInfo[13];
 		}
 		if (array[15] != 0 && combatForceInfo[15] != 0.0)
 		{
-			num += (double)array[15] / combatForceInfo[15];
+			num += array[15] / combatForceInfo[15];
 		}
 		if (array[4] != 0 && combatForceInfo[4] != 0.0)
 		{
@@ -345,13 +345,13 @@ public partial class GoodsManager
 			// index is non-zero. A lone lower-index value contributes nothing.
 			int attributeAddBaseValue = GetAttributeAddBaseValue(gd, array, 4, isMySelf, qianghuaLevel, zhulingLevel);
 			int attributeAddBaseValue2 = GetAttributeAddBaseValue(gd, array, 3, isMySelf, qianghuaLevel, zhulingLevel);
-			num += (double)attributeAddBaseValue * (1.0 + Global.GetCurrentRoleProp(2, 1132)) / combatForceInfo[4] + (double)attributeAddBaseValue2 * (1.0 + Global.GetCurrentRoleProp(2, 1132)) / combatForceInfo[3];
+			num += attributeAddBaseValue * (1.0 + Global.GetCurrentRoleProp(2, 1132)) / combatForceInfo[4] + attributeAddBaseValue2 * (1.0 + Global.GetCurrentRoleProp(2, 1132)) / combatForceInfo[3];
 		}
 		if (array[6] != 0 && combatForceInfo[6] != 0.0)
 		{
 			int attributeAddBaseValue3 = GetAttributeAddBaseValue(gd, array, 6, isMySelf, qianghuaLevel, zhulingLevel);
 			int attributeAddBaseValue4 = GetAttributeAddBaseValue(gd, array, 5, isMySelf, qianghuaLevel, zhulingLevel);
-			num += (double)attributeAddBaseValue3 * (1.0 + Global.GetCurrentRoleProp(2, 1133)) / combatForceInfo[6] + (double)attributeAddBaseValue4 * (1.0 + Global.GetCurrentRoleProp(2, 1133)) / combatForceInfo[5];
+			num += attributeAddBaseValue3 * (1.0 + Global.GetCurrentRoleProp(2, 1133)) / combatForceInfo[6] + attributeAddBaseValue4 * (1.0 + Global.GetCurrentRoleProp(2, 1133)) / combatForceInfo[5];
 			// These extra wash terms are added only inside this branch, so they depend on array[6]
 			// and its weight being non-zero. They are not divided by any weight.
 			num += GetGoodsWashProps(gd, 1131) + GetGoodsWashProps(gd, 5);
@@ -360,13 +360,13 @@ public partial class GoodsManager
 		{
 			int attributeAddBaseValue5 = GetAttributeAddBaseValue(gd, array, 8, isMySelf, qianghuaLevel, zhulingLevel);
 			int attributeAddBaseValue6 = GetAttributeAddBaseValue(gd, array, 7, isMySelf, qianghuaLevel, zhulingLevel);
-			num += (double)attributeAddBaseValue5 * (1.0 + Global.GetCurrentRoleProp(2, 1131)) / combatForceInfo[8] + (double)attributeAddBaseValue6 * (1.0 + Global.GetCurrentRoleProp(2, 1131)) / combatForceInfo[7];
+			num += attributeAddBaseValue5 * (1.0 + Global.GetCurrentRoleProp(2, 1131)) / combatForceInfo[8] + attributeAddBaseValue6 * (1.0 + Global.GetCurrentRoleProp(2, 1131)) / combatForceInfo[7];
 		}
 		if (array[10] != 0 && combatForceInfo[10] != 0.0)
 		{
 			int attributeAddBaseValue7 = GetAttributeAddBaseValue(gd, array, 10, isMySelf, qianghuaLevel, zhulingLevel);
 			int attributeAddBaseValue8 = GetAttributeAddBaseValue(gd, array, 9, isMySelf, qianghuaLevel, zhulingLevel);
-			num += (double)attributeAddBaseValue7 * (1.0 + Global.GetCurrentRoleProp(2, 1131)) / combatForceInfo[10] + (double)attributeAddBaseValue8 * (1.0 + Global.GetCurrentRoleProp(2, 1131)) / combatForceInfo[9];
+			num += attributeAddBaseValue7 * (1.0 + Global.GetCurrentRoleProp(2, 1131)) / combatForceInfo[10] + attributeAddBaseValue8 * (1.0 + Global.GetCurrentRoleProp(2, 1131)) / combatForceInfo[9];
 		}
 		// The guard tests weight 47 while the sum also divides by weight 48. A zero weight 48
 		// therefore yields infinity in the result.
@@ -374,35 +374,35 @@ public partial class GoodsManager
 		{
 			int attributeAddBaseValue9 = GetAttributeAddBaseValue(gd, array, 48, isMySelf, qianghuaLevel, zhulingLevel);
 			int attributeAddBaseValue10 = GetAttributeAddBaseValue(gd, array, 47, isMySelf, qianghuaLevel, zhulingLevel);
-			num += (double)attributeAddBaseValue9 * (1.0 + Global.GetCurrentRoleProp(2, 1131)) / combatForceInfo[48] + (double)attributeAddBaseValue10 * (1.0 + Global.GetCurrentRoleProp(2, 1131)) / combatForceInfo[47];
+			num += attributeAddBaseValue9 * (1.0 + Global.GetCurrentRoleProp(2, 1131)) / combatForceInfo[48] + attributeAddBaseValue10 * (1.0 + Global.GetCurrentRoleProp(2, 1131)) / combatForceInfo[47];
 		}
 		if (array[18] != 0 && combatForceInfo[18] != 0.0)
 		{
-			num += (double)array[18] / combatForceInfo[18];
+			num += array[18] / combatForceInfo[18];
 		}
 		if (array[19] != 0 && combatForceInfo[19] != 0.0)
 		{
-			num += (double)array[19] * (1.0 + Global.GetCurrentRoleProp(2, 1135)) / combatForceInfo[19];
+			num += array[19] * (1.0 + Global.GetCurrentRoleProp(2, 1135)) / combatForceInfo[19];
 		}
 		if (array[27] != 0 && combatForceInfo[27] != 0.0)
 		{
-			num += (double)array[27] / combatForceInfo[27];
+			num += array[27] / combatForceInfo[27];
 		}
 		if (array[38] != 0 && combatForceInfo[38] != 0.0)
 		{
-			num += (double)array[38] / combatForceInfo[38];
+			num += array[38] / combatForceInfo[38];
 		}
 		if (array[44] != 0 && combatForceInfo[44] != 0.0)
 		{
-			num += (double)array[44] / combatForceInfo[44];
+			num += array[44] / combatForceInfo[44];
 		}
 		if (array[45] != 0 && combatForceInfo[45] != 0.0)
 		{
-			num += (double)array[45] / combatForceInfo[45];
+			num += array[45] / combatForceInfo[45];
 		}
 		if (array[46] != 0 && combatForceInfo[46] != 0.0)
 		{
-			num += (double)array[46] / combatForceInfo[46];
+			num += array[46] / combatForceInfo[46];
 		}
 		// Extra wash props count only for the player's own items, and only when class and sex fit.
 		// ToOccupation of 4 or more and ToSex of -1 mean any class and any sex. These divisions
@@ -520,57 +520,57 @@ public partial class GoodsManager
 		}
 		if (strengthDir.ContainsKey(ExtProp.MaxAttack.ToString()))
 		{
-			num = (float)addVal1 * strengthDir[ExtProp.MaxAttack.ToString()];
+			num = addVal1 * strengthDir[ExtProp.MaxAttack.ToString()];
 			addWuGongJiUp += (int)num;
 		}
 		if (strengthDir.ContainsKey(ExtProp.MinAttack.ToString()))
 		{
-			num = (float)addVal1 * strengthDir[ExtProp.MinAttack.ToString()];
+			num = addVal1 * strengthDir[ExtProp.MinAttack.ToString()];
 			addWuGongJiDown += (int)num;
 		}
 		if (strengthDir.ContainsKey(ExtProp.MaxDefense.ToString()))
 		{
-			num = (float)addVal1 * strengthDir[ExtProp.MaxDefense.ToString()];
+			num = addVal1 * strengthDir[ExtProp.MaxDefense.ToString()];
 			addWuFangUp += (int)num;
 		}
 		if (strengthDir.ContainsKey(ExtProp.MinDefense.ToString()))
 		{
-			num = (float)addVal1 * strengthDir[ExtProp.MinDefense.ToString()];
+			num = addVal1 * strengthDir[ExtProp.MinDefense.ToString()];
 			addWuFangDown += (int)num;
 		}
 		if (strengthDir.ContainsKey(ExtProp.MaxMDefense.ToString()))
 		{
-			num = (float)addVal1 * strengthDir[ExtProp.MaxMDefense.ToString()];
+			num = addVal1 * strengthDir[ExtProp.MaxMDefense.ToString()];
 			addFaFangUp += (int)num;
 		}
 		if (strengthDir.ContainsKey(ExtProp.MinMDefense.ToString()))
 		{
-			num = (float)addVal1 * strengthDir[ExtProp.MinMDefense.ToString()];
+			num = addVal1 * strengthDir[ExtProp.MinMDefense.ToString()];
 			addFaFangDown += (int)num;
 		}
 		if (strengthDir.ContainsKey(ExtProp.MaxLifeV.ToString()))
 		{
-			num = (float)addVal1 * strengthDir[ExtProp.MaxLifeV.ToString()];
+			num = addVal1 * strengthDir[ExtProp.MaxLifeV.ToString()];
 			addShengMing += (int)num;
 		}
 		if (strengthDir.ContainsKey(ExtProp.Dodge.ToString()))
 		{
-			num = (float)addVal1 * strengthDir[ExtProp.Dodge.ToString()];
+			num = addVal1 * strengthDir[ExtProp.Dodge.ToString()];
 			shanBi += (int)num;
 		}
 		if (strengthDir.ContainsKey(ExtProp.HitV.ToString()))
 		{
-			num = (float)addVal1 * strengthDir[ExtProp.HitV.ToString()];
+			num = addVal1 * strengthDir[ExtProp.HitV.ToString()];
 			mingzhong += (int)num;
 		}
 		if (strengthDir.ContainsKey(ExtProp.MaxMAttack.ToString()))
 		{
-			num = (float)addVal1 * strengthDir[ExtProp.MaxMAttack.ToString()];
+			num = addVal1 * strengthDir[ExtProp.MaxMAttack.ToString()];
 			addMoGongJiUp += (int)num;
 		}
 		if (strengthDir.ContainsKey(ExtProp.MinMAttack.ToString()))
 		{
-			num = (float)addVal1 * strengthDir[ExtProp.MinMAttack.ToString()];
+			num = addVal1 * strengthDir[ExtProp.MinMAttack.ToString()];
 			addMoGongJiDown += (int)num;
 		}
 	}
@@ -678,11 +678,11 @@ public partial class GoodsManager
 			int combatType2 = 8;
 			if (CombatForceInfoArr.ContainsKey(combatType))
 			{
-				num += (double)addGongJi / CombatForceInfoArr[combatType];
+				num += addGongJi / CombatForceInfoArr[combatType];
 			}
 			if (CombatForceInfoArr.ContainsKey(combatType2))
 			{
-				num += (double)addGongJi / CombatForceInfoArr[combatType2];
+				num += addGongJi / CombatForceInfoArr[combatType2];
 			}
 		}
 		if (addWuFang > 0)
@@ -691,11 +691,11 @@ public partial class GoodsManager
 			int combatType4 = 4;
 			if (CombatForceInfoArr.ContainsKey(combatType3))
 			{
-				num += (double)addWuFang / CombatForceInfoArr[combatType3];
+				num += addWuFang / CombatForceInfoArr[combatType3];
 			}
 			if (CombatForceInfoArr.ContainsKey(combatType4))
 			{
-				num += (double)addWuFang / CombatForceInfoArr[combatType4];
+				num += addWuFang / CombatForceInfoArr[combatType4];
 			}
 		}
 		if (addFaFang > 0)
@@ -704,11 +704,11 @@ public partial class GoodsManager
 			int combatType6 = 6;
 			if (CombatForceInfoArr.ContainsKey(combatType5))
 			{
-				num += (double)addFaFang / CombatForceInfoArr[combatType5];
+				num += addFaFang / CombatForceInfoArr[combatType5];
 			}
 			if (CombatForceInfoArr.ContainsKey(combatType6))
 			{
-				num += (double)addFaFang / CombatForceInfoArr[combatType6];
+				num += addFaFang / CombatForceInfoArr[combatType6];
 			}
 		}
 		if (addShengMing > 0)
@@ -716,7 +716,7 @@ public partial class GoodsManager
 			int combatType7 = 13;
 			if (CombatForceInfoArr.ContainsKey(combatType7))
 			{
-				num += (double)addShengMing / CombatForceInfoArr[combatType7];
+				num += addShengMing / CombatForceInfoArr[combatType7];
 			}
 		}
 		return num;

@@ -125,7 +125,7 @@ public partial class GoodsManager
         }
         if (chuanChengType == Inherit_Type.None ||
             chuanChengType == Inherit_Type.Gem ||
-            (int)chuanChengType == 0)
+            chuanChengType == 0)
         {
             return true;
         }

@@ -265,7 +265,7 @@ public partial class GoodsManager
         int prmFruitFish = 6403;
         int maxHPFruitFish = 6404;
 
-        int occ = (int)Global.Data.roleData.Occupation;
+        int occ = Global.Data.roleData.Occupation;
         // Occupations 0 and 2 check 6401, and occupations 1 and 3 check 6403. 6402 and 6404 are
         // checked for every occupation.
         if (occ == 0 || occ == 2)

@@ -438,11 +438,11 @@ public class HunJieBraranoChengUILogic : TMUIBase
     protected override void InitializeComponent_Local()
     {
         //UI大小
-        UISprite left = m_ZhanLiLabel.transform.parent.Find("bg").GetComponent<UISprite>() as UISprite;
+        UISprite left = m_ZhanLiLabel.transform.parent.Find("bg").GetComponent<UISprite>();
         // Sizes and clip regions for the panel layout, set in code.
         left.width = 450;
 
-        UISprite JiaCheng = m_JiaChengUI.transform.Find(n_BgEventObj_Spr).GetComponent<UISprite>() as UISprite;
+        UISprite JiaCheng = m_JiaChengUI.transform.Find(n_BgEventObj_Spr).GetComponent<UISprite>();
         JiaCheng.width = 700;
 
         //背景移动
@@ -1726,7 +1726,7 @@ public class HunJieBraranoChengUILogic : TMUIBase
             while (enumerator.MoveNext())
             {
                 index++;
-                var temp = (KeyValuePair<int, float>)enumerator.Current;
+                var temp = enumerator.Current;
                 // Indexes CurAttr directly, so every attribute id in the next row must also be
                 // present in the current row, or the lookup throws KeyNotFoundException. CurAttr
                 // is the shared AttrDic, but GetBaseAttr does not touch it, so it is still valid

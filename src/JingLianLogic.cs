@@ -244,7 +244,7 @@ public class JingLianLogic : TMUIBase
 			return;
 		}
 		m_toggle = GetToggle("toggle");
-		UIEventListener.Get(((Component)m_toggle).gameObject).onClick = Toggle_Click;
+		UIEventListener.Get(m_toggle.gameObject).onClick = Toggle_Click;
 		m_ChuanDaiBtn = GetToggle("ChuanDaiBtn");
 		m_BeiBaoBtn = GetToggle("BeiBaoBtn");
 		m_QieHuan = GetTMButton("QieHuan");
@@ -260,7 +260,7 @@ public class JingLianLogic : TMUIBase
 		bool flag = GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.MountEquip, false, false);
 		if (!flag)
 		{
-			((Component)m_QieHuan).gameObject.SetActive(false);
+            m_QieHuan.gameObject.SetActive(false);
 		}
 		m_ItemPrefab = GetGameObject("ItemPrefab");
 		m_JingLianBtn = GetTMButton("JingLianBtn");
@@ -287,14 +287,14 @@ public class JingLianLogic : TMUIBase
 		m_DaoJuBuZuPanel_Button.MouseLeftButtonUp = m_DaoJuBuZuPanel_Button_Click;
 		m_isDontShowToggle = GetToggle("isDontShowToggle");
 		m_isDontShowToggle.value = AldaRix.GameEngine.Logic.Global.Data.JingLianTips;
-		UIEventListener.Get(((Component)m_isDontShowToggle).gameObject).onClick = isDontShowToggle_Click;
+		UIEventListener.Get(m_isDontShowToggle.gameObject).onClick = isDontShowToggle_Click;
 		m_DaoJuBuZuPanel = GetGameObject("DaoJuBuZuPanel");
 		m_NoJingLianGoods = GetGameObject("NoJingLianGoods");
 		m_LevelEffect = GetGameObject("LevelEffect");
 		m_MsgBoxCost_Label = GetLabel("MsgBoxCost_Label");
-		if ((bool)(Object)m_DaoJuBuZuPanel)
+		if ((bool)m_DaoJuBuZuPanel)
 		{
-			GameObject bgObj = ((Component)m_DaoJuBuZuPanel.transform.FindChild("bg (1)")).gameObject;
+			GameObject bgObj = m_DaoJuBuZuPanel.transform.FindChild("bg (1)").gameObject;
 			UIEventListener.Get(bgObj).onClick = delegate
 			{
 				m_DaoJuBuZuPanel.SetActive(false);
@@ -304,11 +304,11 @@ public class JingLianLogic : TMUIBase
 		nowCostType = 1;
 		ServerData = null;
 		nowZhuiJiaType = 0;
-		UIEventListener.Get(((Component)m_ChuanDaiBtn).gameObject).onClick = m_ChuanDaiBtn_Click;
-		UIEventListener.Get(((Component)m_BeiBaoBtn).gameObject).onClick = m_BeiBaoBtn_Click;
-		UIEventListener.Get(((Component)m_QieHuan).gameObject).onClick = m_QieHuan_Click;
+		UIEventListener.Get(m_ChuanDaiBtn.gameObject).onClick = m_ChuanDaiBtn_Click;
+		UIEventListener.Get(m_BeiBaoBtn.gameObject).onClick = m_BeiBaoBtn_Click;
+		UIEventListener.Get(m_QieHuan.gameObject).onClick = m_QieHuan_Click;
 		SetQieHuanHongDian();
-		m_ChuanDaiBtn_Click(((Component)m_ChuanDaiBtn).gameObject);
+		m_ChuanDaiBtn_Click(m_ChuanDaiBtn.gameObject);
 	}
 
 	/// <summary>
@@ -318,7 +318,7 @@ public class JingLianLogic : TMUIBase
 	protected override void InitializeComponent_Local()
 	{
 		GetGameObject("AttributeGrid", m_AttributePanel).GetComponent<UIGrid>().cellHeight = 60.0f;
-		((Component)((Component)m_PropGrid).transform.parent).GetComponent<UIPanel>().baseClipRegion = new Vector4(0.0f, 0.0f, 520f, 136f);
+        m_PropGrid.transform.parent.GetComponent<UIPanel>().baseClipRegion = new Vector4(0.0f, 0.0f, 520f, 136f);
 		m_ItemPrefab.transform.Find("JingLianTag").GetComponent<UISprite>().width = 100;
 		m_ItemPrefab.transform.Find("JingLianTag").localPosition = new Vector3(138.0f, 35f, 0.0f);
 	}
@@ -410,7 +410,7 @@ public class JingLianLogic : TMUIBase
 			return;
 		}
 		m_DaoJuBuZuPanel.SetActive(true);
-		m_MsgBoxCost_Label.text = ((Component)m_ConsumeDiamond.transform.Find("CostNum")).GetComponent<UILabel>().text;
+		m_MsgBoxCost_Label.text = m_ConsumeDiamond.transform.Find("CostNum").GetComponent<UILabel>().text;
 		JingLianTipsType = 1;
 	}
 
@@ -437,7 +437,7 @@ public class JingLianLogic : TMUIBase
 	{
 		isAutoState = !isAutoState;
 		isDown = isAutoState;
-		((Component)((Component)m_AutoJingLianBtn).transform.Find("SelectCangku")).gameObject.SetActive(isAutoState);
+        m_AutoJingLianBtn.transform.Find("SelectCangku").gameObject.SetActive(isAutoState);
 		RefreshAutoBtnState(isAutoState);
 	}
 
@@ -450,7 +450,7 @@ public class JingLianLogic : TMUIBase
 		if (!_isAutoState)
 		{
 			nowJingLianGoods.Refining_NoSave_Props = new Dictionary<long, double>();
-			((Component)((Component)m_AutoJingLianBtn).transform.FindChild("QiangHuaLabel")).GetComponent<UILabel>().text = TMLocalization.Get("STR_ZIDONGJINGLIAN94");
+            m_AutoJingLianBtn.transform.FindChild("QiangHuaLabel").GetComponent<UILabel>().text = TMLocalization.Get("STR_ZIDONGJINGLIAN94");
 			// ServerData must be non-null here. ItemPrefabClick sets it whenever an item is
 			// selected.
 			ServerData.props = new Dictionary<long, double>();
@@ -458,7 +458,7 @@ public class JingLianLogic : TMUIBase
 		}
 		else
 		{
-			((Component)((Component)m_AutoJingLianBtn).transform.FindChild("QiangHuaLabel")).GetComponent<UILabel>().text = TMLocalization.Get("STR_TINGZHIJINGLIAN443");
+            m_AutoJingLianBtn.transform.FindChild("QiangHuaLabel").GetComponent<UILabel>().text = TMLocalization.Get("STR_TINGZHIJINGLIAN443");
 		}
 	}
 
@@ -544,13 +544,13 @@ public class JingLianLogic : TMUIBase
 	/// </summary>
 	public void m_ChuanDaiBtn_Click(GameObject obj)
 	{
-		if ((Object)NowList != (Object)null && NowList.name == "ChuanDaiBtn" && !isReFresh)
+		if (NowList != null && NowList.name == "ChuanDaiBtn" && !isReFresh)
 		{
 			return;
 		}
 		SetTabActive(obj);
 		NowList = obj;
-		((Component)m_ItemPrefabGrid.transform.parent).GetComponent<UIScrollView>().ResetPosition();
+        m_ItemPrefabGrid.transform.parent.GetComponent<UIScrollView>().ResetPosition();
 		ClearItemPrefabGrid();
 		if (AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList != null)
 		{
@@ -561,15 +561,15 @@ public class JingLianLogic : TMUIBase
 			{
 				if (m_MainGoodsGrid.transform.childCount <= 0)
 				{
-					ItemPrefabClick(((Component)m_ItemPrefabGrid.transform.GetChild(0)).gameObject);
+					ItemPrefabClick(m_ItemPrefabGrid.transform.GetChild(0).gameObject);
 				}
 				else if (nowZhuiJiaType == 1 && !EquipManager.IsMountEquip(nowJingLianGoods))
 				{
-					ItemPrefabClick(((Component)m_ItemPrefabGrid.transform.GetChild(0)).gameObject);
+					ItemPrefabClick(m_ItemPrefabGrid.transform.GetChild(0).gameObject);
 				}
 				else if (nowZhuiJiaType == 0 && EquipManager.IsMountEquip(nowJingLianGoods))
 				{
-					ItemPrefabClick(((Component)m_ItemPrefabGrid.transform.GetChild(0)).gameObject);
+					ItemPrefabClick(m_ItemPrefabGrid.transform.GetChild(0).gameObject);
 				}
 			}
 			else if (m_MainGoodsGrid.transform.childCount <= 0)
@@ -590,11 +590,11 @@ public class JingLianLogic : TMUIBase
 			{
 				for (int i = 0; i < m_ItemPrefabGrid.transform.childCount; i++)
 				{
-					Object.Destroy(((Component)m_ItemPrefabGrid.transform.GetChild(i)).gameObject.GetComponent<UIDragScrollView>());
+					Object.Destroy(m_ItemPrefabGrid.transform.GetChild(i).gameObject.GetComponent<UIDragScrollView>());
 				}
 			}
 			m_ItemPrefabGrid.Reposition();
-			((Component)m_ItemPrefabGrid.transform.parent).GetComponent<UIScrollView>().ResetPosition();
+            m_ItemPrefabGrid.transform.parent.GetComponent<UIScrollView>().ResetPosition();
 			PlayAnimation();
 			isReFresh = false;
 		}
@@ -610,13 +610,13 @@ public class JingLianLogic : TMUIBase
 	/// </summary>
 	public void m_BeiBaoBtn_Click(GameObject obj)
 	{
-		if ((Object)NowList != (Object)null && NowList.name == "BeiBaoBtn" && !isReFresh)
+		if (NowList != null && NowList.name == "BeiBaoBtn" && !isReFresh)
 		{
 			return;
 		}
 		SetTabActive(obj);
 		NowList = obj;
-		((Component)m_ItemPrefabGrid.transform.parent).GetComponent<UIScrollView>().ResetPosition();
+        m_ItemPrefabGrid.transform.parent.GetComponent<UIScrollView>().ResetPosition();
 		ClearItemPrefabGrid();
 		if (AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList != null)
 		{
@@ -627,7 +627,7 @@ public class JingLianLogic : TMUIBase
 			{
 				if (m_MainGoodsGrid.transform.childCount <= 0)
 				{
-					ItemPrefabClick(((Component)m_ItemPrefabGrid.transform.GetChild(0)).gameObject);
+					ItemPrefabClick(m_ItemPrefabGrid.transform.GetChild(0).gameObject);
 				}
 			}
 			else if (m_MainGoodsGrid.transform.childCount <= 0)
@@ -638,11 +638,11 @@ public class JingLianLogic : TMUIBase
 			{
 				for (int i = 0; i < m_ItemPrefabGrid.transform.childCount; i++)
 				{
-					Object.Destroy(((Component)m_ItemPrefabGrid.transform.GetChild(i)).gameObject.GetComponent<UIDragScrollView>());
+					Object.Destroy(m_ItemPrefabGrid.transform.GetChild(i).gameObject.GetComponent<UIDragScrollView>());
 				}
 			}
 			m_ItemPrefabGrid.Reposition();
-			((Component)m_ItemPrefabGrid.transform.parent).GetComponent<UIScrollView>().ResetPosition();
+            m_ItemPrefabGrid.transform.parent.GetComponent<UIScrollView>().ResetPosition();
 			PlayAnimation();
 			isReFresh = false;
 		}
@@ -659,28 +659,28 @@ public class JingLianLogic : TMUIBase
 		SetQieHuanHongDian();
 		m_PropGrid.Clear();
 		NowList = null;
-		ShowNetImage component = ((Component)((Component)m_QieHuan).transform.FindChild("Background")).GetComponent<ShowNetImage>();
-		UILabel component2 = ((Component)((Component)m_QieHuan).transform.FindChild("QiangHuaLabel")).GetComponent<UILabel>();
+		ShowNetImage component = m_QieHuan.transform.FindChild("Background").GetComponent<ShowNetImage>();
+		UILabel component2 = m_QieHuan.transform.FindChild("QiangHuaLabel").GetComponent<UILabel>();
 		if (nowZhuiJiaType == 0)
 		{
 			component.URL = "NetImages/GameRes/MU2ImagesNew/NewMount/ZuoQiBeiBao.png";
 			component2.text = TMLocalization.Get("STR_RENWUZHUANGBEI166");
-			((Component)((Component)m_ChuanDaiBtn).transform.FindChild("Label")).GetComponent<UILabel>().text = TMLocalization.Get("STR_RENWUCHUANDAI283");
-			((Component)((Component)m_BeiBaoBtn).transform.FindChild("Label")).GetComponent<UILabel>().text = TMLocalization.Get("STR_RENWUBEIBAO284");
+            m_ChuanDaiBtn.transform.FindChild("Label").GetComponent<UILabel>().text = TMLocalization.Get("STR_RENWUCHUANDAI283");
+            m_BeiBaoBtn.transform.FindChild("Label").GetComponent<UILabel>().text = TMLocalization.Get("STR_RENWUBEIBAO284");
 		}
 		else
 		{
 			component.URL = "NetImages/GameRes/MU2ImagesNew/NewMount/RenWuZhuangBei.png";
 			component2.text = TMLocalization.Get("STR_ZUOQIZHUANGBEI5430");
-			((Component)((Component)m_ChuanDaiBtn).transform.FindChild("Label")).GetComponent<UILabel>().text = TMLocalization.Get("STR_ZUOQICHUANDAI6347");
-			((Component)((Component)m_BeiBaoBtn).transform.FindChild("Label")).GetComponent<UILabel>().text = TMLocalization.Get("STR_ZUOQIBEIBAO6295");
+            m_ChuanDaiBtn.transform.FindChild("Label").GetComponent<UILabel>().text = TMLocalization.Get("STR_ZUOQICHUANDAI6347");
+            m_BeiBaoBtn.transform.FindChild("Label").GetComponent<UILabel>().text = TMLocalization.Get("STR_ZUOQIBEIBAO6295");
 		}
 		isAutoState = false;
 		if (ServerData != null && ServerData.props != null)
 		{
 			ServerData.props = new Dictionary<long, double>();
 		}
-		m_ChuanDaiBtn_Click(((Component)m_ChuanDaiBtn).gameObject);
+		m_ChuanDaiBtn_Click(m_ChuanDaiBtn.gameObject);
 	}
 
 	/// <summary>
@@ -708,7 +708,7 @@ public class JingLianLogic : TMUIBase
 					int allZhanLi = 0;
 					IsAllPropMax(AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList[i], out allZhanLi);
 					GameObject itemObj = Object.Instantiate(m_ItemPrefab.gameObject);
-					((Object)itemObj).name = AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList[i].AppendPropLev.ToString() + "_" + num;
+                    itemObj.name = AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList[i].AppendPropLev.ToString() + "_" + num;
 					string objName = $"{allZhanLi}|{data.SuitID}|{data.QualityID}|{AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList[i].Id}";
 					SortObjList.Add(new SortObj(itemObj, AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList[i], objName));
 				}
@@ -722,7 +722,7 @@ public class JingLianLogic : TMUIBase
 				int allZhanLi2 = 0;
 				IsAllPropMax(AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList[i], out allZhanLi2);
 				GameObject itemObj2 = Object.Instantiate(m_ItemPrefab.gameObject);
-				((Object)itemObj2).name = AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList[i].AppendPropLev.ToString() + "_" + num;
+                itemObj2.name = AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList[i].AppendPropLev.ToString() + "_" + num;
 				string objName2 = $"{allZhanLi2}|{data.SuitID}|{data.QualityID}|{AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList[i].Id}";
 				SortObjList.Add(new SortObj(itemObj2, AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList[i], objName2));
 			}
@@ -753,7 +753,7 @@ public class JingLianLogic : TMUIBase
 				{
 					Vector3 localScale = m_ItemPrefab.transform.localScale;
 					GameObject itemObj = sortObjs[k].ItemObj;
-					itemObj.transform.parent = ((Component)m_ItemPrefabGrid).transform;
+					itemObj.transform.parent = m_ItemPrefabGrid.transform;
 					itemObj.transform.localScale = localScale;
 					itemObj.SetActive(true);
 					// The scale is forced to 1 after the prefab's scale has been copied, so the
@@ -764,14 +764,14 @@ public class JingLianLogic : TMUIBase
 					// first child. If no child is named after the Id yet, the "BG" child is
 					// renamed to it.
 					GameObject gameObject = GetGameObject($"{sortObjs[k].ItemGoodsData.Id}", itemObj);
-					if ((Object)gameObject == (Object)null)
+					if (gameObject == null)
 					{
 						gameObject = GetGameObject("BG", itemObj);
-						((Object)gameObject).name = $"{sortObjs[k].ItemGoodsData.Id}";
+                        gameObject.name = $"{sortObjs[k].ItemGoodsData.Id}";
 					}
 					if (nowID == sortObjs[k].ItemGoodsData.Id)
 					{
-						((Component)itemObj.transform.FindChild("BianKuang")).gameObject.SetActive(true);
+                        itemObj.transform.FindChild("BianKuang").gameObject.SetActive(true);
 					}
 					UIEventListener.Get(itemObj).onClick = ItemPrefabClick;
 					RightPrefabItems.Add(itemObj);
@@ -781,19 +781,19 @@ public class JingLianLogic : TMUIBase
 					// diamonds, together with enough material, cover one refine.
 					if (IsAllPropMax(sortObjs[k].ItemGoodsData, out allZhanLi))
 					{
-						((Component)sortObjs[k].ItemObj.transform.FindChild("HongDian")).gameObject.SetActive(false);
+                        sortObjs[k].ItemObj.transform.FindChild("HongDian").gameObject.SetActive(false);
 					}
 					else if (GetJingLianCost(sortObjs[k].ItemGoodsData, 0) <= AldaRix.GameEngine.Logic.Global.Data.roleData.Money1 && GetJingLianCost(sortObjs[k].ItemGoodsData, 2) <= GoodsManager.GetTotalGoodsCountByID(GetJingLianCost(sortObjs[k].ItemGoodsData, 3)))
 					{
-						((Component)sortObjs[k].ItemObj.transform.FindChild("HongDian")).gameObject.SetActive(true);
+                        sortObjs[k].ItemObj.transform.FindChild("HongDian").gameObject.SetActive(true);
 					}
 					else if (GetJingLianCost(sortObjs[k].ItemGoodsData, 1) <= AldaRix.GameEngine.Logic.Global.Data.roleData.UserMoney && GetJingLianCost(sortObjs[k].ItemGoodsData, 2) <= GoodsManager.GetTotalGoodsCountByID(GetJingLianCost(sortObjs[k].ItemGoodsData, 3)))
 					{
-						((Component)sortObjs[k].ItemObj.transform.FindChild("HongDian")).gameObject.SetActive(true);
+                        sortObjs[k].ItemObj.transform.FindChild("HongDian").gameObject.SetActive(true);
 					}
 					else
 					{
-						((Component)sortObjs[k].ItemObj.transform.FindChild("HongDian")).gameObject.SetActive(false);
+                        sortObjs[k].ItemObj.transform.FindChild("HongDian").gameObject.SetActive(false);
 					}
 				}
 			}
@@ -851,9 +851,9 @@ public class JingLianLogic : TMUIBase
 			for (int i = 0; i < m_ItemPrefabGrid.transform.childCount; i++)
 			{
 				m_ItemPrefabGrid.transform.GetChild(i).localScale = new Vector3(1f, 0f, 1f);
-				TweenScale component = ((Component)m_ItemPrefabGrid.transform.GetChild(i)).GetComponent<TweenScale>();
-				((UITweener)component).delay = (float)i * 0.1f;
-				((UITweener)component).PlayForward();
+				TweenScale component = m_ItemPrefabGrid.transform.GetChild(i).GetComponent<TweenScale>();
+                component.delay = i * 0.1f;
+                component.PlayForward();
 			}
 		}
 		else
@@ -865,7 +865,7 @@ public class JingLianLogic : TMUIBase
 	private void SetItemPrefab(GameObject obj, GoodsData goodsData)
 	{
 		GoodsIcon goodsIcon = GetGoodsIcon(goodsData);
-		((Component)goodsIcon.jianDing).gameObject.SetActive(false);
+        goodsIcon.jianDing.gameObject.SetActive(false);
 		goodsIcon.OnMouseButtonUp = delegate
 		{
 			TMTools.ShowTip(goodsIcon, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, goodsIcon.goodsData, true);
@@ -885,9 +885,9 @@ public class JingLianLogic : TMUIBase
 		for (int i = 0; i < m_ItemPrefabGrid.transform.childCount; i++)
 		{
 			Transform child = m_ItemPrefabGrid.transform.GetChild(i);
-			if ((Object)child != (Object)null)
+			if (child != null)
 			{
-				Object.Destroy(((Component)child).gameObject);
+				Object.Destroy(child.gameObject);
 			}
 		}
 	}
@@ -909,12 +909,12 @@ public class JingLianLogic : TMUIBase
 			{
 				if (SortObjList[i].ItemGoodsData.Id == LastItemID)
 				{
-					((Component)SortObjList[i].ItemObj.transform.FindChild("BianKuang")).gameObject.SetActive(false);
+                    SortObjList[i].ItemObj.transform.FindChild("BianKuang").gameObject.SetActive(false);
 				}
 			}
 		}
-		((Component)obj.transform.FindChild("BianKuang")).gameObject.SetActive(true);
-		nowName = ((Object)obj.transform.GetChild(0)).name;
+        obj.transform.FindChild("BianKuang").gameObject.SetActive(true);
+		nowName = obj.transform.GetChild(0).name;
 		nowID = long.Parse(nowName);
 		LastItemID = nowID;
 		if (AldaRix.GameEngine.Logic.Global.Data != null && AldaRix.GameEngine.Logic.Global.Data.roleData != null && AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList != null)
@@ -938,7 +938,7 @@ public class JingLianLogic : TMUIBase
 	/// </summary>
 	public void RefreshSelectItemState(GoodsData newData)
 	{
-		if (newData != null && (Object)LastClickRightItem != (Object)null)
+		if (newData != null && LastClickRightItem != null)
 		{
 			// The length check reads newData but the "not all zero" check reads the current goods.
 			GetGameObject("JingLianTag", LastClickRightItem).SetActive(newData.Refining_Props != null && newData.Refining_Props.Count > 0 && ChuanChenLogic.isNotAllZero(nowJingLianGoods));
@@ -947,12 +947,12 @@ public class JingLianLogic : TMUIBase
 		{
 			for (int i = 0; i < RightPrefabItems.Count; i++)
 			{
-				if ((Object)RightPrefabItems[i] != (Object)null)
+				if (RightPrefabItems[i] != null)
 				{
 					Transform hongDian = RightPrefabItems[i].transform.FindChild("HongDian");
-					if ((Object)hongDian != (Object)null)
+					if (hongDian != null)
 					{
-						((Component)hongDian).gameObject.SetActive(CanJingLian(RightDataItems[i]));
+                        hongDian.gameObject.SetActive(CanJingLian(RightDataItems[i]));
 					}
 				}
 			}
@@ -970,10 +970,10 @@ public class JingLianLogic : TMUIBase
 	public void SetLeftData()
 	{
 		m_PropGrid.Clear();
-		((Component)((Component)m_JingLianBtn).transform.FindChild("HongDian")).gameObject.SetActive(false);
+        m_JingLianBtn.transform.FindChild("HongDian").gameObject.SetActive(false);
 		for (int i = 0; i < m_ItemPrefabGrid.transform.childCount; i++)
 		{
-			if (((Object)m_ItemPrefabGrid.transform.GetChild(i).GetChild(0)).name == nowName)
+			if (m_ItemPrefabGrid.transform.GetChild(i).GetChild(0).name == nowName)
 			{
 				LastItemID = nowID;
 			}
@@ -990,11 +990,11 @@ public class JingLianLogic : TMUIBase
 		nowID = nowJingLianGoods.Id;
 		GoodVO data = ConfigVO<GoodVO>.Instance.GetData(nowJingLianGoods.GoodsID);
 		GoodsIcon item = GetGoodsIcon(nowJingLianGoods);
-		((Component)item.ZhanLiSprite).gameObject.SetActive(false);
-		((Component)item.jianDing).gameObject.SetActive(false);
-		((Component)item.EnhanceLevel).gameObject.SetActive(false);
-		((Component)item.G_ZhuJiaTxt).gameObject.SetActive(false);
-		item.SetIconParent(((Component)m_MainGoodsGrid).transform);
+        item.ZhanLiSprite.gameObject.SetActive(false);
+        item.jianDing.gameObject.SetActive(false);
+        item.EnhanceLevel.gameObject.SetActive(false);
+        item.G_ZhuJiaTxt.gameObject.SetActive(false);
+		item.SetIconParent(m_MainGoodsGrid.transform);
 		item.OnMouseButtonUp = delegate
 		{
 			TMTools.ShowTip(item, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, item.goodsData, true);
@@ -1023,27 +1023,27 @@ public class JingLianLogic : TMUIBase
 			enumerator = dictionary.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
-				propObj = NGUITools.AddChild(((Component)m_PropGrid).gameObject, m_PropItem);
+				propObj = NGUITools.AddChild(m_PropGrid.gameObject, m_PropItem);
 				propObj.SetActive(true);
-				((Object)propObj).name = enumerator.Current.Key.ToString();
+                propObj.name = enumerator.Current.Key.ToString();
 				RoleTipVO data3 = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(enumerator.Current.Key));
-				((Component)propObj.transform.Find("PropName")).GetComponent<UILabel>().text = data3.Name + ":";
+                propObj.transform.Find("PropName").GetComponent<UILabel>().text = data3.Name + ":";
 				// For Type 1 attributes Convert.ToInt32 rounds the stored double to the nearest even
 				// integer, e.g. 2.5 becomes 2. Other attributes are shown as a percentage.
 				float num = (data3.Type == 1) ? Convert.ToInt32(enumerator.Current.Value) : (float)Math.Round(enumerator.Current.Value * 100.0, 2);
 				float propUpperLimit = GetPropUpperLimit(nowJingLianGoods, enumerator.Current.Key);
-				((Component)propObj.transform.Find("PropValue")).GetComponent<UILabel>().text = num.ToString();
-				UILabel component = ((Component)propObj.transform.Find("PropUpperLimit")).GetComponent<UILabel>();
+                propObj.transform.Find("PropValue").GetComponent<UILabel>().text = num.ToString();
+				UILabel component = propObj.transform.Find("PropUpperLimit").GetComponent<UILabel>();
 				if (num >= propUpperLimit)
 				{
 					component.text = TMLocalization.Get("STR_YIDASHANGXIAN6319");
-					((UIWidget)component).color = DalbeNo.HexToColorEx(16755248u);
+                    component.color = DalbeNo.HexToColorEx(16755248u);
 				}
 				else
 				{
 					component.text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), propUpperLimit);
 				}
-				((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(false);
+                propObj.transform.Find("SpriteJianTou").gameObject.SetActive(false);
 				string text = string.Empty;
 				Color addColor = default(Color);
 				if (ServerData != null)
@@ -1058,23 +1058,23 @@ public class JingLianLogic : TMUIBase
 							{
 								addColor = upColor;
 								text = "+";
-								((Component)propObj.transform.Find("SpriteJianTou")).GetComponent<UISprite>().spriteName = "up";
-								((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(true);
+                                propObj.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "up";
+                                propObj.transform.Find("SpriteJianTou").gameObject.SetActive(true);
 							}
 							else if (nowJingLianGoods.Refining_NoSave_Props[enumerator.Current.Key] < 0.0)
 							{
 								addColor = downColor;
 								text = string.Empty;
-								((Component)propObj.transform.Find("SpriteJianTou")).GetComponent<UISprite>().spriteName = "down";
-								((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(true);
+                                propObj.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "down";
+                                propObj.transform.Find("SpriteJianTou").gameObject.SetActive(true);
 							}
 							else
 							{
 								addColor = upColor;
 								text = string.Empty;
 							}
-							((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>().text = text + AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(AldaRix.GameEngine.Logic.Global.CalcuateDouble(nowJingLianGoods.Refining_NoSave_Props[enumerator.Current.Key], 0, true).ToString());
-							((UIWidget)((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>()).color = addColor;
+                            propObj.transform.Find("PropAddValue").GetComponent<UILabel>().text = text + AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(AldaRix.GameEngine.Logic.Global.CalcuateDouble(nowJingLianGoods.Refining_NoSave_Props[enumerator.Current.Key], 0, true).ToString());
+                            propObj.transform.Find("PropAddValue").GetComponent<UILabel>().color = addColor;
 						}
 					}
 					else if (ServerData.props.ContainsKey(enumerator.Current.Key))
@@ -1083,15 +1083,15 @@ public class JingLianLogic : TMUIBase
 						{
 							addColor = upColor;
 							text = "+";
-							((Component)propObj.transform.Find("SpriteJianTou")).GetComponent<UISprite>().spriteName = "up";
-							((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(true);
+                            propObj.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "up";
+                            propObj.transform.Find("SpriteJianTou").gameObject.SetActive(true);
 						}
 						else if (ServerData.props[enumerator.Current.Key] < 0.0)
 						{
 							addColor = downColor;
 							text = string.Empty;
-							((Component)propObj.transform.Find("SpriteJianTou")).GetComponent<UISprite>().spriteName = "down";
-							((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(true);
+                            propObj.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "down";
+                            propObj.transform.Find("SpriteJianTou").gameObject.SetActive(true);
 						}
 						else
 						{
@@ -1100,9 +1100,9 @@ public class JingLianLogic : TMUIBase
 						}
 						if (ServerData.props.ContainsKey(enumerator.Current.Key))
 						{
-							((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>().text = text + AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(AldaRix.GameEngine.Logic.Global.CalcuateDouble(ServerData.props[enumerator.Current.Key], 0, true).ToString());
+                            propObj.transform.Find("PropAddValue").GetComponent<UILabel>().text = text + AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(AldaRix.GameEngine.Logic.Global.CalcuateDouble(ServerData.props[enumerator.Current.Key], 0, true).ToString());
 						}
-						((UIWidget)((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>()).color = addColor;
+                        propObj.transform.Find("PropAddValue").GetComponent<UILabel>().color = addColor;
 					}
 				}
 				else if (nowJingLianGoods.Refining_NoSave_Props.ContainsKey(enumerator.Current.Key))
@@ -1111,23 +1111,23 @@ public class JingLianLogic : TMUIBase
 					{
 						addColor = upColor;
 						text = "+";
-						((Component)propObj.transform.Find("SpriteJianTou")).GetComponent<UISprite>().spriteName = "up";
-						((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(true);
+                        propObj.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "up";
+                        propObj.transform.Find("SpriteJianTou").gameObject.SetActive(true);
 					}
 					else if (nowJingLianGoods.Refining_NoSave_Props[enumerator.Current.Key] < 0.0)
 					{
 						addColor = downColor;
 						text = string.Empty;
-						((Component)propObj.transform.Find("SpriteJianTou")).GetComponent<UISprite>().spriteName = "down";
-						((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(true);
+                        propObj.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "down";
+                        propObj.transform.Find("SpriteJianTou").gameObject.SetActive(true);
 					}
 					else
 					{
 						addColor = upColor;
 						text = string.Empty;
 					}
-					((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>().text = text + AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(AldaRix.GameEngine.Logic.Global.CalcuateDouble(nowJingLianGoods.Refining_NoSave_Props[enumerator.Current.Key], 0, true).ToString());
-					((UIWidget)((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>()).color = addColor;
+                    propObj.transform.Find("PropAddValue").GetComponent<UILabel>().text = text + AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(AldaRix.GameEngine.Logic.Global.CalcuateDouble(nowJingLianGoods.Refining_NoSave_Props[enumerator.Current.Key], 0, true).ToString());
+                    propObj.transform.Find("PropAddValue").GetComponent<UILabel>().color = addColor;
 				}
 			}
 		}
@@ -1139,35 +1139,35 @@ public class JingLianLogic : TMUIBase
 				GameObject propObj = null;
 				while (enumerator2.MoveNext())
 				{
-					propObj = NGUITools.AddChild(((Component)m_PropGrid).gameObject, m_PropItem);
+					propObj = NGUITools.AddChild(m_PropGrid.gameObject, m_PropItem);
 					propObj.SetActive(true);
 					RoleTipVO data4 = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(enumerator2.Current.Key));
-					((Component)propObj.transform.Find("PropName")).GetComponent<UILabel>().text = data4.Name + ":";
-					((Component)propObj.transform.Find("PropValue")).GetComponent<UILabel>().text = "0";
-					((Component)propObj.transform.Find("PropUpperLimit")).GetComponent<UILabel>().text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, enumerator2.Current.Key));
+                    propObj.transform.Find("PropName").GetComponent<UILabel>().text = data4.Name + ":";
+                    propObj.transform.Find("PropValue").GetComponent<UILabel>().text = "0";
+                    propObj.transform.Find("PropUpperLimit").GetComponent<UILabel>().text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, enumerator2.Current.Key));
 					string text2 = string.Empty;
 					Color addColor = default(Color);
 					if (nowJingLianGoods.Refining_NoSave_Props[enumerator2.Current.Key] > 0.0)
 					{
 						addColor = upColor;
 						text2 = "+";
-						((Component)propObj.transform.Find("SpriteJianTou")).GetComponent<UISprite>().spriteName = "up";
-						((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(true);
+                        propObj.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "up";
+                        propObj.transform.Find("SpriteJianTou").gameObject.SetActive(true);
 					}
 					else if (nowJingLianGoods.Refining_NoSave_Props[enumerator2.Current.Key] < 0.0)
 					{
 						addColor = downColor;
 						text2 = string.Empty;
-						((Component)propObj.transform.Find("SpriteJianTou")).GetComponent<UISprite>().spriteName = "down";
-						((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(true);
+                        propObj.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "down";
+                        propObj.transform.Find("SpriteJianTou").gameObject.SetActive(true);
 					}
 					else
 					{
 						addColor = upColor;
 						text2 = string.Empty;
 					}
-					((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>().text = text2 + AldaRix.GameEngine.Logic.Global.CalcuateDouble(enumerator2.Current.Value, 0, true).ToString();
-					((UIWidget)((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>()).color = addColor;
+                    propObj.transform.Find("PropAddValue").GetComponent<UILabel>().text = text2 + AldaRix.GameEngine.Logic.Global.CalcuateDouble(enumerator2.Current.Value, 0, true).ToString();
+                    propObj.transform.Find("PropAddValue").GetComponent<UILabel>().color = addColor;
 				}
 			}
 			else
@@ -1178,14 +1178,14 @@ public class JingLianLogic : TMUIBase
 				string[] array2 = jingLianShuXingVO2.JinBiShuXing.Split(';');
 				for (int k = 0; k < array2.Length; k++)
 				{
-					propObj = NGUITools.AddChild(((Component)m_PropGrid).gameObject, m_PropItem);
+					propObj = NGUITools.AddChild(m_PropGrid.gameObject, m_PropItem);
 					propObj.SetActive(true);
 					int num2 = Convert.ToInt32(array2[k].Split(',')[0]);
-					((Object)propObj).name = num2.ToString();
+                    propObj.name = num2.ToString();
 					RoleTipVO data6 = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(num2));
-					((Component)propObj.transform.Find("PropName")).GetComponent<UILabel>().text = data6.Name + ":";
-					((Component)propObj.transform.Find("PropValue")).GetComponent<UILabel>().text = "0";
-					((Component)propObj.transform.Find("PropUpperLimit")).GetComponent<UILabel>().text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, num2));
+                    propObj.transform.Find("PropName").GetComponent<UILabel>().text = data6.Name + ":";
+                    propObj.transform.Find("PropValue").GetComponent<UILabel>().text = "0";
+                    propObj.transform.Find("PropUpperLimit").GetComponent<UILabel>().text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, num2));
 				}
 			}
 		}
@@ -1199,34 +1199,34 @@ public class JingLianLogic : TMUIBase
 				Color addColor = default(Color);
 				while (enumerator3.MoveNext())
 				{
-					propObj = NGUITools.AddChild(((Component)m_PropGrid).gameObject, m_PropItem);
+					propObj = NGUITools.AddChild(m_PropGrid.gameObject, m_PropItem);
 					propObj.SetActive(true);
 					RoleTipVO data7 = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(enumerator3.Current.Key));
-					((Component)propObj.transform.Find("PropName")).GetComponent<UILabel>().text = data7.Name + ":";
-					((Component)propObj.transform.Find("PropValue")).GetComponent<UILabel>().text = "0";
-					((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>().text = AldaRix.GameEngine.Logic.Global.CalcuateDouble(enumerator3.Current.Value, 0, true).ToString();
-					((Component)propObj.transform.Find("PropUpperLimit")).GetComponent<UILabel>().text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, enumerator3.Current.Key));
+                    propObj.transform.Find("PropName").GetComponent<UILabel>().text = data7.Name + ":";
+                    propObj.transform.Find("PropValue").GetComponent<UILabel>().text = "0";
+                    propObj.transform.Find("PropAddValue").GetComponent<UILabel>().text = AldaRix.GameEngine.Logic.Global.CalcuateDouble(enumerator3.Current.Value, 0, true).ToString();
+                    propObj.transform.Find("PropUpperLimit").GetComponent<UILabel>().text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, enumerator3.Current.Key));
 					if (ServerData.props[enumerator3.Current.Key] > 0.0)
 					{
 						addColor = upColor;
 						text3 = "+";
-						((Component)propObj.transform.Find("SpriteJianTou")).GetComponent<UISprite>().spriteName = "up";
-						((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(true);
+                        propObj.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "up";
+                        propObj.transform.Find("SpriteJianTou").gameObject.SetActive(true);
 					}
 					else if (ServerData.props[enumerator3.Current.Key] < 0.0)
 					{
 						addColor = downColor;
 						text3 = string.Empty;
-						((Component)propObj.transform.Find("SpriteJianTou")).GetComponent<UISprite>().spriteName = "down";
-						((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(true);
+                        propObj.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "down";
+                        propObj.transform.Find("SpriteJianTou").gameObject.SetActive(true);
 					}
 					else
 					{
 						addColor = upColor;
 						text3 = string.Empty;
 					}
-					((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>().text = text3 + AldaRix.GameEngine.Logic.Global.CalcuateDouble(ServerData.props[enumerator3.Current.Key], 0, true).ToString();
-					((UIWidget)((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>()).color = addColor;
+                    propObj.transform.Find("PropAddValue").GetComponent<UILabel>().text = text3 + AldaRix.GameEngine.Logic.Global.CalcuateDouble(ServerData.props[enumerator3.Current.Key], 0, true).ToString();
+                    propObj.transform.Find("PropAddValue").GetComponent<UILabel>().color = addColor;
 				}
 			}
 			else
@@ -1237,14 +1237,14 @@ public class JingLianLogic : TMUIBase
 				string[] array3 = jingLianShuXingVO3.JinBiShuXing.Split(';');
 				for (int l = 0; l < array3.Length; l++)
 				{
-					propObj = NGUITools.AddChild(((Component)m_PropGrid).gameObject, m_PropItem);
+					propObj = NGUITools.AddChild(m_PropGrid.gameObject, m_PropItem);
 					propObj.SetActive(true);
 					int propType = Convert.ToInt32(array3[l].Split(',')[0]);
-					((Object)propObj).name = propType.ToString();
+                    propObj.name = propType.ToString();
 					RoleTipVO data9 = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(propType));
-					((Component)propObj.transform.Find("PropName")).GetComponent<UILabel>().text = data9.Name + ":";
-					((Component)propObj.transform.Find("PropValue")).GetComponent<UILabel>().text = "0";
-					((Component)propObj.transform.Find("PropUpperLimit")).GetComponent<UILabel>().text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, propType));
+                    propObj.transform.Find("PropName").GetComponent<UILabel>().text = data9.Name + ":";
+                    propObj.transform.Find("PropValue").GetComponent<UILabel>().text = "0";
+                    propObj.transform.Find("PropUpperLimit").GetComponent<UILabel>().text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, propType));
 				}
 			}
 		}
@@ -1256,14 +1256,14 @@ public class JingLianLogic : TMUIBase
 			string[] array4 = jingLianShuXingVO4.JinBiShuXing.Split(';');
 			for (int m = 0; m < array4.Length; m++)
 			{
-				propObj = NGUITools.AddChild(((Component)m_PropGrid).gameObject, m_PropItem);
+				propObj = NGUITools.AddChild(m_PropGrid.gameObject, m_PropItem);
 				propObj.SetActive(true);
 				int num3 = Convert.ToInt32(array4[m].Split(',')[0]);
-				((Object)propObj).name = num3.ToString();
+                propObj.name = num3.ToString();
 				RoleTipVO data11 = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(num3));
-				((Component)propObj.transform.Find("PropName")).GetComponent<UILabel>().text = data11.Name + ":";
-				((Component)propObj.transform.Find("PropValue")).GetComponent<UILabel>().text = "0";
-				((Component)propObj.transform.Find("PropUpperLimit")).GetComponent<UILabel>().text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, num3));
+                propObj.transform.Find("PropName").GetComponent<UILabel>().text = data11.Name + ":";
+                propObj.transform.Find("PropValue").GetComponent<UILabel>().text = "0";
+                propObj.transform.Find("PropUpperLimit").GetComponent<UILabel>().text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, num3));
 			}
 		}
 		else if (ServerData == null && nowJingLianGoods.Refining_NoSave_Props.Count > 0)
@@ -1272,35 +1272,35 @@ public class JingLianLogic : TMUIBase
 			GameObject propObj = null;
 			while (enumerator4.MoveNext())
 			{
-				propObj = NGUITools.AddChild(((Component)m_PropGrid).gameObject, m_PropItem);
+				propObj = NGUITools.AddChild(m_PropGrid.gameObject, m_PropItem);
 				propObj.SetActive(true);
 				RoleTipVO data12 = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(enumerator4.Current.Key));
-				((Component)propObj.transform.Find("PropName")).GetComponent<UILabel>().text = data12.Name + ":";
-				((Component)propObj.transform.Find("PropValue")).GetComponent<UILabel>().text = "0";
-				((Component)propObj.transform.Find("PropUpperLimit")).GetComponent<UILabel>().text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, enumerator4.Current.Key));
+                propObj.transform.Find("PropName").GetComponent<UILabel>().text = data12.Name + ":";
+                propObj.transform.Find("PropValue").GetComponent<UILabel>().text = "0";
+                propObj.transform.Find("PropUpperLimit").GetComponent<UILabel>().text = string.Format(TMLocalization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, enumerator4.Current.Key));
 				string text4 = string.Empty;
 				Color addColor = default(Color);
 				if (nowJingLianGoods.Refining_NoSave_Props[enumerator4.Current.Key] > 0.0)
 				{
 					addColor = upColor;
 					text4 = "+";
-					((Component)propObj.transform.Find("SpriteJianTou")).GetComponent<UISprite>().spriteName = "up";
-					((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(true);
+                    propObj.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "up";
+                    propObj.transform.Find("SpriteJianTou").gameObject.SetActive(true);
 				}
 				else if (nowJingLianGoods.Refining_NoSave_Props[enumerator4.Current.Key] < 0.0)
 				{
 					addColor = downColor;
 					text4 = string.Empty;
-					((Component)propObj.transform.Find("SpriteJianTou")).GetComponent<UISprite>().spriteName = "down";
-					((Component)propObj.transform.Find("SpriteJianTou")).gameObject.SetActive(true);
+                    propObj.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "down";
+                    propObj.transform.Find("SpriteJianTou").gameObject.SetActive(true);
 				}
 				else
 				{
 					addColor = upColor;
 					text4 = string.Empty;
 				}
-				((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>().text = text4 + AldaRix.GameEngine.Logic.Global.CalcuateDouble(enumerator4.Current.Value, 0, true).ToString();
-				((UIWidget)((Component)propObj.transform.Find("PropAddValue")).GetComponent<UILabel>()).color = addColor;
+                propObj.transform.Find("PropAddValue").GetComponent<UILabel>().text = text4 + AldaRix.GameEngine.Logic.Global.CalcuateDouble(enumerator4.Current.Value, 0, true).ToString();
+                propObj.transform.Find("PropAddValue").GetComponent<UILabel>().color = addColor;
 			}
 		}
 		m_PropGrid.Reposition();
@@ -1321,59 +1321,59 @@ public class JingLianLogic : TMUIBase
 					if (list != null && list.Count > 0)
 					{
 						GoodsIcon caiLiaoGoodsIcon = GetGoodsIcon(list[0]);
-						if ((Object)caiLiaoGoodsIcon != (Object)null)
+						if (caiLiaoGoodsIcon != null)
 						{
 							caiLiaoGoodsIcon.OnMouseButtonUp = delegate
 							{
 								TMTools.ShowTip(caiLiaoGoodsIcon, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, caiLiaoGoodsIcon.goodsData, true);
 							};
-							caiLiaoGoodsIcon.SetIconParent(((Component)m_CaiLiaoGrid).transform);
+							caiLiaoGoodsIcon.SetIconParent(m_CaiLiaoGrid.transform);
 							caiLiaoGoodsIcon.GoodsNum.text = GoodsManager.GetTotalGoodsCountByID(AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(array5[0])) + "/" + array5[1];
-							((Component)caiLiaoGoodsIcon.GoodsNum).gameObject.SetActive(true);
+                            caiLiaoGoodsIcon.GoodsNum.gameObject.SetActive(true);
 							if (GoodsManager.GetTotalGoodsCountByID(AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(array5[0])) < AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(array5[1]))
 							{
-								((UIWidget)caiLiaoGoodsIcon.GoodsNum).color = downColor;
-								((Component)caiLiaoGoodsIcon.ZheZhao).gameObject.SetActive(true);
+                                caiLiaoGoodsIcon.GoodsNum.color = downColor;
+                                caiLiaoGoodsIcon.ZheZhao.gameObject.SetActive(true);
 							}
 							else
 							{
-								((UIWidget)caiLiaoGoodsIcon.GoodsNum).color = new Color(1f, 1f, 1f);
-								((Component)caiLiaoGoodsIcon.ZheZhao).gameObject.SetActive(false);
+                                caiLiaoGoodsIcon.GoodsNum.color = new Color(1f, 1f, 1f);
+                                caiLiaoGoodsIcon.ZheZhao.gameObject.SetActive(false);
 							}
 							// The refine button's red dot is lit only for worn goods.
 							if (nowJingLianGoods.Using == 1)
 							{
 								if (GetJingLianCost(nowJingLianGoods, 0) <= AldaRix.GameEngine.Logic.Global.Data.roleData.Money1 && GetJingLianCost(nowJingLianGoods, 2) <= GoodsManager.GetTotalGoodsCountByID(GetJingLianCost(nowJingLianGoods, 3)))
 								{
-									((Component)((Component)m_JingLianBtn).transform.FindChild("HongDian")).gameObject.SetActive(true);
+                                    m_JingLianBtn.transform.FindChild("HongDian").gameObject.SetActive(true);
 								}
 								else if (GetJingLianCost(nowJingLianGoods, 1) <= AldaRix.GameEngine.Logic.Global.Data.roleData.UserMoney && GetJingLianCost(nowJingLianGoods, 2) <= GoodsManager.GetTotalGoodsCountByID(GetJingLianCost(nowJingLianGoods, 3)))
 								{
-									((Component)((Component)m_JingLianBtn).transform.FindChild("HongDian")).gameObject.SetActive(true);
+                                    m_JingLianBtn.transform.FindChild("HongDian").gameObject.SetActive(true);
 								}
 							}
 						}
 					}
 				}
-				((Component)m_ConsumeGold.transform.Find("CostNum")).GetComponent<UILabel>().text = jingLianShuXingVO5.NeedJinBi.ToString();
+                m_ConsumeGold.transform.Find("CostNum").GetComponent<UILabel>().text = jingLianShuXingVO5.NeedJinBi.ToString();
 				// Unaffordable costs are marked with a different colour; the comparison uses the
 				// configured cost, not the balance after the refine.
 				if (jingLianShuXingVO5.NeedJinBi > AldaRix.GameEngine.Logic.Global.Data.roleData.Money1)
 				{
-					((UIWidget)((Component)m_ConsumeGold.transform.Find("CostNum")).GetComponent<UILabel>()).color = new Color(250f, 0f, 0f);
+                    m_ConsumeGold.transform.Find("CostNum").GetComponent<UILabel>().color = new Color(250f, 0f, 0f);
 				}
 				else
 				{
-					((UIWidget)((Component)m_ConsumeGold.transform.Find("CostNum")).GetComponent<UILabel>()).color = new Color(0.6784314f, 0.7294118f, 0.78431374f);
+                    m_ConsumeGold.transform.Find("CostNum").GetComponent<UILabel>().color = new Color(0.6784314f, 0.7294118f, 0.78431374f);
 				}
-				((Component)m_ConsumeDiamond.transform.Find("CostNum")).GetComponent<UILabel>().text = jingLianShuXingVO5.NeedZuanShi.ToString();
+                m_ConsumeDiamond.transform.Find("CostNum").GetComponent<UILabel>().text = jingLianShuXingVO5.NeedZuanShi.ToString();
 				if (jingLianShuXingVO5.NeedZuanShi > AldaRix.GameEngine.Logic.Global.Data.roleData.UserMoney)
 				{
-					((UIWidget)((Component)m_ConsumeDiamond.transform.Find("CostNum")).GetComponent<UILabel>()).color = new Color(250f, 0f, 0f);
+                    m_ConsumeDiamond.transform.Find("CostNum").GetComponent<UILabel>().color = new Color(250f, 0f, 0f);
 				}
 				else
 				{
-					((UIWidget)((Component)m_ConsumeDiamond.transform.Find("CostNum")).GetComponent<UILabel>()).color = new Color(0.6784314f, 0.7294118f, 0.78431374f);
+                    m_ConsumeDiamond.transform.Find("CostNum").GetComponent<UILabel>().color = new Color(0.6784314f, 0.7294118f, 0.78431374f);
 				}
 			}
 		}
@@ -1414,7 +1414,7 @@ public class JingLianLogic : TMUIBase
 				else
 				{
 					m_DaoJuBuZuPanel.SetActive(true);
-					m_MsgBoxCost_Label.text = ((Component)m_ConsumeDiamond.transform.Find("CostNum")).GetComponent<UILabel>().text;
+					m_MsgBoxCost_Label.text = m_ConsumeDiamond.transform.Find("CostNum").GetComponent<UILabel>().text;
 					JingLianTipsType = 0;
 				}
 			}
@@ -1473,11 +1473,11 @@ public class JingLianLogic : TMUIBase
 		m_MainGoodsGrid.Clear();
 		m_CaiLiaoGrid.Clear();
 		m_PropGrid.Clear();
-		((Component)m_toggle).gameObject.SetActive(false);
-		((Component)m_JingLianBtn).gameObject.SetActive(false);
+        m_toggle.gameObject.SetActive(false);
+        m_JingLianBtn.gameObject.SetActive(false);
 		m_FullLvSprite.SetActive(false);
-		((Component)m_SaveBtn).gameObject.SetActive(false);
-		((Component)m_AutoJingLianBtn).gameObject.SetActive(false);
+        m_SaveBtn.gameObject.SetActive(false);
+        m_AutoJingLianBtn.gameObject.SetActive(false);
 		m_ZhanDouLi.SetActive(false);
 		m_ConsumeGold.SetActive(false);
 		m_ConsumeDiamond.SetActive(false);
@@ -1490,7 +1490,7 @@ public class JingLianLogic : TMUIBase
 	/// </summary>
 	private void ShowAttributePanel()
 	{
-		if ((Object)m_AttributePanel == (Object)null)
+		if (m_AttributePanel == null)
 		{
 			return;
 		}
@@ -1501,7 +1501,7 @@ public class JingLianLogic : TMUIBase
 		GameObject gameObject2 = GetGameObject("AttributeGrid", m_AttributePanel);
 		for (int i = 0; i < gameObject2.transform.childCount; i++)
 		{
-			Object.Destroy(((Component)gameObject2.transform.GetChild(i)).gameObject);
+			Object.Destroy(gameObject2.transform.GetChild(i).gameObject);
 		}
 		int num = 0;
 		string[] array = new string[4]
@@ -1513,16 +1513,16 @@ public class JingLianLogic : TMUIBase
 		};
 		for (int j = 0; j < array.Length; j++)
 		{
-			GameObject labelObj = NGUITools.AddChild(gameObject2, ((Component)component).gameObject);
+			GameObject labelObj = NGUITools.AddChild(gameObject2, component.gameObject);
 			labelObj.SetActive(true);
 			UILabel component3 = labelObj.GetComponent<UILabel>();
 			StringBuilder stringBuilder = new StringBuilder();
 			stringBuilder.Append(array[j]);
 			component3.text = stringBuilder.ToString();
-			labelObj.transform.localPosition = new Vector3(0f, (float)num, 0f);
-			num -= ((UIWidget)component3).height + 2;
+			labelObj.transform.localPosition = new Vector3(0f, num, 0f);
+			num -= component3.height + 2;
 		}
-		((Component)gameObject.transform.FindChild("CloseBtn")).gameObject.GetComponent<TMButton>().MouseLeftButtonUp = delegate
+        gameObject.transform.FindChild("CloseBtn").gameObject.GetComponent<TMButton>().MouseLeftButtonUp = delegate
 		{
 			HideAttributePanel();
 		};
@@ -1530,7 +1530,7 @@ public class JingLianLogic : TMUIBase
 
 	private void HideAttributePanel()
 	{
-		if (!((Object)m_AttributePanel == (Object)null))
+		if (!(m_AttributePanel == null))
 		{
 			m_AttributePanel.SetActive(false);
 		}
@@ -1613,7 +1613,7 @@ public class JingLianLogic : TMUIBase
 	/// </summary>
 	public void SetQieHuanHongDian()
 	{
-		((Component)((Component)m_QieHuan).transform.FindChild("HongDian")).gameObject.SetActive(false);
+        m_QieHuan.transform.FindChild("HongDian").gameObject.SetActive(false);
 		List<GoodsData> list = null;
 		if (AldaRix.GameEngine.Logic.Global.Data != null && AldaRix.GameEngine.Logic.Global.Data.roleData != null && AldaRix.GameEngine.Logic.Global.Data.roleData.GoodsDataList != null)
 		{
@@ -1648,7 +1648,7 @@ public class JingLianLogic : TMUIBase
 						{
 							continue;
 						}
-						((Component)((Component)m_QieHuan).transform.FindChild("HongDian")).gameObject.SetActive(true);
+                        m_QieHuan.transform.FindChild("HongDian").gameObject.SetActive(true);
 					}
 					else if (GetJingLianCost(list[i], 1) <= AldaRix.GameEngine.Logic.Global.Data.roleData.UserMoney && GetJingLianCost(list[i], 2) <= GoodsManager.GetTotalGoodsCountByID(GetJingLianCost(list[i], 3)))
 					{
@@ -1657,7 +1657,7 @@ public class JingLianLogic : TMUIBase
 						{
 							continue;
 						}
-						((Component)((Component)m_QieHuan).transform.FindChild("HongDian")).gameObject.SetActive(true);
+                        m_QieHuan.transform.FindChild("HongDian").gameObject.SetActive(true);
 					}
 				}
 			}
@@ -1670,7 +1670,7 @@ public class JingLianLogic : TMUIBase
 					{
 						continue;
 					}
-					((Component)((Component)m_QieHuan).transform.FindChild("HongDian")).gameObject.SetActive(true);
+                    m_QieHuan.transform.FindChild("HongDian").gameObject.SetActive(true);
 				}
 				else if (GetJingLianCost(list[i], 1) <= AldaRix.GameEngine.Logic.Global.Data.roleData.UserMoney && GetJingLianCost(list[i], 2) <= GoodsManager.GetTotalGoodsCountByID(GetJingLianCost(list[i], 3)))
 				{
@@ -1679,7 +1679,7 @@ public class JingLianLogic : TMUIBase
 					{
 						continue;
 					}
-					((Component)((Component)m_QieHuan).transform.FindChild("HongDian")).gameObject.SetActive(true);
+                    m_QieHuan.transform.FindChild("HongDian").gameObject.SetActive(true);
 				}
 			}
 		}
@@ -1691,11 +1691,11 @@ public class JingLianLogic : TMUIBase
 	public void SetTabActive(GameObject obj)
 	{
 		List<GameObject> list = new List<GameObject>();
-		list.Add(((Component)m_ChuanDaiBtn).gameObject);
-		list.Add(((Component)m_BeiBaoBtn).gameObject);
+		list.Add(m_ChuanDaiBtn.gameObject);
+		list.Add(m_BeiBaoBtn.gameObject);
 		for (int i = 0; i < list.Count; i++)
 		{
-			if ((Object)list[i] == (Object)obj)
+			if (list[i] == obj)
 			{
 				list[i].GetComponent<UIToggle>().value = true;
 			}
@@ -1714,24 +1714,24 @@ public class JingLianLogic : TMUIBase
 	{
 		if (isMaxProp)
 		{
-			((Component)m_AutoJingLianBtn).gameObject.SetActive(false);
+            m_AutoJingLianBtn.gameObject.SetActive(false);
 			m_ConsumeGold.SetActive(false);
 			m_ConsumeDiamond.SetActive(false);
-			((Component)m_toggle).gameObject.SetActive(false);
-			((Component)m_JingLianBtn).gameObject.SetActive(false);
-			((Component)m_CaiLiaoGrid).gameObject.SetActive(false);
+            m_toggle.gameObject.SetActive(false);
+            m_JingLianBtn.gameObject.SetActive(false);
+            m_CaiLiaoGrid.gameObject.SetActive(false);
 			m_FullLvSprite.SetActive(true);
-			((Component)m_SaveBtn).gameObject.SetActive(false);
+            m_SaveBtn.gameObject.SetActive(false);
 			return;
 		}
-		((Component)m_AutoJingLianBtn).gameObject.SetActive(true);
+        m_AutoJingLianBtn.gameObject.SetActive(true);
 		m_ConsumeGold.SetActive(true);
 		m_ConsumeDiamond.SetActive(true);
-		((Component)m_toggle).gameObject.SetActive(true);
-		((Component)m_JingLianBtn).gameObject.SetActive(true);
-		((Component)m_CaiLiaoGrid).gameObject.SetActive(true);
+        m_toggle.gameObject.SetActive(true);
+        m_JingLianBtn.gameObject.SetActive(true);
+        m_CaiLiaoGrid.gameObject.SetActive(true);
 		m_FullLvSprite.SetActive(false);
-		((Component)m_SaveBtn).gameObject.SetActive(true);
+        m_SaveBtn.gameObject.SetActive(true);
 	}
 
 	/// <summary>
@@ -1769,7 +1769,7 @@ public class JingLianLogic : TMUIBase
 			}
 			zhanLi = Convert.ToInt32(AldaRix.GameEngine.Logic.Global.SafeConvertToFloat(array[i].Split(',')[4]) * propValue);
 			float num2 = 0f;
-			num2 = ((data2.Type != 1) ? ((float)(AldaRix.GameEngine.Logic.Global.SafeConvertToFloat(array[i].Split(',')[3]) * num)) : ((float)(int)(AldaRix.GameEngine.Logic.Global.SafeConvertToFloat(array[i].Split(',')[3]) * num)));
+			num2 = ((data2.Type != 1) ? ((float)(AldaRix.GameEngine.Logic.Global.SafeConvertToFloat(array[i].Split(',')[3]) * num)) : (int)(AldaRix.GameEngine.Logic.Global.SafeConvertToFloat(array[i].Split(',')[3]) * num));
 			if (propValue >= (double)num2)
 			{
 				return true;
@@ -1836,8 +1836,8 @@ public class JingLianLogic : TMUIBase
 			if (!InCondition())
 			{
 				isAutoState = false;
-				((Component)((Component)m_AutoJingLianBtn).transform.Find("SelectCangku")).gameObject.SetActive(isAutoState);
-				((Component)((Component)m_AutoJingLianBtn).transform.FindChild("QiangHuaLabel")).GetComponent<UILabel>().text = TMLocalization.Get("STR_ZIDONGJINGLIAN94");
+                m_AutoJingLianBtn.transform.Find("SelectCangku").gameObject.SetActive(isAutoState);
+                m_AutoJingLianBtn.transform.FindChild("QiangHuaLabel").GetComponent<UILabel>().text = TMLocalization.Get("STR_ZIDONGJINGLIAN94");
 				m_JingLianBtn.isEnabled = true;
 			}
 			else if (isDown)
@@ -1939,7 +1939,7 @@ public class JingLianLogic : TMUIBase
 				{
 					if (data2.Type == 1)
 					{
-						result = (float)(int)((float)num2 * num);
+						result = (int)((float)num2 * num);
 						return result;
 					}
 					result = AldaRix.GameEngine.Logic.Global.SafeConvertToFloat(((float)num2 * num * 100f).ToString(".##"));
@@ -1961,16 +1961,16 @@ public class JingLianLogic : TMUIBase
 		if (m_MainGoodsGrid.transform.childCount <= 0)
 		{
 			m_NoJingLianGoods.SetActive(true);
-			((Component)m_SaveBtn).gameObject.SetActive(false);
-			((Component)m_AutoJingLianBtn).gameObject.SetActive(false);
-			((Component)m_JingLianBtn).gameObject.SetActive(false);
+            m_SaveBtn.gameObject.SetActive(false);
+            m_AutoJingLianBtn.gameObject.SetActive(false);
+            m_JingLianBtn.gameObject.SetActive(false);
 			return;
 		}
 		m_NoJingLianGoods.SetActive(false);
 		if (nowCostType == 1)
 		{
-			((Component)m_SaveBtn).gameObject.SetActive(true);
-			((Component)m_AutoJingLianBtn).gameObject.SetActive(false);
+            m_SaveBtn.gameObject.SetActive(true);
+            m_AutoJingLianBtn.gameObject.SetActive(false);
 			if (nowJingLianGoods.Refining_NoSave_Props.Count > 0)
 			{
 				m_SaveBtn.isEnabled = true;
@@ -1986,43 +1986,43 @@ public class JingLianLogic : TMUIBase
 			{
 				if (ServerData != null && ServerData.refiningType == 3)
 				{
-					((Component)m_AutoJingLianBtn).gameObject.SetActive(true);
-					((Component)m_SaveBtn).gameObject.SetActive(false);
+                    m_AutoJingLianBtn.gameObject.SetActive(true);
+                    m_SaveBtn.gameObject.SetActive(false);
 				}
 				else
 				{
-					((Component)m_AutoJingLianBtn).gameObject.SetActive(false);
-					((Component)m_SaveBtn).gameObject.SetActive(true);
+                    m_AutoJingLianBtn.gameObject.SetActive(false);
+                    m_SaveBtn.gameObject.SetActive(true);
 				}
 				m_SaveBtn.isEnabled = true;
 			}
 			else
 			{
-				((Component)m_AutoJingLianBtn).gameObject.SetActive(true);
-				((Component)m_SaveBtn).gameObject.SetActive(false);
+                m_AutoJingLianBtn.gameObject.SetActive(true);
+                m_SaveBtn.gameObject.SetActive(false);
 				m_SaveBtn.isEnabled = false;
 			}
 		}
 		if (isMax)
 		{
-			((Component)m_SaveBtn).gameObject.SetActive(false);
-			((Component)m_AutoJingLianBtn).gameObject.SetActive(false);
+            m_SaveBtn.gameObject.SetActive(false);
+            m_AutoJingLianBtn.gameObject.SetActive(false);
 		}
-		else if (((Component)m_AutoJingLianBtn).gameObject.activeSelf)
+		else if (m_AutoJingLianBtn.gameObject.activeSelf)
 		{
-			((Component)m_SaveBtn).gameObject.SetActive(false);
+            m_SaveBtn.gameObject.SetActive(false);
 		}
 		// Checked silently so that a redraw shows no hints. The label reads "stop" only while auto
 		// mode is on and still affordable.
 		if (InCondition(false) && isAutoState)
 		{
-			((Component)((Component)m_AutoJingLianBtn).transform.FindChild("QiangHuaLabel")).GetComponent<UILabel>().text = TMLocalization.Get("STR_TINGZHIJINGLIAN443");
-			((Component)((Component)m_AutoJingLianBtn).transform.FindChild("SelectCangku")).gameObject.SetActive(true);
+            m_AutoJingLianBtn.transform.FindChild("QiangHuaLabel").GetComponent<UILabel>().text = TMLocalization.Get("STR_TINGZHIJINGLIAN443");
+            m_AutoJingLianBtn.transform.FindChild("SelectCangku").gameObject.SetActive(true);
 		}
 		else
 		{
-			((Component)((Component)m_AutoJingLianBtn).transform.FindChild("QiangHuaLabel")).GetComponent<UILabel>().text = TMLocalization.Get("STR_ZIDONGJINGLIAN94");
-			((Component)((Component)m_AutoJingLianBtn).transform.FindChild("SelectCangku")).gameObject.SetActive(false);
+            m_AutoJingLianBtn.transform.FindChild("QiangHuaLabel").GetComponent<UILabel>().text = TMLocalization.Get("STR_ZIDONGJINGLIAN94");
+            m_AutoJingLianBtn.transform.FindChild("SelectCangku").gameObject.SetActive(false);
 		}
 		if (isAutoState)
 		{

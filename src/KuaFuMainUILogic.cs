@@ -870,7 +870,7 @@ public class KuaFuMainUILogic : TMUIBase
             for (int i = 0; i < serverList.Count; i++)
             {
 
-                GameObject item = UnityEngine.Object.Instantiate(m_KuaFuZhanTipsServerItem.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject item = UnityEngine.Object.Instantiate(m_KuaFuZhanTipsServerItem.gameObject, Vector3.zero, Quaternion.identity);
                 if (item != null)
                 {
                     UILabel serverItemLabel = item.GetComponent<UILabel>();

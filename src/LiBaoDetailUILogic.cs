@@ -315,7 +315,7 @@ public class LiBaoDetailUILogic : AldaRix.UIEngine.TMUIBase
                 if (_goodVO == null) break;
                 // Cells are keyed by goods ID so UpdateItems can find the configuration for each
                 // one.
-                itemDir.Add((int)goodsData1.GoodsID, obj);
+                itemDir.Add(goodsData1.GoodsID, obj);
                 var icon = GetGoodsIcon(goodsData1);
                 if (icon != null)
                 {

@@ -353,8 +353,8 @@ public class LiXianShouYiUILogic : TMUIBase
 
             int userspeedhandwhenmeditate;
             long a = Global.GetMingXiangExpr(out userspeedhandwhenmeditate);
-            Exprence = (long)(secs1 / 60) * a;
-            Exprence += (long)(secs2 / 60) * a;
+            Exprence = secs1 / 60 * a;
+            Exprence += secs2 / 60 * a;
 
             XingHun = (long)(secs1 / 60) * userspeedhandwhenmeditate;
             XingHun += (long)(secs2 / 60) * userspeedhandwhenmeditate;

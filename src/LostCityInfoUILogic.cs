@@ -303,7 +303,7 @@ public class LostCityInfoUILogic : TMUIBase
                         TMLocalization.Get("STR_HUODONGJIJIANGKAISHI5314"));
                     // The notice closes itself about one second before the start, e.g. 25 seconds
                     // left gives a 24 s delay, never less than zero.
-                    UIHelper.DelayInvokeOnlyOnce(Mathf.Max(0f, (float)(mRefreshTime - 1)), new EventHandler((object s, EventArgs e) =>
+                    UIHelper.DelayInvokeOnlyOnce(Mathf.Max(0f, mRefreshTime - 1), new EventHandler((object s, EventArgs e) =>
                     {
                         msgBox.Close();
                     }));

@@ -151,9 +151,9 @@ public class LostTowerInfoUILogic : TMUIBase
         m_Btn_Leave.MouseLeftButtonUp = OnBtn_LeaveClick;
         m_CloseButton.MouseLeftButtonUp = OnCloseButtonClick;
 
-        ((UILabel)m_LeftKeyLb.transform.parent.GetComponent<UILabel>()).text = TMLocalization.Get("STR_SHENGYUSHILUOMIBAO87");
-        ((UILabel)m_TimeLb.transform.parent.GetComponent<UILabel>()).text = TMLocalization.Get("STR_SHILUOMIBAOSHUAXIN89");
-        ((UILabel)m_HaveKeyPlayerLb.transform.parent.GetComponent<UILabel>()).text = TMLocalization.Get("STR_HUODEMIYUEWANJIA88");
+        m_LeftKeyLb.transform.parent.GetComponent<UILabel>().text = TMLocalization.Get("STR_SHENGYUSHILUOMIBAO87");
+        m_TimeLb.transform.parent.GetComponent<UILabel>().text = TMLocalization.Get("STR_SHILUOMIBAOSHUAXIN89");
+        m_HaveKeyPlayerLb.transform.parent.GetComponent<UILabel>().text = TMLocalization.Get("STR_HUODEMIYUEWANJIA88");
     }
 
     private void OnBtn_LeaveClick(GameObject go)

@@ -784,7 +784,7 @@ public partial class MainUILogic : TMUIBase
         {
             return;
         }
-        SetRolePhoto((Occupation)Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation), Global.Data.roleData.openid, Global.Data.roleData.headIconURL);
+        SetRolePhoto(Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation), Global.Data.roleData.openid, Global.Data.roleData.headIconURL);
     }
 
     /// <summary>

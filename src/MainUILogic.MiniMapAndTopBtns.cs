@@ -272,7 +272,7 @@ public partial class MainUILogic : TMUIBase
                     // The map size is divided by 100 before the ratio is taken, so a 200-pixel
                     // image over a MapWidth of 20000 gives 200 / 200 = 1.0 minimap pixels per
                     // unit.
-                    _ScalingX = (float)m_RTopMapNetImage.Width / (Global.Data.GameScene.CurrentMapData.MapWidth / 100f);
+                    _ScalingX = m_RTopMapNetImage.Width / (Global.Data.GameScene.CurrentMapData.MapWidth / 100f);
                 }
             }
             return _ScalingX;
@@ -296,7 +296,7 @@ public partial class MainUILogic : TMUIBase
                 {
                     // This is the same lazy ratio as ScalingX. A 150-pixel image over a MapHeight
                     // of 30000 gives 150 / 300 = 0.5.
-                    _scalingY = (float)m_RTopMapNetImage.Height / (Global.Data.GameScene.CurrentMapData.MapHeight / 100f);
+                    _scalingY = m_RTopMapNetImage.Height / (Global.Data.GameScene.CurrentMapData.MapHeight / 100f);
                 }
             }
             return _scalingY;
@@ -711,7 +711,7 @@ public partial class MainUILogic : TMUIBase
                     Dictionary<int, YaoQingLogic> roleDir = yaoQingTipDir[(int)teamid];
                     // An earlier tip for the same task under this key is reset and replaced by the
                     // new one.
-                    if (roleDir != null && roleDir.ContainsKey((int)taskId))
+                    if (roleDir != null && roleDir.ContainsKey(taskId))
                     {
                         YaoQingLogic oldLogic = roleDir[taskId];
                         if (oldLogic != null)
@@ -736,7 +736,7 @@ public partial class MainUILogic : TMUIBase
                 if (yaoQingTipDir.ContainsKey(roleId))
                 {
                     Dictionary<int, YaoQingLogic> roleDir = yaoQingTipDir[roleId];
-                    if (roleDir != null && roleDir.ContainsKey((int)taskId))
+                    if (roleDir != null && roleDir.ContainsKey(taskId))
                     {
                         YaoQingLogic oldLogic = roleDir[taskId];
                         if (oldLogic != null)
@@ -850,7 +850,7 @@ public partial class MainUILogic : TMUIBase
             return;
         }
         Dictionary<int, YaoQingLogic> roleDir = yaoQingTipDir[roleId];
-        if (roleDir != null && roleDir.ContainsKey((int)taskId))
+        if (roleDir != null && roleDir.ContainsKey(taskId))
         {
             YaoQingLogic logic = roleDir[taskId];
             if (logic != null)

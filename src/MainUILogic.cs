@@ -60,7 +60,7 @@ public partial class MainUILogic : TMUIBase
 
 
         // 排行按钮
-        ((UISprite)m_RankingBtn.transform.Find("bg").GetComponent<UISprite>()).width = CONTINUETIME;
+        m_RankingBtn.transform.Find("bg").GetComponent<UISprite>().width = CONTINUETIME;
         m_RankingBtn.transform.Find("Sprite").localPosition = new Vector3(128, 28f, 0);
         m_RankingBtn.GetComponent<BoxCollider>().size = new Vector3(300f, 72f, 0);
 

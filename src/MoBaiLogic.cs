@@ -167,7 +167,7 @@ public abstract class MoBaiLogic : TMUIBase
             // and not the last one.
             goodsIcon.OnMouseButtonUp = delegate(GameObject ev)
             {
-                TMTools.ShowTip((IGoodTipSender)null, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, newGoodsData, true, (RoleEquipData)null, true, true);
+                TMTools.ShowTip(null, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, newGoodsData, true, null, true, true);
             };
 
             DalbeNo.AddChild2(icon.gameObject, goodsIcon.gameObject);
@@ -285,7 +285,7 @@ public abstract class MoBaiLogic : TMUIBase
 
         E_UIWindows_Type _type = _currentUIWinowsType;
         // NONE converts to 0, so an unknown window gets title id 0.
-        if ((int)_type == 0) { return titleId; }
+        if (_type == 0) { return titleId; }
 
         int[] systemParamValue = null;
         // For example, a parameter "5,8" gives title 5 on the castle lord screen and 8 on the
@@ -639,7 +639,7 @@ public abstract class MoBaiLogic : TMUIBase
                 _type = E_UIWindows_Type.E_UIWindows_MobaiZuiQiangZhanLi;
                 break;
         }
-        if ((int)_type == 0) { return; }
+        if (_type == 0) { return; }
 
 
         TMUIBase mUIBase = GameUIFrameLogic.GetInstance().GetUIInstanceByType(_type);
@@ -694,7 +694,7 @@ public abstract class MoBaiLogic : TMUIBase
     public static TMUIBase getCurrentMoBaiLogic()
     {
         E_UIWindows_Type _type = _currentUIWinowsType;
-        if ((int)_type == 0) { return null; }
+        if (_type == 0) { return null; }
 
         return GameUIFrameLogic.GetInstance().GetUIInstanceByType(_type);
     }
@@ -717,7 +717,7 @@ public abstract class MoBaiLogic : TMUIBase
                 mainUILogic.OnTopCloseOver = delegate()
                 {
                     E_UIWindows_Type _type = _currentUIWinowsType;
-                    if ((int)_type != 0)
+                    if (_type != 0)
                     {
                         DalbeNo.UI(_type);
                     }

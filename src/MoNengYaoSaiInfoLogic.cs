@@ -275,13 +275,13 @@ public class MoNengYaoSaiInfoLogic : TMUIBase
             {
                 PanelTween.PlayForward();
                 ButtonTween.PlayForward();
-                (m_Btn_Hide.target as UIBasicSprite).flip = UIBasicSprite.Flip.Horizontally;
+                m_Btn_Hide.target.flip = UIBasicSprite.Flip.Horizontally;
             }
             else
             {
                 PanelTween.PlayReverse();
                 ButtonTween.PlayReverse();
-                (m_Btn_Hide.target as UIBasicSprite).flip = UIBasicSprite.Flip.Nothing;
+                m_Btn_Hide.target.flip = UIBasicSprite.Flip.Nothing;
             }
         };
     }

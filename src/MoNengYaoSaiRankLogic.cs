@@ -155,7 +155,7 @@ public class MoNengYaoSaiRankLogic : TMUIBase
             {
                 break;
             }
-            GameObject temp = Object.Instantiate(m_ItemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject temp = Object.Instantiate(m_ItemPrefab, Vector3.zero, Quaternion.identity);
             temp.SetActive(true);
             MoNengRankItem item = temp.GetComponent<MoNengRankItem>();
             item.Init(data.rankItemList[curId], curId+1);
@@ -189,7 +189,7 @@ public class MoNengYaoSaiRankLogic : TMUIBase
         {
             if (i <= data.rankItemList.Count - 1)
             {
-                GameObject temp = Object.Instantiate(m_ItemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject temp = Object.Instantiate(m_ItemPrefab, Vector3.zero, Quaternion.identity);
                 temp.SetActive(true);
                 MoNengRankItem item = temp.GetComponent<MoNengRankItem>();
                 // Rank passed is curId+1, matching index i+1 because curId advances in step with

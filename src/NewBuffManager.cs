@@ -139,7 +139,7 @@ public class NewBuffManager
              else
              {
                  // A buff not yet in the list logs its whole remaining time in milliseconds.
-                 remainTimeUpdate = (int)(buffData.RemainTime * 1000);
+                 remainTimeUpdate = buffData.RemainTime * 1000;
 
                  buffData.EndRealTime = (UnityEngine.Time.time + buffData.RemainTime) * 1000f;
 
@@ -168,7 +168,7 @@ public class NewBuffManager
          }
          else
          {
-             SkillBuffLog.RecordOtherBuffInfo(buffData.BuffID, buffData.BuffLevel, roleID, (int)(buffData.RemainTime * 1000));
+             SkillBuffLog.RecordOtherBuffInfo(buffData.BuffID, buffData.BuffLevel, roleID, buffData.RemainTime * 1000);
          }
      }
 
@@ -511,7 +511,7 @@ public class NewBuffManager
              // Each config key is a bit position in the 64-bit mask, so keys are expected in
              // 0..63. C# masks a long shift count to six bits, so key 64 would test the same bit
              // as key 0.
-             long itemID = ((long)(1L << etor.Current.Key));
+             long itemID = 1L << etor.Current.Key;
              if ((itemID & result) != 0)
              {
                  // A changed bit that was clear in the old mask has just been turned on. A changed
@@ -535,7 +535,7 @@ public class NewBuffManager
          DictionaryView<int, BuffEffectVO>.Enumerator etor = dict.GetEnumerator();
          while (etor.MoveNext())
          {
-             long itemID = ((long)(1L << etor.Current.Key));
+             long itemID = 1L << etor.Current.Key;
              if ((buffeffects & itemID) != 0)
                     AddSpriteEffect(roleID, etor.Current.Value.DisplayID, etor.Current.Key);
          }
@@ -724,7 +724,7 @@ public class NewBuffManager
         DictionaryView<int, BuffEffectVO>.Enumerator etor = dict.GetEnumerator();
         while (etor.MoveNext())
         {
-            long itemID = ((long)(1L << etor.Current.Key));
+            long itemID = 1L << etor.Current.Key;
             if ((itemID & result) != 0)
             {
                 // Children are keyed by the effect key as a string, the same key OnFxLoadComplete

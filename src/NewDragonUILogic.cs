@@ -2353,7 +2353,7 @@ public class NewDragonUILogic : TMUIBase
                 }
                 else
                 {
-                    this.m_FreeLab.text = "[7AE47AFF]" + UIHelper.FormatSecs2((int)remainTime, "00:00:00") + "[-]" + TMLocalization.Get("STR_HOUMIANFEI5694");
+                    this.m_FreeLab.text = "[7AE47AFF]" + UIHelper.FormatSecs2(remainTime, "00:00:00") + "[-]" + TMLocalization.Get("STR_HOUMIANFEI5694");
                 }
                 // While the countdown is not negative, the state is forced to Zuan (paid), even
                 // when the remaining time has just reached 0.

@@ -31,7 +31,7 @@ public class PlatformAccountVerify
 
 		MUDebug.Log("GetPlatformUID   PlatSDKMgr._game_account_no的值:" + PlatSDKMgr._game_account_no);
 
-		string strPostData = MUJson.jsonEncode(hashParams as System.Object).ToString();
+		string strPostData = MUJson.jsonEncode(hashParams).ToString();
 		Super.ShowNetWaiting(TMLocalization.Get("STR_ZHENGZAIJINXINGZHANGHAO2196"),false);
 
 		byte[] postByteArray = null;
@@ -53,7 +53,7 @@ public class PlatformAccountVerify
 		MUDebug.Log("lTime的值:" + temp["lTime"]);
 		MUDebug.Log("strMD5的值:" + temp["strMD5"]);
 
-		postByteArray = Encoding.UTF8.GetBytes(MUJson.jsonEncode(temp as System.Object));
+		postByteArray = Encoding.UTF8.GetBytes(MUJson.jsonEncode(temp));
 
 		// Times out after 10 seconds. The outcome arrives in GetPlatformUIDCallback.
 		HttpRequestManager.Instance.HttpPost(url , null , postByteArray , GetPlatformUIDCallback, 10f);

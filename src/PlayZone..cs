@@ -144,8 +144,8 @@ public partial class PlayZone
         {
             // The enum value is the array index, so the array must be at least as long as the
             // largest attribute used.
-            Global.Data.CurrentRolePropFields[(int)Server.Protocol.RoleAttributes.Weight] = newWeight;
-            Global.Data.CurrentRolePropFields[(int)Server.Protocol.RoleAttributes.bodyPack] = bodyPack;
+            Global.Data.CurrentRolePropFields[Server.Protocol.RoleAttributes.Weight] = newWeight;
+            Global.Data.CurrentRolePropFields[Server.Protocol.RoleAttributes.bodyPack] = bodyPack;
         }
     }
 

@@ -415,7 +415,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         JieSuanData d = new JieSuanData();
         // MijiData defaults to null but is read here with no check; callers must pass it, as
         // fuBenTongGuanData is not used.
-        d.JingYanRewardNum = (int)MijiData.Exp;
+        d.JingYanRewardNum = MijiData.Exp;
         d.JinBiRewardNum = MijiData.Money;
         DataStatistics.g_GetExp = d.JingYanRewardNum;
         DataStatistics.g_GetMoney = d.JinBiRewardNum;

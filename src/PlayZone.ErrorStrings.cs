@@ -509,7 +509,7 @@ partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPa
         }
         else if (codeType == KaoHuoErrorCodes.AlreadyInOtherKaoHuo)
         {
-            string msg = FightTeamFireAndAnswer.KaoHuoErrorCodeToString((KaoHuoErrorCodes)codeType);
+            string msg = FightTeamFireAndAnswer.KaoHuoErrorCodeToString(codeType);
 
             if (ms_CLCallBack == null)
             {
@@ -530,7 +530,7 @@ partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPa
         }
         else
         {
-            string msg = FightTeamFireAndAnswer.KaoHuoErrorCodeToString((KaoHuoErrorCodes)codeType);
+            string msg = FightTeamFireAndAnswer.KaoHuoErrorCodeToString(codeType);
             // An empty message for an unknown code shows no hint.
             if (!string.IsNullOrEmpty(msg)) Super.HintMainText(msg, 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
@@ -555,7 +555,7 @@ partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPa
         }
         else
         {
-            string msg = FightTeamFireAndAnswer.KaoHuoErrorCodeToString((KaoHuoErrorCodes)codeType);
+            string msg = FightTeamFireAndAnswer.KaoHuoErrorCodeToString(codeType);
             // Failed drinking shows the mapped text, unless that text is empty.
             if (!string.IsNullOrEmpty(msg)) Super.HintMainText(msg, 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }

@@ -386,7 +386,7 @@ public partial class PlayZone : BasePlayZone , ISystemHelpPart
                     // The dictionary starts null and goes in by ref, so GetListTips supplies the
                     // one that RefreshTips reads.
                     Dictionary<int, bool> activityCountDict = null;
-                    ActivityTabData.GetListTips(ref activityCountDict, (int)ActivityType.ShengWang);
+                    ActivityTabData.GetListTips(ref activityCountDict, ActivityType.ShengWang);
                     ActivityTabData.RefreshTips(activityCountDict);
                     activityCountDict = null;
 

@@ -217,7 +217,7 @@ public partial class PlayZone {
                         Global.Data.FriendRecommendDataList.RemoveAt(removeIndex);
                     }
 
-                    FriendsUI_SearchResultLogic searchResult = (TMUIBase)GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUISearchResult) as FriendsUI_SearchResultLogic;
+                    FriendsUI_SearchResultLogic searchResult = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUISearchResult) as FriendsUI_SearchResultLogic;
                     if (null != searchResult && searchResult.isOpen())
                     {
                         // This shows SearchFriendDataList, not the recommendation list that was
@@ -308,7 +308,7 @@ public partial class PlayZone {
         FriendsManager.RefreshFriendsUI();
         //刷新好友界面
 
-        XuanShangTaskUILogic xstaskLogic = (TMUIBase)GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_XuanShangTask) as XuanShangTaskUILogic;
+        XuanShangTaskUILogic xstaskLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_XuanShangTask) as XuanShangTaskUILogic;
         if (null != xstaskLogic)
         {
             if (xstaskLogic.isOpen())
@@ -317,7 +317,7 @@ public partial class PlayZone {
             }
         }
 
-        TeamInviteListUILogic inviteLogic = (TMUIBase)GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_TeamNewInvite) as TeamInviteListUILogic;
+        TeamInviteListUILogic inviteLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_TeamNewInvite) as TeamInviteListUILogic;
         if (null != inviteLogic)
         {
             if (inviteLogic.isOpen())
@@ -396,7 +396,7 @@ public partial class PlayZone {
         // a null list.
         Global.Data.FriendApplyList = friendapplyData;
         bool isOpened = false;
-        FriendsUI_RequesetListLogic friendsui_requestlist = (TMUIBase)GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUIRequestList) as FriendsUI_RequesetListLogic;
+        FriendsUI_RequesetListLogic friendsui_requestlist = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUIRequestList) as FriendsUI_RequesetListLogic;
         if (null != friendsui_requestlist)
         {
             if (friendsui_requestlist.isOpen())
@@ -410,7 +410,7 @@ public partial class PlayZone {
             20032,
             null != Global.Data.FriendApplyList && 0 < Global.Data.FriendApplyList.Count);
 
-        FriendsUI_FriendsLogic friendsUI = (TMUIBase)GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUIFriends) as FriendsUI_FriendsLogic;
+        FriendsUI_FriendsLogic friendsUI = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUIFriends) as FriendsUI_FriendsLogic;
         if (null != friendsUI && friendsUI.isOpen())
         {
             isOpened = true;
@@ -530,7 +530,7 @@ public partial class PlayZone {
 
         if (dataSrc == FriendsSearchResultDataSource.OneKeyFriends)
         {
-            FriendsUI_SearchResultLogic searchResult = (TMUIBase)GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUISearchResult) as FriendsUI_SearchResultLogic;
+            FriendsUI_SearchResultLogic searchResult = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUISearchResult) as FriendsUI_SearchResultLogic;
             if (null != searchResult && searchResult.isOpen())
             {
                 searchResult.SetData( dataSrc, data);
@@ -547,7 +547,7 @@ public partial class PlayZone {
                 DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FriendUISearch, false,false, true, true, null);
                 DalbeNo.UI(E_UIWindows_Type.E_UIWindows_FriendUISearchResult, true, false, true, true, null);
 
-                FriendsUI_SearchResultLogic searchResult = (TMUIBase)GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUISearchResult) as FriendsUI_SearchResultLogic;
+                FriendsUI_SearchResultLogic searchResult = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUISearchResult) as FriendsUI_SearchResultLogic;
                 if (null != searchResult && searchResult.isOpen())
                 {
                     searchResult.SetData(dataSrc, data);
@@ -556,7 +556,7 @@ public partial class PlayZone {
             else
             {
                 HintMainText(TMLocalization.Get("STR_MEIYOUSOUSUODAOGAI4535"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
-                FriendsUI_SearchLogic friendsUI_Search = (TMUIBase)(GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUISearch)) as FriendsUI_SearchLogic;
+                FriendsUI_SearchLogic friendsUI_Search = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendUISearch) as FriendsUI_SearchLogic;
 
                 if (null != friendsUI_Search && friendsUI_Search.isOpen())
                 {
@@ -761,7 +761,7 @@ public partial class PlayZone {
                 // instance.
                 DalbeNo.UI(E_UIWindows_Type.E_UIWindow_FangChenMi, true, true, true, true, null); 
                 // 防沉迷数据初始化
-                FangChenMiMsgLogic fangChenMi = (TMUIBase)GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_FangChenMi) as FangChenMiMsgLogic;
+                FangChenMiMsgLogic fangChenMi = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_FangChenMi) as FangChenMiMsgLogic;
                 if (null != fangChenMi && fangChenMi.isOpen())
                 {
                     fangChenMi.ServerData(bmsgData.BulletinText);
@@ -794,7 +794,7 @@ public partial class PlayZone {
             return ;
         }
 
-        GameMailUILogic gameMailUILogic = (TMUIBase)GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_MailUI) as GameMailUILogic;
+        GameMailUILogic gameMailUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_MailUI) as GameMailUILogic;
         if (null != gameMailUILogic && gameMailUILogic.isOpen())
         {
             gameMailUILogic.InitMaillPanel(mailListData);
@@ -822,7 +822,7 @@ public partial class PlayZone {
             }
         }
         
-        GameMailUILogic gameMailUILogic = (TMUIBase)GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_MailUI) as GameMailUILogic;
+        GameMailUILogic gameMailUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_MailUI) as GameMailUILogic;
         if (null != gameMailUILogic && gameMailUILogic.isOpen())
         {
             gameMailUILogic.ShowMailItemInfo(mailData);

@@ -57,8 +57,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 roleInfoLogic.isTeam = (roleData.TeamID > 0 ? true : false);
                 roleInfoLogic.ObjectFaceType = GSpriteTypes.Other;
                 //准备职业路径
-                String Occupation = PathUtils.GetOccupationHeadIcon((int)roleData.Occupation);
-                roleInfoLogic.SetRolePhoto(Global.CalcOriginalOccupationID((int)roleData.Occupation), roleData.openid, roleData.headIconURL);
+                String Occupation = PathUtils.GetOccupationHeadIcon(roleData.Occupation);
+                roleInfoLogic.SetRolePhoto(Global.CalcOriginalOccupationID(roleData.Occupation), roleData.openid, roleData.headIconURL);
                 roleInfoLogic.SetInfoState(true);
 
 
@@ -68,9 +68,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 // raw LifeV.
                 roleInfoLogic.LifeText = (roleData.LifeV <= 0 ? 0 : roleData.LifeV).ToString() + "/" + roleData.MaxLifeV.ToString();
                 if (roleData.MaxLifeV > 0)
-                    roleInfoLogic.LifePercent = (Double)roleData.LifeV / (Double)roleData.MaxLifeV;
+                    roleInfoLogic.LifePercent = roleData.LifeV / (Double)roleData.MaxLifeV;
                 if (roleData.MaxMagicV > 0)
-                    roleInfoLogic.MagicPercent = (Double)roleData.SDPropertyVal / (Double)roleData.SDPropertyMaxVal;
+                    roleInfoLogic.MagicPercent = roleData.SDPropertyVal / roleData.SDPropertyMaxVal;
                 if (roleData.TeamID <= 0)
                     roleInfoLogic.TeamMode = false;
                 else
@@ -224,7 +224,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     monsterFaceLogic.MonsterRoleID = junQiData.JunQiID;
                     monsterFaceLogic.MonsterName = junQiData.QiName;
                     if (junQiData.LifeV > 0)
-                        monsterFaceLogic.MonsterLifePercent = (double)(junQiData.CurrentLifeV) / (double)(junQiData.LifeV);
+                        monsterFaceLogic.MonsterLifePercent = junQiData.CurrentLifeV / (double)(junQiData.LifeV);
                     monsterFaceLogic.MonsterVisibility = true;
                 }
                 SetFaceVisiable(1);
@@ -355,8 +355,8 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             if (null != NpcDialogPart && NpcDialogPart.bIsOpen == true)
             {
                 ///在这里修改传入的参数访问
-                NpcDialogPart.NpcID = (int)npcID;
-                NpcDialogPart.NpcExtensionID = (int)npcExenstionID;
+                NpcDialogPart.NpcID = npcID;
+                NpcDialogPart.NpcExtensionID = npcExenstionID;
                 NpcDialogPart.GetNewData();
                 NpcDialogPart.WindowNPCDialogWindow = NPCDialogWindow;
                 Super.SwitchSelfWindowAndMainUI(NPCDialogWindow.gameObject,true);
@@ -663,7 +663,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 // A gatherable monster starts a life-based gathering. MaxLifeV is passed as an
                 // int.
                 if (monsterData.MonsterType == (int)GMonsterTypes.CaiJi)
-                    GameUIFrameLogic.GetInstance().StartCaiJi(e.RoleID, (int)monsterData.MaxLifeV, monsterData.RoleID,monsterData.ExtensionID, CaijiTypes.ByLife);
+                    GameUIFrameLogic.GetInstance().StartCaiJi(e.RoleID, monsterData.MaxLifeV, monsterData.RoleID,monsterData.ExtensionID, CaijiTypes.ByLife);
                 else if (monsterData.MonsterType == (int)GMonsterTypes.JuQing)
                 {
                     // A JuQing monster stops local gathering before the server is asked to start

@@ -475,11 +475,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         roleInfoLogic.LifeText = (roleData.LifeV <= 0 ? 0 : roleData.LifeV).ToString() + "/" + roleData.MaxLifeV.ToString();
         if (roleData.MaxLifeV > 0)
         {
-            roleInfoLogic.LifePercent = (double)roleData.LifeV / (double)roleData.MaxLifeV;
+            roleInfoLogic.LifePercent = roleData.LifeV / (double)roleData.MaxLifeV;
         }
         if (roleData.SDPropertyMaxVal > 0)
         {
-            roleInfoLogic.MagicPercent = (double)roleData.SDPropertyVal / (double)roleData.SDPropertyMaxVal;
+            roleInfoLogic.MagicPercent = roleData.SDPropertyVal / roleData.SDPropertyMaxVal;
         }
     }
 

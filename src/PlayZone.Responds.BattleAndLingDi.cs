@@ -103,7 +103,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         if (flag2 == 0
             && Global.Data.roleData.Faction > 0
             && ZhanMengJiBieVO.HaveZhanMengQuanXian(Global.Data.roleData.ZhanMengLevel, 6)
-            && (int)Global.GetMapSceneUIClass(-1) == 0)
+            && Global.GetMapSceneUIClass(-1) == 0)
         {
             string msg = DalbeNo.GetStringByLocalization("STR_ActivityTips_ShengYan");
             // The click handler is created once and cached in bgo, so repeated notifications reuse

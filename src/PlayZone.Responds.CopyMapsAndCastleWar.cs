@@ -162,43 +162,43 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         }
         else if (num == -1000)
         {
-            Super.HintMainText(TMLocalization.Get("STR_DANGQIANMEIYOUJIARU4340"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            Super.HintMainText(TMLocalization.Get("STR_DANGQIANMEIYOUJIARU4340"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
         else if (num == -1001)
         {
-            Super.HintMainText(TMLocalization.Get("STR_ZHANMENGBUCUNZAI4341"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            Super.HintMainText(TMLocalization.Get("STR_ZHANMENGBUCUNZAI4341"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
         else if (num == -1002)
         {
-            Super.HintMainText(TMLocalization.Get("STR_ZHANMENGMENGZHUCAINENG4342"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            Super.HintMainText(TMLocalization.Get("STR_ZHANMENGMENGZHUCAINENG4342"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
         else if (num == -1003)
         {
-            Super.HintMainText(TMLocalization.Get("STR_ZHANMENGMEIYOUCANZHAN4343"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            Super.HintMainText(TMLocalization.Get("STR_ZHANMENGMEIYOUCANZHAN4343"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
         else if (num == -1004)
         {
-            Super.HintMainText(TMLocalization.Get("STR_ZHANMENGYIJINGJINGBIAO4344"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            Super.HintMainText(TMLocalization.Get("STR_ZHANMENGYIJINGJINGBIAO4344"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
         else if (num == -1005)
         {
-            Super.HintMainText(TMLocalization.Get("STR_JIAOSEDEZHANMENGZHI4345"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            Super.HintMainText(TMLocalization.Get("STR_JIAOSEDEZHANMENGZHI4345"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
         else if (num == -2001)
         {
-            Super.HintMainText(TMLocalization.Get("STR_BUZAIYOUXIAOSHIJIAN4346"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            Super.HintMainText(TMLocalization.Get("STR_BUZAIYOUXIAOSHIJIAN4346"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
         else if (num == -2002)
         {
-            Super.HintMainText(TMLocalization.Get("STR_HUODONGSHIJIANJINZHI4347"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            Super.HintMainText(TMLocalization.Get("STR_HUODONGSHIJIANJINZHI4347"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
         else if (num == -26)
         {
-            Super.HintMainText(TMLocalization.Get("STR_WANJIAZAIZUDUIZHUANG4348"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            Super.HintMainText(TMLocalization.Get("STR_WANJIAZAIZUDUIZHUANG4348"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
         else if (num == -1014)
         {
-            Super.HintMainText(TMLocalization.Get("STR_DANGQIANCANYULUOLAN4349"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            Super.HintMainText(TMLocalization.Get("STR_DANGQIANCANYULUOLAN4349"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
     }
 
@@ -521,11 +521,11 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         int code = ConvertExt.SafeConvertToInt32(e.fields[0]);
         if (code == -1)
         {
-            Super.HintMainText(TMLocalization.Get("STR_GAICHANGJINGBUNENGSHI4350"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            Super.HintMainText(TMLocalization.Get("STR_GAICHANGJINGBUNENGSHI4350"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
         else if (code == -1)
         {
-            Super.HintMainText(TMLocalization.Get("STR_PEIZHIWENJIANCUOWU4351"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            Super.HintMainText(TMLocalization.Get("STR_PEIZHIWENJIANCUOWU4351"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
         else if (code == -1)
         {
@@ -542,15 +542,15 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             // is shown.
             if (BuffManager.IsBufferExist(0x55))
             {
-                Super.HintMainText(TMLocalization.Get("STR_JINBIGUWUCHENGGONG4352"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+                Super.HintMainText(TMLocalization.Get("STR_JINBIGUWUCHENGGONG4352"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
             }
             else if (BuffManager.IsBufferExist(0x56))
             {
-                Super.HintMainText(TMLocalization.Get("STR_ZUANSHIGUWUCHENGGONG4353"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+                Super.HintMainText(TMLocalization.Get("STR_ZUANSHIGUWUCHENGGONG4353"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
             }
             else
             {
-                Super.HintMainText(TMLocalization.Get("STR_GUWUCHENGGONG4354"), (byte) 0, MainHintLogic.HintIconType.Goods, -1, -1);
+                Super.HintMainText(TMLocalization.Get("STR_GUWUCHENGGONG4354"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
             }
         }
     }

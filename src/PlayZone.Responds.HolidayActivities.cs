@@ -363,7 +363,7 @@ public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISyste
             return;
         }
 
-        string bossInfo = (string)e.fields[0];
+        string bossInfo = e.fields[0];
     }
     /// <summary>
     /// 节日消费称号更新（25512+583）

@@ -647,7 +647,7 @@ public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISyste
 
             return;
         }
-        ZhanHunSchemeData scheme = Global.Data.roleData.ZhanHunSchemes[(int)schemeSkill.SchemeID];
+        ZhanHunSchemeData scheme = Global.Data.roleData.ZhanHunSchemes[schemeSkill.SchemeID];
         scheme.SkillIDs = schemeSkill.SkillIDs;
         if (SkillUILogic.Instance != null)
             SkillUILogic.Instance.SwitchSkillRespond();

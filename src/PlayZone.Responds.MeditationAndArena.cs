@@ -444,7 +444,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         // the same handler instead of building a new closure each time.
         if (null == bhb)
         {
-            bhb = (EventHandler)((object s0, System.EventArgs e0) =>
+            bhb = (object s0, System.EventArgs e0) =>
             {
                 if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.JingJiChang)
                 {
@@ -476,7 +476,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         logic.SetHandleable();
                     }
                 }
-            });
+            };
         }
 
 

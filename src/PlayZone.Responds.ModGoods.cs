@@ -24,21 +24,21 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     // The handler stops when the reply is not an SCModGoods. The action passed along picks a hint
     // by command id: 54, 836, 994 and 1122 share STR_BEIBAONOSPACE, 1220 uses
     // STR_BAOGUOYIMANQINGXIAN4176, and other ids show nothing.
-    if (!this.AssertNetworkException(objectData != null, e.CmdID, (Action) (() =>
+    if (!this.AssertNetworkException(objectData != null, e.CmdID, () =>
     {
-      switch (e.CmdID)
-      {
-        case 54:
-        case 836:
-        case 994:
-        case 1122:
-          AldaRix.GameEngine.Logic.GGameInfocs.AddGameInfoMessage(AldaRix.GameEngine.Logic.GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, TMLocalization.Get("STR_BEIBAONOSPACE"), 1, -1, -1, 0, 10000);
-          break;
-        case 1220:
-          AldaRix.GameEngine.Logic.GGameInfocs.AddGoodsChanageGameInfoMessage(AldaRix.GameEngine.Logic.GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, TMLocalization.Get("STR_BAOGUOYIMANQINGXIAN4176"), 1, -1);
-          break;
-      }
-    })))
+        switch (e.CmdID)
+        {
+            case 54:
+            case 836:
+            case 994:
+            case 1122:
+                AldaRix.GameEngine.Logic.GGameInfocs.AddGameInfoMessage(AldaRix.GameEngine.Logic.GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, TMLocalization.Get("STR_BEIBAONOSPACE"), 1, -1, -1, 0, 10000);
+                break;
+            case 1220:
+                AldaRix.GameEngine.Logic.GGameInfocs.AddGoodsChanageGameInfoMessage(AldaRix.GameEngine.Logic.GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, TMLocalization.Get("STR_BAOGUOYIMANQINGXIAN4176"), 1, -1);
+                break;
+        }
+    }))
       return;
     int state = objectData.State;
     // A State of 0 or more, other than 8 and 10, drives every local move below. Negative values,
@@ -157,7 +157,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             // With none left, an existing buffer 104 is dropped and nothing is added.
             if (UIGlobal.ChengHaoData.Count > 0)
             {
-              BufferData bufferData = (BufferData) null;
+              BufferData bufferData = null;
               if (index1 < 0)
                 bufferData = new BufferData();
               else
@@ -165,7 +165,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
               if (bufferData != null)
               {
                 bufferData.BufferID = 104;
-                Server.Data.GoodsData goodsData1 = (Server.Data.GoodsData) null;
+                Server.Data.GoodsData goodsData1 = null;
                 long num1 = -1;
                 for (int index2 = 0; index2 < UIGlobal.ChengHaoData.Count; ++index2)
                 {
@@ -271,7 +271,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
           // GetListTips fills the dictionary by ref. It stays null when neither branch matches,
           // and RefreshTips is then skipped.
-          Dictionary<int, bool> dictionary = (Dictionary<int, bool>) null;
+          Dictionary<int, bool> dictionary = null;
           // Tabs 6 and 7 are checked for category 9 at site 5000. Tabs 18 and 19 are checked for a
           // modType 1 reply on an item with Forge_level > 0 in categories 0–32 other than 7–10.
           if (dataByDbId1.Site == 5000 && goodVO1.Categoriy == 9)
@@ -411,7 +411,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
           // Clearing data1 here sends control into the else chain below, so the same ID is still
           // looked up in the JinDan, JingLing, JingLing prepare, XiuXing, BaoShi, equipPet and
           // ZhongShen stores. Only the portable-store lookup is skipped after an ornament hit.
-          data1 = (Server.Data.GoodsData) null;
+          data1 = null;
         }
         else
           data1 = AldaRix.GameEngine.Logic.Global.GetPortableGoodsDataByDbID(objectData.ID);
@@ -501,7 +501,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                     if (instanceByType != null && flag2 && data1.nIdentified == 1)
                     {
                       if (!instanceByType.isOpen() && (AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic == null || !AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic.isOpen()))
-                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GoodsAchieveHint, true, false, true, true, (object) null);
+                        DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GoodsAchieveHint, true, false, true, true, null);
                       // InitData runs whenever the hint window is open after the open attempt, so
                       // an already open hint is refilled with this item.
                       if (instanceByType.isOpen())
@@ -579,7 +579,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         if (instanceByType != null && data1.nIdentified == 1)
                         {
                           if (!instanceByType.isOpen() && (AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic == null || !AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic.isOpen()))
-                            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GoodsAchieveHint, true, false, true, true, (object) null);
+                            DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GoodsAchieveHint, true, false, true, true, null);
                           if (instanceByType.isOpen())
                             instanceByType.InitData(data1, GoodsAchieveHintLogic.HintType.EquipForUse, zhanLiStat);
                         }
@@ -815,7 +815,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                       {
                         GoodVO data2 = ConfigVO<GoodVO>.Instance.GetData(data1.GoodsID);
                         if (data2 != null)
-                          AldaRix.GameFramework.Logic.Super.HintMainText(string.Format(TMLocalization.Get("STR_CHENGGONGFENGYIN4185"), (object) data2.Title), 0, MainHintLogic.HintIconType.Goods, -1, -1);
+                          AldaRix.GameFramework.Logic.Super.HintMainText(string.Format(TMLocalization.Get("STR_CHENGGONGFENGYIN4185"), data2.Title), 0, MainHintLogic.HintIconType.Goods, -1, -1);
                       }
                       if (flag1)
                       {
@@ -879,7 +879,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                                 if (instanceByType != null && flag2 && data1.nIdentified == 1)
                                 {
                                   if (!instanceByType.isOpen() && (AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic == null || !AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_iPublicTopUILogic.isOpen()))
-                                    DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GoodsAchieveHint, true, false, true, true, (object) null);
+                                    DalbeNo.UI(E_UIWindows_Type.E_UIWindows_GoodsAchieveHint, true, false, true, true, null);
                                   if (instanceByType.isOpen())
                                     instanceByType.InitData(data1, GoodsAchieveHintLogic.HintType.EquipForUse, zhanLiStat);
                                 }

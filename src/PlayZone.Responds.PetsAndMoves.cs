@@ -126,7 +126,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             // LeftTicks is in milliseconds and integer division truncates to whole seconds, e.g.
             // 4999 becomes 4.
-            long lt = (long)gpld.LeftTicks/1000;
+            long lt = gpld.LeftTicks / 1000;
             // A PackTicks value other than -1 or -2 shows no message.
             if(gpld.PackTicks == -1 )//非贡品包裹
             {
@@ -349,9 +349,9 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         int action = data.Action;
         int toX = data.ToX;
         int toY = data.ToY;
-        double moveCost = (double)data.MoveCost;
+        double moveCost = data.MoveCost;
         int extAction = data.ExtAction;
-        long startMoveTicks = (long)data.StartMoveTicks;
+        long startMoveTicks = data.StartMoveTicks;
         int currentPathIndex = data.CurrentPathIndex;
         scene.ServerLoadAlready(roleID, mapCode, currentX, currentY, currentDirection, action, toX, toY, moveCost, extAction, startMoveTicks, data.PathString, currentPathIndex);
     }
@@ -511,7 +511,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             if (iSec > 0)
             {
                 //异步处理
-                StartCoroutine(DelayShowGuangMuState(guangmuID, isShow, (float)iSec));
+                StartCoroutine(DelayShowGuangMuState(guangmuID, isShow, iSec));
             }
             else
             {

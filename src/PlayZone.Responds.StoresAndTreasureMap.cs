@@ -63,7 +63,7 @@ public partial class PlayZone : BasePlayZone,ISystemHelpPart
 
             // The merged total starts from the server's own return amount. It is cast to int, so a
             // larger value would be truncated.
-            int lingyunNum = (int)fairyRecycleReturnGoods.totalReturnLingJing;
+            int lingyunNum = fairyRecycleReturnGoods.totalReturnLingJing;
 
             NotifyMsgWithGoodsData notifyMsgWithGoodsData = new NotifyMsgWithGoodsData();
             notifyMsgWithGoodsData.goodsDataList = new List<GoodsData>();

@@ -587,7 +587,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         int roleID = msg.RoleID;
         long randToken = msg.RandToken;
         // The tick count is narrowed to int, so values beyond int range wrap.
-        int ticks = (int)msg.Ticks;
+        int ticks = msg.Ticks;
 
 
 
@@ -691,7 +691,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 // same millisecond unit before the ×10000 tick conversion. For example, a start of
                 // 5000 ms with 60 secs gives 65000 ms, which is 650,000,000 ticks. The long casts
                 // keep the sum from overflowing int.
-                gd.Endtime = new DateTime(((long)fashionBuff.StartTime + fashionBuff.BufferSecs * (long)1000) * 10000L).ToString("yyyy-MM-dd HH:mm:ss");
+                gd.Endtime = new DateTime((fashionBuff.StartTime + fashionBuff.BufferSecs * (long)1000) * 10000L).ToString("yyyy-MM-dd HH:mm:ss");
                 UIGlobal.AddFashionBuff(gd, false);
             }
             UIGlobal.UpdateFashionEffectBuff();

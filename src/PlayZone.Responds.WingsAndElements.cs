@@ -454,7 +454,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 			{
 				// The error code and the count already done are forwarded together, and the window
 				// decides what a nonzero code means.
-				pNPCWaiGuanUILogic.NotifyLianzhiCount((int)returnValue, pLianzhiData.HadDoCnt);
+				pNPCWaiGuanUILogic.NotifyLianzhiCount(returnValue, pLianzhiData.HadDoCnt);
 			}
 		}
 		
@@ -472,7 +472,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 			ChongZhiUILogic pUI = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ChongZhi) as ChongZhiUILogic;
 			if (pUI != null && pUI.isOpen())
 			{
-				pUI.NotifyFirstChargeInfo(true, (int)0, itemInfo);
+				pUI.NotifyFirstChargeInfo(true, 0, itemInfo);
 			}
 		}
 
@@ -519,7 +519,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             {
                 goodsData = Global.GetYuansuGoodsDataByDbID(GoodsID);
             }
-            else if ((int)suitSlot == 0)
+            else if (suitSlot == 0)
             {
                 // Slot 0 looks the item up with the extra arguments null and true, unlike the
                 // EquipLoad lookup above.
@@ -535,7 +535,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                 {
                     goodsData.Site = 3001;
                 }
-                else if ((int)suitSlot == 0)
+                else if (suitSlot == 0)
                 {
                     goodsData.Site = 3000;
                     goodsData.BagIndex = bagIndex;
@@ -699,13 +699,13 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             {
                 // The speed is cast to int, which drops any fraction. For example, role 1001 with
                 // type 0 and speed 5.8 sends "1001:0:5".
-                string strcmd = string.Format("{0}:{1}:{2}", (int)Global.Data.RoleID,
+                string strcmd = string.Format("{0}:{1}:{2}", Global.Data.RoleID,
                     type, (int)Global.Data.GameScene.Leader.SpriteMoveSpeed);
                 GameInstance.Game.GameClient.SendData(TCPOutPacket.MakeTCPOutPacket(GameInstance.Game.GameClient.OutPacketPool, strcmd, e.CmdID));
             }
             else if (type == 1)
             {
-                string strcmd = string.Format("{0}:{1}:{2}", (int)Global.Data.RoleID, 
+                string strcmd = string.Format("{0}:{1}:{2}", Global.Data.RoleID, 
                     type, (int)Global.Data.GameScene.Leader.SpriteMoveSpeed);
                 GameInstance.Game.GameClient.SendData(TCPOutPacket.MakeTCPOutPacket(GameInstance.Game.GameClient.OutPacketPool, strcmd, e.CmdID));
 

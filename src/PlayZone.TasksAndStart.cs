@@ -710,7 +710,7 @@ using System.Collections.Generic;
 
             // The map loads at the role's saved position and facing as sent by the server. The
             // direction is passed as a double.
-            LoadScene(Global.Data.roleData.MapCode, Global.Data.roleData.PosX, Global.Data.roleData.PosY, (double)Global.Data.roleData.RoleDirection, true);
+            LoadScene(Global.Data.roleData.MapCode, Global.Data.roleData.PosX, Global.Data.roleData.PosY, Global.Data.roleData.RoleDirection, true);
             InitFirstEnterGame();
             SystemHelpMgr.ShowSystemHelp(SystemHelpModes.ToMap, Global.Data.roleData.MapCode);
 

@@ -35,33 +35,33 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             // -1, -2 and -3 share their strings and actions with MALL_BUYRespond. -2 opens the
             // yuanbao top-up guide instead of a text hint.
-            if (retCode == (long)-1)
+            if (retCode == -1)
             {
                 GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox,
                 StringUtil.substitute(TMLocalization.Get("STR_GOUMAIDEWUPINYI4196")), 0);
             }
-            else if (retCode == (long)-2)//元宝不足
+            else if (retCode == -2)//元宝不足
             {
                 Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao);
             }
-            else if (retCode == (long)-3)
+            else if (retCode == -3)
             {
                 GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox,
                     StringUtil.substitute(TMLocalization.Get("STR_BEIBAOYIMANQINGQING3439")), 1);
             }
-            else if (retCode == (long)-20003)
+            else if (retCode == -20003)
             {
                 GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, StringUtil.substitute(TMLocalization.Get("STR_GAISHANGPINYIJINGCHU3176")), 0);
             }
-            else if (retCode == (long)-20004)
+            else if (retCode == -20004)
             {
                 GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, StringUtil.substitute(TMLocalization.Get("STR_GOUMAIGESHUCHAOGUO4197")), 0);
             }
-            else if (retCode == (long)-20005)
+            else if (retCode == -20005)
             {
                 GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, StringUtil.substitute(TMLocalization.Get("STR_QIANGGOUXIANEYIDA4198")), 0);
             }
-            else if (retCode == (long)-20006)
+            else if (retCode == -20006)
             {
                 GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, StringUtil.substitute(TMLocalization.Get("STR_GOUMAIGESHUCHAOGUO4199")), 0);
             }
@@ -91,21 +91,21 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
         if (retCode < 0)
         {
-            if (retCode == (long)-1)
+            if (retCode == -1)
             {
                 GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox,
                 StringUtil.substitute(TMLocalization.Get("STR_GOUMAIDEWUPINYI4196")), 0);
             }
-            else if (retCode == (long)-2)//元宝不足
+            else if (retCode == -2)//元宝不足
             {
                 Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao);
             }
-            else if (retCode == (long)-3)
+            else if (retCode == -3)
             {
                 GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox,
                      StringUtil.substitute(TMLocalization.Get("STR_BEIBAOYIMANQINGQING3439")), 1);
             }
-            else if (retCode == (long)-102)
+            else if (retCode == -102)
             {
                 GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox,
                      StringUtil.substitute(TMLocalization.Get("STR_JIAOSESIWANGSHIWU3440")), 0);
@@ -371,7 +371,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         // It is then given the other party's role id, mainRoleID in this branch.
                         CloseAllWindows();
                         DalbeNo.UI(E_UIWindows_Type.E_UIWindows_P2PTrade, true, true, true, true);
-                        P2PTradeUILogic p2pTradeUILogic = P2PTradeUILogic.Instance as P2PTradeUILogic;
+                        P2PTradeUILogic p2pTradeUILogic = P2PTradeUILogic.Instance;
                         if (p2pTradeUILogic != null)
                         {
                             p2pTradeUILogic.InitOtherRoleInfo(mainRoleID);
@@ -590,7 +590,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                         // The arguments of this call match the other accept path. The window is
                         // then set up with roleID, the other party in this branch.
                         DalbeNo.UI(E_UIWindows_Type.E_UIWindows_P2PTrade, true, true, true, true);
-                        P2PTradeUILogic p2pTradeUILogic = P2PTradeUILogic.Instance as P2PTradeUILogic;
+                        P2PTradeUILogic p2pTradeUILogic = P2PTradeUILogic.Instance;
                         if (p2pTradeUILogic != null)
                         {
                             p2pTradeUILogic.InitOtherRoleInfo(roleID);
@@ -689,7 +689,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 
         if (null != Global.Data.ExchangeDataItem)
         {
-            P2PTradeUILogic temp = P2PTradeUILogic.Instance as P2PTradeUILogic;
+            P2PTradeUILogic temp = P2PTradeUILogic.Instance;
             // Only an open trade window is refreshed. A window opened later reads ExchangeDataItem
             // itself.
             if (temp != null && temp.isOpen())

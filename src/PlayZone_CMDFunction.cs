@@ -284,7 +284,7 @@ public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISyste
     {
         // The payload is a serialized ParallelInfo. When deserialization gives null, the line list
         // is not updated.
-        ParallelInfo tmp = (DataHelperEx.BytesToObject<ParallelInfo>(e.bytesData, 0, e.bytesData.Length)) as ParallelInfo;
+        ParallelInfo tmp = DataHelperEx.BytesToObject<ParallelInfo>(e.bytesData, 0, e.bytesData.Length);
 
         if (tmp != null)
         {
@@ -603,7 +603,7 @@ public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISyste
         Super.HideNetWaiting();
 
         // 新道具数据
-        EquipZhuiJiaGoodsData _EquipZhuiJiaGoodsData = (DataHelperEx.BytesToObject<EquipZhuiJiaGoodsData>(e.bytesData, 0, e.bytesData.Length)) as EquipZhuiJiaGoodsData;
+        EquipZhuiJiaGoodsData _EquipZhuiJiaGoodsData = DataHelperEx.BytesToObject<EquipZhuiJiaGoodsData>(e.bytesData, 0, e.bytesData.Length);
 
         // The payload is dereferenced without a null check. A failed deserialization therefore
         // throws at the switch.
@@ -758,7 +758,7 @@ public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISyste
     {
         // The next-level costs are delivered only to an open enhance window, otherwise they are
         // dropped.
-        EquipZhuiJiaNextLvProps _EquipZhuiJiaNextLvProps = (DataHelperEx.BytesToObject<EquipZhuiJiaNextLvProps>(e.bytesData, 0, e.bytesData.Length)) as EquipZhuiJiaNextLvProps;
+        EquipZhuiJiaNextLvProps _EquipZhuiJiaNextLvProps = DataHelperEx.BytesToObject<EquipZhuiJiaNextLvProps>(e.bytesData, 0, e.bytesData.Length);
 
         LianLuZhuiJiaLogic LianLuZhuiJia = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LianLuZhuiJia) as LianLuZhuiJiaLogic;
 
@@ -819,7 +819,7 @@ public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISyste
 
     void CMD_SPR_LUOLANCHENGZHAN_KILLDATA_Reapond(MUSocketConnectEventArgs e)
     {
-        WarBroadcastData tmp = (DataHelperEx.BytesToObject<WarBroadcastData>(e.bytesData, 0, e.bytesData.Length)) as WarBroadcastData;
+        WarBroadcastData tmp = DataHelperEx.BytesToObject<WarBroadcastData>(e.bytesData, 0, e.bytesData.Length);
         if (tmp == null)
             return; 
 

@@ -174,7 +174,7 @@ public class QinPengUILogic : TMUIBase
 			}
 
 			testList.Sort ((e1, e2) => {
-				return (int)(e2.combatForce - e1.combatForce);
+				return e2.combatForce - e1.combatForce;
 			} );
 
 			m_CacheRoleItem.ForEach (itemUI => itemUI.gameObject.SetActive (false));

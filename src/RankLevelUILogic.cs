@@ -28,7 +28,7 @@ public class RankLevelUILogic : RankUILogic
     protected override string GetItemContent(PaiHangItemData data)
     {
         // Val1 comes as a wider type and is narrowed here for the level formatter.
-        return AldaRix.GameEngine.Logic.Global.SetLevel((int)data.Val1, true, true);
+        return AldaRix.GameEngine.Logic.Global.SetLevel(data.Val1, true, true);
     }
 
     protected override void SortListItem(PaiHangData data)

@@ -333,7 +333,7 @@ public abstract class RankUILogic : TMUIBase, IRecoverable
                 listData.Add(d);
             }
 
-            var xWrapCom = m_Grid.GetComponent<XWrapContent>() as XWrapContent;
+            var xWrapCom = m_Grid.GetComponent<XWrapContent>();
             xWrapCom.RefreshDataDel = (item, e) =>
             {
                 var d = e as PaiHangRankItemUIData;
@@ -359,7 +359,7 @@ public abstract class RankUILogic : TMUIBase, IRecoverable
             };
             xWrapCom.InitItemData(listData);
 
-            var sv = m_Grid.transform.parent.GetComponent<UIScrollView>() as UIScrollView;
+            var sv = m_Grid.transform.parent.GetComponent<UIScrollView>();
             if (recoverEnable)
             {
                 StartCoroutine(YieldToRecover(m_ContextData, sv, listData), "RankUILogic_YieldToRecover", false);

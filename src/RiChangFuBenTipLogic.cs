@@ -141,7 +141,7 @@ public class RiChangFuBenTipLogic : TMUIBase
                 GameObject obj = null;
                 if (!lastGoodsIds.Contains(int.Parse(goodsIds[i])))
                 {
-                    obj = UnityEngine.Object.Instantiate(m_newobj, Vector3.zero, Quaternion.identity) as GameObject;
+                    obj = UnityEngine.Object.Instantiate(m_newobj, Vector3.zero, Quaternion.identity);
                     obj.transform.parent = gicon.transform;
                     // The new marker sits at the icon's upper right (26, 17); the drop marker is
                     // centred.
@@ -149,7 +149,7 @@ public class RiChangFuBenTipLogic : TMUIBase
                 }
                 else
                 {
-                    obj = UnityEngine.Object.Instantiate(m_diaoobj, Vector3.zero, Quaternion.identity) as GameObject;
+                    obj = UnityEngine.Object.Instantiate(m_diaoobj, Vector3.zero, Quaternion.identity);
                     obj.transform.parent = gicon.transform;
                     obj.transform.localPosition = Vector3.zero;
                 }

@@ -1773,7 +1773,7 @@ public class RoleUILogic : TMUIBase
                         {
                             // Worked example: a stored value of 0.1234 becomes 12.3 and is shown
                             // as "12.3%", assuming CalcuateDouble keeps one decimal place.
-                            double obj = Global.CalcuateDouble(value * (long)100, 1);
+                            double obj = Global.CalcuateDouble(value * 100, 1);
                             if (obj > 0)
                             {
                                 SetDetailedPropertyItem(id, name, obj + "%", index);
@@ -3475,7 +3475,7 @@ public class RoleUILogic : TMUIBase
 
                     // Worked example: CurVal 49 out of MaxVal 50 goes to 50/50 on the next tick.
                     // The bar reaches 1.0, the text turns red, and the run stops.
-                    float value = (float)_curPressItem.CurVal / (float)_curPressItem.MaxVal;
+                    float value = (float)_curPressItem.CurVal / _curPressItem.MaxVal;
                     string CurValStr = ((int)_curPressItem.CurVal >= _curPressItem.MaxVal) ? "f9494f" : "ffffff";
                     _curPressItem._BarJinDu.text = Global.GetColorStringForNGUIText(new object[] {CurValStr,  string.Format("{0}/{1}", ((int)_curPressItem.CurVal), _curPressItem.MaxVal) });
                     _curPressItem._ProgressBar.value = value;

@@ -86,7 +86,7 @@ public class ShenGeJueXingAttributePart
 			return;
 		}
 		long requiredLingLi = shenGeJueXingVO.LingLi;
-		long lingLi = (long)Global.Data.roleData.LingLi;
+		long lingLi = Global.Data.roleData.LingLi;
 		if (lingLi < requiredLingLi)
 		{
 			Super.HintMainText(TMLocalization.Get("STR_LINGLIBUZU463"), 0, MainHintLogic.HintIconType.Goods, -1, -1);

@@ -347,7 +347,7 @@ public class ShenGeJueXingMainUIPart
         // Fill is remaining CD over total CD from config "JueXingCD", e.g. 90 s left of 300 s
         // gives 0.3. A config value of zero makes this a float divide by zero, not an exception.
         m_maskImage.fillAmount = m_jueXingCDStartTime / m_jueXingCDEndTime;
-        int leftTimeSecond = (int)Mathf.RoundToInt((float)m_jueXingCDStartTime);
+        int leftTimeSecond = Mathf.RoundToInt(m_jueXingCDStartTime);
         if (leftTimeSecond > 0)
         {
             // Only the minute part within the hour is shown, so 125 s shows "2m" and 45 s shows
@@ -519,7 +519,7 @@ public class ShenGeJueXingMainUIPart
         // Ratio of remaining active time to the configured total "JueXingTime". For example, 15 s
         // left of 60 s gives a quarter ring. It is not clamped, so it can fall below zero after
         // time runs out and before a refresh.
-        float perc = ((float)m_normalJueXingStateStartTime / (float)m_normalJueXingStateEndTime);
+        float perc = (m_normalJueXingStateStartTime / m_normalJueXingStateEndTime);
         m_yuanQuanSprite.fillAmount = perc;
     }
 }

@@ -745,7 +745,7 @@ public class ShenYuanZhengBaMainUILogic : TMUIBase
             int bshowQualification = 0; //是否展示品阶  1=展示品阶 0=不展示
             // OnRoleLoadCallBack is passed only here, so the mount loads only in the mount
             // preview.
-            roleResLoader = UIHelper.LoadRoleRes(m_Role3DShowObj, roleData.Occupation, (int)roleData.RoleSex, Global.FormatRoleName(roleData.ZoneID, roleData.RoleName), roleData.GoodsDataList, null, roleData.MyWingData, roleData.RoleID, roleData.MyShieldData, roleData.RoleEquipPartDataDic, 1.5f, bshowQualification, null, 0, OnRoleLoadCallBack, roleData.surfaceList);
+            roleResLoader = UIHelper.LoadRoleRes(m_Role3DShowObj, roleData.Occupation, roleData.RoleSex, Global.FormatRoleName(roleData.ZoneID, roleData.RoleName), roleData.GoodsDataList, null, roleData.MyWingData, roleData.RoleID, roleData.MyShieldData, roleData.RoleEquipPartDataDic, 1.5f, bshowQualification, null, 0, OnRoleLoadCallBack, roleData.surfaceList);
         }
         else//称号
         {
@@ -802,7 +802,7 @@ public class ShenYuanZhengBaMainUILogic : TMUIBase
             }
             var roleData = Global.Data.roleData;
             int bshowQualification = 0; //是否展示品阶  1=展示品阶 0=不展示
-            roleResLoader = UIHelper.LoadRoleRes(this.m_Role3DShowObj, roleData.Occupation, (int)roleData.RoleSex, Global.FormatRoleName(roleData.ZoneID, roleData.RoleName), roleData.GoodsDataList, null, roleData.MyWingData, roleData.RoleID, roleData.MyShieldData, roleData.RoleEquipPartDataDic, 1.5f, bshowQualification, null, 0, null, roleData.surfaceList);
+            roleResLoader = UIHelper.LoadRoleRes(this.m_Role3DShowObj, roleData.Occupation, roleData.RoleSex, Global.FormatRoleName(roleData.ZoneID, roleData.RoleName), roleData.GoodsDataList, null, roleData.MyWingData, roleData.RoleID, roleData.MyShieldData, roleData.RoleEquipPartDataDic, 1.5f, bshowQualification, null, 0, null, roleData.surfaceList);
         }
     }
 

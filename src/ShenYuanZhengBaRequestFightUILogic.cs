@@ -216,7 +216,7 @@ public class ShenYuanZhengBaRequestFightUILogic : TMUIBase {
             m_QiZhiTimeValue.text = string.Format("{0}/{1}", UIHelper.FormatSecs1(qizhiTotalTime, "-"), UIHelper.FormatSecs1(systemTotalTime, "-"));
             // With a target of 0 this float division yields Infinity or NaN and does not throw.
             // With a target of 300 and 90 seconds held the slider shows 0.3.
-            m_qiZhiSlider.value = (float)qizhiTotalTime / (float)systemTotalTime;
+            m_qiZhiSlider.value = qizhiTotalTime / (float)systemTotalTime;
             //活动时间
             int totalTime = ActivityTipManager.GetRemainTimeByActivity(ActivityTeamType.ShenYuanZhengBa);          
             // Restarting the countdown on every update resyncs it to the activity's remaining
@@ -236,7 +236,7 @@ public class ShenYuanZhengBaRequestFightUILogic : TMUIBase {
             int qizhiTotalTime = 0;
             m_QiZhiTimeValue.text = string.Format("{0}/{1}", UIHelper.FormatSecs1(qizhiTotalTime, "-"), UIHelper.FormatSecs1(systemTotalTime, "-"));
             // Here the division is 0/target, so it gives NaN when the target is 0.
-            m_qiZhiSlider.value = (float)qizhiTotalTime / (float)systemTotalTime;
+            m_qiZhiSlider.value = qizhiTotalTime / (float)systemTotalTime;
 
             StopTime();
         }

@@ -500,7 +500,7 @@ public class ShiPinManager
     {
         SOrnamentSys_Inlay cmd = new SOrnamentSys_Inlay();
         // The role id sent comes from Global.Data.RoleID. The roleID parameter is not read.
-        cmd.nRoleID = (int)Global.Data.RoleID;
+        cmd.nRoleID = Global.Data.RoleID;
         cmd.nHoleIndex = lanWeiIdx;
         cmd.nOrnmentDBID = dbID;
         byte[] bytes = DataHelperEx.ObjectToBytes<SOrnamentSys_Inlay>(cmd);
@@ -736,7 +736,7 @@ public class ShiPinManager
 
                 #region 饰品粉末和道具支持奖励界面
                 //累计  饰品粉末
-                int ornPowder = (int)re.nOrnamentPowderValue;
+                int ornPowder = re.nOrnamentPowderValue;
                 //处理界面显示的物品数量
                 while (e1.MoveNext())
                 {
@@ -1045,7 +1045,7 @@ public class ShiPinManager
                 long ornamentDBID = 0;
                 if (null != listHoleInfo[i].ItemInfo)
                 {
-                    ornamentID = (int)listHoleInfo[i].ItemInfo.nGoodsID;
+                    ornamentID = listHoleInfo[i].ItemInfo.nGoodsID;
                     ornamentDBID = listHoleInfo[i].ItemInfo.nDBID;
                 }
                 int holeIndex = listHoleInfo[i].nIndex;

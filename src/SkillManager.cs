@@ -88,7 +88,7 @@ public class SkillIconData
             lastSkillID = skillId;
             // The stored value is the link's ResetTime, not its cooldown. OnUseSkillOK only uses
             // the keys to test whether a skill belongs to the group.
-            skillDic.Add(skillId, (int)info.ResetTime);
+            skillDic.Add(skillId, info.ResetTime);
             skillId = info.NextSkillID;
         }
     }
@@ -810,7 +810,7 @@ public class SkillManager
     {
         get
         {
-            return Global.Data.roleData.ZhanHunSchemes[(int)Global.Data.roleData.ZhanHunSchemeID];
+            return Global.Data.roleData.ZhanHunSchemes[Global.Data.roleData.ZhanHunSchemeID];
         }
     }
 

@@ -544,7 +544,7 @@ public class SystemSettingUILogic : TMUIBase
     {
         // The language button is a clone of the list button and is placed under the same parent at
         // the same height.
-        btn_ChangeLanguage = GameObject.Instantiate(m_BtnLieBiao) as TMButton;
+        btn_ChangeLanguage = GameObject.Instantiate(m_BtnLieBiao);
         btn_ChangeLanguage.transform.parent = m_BtnLieBiao.transform.parent;
         btn_ChangeLanguage.transform.localPosition = new Vector3(-344.4f, m_BtnLieBiao.transform.localPosition.y, m_BtnLieBiao.transform.localPosition.z);
         btn_ChangeLanguage.transform.localScale = Vector3.one;
@@ -1120,7 +1120,7 @@ public class SystemSettingUILogic : TMUIBase
                     // Inverse of the drag mapping. With min 5 and max 25, PlayerNum 15 gives (15 -
                     // 5) / 20 = 0.5. Counts below the minimum pin the slider to 0. When maxNum is
                     // 0 the division is skipped so the value never becomes NaN.
-                    this.m_WanJiaSlider.value = (float)(Global.Data.SysSetting.PlayerNum >= mMinVisiblePlayerSetting ? Global.Data.SysSetting.PlayerNum - mMinVisiblePlayerSetting : 0) / (float)(maxNum);
+                    this.m_WanJiaSlider.value = (Global.Data.SysSetting.PlayerNum >= mMinVisiblePlayerSetting ? Global.Data.SysSetting.PlayerNum - mMinVisiblePlayerSetting : 0) / (float)(maxNum);
                 }
                 else
                 {
@@ -1297,7 +1297,7 @@ public class SystemSettingUILogic : TMUIBase
                     // default. isDrag is cleared just before the slider is moved so the resulting
                     // onChange is not taken as a user drag. The divisor here is the raw max minus
                     // min, not the guarded maxNum.
-                    this.m_WanJiaSlider.value = (float)(Global.Data.SysSetting.PlayerNum >= mMinVisiblePlayerSetting ? Global.Data.SysSetting.PlayerNum - mMinVisiblePlayerSetting : 0) / (float)(mMaxVisiblePlayerSetting - mMinVisiblePlayerSetting);
+                    this.m_WanJiaSlider.value = (Global.Data.SysSetting.PlayerNum >= mMinVisiblePlayerSetting ? Global.Data.SysSetting.PlayerNum - mMinVisiblePlayerSetting : 0) / (float)(mMaxVisiblePlayerSetting - mMinVisiblePlayerSetting);
                 }
             });
         }
@@ -1312,7 +1312,7 @@ public class SystemSettingUILogic : TMUIBase
                     this.m_PlayerCount.text = (LGQualityManager.MaxVisiblePlayer + 1) + TMLocalization.Get("STR_REN6746");
                     Global.Data.SysSetting.PlayerNum = LGQualityManager.MaxVisiblePlayer + 1;
                     isDrag = false;
-                    this.m_WanJiaSlider.value =(float)( Global.Data.SysSetting.PlayerNum >= mMinVisiblePlayerSetting ? Global.Data.SysSetting.PlayerNum - mMinVisiblePlayerSetting:0) / (float)(mMaxVisiblePlayerSetting - mMinVisiblePlayerSetting);
+                    this.m_WanJiaSlider.value = (Global.Data.SysSetting.PlayerNum >= mMinVisiblePlayerSetting ? Global.Data.SysSetting.PlayerNum - mMinVisiblePlayerSetting : 0) / (float)(mMaxVisiblePlayerSetting - mMinVisiblePlayerSetting);
                 }
             });
         }
@@ -1327,7 +1327,7 @@ public class SystemSettingUILogic : TMUIBase
                     this.m_PlayerCount.text = (LGQualityManager.MaxVisiblePlayer + 1) + TMLocalization.Get("STR_REN6746");
                     Global.Data.SysSetting.PlayerNum = LGQualityManager.MaxVisiblePlayer + 1;
                     isDrag = false;
-                    this.m_WanJiaSlider.value = (float)(Global.Data.SysSetting.PlayerNum >= mMinVisiblePlayerSetting ? Global.Data.SysSetting.PlayerNum - mMinVisiblePlayerSetting : 0) / (float)(mMaxVisiblePlayerSetting - mMinVisiblePlayerSetting);
+                    this.m_WanJiaSlider.value = (Global.Data.SysSetting.PlayerNum >= mMinVisiblePlayerSetting ? Global.Data.SysSetting.PlayerNum - mMinVisiblePlayerSetting : 0) / (float)(mMaxVisiblePlayerSetting - mMinVisiblePlayerSetting);
                 }
             });
         }
@@ -1342,7 +1342,7 @@ public class SystemSettingUILogic : TMUIBase
                     this.m_PlayerCount.text = (LGQualityManager.MaxVisiblePlayer + 1) + TMLocalization.Get("STR_REN6746");
                     Global.Data.SysSetting.PlayerNum = LGQualityManager.MaxVisiblePlayer + 1;
                     isDrag = false;
-                    this.m_WanJiaSlider.value = (float)(Global.Data.SysSetting.PlayerNum >= mMinVisiblePlayerSetting ? Global.Data.SysSetting.PlayerNum - mMinVisiblePlayerSetting : 0) / (float)(mMaxVisiblePlayerSetting - mMinVisiblePlayerSetting);
+                    this.m_WanJiaSlider.value = (Global.Data.SysSetting.PlayerNum >= mMinVisiblePlayerSetting ? Global.Data.SysSetting.PlayerNum - mMinVisiblePlayerSetting : 0) / (float)(mMaxVisiblePlayerSetting - mMinVisiblePlayerSetting);
                 }
             });
         }

@@ -457,7 +457,7 @@ public class TakePhotoUILogic : TMUIBase
 
     private void AddBak()
     {
-        textTmp = UIManage.GetInstance().GetBlurSceneBackground() as Texture;
+        textTmp = UIManage.GetInstance().GetBlurSceneBackground();
     }
 
     public void CloseBak()

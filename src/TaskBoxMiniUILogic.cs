@@ -1607,7 +1607,7 @@ using UnityEngine;
             }
             if (hpBar != null)
             {
-                hpBar.value = (float)tmd.CurrentLifeV / (float)tmd.MaxLifeV;
+                hpBar.value = tmd.CurrentLifeV / tmd.MaxLifeV;
             }
             GameObject captain = GetGameObject("captain", go);
             NetAtlasManagerEx.SetAtlasAndSprite(captain, "local_Atlas", "DuiZhang");
@@ -2881,7 +2881,7 @@ using UnityEngine;
                                                 }
                                                 else if (Global.GetMapSceneUIClass() == SceneUIClasses.NormalCopy)
                                                 {
-                                                    Global.Data.GameScene.AutoFindRoad((int)mapId, npcPoint, 0, ExtActionTypes.EXTACTION_KILLMONSTER);
+                                                    Global.Data.GameScene.AutoFindRoad(mapId, npcPoint, 0, ExtActionTypes.EXTACTION_KILLMONSTER);
                                                 }
                                                 else
                                                 {
@@ -2902,7 +2902,7 @@ using UnityEngine;
                                     }
                                     else if (Global.GetMapSceneUIClass() == SceneUIClasses.NormalCopy)
                                     {
-                                        Global.Data.GameScene.AutoFindRoad((int)mapCode, point, 0, ExtActionTypes.EXTACTION_KILLMONSTER);
+                                        Global.Data.GameScene.AutoFindRoad(mapCode, point, 0, ExtActionTypes.EXTACTION_KILLMONSTER);
                                     }
                                     else
                                     {

@@ -158,7 +158,7 @@ public class TeamReadyUILogic : TMUIBase
         else
         {
             m_TimeLb.text = UIHelper.FormatSecs(leftTime, "-");
-            m_Slider.value = (float)leftTime / (float)totalTime;
+            m_Slider.value = leftTime / (float)totalTime;
         }
     }
 

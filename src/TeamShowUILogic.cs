@@ -535,7 +535,7 @@ public class TeamShowUILogic : TMUIBase
         {
             num = TeamUIManager.GetTeamNearMemberCount();
         }
-        m_Slider.value = (float)num / (float)TeamUIManager.TEAM_MAX_PLAYER;
+        m_Slider.value = num / (float)TeamUIManager.TEAM_MAX_PLAYER;
         int teamExpUpRate = TeamUIManager.GetTeamExpUpRate(num);
         m_ExpAddLb.text = string.Format("+{0}%", teamExpUpRate);
     }

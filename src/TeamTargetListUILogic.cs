@@ -168,7 +168,7 @@ public class TeamTargetListUILogic : AldaRix.UIEngine.TMUIBase
 
 		//更多按钮
 		this.m_TeamItem.GetComponent<TeamTargetTeamItem>().applyBtn.pixelSnap = false;
-		(this.m_TeamItem.GetComponent<TeamTargetTeamItem>().applyBtn.target as UIWidget).width = 240;
+        m_TeamItem.GetComponent<TeamTargetTeamItem>().applyBtn.target.width = 240;
 		this.m_TeamItem.GetComponent<TeamTargetTeamItem>().applyBtn.transform.localPosition = new Vector3(222, -2, 0);
 	}
 

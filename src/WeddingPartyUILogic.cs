@@ -357,7 +357,7 @@ public class WeddingPartyUILogic : TMUIBase
             for (int i = 0; i < rewardStrArr.Length; ++i)
             {
                 GoodsData goodsData = GoodsManager.Parse(rewardStrArr[i], false);
-                goodVO = ConfigVO<GoodVO>.Instance.GetData(goodsData.GoodsID) as GoodVO;
+                goodVO = ConfigVO<GoodVO>.Instance.GetData(goodsData.GoodsID);
                 if (goodVO == null)
                 {
                     continue;

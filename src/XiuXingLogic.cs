@@ -80,7 +80,7 @@ public class XiuXingLogic : TMUIBase
         UILabel time = GetLabel("XiuXingTime_Lbl");
         if (time != null)
         {
-            time.text = Global.GetTimeStrBySecEx((int)Global.Data.XiuXingSecs);
+            time.text = Global.GetTimeStrBySecEx(Global.Data.XiuXingSecs);
         }
     }
 

@@ -56,7 +56,7 @@ public class YaoQingLogic : MonoBehaviour
 		// The fade lasts 2 seconds and begins at LIFETIME - 2, so the tip is gone at LIFETIME.
 		// Example: LIFETIME 10 starts the fade at 8s and ends it at 10s. A LIFETIME under 2 fades
 		// at once. isMissing makes it start only once.
-		if (realtimeSinceStartup - missTime >= (float)LIFETIME - 2f && !isMissing)
+		if (realtimeSinceStartup - missTime >= LIFETIME - 2f && !isMissing)
 		{
 			isMissing = true;
 			PlayMissAnim();
@@ -66,10 +66,10 @@ public class YaoQingLogic : MonoBehaviour
 	private void PlayMissAnim()
 	{
 		TweenAlpha tweenAlpha = TweenAlpha.Begin(base.gameObject, 2f, 0f);
-		((UITweener)tweenAlpha).method = UITweener.Method.EaseInOut;
+        tweenAlpha.method = UITweener.Method.EaseInOut;
 		EventDelegate eventDelegate = new EventDelegate(this, "AnimFinish");
-		((UITweener)tweenAlpha).onFinished.Add(eventDelegate);
-		((UITweener)tweenAlpha).PlayForward();
+        tweenAlpha.onFinished.Add(eventDelegate);
+        tweenAlpha.PlayForward();
 	}
 
 	private void AnimFinish()
@@ -117,14 +117,14 @@ public class YaoQingLogic : MonoBehaviour
 		// Position and scale both run 0.5s; only the position tween's finish triggers
 		// MoveJoinBtnEnd and destruction.
 		TweenPosition tweenPosition = TweenPosition.Begin(base.gameObject, 0.5f, target.transform.position, true);
-		((UITweener)tweenPosition).method = UITweener.Method.EaseInOut;
+        tweenPosition.method = UITweener.Method.EaseInOut;
 		EventDelegate eventDelegate = new EventDelegate(this, "MoveJoinBtnEnd");
-		((UITweener)tweenPosition).onFinished.Add(eventDelegate);
+        tweenPosition.onFinished.Add(eventDelegate);
 		this.moveEndCallBack = callBack;
-		((UITweener)tweenPosition).PlayForward();
+        tweenPosition.PlayForward();
 		TweenScale tweenScale = TweenScale.Begin(base.gameObject, 0.5f, Vector3.zero);
-		((UITweener)tweenScale).method = UITweener.Method.EaseInOut;
-		((UITweener)tweenScale).PlayForward();
+        tweenScale.method = UITweener.Method.EaseInOut;
+        tweenScale.PlayForward();
 	}
 
 	public void Init(YaoQingTipType tipType, int roleId, string roleName, int taskId, long teamid)
@@ -136,11 +136,11 @@ public class YaoQingLogic : MonoBehaviour
 		this.teamid = teamid;
 		// Throws if the system parameter is not an integer; it is read on every Init.
 		LIFETIME = int.Parse(ConfigSystemParam.GetSystemParamByName("TipsDisappear", true));
-		((Component)m_teamAgreeBtn).gameObject.SetActive(tipType == YaoQingTipType.TransTeamLeader);
-		((Component)m_agreeBtn).gameObject.SetActive(tipType != YaoQingTipType.TransTeamLeader);
-		((Component)m_disAgreeBtn).gameObject.SetActive(tipType != YaoQingTipType.TransTeamLeader);
+        m_teamAgreeBtn.gameObject.SetActive(tipType == YaoQingTipType.TransTeamLeader);
+        m_agreeBtn.gameObject.SetActive(tipType != YaoQingTipType.TransTeamLeader);
+        m_disAgreeBtn.gameObject.SetActive(tipType != YaoQingTipType.TransTeamLeader);
 		m_titles.gameObject.SetActive(tipType != YaoQingTipType.TransTeamLeader);
-		((Component)m_title).gameObject.SetActive(tipType == YaoQingTipType.TransTeamLeader);
+        m_title.gameObject.SetActive(tipType == YaoQingTipType.TransTeamLeader);
 		if (tipType == YaoQingTipType.XuanShangTask)
 		{
 			// For bounty tasks taskQuality is the task's quality grade. For the other types it

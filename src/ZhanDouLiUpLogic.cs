@@ -95,11 +95,11 @@ public class ZhanDouLiUpLogic : TMUIBase
 			}
 			if (m_Lbl_ZhanDouLiUp != null)
 			{
-				((Component)m_Lbl_ZhanDouLiUp).gameObject.SetActive(false);
+                m_Lbl_ZhanDouLiUp.gameObject.SetActive(false);
 			}
 			if (m_Lbl_ZhanDouLiDown != null)
 			{
-				((Component)m_Lbl_ZhanDouLiDown).gameObject.SetActive(false);
+                m_Lbl_ZhanDouLiDown.gameObject.SetActive(false);
 			}
 			if (m_sheng != null)
 			{
@@ -178,9 +178,9 @@ public class ZhanDouLiUpLogic : TMUIBase
 					mUpAnim.Play();
 					mBoomAnim.Play();
 				}
-				((Component)m_Lbl_ZhanDouLiUp).gameObject.SetActive(true);
-				((Component)m_Lbl_ZhanDouLiDown).gameObject.SetActive(false);
-				UITweener component = ((Component)m_Lbl_ZhanDouLiUp).gameObject.GetComponent<UITweener>();
+                m_Lbl_ZhanDouLiUp.gameObject.SetActive(true);
+                m_Lbl_ZhanDouLiDown.gameObject.SetActive(false);
+				UITweener component = m_Lbl_ZhanDouLiUp.gameObject.GetComponent<UITweener>();
 				if (component != null)
 				{
 					// Rewinds the label tween so repeated changes replay it from the start.
@@ -198,9 +198,9 @@ public class ZhanDouLiUpLogic : TMUIBase
 				{
 					mDownAnim.Play();
 				}
-				((Component)m_Lbl_ZhanDouLiUp).gameObject.SetActive(false);
-				((Component)m_Lbl_ZhanDouLiDown).gameObject.SetActive(true);
-				UITweener component2 = ((Component)m_Lbl_ZhanDouLiDown).gameObject.GetComponent<UITweener>();
+                m_Lbl_ZhanDouLiUp.gameObject.SetActive(false);
+                m_Lbl_ZhanDouLiDown.gameObject.SetActive(true);
+				UITweener component2 = m_Lbl_ZhanDouLiDown.gameObject.GetComponent<UITweener>();
 				if (component2 != null)
 				{
 					component2.ResetToBeginning();
@@ -248,9 +248,9 @@ public class ZhanDouLiUpLogic : TMUIBase
 					mUpAnim.Play();
 					mBoomAnim.Play();
 				}
-				((Component)m_Lbl_ZhanDouLiUp).gameObject.SetActive(true);
-				((Component)m_Lbl_ZhanDouLiDown).gameObject.SetActive(false);
-				UITweener component = ((Component)m_Lbl_ZhanDouLiUp).gameObject.GetComponent<UITweener>();
+                m_Lbl_ZhanDouLiUp.gameObject.SetActive(true);
+                m_Lbl_ZhanDouLiDown.gameObject.SetActive(false);
+				UITweener component = m_Lbl_ZhanDouLiUp.gameObject.GetComponent<UITweener>();
 				if (component != null)
 				{
 					component.ResetToBeginning();
@@ -267,9 +267,9 @@ public class ZhanDouLiUpLogic : TMUIBase
 				{
 					mDownAnim.Play();
 				}
-				((Component)m_Lbl_ZhanDouLiUp).gameObject.SetActive(false);
-				((Component)m_Lbl_ZhanDouLiDown).gameObject.SetActive(true);
-				UITweener component2 = ((Component)m_Lbl_ZhanDouLiDown).gameObject.GetComponent<UITweener>();
+                m_Lbl_ZhanDouLiUp.gameObject.SetActive(false);
+                m_Lbl_ZhanDouLiDown.gameObject.SetActive(true);
+				UITweener component2 = m_Lbl_ZhanDouLiDown.gameObject.GetComponent<UITweener>();
 				if (component2 != null)
 				{
 					component2.ResetToBeginning();

@@ -143,7 +143,7 @@ public class ZhuanShengUILogic : TMUIBase
                 // Example: role level 60 with 80 required gives 0.75. Nothing clamps this value,
                 // so a role above the requirement gets fillAmount over 1 and the marker moves
                 // beyond 420.
-                m_Foreground.fillAmount = (float)Global.Data.roleData.Level / (float)value;
+                m_Foreground.fillAmount = Global.Data.roleData.Level / (float)value;
                 m_ProgressLabel.text = "LV" + Global.Data.roleData.Level + "/" + value;
                 // The progress marker slides along a bar 420 units long, in step with the fill;
                 // 0.75 places it at x = 315.

@@ -635,7 +635,7 @@ public class ActivityHYSYUILogic : ActivityBingHuoUILogic
                 item.RoleNameLb.text = rankItemData.RoleName;
 
                 //zhuanjiao
-                item.ZhuanZhiNetImg.ImageDownloaded = (aaa) =>
+                item.ZhuanZhiNetImg.ImageDownloaded = (sender) =>
                 {
                     UITable uiTable = NGUITools.FindInParents<UITable>(item.ZhuanZhiNetImg.gameObject);
                     if (uiTable)

@@ -370,23 +370,23 @@ public class BaBieTaUILogic : ClimbingTowerBaseLogic
         int maxLevelFuBenID = fuBenIDStr_ary[2].SafeToInt32();
         int index = int.Parse(fuBenIDStr_ary[0]) - 1;
 
-        // xxx counts matching activities within the group, 1-based. The chosen activity is the one
+        // matchNo counts matching activities within the group, 1-based. The chosen activity is the one
         // whose position equals the floor: with group number 2 and _max 10, floor 12 is the 2nd
         // match (10 + 2).
-        int xxx = 1;
+        int matchNo = 1;
         for (int i = 0; i < m_ActivityAllVo.Count; i++)
         {
             if (m_ActivityAllVo[i].HuoDongMap >= minLevelFuBenID &&
                 m_ActivityAllVo[i].HuoDongMap <= maxLevelFuBenID)
             {
-                if (_currentFightLayer == (index * _max) + xxx)
+                if (_currentFightLayer == (index * _max) + matchNo)
                 {
                     _curFightActivityAllVO = m_ActivityAllVo[i];
                     break;
                 }
                 else
                 {
-                    xxx++;
+                    matchNo++;
                 }
             }
         }

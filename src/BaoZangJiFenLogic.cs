@@ -342,12 +342,12 @@ public class BaoZangJiFenLogic : TMUIBase
             }
 #endregion
 
-            btn_shouqing.MouseLeftButtonUp = (qqq) =>
+            btn_shouqing.MouseLeftButtonUp = (btnObj) =>
             {
                 // The row's GameObject name is "goodsId|index", set when the row is built; the
                 // index part selects the cost and limit entries for this row. Renaming rows breaks
                 // this parse and the one in RefreshDuiHuanCount.
-                int tmpIndex = int.Parse(qqq.transform.parent.name.Split('|')[1]);
+                int tmpIndex = int.Parse(btnObj.transform.parent.name.Split('|')[1]);
                 int tmpNeedJiFen = duiVo.GetJiFenByTag(tmpIndex);
                 if (DigScore < tmpNeedJiFen)
                 {
@@ -366,7 +366,7 @@ public class BaoZangJiFenLogic : TMUIBase
                 }
                 // The server request carries the goods id and the current point type; the row
                 // index is used only for the local cost check.
-                RequestDuiHuan(int.Parse(qqq.transform.parent.name.Split('|')[0]), (int)BaoType);
+                RequestDuiHuan(int.Parse(btnObj.transform.parent.name.Split('|')[0]), (int)BaoType);
             };
         }
         // Reposition lays out the new rows and ResetPosition scrolls the parent view back to its

@@ -71,12 +71,11 @@ public class CacheImgManager
             waiting = new List<Action<CacheImgItem>>();
             m_Loading[url] = waiting;
         }
-        string caller = id;
         waiting.Add(item =>
         {
             if (callBack != null)
             {
-                callBack(CopyFor(item, caller));
+                callBack(CopyFor(item, id));
             }
         });
         if (!started)

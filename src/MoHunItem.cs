@@ -67,14 +67,14 @@ public class MoHunItem : MonoBehaviour {
             {
                 bool isInt = RoleTipVO.IsInt(id);
 
-                int vvv = (int)value;
+                int shownValue = (int)value;
                 // Non-integer attributes are ratios shown as percent, so 0.125 shows as 12,
                 // truncated.
                 if(!isInt)
                 {
-                    vvv = (int)(value*100);
+                    shownValue = (int)(value*100);
                 }
-                m_shuXingValue.text = isInt ? "[677880]" + vvv + "[-]" : "[677880]" + vvv + "%[-]";
+                m_shuXingValue.text = isInt ? "[677880]" + shownValue + "[-]" : "[677880]" + shownValue + "%[-]";
 
                 //升级野获得多少属性
                 if (nextMoHun != null)

@@ -594,7 +594,7 @@ public partial class PlayZone {
             return;
         }
         int messageChannel = Convert.ToInt32(e.fields[3]); //200队伍信息500系统信息
-        //为特殊的服务器信令传字母[bug#11786]
+        //为特殊的服务器信令传字母
         notifyContent = Global.StringReplaceAll(notifyContent, "``", ":");
         // REFRESH is listed in both switches, so it shows as an on-screen hint and is also added
         // to chat.

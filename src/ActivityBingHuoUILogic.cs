@@ -340,7 +340,7 @@ public class ActivityBingHuoUILogic : ActivityShowUIBaseLogic
 
         //获取参数表中的每日最多进入的次数   int
         mMaxTimes = System.Convert.ToInt32(ConfigSystemParam.GetSystemParamByName("BingHuoTimes", true));
-        ConfigSomething.LoadActivityTipCfg();
+        ConfigMisc.LoadActivityTipCfg();
         // Must be parsed before StartCount, since its immediate tick reads beginTimeList.
         beginTimeList = UIHelper.ParserTimeListString(m_CurVO.OpenTime);
         SetBaseInfo(m_CurVO);

@@ -34,7 +34,7 @@ public class ActivityBossItemUI : MonoBehaviour
         {
             // Registering depends on the role level at Start. OnDestroy repeats the same test so
             // that unregister matches register, but a level-up in between breaks that match.
-            int mLevelReq = ConfigSomething.GetBossUnionLevel(infoVO.ID, 0);
+            int mLevelReq = ConfigMisc.GetBossUnionLevel(infoVO.ID, 0);
             if (null != Global.Data && null != Global.Data.roleData
                 && Global.Data.roleData.Level >= mLevelReq)
             {
@@ -44,7 +44,7 @@ public class ActivityBossItemUI : MonoBehaviour
         }
         if (null != data && null != infoVO)
         {
-            bool bSelected = ConfigSomething.IsBossSelected(infoVO.HongDian);
+            bool bSelected = ConfigMisc.IsBossSelected(infoVO.HongDian);
             bool bDead = ActivityTipManager.IsActive((ActivityTipTypes)infoVO.HongDian);
             // The badge shows only when the boss is selected by the player and its tip is active.
             tip.SetActive(bSelected ? bDead : false);
@@ -63,7 +63,7 @@ public class ActivityBossItemUI : MonoBehaviour
         {
             // An inactive tip is taken to mean the boss is dead, so the icon is greyed and the die
             // marker shown.
-            tip.SetActive(e.IsActive && ConfigSomething.IsBossSelected(infoVO.HongDian));
+            tip.SetActive(e.IsActive && ConfigMisc.IsBossSelected(infoVO.HongDian));
             if (!e.IsActive)
                 SetState(BossState.Die);
             else
@@ -80,7 +80,7 @@ public class ActivityBossItemUI : MonoBehaviour
 
         if (null != infoVO && infoVO.HongDian > 0)
         {
-            int mLevelReq = ConfigSomething.GetBossUnionLevel(infoVO.ID, 0);
+            int mLevelReq = ConfigMisc.GetBossUnionLevel(infoVO.ID, 0);
             if (null != Global.Data && null != Global.Data.roleData
                 && Global.Data.roleData.Level >= mLevelReq)
             {

@@ -297,7 +297,7 @@ public class ActivityHYSYUILogic : ActivityBingHuoUILogic
 
         PrepareTime = m_CurVO.ReadyTime;
         maxEnterTime = m_CurVO.ActivityTime;
-        ConfigSomething.LoadActivityTipCfg();
+        ConfigMisc.LoadActivityTipCfg();
         beginTimeList = UIHelper.ParserTimeListString(m_CurVO.OpenTime);
         RefreshMatchState();
         SetBaseInfo(m_CurVO, false);

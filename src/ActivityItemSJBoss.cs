@@ -34,7 +34,7 @@ public class ActivityItemSJBoss : ActivityItemBase
         if (!itemGo || !HongDian)
             return;
 
-        bool synFlag = ConfigSomething.IsBossHongDian();
+        bool synFlag = ConfigMisc.IsBossHongDian();
         bool timeFlag = ActivityTipManager.IsActive(ActivityTipTypes.ShiJieBoss);
 
         HongDian.SetActive((synFlag && timeFlag));

@@ -184,7 +184,7 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
             {
                 BossInfoVO vo = it.Current.Value;
                 if (vo != null)
-                    ConfigSomething.AddBossSelected(vo.HongDian);
+                    ConfigMisc.AddBossSelected(vo.HongDian);
             }
             it.Dispose();
         }
@@ -329,7 +329,7 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
             {
                 BossInfoVO vo = ConfigVO<BossInfoVO>.Instance.GetData(itemUI.data.BossId);
                 if (vo != null)
-                    ConfigSomething.AddBossSelected(vo.HongDian);
+                    ConfigMisc.AddBossSelected(vo.HongDian);
             }
             if (itemUI.tip != null)
             {

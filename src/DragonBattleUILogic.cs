@@ -160,7 +160,7 @@ public class DragonBattleUILogic : ActivityBingHuoUILogic
         // The system parameter must be numeric; otherwise Convert throws during window init.
         mMaxTimes = Convert.ToInt32(ConfigSystemParam.GetSystemParamByName("IronBloodTimes", true));
 
-        ConfigSomething.LoadActivityTipCfg();
+        ConfigMisc.LoadActivityTipCfg();
 
         beginTimeList = UIHelper.ParserTimeListString(m_CurVO.OpenTime);
 

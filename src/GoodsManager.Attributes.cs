@@ -19,7 +19,7 @@ public partial class GoodsManager
         // the null check, so even a call with null loads the table.
         if (CombatForceInfoArr == null)
         {
-            CombatForceInfoArr = ConfigSomething.GetCombatForceInfo(-1);
+            CombatForceInfoArr = ConfigMisc.GetCombatForceInfo(-1);
         }
 
         // A null item is worth 0 combat power.

@@ -312,7 +312,7 @@ public partial class GoodsManager
 		{
 			return num;
 		}
-		Dictionary<int, double> combatForceInfo = ConfigSomething.GetCombatForceInfo();
+		Dictionary<int, double> combatForceInfo = ConfigMisc.GetCombatForceInfo();
 		double[] equipProps = data.EquipProps;
 		// A missing prop array or an empty combat table yields 0. The indexer lookups below would
 		// throw KeyNotFoundException on an absent key, so every key used must exist in the table.
@@ -666,7 +666,7 @@ public partial class GoodsManager
 		// first.
 		if (CombatForceInfoArr == null)
 		{
-			CombatForceInfoArr = ConfigSomething.GetCombatForceInfo();
+			CombatForceInfoArr = ConfigMisc.GetCombatForceInfo();
 		}
 		double num = 0.0;
 		// A single attack value counts twice, once against weight 7 and once against weight 8.

@@ -88,7 +88,7 @@ public class JingYingBossUILogic : TMUIBase
             string row = "BossGrid/Boss" + kv.Key + "/";
             MonsterVO monster = ConfigVO<MonsterVO>.Instance.GetData(vo.BossId);
             GetLabel(row + "Name").text = null != monster ? monster.SName : string.Empty;
-            GetLabel(row + "Level").text = ConfigSomething.GetBossUnionLevel(vo.BossId, 0).ToString();
+            GetLabel(row + "Level").text = ConfigMisc.GetBossUnionLevel(vo.BossId, 0).ToString();
             GetLabel(row + "Killer").text = kv.Value.KillMonsterName;
             GetLabel(row + "NextTime").text = kv.Value.NextTime;
         }

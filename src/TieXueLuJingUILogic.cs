@@ -152,7 +152,7 @@ public class TieXueLuJingUILogic : ActivityBingHuoUILogic
 			// The dictionary is always empty here.
 			SetInfoData(dictionary);
 			base.mMaxTimes = Convert.ToInt32(ConfigSystemParam.GetSystemParamByName("IronBloodTimes", true));
-			ConfigSomething.LoadActivityTipCfg();
+			ConfigMisc.LoadActivityTipCfg();
 			base.beginTimeList = UIHelper.ParserTimeListString(base.m_CurVO.OpenTime);
 			// The team-queue entry is hidden only when the system parameter equals exactly 666.
 			if (ConfigSystemParam.GetSystemParamIntByName("CloseTieXueZuDui") != 666)

@@ -600,7 +600,7 @@ using AldaRix.GameEngine.Common;
         /// </summary>
         private void PlatWeiGuiJingGao(int strPlatUID)
         {
-            var xReader = ConfigSomething.GetJingGao();
+            var xReader = ConfigMisc.GetJingGao();
             if (xReader.Count <= 0)
                 return;
 

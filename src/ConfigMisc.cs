@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// 零散的几张小表：战力系数、违规警告，以及玩家勾选提醒的世界 BOSS（存在本地）
 /// </summary>
-public static class ConfigSomething
+public static class ConfigMisc
 {
     private static Dictionary<int, double> m_CombatForceInfo;
 

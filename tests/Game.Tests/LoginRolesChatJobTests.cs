@@ -11,7 +11,7 @@ namespace Game.Tests
     /// <summary>
     /// The jobs login, roles, entering the game and chat, clicked through the screens against the servers' stand-in.
     /// </summary>
-    public class Jobs1Tests
+    public class LoginRolesChatJobTests
     {
         [Fact]
         public void SignedInPlayerGetsTheServerListAndTheLoginServerHandsHimToTheRoleScreens()

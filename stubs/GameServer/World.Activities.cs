@@ -116,9 +116,9 @@ namespace GameServer
             On(254, EnterActivityFuBen);
             On(415, RunNpcScript);
             On(530, BloodCastleInfo);
-            On(536, DevilSquareInfo);
+            On(TCPGameServerCmds.CMD_SPR_QUERYDAIMONSQUAREINFO, DevilSquareInfo);
             On(576, AngelTempleInfo);
-            On(3112, EnterLostCity);
+            On(TCPGameServerCmds.CMD_SPR_LOSTCITY_ENTER, EnterLostCity);
             On(569, ChiSeYaoSaiInfo);
             On(TCPGameServerCmds.CMD_SPR_DRAGONCASTLE_QUERY_POINT_INFO, DragonBattleInfo);
             On(TCPGameServerCmds.CMD_SPR_DRAGONCASTLE_SINGUP, DragonBattleSignUp);
@@ -411,7 +411,7 @@ namespace GameServer
             RoleState role = Self(conn, req);
             if (null != role && !EnterActivityMap(role, LostCity, true))
             {
-                conn.SendFields(3112, (int)LostCityErrorCode.ERROR_FULL);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_LOSTCITY_ENTER, (int)LostCityErrorCode.ERROR_FULL);
             }
         }
 
@@ -508,7 +508,7 @@ namespace GameServer
 
         private void BingHuoInfo(ClientConnection conn, Request req)
         {
-            SendBattleInfo(conn, req, BingHuo, 1910);
+            SendBattleInfo(conn, req, BingHuo, (int)TCPGameServerCmds.CMD_SPR_QUERY_POINT_INFO);
         }
 
         private void BingHuoSignUp(ClientConnection conn, Request req)

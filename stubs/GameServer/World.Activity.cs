@@ -13,6 +13,7 @@
 // PK模式(149) "RoleID:模式" -> 同地图的人 "RoleID:模式"; 拾取设置(293) 只保存.
 using System;
 using System.Collections.Generic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -36,7 +37,7 @@ namespace GameServer
         private void RegisterActivity()
         {
             On(246, HuoDongData);
-            On(552, HuoDongData);
+            On(TCPGameServerCmds.CMD_SPR_QUERYTOTALLOGININFO, HuoDongData);
             Tables.LoadFuBen();
             On(254, EnterFuBen);
             On(875, QueryFuBenInfo);

@@ -18,6 +18,7 @@
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -54,10 +55,10 @@ namespace GameServer
         {
             On(104, Realive);
             On(827, (conn, req) => SendTimeState(Self(conn, req)));
-            On(30098, (conn, req) => SendBattleWait(Self(conn, req), 1913));
-            On(30099, (conn, req) => SendBattlePoints(Self(conn, req), 1911));
-            On(30094, (conn, req) => SendBattleWait(Self(conn, req), 1931));
-            On(30095, (conn, req) => SendBattlePoints(Self(conn, req), 1929));
+            On(TCPGameServerCmds.CMD_SPR_QUERY_WAIT_LOST_TIME, (conn, req) => SendBattleWait(Self(conn, req), 1913));
+            On(TCPGameServerCmds.CMD_SPR_QUERY_BATTLE_INFO, (conn, req) => SendBattlePoints(Self(conn, req), 1911));
+            On(TCPGameServerCmds.CMD_SPR_IRONBLOOD_QUERY_WAIT_LOST_TIME, (conn, req) => SendBattleWait(Self(conn, req), 1931));
+            On(TCPGameServerCmds.CMD_SPR_IRONBLOOD_QUERY_BATTLE_INFO, (conn, req) => SendBattlePoints(Self(conn, req), 1929));
             On(879, CheckBoss);
             On(882, CopyMonstersLeft);
         }

@@ -16,6 +16,7 @@ using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -67,12 +68,12 @@ namespace GameServer
         {
             Tables.LoadJingJi();
             On(580, JingJiChallenge);
-            On(584, JingJiRankingReward);
+            On(TCPGameServerCmds.CMD_SPR_JINGJI_RANKING_REWARD, JingJiRankingReward);
             On(583, JingJiReports);
             _Enders.Add(EndJingJi);
             On(1990, LeagueSignUp);
             On(2004, (conn, req) => conn.SendFields(2004, 0));
-            On(1993, LeagueReady);
+            On(TCPGameServerCmds.CMD_SPR_LEAGUEARENA_READY, LeagueReady);
             _Enders.Add(EndLeague);
         }
 
@@ -203,11 +204,11 @@ namespace GameServer
                 {
                     role.JingJiLastRewardDay = day;
                     AddGoods(role, award[2], award[3], true);
-                    conn.SendProto(584, new long[] { 1, 0 });
+                    conn.SendProto((int)TCPGameServerCmds.CMD_SPR_JINGJI_RANKING_REWARD, new long[] { 1, 0 });
                     return;
                 }
             }
-            conn.SendProto(584, new long[] { -1, 0 });
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_JINGJI_RANKING_REWARD, new long[] { -1, 0 });
         }
 
         private LeagueArenaMatchingRes LeagueSide(RoleState role, int ready)
@@ -238,7 +239,7 @@ namespace GameServer
                 return;
             }
             int ready = req.Int(req.Count - 1);
-            conn.SendProto(1993, LeagueSide(role, ready));
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_LEAGUEARENA_READY, LeagueSide(role, ready));
             role.LeagueMatched = false;
             if (1 == ready)
             {

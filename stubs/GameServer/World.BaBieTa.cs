@@ -6,6 +6,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Network;
 using Mellalia.Contract.Data;
 using Server.Data;
 
@@ -47,9 +48,9 @@ namespace GameServer
         private void RegisterBaBieTa()
         {
             Tables.LoadBabelAwards();
-            On(30029, BabelTowerData);
-            On(30030, BabelTowerRank);
-            On(30031, BabelTowerAward);
+            On(TCPGameServerCmds.CMD_SPR_GET_BABELTOWER_DATA, BabelTowerData);
+            On(TCPGameServerCmds.CMD_SPR_GET_BABELTOWER_RANK, BabelTowerRank);
+            On(TCPGameServerCmds.CMD_SPR_GET_BABELTOWER_GET_AWARD, BabelTowerAward);
         }
 
         private int BabelLayer(RoleState role)

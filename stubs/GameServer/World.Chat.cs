@@ -75,7 +75,7 @@ namespace GameServer
             }
             foreach (RoleState r in listeners)
             {
-                r.Conn.Send(158, reply);
+                r.Conn.Send((int)TCPGameServerCmds.CMD_SPR_CHAT, reply);
             }
         }
 

@@ -19,6 +19,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Network.Tools;
 using Server.Data;
 
@@ -136,17 +137,17 @@ namespace GameServer
         {
             Tables.LoadDigType();
             Tables.LoadBaoZangDuiHuan();
-            On(451, DigWarehouseList);
-            On(1343, DigDuiHuanTimes);
-            On(1340, DigDuiHuan);
-            On(651, ImpetrateInfo);
-            On(652, ExecuteImpetrate);
-            On(1341, DigLogInfo);
-            On(1347, DoubleAwardTime);
-            On(30065, DoubleAwardQuery);
-            On(30064, ShiPinDigInfo);
-            On(1346, DigBuyGift);
-            On(30060, ShiPinDig);
+            On(TCPGameServerCmds.CMD_SPR_GETJINDANGOODSLIST, DigWarehouseList);
+            On(TCPGameServerCmds.CMD_SPR_DIG_DUIHUAN_TIMES, DigDuiHuanTimes);
+            On(TCPGameServerCmds.CMD_SPR_DIG_DUIHUAN_ITEM, DigDuiHuan);
+            On(TCPGameServerCmds.CMD_SPR_QUERYIMPETRATEINFO, ImpetrateInfo);
+            On(TCPGameServerCmds.CMD_SPR_EXECUTEIMPETRATE, ExecuteImpetrate);
+            On(TCPGameServerCmds.CMD_SPR_DIG_GET_DIGLOGINFO, DigLogInfo);
+            On(TCPGameServerCmds.CMD_SPR_JULONG_MULTIPLE_TIME, DoubleAwardTime);
+            On(TCPGameServerCmds.CMD_SPR_QUERY_MULTIPLE, DoubleAwardQuery);
+            On(TCPGameServerCmds.CMD_CTOS_TTOO_GETINFO, ShiPinDigInfo);
+            On(TCPGameServerCmds.CMD_SPR_DIG_BUY_GIFT, DigBuyGift);
+            On(TCPGameServerCmds.CMD_CTOS_TTOO_DIG, ShiPinDig);
         }
 
         private bool IsDoubleTime(int baoZangType)
@@ -158,7 +159,7 @@ namespace GameServer
         {
             if (null != Self(conn, req))
             {
-                conn.SendProto(1341, new List<DigLog>(_DigLogs));
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_DIG_GET_DIGLOGINFO, new List<DigLog>(_DigLogs));
             }
         }
 
@@ -175,7 +176,7 @@ namespace GameServer
                 start = (DateTime.Now.Date.Ticks - MyDateTime.Before1970Ticks) / 10000;
                 end = (DateTime.Now.Date.AddDays(1).Ticks - MyDateTime.Before1970Ticks) / 10000;
             }
-            conn.SendFields(1347, start, end, baoZangType);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_JULONG_MULTIPLE_TIME, start, end, baoZangType);
         }
 
         private void DoubleAwardQuery(ClientConnection conn, Request req)
@@ -208,7 +209,7 @@ namespace GameServer
         {
             if (null != Self(conn, req))
             {
-                conn.SendFields(651, (int)(DateTime.Now.Date.AddDays(1) - DateTime.Now).TotalSeconds, 0);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_QUERYIMPETRATEINFO, (int)(DateTime.Now.Date.AddDays(1) - DateTime.Now).TotalSeconds, 0);
             }
         }
 
@@ -290,7 +291,7 @@ namespace GameServer
                     SendDigScore(role);
                 }
             }
-            conn.SendProto(652, info);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_EXECUTEIMPETRATE, info);
         }
 
         private void SendDigScore(RoleState role)
@@ -318,7 +319,7 @@ namespace GameServer
 
         private void SendDigGoods(RoleState role)
         {
-            role.Conn.SendProto(451, new List<GoodsData>(role.DigGoods));
+            role.Conn.SendProto((int)TCPGameServerCmds.CMD_SPR_GETJINDANGOODSLIST, new List<GoodsData>(role.DigGoods));
         }
 
         private void DigWarehouseList(ClientConnection conn, Request req)
@@ -346,7 +347,7 @@ namespace GameServer
                 ret.ID = goods.Id;
                 ret.ModType = req.Int(1);
                 ret.State = -3;
-                conn.SendProto(126, ret);
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ret);
                 return true;
             }
             role.DigGoods.Remove(goods);
@@ -354,7 +355,7 @@ namespace GameServer
             goods.Using = 0;
             goods.BagIndex = FreeBagIndex(role);
             role.Data.GoodsDataList.Add(goods);
-            conn.SendProto(126, ModGoodsReply(goods, req.Int(1)));
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ModGoodsReply(goods, req.Int(1)));
             return true;
         }
 
@@ -377,7 +378,7 @@ namespace GameServer
             RoleState role = Self(conn, req);
             if (null != role)
             {
-                conn.SendProto(1343, new Dictionary<int, int>(DuiHuanTimesOf(role, req.Int(1))));
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_DIG_DUIHUAN_TIMES, new Dictionary<int, int>(DuiHuanTimesOf(role, req.Int(1))));
             }
         }
 
@@ -424,7 +425,7 @@ namespace GameServer
             }
             if (result < 0)
             {
-                conn.SendFields(1340, result);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_DIG_DUIHUAN_ITEM, result);
                 return;
             }
             role.Data.DigScore -= row.NeedJiFen[index];
@@ -432,7 +433,7 @@ namespace GameServer
             GoodsData goods = AddGoods(role, goodsID, row.Goods[index][1], false);
             SendBag(role);
             SendDigScore(role);
-            conn.SendFields(1340, result, baoZangType, goodsID, times[goodsID], goods.Id);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_DIG_DUIHUAN_ITEM, result, baoZangType, goodsID, times[goodsID], goods.Id);
         }
     }
 }

@@ -6,6 +6,7 @@
 // 每件各占一格(客户端按DbID显示抽到的), 先发钱和宝藏仓库的物品(451, World.Dragon.cs).
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Mellalia.Contract.Data;
 using Server.Data;
 
@@ -105,7 +106,7 @@ namespace GameServer
                 SendDigMoney(role);
                 GiveAward(role, goods);
             }
-            conn.SendFields(1346, result);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_DIG_BUY_GIFT, result);
         }
 
         private void ShiPinDig(ClientConnection conn, Request req)

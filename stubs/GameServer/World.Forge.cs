@@ -267,7 +267,7 @@ namespace GameServer
                 OrnamentGoods(role).Add(goods);
                 hole.nGoodsID = goods.GoodsID;
                 hole.nGoodsDBID = goods.Id;
-                conn.SendProto(126, ModGoodsReply(goods, 3));
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ModGoodsReply(goods, 3));
                 SendBag(role);
             }
             ret.listHoleInfo = OrnamentHoleInfos(role);
@@ -305,7 +305,7 @@ namespace GameServer
                 role.Data.GoodsDataList.Add(goods);
                 hole.nGoodsID = 0;
                 hole.nGoodsDBID = 0;
-                conn.SendProto(126, ModGoodsReply(goods, 3));
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ModGoodsReply(goods, 3));
                 SendBag(role);
             }
             ret.listHoleInfo = OrnamentHoleInfos(role);
@@ -393,7 +393,7 @@ namespace GameServer
             TakeGoods(role, row.NeedGoodsID, row.NeedGoodsCount);
             foreach (GoodsData g in stacks)
             {
-                conn.SendProto(126, ModGoodsReply(g, 0));
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ModGoodsReply(g, 0));
             }
             goods.Refining_NoSave_Props = ret.props;
             conn.SendProto(15125, ret);

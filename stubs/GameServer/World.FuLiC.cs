@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -88,7 +89,7 @@ namespace GameServer
             On(637, TakePayActiveAward);
             On(1670, ConsumeFanLiInfo);
             On(1671, TakeConsumeFanLi);
-            On(553, TakeTotalLoginAward);
+            On(TCPGameServerCmds.CMD_SPR_GETTOTALLOGINAWARD, TakeTotalLoginAward);
         }
 
         private static FuLiWindowID PayActiveWindow(int activity)
@@ -346,7 +347,7 @@ namespace GameServer
                 role.FetchedAwards.Add(TotalLoginKey + day);
                 GiveAward(role, award);
             }
-            conn.SendFields(553, result, day);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_GETTOTALLOGINAWARD, result, day);
         }
     }
 }

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -84,7 +85,7 @@ namespace GameServer
             On(10234, ShenDianInfo);
             On(10230, ShenDianExchange);
             Tables.LoadThearchyParams();
-            On(30049, ThearchyBuyGift);
+            On(TCPGameServerCmds.CMD_SPR_GODTREASURE_BUYGIFT, ThearchyBuyGift);
         }
 
         private static List<GoodsData> GoodsList(int goodsID, int count)

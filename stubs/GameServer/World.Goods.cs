@@ -249,7 +249,7 @@ namespace GameServer
         /// </summary>
         private void SendBag(RoleState role)
         {
-            role.Conn.SendProto(236, role.Data.GoodsDataList);
+            role.Conn.SendProto((int)TCPGameServerCmds.CMD_SPR_RESETBAG, role.Data.GoodsDataList);
         }
 
         private void SendMoney(RoleState role)
@@ -320,7 +320,7 @@ namespace GameServer
                     }
                 }
             }
-            conn.SendProto(205, list);
+            conn.SendProto((int)TCPGameServerCmds.CMD_GETGOODSLISTBYSITE, list);
         }
 
         private void UseGoods(ClientConnection conn, Request req)
@@ -355,7 +355,7 @@ namespace GameServer
             if (null == goods || goods.GCount < count || goods.Using > 0)
             {
                 ret.Error = -1;
-                conn.SendProto(159, ret);
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_USEGOODS, ret);
                 return;
             }
             if (UseTitleGoods(conn, role, goods, ret))
@@ -374,7 +374,7 @@ namespace GameServer
                 ret.Error = -2;
                 ret.DbId = goods.Id;
                 ret.Cnt = goods.GCount;
-                conn.SendProto(159, ret);
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_USEGOODS, ret);
                 return;
             }
 
@@ -423,7 +423,7 @@ namespace GameServer
             ret.Error = 0;
             ret.DbId = goods.Id;
             ret.Cnt = Math.Max(0, goods.GCount);
-            conn.SendProto(159, ret);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_USEGOODS, ret);
         }
 
         /// <summary>
@@ -441,7 +441,7 @@ namespace GameServer
             {
                 ret.Error = -3;
                 ret.Cnt = goods.GCount;
-                conn.SendProto(159, ret);
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_USEGOODS, ret);
                 return;
             }
             TakeUsedGoods(conn, role, goods, count, ret);
@@ -576,7 +576,7 @@ namespace GameServer
             if (null == goods)
             {
                 ret.State = -1;
-                conn.SendProto(126, ret);
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ret);
                 return;
             }
 
@@ -587,7 +587,7 @@ namespace GameServer
                 if (null == info || !CanWear(role, info))
                 {
                     ret.State = -2;
-                    conn.SendProto(126, ret);
+                    conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ret);
                     return;
                 }
                 foreach (GoodsData other in role.Data.GoodsDataList)
@@ -597,7 +597,7 @@ namespace GameServer
                     {
                         other.Using = 0;
                         other.BagIndex = FreeBagIndex(role);
-                        conn.SendProto(126, ModGoodsReply(other, 2));
+                        conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ModGoodsReply(other, 2));
                     }
                 }
                 goods.Using = 1;
@@ -608,7 +608,7 @@ namespace GameServer
                 if (BagUsed(role) >= role.Data.BagNum)
                 {
                     ret.State = -3;
-                    conn.SendProto(126, ret);
+                    conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ret);
                     return;
                 }
                 goods.Using = 0;
@@ -623,7 +623,7 @@ namespace GameServer
                     if (to == role.Data.GoodsDataList && BagUsed(role) >= role.Data.BagNum)
                     {
                         ret.State = -3;
-                        conn.SendProto(126, ret);
+                        conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ret);
                         return;
                     }
                     from.Remove(goods);
@@ -638,7 +638,7 @@ namespace GameServer
                 }
                 goods.Using = isUsing;
             }
-            conn.SendProto(126, ModGoodsReply(goods, modType));
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ModGoodsReply(goods, modType));
             // 换装备时客户端先脱下(放进要穿的那件的格子)再穿上: 属性和战力在穿上后一起发(横幅显示换前换后之差)
             if (modType == 1 || (modType == 2 && !SwapTakeOff(role, goods)))
             {

@@ -34,6 +34,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -558,7 +559,7 @@ namespace GameServer
                 TakeGoods(role, row.JinJieGoodsID, row.JinJieGoodsNum);
                 foreach (GoodsData g in stacks)
                 {
-                    conn.SendProto(126, ModGoodsReply(g, 0));
+                    conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ModGoodsReply(g, 0));
                 }
                 wing.WingID++;
                 wing.ForgeLevel = 0;
@@ -601,7 +602,7 @@ namespace GameServer
                 TakeGoods(role, goodsID, count);
                 foreach (GoodsData g in stacks)
                 {
-                    conn.SendProto(126, ModGoodsReply(g, 0));
+                    conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ModGoodsReply(g, 0));
                 }
                 mount.Level++;
                 mount.LevelExp = 0;

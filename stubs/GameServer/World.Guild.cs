@@ -39,6 +39,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -166,7 +167,7 @@ namespace GameServer
         {
             Tables.LoadGuild();
             On(295, GuildList);
-            On(1402, SearchGuilds);
+            On(TCPGameServerCmds.CMD_SPR_SEARCH_BANGHUI_LIST, SearchGuilds);
             On(296, CreateGuild);
             On(298, GuildDetail);
             On(299, GuildBulletin);
@@ -177,20 +178,20 @@ namespace GameServer
             On(303, AgreeGuildApply);
             On(705, LuoLanChengZhuInfo);
             On(304, RemoveGuildMember);
-            On(305, QuitGuild);
+            On(TCPGameServerCmds.CMD_SPR_QUITFROMBANGHUI, QuitGuild);
             On(309, ChangeGuildZhiWu);
-            On(1330, SetGuildFenHong);
+            On(TCPGameServerCmds.CMD_SPR_ZHANMENG_UPDATE_FENHONG_STATUS, SetGuildFenHong);
             On(567, GuildEvents);
             On(602, GuildLevelUp);
-            On(1405, JuanXianData);
-            On(1406, JuanXian);
-            On(1407, JuanXianAward);
-            On(1418, RefreshYunShi);
+            On(TCPGameServerCmds.CMD_SPR_BANGHUI_QUERY_JUAN_XIAN, JuanXianData);
+            On(TCPGameServerCmds.CMD_SPR_BANGHUI_JUAN_XIAN_REQUEST, JuanXian);
+            On(TCPGameServerCmds.CMD_SPR_BANGHUI_GET_JUAN_XIAN_AWARD, JuanXianAward);
+            On(TCPGameServerCmds.CMD_SPR_BANGHUI_RefreshYunShi, RefreshYunShi);
             On(1462, YunShiList);
             On(1463, RequestShareYunShi);
             On(1464, ShareYunShi);
-            On(1472, AuctionRecord);
-            On(1474, MyAuctionRecord);
+            On(TCPGameServerCmds.CMD_SPR_BANGHUI_PAIMAI_QUERY_RECORD, AuctionRecord);
+            On(TCPGameServerCmds.CMD_SPR_BANGHUI_PAIMAI_QUERY_MY_RECORD, MyAuctionRecord);
         }
 
         private Guild GuildOf(RoleState role)
@@ -300,7 +301,7 @@ namespace GameServer
                     AddGuildItem(data, _Guilds[id], role);
                 }
             }
-            conn.SendProto(1402, data);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_SEARCH_BANGHUI_LIST, data);
         }
 
         private void CreateGuild(ClientConnection conn, Request req)
@@ -688,12 +689,12 @@ namespace GameServer
             Guild g = null != role ? GuildOf(role) : null;
             if (null == g)
             {
-                conn.SendFields(305, -1020, null != role ? role.RoleID : 0, 0);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_QUITFROMBANGHUI, -1020, null != role ? role.RoleID : 0, 0);
                 return;
             }
             int bhid = g.BHID;
             SetGuild(role, null, 0);
-            conn.SendFields(305, 0, role.RoleID, bhid);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_QUITFROMBANGHUI, 0, role.RoleID, bhid);
         }
 
         private void ChangeGuildZhiWu(ClientConnection conn, Request req)
@@ -735,11 +736,11 @@ namespace GameServer
             Guild g = null != role ? GuildOf(role) : null;
             if (null == g || (role.Data.BHZhiWu != 1 && role.Data.BHZhiWu != 2))
             {
-                conn.SendFields(1330, (int)BangHuiErrorCodes.BangHuiErrorEnum.HadNoPower);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_ZHANMENG_UPDATE_FENHONG_STATUS, (int)BangHuiErrorCodes.BangHuiErrorEnum.HadNoPower);
                 return;
             }
             g.FenHong = req.Int(1) != (int)FenHong_Status.Stop;
-            conn.SendFields(1330, 0);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_ZHANMENG_UPDATE_FENHONG_STATUS, 0);
         }
 
         #region 事件
@@ -848,7 +849,7 @@ namespace GameServer
             d.BangHuiTotalMoney = g.Money;
             d.GetJuanXianAwardList = new List<int>(role.JuanXianAwardsToday);
             d.JuanXianDict = new Dictionary<int, int>(role.JuanXianToday);
-            role.Conn.SendProto(1405, d);
+            role.Conn.SendProto((int)TCPGameServerCmds.CMD_SPR_BANGHUI_QUERY_JUAN_XIAN, d);
         }
 
         private void JuanXianData(ClientConnection conn, Request req)
@@ -869,7 +870,7 @@ namespace GameServer
             int id = req.Int(1);
             if (null == g || !Tables.JuanXians.TryGetValue(id, out j))
             {
-                conn.SendFields(1406, (int)BangHuiErrorCodes.BangHuiErrorEnum.NotInFaction, id);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_BANGHUI_JUAN_XIAN_REQUEST, (int)BangHuiErrorCodes.BangHuiErrorEnum.NotInFaction, id);
                 return;
             }
             NewJuanXianDay(g, role);
@@ -895,7 +896,7 @@ namespace GameServer
             {
                 result = (int)BangHuiErrorCodes.BangHuiErrorEnum.ZuanShiNotEnough;
             }
-            conn.SendFields(1406, result, id);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_BANGHUI_JUAN_XIAN_REQUEST, result, id);
             if (result < 0)
             {
                 return;
@@ -932,7 +933,7 @@ namespace GameServer
             int id = req.Int(1);
             if (null == g || !Tables.JuanXianAwards.TryGetValue(id, out a))
             {
-                conn.SendFields(1407, (int)BangHuiErrorCodes.BangHuiErrorEnum.NotInFaction, id);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_BANGHUI_GET_JUAN_XIAN_AWARD, (int)BangHuiErrorCodes.BangHuiErrorEnum.NotInFaction, id);
                 return;
             }
             NewJuanXianDay(g, role);
@@ -954,7 +955,7 @@ namespace GameServer
             {
                 result = (int)BangHuiErrorCodes.BangHuiErrorEnum.BagNotEnough;
             }
-            conn.SendFields(1407, result, id);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_BANGHUI_GET_JUAN_XIAN_AWARD, result, id);
             if (result < 0)
             {
                 return;
@@ -974,14 +975,14 @@ namespace GameServer
         {
             FightTeamAuctionRecordAllItemInforData data = new FightTeamAuctionRecordAllItemInforData();
             data.listItemUIInfo = new List<FightTeamAuctionRecordItemInforData>();
-            conn.SendProto(1472, data);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_BANGHUI_PAIMAI_QUERY_RECORD, data);
         }
 
         private void MyAuctionRecord(ClientConnection conn, Request req)
         {
             MyAuctionRecordAllItemInforData data = new MyAuctionRecordAllItemInforData();
             data.listItemUIInfo = new List<MyAuctionRecordItemInforData>();
-            conn.SendProto(1474, data);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_BANGHUI_PAIMAI_QUERY_MY_RECORD, data);
         }
 
         #region 运势
@@ -1003,7 +1004,7 @@ namespace GameServer
             role.Data.RoleCommonUseIntPamams[index] = value;
             if (role.Online)
             {
-                role.Conn.SendFields(428, role.RoleID, index, value);
+                role.Conn.SendFields((int)TCPGameServerCmds.CMD_SPR_ROLEPARAMSCHANGE, role.RoleID, index, value);
             }
         }
 
@@ -1075,7 +1076,7 @@ namespace GameServer
                 SetRoleParam(role, YunShiTimesIndex, times + 1);
                 SetRoleParam(role, YunShiChangedIndex, 1);
             }
-            conn.SendFields(1418, result);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_BANGHUI_RefreshYunShi, result);
         }
 
         private BangHuiRoleLuckShareData LuckShareData(RoleState r)

@@ -16,6 +16,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -116,9 +117,9 @@ namespace GameServer
         private void RegisterHeFu()
         {
             Tables.LoadMergeRoland();
-            On(3297, HeFuInfo);
-            On(3298, HeFuAward);
-            On(3299, HeFuOpenTime);
+            On(TCPGameServerCmds.CMD_SPR_MERGESERVER_INFOS, HeFuInfo);
+            On(TCPGameServerCmds.CMD_SPR_MERGESERVER_AWARD, HeFuAward);
+            On(TCPGameServerCmds.CMD_SPR_MERGESERVER_OPENTIME, HeFuOpenTime);
             On(3300, HeFuStoreBuy);
             On(3301, HeFuStoreInfo);
         }
@@ -300,7 +301,7 @@ namespace GameServer
             {
                 return;
             }
-            conn.SendProto(3297, data);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MERGESERVER_INFOS, data);
         }
 
         /// <summary>
@@ -383,12 +384,12 @@ namespace GameServer
             {
                 AddZhiXianValue(role, ZhiXianHeFu);
             }
-            conn.SendProto(3298, data);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MERGESERVER_AWARD, data);
         }
 
         private void HeFuOpenTime(ClientConnection conn, Request req)
         {
-            conn.SendFields(3299, req.Int(req.Count - 1), MergeTime.ToString("yyyy-MM-dd"), MergeTime.AddDays(MergeDays).ToString("yyyy-MM-dd"));
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MERGESERVER_OPENTIME, req.Int(req.Count - 1), MergeTime.ToString("yyyy-MM-dd"), MergeTime.AddDays(MergeDays).ToString("yyyy-MM-dd"));
         }
     }
 }

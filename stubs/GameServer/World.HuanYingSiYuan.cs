@@ -4,6 +4,7 @@
 // 战场(同铁血炼狱, 次数用完时 NoTimes); 战场的信息(30047 "RoleID") -> 10217 HYSYCopyBattleInfo 双方的积分(自己在蓝方, 每杀一个怪
 // 10 分) 和 10220 HYSYSelfBattleInfo 自己的积分和杀敌数, 杀怪时也发; 结束(控制台 end) 发 10218 HYSYResultData: 只有自己, 在蓝方.
 using System.Collections.Generic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -14,9 +15,9 @@ namespace GameServer
 
         private void RegisterHuanYingSiYuan()
         {
-            On(30046, HuanYingSiYuanInfo);
-            On(30044, (conn, req) => BattleSignUp(conn, req, HuanYingSiYuanTeam, 10212));
-            On(30047, (conn, req) => SendHuanYingSiYuanBattle(Self(conn, req)));
+            On(TCPGameServerCmds.CMD_SPR_HYSY_QUERY_UI_INFO, HuanYingSiYuanInfo);
+            On(TCPGameServerCmds.CMD_SPR_HYSY_SINGUP, (conn, req) => BattleSignUp(conn, req, HuanYingSiYuanTeam, 10212));
+            On(TCPGameServerCmds.CMD_SPR_HYSY_QUERY_BATTLE_INFO, (conn, req) => SendHuanYingSiYuanBattle(Self(conn, req)));
         }
 
         /// <summary>

@@ -3,6 +3,7 @@
 // (108), 去别的地图时照旧回复寻路的目标点(见 World.Map.cs); 首领的状态 1967 "1" -> KuaFuMonsterStateList(每个首领一项,
 // 活着 1, 被击败 0). 控制台 end 角色名 win 时首领被击败, 发新的状态.
 using System.Collections.Generic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -13,7 +14,7 @@ namespace GameServer
 
         private void RegisterHunDun()
         {
-            On(1967, (conn, req) => SendHunDunMonsters(conn));
+            On(TCPGameServerCmds.CMD_SPR_QUERY_KFSMONSTER_ITEM, (conn, req) => SendHunDunMonsters(conn));
             On(232, GoToMap);
         }
 
@@ -44,7 +45,7 @@ namespace GameServer
                     list.data.Add(state);
                 }
             }
-            conn.SendProto(1967, list);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_QUERY_KFSMONSTER_ITEM, list);
         }
     }
 }

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -43,8 +44,8 @@ namespace GameServer
         private void RegisterHunQi()
         {
             Tables.LoadHunQi();
-            On(1530, HunQiData);
-            On(1531, HunQiLevelUp);
+            On(TCPGameServerCmds.CMD_SPR_GET_HUNQI_DATA, HunQiData);
+            On(TCPGameServerCmds.CMD_SPR_HUNQI_LVL_UP, HunQiLevelUp);
         }
 
         private void HunQiData(ClientConnection conn, Request req)
@@ -52,7 +53,7 @@ namespace GameServer
             RoleState role = Self(conn, req);
             if (null != role)
             {
-                conn.SendFields(1530, HunQiType, role.HunQiLevel, role.HunQiExp);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_GET_HUNQI_DATA, HunQiType, role.HunQiLevel, role.HunQiExp);
             }
         }
 
@@ -66,7 +67,7 @@ namespace GameServer
             int need;
             if (!Tables.HunQiExps.TryGetValue(role.HunQiLevel, out need) || need <= 0)
             {
-                conn.SendFields(1531, -2, HunQiType, role.HunQiLevel, role.HunQiExp);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_HUNQI_LVL_UP, -2, HunQiType, role.HunQiLevel, role.HunQiExp);
                 return;
             }
             List<GoodsData> equips = new List<GoodsData>();
@@ -82,7 +83,7 @@ namespace GameServer
             }
             if (equips.Count == 0)
             {
-                conn.SendFields(1531, -1, HunQiType, role.HunQiLevel, role.HunQiExp);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_HUNQI_LVL_UP, -1, HunQiType, role.HunQiLevel, role.HunQiExp);
                 return;
             }
             foreach (GoodsData g in equips)
@@ -96,7 +97,7 @@ namespace GameServer
                 role.HunQiExp -= need;
                 role.HunQiLevel++;
             }
-            conn.SendFields(1531, 0, HunQiType, role.HunQiLevel, role.HunQiExp);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_HUNQI_LVL_UP, 0, HunQiType, role.HunQiLevel, role.HunQiExp);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace GameServer
             On(3105, (conn, req) => conn.Send(3105, string.Empty));
             On(3114, (conn, req) => conn.SendProto(3114, new ForbidFunInfoList { funList = new List<ForbidFunInfo>() }));
             On(14996, (conn, req) => conn.SendFields(14996, 0, 0));
-            On(3109, (conn, req) => conn.SendProto(3109, new QiangMaiRoleData()));
+            On(TCPGameServerCmds.CMD_SPR_QiangMai_WebCastPeopleData, (conn, req) => conn.SendProto((int)TCPGameServerCmds.CMD_SPR_QiangMai_WebCastPeopleData, new QiangMaiRoleData()));
         }
 
         private void ClientHeart(ClientConnection conn, Request req)

@@ -13,6 +13,7 @@
 //     买卖双方各记一条交易记录(见 World.TradeRecord.cs).
 using System;
 using System.Collections.Generic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -43,8 +44,8 @@ namespace GameServer
         private void RegisterMarket()
         {
             On(1400, MarketReferencePrices);
-            On(655, MarketPutOnSale);
-            On(656, MarketSelfSaleList);
+            On(TCPGameServerCmds.CMD_SPR_SALEGOODS2, MarketPutOnSale);
+            On(TCPGameServerCmds.CMD_SPR_SELFSALEGOODSLIST2, MarketSelfSaleList);
             On(659, MarketSearch);
             On(660, MarketBuy);
         }
@@ -111,7 +112,7 @@ namespace GameServer
             }
             if (result < 0)
             {
-                conn.SendFields(655, result, 0, dbID, 0, -1, 0, 0, 0);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_SALEGOODS2, result, 0, dbID, 0, -1, 0, 0, 0);
                 return;
             }
             role.Data.GoodsDataList.Remove(goods);
@@ -120,7 +121,7 @@ namespace GameServer
             goods.SaleYuanBao = price;
             goods.SaleYinPiao = 0;
             Market.Add(new MarketItem() { Seller = role, Goods = goods });
-            conn.SendFields(655, 0, SiteBag, dbID, SiteMarket, goods.BagIndex, 0, price, 0);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_SALEGOODS2, 0, SiteBag, dbID, SiteMarket, goods.BagIndex, 0, price, 0);
         }
 
         /// <summary>
@@ -154,11 +155,11 @@ namespace GameServer
             }
             if (result < 0)
             {
-                conn.SendFields(655, result, 0, dbID, 0, -1, 0, 0, 0);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_SALEGOODS2, result, 0, dbID, 0, -1, 0, 0, 0);
                 return;
             }
             GoodsData goods = MarketItemToBag(role, item);
-            conn.SendFields(655, 0, SiteMarket, dbID, SiteBag, goods.BagIndex, 0, 0, 0);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_SALEGOODS2, 0, SiteMarket, dbID, SiteBag, goods.BagIndex, 0, 0, 0);
         }
 
         private void MarketSelfSaleList(ClientConnection conn, Request req)
@@ -176,7 +177,7 @@ namespace GameServer
                     list.Add(item.Goods);
                 }
             }
-            conn.SendProto(656, list);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_SELFSALEGOODSLIST2, list);
         }
 
         private void MarketSearch(ClientConnection conn, Request req)

@@ -20,6 +20,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -98,12 +99,12 @@ namespace GameServer
     {
         private void RegisterMarry()
         {
-            On(1060, RequestMarry);
-            On(1061, ReplyMarry);
-            On(1062, Divorce);
+            On(TCPGameServerCmds.CMD_SPR_MARRY_INIT, RequestMarry);
+            On(TCPGameServerCmds.CMD_SPR_MARRY_REPLY, ReplyMarry);
+            On(TCPGameServerCmds.CMD_SPR_MARRY_DIVORCE, Divorce);
             On(1063, AutoRejectMarry);
-            On(1070, BuyMarryRing);
-            On(1071, MarryApplyList);
+            On(TCPGameServerCmds.CMD_SPR_MARRY_BUY_RINGGOODS, BuyMarryRing);
+            On(TCPGameServerCmds.CMD_SPR_MARRY_GETMARRYAPPLY, MarryApplyList);
             Tables.LoadRingCultures();
             On(1072, RingInfo);
             On(1073, RingUpLevel);
@@ -215,7 +216,7 @@ namespace GameServer
             {
                 result = -29;
             }
-            conn.SendFields(1060, result, role.RoleID, req.Int(1));
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_INIT, result, role.RoleID, req.Int(1));
             if (result == 1)
             {
                 other.MarryApplies.Add(role.RoleID);
@@ -248,7 +249,7 @@ namespace GameServer
                 d.m_nCombatForce = other.Data.CombatForce;
                 list.Add(d);
             }
-            conn.SendProto(1071, list);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MARRY_GETMARRYAPPLY, list);
         }
 
         private void ReplyMarry(ClientConnection conn, Request req)
@@ -274,7 +275,7 @@ namespace GameServer
             {
                 result = -30;
             }
-            conn.SendFields(1061, result, req.Int(1), agree);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_REPLY, result, req.Int(1), agree);
             if (null != other)
             {
                 role.MarryApplies.Remove(other.RoleID);
@@ -313,26 +314,26 @@ namespace GameServer
             RoleState spouse = GetRole(role.SpouseID);
             if (!IsMarried(role) || null == spouse)
             {
-                conn.SendFields(1062, -16, type, 0);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_DIVORCE, -16, type, 0);
                 return;
             }
             if ((type == 2 || type == 3) && !spouse.DivorceAsked)
             {
-                conn.SendFields(1062, -34, type, 0);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_DIVORCE, -34, type, 0);
                 return;
             }
             role.DivorceAsked = type == 1;
             spouse.DivorceAsked = false;
             if (type == 1 || type == 3)
             {
-                conn.SendFields(1062, 1, type, 0);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_DIVORCE, 1, type, 0);
                 if (spouse.Online)
                 {
                     spouse.Conn.SendFields(1064, type == 1 ? 5 : 2, role.RoleID, role.Data.RoleName, 0);
                 }
                 return;
             }
-            conn.SendFields(1062, type == 0 ? -22 : -23, type, 0);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_DIVORCE, type == 0 ? -22 : -23, type, 0);
             role.SpouseID = 0;
             spouse.SpouseID = 0;
             SetMarriage(role, -1, -1);
@@ -361,13 +362,13 @@ namespace GameServer
             int[] ring = MarryRing();
             if (role.Data.UserMoney < cost)
             {
-                conn.SendFields(1070, -13, 0);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_BUY_RINGGOODS, -13, 0);
                 return;
             }
             role.Data.UserMoney -= cost;
             SendUserMoney(role);
             AddGoods(role, ring[0], ring[1], true);
-            conn.SendFields(1070, 1, 0);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_BUY_RINGGOODS, 1, 0);
         }
 
         private void RingInfo(ClientConnection conn, Request req)

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -49,7 +50,7 @@ namespace GameServer
             Tables.LoadMountSkins();
             On(1983, MountExchange);
             On(1984, MountTakeSkin);
-            On(1988, MountEquipTake);
+            On(TCPGameServerCmds.CMD_SPR_MOUNTSV2EQUIPTAKE, MountEquipTake);
         }
 
         private SCMountSkinOp MountSkinReply(RoleState role, MountsUpResult result, int skinID)
@@ -150,7 +151,7 @@ namespace GameServer
                 goods.Using = 1;
             }
             ret.Using = null != goods ? goods.Using : 0;
-            conn.SendProto(1988, ret);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOUNTSV2EQUIPTAKE, ret);
         }
     }
 }

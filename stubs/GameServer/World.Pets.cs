@@ -10,6 +10,7 @@
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -133,7 +134,7 @@ namespace GameServer
                 role.Data.GoodsDataList.Remove(goods);
                 MovePet(role, goods, SitePetBag, role.PetGoods.Count);
                 AddPetTuJian(role, goods.GoodsID);
-                conn.SendProto(126, ModGoodsReply(goods, modType));
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ModGoodsReply(goods, modType));
                 return true;
             }
 
@@ -160,7 +161,7 @@ namespace GameServer
                 if (null != inSlot)
                 {
                     MovePet(role, inSlot, SitePetBag, role.PetGoods.Count);
-                    conn.SendProto(126, ModGoodsReply(inSlot, modType));
+                    conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ModGoodsReply(inSlot, modType));
                 }
                 MovePet(role, pet, SiteEquipPet, bagIndex);
             }
@@ -187,7 +188,7 @@ namespace GameServer
                 SendFairyError(conn, FairyErrorCode.OperatorError);
                 return true;
             }
-            conn.SendProto(126, ModGoodsReply(pet, modType));
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MOD_GOODS, ModGoodsReply(pet, modType));
             return true;
         }
 

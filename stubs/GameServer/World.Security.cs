@@ -5,6 +5,7 @@
 // 替身不发短信; 有 --sms 时打印在控制台上); 30074 绑定手机 -> 17207 MsgSensitiveBindPhoneNumResult(成功, 号码记下);
 // 30075 验证 -> 17208 MsgSensitiveSMSResult: 与发出的验证码相同时成功(之后不再要验证), 否则验证码错误.
 using System;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -27,9 +28,9 @@ namespace GameServer
 
         private void RegisterSecurity()
         {
-            On(30073, SendSms);
-            On(30074, BindPhone);
-            On(30075, VerifySms);
+            On(TCPGameServerCmds.CMD_SENSITIVE_REQ_SEND_SMS, SendSms);
+            On(TCPGameServerCmds.CMD_SENSITIVE_REQ_BIND_PHONE_NUM, BindPhone);
+            On(TCPGameServerCmds.CMD_SENSITIVE_REQ_VERIFY_SMS, VerifySms);
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 
 namespace GameServer
 {
@@ -63,7 +64,7 @@ namespace GameServer
             TakeGoods(role, cost[0], cost[1]);
             SendBag(role);
             role.Data.RoleCommonUseIntPamams[index] = level + 1;
-            conn.SendFields(428, role.RoleID, index, level + 1);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_ROLEPARAMSCHANGE, role.RoleID, index, level + 1);
             conn.SendFields(1603, 0);
         }
     }

@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -87,10 +88,10 @@ namespace GameServer
         private void RegisterShenYuanZhengBa()
         {
             Tables.LoadLingDis();
-            On(30082, KFLDMapInfo);
-            On(30083, KFLDLingDiInfo);
-            On(30084, KFLDEnterLingDi);
-            On(30085, KFLDAwardInfo);
+            On(TCPGameServerCmds.CMD_KFLD_GET_MAP_INFO, KFLDMapInfo);
+            On(TCPGameServerCmds.CMD_KFLD_GET_LINGDI_INFO, KFLDLingDiInfo);
+            On(TCPGameServerCmds.CMD_KFLD_ENTER_LINGDI, KFLDEnterLingDi);
+            On(TCPGameServerCmds.CMD_KFLD_GET_AWARD_INFO, KFLDAwardInfo);
             _Enders.Add(EndShenYuanZhengBa);
         }
 

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -58,8 +59,8 @@ namespace GameServer
         private void RegisterTitles()
         {
             Tables.LoadTitles();
-            On(30051, FashionList);
-            On(30062, SetTitleStatus);
+            On(TCPGameServerCmds.CMD_SPR_GET_FASHION_SLIST, FashionList);
+            On(TCPGameServerCmds.CMD_SPR_SETTITLESTATUS, SetTitleStatus);
             On(710, ModifyFashion);
         }
 
@@ -101,7 +102,7 @@ namespace GameServer
             {
                 ret.Error = -3;
                 ret.Cnt = goods.GCount;
-                conn.SendProto(159, ret);
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_USEGOODS, ret);
                 return true;
             }
             goods.GCount--;
@@ -111,7 +112,7 @@ namespace GameServer
             }
             ret.Error = 0;
             ret.Cnt = Math.Max(0, goods.GCount);
-            conn.SendProto(159, ret);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_USEGOODS, ret);
             role.Data.TitleDatas.Add(new TitleData { ID = titleID, IsUse = 0 });
             conn.SendProto(1374, role.Data.TitleDatas);
             return true;

@@ -7,6 +7,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -57,7 +58,7 @@ namespace GameServer
             Tables.LoadTowers();
             On(3241, SweepTower);
             On(619, WanMoTaInfo);
-            On(30027, SweepWanMoTa);
+            On(TCPGameServerCmds.CMD_SPR_PATA_SWEEP, SweepWanMoTa);
         }
 
         /// <summary>

@@ -5,6 +5,7 @@
 // 记录都标为已领取; 没有收益时 "RoleID:0:-1".
 using System;
 using System.Collections.Generic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -21,7 +22,7 @@ namespace GameServer
     {
         private void RegisterTradeRecord()
         {
-            On(604, TradeLog);
+            On(TCPGameServerCmds.CMD_SPR_GETBAITANLOG, TradeLog);
             On(887, FetchTradeProfit);
         }
 
@@ -30,7 +31,7 @@ namespace GameServer
             RoleState role = Self(conn, req);
             if (null != role)
             {
-                conn.SendProto(604, role.TradeLog);
+                conn.SendProto((int)TCPGameServerCmds.CMD_SPR_GETBAITANLOG, role.TradeLog);
             }
         }
 

@@ -3,6 +3,7 @@
 // 角色管理界面收下后才能录音(MUVoiceManager.VoiceAPP_ID). 语音消息本身走聊天(158, 类型 Voice, 文件在语音服务里).
 // 30070 "1/0" 进入/离开抢麦聊天频道的名单: 客户端不读回复, 替身没有主播要通知, 收下不回复.
 // 30071 抢麦房间ID -> 3110 "错误码:房间ID": 替身没有人上麦(3109 回复没有主播), 回复主播房间未开始(-6)和房间 0.
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -22,8 +23,8 @@ namespace GameServer
 
         private void RegisterVoice()
         {
-            Notice(30070);
-            On(30071, (conn, req) => conn.SendFields(3110, QiangMaiWebCastNotStart, 0));
+            Notice((int)TCPGameServerCmds.CMD_SPR_QiangMai_WebCastRoomRole);
+            On(TCPGameServerCmds.CMD_SPR_QiangMai_WebCastRoomID, (conn, req) => conn.SendFields(3110, QiangMaiWebCastNotStart, 0));
         }
 
         /// <summary>

@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Tools;
 
 namespace GameServer
@@ -67,11 +68,11 @@ namespace GameServer
         private void RegisterWeddingParty()
         {
             Tables.LoadWeddingReceptions();
-            On(1055, CreateWeddingParty);
-            On(1056, LuxuryWeddingPartyOfToday);
-            On(1058, WeddingPartyJoinNum);
-            On(1054, WeddingPartyList);
-            On(1057, JoinWeddingParty);
+            On(TCPGameServerCmds.CMD_SPR_MARRY_PARTY_CREATE, CreateWeddingParty);
+            On(TCPGameServerCmds.CMD_SPR_MARRY_PARTY_CAN_CREATE_LUXURYPARTY, LuxuryWeddingPartyOfToday);
+            On(TCPGameServerCmds.CMD_SPR_MARRY_PARTY_PLAYER_JOINNUM, WeddingPartyJoinNum);
+            On(TCPGameServerCmds.CMD_SPR_MARRY_PARTY_QUERY, WeddingPartyList);
+            On(TCPGameServerCmds.CMD_SPR_MARRY_PARTY_JOIN, JoinWeddingParty);
         }
 
         private static int WeddingPartyToday()
@@ -134,7 +135,7 @@ namespace GameServer
             }
             if (!ok)
             {
-                conn.SendFields(1055, (int)error, role.RoleID);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_PARTY_CREATE, (int)error, role.RoleID);
                 return;
             }
             TakeMoney(role, r.CostType, r.CostNum);
@@ -142,7 +143,7 @@ namespace GameServer
             spouse.Marriage.HunYanStartDay = role.Marriage.HunYanStartDay;
             SendMarriage(spouse);
             SendMarriage(role);
-            conn.SendFields(1055, 1, role.RoleID);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_PARTY_CREATE, 1, role.RoleID);
         }
 
         private void LuxuryWeddingPartyOfToday(ClientConnection conn, Request req)
@@ -153,7 +154,7 @@ namespace GameServer
                 return;
             }
             RoleState husband = LuxuryWeddingPartyHusband();
-            conn.SendFields(1056, 1, null != husband ? husband.RoleID : 0, null != husband ? husband.SpouseID : 0);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_PARTY_CAN_CREATE_LUXURYPARTY, 1, null != husband ? husband.RoleID : 0, null != husband ? husband.SpouseID : 0);
         }
 
         private void WeddingPartyJoinNum(ClientConnection conn, Request req)
@@ -161,7 +162,7 @@ namespace GameServer
             RoleState role = Self(conn, req);
             if (null != role)
             {
-                conn.SendFields(1058, WeddingPartyJoinsToday(role));
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_PARTY_PLAYER_JOINNUM, WeddingPartyJoinsToday(role));
             }
         }
 
@@ -211,7 +212,7 @@ namespace GameServer
                 }
                 data.partyDataList.Add(ex);
             }
-            conn.SendProto(1054, data);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_MARRY_PARTY_QUERY, data);
         }
 
         private void JoinWeddingParty(ClientConnection conn, Request req)
@@ -262,11 +263,11 @@ namespace GameServer
                 role.WeddingPartyJoinDay = WeddingPartyToday();
                 role.WeddingPartyJoins[husband.RoleID] = myJoins + 1;
                 _WeddingPartyJoins[husband.RoleID] = partyJoins + 1;
-                conn.SendFields(1057, 1, husband.RoleID);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_PARTY_JOIN, 1, husband.RoleID);
                 WeddingPartyList(conn, req);
                 return;
             }
-            conn.SendFields(1057, (int)error, req.Int(1));
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_MARRY_PARTY_JOIN, (int)error, req.Int(1));
         }
     }
 }

@@ -31,6 +31,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 
 namespace GameServer
@@ -187,13 +188,13 @@ namespace GameServer
             Tables.LoadWelfare();
             On(1020, SignInfo);
             On(1023, BuQian);
-            On(633, LevelAwardInfo);
-            On(634, TakeLevelAward);
+            On(TCPGameServerCmds.CMD_SPR_QUERYUPLEVELGIFTINFO, LevelAwardInfo);
+            On(TCPGameServerCmds.CMD_SPR_GETUPLEVELGIFTAWARD, TakeLevelAward);
             On(851, TakeMonthCardAward);
             On(880, TakeGiftCode);
-            On(643, RecallInfo);
-            On(644, Recall);
-            On(541, TakeOnlineAward);
+            On(TCPGameServerCmds.CMD_SPR_QUERY_GETOLDRESINFO, RecallInfo);
+            On(TCPGameServerCmds.CMD_SPR_GET_OLDRESOURCE, Recall);
+            On(TCPGameServerCmds.CMD_SPR_GETEVERYDAYONLINEAWARDGIFT, TakeOnlineAward);
             On(1945, ZhanLiAwardInfo);
             On(1946, TakeZhanLiAward);
             On(3004, QiJiZhiLvInfo);
@@ -438,7 +439,7 @@ namespace GameServer
         private void SendOnlineAward(RoleState role)
         {
             CountOnline(role);
-            role.Conn.SendFields(540, role.RoleID, role.Data.DayOnlineSecond, role.OnlineAwardStep, string.Join(",", role.OnlineAwardGoods));
+            role.Conn.SendFields((int)TCPGameServerCmds.CMD_SPR_UPDATEEVERYDAYONLINEAWARDGIFTINFO, role.RoleID, role.Data.DayOnlineSecond, role.OnlineAwardStep, string.Join(",", role.OnlineAwardGoods));
         }
 
         private void TakeOnlineAward(ClientConnection conn, Request req)
@@ -452,19 +453,19 @@ namespace GameServer
             int step = role.OnlineAwardStep;
             if (step >= OnlineAwardMinutes.Length)
             {
-                conn.SendFields(541, role.RoleID, -1, step, 0, 0);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_GETEVERYDAYONLINEAWARDGIFT, role.RoleID, -1, step, 0, 0);
                 return;
             }
             if (role.Data.DayOnlineSecond < OnlineAwardMinutes[step] * 60)
             {
-                conn.SendFields(541, role.RoleID, -3, step, 0, 0);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_GETEVERYDAYONLINEAWARDGIFT, role.RoleID, -3, step, 0, 0);
                 return;
             }
             int goodsID = OnlineAwardGoods[step];
             role.OnlineAwardStep++;
             role.OnlineAwardGoods.Add(goodsID);
             AddGoods(role, goodsID, 1, true);
-            conn.SendFields(541, role.RoleID, 0, role.OnlineAwardStep, role.Data.DayOnlineSecond, goodsID);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_GETEVERYDAYONLINEAWARDGIFT, role.RoleID, 0, role.OnlineAwardStep, role.Data.DayOnlineSecond, goodsID);
             SendOnlineAward(role);
         }
 
@@ -550,7 +551,7 @@ namespace GameServer
                     GiveAward(role, award);
                 }
             }
-            conn.SendFields(1021, result, role.RoleID, SignMask(role));
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_SIGN_UP, result, role.RoleID, SignMask(role));
         }
 
         private void BuQian(ClientConnection conn, Request req)
@@ -626,7 +627,7 @@ namespace GameServer
                     bits[bit / 32] |= 1 << (bit % 32);
                 }
             }
-            conn.SendProto(633, bits);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_QUERYUPLEVELGIFTINFO, bits);
         }
 
         private void TakeLevelAward(ClientConnection conn, Request req)
@@ -636,7 +637,7 @@ namespace GameServer
             {
                 int id = req.Int(1);
                 // 同客户端的条件: 转生次数*180 + 等级 不低于 神格*10000 + 等级
-                conn.SendFields(634, TakeAward(role, Tables.LevelAwards, id, LevelAwardKey,
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_GETUPLEVELGIFTAWARD, TakeAward(role, Tables.LevelAwards, id, LevelAwardKey,
                     a => role.Data.ChangeLifeCount * 180 + role.Data.Level >= a.ShenGe * 10000 + a.Level), id);
             }
         }
@@ -693,7 +694,7 @@ namespace GameServer
                 Tables.MonthCardAwards.TryGetValue(info / 10, out award);
                 info = info / 10 * 10 + 1;
                 role.Data.RoleCommonUseIntPamams[(int)PlayerCommonInt.MonthCardInfo] = info;
-                conn.SendFields(428, role.RoleID, (int)PlayerCommonInt.MonthCardInfo, info);
+                conn.SendFields((int)TCPGameServerCmds.CMD_SPR_ROLEPARAMSCHANGE, role.RoleID, (int)PlayerCommonInt.MonthCardInfo, info);
                 role.Data.Gold += award;
                 SendGold(role);
             }
@@ -759,7 +760,7 @@ namespace GameServer
             {
                 list.Add(item);
             }
-            conn.SendProto(643, list);
+            conn.SendProto((int)TCPGameServerCmds.CMD_SPR_QUERY_GETOLDRESINFO, list);
         }
 
         private void Recall(ClientConnection conn, Request req)
@@ -813,7 +814,7 @@ namespace GameServer
                 }
                 SendBag(role);
             }
-            conn.SendFields(644, result, type, result == 0 ? cost : 0);
+            conn.SendFields((int)TCPGameServerCmds.CMD_SPR_GET_OLDRESOURCE, result, type, result == 0 ? cost : 0);
         }
     }
 }

@@ -3,6 +3,7 @@
 // 试炼的地图, 到了发回合的倒计时(1648 "1:毫秒"). 结束(控制台 end): 胜时过一关(1649 "1:这一关", 回合加 2), 负时已败(1649 "0:0"),
 // 都发新的进度. 重置(30108): 每天的次数是活动组 1008 的 ActivityTime, 回到第一关 -> 1652 "0" 和新的进度, 次数用完时 "-1".
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 
 namespace GameServer
 {
@@ -18,9 +19,9 @@ namespace GameServer
 
         private void RegisterYongZheShiLian()
         {
-            On(30107, (conn, req) => SendBrave(Self(conn, req)));
-            On(30109, StartBrave);
-            On(30108, ResetBrave);
+            On(TCPGameServerCmds.CMD_SPR_GETBRAVEDATA, (conn, req) => SendBrave(Self(conn, req)));
+            On(TCPGameServerCmds.CMD_SPR_STARTBRAVEBATTLE, StartBrave);
+            On(TCPGameServerCmds.CMD_SPR_REFRESHBRAVEBATTLE, ResetBrave);
         }
 
         private void SendBrave(RoleState role)

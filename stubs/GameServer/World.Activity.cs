@@ -48,7 +48,7 @@ namespace GameServer
             On(229, AutoDrink);
             On(561, AutoAssignPoint);
             On(149, PKMode);
-            On(293, GetThingFlag);
+            On(293, UpdateGetThingFlag);
         }
 
         #region 上线 下线
@@ -246,7 +246,7 @@ namespace GameServer
             }
         }
 
-        private void GetThingFlag(ClientConnection conn, Request req)
+        private void UpdateGetThingFlag(ClientConnection conn, Request req)
         {
             RoleState role = Self(conn, req);
             if (null != role)

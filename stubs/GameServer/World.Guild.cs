@@ -746,9 +746,9 @@ namespace GameServer
         #region 事件
 
         /// <summary>
-        /// 记一件战盟的事: v1 数量(捐献的资金, 升到的等级), v2 捐献的种类(1金币 2钻石 3绑钻)
+        /// 记一件战盟的事: amount 数量(捐献的资金, 升到的等级), kind 捐献的种类(1金币 2钻石 3绑钻)
         /// </summary>
-        private void AddGuildEvent(Guild g, BangHuiShiJianType type, RoleState role, int v1, int v2)
+        private void AddGuildEvent(Guild g, BangHuiShiJianType type, RoleState role, int amount, int kind)
         {
             BangHuiShiJianData e = new BangHuiShiJianData();
             e.bhid = g.BHID;
@@ -756,8 +756,8 @@ namespace GameServer
             e.Time = DateTime.Now;
             e.IntVal1 = role.RoleID;
             e.StrVal1 = role.Data.RoleName;
-            e.IntVal2 = v1;
-            e.IntVal3 = v2;
+            e.IntVal2 = amount;
+            e.IntVal3 = kind;
             e.StrVal2 = string.Empty;
             g.Events.Insert(0, e);
         }

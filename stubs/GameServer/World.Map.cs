@@ -72,15 +72,15 @@ namespace GameServer
             m.BattleNameStart = string.Empty;
             m.BattleNameIndex = string.Empty;
             m.RoleOtherCommonUseIntPamams = d.RoleCommonUseIntPamams;
-            List<GoodsData> using1 = new List<GoodsData>();
+            List<GoodsData> worn = new List<GoodsData>();
             foreach (GoodsData g in d.GoodsDataList)
             {
                 if (g.Using > 0)
                 {
-                    using1.Add(g);
+                    worn.Add(g);
                 }
             }
-            m.GoodsDataList = using1;
+            m.GoodsDataList = worn;
             return m;
         }
 

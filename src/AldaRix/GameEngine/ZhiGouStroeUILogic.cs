@@ -171,9 +171,9 @@ namespace AldaRix.GameEngine
 			m_NextRefreshLabel = GetLabel(NextRefreshLabel);
 			m_RefreshCostType_Label = GetLabel(RefreshCostType_Label);
 			m_RefreshPointLable = GetLabel(RefreshPointLable);
-			m_StoreItem = GetGameObject(StoreItem);
+			m_StoreItem = (GameObject)GetGameObject(StoreItem);
 			m_FenYeButton = GetGameObject(FenYeButton);
-			m_RefreshObj = GetGameObject(RefreshObj);
+			m_RefreshObj = GetGameObject(RefreshObj) as GameObject;
 			m_Table = GetGrid(Table);
 			m_StoreScrollView = GetUIScrollView(StoreScrollView);
 			m_FenYeGrid = GetGrid(FenYeGrid);
@@ -683,7 +683,7 @@ namespace AldaRix.GameEngine
 								{
 									// Remaining = allowed - bought, e.g. 5 - 2 = 3; zero or below
 									// marks the offer sold out and not buyable.
-									cishu = huodDongData.goumaicishu - huodDongData.buyTimes;
+									cishu = huodDongData.goumaicishu - (int)huodDongData.buyTimes;
 
 									if (cishu <= 0)
 									{
@@ -770,7 +770,7 @@ namespace AldaRix.GameEngine
 									dinjia.gameObject.SetActive(true);
 									// jiage is in hundredths, e.g. 1999 shows as "19.99" followed
 									// by the currency.
-									dinjia.GetComponentInChildren<UILabel>().text = (huodDongData.jiage / 100f).ToString() + " " + huodDongData.huobi;
+									dinjia.GetComponentInChildren<UILabel>().text = ((float)huodDongData.jiage / 100f).ToString() + " " + huodDongData.huobi;
 								}
 								
 								GoodsIcon icon = itemObj.GetComponentInChildren<GoodsIcon>();

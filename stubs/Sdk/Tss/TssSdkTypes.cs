@@ -8,6 +8,7 @@ public enum TssSdkSecurityResultType
     TSS_SDK_SECURITY_RESULT_IN_SENSITIVE_PROTECT_PERIOD
 }
 
+// The game names only NEED_TO_BIND; the servers' stand-in sends NO_NEED_TO_BIND for an account with a phone bound.
 public enum TssSdkSensitiveBindPhoneType
 {
     TSS_SDK_SENSITIVE_NEED_TO_BIND,

@@ -158,12 +158,12 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
 
     void Awake()
     {
-        // The press flag is the only input to the long-press timer in Update. Release sets it to
-        // false, which stops the countdown but does not reset the remaining time; the goodsData
-        // setter and a completed long press reset it.
+        // The press flag is the only input to the long-press timer in Update. Each press and
+        // release starts the remaining time again, so short taps do not add up to a long press.
         UIEventListener.Get(gameObject).onPress = (obj, state) =>
         {
             isPress = state;
+            longClickDuration = _longClickDuration;
         };
 
         if (ZheZhao != null)

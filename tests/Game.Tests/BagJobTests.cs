@@ -118,6 +118,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ShortTouchesOnAnIconAddUpToNoLongPressButAHeldOneOpensItsTip()
+        {
+            using (GameSession s = new GameSession())
+            {
+                EnterWithBagOpen(s, "bag5");
+                GameObject icon = Icon(s, BagGrid, 1001).gameObject;
+                // four touches of a third of a second each (30 frames a second), a long press is a second
+                for (int i = 0; i < 4; i++)
+                {
+                    UICamera.Notify(icon, "OnPress", true);
+                    s.RunUntil(() => false, 10);
+                    UICamera.Notify(icon, "OnPress", false);
+                    EngineLoop.Tick();
+                }
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_GoodIconTip));
+
+                UICamera.Notify(icon, "OnPress", true);
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_GoodIconTip), 40));
+            }
+        }
+
+        [Fact]
         public void SellingAStackFromTheBagRemovesItAndPaysItsPriceEach()
         {
             using (GameSession s = new GameSession())

@@ -228,6 +228,16 @@ namespace Game.Tests
             Assert.False(Global.ValidOccupation(Occupation.Warrior, (Occupation)32));
         }
 
+        [Fact]
+        public void AClassIsValidOnlyForTheStepsItHasReachedOfItsOwnLine()
+        {
+            // the archer (2) has not reached 31, nor 31 its next step 32; 31 is no warrior's (0) step
+            Assert.False(Global.ValidOccupation((Occupation)31, Occupation.Archer));
+            Assert.False(Global.ValidOccupation((Occupation)32, (Occupation)31));
+            Assert.False(Global.ValidOccupation((Occupation)31, Occupation.Warrior));
+            Assert.True(Global.ValidOccupation((Occupation)31, (Occupation)32));
+        }
+
         private static MapTeleportItem Teleport(int key, int toMap)
         {
             return new MapTeleportItem() { TeleportKey = key, TeleportPos = new Point(key, 1), ToMapID = toMap, ToMapPos = new Point(toMap, 2) };

@@ -1035,7 +1035,7 @@ namespace AldaRix.GameEngine.Logic
                     return true;
                 }
                 tempOccupation = CalcChangeOccupationID(tempOccupation);
-            } while (tempOccupation <= toOccupation);
+            } while (tempOccupation <= myOccupation);
 
             return false;
         }

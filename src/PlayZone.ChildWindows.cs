@@ -413,8 +413,16 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
     public void ShowFuBenPassWindow(FuBenTongGuanData fuBenTongGuanData,CopyWolfAwardsData MijiData = null)
     {
         JieSuanData d = new JieSuanData();
-        // MijiData defaults to null but is read here with no check; callers must pass it, as
-        // fuBenTongGuanData is not used.
+        // Without MijiData the pass data gives the awards: its experience, gold and goods (one of
+        // each), as a win.
+        if (null == MijiData)
+        {
+            MijiData = new CopyWolfAwardsData { Exp = fuBenTongGuanData.AwardExp, Money = fuBenTongGuanData.AwardJinBi, GoodsList = new List<GoodsData>(), Result = 1 };
+            for (int i = 0; null != fuBenTongGuanData.GoodsIDList && i < fuBenTongGuanData.GoodsIDList.Count; i++)
+            {
+                MijiData.GoodsList.Add(new GoodsData { GoodsID = fuBenTongGuanData.GoodsIDList[i], GCount = 1 });
+            }
+        }
         d.JingYanRewardNum = MijiData.Exp;
         d.JinBiRewardNum = MijiData.Money;
         DataStatistics.g_GetExp = d.JingYanRewardNum;

@@ -61,6 +61,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDungeonsSettlementFromTheTestPanelShowsThePassAwards()
+        {
+            using (GameSession s = new GameSession())
+            {
+                GrowthStatesJobTests.NewRole(s, "Settler");
+                TestPanelJobTests.PressF1(s);
+                s.Click("UI Root/GUI_F1TESTCODE/Panel1/list1_2/副本奖励窗口/btn");
+                // three seconds later the pass data alone (no award data) opens the dungeon's settlement: a win
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic)));
+                Assert.Equal("120000", s.Text(JieSuan + "AwardGrid/JingYanObj/JingYanLb"));
+                Assert.Equal("600000", s.Text(JieSuan + "AwardGrid/JinBiObj/JinBiLb"));
+            }
+        }
+
+        [Fact]
         public void TheRedFortresssSettlementShowsWhatTheRoleReceived()
         {
             using (GameSession s = new GameSession())

@@ -300,7 +300,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             temCastleWarInfoUILogic.Close();
                         }
 
-                        AngelPalaceInfoUILogic temAngelPalaceInfoUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_CastleWarInfoUI) as AngelPalaceInfoUILogic;
+                        AngelPalaceInfoUILogic temAngelPalaceInfoUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_AngelPalaceInfoUI) as AngelPalaceInfoUILogic;
                         if (temAngelPalaceInfoUILogic != null && temAngelPalaceInfoUILogic.isOpen())
                         {
                             temAngelPalaceInfoUILogic.Close();

@@ -703,7 +703,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
                             else
                             {
                                 goods_in_bag.GCount = 0;
-                                Global.RemoveJinDanGoodsData(goods_in_bag);
+                                Global.RemoveZhongShenGoodsData(goods_in_bag);
                                 ZhongShenCangKuLogic.RemoveGoods(goods_in_bag);
                             }
                         }

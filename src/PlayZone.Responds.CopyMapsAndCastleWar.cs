@@ -523,15 +523,15 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
         {
             Super.HintMainText(TMLocalization.Get("STR_GAICHANGJINGBUNENGSHI4350"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
-        else if (code == -1)
+        else if (code == -2)
         {
             Super.HintMainText(TMLocalization.Get("STR_PEIZHIWENJIANCUOWU4351"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
         }
-        else if (code == -1)
+        else if (code == -3)
         {
             Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi, null, string.Empty, string.Empty);
         }
-        else if (code == -1)
+        else if (code == -4)
         {
             Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao, null, string.Empty, string.Empty);
         }

@@ -528,19 +528,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
             ClimbingTowerInfoBaseLogic.Instance.SceneEnd(data);
             return;
         }
-        CopyWolfAwardsData award = new CopyWolfAwardsData();
-        award.Exp = data.AwardExp;
-        award.Money = data.AwardJinBi;
-        award.GoodsList = new List<GoodsData>();
-        if (null != data.GoodsIDList)
-        {
-            for (int i = 0; i < data.GoodsIDList.Count; i++)
-            {
-                award.GoodsList.Add(new GoodsData { GoodsID = data.GoodsIDList[i], GCount = 1 });
-            }
-        }
-        award.Result = 1;
-        ShowFuBenPassWindow(data, award);
+        ShowFuBenPassWindow(data);
     }
 
     /// <summary>

@@ -86,5 +86,28 @@ namespace Game.Tests
                 Assert.Equal("5", s.Text("UI Root/GUI_SHENYUANZHENGBAAWARD/Grid/GoodIcon(Clone)/GoodsNum"));
             }
         }
+
+        [Fact]
+        public void TheContestsResultIsSharedOnACardShowingTheRole()
+        {
+            using (GameSession s = new GameSession())
+            using (SocialJobTests.Peer bob = MarryRedBagJobTests.InOneGuild(s, a => { }))
+            {
+                RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
+                KuaFuActivityJobTests.OpenCard(s, 4401);
+                Assert.True(s.RunUntil(() => null != UnityEngine.GameObject.Find(Contest + "CastleWarUILeft/1")));
+                s.Click(Contest + "CastleWarUILeft/1");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShenYuanZhengBa_RequestFightUI)));
+                s.Click("UI Root/GUI_ShenYuanZhengBaRequestFight/BtnFight");
+                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2025 && alice.InMap));
+                Assert.Equal("ended", s.Servers.World.Command("end Alice win"));
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShenYuanZhengBa_ResultUI), 300));
+
+                // the win's share: the card shows the role's model
+                s.Click("UI Root/GUI_ShenYuanZhengBaResultUI/BtnShare");
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_SharePanel));
+                Assert.True(s.RunUntil(() => s.Find("UI Root/GUI_SHAREPANELUI/Role3DModalRight").transform.childCount > 0));
+            }
+        }
     }
 }

@@ -222,12 +222,11 @@ namespace AldaRix.GameEngine
 		{
 			this.m_ShareType = type;
 			string strResName = string.Empty;
-			GameObject parentObj = null;
-			UIRenderQueue renderQueue = null;
+			GameObject parentObj = this.m_Role3DModalRight;
+			UIRenderQueue renderQueue = this.m_EffectObjRight.GetComponent<UIRenderQueue>();
 			ShareType shareType = type;
 			// Only the arena, Chi Se fortress and Luo Lan cases pick a background and model slot.
-			// Every other type leaves parentObj and renderQueue null, which the code after the
-			// switch then dereferences.
+			// Every other type shows the role in the right slot with its effect.
 			switch (shareType)
 			{
 			case ShareType.ShareType_BingHuoZhanGe:

@@ -1181,13 +1181,13 @@ public class SystemSettingUILogic : TMUIBase
                     // The effects flag is passed negated, so hiding effects turns other roles'
                     // effects off.
                     Global.HideOtherRoleEffect(!Global.Data.SysSetting.HideGameEffect);
-                    LGQualityManager.ParticleEnabled = true;
+                    LGQualityManager.ParticleEnabled = false;
                 }
                 else
                 {
                     Global.Data.SysSetting.HideGameEffect = false;
                     Global.HideOtherRoleEffect(!Global.Data.SysSetting.HideGameEffect);
-                    LGQualityManager.ParticleEnabled = false;
+                    LGQualityManager.ParticleEnabled = true;
                 }
             });
         }

@@ -185,5 +185,23 @@ namespace Game.Tests
                 Assert.True(Global.Data.SysSetting.RefuseTeamRequest);
             }
         }
+
+        [Fact]
+        public void TheHideEffectsToggleTurnsTheParticlesOffAndBackOn()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("set2"));
+                Assert.True(s.CreateRole("Hider", 0));
+
+                OpenSettings(s);
+                s.Click(SettingUI + "/ChkPingBiTeXiao");
+                Assert.True(Global.Data.SysSetting.HideGameEffect);
+                Assert.False(LGQualityManager.ParticleEnabled);
+                s.Click(SettingUI + "/ChkPingBiTeXiao");
+                Assert.False(Global.Data.SysSetting.HideGameEffect);
+                Assert.True(LGQualityManager.ParticleEnabled);
+            }
+        }
     }
 }

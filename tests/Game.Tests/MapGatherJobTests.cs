@@ -200,5 +200,40 @@ namespace Game.Tests
                 Assert.Equal("次数:1/1", openCard().itemBase.ContentLb.text);
             }
         }
+
+        [Fact]
+        public void TheGatheringScreenTitlesTheTakenTaskInItsQualitysColour()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("titler"));
+                Assert.True(s.CreateRole("Titler", 0));
+                Assert.True(s.RunUntil(() => Global.CanGetWuZiCaiJiTask));
+                // the activity list's card opens the gathering screen
+                Action openScreen = () =>
+                {
+                    s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
+                    foreach (ActivityItem item in s.Find("UI Root/GUI_ACTIVITYBASEUI").GetComponentsInChildren<ActivityItem>())
+                    {
+                        if (item.itemBase is ActivityItemWZCJ)
+                        {
+                            Assert.True(HostSettings.Click(item.transform.Find("ActivityContentBg").gameObject));
+                            EngineLoop.Tick();
+                        }
+                    }
+                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_WuZiCaiJi));
+                };
+                openScreen();
+                // taken at the guild keeper
+                s.Click("UI Root/GUI_WuZiCaiJi/DanRenBtnEnter");
+                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NPCDialogUI)));
+                s.Click("UI Root/GUI_NPCDIALOG/Grid/0");
+                Assert.True(s.RunUntil(() => null != Super.GetTaskDataByTaskID(2001)));
+
+                // opened again: its title is the task's in its quality's colour (0, white)
+                openScreen();
+                Assert.Equal("[ffffff]物资采集[-]", s.Text("UI Root/GUI_WuZiCaiJi/TitleLb"));
+            }
+        }
     }
 }

@@ -472,10 +472,9 @@ namespace AldaRix.GameEngine
             TaskData data = TaskManager.GetTaskDataByTaskType((int)TaskClasses.WuZiCaiJi);
             if (data != null)
             {
-                string tmp = string.Empty;
-                // tmp is still empty when the quality colour tag is wrapped around it. The title
-                // therefore ends up as just an NGUI colour tag with no text, for example
-                // "[7bf883][-]" when quality is 1.
+                string tmp = taskVo.Title;
+                // The task's title in its quality's colour, for example "[7bf883]物资采集[-]" when
+                // quality is 1.
                 switch (data.Quality)
                 {
                     case 0:

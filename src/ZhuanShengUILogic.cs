@@ -318,12 +318,12 @@ public class ZhuanShengUILogic : TMUIBase
         _Dodge = CreateAttributeItem(m_Attribute_List.gameObject);
         _MaxLife = CreateAttributeItem(m_Attribute_List.gameObject);
 
-        // Refresh must run before InitTextInPrefabs. The latter then resets Value and MaxValue to
-        // 0, so the current values come from later Refresh calls and the cached deltas stay.
+        // InitTextInPrefabs runs before Refresh: it resets Value and MaxValue to 0, and Refresh
+        // then fills the current values, which later Refresh calls keep from the cache.
+        InitTextInPrefabs();
         bool tempIsLvUp = Refresh(false);
         _HelpAnim.gameObject.SetActive(tempIsLvUp);
         InitCtrl();
-        InitTextInPrefabs();
         LoadModelByLevel();
     }
     /// <summary>

@@ -502,5 +502,30 @@ namespace Game.Tests
                 Assert.Empty(role.EquipPets);
             }
         }
+
+        [Fact]
+        public void TheRebirthScreenOpenedByItsLinkShowsTheRebirthsDoneSoFar()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string zhuanSheng = "UI Root/GUI_ZHUANSHENG/";
+                // reborn once (ZhuanSheng_0.xml: the first gives 5 physical defence and 100 life), launched by the rebirth link (17)
+                PlatSDKEventListening.DeepLinkMsg = ((int)ChuanQiUI.ZhuanSheng).ToString();
+                try
+                {
+                    EntranceScreensBTests.Warrior(s, "Reborn", r => r.Data.ChangeLifeCount = 1);
+                    Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ZhuanShengUI)));
+                }
+                finally
+                {
+                    PlatSDKEventListening.DeepLinkMsg = string.Empty;
+                }
+                // the rebirth to come is the second; the rows show what the first gave: attack, the two defences, hit, dodge, life
+                Assert.Equal("2", s.Text(zhuanSheng + "ZhuanShengCount1"));
+                Assert.Equal("10-10", s.Text(zhuanSheng + "Attribute_List/CAttributeItem/ValueLabel"));
+                Assert.Equal("5-5", s.Text(zhuanSheng + "Attribute_List/CAttributeItem[2]/ValueLabel"));
+                Assert.Equal("100", s.Text(zhuanSheng + "Attribute_List/CAttributeItem[6]/ValueLabel"));
+            }
+        }
     }
 }

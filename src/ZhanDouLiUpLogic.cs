@@ -225,9 +225,9 @@ public class ZhanDouLiUpLogic : TMUIBase
 			return;
 		}
 		NewZhanLi = newZhanLi;
-		// A negative oldZhanLi (the default is -1) keeps the stored baseline. The baseline is not
-		// updated after showing, so repeated calls measure from the same old value. Example: old
-		// 1000 and new 1200 shows +200.
+		// A negative oldZhanLi (the default is -1) keeps the stored baseline. The baseline moves
+		// to the new value after showing, so the next call measures from it. Example: old 1000
+		// and new 1200 shows +200.
 		if (oldZhanLi >= 0)
 		{
 			OldZhanLi = oldZhanLi;
@@ -237,6 +237,7 @@ public class ZhanDouLiUpLogic : TMUIBase
 			m_Panel.SetActive(true);
 			// Int subtraction; extreme values could overflow.
 			ChangeZhanLi = NewZhanLi - OldZhanLi;
+			OldZhanLi = NewZhanLi;
 			if (ChangeZhanLi >= 0)
 			{
 				TMAudioManager.Instance.PlaySound("HUD_Game_Powerup", 1f, 0f, false);

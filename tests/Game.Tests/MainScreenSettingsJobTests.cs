@@ -292,6 +292,25 @@ namespace Game.Tests
                 Assert.Equal("+142", s.Text(Banner + "Lbl_ZhanDouLiUp"));
             }
         }
+
+        [Fact]
+        public void AfterThePowerRiseTheNextChangeShowsOnlyItself()
+        {
+            using (GameSession s = new GameSession())
+            {
+                const string Banner = "UI Root/GUI_ZHANLIUP/";
+                // the power rise from 0 to the new warrior's 92; then 40 strength, sent with the next level: 142
+                RoleState role = GrowthStatesJobTests.NewRole(s, "Booster");
+                s.Click(Main + "RTopBtn_TiSheng");
+                Assert.Equal("+92", s.Text(Banner + "Lbl_ZhanDouLiUp"));
+                role.Strength = 40;
+                GrowthStatesJobTests.SetLevel(s, "升级到等级", 2);
+                Assert.True(s.RunUntil(() => 142 == Global.Data.roleData.CombatForce));
+                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_ZhanLiTiSheng));
+                Assert.Equal("+50", s.Text(Banner + "Lbl_ZhanDouLiUp"));
+            }
+        }
+
         [Fact]
         public void TheSecretStoreShowsOpensListsSellsUnpaidAndRefusesAClaimUnbought()
         {

@@ -278,6 +278,9 @@ public class TieXueLuJingManager
 		// Field layout: 0, 1 and 3 are ints, 2 is a string, 4 is the remaining count, 5 is the
 		// sign-up flag ("1" means signed up) and 6 is the sign-up time.
 		TieXueLuJingManager.mLastTime = int.Parse(e.fields[4]);
+		// The sign-up time is stored before IsSignUp, as in RespondError, so the joined-state
+		// listener already sees the new time.
+		TieXueLuJingManager.mSignUpTime = long.Parse(e.fields[6]);
 		TieXueLuJingManager.IsSignUp = string.Equals(e.fields[5], "1");
 		TieXueLuJingUILogic tieXueLuJingUILogic = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_TieXueLuJing) as TieXueLuJingUILogic;
 		// The panel is not refreshed while the scene is DragonBattle.
@@ -297,7 +300,6 @@ public class TieXueLuJingManager
 			});
 			actityBaseUILogic.UpdateTheItem(AldaRix.GameEngine.Logic.ActivityTeamType.TieXueLuJing, text);
 		}
-		TieXueLuJingManager.mSignUpTime = long.Parse(e.fields[6]);
 	}
 
 	public static void RespondBattleInfo(AldaRix.GameEngine.Network.MUSocketConnectEventArgs e)

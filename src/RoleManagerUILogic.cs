@@ -979,9 +979,9 @@ public class RoleManagerUILogic : TMUIBase
                 Super.HideNetWaiting();
                 if (e.fields != null)
                 {
-                    // Restore reply: -10 and -20 show hints only. Any other code restores the role
-                    // named by fields[0], passing fields[1] when present or an empty string
-                    // otherwise.
+                    // Reply to the delete window's confirmation: -10 and -20 show hints only. Any
+                    // other code marks the role named by fields[0] removed, passing fields[1] when
+                    // present or an empty string otherwise.
                     int nErrCode = int.Parse(e.fields[0]);
                     if (nErrCode == -10)
                     {

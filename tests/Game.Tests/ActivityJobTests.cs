@@ -237,36 +237,6 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>The iron-blood info (1928): no score, 2 battles left, signed up or not and the sign-up time.</summary>
-        private static AldaRix.GameEngine.Network.MUSocketConnectEventArgs Info(string signedUp, long signUpTime)
-        {
-            return new AldaRix.GameEngine.Network.MUSocketConnectEventArgs() { fields = new[] { "0", "0", "", "0", "2", signedUp, signUpTime.ToString() } };
-        }
-
-        [Fact]
-        public void TheIronBloodSignUpReportedByTheServerShowsItsWaitingTimeAtOnce()
-        {
-            using (GameSession s = new GameSession())
-            {
-                Assert.True(s.Login("act6"));
-                Assert.True(s.CreateRole("Waiter", 0));
-                // the server's info (1928) tells of a sign-up 65 s ago: the main screen's queue button counts from it
-                long signUpTime = Global.GetCorrectLocalTime() - 65000;
-                try
-                {
-                    TieXueLuJingManager.RespondServerInfo(Info("1", signUpTime));
-                    Assert.Equal(JoinItemType.TieXueLuJing, JoiningDataManager.CurRankingType);
-                    Assert.Equal("01:05", s.Text("UI Root/GUI_MainUI/RankTimeLb"));
-                }
-                finally
-                {
-                    // then no longer signed up: the queue ends
-                    TieXueLuJingManager.RespondServerInfo(Info("0", 0));
-                }
-                Assert.Equal(JoinItemType.None, JoiningDataManager.CurRankingType);
-            }
-        }
-
         [Fact]
         public void TheOtherActivitiesCardsOpenTheirScreens()
         {

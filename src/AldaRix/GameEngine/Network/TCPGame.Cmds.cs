@@ -102,7 +102,7 @@ namespace AldaRix.GameEngine.Network
         }
 
         /// <summary>
-        /// 恢复已删除的角色(UNREMOVE_ROLE)
+        /// 删除角色界面的确认(UNREMOVE_ROLE): 角色进回收站, 回复98
         /// </summary>
         public void UnRemoveRole(int roleID)
         {

@@ -1274,15 +1274,18 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
             return;
         }
 
-        // In the HuanYingSiYuan scene a tap is refused and the notice stays queued. This branch
-        // dereferences all four slots, so any empty slot throws here.
+        // In the HuanYingSiYuan scene a tap is refused and the notice stays queued. Empty slots
+        // are skipped when the bound ones are marked as not showing.
         if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.HuanYingSiYuan)
         {
             Super.HintMainText(TMLocalization.Get("STR_DANGQIANBUNENGJINXING3268"));
-            activeHint2.Showing = false;
+            if (activeHint2 != null)
+                activeHint2.Showing = false;
             activeHint1.Showing = false;
-            activeHint3.Showing = false;
-            activeHint4.Showing = false;
+            if (activeHint3 != null)
+                activeHint3.Showing = false;
+            if (activeHint4 != null)
+                activeHint4.Showing = false;
             return;
         }
 
@@ -1351,9 +1354,12 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
         {
             Super.HintMainText(TMLocalization.Get("STR_DANGQIANBUNENGJINXING3268"));
             activeHint2.Showing = false;
-            activeHint1.Showing = false;
-            activeHint3.Showing = false;
-            activeHint4.Showing = false;
+            if (activeHint1 != null)
+                activeHint1.Showing = false;
+            if (activeHint3 != null)
+                activeHint3.Showing = false;
+            if (activeHint4 != null)
+                activeHint4.Showing = false;
             return;
         }
 
@@ -1468,10 +1474,13 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
         if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.HuanYingSiYuan)
         {
             Super.HintMainText(TMLocalization.Get("STR_DANGQIANBUNENGJINXING3268"));
-            activeHint2.Showing = false;
-            activeHint1.Showing = false;
+            if (activeHint2 != null)
+                activeHint2.Showing = false;
+            if (activeHint1 != null)
+                activeHint1.Showing = false;
             activeHint3.Showing = false;
-            activeHint4.Showing = false;
+            if (activeHint4 != null)
+                activeHint4.Showing = false;
             return;
         }
 
@@ -1524,8 +1533,10 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
         if ((activeHint4 != null) && (Global.GetMapSceneUIClass(-1) == SceneUIClasses.HuanYingSiYuan) && ((activeHint4.Type != HintTypes.YaoPinTip) && (activeHint4.Type != HintTypes.YaoPinTipMaigc)))
         {
             Super.HintMainText(TMLocalization.Get("STR_DANGQIANBUNENGJINXING3268"));
-            activeHint2.Showing = false;
-            activeHint1.Showing = false;
+            if (activeHint2 != null)
+                activeHint2.Showing = false;
+            if (activeHint1 != null)
+                activeHint1.Showing = false;
             activeHint4.Showing = false;
             return;
         }

@@ -88,6 +88,96 @@ namespace Game.Tests
             }
         }
     
+        /// <summary>From the main screen: the abyss, then the temple's card takes the role onto the temple's map.</summary>
+        private static void ToTemple(GameSession s, RoleState role)
+        {
+            ToAbyss(s, role);
+            OpenCard(s, 3801);
+            s.Click(Temple + "BtnEnter");
+            Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == TempleMap && role.InMap));
+        }
+
+        /// <summary>In the temple the hint icon tapped is refused with its hint; the icon stays for later.</summary>
+        private static void TappedInTheTempleIsRefused(GameSession s, string icon)
+        {
+            Assert.True(s.RunUntil(() => null != UnityEngine.GameObject.Find(icon)));
+            System.IO.TextWriter stderr = System.Console.Error;
+            System.IO.StringWriter errors = new System.IO.StringWriter();
+            System.Console.SetError(errors);
+            try
+            {
+                s.Click(icon);
+            }
+            finally
+            {
+                System.Console.SetError(stderr);
+            }
+            Assert.DoesNotContain("Exception", errors.ToString());
+            Assert.Contains(TMLocalization.Get("STR_DANGQIANBUNENGJINXING3268"), s.Hints());
+            Assert.NotNull(UnityEngine.GameObject.Find(icon));
+        }
+
+        [Fact]
+        public void TheNewMailHintTappedInTheTempleIsRefusedThere()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("kuafu3"));
+                Assert.True(s.CreateRole("Reader", 0));
+                ToTemple(s, s.Servers.World.FindRoleByName("Reader"));
+                TappedInTheTempleIsRefused(s, "UI Root/GUI_HINTQUEUE/BotActivityBtn_1");
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_MailUI));
+            }
+        }
+
+        [Fact]
+        public void TheOthersTransferOfSkillHintTappedInTheTempleIsRefusedThere()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("kuafu4"));
+                Assert.True(s.CreateRole("Taught", 0));
+                int taughtID = Global.Data.roleData.RoleID;
+                using (SocialJobTests.Peer bob = SocialJobTests.Peer.Enter(s, "kuafu5", "Bobo"))
+                {
+                    ToTemple(s, s.Servers.World.GetRole(taughtID));
+                    bob.Game.SpriteReqChuanGong(new Server.Data.ReqChuanGongData() { ToRoleID = taughtID, FromRoleID = bob.RoleID });
+                    TappedInTheTempleIsRefused(s, "UI Root/GUI_HINTQUEUE/BotActivityBtn_2");
+                    Assert.True(null == MsgBoxUILogic.Current || !MsgBoxUILogic.Current.isOpen());
+                }
+            }
+        }
+
+        [Fact]
+        public void AGuildTaskSharedByTheOtherTappedInTheTempleIsRefusedThere()
+        {
+            using (GameSession s = new GameSession())
+            using (SocialJobTests.Peer bob = MarryRedBagJobTests.InOneGuild(s, a => { }))
+            {
+                ToTemple(s, s.Servers.World.FindRoleByName("Alice"));
+                bob.Game.SpriteNewTask(GameServer.World.NPCRoleIDBase + 232, 2101);
+                bob.Game.FenXiangZhanMengTask(SocialJobTests.Peer.Proto<Server.Data.TaskData>(bob.WaitFor(s, 110)).DbID);
+                Assert.Equal("0", bob.WaitFor(s, 1435).fields[0]);
+                TappedInTheTempleIsRefused(s, "UI Root/GUI_HINTQUEUE/BotActivityBtn_3");
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindow_FenXiangZMTask));
+            }
+        }
+
+        [Fact]
+        public void TheFullBagHintTappedInTheTempleIsRefusedThere()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("alice"));
+                Assert.True(s.CreateRole("Alice", 0));
+                RoleState role = s.Servers.World.FindRoleByName("Alice");
+                MarryRedBagJobTests.Reenter(s, role, a => a.Data.BagNum = a.Data.GoodsDataList.FindAll(g => g.Using <= 0).Count);
+                ToTemple(s, role);
+                TappedInTheTempleIsRefused(s, "UI Root/GUI_HINTQUEUE/BotActivityBtn_4");
+                Assert.False(s.IsOpen(E_UIWindows_Type.E_UIWindows_NewBackPack));
+            }
+        }
+
         [Fact]
         public void TheGuildClimbsTheBabelTowerInTheAbyssRankedByItsFloorsAndTakesThePassAwardOnce()
         {

@@ -1579,7 +1579,6 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
                 case HintTypes.EquipInvalid:
                     {
                         PlayZone.GetInstance().ShowMallWindow(false, (int)MallViewType.Equip_Part);
-                        RemoveHint(activeHint1);
                     }
                     break;
 
@@ -1714,7 +1713,7 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
                 string[] strslist = { TMLocalization.Get("STR_GOUMAIYAOJI6438") };
                 string str = ColorCode.EncodingText(TMLocalization.Get("STR_WEIFENPEIDEDIANSHU6439"), "ff9d08");
                  str = string.Format(TMLocalization.Get("STR_YOUZHUANGBEIYINSHUXING6440"), str);
-                 DalbeNo.MessageBox(str, OnActiveHunt1, null, string.Empty, string.Empty);
+                 DalbeNo.MessageBox(str, OnActiveHunt4, null, string.Empty, string.Empty);
             }
             else
             {

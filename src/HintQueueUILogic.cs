@@ -596,6 +596,8 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
                 case HintTypes.TeamInvite:
                 case HintTypes.TeamRequest:
                 case HintTypes.HaoYouTianJia:
+                case HintTypes.AddPoint:
+                case HintTypes.SkillUsedNumFull:
                     #region 队列2
                     // ChuanGong is the only queued type that may appear several times. Each
                     // request is stored as its own entry, and only an exact repeat of the same
@@ -653,6 +655,9 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
                 case HintTypes.BagFull:
                 case HintTypes.EquipInvalid:
                 case HintTypes.BangHuiTanHe:
+                case HintTypes.BuChang:
+                case HintTypes.OnLineGift:
+                case HintTypes.LevelGift:
                     #region 队列4
                     {
                         int index = 0;

@@ -596,6 +596,8 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
                 case HintTypes.TeamInvite:
                 case HintTypes.TeamRequest:
                 case HintTypes.HaoYouTianJia:
+                case HintTypes.AddPoint:
+                case HintTypes.SkillUsedNumFull:
                     #region 队列2
                     // ChuanGong is the only queued type that may appear several times. Each
                     // request is stored as its own entry, and only an exact repeat of the same
@@ -653,6 +655,9 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
                 case HintTypes.BagFull:
                 case HintTypes.EquipInvalid:
                 case HintTypes.BangHuiTanHe:
+                case HintTypes.BuChang:
+                case HintTypes.OnLineGift:
+                case HintTypes.LevelGift:
                     #region 队列4
                     {
                         int index = 0;
@@ -1274,15 +1279,18 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
             return;
         }
 
-        // In the HuanYingSiYuan scene a tap is refused and the notice stays queued. This branch
-        // dereferences all four slots, so any empty slot throws here.
+        // In the HuanYingSiYuan scene a tap is refused and the notice stays queued. Empty slots
+        // are skipped when the bound ones are marked as not showing.
         if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.HuanYingSiYuan)
         {
             Super.HintMainText(TMLocalization.Get("STR_DANGQIANBUNENGJINXING3268"));
-            activeHint2.Showing = false;
+            if (activeHint2 != null)
+                activeHint2.Showing = false;
             activeHint1.Showing = false;
-            activeHint3.Showing = false;
-            activeHint4.Showing = false;
+            if (activeHint3 != null)
+                activeHint3.Showing = false;
+            if (activeHint4 != null)
+                activeHint4.Showing = false;
             return;
         }
 
@@ -1351,9 +1359,12 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
         {
             Super.HintMainText(TMLocalization.Get("STR_DANGQIANBUNENGJINXING3268"));
             activeHint2.Showing = false;
-            activeHint1.Showing = false;
-            activeHint3.Showing = false;
-            activeHint4.Showing = false;
+            if (activeHint1 != null)
+                activeHint1.Showing = false;
+            if (activeHint3 != null)
+                activeHint3.Showing = false;
+            if (activeHint4 != null)
+                activeHint4.Showing = false;
             return;
         }
 
@@ -1468,10 +1479,13 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
         if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.HuanYingSiYuan)
         {
             Super.HintMainText(TMLocalization.Get("STR_DANGQIANBUNENGJINXING3268"));
-            activeHint2.Showing = false;
-            activeHint1.Showing = false;
+            if (activeHint2 != null)
+                activeHint2.Showing = false;
+            if (activeHint1 != null)
+                activeHint1.Showing = false;
             activeHint3.Showing = false;
-            activeHint4.Showing = false;
+            if (activeHint4 != null)
+                activeHint4.Showing = false;
             return;
         }
 
@@ -1524,8 +1538,10 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
         if ((activeHint4 != null) && (Global.GetMapSceneUIClass(-1) == SceneUIClasses.HuanYingSiYuan) && ((activeHint4.Type != HintTypes.YaoPinTip) && (activeHint4.Type != HintTypes.YaoPinTipMaigc)))
         {
             Super.HintMainText(TMLocalization.Get("STR_DANGQIANBUNENGJINXING3268"));
-            activeHint2.Showing = false;
-            activeHint1.Showing = false;
+            if (activeHint2 != null)
+                activeHint2.Showing = false;
+            if (activeHint1 != null)
+                activeHint1.Showing = false;
             activeHint4.Showing = false;
             return;
         }
@@ -1568,7 +1584,6 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
                 case HintTypes.EquipInvalid:
                     {
                         PlayZone.GetInstance().ShowMallWindow(false, (int)MallViewType.Equip_Part);
-                        RemoveHint(activeHint1);
                     }
                     break;
 
@@ -1703,7 +1718,7 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
                 string[] strslist = { TMLocalization.Get("STR_GOUMAIYAOJI6438") };
                 string str = ColorCode.EncodingText(TMLocalization.Get("STR_WEIFENPEIDEDIANSHU6439"), "ff9d08");
                  str = string.Format(TMLocalization.Get("STR_YOUZHUANGBEIYINSHUXING6440"), str);
-                 DalbeNo.MessageBox(str, OnActiveHunt1, null, string.Empty, string.Empty);
+                 DalbeNo.MessageBox(str, OnActiveHunt4, null, string.Empty, string.Empty);
             }
             else
             {

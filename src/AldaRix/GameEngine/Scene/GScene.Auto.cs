@@ -152,7 +152,7 @@ namespace AldaRix.GameEngine.Scene
             }
             // 骑乘状态下走动时自动上马(刚下马的 AutoLoadMountTicks 内不上)
             if (!Leader.IsMountLoaded && null != Global.Data.roleData.mountsDataV2 && Global.Data.roleData.mountsDataV2.IsRiding
-                && U3DUtils.GetTimer() - m_AutoLoadMountTicks >= AutoLoadMountTicks)
+                && (0 == m_AutoLoadMountTicks || U3DUtils.GetTimer() - m_AutoLoadMountTicks >= AutoLoadMountTicks))
             {
                 Leader.LoadMount();
             }
@@ -546,7 +546,7 @@ namespace AldaRix.GameEngine.Scene
         /// </summary>
         private void UpdateAutoFight(int ticks)
         {
-            if (!Global.IsAutoFighting() || Global.Data.roleData.LifeV <= 0 || ticks - m_LastAutoFightTicks < AutoThinkTicks)
+            if (!Global.IsAutoFighting() || Global.Data.roleData.LifeV <= 0 || (0 != m_LastAutoFightTicks && ticks - m_LastAutoFightTicks < AutoThinkTicks))
             {
                 return;
             }
@@ -621,7 +621,7 @@ namespace AldaRix.GameEngine.Scene
                 return;
             }
             int ticks = U3DUtils.GetTimer();
-            if (!force && ticks - m_LastAttackTicks < AttackIntervalTicks)
+            if (!force && 0 != m_LastAttackTicks && ticks - m_LastAttackTicks < AttackIntervalTicks)
             {
                 return;
             }
@@ -736,7 +736,7 @@ namespace AldaRix.GameEngine.Scene
         private void UpdateFollowFight(int ticks)
         {
             LocalAutoFightData fightData = Global.Data.AutoFightData;
-            if (!fightData.FollowFighting || Global.Data.roleData.LifeV <= 0 || ticks - m_LastFollowTicks < AutoThinkTicks)
+            if (!fightData.FollowFighting || Global.Data.roleData.LifeV <= 0 || (0 != m_LastFollowTicks && ticks - m_LastFollowTicks < AutoThinkTicks))
             {
                 return;
             }
@@ -953,7 +953,7 @@ namespace AldaRix.GameEngine.Scene
         /// </summary>
         private void UpdateClientHeart(int ticks)
         {
-            if (!Global.Data.PlayGame || ticks - m_LastClientHeartTicks < ClientHeartTicks)
+            if (!Global.Data.PlayGame || (0 != m_LastClientHeartTicks && ticks - m_LastClientHeartTicks < ClientHeartTicks))
             {
                 return;
             }

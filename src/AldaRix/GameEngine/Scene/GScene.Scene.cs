@@ -315,7 +315,7 @@ namespace AldaRix.GameEngine.Scene
             CheckSelectedGoodsPack();
 
             int ticks = U3DUtils.GetTimer();
-            if (ticks - m_LastUpdateVisibleTicks >= UpdateVisibleTicks)
+            if (0 == m_LastUpdateVisibleTicks || ticks - m_LastUpdateVisibleTicks >= UpdateVisibleTicks)
             {
                 m_LastUpdateVisibleTicks = ticks;
                 UpdateOtherRoleVisible();

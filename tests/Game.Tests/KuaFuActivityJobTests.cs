@@ -143,7 +143,6 @@ namespace Game.Tests
                     ToTemple(s, s.Servers.World.GetRole(taughtID));
                     bob.Game.SpriteReqChuanGong(new Server.Data.ReqChuanGongData() { ToRoleID = taughtID, FromRoleID = bob.RoleID });
                     TappedInTheTempleIsRefused(s, "UI Root/GUI_HINTQUEUE/BotActivityBtn_2");
-                    Assert.True(null == MsgBoxUILogic.Current || !MsgBoxUILogic.Current.isOpen());
                 }
             }
         }

@@ -76,6 +76,9 @@ namespace Game.Tests
                 Assert.NotNull(UnityEngine.GameObject.Find("UI Root/GUI_ShenYuanZhengBaResultUI/shengli1"));
                 Assert.Equal(100, Global.Data.roleData.BangGong);
                 Assert.Equal(gold + 50, Global.Data.roleData.Gold);
+                // the win's share: the card shows the role
+                s.Click("UI Root/GUI_ShenYuanZhengBaResultUI/BtnShare");
+                Assert.True(s.RunUntil(() => s.Find("UI Root/GUI_SHAREPANELUI/Role3DModalRight").transform.childCount > 0));
                 Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode != 2025 && alice.InMap, 1000));
 
                 // the territory held by the role's side; its award (占位: 5 potions for the C-level one)
@@ -84,29 +87,6 @@ namespace Game.Tests
                 s.Click(Contest + "CastleWarUIEverydaySprite");
                 Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShenYuanZhengBa_AwardUI)));
                 Assert.Equal("5", s.Text("UI Root/GUI_SHENYUANZHENGBAAWARD/Grid/GoodIcon(Clone)/GoodsNum"));
-            }
-        }
-
-        [Fact]
-        public void TheContestsResultIsSharedOnACardShowingTheRole()
-        {
-            using (GameSession s = new GameSession())
-            using (SocialJobTests.Peer bob = MarryRedBagJobTests.InOneGuild(s, a => { }))
-            {
-                RoleState alice = s.Servers.World.GetRole(Global.Data.roleData.RoleID);
-                KuaFuActivityJobTests.OpenCard(s, 4401);
-                Assert.True(s.RunUntil(() => null != UnityEngine.GameObject.Find(Contest + "CastleWarUILeft/1")));
-                s.Click(Contest + "CastleWarUILeft/1");
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShenYuanZhengBa_RequestFightUI)));
-                s.Click("UI Root/GUI_ShenYuanZhengBaRequestFight/BtnFight");
-                Assert.True(s.RunUntil(() => Global.Data.roleData.MapCode == 2025 && alice.InMap));
-                Assert.Equal("ended", s.Servers.World.Command("end Alice win"));
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_ShenYuanZhengBa_ResultUI), 300));
-
-                // the win's share: the card shows the role's model
-                s.Click("UI Root/GUI_ShenYuanZhengBaResultUI/BtnShare");
-                Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindow_SharePanel));
-                Assert.True(s.RunUntil(() => s.Find("UI Root/GUI_SHAREPANELUI/Role3DModalRight").transform.childCount > 0));
             }
         }
     }

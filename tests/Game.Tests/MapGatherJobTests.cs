@@ -182,6 +182,11 @@ namespace Game.Tests
                 const string Row = "MainGame/NewStage/GUI_MAINLEFTBOX/D|WuZiCaiJiTaskInfo";
                 Assert.True(s.RunUntil(() => !Global.CanGetWuZiCaiJiTask && s.Find(Row).activeInHierarchy));
                 Assert.Contains("草药", s.Text(Row));
+                // the card's screen again: its title is the task's, in its quality's colour (0, white)
+                openCard();
+                s.Click(path + "/ActivityContentBg");
+                Assert.Equal("[ffffff]物资采集[-]", s.Text("UI Root/GUI_WuZiCaiJi/TitleLb"));
+                s.Click("UI Root/GUI_WuZiCaiJi/BtnClose");
 
                 // the row runs to the herb and gathers it, as the main task's herb does
                 s.Click(Row);
@@ -198,41 +203,6 @@ namespace Game.Tests
                 // the card: today's one try used, not offered again once handed in
                 Assert.False(s.RunUntil(() => Global.CanGetWuZiCaiJiTask, 60));
                 Assert.Equal("次数:1/1", openCard().itemBase.ContentLb.text);
-            }
-        }
-
-        [Fact]
-        public void TheGatheringScreenTitlesTheTakenTaskInItsQualitysColour()
-        {
-            using (GameSession s = new GameSession())
-            {
-                Assert.True(s.Login("titler"));
-                Assert.True(s.CreateRole("Titler", 0));
-                Assert.True(s.RunUntil(() => Global.CanGetWuZiCaiJiTask));
-                // the activity list's card opens the gathering screen
-                Action openScreen = () =>
-                {
-                    s.Click("UI Root/GUI_MainUI/RTopBtn_HuoDong");
-                    foreach (ActivityItem item in s.Find("UI Root/GUI_ACTIVITYBASEUI").GetComponentsInChildren<ActivityItem>())
-                    {
-                        if (item.itemBase is ActivityItemWZCJ)
-                        {
-                            Assert.True(HostSettings.Click(item.transform.Find("ActivityContentBg").gameObject));
-                            EngineLoop.Tick();
-                        }
-                    }
-                    Assert.True(s.IsOpen(E_UIWindows_Type.E_UIWindows_WuZiCaiJi));
-                };
-                openScreen();
-                // taken at the guild keeper
-                s.Click("UI Root/GUI_WuZiCaiJi/DanRenBtnEnter");
-                Assert.True(s.RunUntil(() => s.IsOpen(E_UIWindows_Type.E_UIWindows_NPCDialogUI)));
-                s.Click("UI Root/GUI_NPCDIALOG/Grid/0");
-                Assert.True(s.RunUntil(() => null != Super.GetTaskDataByTaskID(2001)));
-
-                // opened again: its title is the task's in its quality's colour (0, white)
-                openScreen();
-                Assert.Equal("[ffffff]物资采集[-]", s.Text("UI Root/GUI_WuZiCaiJi/TitleLb"));
             }
         }
     }

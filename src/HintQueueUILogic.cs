@@ -1406,7 +1406,8 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
 
                 case HintTypes.ChuanGong:
                     {
-                        ReqChuanGongData req = activeHint2.Tag as ReqChuanGongData;
+                        HintData hint = activeHint2;
+                        ReqChuanGongData req = hint.Tag as ReqChuanGongData;
                         if (req != null)
                         {
 
@@ -1419,9 +1420,10 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
                             {
                                 str = string.Format(TMLocalization.Get("STR_ZHANMENGCHENGYUANQINGQIU6435"), req.ToRoleName);
                             }
-                            // The notice stays bound while the dialog is open. Each button removes
-                            // it on its own path. Accepting sends the request only on normal maps
-                            // or guild territory; refusing always sends it with Operation 2.
+                            // The notice stays queued while the dialog is open. Each button removes
+                            // this request (not the one the slot shows by then) on its own path.
+                            // Accepting sends the request only on normal maps or guild territory;
+                            // refusing always sends it with Operation 2.
                             DalbeNo.MessageBox(str, (obj) =>
                             {
                                 req.Operation = 1;
@@ -1429,7 +1431,7 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
                                 {
                                     case SceneUIClasses.Normal:
                                     case SceneUIClasses.ZhanMengLingDi:
-                                        RemoveHint(activeHint2, false);
+                                        RemoveChuanGongHint(hint);
                                         // Without a mentoring award left today, the player must
                                         // confirm before the request is sent.
                                         if (FightTeamManagerItem.HaveChuanDaoAward())
@@ -1452,7 +1454,7 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
                             {
                                 req.Operation = 2;
                                 GameInstance.Game.SpriteReqChuanGong(req);
-                                RemoveHint(activeHint2, false);
+                                RemoveChuanGongHint(hint);
                             }
                             , TMLocalization.Get("STR_TONGYI803"), TMLocalization.Get("STR_JUJUE802"), false);
                         }
@@ -1469,6 +1471,18 @@ public class HintQueueUILogic : AldaRix.UIEngine.TMUIBase
    
         }
         ProcessHintQueue(true);
+    }
+    //删除已应答的传功请求：只删这一条，槽位仍显示它时才清空槽位
+    private void RemoveChuanGongHint(HintData hint)
+    {
+        HintList2.Remove(hint);
+        if (activeHint2 == hint)
+        {
+            activeHint2.Showing = false;
+            activeHint2 = null;
+            m_BotActivityBtn_2.gameObject.SetActive(false);
+            m_Background2.DestroyImmediateTexture();
+        }
     }
     void OnActiveHunt3(GameObject go)
     {

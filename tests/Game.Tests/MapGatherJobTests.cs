@@ -76,6 +76,34 @@ namespace Game.Tests
                 }
             }
         }
+
+        [Fact]
+        public void RefusingAnOlderTransferOfSkillKeepsTheNewerRequestAsked()
+        {
+            using (GameSession s = new GameSession())
+            {
+                Assert.True(s.Login("taught2"));
+                Assert.True(s.CreateRole("Taught", 0));
+                using (Peer bob = Peer.Enter(s, "teacher2", "Bobo"))
+                using (Peer carl = Peer.Enter(s, "teacher3", "Carlo"))
+                {
+                    // Bobo asks; the box opens on his request; Carlo asks while it is open
+                    string icon = "UI Root/GUI_HINTQUEUE/BotActivityBtn_2";
+                    bob.Game.SpriteReqChuanGong(new ReqChuanGongData() { ToRoleID = Global.Data.roleData.RoleID, FromRoleID = bob.RoleID });
+                    Assert.True(s.RunUntil(() => TMLocalization.Get("STR_LINGHUNCHUANDAO790") == s.Find(icon).GetComponent<TMButton>().Label.text));
+                    s.Click(icon);
+                    Assert.Contains("Bobo", MsgBoxUILogic.Current.Message);
+                    carl.Game.SpriteReqChuanGong(new ReqChuanGongData() { ToRoleID = Global.Data.roleData.RoleID, FromRoleID = carl.RoleID });
+                    Assert.True(s.RunUntil(() => 2 == GameUIFrameLogic.GetInstance().m_HintQueueUILogic.HintList2.Count));
+
+                    // Bobo is refused; Carlo's request is still there to answer
+                    s.Click("UI Root/GUI_CommonMessageTMNew/Cancel");
+                    Assert.True(s.Find(icon).activeInHierarchy);
+                    s.Click(icon);
+                    Assert.Contains("Carlo", MsgBoxUILogic.Current.Message);
+                }
+            }
+        }
     
         [Fact]
         public void ATransferOfSkillAskedFromTheGuildsMemberListStartsForBothWhenTheOtherAccepts()

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// Shows a web image in the inherited Texture. Loaded textures go into a static cache keyed by URL
 /// and shared by every instance. URLs being fetched go into a static list so the same URL is not
 /// fetched twice at once. With isAutoSaveFile, images are also kept under
-/// persistentDataPath/H5Image.
+/// persistentDataPath/H5Image, each file named by the MD5 of its whole URL.
 /// </summary>
 public class URLNetImage : ImageAS3
 {
@@ -314,8 +314,7 @@ public class URLNetImage : ImageAS3
         {
             return;
         }
-        // Only the last path segment is used, so .../a/x.png and .../b/x.png share one local file.
-        string fileName = System.IO.Path.GetFileName(netImageUrl);
+        string fileName = Server.Tools.MD5Helper.get_md5_string(netImageUrl);
         string fullPath = string.Format("{0}/{1}/{2}", Application.persistentDataPath, "H5Image", fileName);
         AldaRix.GameEngine.Logic.Global.SaveBytesToFile(fullPath, bytes);
     }
@@ -336,7 +335,7 @@ public class URLNetImage : ImageAS3
             }
             return;
         }
-        string fileName = System.IO.Path.GetFileName(netImageUrl);
+        string fileName = Server.Tools.MD5Helper.get_md5_string(netImageUrl);
         string fullPath = string.Format("{0}/{1}/{2}", Application.persistentDataPath, "H5Image", fileName);
         fullPath = AldaRix.GameEngine.Logic.PathUtils.GetWWWPath(fullPath);
         StartCoroutine(loadFile(fullPath, actLoadEnd));
@@ -373,7 +372,7 @@ public class URLNetImage : ImageAS3
     // 检测是否本地已存在此文件
     private bool getLocalH5ImageIsExists(string netImageUrl)
     {
-        string fileName = System.IO.Path.GetFileName(netImageUrl);
+        string fileName = Server.Tools.MD5Helper.get_md5_string(netImageUrl);
         string fullPath = string.Format("{0}/{1}/{2}", Application.persistentDataPath, "H5Image", fileName);
         return System.IO.File.Exists(fullPath);
     }
